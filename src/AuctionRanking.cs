@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class AuctionRanking : MonoBehaviour {
+    public UILabel ID;
+    public UILabel auction;
+    public UILabel gang_name;    
+
+    /// <summary>
+    /// idx is the 1-based rank shown to the player.
+    /// </summary>
+    public void SetRankData(int idx, int money, string gangName)
+    {
+        ID.text = idx.ToString();
+        auction.text = money.ToString();
+        gang_name.text = gangName;
+    }
+}

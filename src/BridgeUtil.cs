@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public static class BridgeUtil  {
+	
+	/// <summary>
+	/// These strings must match the Java bridge method names exactly; a mismatch fails only at run
+	/// time on the device.
+	/// </summary>
+	public  static readonly string Unity2SdkSetMessageObjName = "unity2SdkSetMessageObjName";
+	
+	public  static readonly string Unity2SdkInit = "unity2SdkInit";
+	
+	public  static readonly string Unity2SdkLogin = "unity2SdkLogin";
+	
+	public static readonly string Unity2SdkLogout = "unity2SdkLogout";
+
+	public static readonly string Unity2SdkBuy = "unity2SdkBuy";
+	
+	public static readonly string Unity2SdkInitBilling = "unity2SdkInitBilling";
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+
+public class PlatformState {
+	
+	private AndroidJavaObject javaObject_;
+	
+	public PlatformState (){
+		// Requires the Java bridge class in the Android build; this constructor fails elsewhere,
+		// such as in the editor.
+		using( AndroidJavaClass javaClass = new AndroidJavaClass( "kings.sword.excalibur.UnityAndroidBridge")) {
+			javaObject_ = javaClass.CallStatic<AndroidJavaObject>("sharedInstance");
+		}
+	}
+	
+	private void SendMessageToSdk(string funName,params string[] values){
+		// The values travel as one string array argument, so Java methods must accept String[].
+		javaObject_.Call(funName,values);
+	}
+	
+	
+	public void SetMessageObjName(string objName){
+		SendMessageToSdk(BridgeUtil.Unity2SdkSetMessageObjName,objName);
+	}
+	
+	public void U3dInit(){
+		SendMessageToSdk(BridgeUtil.Unity2SdkInit);
+	}
+	
+	public void U3dLogin(){
+		SendMessageToSdk(BridgeUtil.Unity2SdkLogin);
+	}
+	
+	public void U3dInitInappBilling(string uid, string productIdList) 
+	{
+		SendMessageToSdk(BridgeUtil.Unity2SdkInitBilling,uid,productIdList);
+	}
+	
+	public void U3dBuy(string pid, string gross, string redcount, string customData, string unuse2, string unuse3, string unuse4) 
+	{
+		// The last three arguments are not forwarded to the SDK.
+		SendMessageToSdk(BridgeUtil.Unity2SdkBuy, pid, gross, redcount, customData);
+	}
+	
+	public void U3dLogout(){
+		SendMessageToSdk(BridgeUtil.Unity2SdkLogout);
+	}
+}

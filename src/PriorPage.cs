@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PriorPage : MonoBehaviour {
+
+	public UIPageController PageController;
+
+	void OnClick ()
+    {
+		PageController.SendMessage("OnTurnToPage", PageController.GetLastPage() - 1, SendMessageOptions.DontRequireReceiver);		
+	}
+}
