@@ -83,11 +83,6 @@ public class CityMonster : CityObject
     #endregion
 }
 
-public enum ENUM_MONSTERSTATE
-{
-    ENUM_MONSTERSTATE_IDLE  = 0,
-    ENUM_MONSTERSTATE_WALK = 1,
-}
 
 
 public class CityMonsterAIControl : MonoBehaviour
