@@ -93,7 +93,7 @@ public class CClientSendMessage
         return Client.NetWork.SendNetMessage<C2SCreateUser>(NetOpcodes_C2SEnum.C2S_CREATE_USER, create);
     }
 
-    public static bool SendAuth(string strAuth, string pwd, int type, string extended)
+    public static bool SendAuth(string strAuth, string pwd, int type, string extended = "")
     {
         C2SAuth request = new C2SAuth();
 

@@ -1874,6 +1874,11 @@ public class Client : Singleton<Client>
     {
         get { return m_CurrentState; }
     }
+
+    public static class StateKind
+    {
+        public const EClientState LOGIN = EClientState.E_CS_Login;
+    }
     /// <summary>
     /// Init and reconnect are the only states counted as not in game; every other state, including
     /// login, counts as gaming.

@@ -275,6 +275,7 @@ public enum EClientState
     E_CS_Soul, //灵魂系统
     E_CS_Ghost, //残魂系统
     E_CS_KakaoLogin,	//KAKAO登录	
+    E_CS_Init,
 }
 
 /// <summary>
