@@ -1,0 +1,20 @@
+// Stand-in for the Unity engine's Ray: an origin and a unit direction.
+namespace UnityEngine
+{
+    public struct Ray
+    {
+        Vector3 m_Origin;
+        Vector3 m_Direction;
+
+        public Ray(Vector3 origin, Vector3 direction)
+        {
+            m_Origin = origin;
+            m_Direction = direction.normalized;
+        }
+
+        public Vector3 origin { get { return m_Origin; } }
+        public Vector3 direction { get { return m_Direction; } }
+
+        public Vector3 GetPoint(float distance) { return m_Origin + m_Direction * distance; }
+    }
+}
