@@ -961,6 +961,10 @@ public class BundleManager : MonoBehaviour
             }
         }, DownLoadError));
     }
+    public void DownLoadMp3(string bundleName, LoaderCallback callback, System.Object userData)
+    {
+        DownLoadMp3(bundleName, callback, userData, null);
+    }
     public void DownLoadMp3(string bundleName, LoaderCallback callback, System.Object userData, BeginCallBack bc)
     {
         AudioType audiotype = AudioType.MPEG;

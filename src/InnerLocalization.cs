@@ -28,6 +28,10 @@ public class InnerLocalization : Singleton<InnerLocalization>
             innerLocalizionListenner();
         }
     }
+    public string GetLocalizationText(string textKey)
+    {
+        return GetLocalizationText(textKey, textKey);
+    }
     /// <summary>
     /// 获取文本，如果没有，返回默认值
     /// </summary>
