@@ -1,0 +1,35 @@
+// Stand-in for the EasyMotion2D sprite kit's SpriteAnimationState: the play state (time, pause, wrap mode) of one clip added to a SpriteAnimation.
+using UnityEngine;
+
+namespace EasyMotion2D
+{
+    public class SpriteAnimationState
+    {
+        internal string name;
+        internal SpriteAnimationClip clip;
+        internal float time;
+        internal bool playing;
+        internal bool paused;
+        // Whether the events at time 0 have been sent since the last Play.
+        internal bool fired;
+
+        public WrapMode wrapMode;
+
+        internal SpriteAnimationState(string name, SpriteAnimationClip clip)
+        {
+            this.name = name;
+            this.clip = clip;
+            wrapMode = clip.wrapMode;
+        }
+
+        public float length
+        {
+            get { return clip.length; }
+        }
+
+        public bool isPaused
+        {
+            get { return paused; }
+        }
+    }
+}
