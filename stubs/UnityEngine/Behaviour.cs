@@ -1,0 +1,22 @@
+// Stand-in for the Unity engine's Behaviour: a component that can be enabled and disabled (OnEnable/OnDisable).
+namespace UnityEngine
+{
+    public class Behaviour : Component
+    {
+        internal bool enabledValue = true;
+
+        public bool enabled
+        {
+            get { return enabledValue; }
+            set
+            {
+                if (enabledValue == value) return;
+                enabledValue = value;
+                MonoBehaviour mb = this as MonoBehaviour;
+                if (mb == null || !mb.awoken || destroyed || gameObject == null || !gameObject.activeInHierarchy) return;
+                PlayerLoop.Call(this, value ? "OnEnable" : "OnDisable");
+            }
+        }
+        public bool isActiveAndEnabled { get { return enabledValue && gameObject != null && gameObject.activeInHierarchy; } }
+    }
+}

@@ -1,0 +1,44 @@
+// Stand-in for the Unity engine's Component: a part attached to a GameObject, forwarding lookups and messages to it.
+using System;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal GameObject gameObjectValue;
+
+        public GameObject gameObject { get { return gameObjectValue; } internal set { gameObjectValue = value; } }
+        public Transform transform { get { return gameObjectValue == null ? null : gameObjectValue.transform; } }
+        public override string name
+        {
+            get { return gameObjectValue == null ? base.name : gameObjectValue.name; }
+            set { if (gameObjectValue == null) base.name = value; else gameObjectValue.name = value; }
+        }
+        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+        public bool CompareTag(string t) { return gameObject.tag == t; }
+
+        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
+        public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
+        public Component GetComponent(string type) { return gameObject.GetComponent(type); }
+        public Component[] GetComponents(Type type) { return gameObject.GetComponents(type); }
+        public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
+        public Component GetComponentInChildren(Type type) { return gameObject.GetComponentInChildren(type); }
+        public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
+        public Component[] GetComponentsInChildren(Type type) { return gameObject.GetComponentsInChildren(type); }
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return gameObject.GetComponentsInChildren(type, includeInactive); }
+        public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
+
+        public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
+        public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
+        public void SendMessage(string methodName, SendMessageOptions options) { gameObject.SendMessage(methodName, options); }
+        public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObject.SendMessage(methodName, value, options); }
+        public void BroadcastMessage(string methodName) { gameObject.BroadcastMessage(methodName); }
+        public void BroadcastMessage(string methodName, object parameter) { gameObject.BroadcastMessage(methodName, parameter); }
+        public void BroadcastMessage(string methodName, SendMessageOptions options) { gameObject.BroadcastMessage(methodName, options); }
+        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { gameObject.BroadcastMessage(methodName, parameter, options); }
+        public void SendMessageUpwards(string methodName) { gameObject.SendMessageUpwards(methodName); }
+        public void SendMessageUpwards(string methodName, object value) { gameObject.SendMessageUpwards(methodName, value); }
+        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { gameObject.SendMessageUpwards(methodName, value, options); }
+    }
+}

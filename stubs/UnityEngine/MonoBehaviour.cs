@@ -1,0 +1,37 @@
+// Stand-in for the Unity engine's MonoBehaviour: base of the game's scripts (lifecycle messages, coroutines, Invoke by name).
+using System.Collections;
+
+namespace UnityEngine
+{
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool awoken;
+        internal bool started;
+
+        public bool useGUILayout { get; set; }
+
+        public static void print(object message) { Debug.Log(message); }
+
+        // ---- coroutines ----
+        public Coroutine StartCoroutine(IEnumerator routine) { return PlayerLoop.StartRoutine(this, routine, null); }
+        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            IEnumerator e = PlayerLoop.Invoke(this, methodName, value, value != null) as IEnumerator;
+            if (e == null) { Debug.LogError("StartCoroutine: no coroutine named " + methodName); return null; }
+            return PlayerLoop.StartRoutine(this, e, methodName);
+        }
+        public void StopCoroutine(string methodName) { PlayerLoop.StopRoutines(this, methodName, null); }
+        public void StopCoroutine(IEnumerator routine) { PlayerLoop.StopRoutines(this, null, routine); }
+        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
+        public void StopAllCoroutines() { PlayerLoop.StopRoutines(this, null, null); }
+
+        // ---- invoke ----
+        public void Invoke(string methodName, float time) { PlayerLoop.AddTimer(this, methodName, time, -1f); }
+        public void InvokeRepeating(string methodName, float time, float repeatRate) { PlayerLoop.AddTimer(this, methodName, time, repeatRate); }
+        public void CancelInvoke() { PlayerLoop.CancelTimers(this, null); }
+        public void CancelInvoke(string methodName) { PlayerLoop.CancelTimers(this, methodName); }
+        public bool IsInvoking() { return PlayerLoop.HasTimer(this, null); }
+        public bool IsInvoking(string methodName) { return PlayerLoop.HasTimer(this, methodName); }
+    }
+}

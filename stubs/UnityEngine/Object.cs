@@ -1,0 +1,160 @@
+// Stand-in for the Unity engine's Object: base of every engine object (name, destroy, instantiate, find; destroyed objects equal null).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
+
+    public class Object
+    {
+        string objectName = "";
+        internal bool destroyed;
+
+        public virtual string name { get { return objectName; } set { objectName = value; } }
+        public HideFlags hideFlags { get; set; }
+
+        public int GetInstanceID() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
+
+        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+
+        static bool IsNull(Object o) { return (object)o == null || o.destroyed; }
+
+        public static bool operator ==(Object a, Object b)
+        {
+            bool an = IsNull(a), bn = IsNull(b);
+            if (an || bn) return an && bn;
+            return ReferenceEquals(a, b);
+        }
+        public static bool operator !=(Object a, Object b) { return !(a == b); }
+        public override bool Equals(object other) { return other is Object ? this == (Object)other : (other == null && destroyed); }
+        public override int GetHashCode() { return GetInstanceID(); }
+        public static implicit operator bool(Object o) { return !IsNull(o); }
+
+        // ---- destroy ----
+        public static void Destroy(Object obj) { Destroy(obj, 0f); }
+        public static void Destroy(Object obj, float t)
+        {
+            if (IsNull(obj)) return;
+            PlayerLoop.QueueDestroy(obj, Time.time + t);
+        }
+        public static void DestroyImmediate(Object obj) { PlayerLoop.DestroyNow(obj); }
+        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { PlayerLoop.DestroyNow(obj); }
+        public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
+        public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
+
+        public static void DontDestroyOnLoad(Object target)
+        {
+            GameObject go = target as GameObject;
+            if (go == null && target is Component) go = ((Component)target).gameObject;
+            if (go != null) go.transform.root.gameObject.dontDestroyOnLoad = true;
+        }
+
+        // ---- find ----
+        public static Object FindObjectOfType(Type type)
+        {
+            Object[] all = FindObjectsOfType(type);
+            return all.Length > 0 ? all[0] : null;
+        }
+        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+        public static Object[] FindObjectsOfType(Type type) { return PlayerLoop.FindObjects(type, false); }
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            Object[] all = FindObjectsOfType(typeof(T));
+            T[] r = new T[all.Length];
+            for (int i = 0; i < all.Length; i++) r[i] = (T)all[i];
+            return r;
+        }
+
+        // ---- instantiate ----
+        public static Object Instantiate(Object original) { return Clone(original, false, Vector3.zero, Quaternion.identity); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, true, position, rotation); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, false, Vector3.zero, Quaternion.identity); }
+
+        static Object Clone(Object original, bool place, Vector3 position, Quaternion rotation)
+        {
+            if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
+            GameObject go = original as GameObject;
+            Component comp = original as Component;
+            if (go == null && comp == null)
+            {
+                Object copy = (Object)original.MemberwiseClone();
+                copy.destroyed = false;
+                copy.name = original.name + "(Clone)";
+                return copy;
+            }
+            GameObject src = go != null ? go : comp.gameObject;
+            Dictionary<Object, Object> map = new Dictionary<Object, Object>();
+            GameObject root = CopyTree(src, null, map);
+            root.name = src.name + "(Clone)";
+            foreach (KeyValuePair<Object, Object> kv in map)
+                if (kv.Key is Component && !(kv.Key is Transform)) CopyFields((Component)kv.Key, (Component)kv.Value, map);
+            if (place) { root.transform.position = position; root.transform.rotation = rotation; }
+            PlayerLoop.Register(root);
+            PlayerLoop.Activate(root.transform);
+            return go != null ? (Object)root : map[comp];
+        }
+        static GameObject CopyTree(GameObject src, Transform parent, Dictionary<Object, Object> map)
+        {
+            GameObject dst = new GameObject(src.name, true);
+            dst.activeSelfValue = src.activeSelfValue;
+            dst.layer = src.layer;
+            dst.tag = src.tag;
+            map[src] = dst;
+            Transform st = src.transform, dt = dst.transform;
+            map[st] = dt;
+            dt.SetLocal(st.localPosition, st.localRotation, st.localScale);
+            if (parent != null) dt.AttachTo(parent);
+            foreach (Component c in src.components)
+            {
+                if (c is Transform || c.destroyed) continue;
+                Component nc = (Component)Activator.CreateInstance(c.GetType(), true);
+                nc.gameObject = dst;
+                if (c is Behaviour) ((Behaviour)nc).enabledValue = ((Behaviour)c).enabledValue;
+                dst.components.Add(nc);
+                map[c] = nc;
+            }
+            foreach (Transform child in st.children.ToArray()) CopyTree(child.gameObject, dt, map);
+            return dst;
+        }
+
+        static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map)
+        {
+            for (Type t = src.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+            {
+                bool engine = t.Assembly == typeof(Object).Assembly;
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!engine)
+                    {
+                        if (f.IsNotSerialized) continue;
+                        if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
+                    }
+                    f.SetValue(dst, CopyValue(f.GetValue(src), map));
+                }
+            }
+        }
+
+        static object CopyValue(object v, Dictionary<Object, Object> map)
+        {
+            Object o = v as Object;
+            if ((object)o != null) { Object m; return map.TryGetValue(o, out m) ? m : o; }
+            Array a = v as Array;
+            if (a != null)
+            {
+                Array c = (Array)a.Clone();
+                if (a.Rank == 1) for (int i = 0; i < c.Length; i++) c.SetValue(CopyValue(c.GetValue(i), map), i);
+                return c;
+            }
+            if (v != null && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))
+            {
+                IList c = (IList)Activator.CreateInstance(v.GetType());
+                foreach (object e in (IList)v) c.Add(CopyValue(e, map));
+                return c;
+            }
+            return v;
+        }
+    }
+}
