@@ -1,0 +1,28 @@
+using UnityEngine;
+
+/// <summary>
+/// While enabled, a touch anywhere except on this object or its children hides this object.
+/// </summary>
+public class CloseExpectTouchThis : MonoBehaviour
+{
+	void Update()
+	{
+		if (!Input.GetMouseButtonDown(0))
+			return;
+		GameObject pressed = UICamera.TouchPressObject;
+		if (pressed != null && IsSelfOrChild(pressed.transform))
+			return;
+		gameObject.SetActiveRecursively(false);
+	}
+
+	bool IsSelfOrChild(Transform t)
+	{
+		while (t != null)
+		{
+			if (t == transform)
+				return true;
+			t = t.parent;
+		}
+		return false;
+	}
+}

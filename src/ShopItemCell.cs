@@ -1,0 +1,35 @@
+using UnityEngine;
+
+/// <summary>
+/// One goods cell of the NPC shop: icon, name and price of the item; a tap opens the shop tooltip
+/// (with its buy button).
+/// </summary>
+public class ShopItemCell : ItemCellData
+{
+	public UILabel m_Name;
+	public UILabel m_Price;
+	private int m_nShopType;
+
+	public void setShopData(int itemId, int shopType)
+	{
+		m_nShopType = shopType;
+		SetItemProto(itemId);
+		CItemProto item = GetItemProto();
+		if (item == null)
+			return;
+		if (m_Name != null)
+		{
+			m_Name.text = item.GetName();
+			m_Name.color = item.GetQuatityColor();
+		}
+		if (m_Price != null)
+			m_Price.text = item.GetPrice().ToString();
+	}
+
+	void OnClick()
+	{
+		CItemProto item = GetItemProto();
+		if (item != null)
+			Client.DoShopItemTooltips(item, gameObject.transform.position, gameObject.transform.localScale.x / 2);
+	}
+}
