@@ -1,0 +1,36 @@
+/// <summary>
+/// Quest condition kind, as the server sends it in PBCondition.type and the quest table holds it.
+/// </summary>
+public enum QuestConditionType
+{
+    QCT_None = 0,
+    QCT_Level = 1,
+    QCT_KillMonster = 2,
+    QCT_PassScene = 3,
+    QCT_PassSceneCount = 4,
+    QCT_Talk = 5,
+    QCT_Item = 6,
+    QCT_Time = 7,
+    QCT_Strengthen = 8,
+    QCT_FairyDevelop = 9,
+    QCT_Divine = 10,
+    QCT_Equip = 11,
+    QCT_FairyEquip = 12,
+    QCT_SkillUp = 13,
+    QCT_PassiveSkillUp = 14,
+    QCT_FairySkillUp = 15,
+    QCT_FairyPassiveSkillUp = 16,
+    QCT_PVP = 17,
+    QCT_PVPOrPVPAsync = 18,
+    QCT_PVPAsync = 19,
+    QCT_Star = 20,
+    QCT_GodPower = 21,
+    QCT_ConsumeDiamond = 22,
+    QCT_Tower = 23,
+    QCT_Rune = 24,
+    QCT_FeedFariy = 25,
+    QCT_CompleteGem = 26,
+    QCT_InlayGem = 27,
+    QCT_PveMore = 28,
+    QCT_Revenue = 29,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Skill kinds of the skill table (ESkillType: 1 initiative, 2 passive).
+/// </summary>
+public enum SkillType
+{
+    Culture = 3,
+}
