@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using net.proto;
 using net_protocol;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using net.proto;
 
 /// <summary>
 /// Client item carrying a server ID, a packed slot, a lock flag and the shop context used when

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Config;
 using Games.ItemPart;
 
 /// <summary>

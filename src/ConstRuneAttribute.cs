@@ -1,4 +1,5 @@
 using System.Collections;
+using Games.ItemPart;
 
 /// <summary>
 /// Suit effects for a rune, grouped by the three suit thresholds. The lists are built once in the

@@ -1,4 +1,5 @@
 using System.Collections;
+using Games.ItemPart;
 
 /// <summary>
 /// Read-only effects of an equipment row. An effect id of -1 skips the column, and ParamID keeps

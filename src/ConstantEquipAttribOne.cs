@@ -1,3 +1,4 @@
+namespace Games.ItemPart;
 /// <summary>
 /// One effect line: the effect id, the table column it came from, and a value that is set only
 /// after Update runs.

@@ -1,4 +1,5 @@
 using System.Collections;
+using Games.ItemPart;
 
 /// <summary>
 /// Same layout as the equipment attributes, but read from the gem table. Values are zero until

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Galvavex.GUIComposite;
 using net_protocol;
 
 public class Disconnect : MonoBehaviour {

@@ -1,11 +1,6 @@
 using System;
 using System.Collections;
-using UdpLib;
 using UnityEngine;
-using Engine.Utility;
-using Engine;
-using Engine.Packet;
-using Engine.Database;
 using Object = UnityEngine.Object;
 
 

@@ -1,9 +1,4 @@
 using UnityEngine;
-using ProtoTable;
-using Engine.Database;
-using Engine;
-using UdpLib;
-using Engine.Utility;
 
 public class EquipDeCraftCellController : MonoBehaviour
 {

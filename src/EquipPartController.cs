@@ -1,10 +1,4 @@
 using UnityEngine;
-using Engine.Database;
-using Engine;
-using ProtoTable;
-using UdpLib;
-using Engine.Utility;
-using GError = Global.Error;
 
 
 /// <summary>

@@ -1,8 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Engine.Database;
-using Engine;
-using ProtoTable;
 
 //负责滑动背景的相关逻辑
 /// 顺序的 滑动ctrl 类

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Engine;
 
 /// <summary>
 /// Holds the gem UI selection: the equipment being socketed, up to three compose items and the

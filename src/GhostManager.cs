@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using Engine;
 
 /// <summary>
 /// 附灵信息结构

@@ -1,5 +1,5 @@
 using System.Collections;
-using net.proto;
+using Games.ItemPart;
 
 /// <summary>
 /// Effects of a power item row, built the same way as the equipment attributes.

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Linq;
 using UnityEngine;
 using EasyMotion2D;
-using Galvavex.GUIComposite;
 using net_protocol;
 
 /// <summary>

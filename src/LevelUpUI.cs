@@ -1,7 +1,6 @@
 #region using
 
 using System;
-using Engine;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -17,7 +16,7 @@ public class LevelUpUI : MonoBehaviour
 	{
 		// With no hint text for the current level, the description is cleared.
 		m_Congratulations.text = string.Format(CDataMgr.GetText(EClientText.E_CT_13), Client.ClientRole.level);
-        object detailText = CDataMgr.Hint.GetData(Client.ClientRole.level, ProtoTable.WDB_HintField.Desc);
+        object detailText = CDataMgr.Hint.GetData(Client.ClientRole.level, WDB_HintField.Desc);
         if (detailText != null)
         {
             m_Desc.text = (string)detailText;

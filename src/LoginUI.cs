@@ -1,4 +1,3 @@
-using net_command;
 using net_protocol;
 using System;
 using UnityEngine;

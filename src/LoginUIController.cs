@@ -1,5 +1,4 @@
 using UnityEngine;
-using net_command;
 using net_protocol;
 using System.Collections.Generic;
 using System;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using ProtoTable;
-using Engine.Database;
 [System.Serializable]
 public class MainButtonObject
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using net.sf.json;
 using System;
 using System.Text.RegularExpressions;
 

@@ -4,9 +4,6 @@ using System;
 using System.Collections.Generic;
 using EasyMotion2D;
 using System.Security.Cryptography;
-using Engine;
-using Engine.Utility;
-using Global;
 
 /// <summary>
 /// Drives one character's movement through its ActionControl: plain moves, timed wander cycles,

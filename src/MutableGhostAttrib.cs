@@ -1,4 +1,3 @@
-using net.proto;
 using System;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using AppNetPlay;
 using UnityEngine;
 	
 

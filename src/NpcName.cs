@@ -1,5 +1,4 @@
 using UnityEngine;
-using Global;
 
 /// <summary>
 /// Screen-space name tag that follows a scene character and can show a delete marker above it.

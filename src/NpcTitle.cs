@@ -1,5 +1,4 @@
 using UnityEngine;
-using Global;
 
 /// <summary>
 /// Shop title label that floats a fixed 200 world units above its target. Unlisted shop types show

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using system.event_data;
-using MsgPair;
 using net_protocol;
 
 /// <summary>

@@ -1,9 +1,6 @@
-using Common;
 using EasyMotion2D;
-using Engine;
 using System.Collections.Generic;
 using UnityEngine;
-using DataCenter;
 
 public class PlayerAutoAIControl : ControlActionBase
 {

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using EasyMotion2D;
-using Math;
 
 /// <summary>
 /// Reads joystick and button input each frame to move the hero, start basic attacks and fire the

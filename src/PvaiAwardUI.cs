@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Games.MsgUtil;
 /// <summary>
 /// Shows the daily arena-rank reward button; the reward row is chosen when a rank arrives and is
 /// listed in a tip once the server confirms the claim.
@@ -19,9 +18,9 @@ public class PvaiAwardUI : MonoBehaviour
         Client.Instance.PvPRank += SetRank;
         // The day count is read only once here, so the button state stays as it was at start until
         // a claim event arrives.
-        arenaCount = Client.Instance.QueryDataCountByEnum(Games.LogicObj.DataCountEnum.ARENA_COUNT);
+        arenaCount = Client.Instance.QueryDataCountByEnum(DataCountEnum.ARENA_COUNT);
         if (arenaCount > 0)
-            num = Client.QueryDayCountByType(Games.LogicObj.DayCountEnum.DC_ARENA_RANK_AWARD);
+            num = Client.QueryDayCountByType(DayCountEnum.DC_ARENA_RANK_AWARD);
         Reset();
     }
 

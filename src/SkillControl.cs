@@ -1,10 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using addTarget;
-using addEmitter;
-using EA.Net;
-using Pet;
 using System;
 
 /// <summary>

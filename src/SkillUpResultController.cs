@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using Engine;
+using Games.ItemPart;
 
 /// <summary>
 /// Detail panel for one skill: shows its icon, text, next-level requirements and cooldown, and

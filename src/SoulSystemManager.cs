@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using net_protocol;
 using UnityEngine;
 using System.Collections;
-using WDB;
 /// <summary>
 /// Holds soul-area state for one city: positions, NPC display data, the companion monsters of the
 /// chosen soul and the quality colour table.

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using net_protocol;
 using UnityEngine;
-using WDB;
 /// <summary>
 /// Holds all constellation stars, indexed in table order, along with per-type progress. Types 1
 /// through 12 are keyed in the dictionaries.

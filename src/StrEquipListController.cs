@@ -1,5 +1,4 @@
 using UnityEngine;
-using Engine;
 
 /// <summary>
 /// Strengthen-equipment list for one bag. Items must line up one to one with the bag's slots.

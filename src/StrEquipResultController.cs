@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Engine;
 
 /// <summary>
 /// Shows the selected item's strengthen result and handles the strengthen request and its cooldown.

@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using Engine;
 
 public class StrEquipUIController : MonoBehaviour
 {

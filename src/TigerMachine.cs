@@ -1,5 +1,4 @@
 using UnityEngine;
-using TALTETRA.UI;
 using net_protocol;
 using System;
 

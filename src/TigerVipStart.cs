@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using TALTETRA.UI;
-using netContent;
 
 public class TigerVipStart : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using System.Collections;
-using WDB;
 
 /// <summary>
 /// Loads the tower floors in table order. Every call appends, so call Init once.

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Games.MsgUtil;
 /// <summary>
 /// One VIP level row: the level shown as digit sprites, a claim button, and up to six reward icons.
 /// </summary>

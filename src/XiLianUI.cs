@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using net_protocol;
+using Games.ItemPart;
 
 /// <summary>
 /// Panel for refining one rune: shows the rune, its six attributes with lock controls, the cost or
