@@ -75,7 +75,10 @@ public class FairyControl : MonoBehaviour
         float dis = Vector3.Distance(pos, target);
         bool run = dis > 1f;
         if (run)
-            transform.position = Vector3.MoveTowards(pos, target, m_fSpeed * Time.deltaTime);
+        {
+            float step = m_fSpeed * Time.deltaTime;
+            transform.position = dis <= step ? target : pos + (target - pos).normalized * step;
+        }
         if (run != m_bRunning && m_sAnimation != null)
         {
             m_sAnimation.Play(run ? "run" : "stand");

@@ -7,8 +7,12 @@ public class QuestEffectController : MonoBehaviour
 {
 	public float m_LifeTime = 2f;
 
-	void Start()
+	private float mTime = 0;
+
+	void Update()
 	{
-		Destroy(gameObject, m_LifeTime);
+		mTime += Time.deltaTime;
+		if (mTime >= m_LifeTime)
+			Destroy(gameObject);
 	}
 }
