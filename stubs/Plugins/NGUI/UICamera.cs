@@ -3,8 +3,8 @@ using UnityEngine;
 
 public class UICamera : MonoBehaviour
 {
-	/// <summary>True while a press is on a UI object, so world-touch code ignores it.</summary>
-	public static bool TouchPressObject;
+	/// <summary>The UI object being pressed (null when none), so world-touch code ignores the press.</summary>
+	public static GameObject TouchPressObject;
 
 	public static Camera lastCamera;
 	public static RaycastHit lastHit;
@@ -33,12 +33,12 @@ public class UICamera : MonoBehaviour
 		Collider col = go.GetComponent<Collider>();
 		if (col != null && !col.enabled) return false;
 		lastCamera = mainCamera;
-		TouchPressObject = true;
+		TouchPressObject = go;
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		if (go.active)
 			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-		TouchPressObject = false;
+		TouchPressObject = null;
 		return true;
 	}
 }

@@ -8,6 +8,9 @@ public class UIPanel : MonoBehaviour
 	/// <summary>Clip area: x, y are the centre, z, w the width and height, in the panel's local space.</summary>
 	public Vector4 clipRange = Vector4.zero;
 
+	/// <summary>Set when a widget's material changed, so the panel would rebuild its draw calls.</summary>
+	public bool ChangeMtl;
+
 	public Transform cachedTransform { get { return transform; } }
 
 	/// <summary>Widgets keep their own transforms; there is nothing cached to bring up to date.</summary>

@@ -11,7 +11,10 @@ public class UISlider : MonoBehaviour
 
 	public Direction direction = Direction.Horizontal;
 
-	/// <summary>Size of the bar at value 1, in local units.</summary>
+	/// <summary>The bar that grows with the value: its scale along the direction is fullSize times the value.</summary>
+	public Transform foreground;
+
+	/// <summary>Size of the bar at value 1, in local units; taken from the foreground's scale when not set.</summary>
 	public Vector2 fullSize = Vector2.zero;
 
 	/// <summary>Receives functionName(float value) when the value changes.</summary>
@@ -24,7 +27,7 @@ public class UISlider : MonoBehaviour
 	public float rawValue
 	{
 		get { return mValue; }
-		set { mValue = Mathf.Clamp01(value); }
+		set { mValue = Mathf.Clamp01(value); UpdateForeground(); }
 	}
 
 	public float sliderValue
@@ -35,8 +38,19 @@ public class UISlider : MonoBehaviour
 			float v = Mathf.Clamp01(value);
 			if (v == mValue) return;
 			mValue = v;
+			UpdateForeground();
 			if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
 				eventReceiver.SendMessage(functionName, mValue, SendMessageOptions.DontRequireReceiver);
 		}
+	}
+
+	void UpdateForeground()
+	{
+		if (foreground == null) return;
+		Vector3 scale = foreground.localScale;
+		if (fullSize == Vector2.zero) fullSize = new Vector2(scale.x, scale.y);
+		if (direction == Direction.Horizontal) scale.x = fullSize.x * mValue;
+		else scale.y = fullSize.y * mValue;
+		foreground.localScale = scale;
 	}
 }
