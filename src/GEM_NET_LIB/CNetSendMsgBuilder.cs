@@ -1,17 +1,14 @@
 using System.IO;
 
-namespace GEM_NET_LIB
+/// <summary>
+/// Turns a protocol message into its protobuf-net bytes (CClientSendMessage names it without a namespace).
+/// </summary>
+public class CNetSendMsgBuilder
 {
-    /// <summary>
-    /// Turns a protocol message into its protobuf-net bytes.
-    /// </summary>
-    public class CNetSendMsgBuilder
+    public MemoryStream Serialize<T>(T data)
     {
-        public MemoryStream Serialize<T>(T data)
-        {
-            MemoryStream stream = new MemoryStream();
-            ProtoBuf.Serializer.Serialize<T>(stream, data);
-            return stream;
-        }
+        MemoryStream stream = new MemoryStream();
+        ProtoBuf.Serializer.Serialize<T>(stream, data);
+        return stream;
     }
 }
