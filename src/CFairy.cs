@@ -403,7 +403,7 @@ public class FairyDataCompare : IComparer
 {
     #region IComparer 成员
 
-    int IComparer.Compare(Object x, Object y)
+    int IComparer.Compare(object x, object y)
     {
         int xdate = ((CFairy)x).BagID;
         int ydate = ((CFairy)y).BagID;
