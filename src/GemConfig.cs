@@ -72,6 +72,11 @@ public class GemConfig
         return mValues.Keys;
     }
 
+    public bool HasName(string key)
+    {
+        return mValues.ContainsKey(key);
+    }
+
     public string GetString(string key, string defaultValue)
     {
         string value;
