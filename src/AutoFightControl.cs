@@ -280,7 +280,7 @@ public class AutoFightControl : MonoBehaviour {
 		else
 		{
 		    List<MonsterInfo> monsterList;
-		    List<MonsterType> hideList;
+		    List<MonsterInfo> hideList;
 		    // Without the scene's monster list no begin request is sent, and the button does
 		    // nothing.
 		    if(!Client.FetchMonsterListBySceneID( m_CurSceneID, m_CurSceneID, out monsterList, out hideList))
@@ -506,7 +506,7 @@ public class AutoFightControl : MonoBehaviour {
 	{
 		//change name string ...
 		List<MonsterInfo> monsterList;
-		List<MonsterType> hideList;
+		List<MonsterInfo> hideList;
 		if(!Client.FetchMonsterListBySceneID(m_CurSceneID, m_CurSceneID, out monsterList, out hideList))
 		{
 		    return ;

@@ -36,6 +36,12 @@ public struct SafeInteger
         return value.Value;
     }
 
+    /// <summary>FairyActiveSkillUI keeps a skill level in a byte.</summary>
+    public static implicit operator byte(SafeInteger value)
+    {
+        return (byte)value.Value;
+    }
+
     public override string ToString()
     {
         return Value.ToString();
