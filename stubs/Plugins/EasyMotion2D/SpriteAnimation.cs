@@ -289,7 +289,7 @@ namespace EasyMotion2D
         {
             float length = s.clip.length;
             float from = s.time;
-            float to = from + deltaTime;
+            float to = from + deltaTime * s.speed;
             bool loop = s.wrapMode == WrapMode.Loop;
 
             // Events at the clip's very start are sent by the first update after Play.

@@ -14,6 +14,8 @@ namespace EasyMotion2D
         internal bool fired;
 
         public WrapMode wrapMode;
+        /// <summary>How fast the clip's time runs; 1 is normal.</summary>
+        public float speed = 1f;
 
         internal SpriteAnimationState(string name, SpriteAnimationClip clip)
         {
