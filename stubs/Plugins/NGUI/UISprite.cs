@@ -5,6 +5,7 @@ public class UISprite : UIWidget
 {
 	UIAtlas mAtlas;
 	string mSpriteName = "";
+	Texture2D mBlank;
 	protected Rect mOuterUV = new Rect(0f, 0f, 1f, 1f);
 
 	public UIAtlas atlas
@@ -37,7 +38,11 @@ public class UISprite : UIWidget
 		get
 		{
 			Material mat = material;
-			return mat != null ? mat.mainTexture : mTex;
+			Texture tex = mat != null ? mat.mainTexture : mTex;
+			if (tex != null) return tex;
+			// The atlas art is not here: a blank texture stands in for it.
+			if (mBlank == null) mBlank = new Texture2D(1, 1);
+			return mBlank;
 		}
 		set { base.mainTexture = value; }
 	}

@@ -3,6 +3,17 @@ using UnityEngine;
 
 public class UITexture : UIWidget
 {
+	/// <summary>A texture widget always has a material of its own; a blank one until it is given one.</summary>
+	public override Material material
+	{
+		get
+		{
+			if (mMat == null) mMat = new Material();
+			return mMat;
+		}
+		set { base.material = value; }
+	}
+
 	public override void MakePixelPerfect()
 	{
 		base.MakePixelPerfect();
