@@ -13,6 +13,8 @@ namespace UnityEngine
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 
         public static void LoadLevel(string name) { PlayerLoop.RequestLevel(name, null); }
+        // A level given by its build index reaches PlayerLoop.BuildScene as the number's text.
+        public static void LoadLevel(int index) { LoadLevel(index.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
         public static AsyncOperation LoadLevelAsync(string levelName)
         {
             AsyncOperation op = new AsyncOperation();

@@ -14,6 +14,7 @@ namespace UnityEngine
             get { return gameObjectValue == null ? base.name : gameObjectValue.name; }
             set { if (gameObjectValue == null) base.name = value; else gameObjectValue.name = value; }
         }
+        public Collider collider { get { return gameObject.GetComponent<Collider>(); } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public bool CompareTag(string t) { return gameObject.tag == t; }
 

@@ -31,6 +31,8 @@ namespace UnityEngine
 
         public Transform transform { get { return transformValue; } }
         public GameObject gameObject { get { return this; } }
+        public Collider collider { get { return GetComponent<Collider>(); } }
+        public Camera camera { get { return GetComponent<Camera>(); } }
         public int layer { get; set; }
         public string tag { get; set; }
         public bool CompareTag(string t) { return tag == t; }
