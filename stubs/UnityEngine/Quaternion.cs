@@ -32,6 +32,43 @@ namespace UnityEngine
             return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(half));
         }
 
+        /// <summary>The rotation whose forward axis is view and whose up axis leans to up.</summary>
+        public static Quaternion LookRotation(Vector3 view, Vector3 up)
+        {
+            Vector3 f = view.normalized;
+            if (f == Vector3.zero) return identity;
+            Vector3 r = Vector3.Cross(up, f);
+            if (r.sqrMagnitude < 1e-12f) r = Vector3.Cross(Math.Abs(f.y) < 0.99f ? Vector3.up : Vector3.right, f);
+            r = r.normalized;
+            Vector3 u = Vector3.Cross(f, r);
+            // Columns r, u, f form the rotation matrix.
+            float trace = r.x + u.y + f.z;
+            Quaternion q;
+            if (trace > 0f)
+            {
+                float s = (float)Math.Sqrt(trace + 1f) * 2f;
+                q = new Quaternion((u.z - f.y) / s, (f.x - r.z) / s, (r.y - u.x) / s, 0.25f * s);
+            }
+            else if (r.x > u.y && r.x > f.z)
+            {
+                float s = (float)Math.Sqrt(1f + r.x - u.y - f.z) * 2f;
+                q = new Quaternion(0.25f * s, (u.x + r.y) / s, (f.x + r.z) / s, (u.z - f.y) / s);
+            }
+            else if (u.y > f.z)
+            {
+                float s = (float)Math.Sqrt(1f + u.y - r.x - f.z) * 2f;
+                q = new Quaternion((u.x + r.y) / s, 0.25f * s, (f.y + u.z) / s, (f.x - r.z) / s);
+            }
+            else
+            {
+                float s = (float)Math.Sqrt(1f + f.z - r.x - u.y) * 2f;
+                q = new Quaternion((f.x + r.z) / s, (f.y + u.z) / s, 0.25f * s, (r.y - u.x) / s);
+            }
+            return q;
+        }
+
+        public void SetLookRotation(Vector3 view, Vector3 up) { this = LookRotation(view, up); }
+
         public static Quaternion Inverse(Quaternion q)
         {
             float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
@@ -72,7 +109,8 @@ namespace UnityEngine
         {
             deg %= 360f;
             if (deg < 0f) deg += 360f;
-            return deg;
+            if (deg >= 360f) deg = 0f;
+            return deg + 0f;
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)

@@ -32,6 +32,12 @@ namespace UnityEngine
                 m_Pixels[y * m_Width + x] = color;
         }
 
+        /// <summary>Sets every pixel, row by row from the bottom left.</summary>
+        public void SetPixels(Color[] colors)
+        {
+            System.Array.Copy(colors, m_Pixels, System.Math.Min(colors.Length, m_Pixels.Length));
+        }
+
         /// <summary>Uploads to the graphics card in the engine; nothing to do here.</summary>
         public void Apply() { }
     }

@@ -115,6 +115,9 @@ namespace UnityEngine
 
         public byte[] bytes { get { return m_Done ? m_Bytes : null; } }
 
+        /// <summary>Number of bytes downloaded.</summary>
+        public int size { get { byte[] b = bytes; return b != null ? b.Length : 0; } }
+
         public string text { get { return m_Done ? TextAsset.DecodeText(m_Bytes) : string.Empty; } }
 
         /// <summary>Images are not decoded: the texture is a blank placeholder.</summary>
