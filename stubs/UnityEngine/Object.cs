@@ -129,7 +129,7 @@ namespace UnityEngine
                 {
                     if (!engine)
                     {
-                        if (f.IsNotSerialized) continue;
+                        if (f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
                         if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
                     }
                     f.SetValue(dst, CopyValue(f.GetValue(src), map));

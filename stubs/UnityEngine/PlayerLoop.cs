@@ -43,8 +43,9 @@ namespace UnityEngine
             TickRoutines();
             TickTimers();
             foreach (MonoBehaviour mb in live) if (mb.started && Alive(mb)) Call(mb, "LateUpdate");
-            foreach (KeyValuePair<Object, float> kv in pendingDestroy.ToArray())
-                if (kv.Value <= Time.time) { pendingDestroy.Remove(kv); DestroyNow(kv.Key); }
+            List<KeyValuePair<Object, float>> due = pendingDestroy.FindAll(kv => kv.Value <= Time.time);
+            pendingDestroy.RemoveAll(kv => kv.Value <= Time.time);
+            foreach (KeyValuePair<Object, float> kv in due) DestroyNow(kv.Key);
             if (pendingLevels.Count > 0)
             {
                 string level = pendingLevels[pendingLevels.Count - 1];
@@ -98,13 +99,13 @@ namespace UnityEngine
         internal static void Register(GameObject go)
         {
             if (assetDepth > 0) { MarkAsset(go.transform); return; }
-            if (!objects.Contains(go)) objects.Add(go);
+            if (!objects.Exists(o => ReferenceEquals(o, go))) objects.Add(go);
             foreach (Transform c in go.transform.children) Register(c.gameObject);
         }
         internal static void MarkAsset(Transform t)
         {
             t.gameObject.isAsset = true;
-            objects.Remove(t.gameObject);
+            objects.RemoveAll(o => ReferenceEquals(o, t.gameObject));
             foreach (Transform c in t.children) MarkAsset(c);
         }
         internal static List<GameObject> SceneObjects()
@@ -184,7 +185,7 @@ namespace UnityEngine
         {
             GameObject g = t.gameObject;
             if (g.destroyed) return;
-            bool was = before.Contains(g), now = g.activeInHierarchy;
+            bool was = before.Exists(o => ReferenceEquals(o, g)), now = g.activeInHierarchy;
             if (now && !was)
             {
                 foreach (Component c in g.components.ToArray()) if (g.activeInHierarchy) Wake(c);
@@ -231,7 +232,7 @@ namespace UnityEngine
             if (c != null)
             {
                 DestroyComponent(c, c.gameObject != null && c.gameObject.activeInHierarchy);
-                if (c.gameObject != null) c.gameObject.components.Remove(c);
+                if (c.gameObject != null) c.gameObject.components.RemoveAll(o => ReferenceEquals(o, c));
                 return;
             }
             obj.destroyed = true;
@@ -239,11 +240,11 @@ namespace UnityEngine
         static void DestroyTree(Transform t, List<GameObject> before)
         {
             GameObject g = t.gameObject;
-            bool wasActive = before.Contains(g);
+            bool wasActive = before.Exists(o => ReferenceEquals(o, g));
             foreach (Component c in g.components.ToArray()) DestroyComponent(c, wasActive);
             foreach (Transform ch in t.children.ToArray()) DestroyTree(ch, before);
             g.destroyed = true;
-            objects.Remove(g);
+            objects.RemoveAll(o => ReferenceEquals(o, g));
         }
         static void DestroyComponent(Component c, bool wasActive)
         {
@@ -270,7 +271,8 @@ namespace UnityEngine
                 if (g.transform.parent == null && !g.dontDestroyOnLoad) DestroyNow(g);
             Application.loadedLevelName = name;
             Time.LevelLoaded();
-            if (BuildScene == null || !BuildScene(name)) Debug.LogError("Level '" + name + "' could not be loaded.");
+            if (BuildScene == null || !BuildScene(name)) { Debug.LogError("Level '" + name + "' could not be loaded."); return; }
+            foreach (GameObject g in SceneObjects()) if (g.activeInHierarchy) Send(g, "OnLevelWasLoaded", null);
         }
 
         // ---- messages by reflection ----

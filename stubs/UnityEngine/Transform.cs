@@ -17,7 +17,7 @@ namespace UnityEngine
         internal void SetLocal(Vector3 p, Quaternion r, Vector3 s) { localPositionValue = p; localRotationValue = r; localScaleValue = s; }
         internal void AttachTo(Transform p)
         {
-            if (parentValue != null) parentValue.children.Remove(this);
+            if (parentValue != null) parentValue.children.RemoveAll(c => ReferenceEquals(c, this));
             parentValue = p;
             if (p != null) p.children.Add(this);
         }
