@@ -170,7 +170,6 @@ namespace EasyMotion2D
             }
             state.time = 0f;
             state.playing = true;
-            state.fired = false;
             m_Current = state;
             Renderer.SetParts(state.clip);
             Renderer.Sample(0f, smoothAnimation);
@@ -292,37 +291,33 @@ namespace EasyMotion2D
             float to = from + deltaTime * s.speed;
             bool loop = s.wrapMode == WrapMode.Loop;
 
-            // Events at the clip's very start are sent by the first update after Play.
-            bool includeFrom = !s.fired;
-            s.fired = true;
-
             if (loop && length > 0f)
             {
                 while (to >= length)
                 {
-                    CollectEvents(s.clip, from, length, includeFrom, false, due);
+                    CollectEvents(s.clip, from, length, false, due);
                     to -= length;
                     from = 0f;
-                    includeFrom = true;
                 }
-                CollectEvents(s.clip, from, to, includeFrom, false, due);
+                CollectEvents(s.clip, from, to, false, due);
                 s.time = to;
             }
             else if (to >= length)
             {
-                CollectEvents(s.clip, from, length, includeFrom, true, due);
+                CollectEvents(s.clip, from, length, true, due);
                 s.time = length;
                 if (!loop)
                     s.playing = false;
             }
             else
             {
-                CollectEvents(s.clip, from, to, includeFrom, false, due);
+                CollectEvents(s.clip, from, to, false, due);
                 s.time = to;
             }
         }
 
-        static void CollectEvents(SpriteAnimationClip clip, float from, float to, bool includeFrom, bool includeTo, List<SpriteAnimationEvent> due)
+        // Events with from <= time < to (time <= to with includeTo, at a clip's end).
+        static void CollectEvents(SpriteAnimationClip clip, float from, float to, bool includeTo, List<SpriteAnimationEvent> due)
         {
             if (clip.events == null)
                 return;
@@ -330,7 +325,7 @@ namespace EasyMotion2D
             {
                 if (evt == null)
                     continue;
-                bool afterFrom = includeFrom ? evt.time >= from : evt.time > from;
+                bool afterFrom = evt.time >= from;
                 bool beforeTo = includeTo ? evt.time <= to : evt.time < to;
                 if (afterFrom && beforeTo)
                     due.Add(evt);

@@ -10,8 +10,6 @@ namespace EasyMotion2D
         internal float time;
         internal bool playing;
         internal bool paused;
-        // Whether the events at time 0 have been sent since the last Play.
-        internal bool fired;
 
         public WrapMode wrapMode;
         /// <summary>How fast the clip's time runs; 1 is normal.</summary>
