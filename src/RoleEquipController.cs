@@ -1,4 +1,5 @@
 using UnityEngine;
+using net_protocol;
 
 /// <summary>
 /// Hero page: experience, name, occupation, honour and main stats, plus the gear slots that drive

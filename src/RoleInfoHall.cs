@@ -1,4 +1,5 @@
 using UnityEngine;
+using net_protocol;
 
 /// <summary>
 /// Top bar of the hall: money, both diamond kinds, stamina and VIP rank, subscribed for the

@@ -1,0 +1,10 @@
+using System.Runtime.InteropServices;
+
+[StructLayout(LayoutKind.Sequential, Pack = 1)]
+public struct UsAttackStartNotify
+{
+    public long session;
+    public int id;
+    public UsVector position;
+    public int direction;
+}

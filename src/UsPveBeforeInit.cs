@@ -1,0 +1,15 @@
+using System.Runtime.InteropServices;
+
+[StructLayout(LayoutKind.Sequential, Pack = 1)]
+public struct UsPveBeforeInit
+{
+    public int type;
+    public int id;
+    public long session;
+    public int order_id;
+    public UsVector position;
+    public int out_type;
+    public int dir;
+    public float zoom;
+    public int next_scene;
+}

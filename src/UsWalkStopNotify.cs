@@ -1,0 +1,9 @@
+using System.Runtime.InteropServices;
+
+[StructLayout(LayoutKind.Sequential, Pack = 1)]
+public struct UsWalkStopNotify
+{
+    public long session;
+    public UsVector position;
+    public UsVector direction;
+}

@@ -1,0 +1,28 @@
+namespace net_protocol {
+
+  [global::System.Serializable]
+  [global::ProtoBuf.ProtoContract(Name="C2SActivityEnterScene")]
+  public partial class C2SActivityEnterScene : global::ProtoBuf.IExtensible
+  {
+    public C2SActivityEnterScene() {}
+    
+    private int _activity_id;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name="activity_id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public int activity_id
+    {
+      get { return _activity_id; }
+      set { _activity_id = value; }
+    }
+    private int _scene_id;
+    [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name="scene_id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public int scene_id
+    {
+      get { return _scene_id; }
+      set { _scene_id = value; }
+    }
+    private ProtoBuf.IExtension extensionObject;
+    ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+  
+}

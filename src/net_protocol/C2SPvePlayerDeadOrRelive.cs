@@ -1,0 +1,28 @@
+namespace net_protocol {
+
+  [global::System.Serializable]
+  [global::ProtoBuf.ProtoContract(Name="C2SPvePlayerDeadOrRelive")]
+  public partial class C2SPvePlayerDeadOrRelive : global::ProtoBuf.IExtensible
+  {
+    public C2SPvePlayerDeadOrRelive() {}
+    
+    private int _room_id;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name="room_id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public int room_id
+    {
+      get { return _room_id; }
+      set { _room_id = value; }
+    }
+    private int _result;
+    [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name="result", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public int result
+    {
+      get { return _result; }
+      set { _result = value; }
+    }
+    private ProtoBuf.IExtension extensionObject;
+    ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+  
+}

@@ -1,0 +1,42 @@
+namespace net_protocol {
+
+  [global::System.Serializable]
+  [global::ProtoBuf.ProtoContract(Name="PBGangDonate")]
+  public partial class PBGangDonate : global::ProtoBuf.IExtensible
+  {
+    public PBGangDonate() {}
+    
+    private long _gang_id;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name="gang_id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public long gang_id
+    {
+      get { return _gang_id; }
+      set { _gang_id = value; }
+    }
+    private long _role_id;
+    [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name="role_id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public long role_id
+    {
+      get { return _role_id; }
+      set { _role_id = value; }
+    }
+    private int _amount;
+    [global::ProtoBuf.ProtoMember(3, IsRequired = true, Name="amount", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public int amount
+    {
+      get { return _amount; }
+      set { _amount = value; }
+    }
+    private int _type;
+    [global::ProtoBuf.ProtoMember(4, IsRequired = true, Name="type", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public int type
+    {
+      get { return _type; }
+      set { _type = value; }
+    }
+    private ProtoBuf.IExtension extensionObject;
+    ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+  
+}
