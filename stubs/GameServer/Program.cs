@@ -1,0 +1,73 @@
+// Stand-in for the game server's start: reads the ports and the assets folder from the arguments and runs the TCP game service and the HTTP update site on 127.0.0.1.
+using System;
+using System.IO;
+using System.Threading;
+
+namespace GameServer
+{
+    /// <summary>
+    /// GameServer [--tcp 9000] [--http 8080] [--assets path/to/assets]. Runs until killed or until
+    /// standard input reads "quit".
+    /// </summary>
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            int tcpPort = 9000;
+            int httpPort = 8080;
+            string assets = null;
+            for (int i = 0; i + 1 < args.Length; i += 2)
+            {
+                switch (args[i])
+                {
+                    case "--tcp": tcpPort = int.Parse(args[i + 1]); break;
+                    case "--http": httpPort = int.Parse(args[i + 1]); break;
+                    case "--assets": assets = args[i + 1]; break;
+                    default:
+                        Console.Error.WriteLine("usage: GameServer [--tcp port] [--http port] [--assets dir]");
+                        return 2;
+                }
+            }
+            if (assets == null)
+            {
+                assets = FindAssets(Directory.GetCurrentDirectory()) ?? FindAssets(AppContext.BaseDirectory);
+            }
+            if (assets == null || !Directory.Exists(assets))
+            {
+                Console.Error.WriteLine("assets folder not found; pass --assets");
+                return 2;
+            }
+
+            GameService game = new GameService();
+            game.Start(tcpPort);
+            UpdateSite site = new UpdateSite(assets, httpPort, tcpPort);
+            site.Start();
+            Console.WriteLine("GameServer: game on 127.0.0.1:" + tcpPort + ", http on 127.0.0.1:" + httpPort + ", assets " + Path.GetFullPath(assets));
+
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                if (line.Trim() == "quit")
+                {
+                    return 0;
+                }
+            }
+            // No console input (started in the background): run until killed.
+            Thread.Sleep(Timeout.Infinite);
+            return 0;
+        }
+
+        static string FindAssets(string dir)
+        {
+            for (DirectoryInfo d = new DirectoryInfo(dir); d != null; d = d.Parent)
+            {
+                string candidate = Path.Combine(d.FullName, "assets");
+                if (File.Exists(Path.Combine(candidate, "gameDefine.txt")))
+                {
+                    return candidate;
+                }
+            }
+            return null;
+        }
+    }
+}
