@@ -8,8 +8,6 @@ namespace UnityEngine
     {
         public Keyframe[] keys = new Keyframe[0];
 
-        public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
-
         public int length { get { return keys.Length; } }
 
         /// <summary>The value at a time; before the first key the first value, after the last the last.</summary>
@@ -46,14 +44,11 @@ namespace UnityEngine
         public float value;
         public float inTangent;
         public float outTangent;
-
-        public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = 0f; outTangent = 0f; }
     }
 
     public enum WrapMode
     {
         Default,
-        Once,
         Loop
     }
 }

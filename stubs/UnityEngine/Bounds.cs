@@ -12,17 +12,7 @@ namespace UnityEngine
             m_Extents = size * 0.5f;
         }
 
-        public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
-        public Vector3 extents { get { return m_Extents; } set { m_Extents = value; } }
         public Vector3 min { get { return center - m_Extents; } }
         public Vector3 max { get { return center + m_Extents; } }
-
-        public void Encapsulate(Vector3 point)
-        {
-            Vector3 lo = Vector3.Min(min, point);
-            Vector3 hi = Vector3.Max(max, point);
-            center = (lo + hi) * 0.5f;
-            m_Extents = (hi - lo) * 0.5f;
-        }
     }
 }

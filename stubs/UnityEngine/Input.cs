@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Input, Touch, TouchPhase and KeyCode: no device, so there is never any input.
+// Stand-in for the Unity engine's Input, Touch and KeyCode: no device, so there is never any input.
 namespace UnityEngine
 {
     public static class Input
@@ -15,19 +15,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public TouchPhase phase { get; set; }
-    }
-
-    public enum TouchPhase
-    {
-        Began,
-        Moved,
-        Stationary,
-        Ended,
-        Canceled
     }
 
     public enum KeyCode

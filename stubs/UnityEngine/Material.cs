@@ -1,15 +1,14 @@
-// Stand-in for the Unity engine's Material and Shader: a shader name, a main texture and a colour, nothing drawn.
+// Stand-in for the Unity engine's Material and Shader: a shader, a main texture and float properties, nothing drawn.
 namespace UnityEngine
 {
     public class Material : Object
     {
         /// <summary>A blank material (the placeholder for one that is not here).</summary>
-        public Material() { color = Color.white; }
+        public Material() { }
 
         public Material(Shader shader)
         {
             this.shader = shader;
-            color = Color.white;
         }
 
         public Material(Material source)
@@ -19,19 +18,13 @@ namespace UnityEngine
                 name = source.name;
                 shader = source.shader;
                 mainTexture = source.mainTexture;
-                color = source.color;
                 foreach (System.Collections.Generic.KeyValuePair<string, float> kv in source.m_Floats)
                     m_Floats[kv.Key] = kv.Value;
-            }
-            else
-            {
-                color = Color.white;
             }
         }
 
         public Shader shader { get; set; }
         public Texture mainTexture { get; set; }
-        public Color color { get; set; }
 
         readonly System.Collections.Generic.Dictionary<string, float> m_Floats = new System.Collections.Generic.Dictionary<string, float>();
 

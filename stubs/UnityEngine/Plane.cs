@@ -12,9 +12,6 @@ namespace UnityEngine
             m_Distance = -Vector3.Dot(m_Normal, inPoint);
         }
 
-        public Vector3 normal { get { return m_Normal; } }
-        public float distance { get { return m_Distance; } }
-
         /// <summary>Distance along the ray to the plane; false when the ray is parallel or points away.</summary>
         public bool Raycast(Ray ray, out float enter)
         {
