@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Animation, AnimationState and AnimationClip: clips by name, play state and time (nothing is animated).
+// Stand-in for the Unity engine's Animation, AnimationState and AnimationClip: clips by name and play state over the clip's length (nothing is drawn).
 using System.Collections;
 using System.Collections.Generic;
 
@@ -13,12 +13,23 @@ namespace UnityEngine
     public class AnimationState
     {
         internal bool playing;
+        internal float startTime;
         public AnimationClip clip;
         public string name;
-        public float time;
         public float speed = 1f;
-        public float length { get { return clip == null ? 0f : clip.length; } }
         public WrapMode wrapMode;
+        public float length { get { return clip == null ? 0f : clip.length; } }
+        public float time { get { return playing ? (Time.time - startTime) * speed : 0f; } set { startTime = Time.time - (speed == 0f ? 0f : value / speed); } }
+        internal bool IsPlaying
+        {
+            get
+            {
+                if (!playing) return false;
+                WrapMode mode = wrapMode != WrapMode.Default ? wrapMode : (clip != null ? clip.wrapMode : WrapMode.Default);
+                if (mode == WrapMode.Loop) return true;
+                return time < length;
+            }
+        }
     }
 
     public class Animation : Behaviour, IEnumerable
@@ -43,18 +54,24 @@ namespace UnityEngine
             if (s == null) { s = new AnimationState(); s.name = newName; states.Add(s); }
             s.clip = clip;
         }
-        public bool Play() { return clip != null && Play(clip.name); }
+        public bool Play()
+        {
+            if (clip == null) return false;
+            if (this[clip.name] == null) AddClip(clip, clip.name);
+            return Play(clip.name);
+        }
         public bool Play(string animation)
         {
             AnimationState s = this[animation];
             if (s == null) return false;
             foreach (AnimationState o in states) o.playing = false;
+            if (s.wrapMode == WrapMode.Default) s.wrapMode = wrapMode;
             s.playing = true;
-            s.time = 0f;
+            s.startTime = Time.time;
             return true;
         }
         public void Stop() { foreach (AnimationState s in states) s.playing = false; }
-        public bool isPlaying { get { return states.Exists(s => s.playing); } }
-        public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.playing; }
+        public bool isPlaying { get { return states.Exists(s => s.IsPlaying); } }
+        public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.IsPlaying; }
     }
 }

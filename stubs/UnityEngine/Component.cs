@@ -15,6 +15,7 @@ namespace UnityEngine
             set { if (gameObjectValue == null) base.name = value; else gameObjectValue.name = value; }
         }
         public Collider collider { get { return gameObject.GetComponent<Collider>(); } }
+        public Animation animation { get { return gameObject.GetComponent<Animation>(); } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public bool CompareTag(string t) { return gameObject.tag == t; }
 
