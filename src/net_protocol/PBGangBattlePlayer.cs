@@ -41,14 +41,6 @@ namespace net_protocol {
       get { return _total_count; }
       set { _total_count = value; }
     }
-    private long _gang_id = default(long);
-    [global::System.ComponentModel.DefaultValue(default(long))]
-    [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name="gang_id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-    public long gang_id
-    {
-      get { return _gang_id; }
-      set { _gang_id = value; }
-    }
     private ProtoBuf.IExtension extensionObject;
     ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
       { return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

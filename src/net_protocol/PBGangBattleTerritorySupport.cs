@@ -21,8 +21,9 @@ namespace net_protocol {
       get { return _gang; }
       set { _gang = value; }
     }
-    private long _supporter_role_id;
-    [global::ProtoBuf.ProtoMember(3, IsRequired = true, Name="supporter_role_id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    private long _supporter_role_id = default(long);
+    [global::System.ComponentModel.DefaultValue(default(long))]
+    [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name="supporter_role_id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long supporter_role_id
     {
       get { return _supporter_role_id; }
