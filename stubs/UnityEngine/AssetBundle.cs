@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's AssetBundle and AssetBundleRequest: a bundle read from bytes hands out named assets, or blank placeholders of the asked type.
+// Stand-in for the Unity engine's AssetBundle and AssetBundleRequest: the downloaded file's bytes are the main asset (a TextAsset); named assets come as Resources.Load gives them.
 using System;
 using System.Collections.Generic;
 
@@ -6,19 +6,25 @@ namespace UnityEngine
 {
     public class AssetBundle : Object
     {
-        internal byte[] bytes;
+        byte[] bytes;
+        TextAsset main;
         readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
-        public Object mainAsset { get { return Load(name); } }
-
-        public static AssetBundle CreateFromMemoryImmediate(byte[] binary)
+        internal static AssetBundle CreateFromMemoryImmediate(byte[] binary)
         {
             AssetBundle b = new AssetBundle();
-            b.bytes = binary;
+            b.bytes = binary ?? new byte[0];
             return b;
         }
-        public bool Contains(string name) { return true; }
-        public Object Load(string name) { return Load(name, typeof(Object)); }
+
+        public Object mainAsset
+        {
+            get
+            {
+                if (main == null) { main = new TextAsset(bytes); main.name = name; }
+                return main;
+            }
+        }
         public Object Load(string name, Type type)
         {
             string key = name + "|" + type.FullName;
@@ -26,24 +32,22 @@ namespace UnityEngine
             if (!loaded.TryGetValue(key, out o) || !o) { o = Resources.Load(name, type); loaded[key] = o; }
             return o;
         }
-        public AssetBundleRequest LoadAsync(string name, Type type)
+        public Object[] LoadAll()
         {
-            AssetBundleRequest r = new AssetBundleRequest();
-            r.asset = Load(name, type);
-            r.doneValue = true;
-            return r;
+            List<Object> all = new List<Object>(loaded.Values);
+            if (main != null) all.Add(main);
+            return all.ToArray();
         }
-        public Object[] LoadAll() { return new List<Object>(loaded.Values).ToArray(); }
         public void Unload(bool unloadAllLoadedObjects)
         {
-            if (unloadAllLoadedObjects) foreach (Object o in loaded.Values) Destroy(o);
+            if (unloadAllLoadedObjects)
+            {
+                foreach (Object o in loaded.Values) if (!(o is GameObject)) DestroyImmediate(o);
+                if (main != null) DestroyImmediate(main);
+            }
             loaded.Clear();
+            main = null;
             destroyed = true;
         }
-    }
-
-    public class AssetBundleRequest : AsyncOperation
-    {
-        public Object asset { get; internal set; }
     }
 }
