@@ -26,7 +26,7 @@ namespace GEM_NET_LIB
             OnEmpty(NetOpcodes_S2CEnum.S2C_PLAYER_LOGOUT, OnLogout);
             On<PBString>(NetOpcodes_S2CEnum.S2C_CHANGE_PWD_RESP, OnChangePwdResp);
             On<S2CAuthResp>(NetOpcodes_S2CEnum.S2C_BIND_PASSPORT_RESP, OnBindResp);
-            OnEmpty(NetOpcodes_S2CEnum.S2C_LOGIN_IN_OTHER_PLACE, Client.DoLoginInOtherPlace);
+            OnEmpty(NetOpcodes_S2CEnum.S2C_LOGIN_IN_OTHER_PLACE, OnLoginInOtherPlace);
             OnEmpty(NetOpcodes_S2CEnum.S2C_VERSION_CHANGE, Client.DoVesionChange);
             On<PBInt>(NetOpcodes_S2CEnum.S2C_ERROR_CODE, OnErrorCode);
             OnEmpty(NetOpcodes_S2CEnum.S2C_CLEAR_ROLE, Client.DoClearRole);
@@ -125,6 +125,17 @@ namespace GEM_NET_LIB
         {
             Client.RoleList = null;
             Client.DoLogout();
+        }
+
+        /// <summary>
+        /// The account was taken over by another login: the login screen drops its roles
+        /// (LoginClose) and the game screens tell the player (LoginInOtherPlace).
+        /// </summary>
+        private void OnLoginInOtherPlace()
+        {
+            Client.RoleList = null;
+            Client.DoLoginClose();
+            Client.DoLoginInOtherPlace();
         }
 
         private void OnChangePwdResp(PBString msg)

@@ -10,7 +10,7 @@ using System.Threading;
 namespace GameServer
 {
     /// <summary>
-    /// Paths: /serverlist.xml; under /android/assetbundles/: version.assetbundle (one line per file,
+    /// Paths: /serverlist.xml, /pid.txt, /safeaccount; under /android/assetbundles/: version.assetbundle (one line per file,
     /// "name$md5$size", here data.pkg), bundleDepend.assetbundle (an empty &lt;Root/&gt;), data.pkg;
     /// any other file there (music, bundles) is a blank placeholder. The query string is ignored.
     /// </summary>
@@ -97,6 +97,16 @@ namespace GameServer
             if (path == "/serverlist.xml")
             {
                 return Encoding.UTF8.GetBytes(ServerListXml());
+            }
+            if (path == "/pid.txt")
+            {
+                // The store's product list (CustomPayDownload reads it as key = value lines).
+                return Encoding.UTF8.GetBytes("product_0 = diamond_60\n");
+            }
+            if (path == "/safeaccount")
+            {
+                // The account security page that the security screen opens in its web view.
+                return Encoding.UTF8.GetBytes("<html><body>Account security</body></html>\n");
             }
             if (!path.StartsWith(BundleDir, StringComparison.Ordinal))
             {
