@@ -6,8 +6,8 @@ using System.Threading;
 namespace GameServer
 {
     /// <summary>
-    /// GameServer [--tcp 9000] [--http 8080] [--assets path/to/assets]. Runs until killed or until
-    /// standard input reads "quit".
+    /// GameServer [--tcp 9000] [--http 8080] [--assets path/to/assets]. Runs until killed; it never
+    /// reads standard input, so it can run in the background beside the Player.
     /// </summary>
     public static class Program
     {
@@ -44,15 +44,6 @@ namespace GameServer
             site.Start();
             Console.WriteLine("GameServer: game on 127.0.0.1:" + tcpPort + ", http on 127.0.0.1:" + httpPort + ", assets " + Path.GetFullPath(assets));
 
-            string line;
-            while ((line = Console.ReadLine()) != null)
-            {
-                if (line.Trim() == "quit")
-                {
-                    return 0;
-                }
-            }
-            // No console input (started in the background): run until killed.
             Thread.Sleep(Timeout.Infinite);
             return 0;
         }
