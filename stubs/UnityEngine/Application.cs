@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         public static string loadedLevelName { get; internal set; }
         public static string dataPath { get { return PlayerLoop.DataPath; } }
-        public static string persistentDataPath { get { return PlayerLoop.DataPath; } }
-        public static string streamingAssetsPath { get { return PlayerLoop.DataPath; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }

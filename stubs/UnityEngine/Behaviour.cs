@@ -17,6 +17,5 @@ namespace UnityEngine
                 PlayerLoop.Call(this, value ? "OnEnable" : "OnDisable");
             }
         }
-        public bool isActiveAndEnabled { get { return enabledValue && gameObject != null && gameObject.activeInHierarchy; } }
     }
 }

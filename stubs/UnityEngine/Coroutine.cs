@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's yield instructions: Coroutine, WaitForSeconds, WaitForEndOfFrame, WaitForFixedUpdate, AsyncOperation.
+// Stand-in for the Unity engine's yield instructions: Coroutine, WaitForSeconds, AsyncOperation.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -27,16 +27,11 @@ namespace UnityEngine
         internal override bool KeepWaiting { get { return Time.time < until; } }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
     public class AsyncOperation : YieldInstruction
     {
         internal bool doneValue;
         public bool isDone { get { return doneValue; } }
         public float progress { get { return doneValue ? 1f : 0f; } }
-        public bool allowSceneActivation { get; set; }
         internal override bool KeepWaiting { get { return !doneValue; } }
     }
 }

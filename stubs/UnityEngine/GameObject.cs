@@ -35,7 +35,6 @@ namespace UnityEngine
         public Camera camera { get { return GetComponent<Camera>(); } }
         public int layer { get; set; }
         public string tag { get; set; }
-        public bool CompareTag(string t) { return tag == t; }
 
         public bool activeSelf { get { return activeSelfValue; } }
         public bool activeInHierarchy
@@ -173,29 +172,14 @@ namespace UnityEngine
             foreach (Transform ch in transformValue.children.ToArray()) any |= ch.gameObject.Broadcast(methodName, parameter);
             return any;
         }
-        public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-        {
-            bool any = false;
-            for (Transform t = transformValue; t != null; t = t.parent) any |= PlayerLoop.Send(t.gameObject, methodName, value);
-            if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
-        }
 
         // ---- find ----
         public static GameObject Find(string name) { return PlayerLoop.FindByPath(name); }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag)
+        public static GameObject FindWithTag(string tag)
         {
-            GameObject[] all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> r = new List<GameObject>();
             foreach (GameObject g in PlayerLoop.SceneObjects())
-                if (g.activeInHierarchy && g.tag == tag) r.Add(g);
-            return r.ToArray();
+                if (g.activeInHierarchy && g.tag == tag) return g;
+            return null;
         }
     }
 }

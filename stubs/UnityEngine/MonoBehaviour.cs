@@ -8,8 +8,6 @@ namespace UnityEngine
         internal bool awoken;
         internal bool started;
 
-        public bool useGUILayout { get; set; }
-
         public static void print(object message) { Debug.Log(message); }
 
         // ---- coroutines ----
@@ -31,7 +29,5 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) { PlayerLoop.AddTimer(this, methodName, time, repeatRate); }
         public void CancelInvoke() { PlayerLoop.CancelTimers(this, null); }
         public void CancelInvoke(string methodName) { PlayerLoop.CancelTimers(this, methodName); }
-        public bool IsInvoking() { return PlayerLoop.HasTimer(this, null); }
-        public bool IsInvoking(string methodName) { return PlayerLoop.HasTimer(this, methodName); }
     }
 }

@@ -6,6 +6,5 @@ namespace UnityEngine
         Material materialValue;
         public bool enabled = true;
         public Material material { get { return materialValue; } set { materialValue = value; } }
-        public Material sharedMaterial { get { return materialValue; } set { materialValue = value; } }
     }
 }

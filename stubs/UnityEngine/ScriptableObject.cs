@@ -5,13 +5,12 @@ namespace UnityEngine
 {
     public class ScriptableObject : Object
     {
-        public static ScriptableObject CreateInstance(Type type)
+        internal static ScriptableObject CreateInstance(Type type)
         {
             ScriptableObject o = (ScriptableObject)Activator.CreateInstance(type, true);
             PlayerLoop.Call(o, "Awake");
             PlayerLoop.Call(o, "OnEnable");
             return o;
         }
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
     }
 }

@@ -7,7 +7,6 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
         public static float smoothDeltaTime { get { return deltaTime; } }
-        public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
         public static float timeSinceLevelLoad { get { return time - levelStart; } }
         public static int frameCount { get; private set; }
@@ -16,7 +15,6 @@ namespace UnityEngine
 
         internal static void Advance(float step)
         {
-            unscaledDeltaTime = step;
             deltaTime = step * timeScale;
             time += deltaTime;
             realtimeSinceStartup += step;
