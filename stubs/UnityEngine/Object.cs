@@ -115,38 +115,56 @@ namespace UnityEngine
             return dst;
         }
 
+        // The game's own scripts copy what the engine serializes (public or [SerializeField] fields of serializable
+        // types); the stand-ins' components (engine, plug-ins) copy all their state.
         static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map)
         {
             for (Type t = src.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+                CopyDeclared(t, src, dst, map, t.Assembly.GetName().Name != "Assembly-CSharp", 0);
+        }
+
+        static void CopyDeclared(Type t, object src, object dst, Dictionary<Object, Object> map, bool all, int depth)
+        {
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
-                bool engine = t.Assembly == typeof(Object).Assembly;
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (!engine)
-                    {
-                        if (f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
-                        if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
-                    }
-                    f.SetValue(dst, CopyValue(f.GetValue(src), map));
-                }
+                if (!all && (f.IsDefined(typeof(NonSerializedAttribute), false) || (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) || !Serializable(f.FieldType))) continue;
+                f.SetValue(dst, CopyValue(f.GetValue(src), map, depth));
             }
         }
 
-        static object CopyValue(object v, Dictionary<Object, Object> map)
+        static bool Serializable(Type t)
         {
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
+            if (t.IsValueType && t.Assembly == typeof(Object).Assembly) return true;
+            if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
+            if (t.IsGenericType) return t.GetGenericTypeDefinition() == typeof(List<>) && Serializable(t.GetGenericArguments()[0]);
+            return t.IsSerializable && !t.IsAbstract && !t.IsInterface && !typeof(Delegate).IsAssignableFrom(t);
+        }
+
+        static object CopyValue(object v, Dictionary<Object, Object> map, int depth)
+        {
+            if (v == null || v is string || v.GetType().IsPrimitive || v.GetType().IsEnum) return v;
             Object o = v as Object;
             if ((object)o != null) { Object m; return map.TryGetValue(o, out m) ? m : o; }
             Array a = v as Array;
             if (a != null)
             {
                 Array c = (Array)a.Clone();
-                if (a.Rank == 1) for (int i = 0; i < c.Length; i++) c.SetValue(CopyValue(c.GetValue(i), map), i);
+                if (a.Rank == 1) for (int i = 0; i < c.Length; i++) c.SetValue(CopyValue(c.GetValue(i), map, depth), i);
                 return c;
             }
-            if (v != null && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))
+            Type t = v.GetType();
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
             {
-                IList c = (IList)Activator.CreateInstance(v.GetType());
-                foreach (object e in (IList)v) c.Add(CopyValue(e, map));
+                IList c = (IList)Activator.CreateInstance(t);
+                foreach (object e in (IList)v) c.Add(CopyValue(e, map, depth));
+                return c;
+            }
+            if (t.IsClass && t.IsSerializable && t.Assembly.GetName().Name == "Assembly-CSharp")
+            {
+                if (depth >= 7) return null;
+                object c = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+                for (Type b = t; b != null && b != typeof(object); b = b.BaseType) CopyDeclared(b, v, c, map, false, depth + 1);
                 return c;
             }
             return v;
