@@ -1,0 +1,96 @@
+// Stand-in for the phone's touch screen and display: the typed commands click, type, wait, show and quit.
+using System;
+using System.Globalization;
+using System.Text;
+using UnityEngine;
+
+namespace PlayerStart
+{
+    static class Commands
+    {
+        /// <summary>Runs one command line; wait gives the seconds to run frames before the next one. False means quit.</summary>
+        public static bool Execute(string line, out double wait)
+        {
+            wait = 0;
+            string text = line.Trim();
+            if (text.Length == 0 || text.StartsWith("#")) return true;
+            string[] parts = text.Split(new char[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            switch (parts[0])
+            {
+                case "quit":
+                    return false;
+                case "wait":
+                    if (parts.Length < 2 || !double.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out wait))
+                        Console.WriteLine("usage: wait <seconds>");
+                    return true;
+                case "show":
+                    Show();
+                    return true;
+                case "click":
+                    if (parts.Length < 2) { Console.WriteLine("usage: click <object path>"); return true; }
+                    Click(text.Substring(6).Trim());
+                    return true;
+                case "type":
+                    if (parts.Length < 2) { Console.WriteLine("usage: type <object path> <text>"); return true; }
+                    Type(parts[1], parts.Length > 2 ? parts[2] : string.Empty);
+                    return true;
+                default:
+                    Console.WriteLine("commands: click <path> | type <path> <text> | wait <seconds> | show | quit");
+                    return true;
+            }
+        }
+
+        static GameObject Find(string path)
+        {
+            GameObject g = GameObject.Find(path);
+            if (g == null) Console.WriteLine("no active object " + path);
+            return g;
+        }
+
+        /// <summary>What NGUI does on a tap: OnClick to the object's scripts, unless its button is disabled.</summary>
+        static void Click(string path)
+        {
+            GameObject g = Find(path);
+            if (g == null) return;
+            UIImageButton button = g.GetComponent<UIImageButton>();
+            Collider collider = g.GetComponent<Collider>();
+            if ((button != null && !button.enable) || (collider != null && !collider.enabled))
+            {
+                Console.WriteLine(path + " is disabled");
+                return;
+            }
+            g.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        }
+
+        /// <summary>Types into the input field on the object (or its label).</summary>
+        static void Type(string path, string value)
+        {
+            GameObject g = Find(path);
+            if (g == null) return;
+            UIInput input = g.GetComponent<UIInput>();
+            if (input != null) { input.text = value; return; }
+            UILabel label = g.GetComponent<UILabel>();
+            if (label != null) { label.text = value; return; }
+            Console.WriteLine(path + " has no input field");
+        }
+
+        /// <summary>Prints every active object, indented by depth, with the text of its label.</summary>
+        static void Show()
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+                if (t.parent == null) Print(t, 0, sb);
+            Console.Write(sb.ToString());
+        }
+
+        static void Print(Transform t, int depth, StringBuilder sb)
+        {
+            if (!t.gameObject.activeInHierarchy) return;
+            sb.Append(' ', depth * 2).Append(t.name);
+            UILabel label = t.GetComponent<UILabel>();
+            if (label != null && label.text.Length > 0) sb.Append(": ").Append(label.text.Replace("\n", " "));
+            sb.Append('\n');
+            foreach (Transform c in t) Print(c, depth + 1, sb);
+        }
+    }
+}

@@ -1,0 +1,111 @@
+// Stand-in for the prefabs made in the editor that the start path loads with Resources.Load: only the objects, scripts and fields that the code looks up.
+using System;
+using UnityEngine;
+
+namespace PlayerStart
+{
+    static class Prefabs
+    {
+        /// <summary>PlayerLoop.ResourceProvider: the prefab at path, or null (Resources then gives a blank placeholder).</summary>
+        public static UnityEngine.Object Load(string path, Type type)
+        {
+            if (type != typeof(GameObject) && type != typeof(UnityEngine.Object)) return null;
+            switch (path)
+            {
+                case "Prefab/UI/LoginPrefab": return LoginPrefab();
+                case "Prefab/UI/MessageBox": return MessageBox();
+                case "Prefab/UI/ServerViewUI": return ServerViewUI();
+                case RankVip: return RankVipPrefab();
+                default: return null;
+            }
+        }
+
+        /// <summary>The town scene's own prefab of the names over a player's head (a scene reference, not a Resources path of the game).</summary>
+        public const string RankVip = "Player/City/RankVip";
+
+        static GameObject RankVipPrefab()
+        {
+            GameObject root = Kit.Node("RankVip", null);
+            DisplayRankAndVip d = root.AddComponent<DisplayRankAndVip>();
+            GameObject name = Kit.Node("Name", null);
+            Kit.Label("Label", name);
+            d.m_NamePrefab = name;
+            return root;
+        }
+
+        /// <summary>Log in, register and change password: three pages, one shown at a time.</summary>
+        static GameObject LoginPrefab()
+        {
+            GameObject root = Kit.Node("LoginPrefab", null);
+            GameObject page = Kit.Node("LoginPage", root);
+            LoginPageUI l = page.AddComponent<LoginPageUI>();
+            l.UserNameInput = Kit.Input("UserName", page);
+            l.PasswordInput = Kit.Input("Password", page);
+            l.UserNameLable = Kit.Label("UserNameLabel", page);
+            l.PasswordLable = Kit.Label("PasswordLabel", page);
+            Kit.Tap("OK", page, page, "OnLoginOK");
+
+            GameObject account = Kit.Hidden("AccountUI", root);
+            AccountUIController a = account.AddComponent<AccountUIController>();
+            a.account = Kit.Input("Account", account);
+            a.pwd = Kit.Input("Password", account);
+            a.pwd_again = Kit.Input("PasswordAgain", account);
+            a.mail = Kit.Input("Mail", account);
+            Kit.Tap("OK", account, account, "OnDoAccount");
+            Kit.Switch("Back", account, new GameObject[] { page }, new GameObject[] { account });
+
+            GameObject password = Kit.Hidden("PasswordUI", root);
+            ModifyPwdUI m = password.AddComponent<ModifyPwdUI>();
+            m.oldPwd = Kit.Input("OldPassword", password);
+            m.newPwd = Kit.Input("NewPassword", password);
+            m.newPwdAgain = Kit.Input("NewPasswordAgain", password);
+            Kit.Tap("OK", password, password, "OnModifyPwd");
+            Kit.Switch("Back", password, new GameObject[] { page }, new GameObject[] { password });
+
+            Kit.Switch("Register", page, new GameObject[] { account }, new GameObject[] { page });
+            Kit.Switch("ChangePassword", page, new GameObject[] { password }, new GameObject[] { page });
+            // Client.DoUINodeShow("PasswordUI", false) closes the password page when the change is done.
+            UINodeShow nodes = root.AddComponent<UINodeShow>();
+            nodes.m_DisableNodes = new GameObject[] { password };
+            return root;
+        }
+
+        /// <summary>A message with OK and Cancel.</summary>
+        static GameObject MessageBox()
+        {
+            GameObject root = Kit.Node("MessageBox", null);
+            UIMessageBoxController c = root.AddComponent<UIMessageBoxController>();
+            c.m_LabelMessage = Kit.Label("Message", root);
+            c.m_OkBtn = Kit.ImageTap("OK", root, root, "OnClickOK");
+            Kit.Label("Label", c.m_OkBtn.gameObject);
+            c.m_CancelBtn = Kit.ImageTap("Cancel", root, root, "OnClickCancel");
+            Kit.Label("Label", c.m_CancelBtn.gameObject);
+            return root;
+        }
+
+        /// <summary>The full server list: pages of server buttons.</summary>
+        static GameObject ServerViewUI()
+        {
+            GameObject root = Kit.Node("ServerViewUI", null);
+            ServerView v = root.AddComponent<ServerView>();
+            v.pageController = Kit.Add<UIPageController>("Pages", root);
+            v.m_PreButton = Kit.ImageTap("Previous", root, root, "OnPrePage").gameObject;
+            v.m_NextButton = Kit.ImageTap("Next", root, root, "OnNextPage").gameObject;
+            Kit.Tap("Close", root, root, "OnClose");
+
+            GameObject page = Kit.Node("ServerPage", null);
+            ServerPage p = page.AddComponent<ServerPage>();
+            page.AddComponent<UIDragXPage>();
+            p.serverLocat = Kit.Node("Servers", page).transform;
+            GameObject button = Kit.Node("Server", null);
+            button.AddComponent<UIRadioButton>();
+            Kit.Label("Label", button);
+            p.serverBtn = button;
+            GameObject notice = Kit.Node("Notice", null);
+            Kit.Label("Label", notice);
+            p.serverNotic = notice;
+            v.serverPage = page;
+            return root;
+        }
+    }
+}

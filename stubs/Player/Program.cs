@@ -1,0 +1,95 @@
+// Stand-in for the Unity player on a phone: points the game at the repository's assets, builds the first scene, runs frames and takes typed commands (click, type, wait, show, quit).
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+
+namespace PlayerStart
+{
+    /// <summary>
+    /// Player [--root repo] [--work folder]. Reads one command a line from standard input; the end
+    /// of input quits.
+    /// </summary>
+    public static class Program
+    {
+        static readonly BlockingCollection<string> commands = new BlockingCollection<string>();
+
+        public static int Main(string[] args)
+        {
+            string root = null;
+            string work = Path.Combine(Path.GetTempPath(), "game-player");
+            for (int i = 0; i + 1 < args.Length; i += 2)
+            {
+                if (args[i] == "--root") root = args[i + 1];
+                else if (args[i] == "--work") work = args[i + 1];
+                else { Console.Error.WriteLine("usage: Player [--root repo] [--work folder]"); return 2; }
+            }
+            root = Path.GetFullPath(root ?? FindRoot(Directory.GetCurrentDirectory()) ?? FindRoot(AppContext.BaseDirectory) ?? ".");
+            if (!File.Exists(Path.Combine(root, "assets", "gameDefine.txt")))
+            {
+                Console.Error.WriteLine("assets/gameDefine.txt not found under " + root + "; pass --root");
+                return 2;
+            }
+
+            // The phone's package is the repository (jar:file://<root>!/assets/...); the cache and the
+            // settings live in the work folder.
+            Directory.CreateDirectory(work);
+            Directory.SetCurrentDirectory(work);
+            Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.Combine(work, "PlayerPrefs.txt"));
+            PlayerLoop.DataPath = root;
+            PlayerLoop.BuildScene = Scenes.Build;
+            PlayerLoop.ResourceProvider = Prefabs.Load;
+            Console.WriteLine("Player: package " + root + ", work folder " + work);
+
+            Thread reader = new Thread(ReadCommands);
+            reader.IsBackground = true;
+            reader.Start();
+
+            Application.LoadLevel("LoginUI");
+            Run();
+            PlayerPrefs.Save();
+            Console.WriteLine("Player: stopped");
+            return 0;
+        }
+
+        static string FindRoot(string dir)
+        {
+            for (DirectoryInfo d = new DirectoryInfo(dir); d != null; d = d.Parent)
+                if (File.Exists(Path.Combine(d.FullName, "assets", "gameDefine.txt"))) return d.FullName;
+            return null;
+        }
+
+        static void ReadCommands()
+        {
+            string line;
+            while ((line = Console.ReadLine()) != null) commands.Add(line);
+            commands.Add("quit");
+        }
+
+        /// <summary>Runs frames about 30 times a second with the real elapsed time; after each frame it takes the next command unless a wait is running.</summary>
+        static void Run()
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            double last = 0, waitUntil = 0;
+            while (!PlayerLoop.QuitRequested)
+            {
+                double now = clock.Elapsed.TotalSeconds;
+                PlayerLoop.RunFrame((float)(now - last));
+                last = now;
+                string cmd;
+                // One command a frame, so what a tap opens is there for the next command.
+                if (now >= waitUntil && commands.TryTake(out cmd))
+                {
+                    Console.WriteLine("> " + cmd);
+                    double wait;
+                    if (!Commands.Execute(cmd, out wait)) return;
+                    waitUntil = clock.Elapsed.TotalSeconds + wait;
+                }
+                double spare = 1.0 / 30 - (clock.Elapsed.TotalSeconds - now);
+                if (spare > 0) Thread.Sleep(TimeSpan.FromSeconds(spare));
+            }
+        }
+    }
+}
