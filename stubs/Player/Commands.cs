@@ -40,11 +40,20 @@ namespace PlayerStart
             }
         }
 
+        /// <summary>The active object at the path from a root, else the first active object whose path ends with it.</summary>
         static GameObject Find(string path)
         {
             GameObject g = GameObject.Find(path);
-            if (g == null) Console.WriteLine("no active object " + path);
-            return g;
+            if (g != null) return g;
+            foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+                if (("/" + PathOf(t)).EndsWith("/" + path.TrimStart('/'), StringComparison.Ordinal)) return t.gameObject;
+            Console.WriteLine("no active object " + path);
+            return null;
+        }
+
+        static string PathOf(Transform t)
+        {
+            return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
         }
 
         /// <summary>What NGUI does on a tap: OnClick to the object's scripts, unless its button is disabled.</summary>
