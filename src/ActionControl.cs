@@ -7,7 +7,7 @@ using EasyMotion2D;
 /// <summary>
 /// Action control.
 /// </summary>
-public class ActionControl : MonoBehaviour
+public partial class ActionControl : MonoBehaviour
 {
 	/// <summary>
 	/// Callback types for animation-driven events; DHandlerAttack receives the emitter id read from

@@ -321,12 +321,13 @@ public class ESceneDialogType
 #region 副本级别
 /// <summary>
 /// Matches the Difficulty values used in the map building: 1 for common, 2 for hero. Elite rows use
-/// 3, which has no constant here.
+/// 3.
 /// </summary>
 public class ESceneLevel
 {
     public const int E_COMMON = 1;
     public const int E_HERO = 2;
+    public const int E_ELITE = 3;
 }
 #endregion
 
@@ -403,7 +404,11 @@ public enum SceneGuideType
     ESweep,
 
     //4.无尽轮回:剧情模式结束后
-    EEpicAvatar
+    EEpicAvatar,
+
+    SGT_None,      // no guide marker
+    SGT_Quest,     // marker of a quest's stage
+    SGT_Mat,       // marker of the stage that drops a wanted material
 };
 
 //编辑器传入地图参数

@@ -244,7 +244,7 @@ public class BufferControl : ControlActionBase {
                         // Control is only restored when the character is not in the hurt posture;
                         // otherwise this buffer is still removed and nothing here turns control
                         // back on.
-                        if (m_cComAttack != null && m_cComAttack.ActionControl.CurrStatus != EPostureStatus.EPS_Hurt)
+                        if (m_cComAttack != null && m_cComAttack.ActionControl.CurrStatus != (int)ActionStatus.UnderAttack)
                         {
                             AllWorking(true);
                         }

@@ -62,7 +62,7 @@ public class CityMonster : CityObject
                 }
                 else
                 {
-                    CClientSendMessage.SendActivityEnterScene((int)ENUM_ACTIVITY_EVENT.ACTIVITY_THRIVERESCUE, mMonsterInfo.SceneID);
+                    CClientSendMessage.SendActivityEnterScene((int)ENUM_ACTIVITY.ENUM_ACTIVITY_GWGC, mMonsterInfo.SceneID);
                     // The monster ID is recorded after the enter-scene request is sent.
                     Client.ActivityMgr.AttackCity.MonsterID = mMonsterInfo.ID;
                 }

@@ -63,21 +63,21 @@ public class DisplayName : MonoBehaviour
 					dirSign = -1;
 				}
 				
-				if(m_iProfession == (int)EPlayerProfession.Magic_W)
+				if(m_iProfession == (int)EPlayerProfession.E_WARRIOR)
 				{
 					// Per-profession offsets place the label over the head and shift it toward the
 					// facing side. Other professions get no offset.
 					dPos.y += 176;
 					dPos.x += dirSign*15;
-				}else if(m_iProfession == (int)EPlayerProfession.Magic_M)
+				}else if(m_iProfession == (int)EPlayerProfession.E_ROBBER)
 				{
 					dPos.y += 176;
 					dPos.x += dirSign*15;
-				}else if(m_iProfession == (int)EPlayerProfession.Melee)
+				}else if(m_iProfession == (int)EPlayerProfession.E_RABBI)
 				{
 					dPos.y += 182;
 					dPos.x += dirSign*10;
-				}else if(m_iProfession == (int)EPlayerProfession.Thief)
+				}else if(m_iProfession == (int)EPlayerProfession.E_BOWMAN)
 				{
 					dPos.y += 170;
 				}

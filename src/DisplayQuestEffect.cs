@@ -38,19 +38,19 @@ public class DisplayQuestEffect : MonoBehaviour
 				
 				// These offsets match the name label's, except that the mage and thief heights are
 				// 10 lower.
-				if(m_iProfession == (int)EPlayerProfession.Magic_W)
+				if(m_iProfession == (int)EPlayerProfession.E_WARRIOR)
 				{
 					dPos.y += 166;
 					dPos.x += dirSign*15;
-				}else if(m_iProfession == (int)EPlayerProfession.Magic_M)
+				}else if(m_iProfession == (int)EPlayerProfession.E_ROBBER)
 				{
 					dPos.y += 166;
 					dPos.x += dirSign*15;
-				}else if(m_iProfession == (int)EPlayerProfession.Melee)
+				}else if(m_iProfession == (int)EPlayerProfession.E_RABBI)
 				{
 					dPos.y += 182;
 					dPos.x += dirSign*10;
-				}else if(m_iProfession == (int)EPlayerProfession.Thief)
+				}else if(m_iProfession == (int)EPlayerProfession.E_BOWMAN)
 				{
 					dPos.y += 160;
 				}

@@ -124,4 +124,15 @@ public class EffectControl : MonoBehaviour
         if (m_fLeftTime <= 0)
             Stop();
     }
+
+    /// <summary>
+    /// Drops the end handler and the loaded clips and destroys the effect object.
+    /// </summary>
+    public void DestoryAll()
+    {
+        m_hEnd = null;
+        m_bWorking = false;
+        m_dClips.Clear();
+        Destroy(gameObject);
+    }
 }

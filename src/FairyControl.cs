@@ -1,5 +1,6 @@
 using UnityEngine;
 using EasyMotion2D;
+using System.Collections.Generic;
 
 /// <summary>
 /// The companion that floats beside its owner (ActionControl): reads its Stand and Run clips from
@@ -51,6 +52,19 @@ public class FairyControl : MonoBehaviour
         SpriteAnimationClip clip = Singleton<Client>.Instance.BundleManager.LoadBundleResource(BundleManager.GetDownLoadAssetPath(name), string.Empty, true, typeof(Object)) as SpriteAnimationClip;
         if (clip != null)
             m_sAnimation.AddClip(clip, state);
+    }
+
+    /// <summary>
+    /// The clip names LoadAllAsset needs, in a new list the caller may change.
+    /// </summary>
+    public List<string> GetAllAsset()
+    {
+        List<string> assets = new List<string>();
+        if (!string.IsNullOrEmpty(m_sStand))
+            assets.Add(m_sStand);
+        if (!string.IsNullOrEmpty(m_sRun))
+            assets.Add(m_sRun);
+        return assets;
     }
 
     public void LoadAllAsset()

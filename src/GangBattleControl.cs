@@ -105,7 +105,7 @@ public class GangBattleControl : CityControl
         mMoveRange.left = Client.GangMgr.OldRange.left;
         mMoveRange.right = Client.GangMgr.OldRange.right;
 
-        if (Client.GangMgr.EnterGangBattleType == ENUM_ENTERGANGBATTLE.ENUM_ENTERGANGBATTLE_FORCE)
+        if (Client.GangMgr.EnterGangBattleType == ENUM_ENTERGANGBATTLE.ENUM_ENTERGANGBATTLE_CITY)
         {
             if (Client.GangMgr.BattleState == ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_FIGHT_COUNTDOWN ||
                 Client.GangMgr.BattleState == ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_READY
@@ -211,7 +211,7 @@ public class GangBattleControl : CityControl
              
             }
         }
-        else if (Client.GangMgr.BattleState == ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_INIT || Client.GangMgr.BattleState == ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_READY)
+        else if (Client.GangMgr.BattleState == ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_NONE || Client.GangMgr.BattleState == ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_READY)
         {
             RemindLbl.transform.parent.gameObject.SetActiveRecursively(true);
             RemindLblTitle.gameObject.SetActiveRecursively(false);
@@ -304,7 +304,7 @@ public class GangBattleControl : CityControl
     void SetMemberState()
     {
         MemeberBtn.SetActiveRecursively(false);
-        if (Client.GangMgr.BattleState == ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_INIT || Client.GangMgr.BattleState == ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_READY)
+        if (Client.GangMgr.BattleState == ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_NONE || Client.GangMgr.BattleState == ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_READY)
         {
             if (Client.gangManager.IsLeader(Client.ClientRole.role_id))
             {

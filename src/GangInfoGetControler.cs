@@ -65,7 +65,7 @@ public class GangInfoGetControler : MonoBehaviour , ILKUITableViewDataSourceInte
         mPageNum++;
         
         CClientSendMessage.SendGangGetList((int)mPageNum);
-        Client.DoTishiCentre( 0, CDataMgr.GetText(9048) );
+        Client.DoTishiCentre( 0, CDataMgr.GetText(9048), 0 );
     }
     
     public  void  OnShowSelectedBg(GangInfoController giCon)
@@ -92,7 +92,7 @@ public class GangInfoGetControler : MonoBehaviour , ILKUITableViewDataSourceInte
         // Zero means nothing is selected; it is reset on every enable.
         if (mCurGangID == 0)
         {
-            Client.DoTishiCentre(0, CDataMgr.GetText(9031));
+            Client.DoTishiCentre(0, CDataMgr.GetText(9031), 0);
         }
         else
         {

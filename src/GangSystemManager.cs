@@ -421,10 +421,10 @@ public class GangSystemManager
     {
         // The city position is saved only on PVE entry, before it is overwritten with the battle
         // spawn.
-        if (Client.GangMgr.EnterGangBattleType == ENUM_ENTERGANGBATTLE.ENUM_ENTERGANGBATTLE_PVE)
+        if (Client.GangMgr.EnterGangBattleType == ENUM_ENTERGANGBATTLE.ENUM_ENTERGANGBATTLE_CITY)
             m_vCityPos = Client.ClientPos;
         // Teleports to the camp spawn on PVE entry, or on PVP entry after a win.
-        if (Client.GangMgr.EnterGangBattleType == ENUM_ENTERGANGBATTLE.ENUM_ENTERGANGBATTLE_PVE ||
+        if (Client.GangMgr.EnterGangBattleType == ENUM_ENTERGANGBATTLE.ENUM_ENTERGANGBATTLE_CITY ||
             (Client.GangMgr.EnterGangBattleType == ENUM_ENTERGANGBATTLE.ENUM_ENTERGANGBATTLE_PVP && Client.GangMgr.WinType == (int)net_protocol.S2CGangBattlePvpEnd.ENUM_TYPE.ENUM_TYPE_WIN))
         {
             Vector3 pos = GetInitPos(Client.GangMgr.Camp);

@@ -46,12 +46,12 @@ public class GiftCodeItemCell : MonoBehaviour
     	for (int i=0; i<count; i++)
     	{
     		WDBSheetLine line = CDataMgr.Compensate.GetDataByNumber(i);
-    		int type = line.GetData<int>((int)CompensateTableField.activity_id);
+    		int type = line.GetData<int>(WDB_CompensateField.Order);
     		if (type == (int)(CompensationType.Code))
     		{
-    			m_title1.text = line.GetData<string>((int)CompensateTableField.explain);
-    			m_Content1.text = line.GetData<string>((int)CompensateTableField.title_note);
-    			m_title2.text = line.GetData<string>((int)CompensateTableField.operation_btn);
+    			m_title1.text = line.GetData<string>(WDB_CompensateField.Title);
+    			m_Content1.text = line.GetData<string>(WDB_CompensateField.Content);
+    			m_title2.text = line.GetData<string>(WDB_CompensateField.Obtain);
     			break;
     		}
     	}

@@ -197,7 +197,7 @@ public class HallController : MonoBehaviour
         m_cRoomItem.Selected = true;
         if (RoomScenC != null)
         {
-            RoomScenC.Status = (int)RoomStatus.Roomselect;
+            RoomScenC.Status = (int)RoomStatusEnum.ROOM_STATE_SELECT;
         }
         if (m_cRoomItem != null)
         {

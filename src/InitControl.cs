@@ -199,7 +199,7 @@ public class InitControl : ControlActionBase
 			{
 				// In PVE the spawn is reported only on multi-server PVE; in other scene types it
 				// is always reported.
-				if (m_sSceneControl.SceneType == EBattleLogic.TYPE_PVE)
+				if (m_sSceneControl.SceneType == GameType.TYPE_PVEMORE)
 				{
 					if (Client.CurrentScene.IsPveMoreServer)
 					{
@@ -246,7 +246,7 @@ public class InitControl : ControlActionBase
 			m_aActionControl.UpdateDepth();
 			if (IsSendMsg)
 			{
-				if (m_sSceneControl.SceneType == EBattleLogic.TYPE_PVE)
+				if (m_sSceneControl.SceneType == GameType.TYPE_PVEMORE)
 				{
 					if (Client.CurrentScene.IsPveMoreServer)
 					{
@@ -278,7 +278,7 @@ public class InitControl : ControlActionBase
             int i = 0;
             foreach (ModelGameObject go in m_sSceneControl.FriendGamObjs.Values)
             {
-                if (i == needIndex && go.CAction.CurrStatus != (int)EActionType.TYPE_MISS)
+                if (i == needIndex && go.CAction.CurrStatus != (int)ActionStatus.Death)
                 {
                     m_TargetObj = go;
                     break;

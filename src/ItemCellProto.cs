@@ -55,6 +55,56 @@ public class ItemCellProto : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Shows the cell locked (true) or with its item (false), keeping the item.
+	/// </summary>
+	public void DisPlayCell( bool bLock )
+	{
+		m_bLock = bLock;
+		ItemCellImageData image = GetImage();
+		if( image == null )
+		{
+			return;
+		}
+		if( bLock )
+		{
+			image.Lock();
+		}
+		else
+		{
+			image.SetImageData(m_item != null ? m_item.GetIcon() : null);
+		}
+	}
+
+	/// <summary>
+	/// Shows the count, 0 included, red when there is none and white otherwise.
+	/// </summary>
+	public void SetItemCountAdColor( int count )
+	{
+		UILabel label = GetComponentInChildren<UILabel>();
+		if( label != null )
+		{
+			label.text = count.ToString();
+			label.color = count > 0 ? Color.white : Color.red;
+		}
+	}
+
+	/// <summary>
+	/// Tints the cell's back sprite with the quality colour of its item.
+	/// </summary>
+	public void SetItemBackSpriteColor()
+	{
+		UISprite back = GetComponent<UISprite>();
+		if( back == null )
+		{
+			back = GetComponentInChildren<UISprite>();
+		}
+		if( back != null && m_item != null )
+		{
+			back.color = m_item.GetQuatityColor();
+		}
+	}
+
 	public void SetImageData( string name )
 	{
 		ItemCellImageData image = GetImage();

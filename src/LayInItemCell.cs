@@ -88,7 +88,7 @@ public class LayInItemCell : ItemCellData {
                 mb.Show(string.Format(CDataMgr.GetText(EClientText.E_CT_8002), needcount), gameObject, () =>
                 {
                     CClientSendMessage.SendGemMakeSlot(Client.GemStoneMgr.CurEqipItemID, index);
-                });
+                }, null);
              }
         }
     }

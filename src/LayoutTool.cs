@@ -7,6 +7,8 @@ public enum LayoutType
 	Layout_left 	=0x00000002,
 	Layout_right	=0x00000004,
 	Layout_bottom	=0x00000008,
+	Layout_bottom_left = Layout_bottom | Layout_left,
+	Layout_bottom_right = Layout_bottom | Layout_right,
 };
 
 public class LayoutTool {

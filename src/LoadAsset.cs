@@ -64,7 +64,7 @@ public class LoadAsset : MonoBehaviour {
 			{
 				string sUrl = "file://" + sfileName;
 				m_www = new WWW( sUrl );
-				LogWindow.debug("=== m_sfileName = "+m_sfileName+"========================="+ sfileName+string.Empty);
+				nLogWindow.debug("=== m_sfileName = "+m_sfileName+"========================="+ sfileName+string.Empty);
 			}
 			
 		}

@@ -316,19 +316,19 @@ public class LoaderControl : MonoBehaviour {
 			// Only the battle scene uses the asset-end flag. It is set true again through
 			// LoadAssetHandler.
 			m_bLoadAssetEnd = false;
-			if (Client.CurrentScene.Type == (int)ESceneType.PVE_SINGLE)
+			if (Client.CurrentScene.Type == (int)ESceneType.E_PVE_ONE)
             {
                 LoadAssetPveOne();
             }
-            else if (Client.CurrentScene.Type == (int)ESceneType.PVE_MULTY)
+            else if (Client.CurrentScene.Type == (int)ESceneType.E_PVE_MORE)
             {
                 LoadAssetPveMore();
             }
-            else if (Client.CurrentScene.Type == (int)ESceneType.PVP_SINGLE || Client.CurrentScene.Type == (int)ESceneType.PVP_MULTY)
+            else if (Client.CurrentScene.Type == (int)ESceneType.E_PVPAsync || Client.CurrentScene.Type == (int)ESceneType.E_PVP)
             {
                 LoadAssetPvp();
             }
-			else if (Client.CurrentScene.Type == (int)ESceneType.SOLO_ROOM)
+			else if (Client.CurrentScene.Type == (int)ESceneType.E_PVSole)
 			{
 				LoadAssetSole();
 			}
@@ -554,7 +554,7 @@ public class LoaderControl : MonoBehaviour {
 	/// </summary>
 	void LoadAssetSole()
 	{
-		if (Client.CurrentScene.Type == (int)ESceneType.SOLO_ROOM)
+		if (Client.CurrentScene.Type == (int)ESceneType.E_PVSole)
 		{
 			LoadPlayerAsset(Client.ClientRole.occupation);
 			LoadRoleEquiping();
@@ -573,7 +573,7 @@ public class LoaderControl : MonoBehaviour {
     {
         // In multi-player PvP the local role is loaded explicitly before the other players in
         // PlayerList.
-        if (Client.CurrentScene.Type == (int)ESceneType.PVP_MULTY)
+        if (Client.CurrentScene.Type == (int)ESceneType.E_PVP)
         {
             LoadPlayerAsset(Client.ClientRole.occupation);
             LoadRoleEquiping();

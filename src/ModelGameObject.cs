@@ -444,7 +444,7 @@ public class ModelGameObject
 
 
             //如果是幸运赛 忙碌状态设置
-            if (SceneControl.mSelf != null && SceneControl.mSelf.SceneType == (int)enSceneType.SCENE_LUCKY)
+            if (SceneControl.mSelf != null && SceneControl.mSelf.SceneType == GameType.TYPE_PVESOLE)
             {
                 // In the lucky scene the monster AI is fetched again, which also reaches one added
                 // after Init, where CMonsterAi would still be null.

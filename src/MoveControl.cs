@@ -580,7 +580,7 @@ public class MoveControl : ControlActionBase
     /// Entry point for a configured move. An id of 0 or less uses the character's default move. An
     /// unknown id does nothing at all, including leaving the end callback unset.
     /// </summary>
-    public void BeginMove(int id, Point stopPoint, Vector3 vdir, DHandlerMove endHandler)
+    public void BeginMove(int id, Point stopPoint, Vector3 vdir, DHandlerMove endHandler = null)
     {
         if (!Working)
         {

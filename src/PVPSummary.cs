@@ -184,7 +184,7 @@ public class PVPSummary : MonoBehaviour
         Client.Pvp.Prestige = -1;
 
         // During a gang war, the prestige and honour rows are hidden.
-        if (Client.GangMgr.BattleState != ENUM_GANGWARSTATE.ENUM_GANGWARSTATE_NONE )
+        if (Client.GangMgr.BattleState != ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_NONE )
         {
             m_PrestigeLabel.gameObject.SetActiveRecursively(false);
             m_PrestigeLabelSPR.gameObject.SetActiveRecursively(false);
@@ -202,7 +202,7 @@ public class PVPSummary : MonoBehaviour
     {
         if (Client.CurrentScene.Type == 2)
         {
-            if (Client.GangMgr.BattleState != ENUM_GANGWARSTATE.ENUM_GANGWARSTATE_NONE)
+            if (Client.GangMgr.BattleState != ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_NONE)
             {
                 Client.GangMgr.EnterGangBattleType = ENUM_ENTERGANGBATTLE.ENUM_ENTERGANGBATTLE_PVP;
                 Client.NextScene = "GangBattle";

@@ -133,7 +133,7 @@ public class QuestGuide : MonoBehaviour
                         object arg = CDataMgr.GameScene.GetData(quest.Direct, "Difficulty");
                         if (arg != null)
                         {
-                            useElite = (int)arg == (int)EGameDifficulty.E_Elite;
+                            useElite = (int)arg == ESceneLevel.E_ELITE;
                         }
 
                         // Non-elite branch quests also list the monsters to kill under the scene
@@ -161,7 +161,7 @@ public class QuestGuide : MonoBehaviour
     /// </summary>
     void OnClick()
     {
-        CitySceneController sceneController = CityControl.GetCitySceneControl();
+        CityControl sceneController = CityControl.GetCitySceneControl();
         if (sceneController != null)
         {
             if (Client.QuestMgr.GuideQuestId == 0)

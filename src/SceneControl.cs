@@ -3064,7 +3064,7 @@ public class SceneControl : MonoBehaviour {
             if (mObj != null && mObj.Valid)
             {
                 // Units in the hurt animation keep moving so the knockback can finish.
-                if (mObj.CAction.CurrStatus != (int)EActionName.HURT)
+                if (mObj.CAction.CurrStatus != (int)ActionStatus.UnderAttack)
                 {
                     mObj.CMove.StopMove();
                 }
@@ -3073,7 +3073,7 @@ public class SceneControl : MonoBehaviour {
         }
         if (MainObject != null)
         {
-            if (MainObject.CAction.CurrStatus != (int)EActionName.HURT)
+            if (MainObject.CAction.CurrStatus != (int)ActionStatus.UnderAttack)
             {
                 MainObject.CMove.StopMove();
             }
@@ -3413,7 +3413,7 @@ public class SceneControl : MonoBehaviour {
 		{
             CClientSendMessage.SendPvpRoomQuit();
 
-            if (Client.GangMgr.BattleState != ENUM_GANGBATTLE.ENUM_GANGBATTLE_NULL)
+            if (Client.GangMgr.BattleState != ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_NONE)
             {
                 Client.GangMgr.EnterGangBattleType = ENUM_ENTERGANGBATTLE.ENUM_ENTERGANGBATTLE_PVP;
                 Client.NextScene = "GangBattle";
@@ -3575,7 +3575,7 @@ public class SceneControl : MonoBehaviour {
 				MainObject.CUnderAttack.Data.Life *= 5;
 			}
             MainObject.CUnderAttack.InitLife();
-            if(Client.GangMgr.BattleState != ENUM_GANGBATTLE.ENUM_GANGBATTLE_NULL && UIRoleInfo != null)
+            if(Client.GangMgr.BattleState != ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_NONE && UIRoleInfo != null)
             {
                 PBRoomPlayer rPlayer = Client.GangMgr.GetRoomPlayer(Client.ClientRole.role_id);
                 if(rPlayer != null)
@@ -3929,7 +3929,7 @@ public class SceneControl : MonoBehaviour {
                                 mInfo = CreateUIPlayerInfo(this.UIRPlayerPanel, icount, mPlayer.role_id, mCharacter);
                             }
 
-                            if (Client.GangMgr.BattleState != ENUM_GANGBATTLE.ENUM_GANGBATTLE_NULL && mInfo != null)
+                            if (Client.GangMgr.BattleState != ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_NONE && mInfo != null)
                             {
                                 PBRoomPlayer rPlayer = Client.GangMgr.GetRoomPlayer(mPlayer.role_id);
                                 if (rPlayer != null)
@@ -5083,7 +5083,7 @@ public class SceneControl : MonoBehaviour {
     #region 锁定
     public void RemoveFriend(long id, bool isClear)
     {
-        LogWindow.debug("---RemoveFriend.id = " + id);
+        nLogWindow.debug("---RemoveFriend.id = " + id);
         if (id > 0 && FriendGamObjs.ContainsKey(id))
         {
             ModelGameObject mr = FriendGamObjs[id];
@@ -6160,7 +6160,7 @@ public class SceneControl : MonoBehaviour {
     /// <param name="name">Name.</param>
     public void LoadSceneConfig(string name)
     {
-        LogWindow.debug("LoadSceneConfig name = " + name);
+        nLogWindow.debug("LoadSceneConfig name = " + name);
         if (name != null)
         {
             //将场景配置文件显像出来
@@ -6273,7 +6273,7 @@ public class SceneControl : MonoBehaviour {
         {
             if (mObj != null && mObj.Valid)
             {
-                if (mObj.CAction.CurrStatus != (int)EActionName.HURT)
+                if (mObj.CAction.CurrStatus != (int)ActionStatus.UnderAttack)
                 {
                     mObj.CMove.StopMove();
                 }
@@ -6284,7 +6284,7 @@ public class SceneControl : MonoBehaviour {
         {
             if (mObj != null && mObj.Valid)
             {
-                if (mObj.CAction.CurrStatus != (int)EActionName.HURT)
+                if (mObj.CAction.CurrStatus != (int)ActionStatus.UnderAttack)
                 {
                     mObj.CMove.StopMove();
                 }
@@ -6819,7 +6819,7 @@ public class SceneControl : MonoBehaviour {
             {
 			    PVPSummaryUI.AsyncOpen( true );
             }
-            LogWindow.debug("---pvp aysn win.......open ui...");
+            nLogWindow.debug("---pvp aysn win.......open ui...");
         }
 	}
 
@@ -6980,7 +6980,7 @@ public class SceneControl : MonoBehaviour {
         Client.NetWork.SetSocketSendNoDeley(true);
         Client.NextScene = "GameHall";
 
-        if (SceneType == GameType.TYPE_PVP && Client.GangMgr.BattleState != ENUM_GANGBATTLE.ENUM_GANGBATTLE_NULL)
+        if (SceneType == GameType.TYPE_PVP && Client.GangMgr.BattleState != ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_NONE)
         {
             Client.GangMgr.EnterGangBattleType = ENUM_ENTERGANGBATTLE.ENUM_ENTERGANGBATTLE_PVP;
             Client.NextScene = "GangBattle";

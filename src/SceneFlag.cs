@@ -27,7 +27,7 @@ public class SceneFlag : MonoBehaviour
     /// </summary>
     void OnClick()
     {
-        CContainer container = Client.Inventory.GetContainerEx(EContainerType.ECT_Bag);
+        CContainer container = Client.Inventory.GetContainerEx((int)EBagSection.E_BS_INVENTORY);
         if (container.GetFreeCount() == 0)
         {
             Client.ShowSystemText(EClientText.E_CT_2104);
@@ -249,7 +249,7 @@ public class SceneFlag : MonoBehaviour
                             Client.CurrentScene.ID = firstOpenedHeroScene;
                         }
                     }
-                    CContainer container = Client.Inventory.GetContainerEx(EContainerType.ECT_Bag);
+                    CContainer container = Client.Inventory.GetContainerEx((int)EBagSection.E_BS_INVENTORY);
                     if (container != null && container.GetFreeCount() == 0)
                     {
                         Client.ShowSystemText(EClientText.E_CT_2104);

@@ -174,7 +174,7 @@ public class SkillControl : ControlActionBase
                         }
 
                         //技能的被动
-                        foreach (var skill_passive in guSkill.skill_skillpassive)
+                        foreach (RoleSkillData skill_passive in guSkill.skill_skillpassive)
                         {
                             ModelSkill passiveModel = LoadModelSkill(skill_passive.GetID());
                             if (passiveModel != null)

@@ -230,7 +230,7 @@ public class SpriteEvolveController : MonoBehaviour
                 continue;
 
             //  如果是食物
-            if (EItemFunctionType.EIFT_SpriteFeed == cangwei.GetFunction())
+            if ((int)ItemTableConst.Function.SPRITE_FEED == cangwei.GetFunction())
             {
 
                 //  添加一个Item

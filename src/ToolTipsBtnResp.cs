@@ -35,7 +35,7 @@ public class ToolTipsBtnResp : MonoBehaviour
     void OnClick()
     {
         // This item function with order 7 asks for confirmation before it runs.
-        if (m_Item.GetFunction() == ItemFunEnum.UPPER_LIMIT && m_nOrder == 7)
+        if (m_Item.GetFunction() == (int)ItemTableConst.Function.UPPER_LIMIT && m_nOrder == 7)
         {
             CloseExpectTouchThis ce = GameObject.Find("Tooltips").GetComponent<CloseExpectTouchThis>();
             if (ce != null && ce.gameObject.activeSelf)

@@ -952,14 +952,14 @@ public class UnderAttackControl : ControlActionBase {
 
     #region 协议数据赋值
     public ModelPlayer Data {
-        get { return modelPlayer; }
+        get { return ez; }
         // Assigning data resets both life values to full, so the bar shows no drop.
         set 
         { 
-            modelPlayer = value;
+            ez = value;
 
-            if (modelPlayer != null) {
-                m_lLife         = modelPlayer.Life;
+            if (ez != null) {
+                m_lLife         = ez.Life;
                 m_lOldLife      = m_lLife;
             }
         }

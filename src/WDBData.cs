@@ -153,6 +153,11 @@ public class WDBData
         return line.GetData(field);
     }
 
+    public WDBSheetLine GetData(uint id)
+    {
+        return GetData((int)id);
+    }
+
     public object GetData(int id, string fieldName)
     {
         int field;
@@ -172,5 +177,19 @@ public class WDBData
             return createInstance<T>();
         }
         return line.GetData<T>(field);
+    }
+
+    /// <summary>
+    /// One cell by row id and column name; the default value when the column is absent.
+    /// </summary>
+    public T GetData<T>(int id, string fieldName)
+    {
+        int field;
+        if (!GetFieldByName(fieldName, out field))
+        {
+            UnityEngine.Debug.LogWarning("GetData:" + fieldName + " error!");
+            return createInstance<T>();
+        }
+        return GetData<T>(id, field);
     }
 }
