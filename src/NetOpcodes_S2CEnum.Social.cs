@@ -95,4 +95,8 @@ public partial class NetOpcodes_S2CEnum {
 	public static readonly int S2C_SNS_INIT = 201092; 
 	public static readonly int S2C_SNS_SEND = 201093; 
 	public static readonly int S2C_GANG_EXP = 201094; 
+	public static readonly int S2C_SLOTMACHINE_NEW = 201095; 
+	public static readonly int S2C_SLOTMACHINE_NEW_AWARD = 201096; 
+	public static readonly int S2C_DATA_COUNT_RESET = 201097; 
+	public static readonly int S2C_DATA_COUNT = 201098; 
 }

@@ -103,6 +103,8 @@ namespace GEM_NET_LIB
             // slot machine
             On<S2CSlotMachineStatus>(NetOpcodes_S2CEnum.S2C_SLOT_MACHINE_STATUS, Client.DoGetSlotMachineState);
             On<S2CSlotSingleOper>(NetOpcodes_S2CEnum.S2C_SLOT_SINGLE_OPER, delegate(S2CSlotSingleOper msg) { Client.DoVipSingleStart(msg.award_type, msg.award_count, msg.is_continue); });
+            On<S2CSlotMachineNew>(NetOpcodes_S2CEnum.S2C_SLOTMACHINE_NEW, delegate(S2CSlotMachineNew msg) { Singleton<Client>.Instance.DoSlotMachineNewOper(msg.slot, msg.op_code); });
+            On<S2CSlotMachineNewAward>(NetOpcodes_S2CEnum.S2C_SLOTMACHINE_NEW_AWARD, delegate(S2CSlotMachineNewAward msg) { Singleton<Client>.Instance.DoSlotMachineNewAward(msg.award_type, msg.award_value, msg.add_count); });
             On<S2CSlotAwardList>(NetOpcodes_S2CEnum.S2C_SLOT_AWARD_LIST, delegate(S2CSlotAwardList msg) { Client.DoTigerLog(msg.awards); });
             // storehouse boat hunt
             On<S2CAuthurMap>(NetOpcodes_S2CEnum.S2C_AUTHUR_MAP, delegate(S2CAuthurMap msg) { Client.DoEnterStoreHouse(msg.buff, msg.life, msg.room, msg.recovery); });
@@ -119,6 +121,8 @@ namespace GEM_NET_LIB
             // day counts
             On<S2CDayCount>(NetOpcodes_S2CEnum.S2C_DAY_COUNT_RESET, delegate(S2CDayCount msg) { Client.DoDayCountReset(msg.day_count); });
             On<PBDayCount>(NetOpcodes_S2CEnum.S2C_DAY_COUNT, Client.DoDayCountUpdate);
+            On<S2CDataCount>(NetOpcodes_S2CEnum.S2C_DATA_COUNT_RESET, delegate(S2CDataCount msg) { Singleton<Client>.Instance.mDataCountList = msg.data_count; });
+            On<PBCount>(NetOpcodes_S2CEnum.S2C_DATA_COUNT, delegate(PBCount msg) { Singleton<Client>.Instance.DoUpdateDataCount(msg); });
             // invitations through the platform's social network
             On<S2CKoreaSnsSendList>(NetOpcodes_S2CEnum.S2C_SNS_INIT, Client.DoKakaoInviteInit);
             On<S2CKoreaSnsAward>(NetOpcodes_S2CEnum.S2C_SNS_SEND, Client.DoKakaoInviteAward);
