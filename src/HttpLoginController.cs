@@ -23,7 +23,7 @@ public class HttpLoginController : MonoBehaviour
 			JsonData jsonObj = JsonMapper.ToObject (res);
 			// Any reply carrying "status" is treated as a failure and reports nothing; otherwise
 			// "username" is read.
-			if (jsonObj.Contains ("status")) {
+			if (jsonObj.ContainsKey ("status")) {
 				string status = jsonObj ["status"].ToString ();
 				if (status.Equals ("-1")) {
 				} else if (status.Equals ("-2")) {
@@ -49,7 +49,7 @@ public class HttpLoginController : MonoBehaviour
 		StartCoroutine (SendHttpRequest (RedisterURL, dict, delegate(String res) {
 			JsonData jsonObj = JsonMapper.ToObject (res);
 			// A successful registration reports onLoginFinish just like a login.
-			if (jsonObj.Contains ("error_code")) {
+			if (jsonObj.ContainsKey ("error_code")) {
 				string error = jsonObj ["error_code"].ToString ();
 				string msg = jsonObj ["error_description"].ToString ();
 			} else {
