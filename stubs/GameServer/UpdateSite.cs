@@ -3,7 +3,6 @@ using System;
 using System.IO;
 using System.IO.Compression;
 using System.Net;
-using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 
@@ -88,7 +87,7 @@ namespace GameServer
 
         private static string Md5(byte[] bytes)
         {
-            return Convert.ToHexString(MD5.HashData(bytes)).ToLowerInvariant();
+            return Convert.ToHexString(System.Security.Cryptography.MD5.HashData(bytes)).ToLowerInvariant();
         }
 
         /// <summary>The body for a path, or null when the site has no such file.</summary>
