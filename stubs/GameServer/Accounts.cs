@@ -4,7 +4,7 @@ using net_protocol;
 
 namespace GameServer
 {
-    public class Account
+    public partial class Account
     {
         public long UserId;
         public string Name;
@@ -14,8 +14,9 @@ namespace GameServer
         public readonly List<Role> Roles = new List<Role>();
     }
 
-    /// <summary>A role as the server stores it: the role attributes it sends on enter.</summary>
-    public class Role
+    /// <summary>A role as the server stores it: the role attributes it sends on enter. Each area keeps
+    /// its own state of the role in its own part of this class.</summary>
+    public partial class Role
     {
         public RoleAttr Attr;
         public PlayerBattleAttr Battle;

@@ -322,8 +322,14 @@ namespace GameServer
             resp.data = data;
             session.Role = role;
             session.Scene = "city:1";
+            FillEnterPlay(session, data);
+            FillEnterGrowth(session, data);
+            FillEnterSocial(session, data);
             Log(session, "entered with role " + role.Attr.name);
             Send(session, NetOpcodes_S2CEnum.S2C_ENTER_RESP, resp);
+            AfterEnterPlay(session);
+            AfterEnterGrowth(session);
+            AfterEnterSocial(session);
         }
 
         private static long NowMills()

@@ -83,6 +83,14 @@ namespace GameServer
         partial void RegisterGrowth();
         partial void RegisterSocial();
 
+        // What each area adds to a role's enter data, and sends right after the enter reply.
+        partial void FillEnterPlay(Session session, S2CEnterData data);
+        partial void FillEnterGrowth(Session session, S2CEnterData data);
+        partial void FillEnterSocial(Session session, S2CEnterData data);
+        partial void AfterEnterPlay(Session session);
+        partial void AfterEnterGrowth(Session session);
+        partial void AfterEnterSocial(Session session);
+
         protected void On<T>(int c2s, Action<Session, T> handle)
         {
             m_Handlers[c2s] = delegate(Session s, byte[] body) { handle(s, ProtoBuf.Serializer.Deserialize<T>(new MemoryStream(body))); };
