@@ -4,8 +4,8 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 out="${PLAYER_BUILD:-/tmp/game-start-build}"
-dotnet build stubs/GameServer/GameServer.csproj -v q -nologo --artifacts-path "$out/server" >&2
-dotnet build stubs/Player/Player.csproj -v q -nologo --artifacts-path "$out/player" >&2
+dotnet build stubs/GameServer/GameServer.csproj -v q -nologo "-clp:ErrorsOnly" --artifacts-path "$out/server" >&2
+dotnet build stubs/Player/Player.csproj -v q -nologo "-clp:ErrorsOnly" --artifacts-path "$out/player" >&2
 dotnet "$out/server/bin/GameServer/debug/GameServer.dll" --assets assets </dev/null >"$out/server.log" 2>&1 &
 server=$!
 trap 'kill $server 2>/dev/null || true' EXIT

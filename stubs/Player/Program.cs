@@ -47,6 +47,11 @@ namespace PlayerStart
             reader.IsBackground = true;
             reader.Start();
 
+            // The phone's Java plug-in object: the game makes it only in Android builds (PluginTool.Init under
+            // UNITY_ANDROID), and without it the package check (HasDataFile) throws. The stand-in object
+            // answers "no packaged asset bundles", so the start goes on to the update check.
+            typeof(PluginTool).GetField("m_Obj_Activity", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .SetValue(Singleton<PluginTool>.Instance, new AndroidJavaObject("com.lk.arthur.PluginTool"));
             Application.LoadLevel("LoginUI");
             Run();
             PlayerPrefs.Save();

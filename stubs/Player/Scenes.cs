@@ -101,7 +101,11 @@ namespace PlayerStart
             lc.startGame = Kit.Switch("StartGame", login, new GameObject[] { create }, new GameObject[0]);
 
             ViewController(main, login);
-            return new GameObject[] { root };
+
+            // The music player: it keeps itself across scene loads (a later copy destroys itself).
+            GameObject music = Root("BackMusic");
+            music.AddComponent<BackMusic>();
+            return new GameObject[] { root, music };
         }
 
         static GameObject CreateRole(GameObject parent)
