@@ -1,7 +1,9 @@
 using System;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using net_protocol;
 using UnityEngine;
 using Xunit;
 
@@ -17,20 +19,50 @@ public static class Harness
     static int s_Port;
     static int s_Users;
 
+    static int FreePort()
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return port;
+    }
+
+    /// <summary>
+    /// The game port of the server stand-in. On first use it starts, with its update site, and the
+    /// client loads data.pkg from the site into its tables as the update check does.
+    /// </summary>
     public static int Port
     {
         get
         {
             if (s_Port == 0)
             {
-                TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
+                int port = FreePort(), http = FreePort();
                 new GameServer.GameService().Start(port);
+                new GameServer.UpdateSite(Assets, http, port).Start();
+                WWW data = new WWW("http://127.0.0.1:" + http + GameServer.UpdateSite.BundleDir + "data.pkg");
+                Assert.True(Pump(() => data.isDone));
+                Singleton<DataLoader>.Instance.mWWWdata = data;
+                Singleton<Client>.Instance.InitData();
+                Singleton<CDataMgr>.Instance.InitText();
                 s_Port = port;
             }
             return s_Port;
+        }
+    }
+
+    /// <summary>The repository's assets folder.</summary>
+    public static string Assets
+    {
+        get
+        {
+            string dir = AppContext.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(dir, "assets", "Data")))
+            {
+                dir = Path.GetDirectoryName(dir);
+            }
+            return Path.Combine(dir, "assets");
         }
     }
 
@@ -71,5 +103,34 @@ public static class Harness
             Thread.Sleep(5);
         }
         return done();
+    }
+
+    /// <summary>
+    /// Registers a fresh account, creates a role and enters the world with it, as the login
+    /// screens do; returns when the enter reply has been handled.
+    /// </summary>
+    public static PBRoleSummary EnterWorld()
+    {
+        Connect();
+        string user = NewUser();
+        Client.RoleList = null;
+        Assert.True(CClientSendMessage.SendCreateUser(user, "pw", 0));
+        Assert.True(Pump(() => Client.RoleList != null));
+        Assert.True(CClientSendMessage.SendCreateRole(1, "R" + user));
+        Assert.True(Pump(() => Client.RoleList.Count == 1));
+        PBRoleSummary role = Client.RoleList[0];
+        bool entered = false;
+        Client.OnEnterResp handler = delegate() { entered = true; };
+        Singleton<Client>.Instance.EnterResp += handler;
+        try
+        {
+            Assert.True(CClientSendMessage.SendEnter(role.role_id));
+            Assert.True(Pump(() => entered));
+        }
+        finally
+        {
+            Singleton<Client>.Instance.EnterResp -= handler;
+        }
+        return role;
     }
 }
