@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Runtime.CompilerServices;
 using System.Net.Sockets;
 using System.Threading;
 using net_protocol;
@@ -52,17 +53,17 @@ public static class Harness
         }
     }
 
-    /// <summary>The repository's assets folder.</summary>
+    static string SourceFile([CallerFilePath] string path = "")
+    {
+        return path;
+    }
+
+    /// <summary>The repository's assets folder (found from this file, wherever the build goes).</summary>
     public static string Assets
     {
         get
         {
-            string dir = AppContext.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(dir, "assets", "Data")))
-            {
-                dir = Path.GetDirectoryName(dir);
-            }
-            return Path.Combine(dir, "assets");
+            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(SourceFile()), "..", "..", "assets"));
         }
     }
 
