@@ -47,11 +47,9 @@ namespace PlayerStart
             reader.IsBackground = true;
             reader.Start();
 
-            // The phone's Java plug-in object: the game makes it only in Android builds (PluginTool.Init under
-            // UNITY_ANDROID), and without it the package check (HasDataFile) throws. The stand-in object
-            // answers "no packaged asset bundles", so the start goes on to the update check.
-            typeof(PluginTool).GetField("m_Obj_Activity", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                .SetValue(Singleton<PluginTool>.Instance, new AndroidJavaObject("com.lk.arthur.PluginTool"));
+            // The phone's Java side: the package's plug-in and the platform SDK's bridge.
+            AndroidJavaObject.Register("PluginTool", () => new JavaPluginTool());
+            AndroidJavaObject.Register("UnityAndroidBridge", () => new JavaUnityAndroidBridge());
             Application.LoadLevel("LoginUI");
             Run();
             PlayerPrefs.Save();
