@@ -1,0 +1,1397 @@
+// Stand-in for the game server's play requests: town maps, quests, activities, stages, sweep and hang, boss rooms, tower rooms, PvP rooms and matching, arena and leaderboards.
+using System;
+using System.Collections.Generic;
+using net_protocol;
+
+namespace GameServer
+{
+    /// <summary>The play state the server keeps of a role.</summary>
+    public partial class Role
+    {
+        public readonly Dictionary<int, PBQuestState> Quests = new Dictionary<int, PBQuestState>();
+        public readonly Dictionary<int, PBQuestState> DailyQuests = new Dictionary<int, PBQuestState>();
+        public readonly List<PBPassSceneInfo> PassedScenes = new List<PBPassSceneInfo>();
+        public readonly List<PBArenaRecord> ArenaRecords = new List<PBArenaRecord>();
+        public readonly Dictionary<int, int> RankStates = new Dictionary<int, int>();
+        public int PvpCount = 5;
+        public int PvpWins;
+        public int PvpLosses;
+        public int ArenaCount = 5;
+        public int ArenaOrder;
+        public int Relives;
+        public int HideOthers;
+        public S2CHang Hang;
+        public long ArenaOpponent;
+
+        public PlayerAttr ToPlayerAttr()
+        {
+            PlayerAttr attr = new PlayerAttr();
+            attr.role_id = Attr.role_id;
+            attr.name = Attr.name;
+            attr.level = Attr.level;
+            attr.occupation = Attr.occupation;
+            attr.prestige = Attr.prestige;
+            attr.battleAttr = Battle;
+            return attr;
+        }
+    }
+
+    public partial class GameService
+    {
+        public const int ERR_NO_SUCH_ROOM = -100101;
+        public const int ERR_ROOM_FULL = -100102;
+
+        /// <summary>A new role's first quest (the first row of the quest table) is acceptable.</summary>
+        public const int FirstQuest = 1;
+        /// <summary>The daily quests offered to every role.</summary>
+        private static readonly int[] DailyQuestIds = { 2, 3 };
+        /// <summary>The stand-in keeps the monster siege of the town (activity 6) running.</summary>
+        private readonly List<int> m_RunningActivities = new List<int> { 6 };
+
+        private class Room
+        {
+            public int Id;
+            public string Name;
+            public int Size;
+            public int Level;
+            public int Scene;
+            public int Kind;
+            public Session Master;
+            public readonly Session[] Seats;
+            public readonly bool[] Ready;
+            public readonly bool[] Dead;
+            public bool Started;
+
+            public Room(int size)
+            {
+                Size = size;
+                Seats = new Session[size];
+                Ready = new bool[size];
+                Dead = new bool[size];
+            }
+
+            public int Count
+            {
+                get
+                {
+                    int n = 0;
+                    foreach (Session s in Seats) { if (s != null) ++n; }
+                    return n;
+                }
+            }
+
+            public int SeatOf(Session session)
+            {
+                return Array.IndexOf(Seats, session);
+            }
+
+            public int FreeSeat()
+            {
+                return Array.IndexOf(Seats, null);
+            }
+
+            public List<Session> Members()
+            {
+                List<Session> list = new List<Session>();
+                foreach (Session s in Seats) { if (s != null) list.Add(s); }
+                return list;
+            }
+        }
+
+        private const int KindPvp = 1, KindPve = 2, KindTower = 3;
+        private readonly List<Room> m_Rooms = new List<Room>();
+        private readonly List<Session> m_MatchQueue = new List<Session>();
+        private int m_NextRoomId = 1;
+        private int m_NextArenaOrder = 1;
+
+        partial void RegisterPlay()
+        {
+            // town
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_CITY_ENTER, OnCityEnter);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_CITY_HIDDEN, OnCityHidden);
+            // quests
+            OnEmpty(NetOpcodes_C2SEnum.C2S_QUEST_DATA, delegate(Session s) { Send(s, NetOpcodes_S2CEnum.S2C_QUEST_DATA, new S2CQuestData()); });
+            OnEmpty(NetOpcodes_C2SEnum.C2S_QUEST_LIST, OnQuestList);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_QUEST_TAKE_QUEST, delegate(Session s, PBInt m) { QuestReply(s, m.int_value, 2, NetOpcodes_S2CEnum.S2C_QUEST_TAKE_QUEST); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_QUEST_COMPLETE_QUEST, delegate(Session s, PBInt m) { QuestReply(s, m.int_value, 4, NetOpcodes_S2CEnum.S2C_QUEST_COMPLETE_QUEST); });
+            On<C2SNpcDialogMessage>(NetOpcodes_C2SEnum.C2S_QUEST_NPC_DIALOG, OnNpcDialog);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_QUEST_DAILY_QUEST, OnDailyQuests);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_QUEST_TAKE_DAILY_QUEST, delegate(Session s, PBInt m) { DailyReply(s, m.int_value, 2, 0, NetOpcodes_S2CEnum.S2C_QUEST_TAKE_DAILY_QUEST); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_QUEST_UPDATE_LEVEL, delegate(Session s, PBInt m) { DailyReply(s, m.int_value, -1, 1, NetOpcodes_S2CEnum.S2C_QUEST_UPDATE_LEVEL); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_QUEST_DAILY_QUEST_FULLSTAR, delegate(Session s, PBInt m) { DailyReply(s, m.int_value, -1, 5, NetOpcodes_S2CEnum.S2C_QUEST_DAILY_QUEST_FULLSTAR); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_QUEST_ABANDON, delegate(Session s, PBInt m) { DailyDone(s, m.int_value, 0, NetOpcodes_S2CEnum.S2C_QUEST_ABANDON); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_QUEST_FINISH_DAILY_QUEST, delegate(Session s, PBInt m) { DailyDone(s, m.int_value, 4, NetOpcodes_S2CEnum.S2C_QUEST_FINISH_DAILY_QUEST); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_QUEST_FINISH_DAILY_QUEST_DIRECT, delegate(Session s, PBInt m) { DailyDone(s, m.int_value, 4, NetOpcodes_S2CEnum.S2C_QUEST_FINISH_DAILY_QUEST_DIRECT); });
+            // activities
+            On<C2SActivityEnterScene>(NetOpcodes_C2SEnum.C2S_ACTIVITY_ENTER_SCENE, OnActivityEnter);
+            On<C2SActivityOutScene>(NetOpcodes_C2SEnum.C2S_ACTIVITY_OUT_SCENE, OnActivityOut);
+            // stages
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_SCENE_ENTER_SCENE, OnSceneEnter);
+            On<C2SOutScene>(NetOpcodes_C2SEnum.C2S_SCENE_OUT_SCENE, OnSceneOut);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_SCENE_ADD_DAY_COUNT, delegate(Session s, PBInt m) { SendEmpty(s, NetOpcodes_S2CEnum.S2C_SCENE_ADD_DAY_COUNT); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_SCENE_RELIVE, OnSceneRelive);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_SCENE_BATTLE_AWARD, OnBattleAward);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_SCENE_PLAYER_DEAD, delegate(Session s, PBInt m) { });
+            // sweep and hang
+            On<C2SHangBegin>(NetOpcodes_C2SEnum.C2S_HANG_BEGIN, OnHangBegin);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_HANG_ACTION, delegate(Session s, PBInt m) { HangStep(s, 1, NetOpcodes_S2CEnum.S2C_HANG_ACTION); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_HANG_ACCELERATE, delegate(Session s, PBInt m) { HangStep(s, int.MaxValue, NetOpcodes_S2CEnum.S2C_HANG_ACCELERATE); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_HANG_CANCEL, delegate(Session s, PBInt m) { HangStep(s, 0, NetOpcodes_S2CEnum.S2C_HANG_CANCEL); });
+            On<C2SHangOffline>(NetOpcodes_C2SEnum.C2S_HANG_OFFLINE_ACTION, OnHangOffline);
+            RegisterPlayRooms();
+            RegisterPlayPvp();
+        }
+
+        partial void FillEnterPlay(Session session, S2CEnterData data)
+        {
+            Role role = session.Role;
+            if (role.Quests.Count == 0)
+            {
+                role.Quests[FirstQuest] = QuestState(FirstQuest, 1, 0);
+            }
+            data.quests = new S2CQuests();
+            data.quests.quests.AddRange(role.Quests.Values);
+            data.questData = new S2CQuestData();
+            data.pass_scene_info.AddRange(role.PassedScenes);
+            data.pvp_count = role.PvpCount;
+            data.arena_count = role.ArenaCount;
+            data.pvp_info.win_count = role.PvpWins;
+            data.pvp_info.lose_count = role.PvpLosses;
+        }
+
+        partial void AfterEnterPlay(Session session)
+        {
+            S2CActivity list = new S2CActivity();
+            foreach (int id in m_RunningActivities)
+            {
+                PBActivity activity = new PBActivity();
+                activity.activity_id = id;
+                list.activity.Add(activity);
+            }
+            Send(session, NetOpcodes_S2CEnum.S2C_ACTIVITY_LIST, list);
+        }
+
+        private static PBQuestState QuestState(int id, int state, int level)
+        {
+            PBQuestState quest = new PBQuestState();
+            quest.quest_id = id;
+            quest.state = state;
+            quest.level = level;
+            return quest;
+        }
+
+        #region town
+
+        /// <summary>
+        /// The role goes to town map id: the players of its old map see it leave, it gets the players of
+        /// the new one, and they see it arrive.
+        /// </summary>
+        private void OnCityEnter(Session session, PBInt msg)
+        {
+            if (session.Role == null)
+            {
+                SendError(session, ERR_NOT_LOGGED_IN);
+                return;
+            }
+            LeaveScene(session);
+            session.Scene = "city:" + msg.int_value;
+            S2CPlayerAttrs players = new S2CPlayerAttrs();
+            foreach (Session other in Neighbours(session))
+            {
+                if (other.Role.HideOthers == 0)
+                {
+                    Send(other, NetOpcodes_S2CEnum.S2C_CITY_ENTER_NOTIFY, session.Role.ToPlayerAttr());
+                }
+                players.player_attrs.Add(other.Role.ToPlayerAttr());
+            }
+            Send(session, NetOpcodes_S2CEnum.S2C_CITY_ENTER, players);
+        }
+
+        /// <summary>The others of the session's present place see it leave; it then stands nowhere.</summary>
+        private void LeaveScene(Session session)
+        {
+            if (session.Scene != null && session.Scene.StartsWith("city:"))
+            {
+                PBLong quit = new PBLong();
+                quit.long_value = session.Role.Attr.role_id;
+                foreach (Session other in Neighbours(session))
+                {
+                    Send(other, NetOpcodes_S2CEnum.S2C_CITY_QUIT, quit);
+                }
+            }
+            session.Scene = null;
+        }
+
+        private void OnCityHidden(Session session, PBInt msg)
+        {
+            if (session.Role != null)
+            {
+                session.Role.HideOthers = msg.int_value;
+            }
+            Send(session, NetOpcodes_S2CEnum.S2C_CITY_HIDDEN, msg);
+        }
+
+        #endregion
+
+        #region quests
+
+        private void OnQuestList(Session session)
+        {
+            S2CQuests list = new S2CQuests();
+            list.quests.AddRange(session.Role.Quests.Values);
+            Send(session, NetOpcodes_S2CEnum.S2C_QUEST_LIST, list);
+        }
+
+        /// <summary>Stores the quest's new state (2 accepted, 4 finished) and echoes the quest id.</summary>
+        private void QuestReply(Session session, int questId, int state, int s2c)
+        {
+            session.Role.Quests[questId] = QuestState(questId, state, 0);
+            PBInt reply = new PBInt();
+            reply.int_value = questId;
+            Send(session, s2c, reply);
+        }
+
+        /// <summary>A talk with an NPC is counted as a quest condition (type 3: npc, dialog).</summary>
+        private void OnNpcDialog(Session session, C2SNpcDialogMessage msg)
+        {
+            S2CQuestData data = new S2CQuestData();
+            PBCondition talk = new PBCondition();
+            talk.type = 5;
+            talk.param1 = msg.npc_id;
+            talk.param2 = msg.dialog_id;
+            talk.param3 = 1;
+            data.questData.Add(talk);
+            Send(session, NetOpcodes_S2CEnum.S2C_QUEST_DATA, data);
+        }
+
+        private void OnDailyQuests(Session session)
+        {
+            Role role = session.Role;
+            foreach (int id in DailyQuestIds)
+            {
+                if (!role.DailyQuests.ContainsKey(id))
+                {
+                    role.DailyQuests[id] = QuestState(id, 1, 1);
+                }
+            }
+            S2CDailyQuest reply = new S2CDailyQuest();
+            reply.quests.AddRange(role.DailyQuests.Values);
+            Send(session, NetOpcodes_S2CEnum.S2C_QUEST_DAILY_QUEST, reply);
+        }
+
+        /// <summary>A daily quest: state -1 keeps it; addLevel 1 raises its star level, 5 sets it to five.</summary>
+        private void DailyReply(Session session, int questId, int state, int addLevel, int s2c)
+        {
+            PBQuestState quest;
+            if (!session.Role.DailyQuests.TryGetValue(questId, out quest))
+            {
+                quest = QuestState(questId, 1, 1);
+                session.Role.DailyQuests[questId] = quest;
+            }
+            if (state >= 0)
+            {
+                quest.state = state;
+            }
+            quest.level = addLevel == 5 ? 5 : Math.Min(5, quest.level + addLevel);
+            Send(session, s2c, quest);
+        }
+
+        private void DailyDone(Session session, int questId, int state, int s2c)
+        {
+            PBQuestState quest;
+            if (session.Role.DailyQuests.TryGetValue(questId, out quest))
+            {
+                quest.state = state;
+            }
+            PBInt reply = new PBInt();
+            reply.int_value = questId;
+            Send(session, s2c, reply);
+        }
+
+        #endregion
+
+        #region activities and stages
+
+        private void OnActivityEnter(Session session, C2SActivityEnterScene msg)
+        {
+            if (!m_RunningActivities.Contains(msg.activity_id))
+            {
+                SendError(session, ERR_NO_SUCH_ROOM);
+                return;
+            }
+            LeaveScene(session);
+            Send(session, NetOpcodes_S2CEnum.S2C_ACTIVITY_ENTER_SCENE, msg);
+        }
+
+        /// <summary>A won siege stage pays a sum of gold set by the stage id.</summary>
+        private void OnActivityOut(Session session, C2SActivityOutScene msg)
+        {
+            S2CActivityOutScene reply = new S2CActivityOutScene();
+            if (msg.is_pass != 0)
+            {
+                reply.awards.Add(PlayAward(2, msg.scene_id * 10, 0));
+            }
+            Send(session, NetOpcodes_S2CEnum.S2C_ACTIVITY_OUT_SCENE, reply);
+        }
+
+        private static PBAward PlayAward(int type, long param1, int param2)
+        {
+            PBAward award = new PBAward();
+            award.type = type;
+            award.param1 = param1;
+            award.param2 = param2;
+            return award;
+        }
+
+        private void OnSceneEnter(Session session, PBInt msg)
+        {
+            PBInt reply = new PBInt();
+            if (session.Role == null)
+            {
+                reply.int_value = ERR_NOT_LOGGED_IN;
+            }
+            else
+            {
+                LeaveScene(session);
+                session.Role.Relives = 0;
+            }
+            Send(session, NetOpcodes_S2CEnum.S2C_SCENE_ENTER_SCENE, reply);
+        }
+
+        /// <summary>A passed stage is stored with its best star count and answered.</summary>
+        private void OnSceneOut(Session session, C2SOutScene msg)
+        {
+            if (msg.is_pass == 0)
+            {
+                return;
+            }
+            PBPassSceneInfo info = session.Role.PassedScenes.Find(delegate(PBPassSceneInfo p) { return p.scene_id == msg.scene_id; });
+            if (info == null)
+            {
+                info = new PBPassSceneInfo();
+                info.scene_id = msg.scene_id;
+                session.Role.PassedScenes.Add(info);
+            }
+            info.star = Math.Max(info.star, msg.star);
+            Send(session, NetOpcodes_S2CEnum.S2C_SCENE_PASSED, info);
+        }
+
+        private void OnSceneRelive(Session session, PBInt msg)
+        {
+            PBInt reply = new PBInt();
+            reply.int_value = ++session.Role.Relives;
+            Send(session, NetOpcodes_S2CEnum.S2C_SCENE_RELIVE, reply);
+        }
+
+        /// <summary>The star chest of a battle: gold by the stars the role has won in all stages.</summary>
+        private void OnBattleAward(Session session, PBInt msg)
+        {
+            int stars = 0;
+            foreach (PBPassSceneInfo info in session.Role.PassedScenes)
+            {
+                stars += info.star;
+            }
+            S2CBattleStarAward reply = new S2CBattleStarAward();
+            reply.battle_id = msg.int_value;
+            reply.awards.Add(PlayAward(2, 100 * Math.Max(1, stars), 0));
+            Send(session, NetOpcodes_S2CEnum.S2C_SCENE_BATTLE_AWARD, reply);
+        }
+
+        private const int HangInterval = 10;
+
+        private void OnHangBegin(Session session, C2SHangBegin msg)
+        {
+            S2CHang hang = new S2CHang();
+            hang.scene_id = msg.scene_id;
+            hang.total_count = msg.total_count;
+            hang.interval = HangInterval;
+            hang.left_time = msg.total_count * HangInterval;
+            foreach (PBCount count in msg.monster)
+            {
+                PBMonsterCount monster = new PBMonsterCount();
+                monster.monster_id = count.id;
+                monster.count = count.count;
+                hang.monsters.Add(monster);
+            }
+            session.Role.Hang = hang;
+            Send(session, NetOpcodes_S2CEnum.S2C_HANG_BEGIN, hang);
+        }
+
+        /// <summary>Advances the sweep by steps runs (0: cancels it); each run pays gold.</summary>
+        private void HangStep(Session session, int steps, int s2c)
+        {
+            S2CHang hang = session.Role.Hang;
+            if (hang == null)
+            {
+                hang = new S2CHang();
+            }
+            int end = steps == int.MaxValue ? hang.total_count : Math.Min(hang.total_count, hang.action_count + steps);
+            while (hang.action_count < end)
+            {
+                PBHangAward award = new PBHangAward();
+                award.action_id = ++hang.action_count;
+                award.awards.Add(PlayAward(2, 10, 0));
+                hang.awards.Add(award);
+            }
+            hang.left_time = (hang.total_count - hang.action_count) * HangInterval;
+            if (steps == 0 || hang.action_count >= hang.total_count)
+            {
+                session.Role.Hang = null;
+            }
+            Send(session, s2c, hang);
+        }
+
+        private void OnHangOffline(Session session, C2SHangOffline msg)
+        {
+            S2CHang hang = session.Role.Hang ?? new S2CHang();
+            Send(session, NetOpcodes_S2CEnum.S2C_HANG_OFFLINE_ACTION, hang);
+        }
+
+        #endregion
+
+        #region rooms (boss rooms, tower rooms, PvP rooms)
+
+        private Room FindRoom(int kind, int id)
+        {
+            return m_Rooms.Find(delegate(Room r) { return r.Kind == kind && r.Id == id; });
+        }
+
+        private Room RoomOf(Session session, int kind)
+        {
+            return m_Rooms.Find(delegate(Room r) { return r.Kind == kind && r.SeatOf(session) >= 0; });
+        }
+
+        private Room OpenRoom(Session session, int kind, int size, string name, int scene, int level)
+        {
+            Room room = new Room(size);
+            room.Id = m_NextRoomId++;
+            room.Kind = kind;
+            room.Name = name;
+            room.Scene = scene;
+            room.Level = level;
+            m_Rooms.Add(room);
+            Seat(room, session, 0);
+            return room;
+        }
+
+        /// <summary>The session sits in the room; the room is its place for broadcasts.</summary>
+        private void Seat(Room room, Session session, int seat)
+        {
+            LeaveScene(session);
+            room.Seats[seat] = session;
+            room.Ready[seat] = false;
+            room.Dead[seat] = false;
+            if (room.Master == null)
+            {
+                room.Master = session;
+            }
+            session.Scene = "room:" + room.Id;
+        }
+
+        /// <summary>Takes the session out of the room; the next member becomes master, an empty room closes.</summary>
+        private void Unseat(Room room, Session session)
+        {
+            int seat = room.SeatOf(session);
+            if (seat < 0)
+            {
+                return;
+            }
+            room.Seats[seat] = null;
+            room.Ready[seat] = false;
+            session.Scene = null;
+            if (room.Master == session)
+            {
+                List<Session> rest = room.Members();
+                room.Master = rest.Count > 0 ? rest[0] : null;
+            }
+            if (room.Count == 0)
+            {
+                m_Rooms.Remove(room);
+            }
+        }
+
+        private void SendRoom<T>(Room room, int s2c, T msg)
+        {
+            foreach (Session member in room.Members())
+            {
+                Send(member, s2c, msg);
+            }
+        }
+
+        private void RegisterPlayRooms()
+        {
+            On<C2SPveRoomList>(NetOpcodes_C2SEnum.C2S_PVE_GET_ROOM_LIST, OnPveRoomList);
+            On<C2SPveCreateRoom>(NetOpcodes_C2SEnum.C2S_PVE_CREATE_ROOM, OnPveCreateRoom);
+            On<C2SPveEnterRoom>(NetOpcodes_C2SEnum.C2S_PVE_ENTER_ROOM, OnPveEnterRoom);
+            On<C2SPveLeaveRoom>(NetOpcodes_C2SEnum.C2S_PVE_LEAVE_ROOM, OnPveLeaveRoom);
+            On<C2SPveOperateRoomSeat>(NetOpcodes_C2SEnum.C2S_PVE_OPERATE_ROOM_SEAT, OnPveOperateSeat);
+            On<C2SPveRoomStart>(NetOpcodes_C2SEnum.C2S_PVE_ROOM_START, OnPveRoomStart);
+
+            On<C2SRooomList>(NetOpcodes_C2SEnum.C2S_ROOOM_LIST, OnTowerRoomList);
+            On<C2SRooomCreate>(NetOpcodes_C2SEnum.C2S_ROOOM_CREATE, OnTowerCreate);
+            On<C2SRooomEnter>(NetOpcodes_C2SEnum.C2S_ROOOM_ENTER, delegate(Session s, C2SRooomEnter m) { TowerEnter(s, FindRoom(KindTower, m.room_id)); });
+            On<C2SRooomEnter>(NetOpcodes_C2SEnum.C2S_ROOOM_FAST_ENTER, OnTowerFastEnter);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_ROOOM_QUIT, OnTowerQuit);
+            On<PBLong>(NetOpcodes_C2SEnum.C2S_ROOOM_KICK_PLAYER, OnTowerKick);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_ROOOM_PLAYER_READY, delegate(Session s) { TowerReady(s, true); });
+            OnEmpty(NetOpcodes_C2SEnum.C2S_ROOOM_PLAYER_UNREADY, delegate(Session s) { TowerReady(s, false); });
+            On<C2SRooomOperateSeat>(NetOpcodes_C2SEnum.C2S_ROOOM_OPERATE_SEAT, delegate(Session s, C2SRooomOperateSeat m) { TowerPlayers(RoomOf(s, KindTower), NetOpcodes_S2CEnum.S2C_ROOOM_PLAYERS); });
+            OnEmpty(NetOpcodes_C2SEnum.C2S_ROOOM_START_GAME, OnTowerStart);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_ROOOM_SCENE_PASSED, OnTowerPassed);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_ROOOM_QUIT_GAME, OnTowerQuit);
+        }
+
+        private static PBPveRoom PveRoomInfo(Room room)
+        {
+            PBPveRoom info = new PBPveRoom();
+            info.id = room.Id;
+            info.name = room.Name;
+            info.secen_id = room.Scene;
+            info.size = room.Size;
+            info.playerCount = room.Count;
+            info.state = room.Started ? 1 : 0;
+            return info;
+        }
+
+        private static PBPveRoomSeat PveSeat(Room room, int seat)
+        {
+            PBPveRoomSeat info = new PBPveRoomSeat();
+            info.order = seat;
+            Session member = room.Seats[seat];
+            if (member != null)
+            {
+                info.player = member.Role.ToPlayerAttr();
+                info.isMaster = member == room.Master ? 1 : 0;
+                info.status = room.Ready[seat] ? (int)RoomSeatStatusEnum.ROOM_SEAT_STATE_READY : 0;
+            }
+            return info;
+        }
+
+        /// <summary>The boss rooms of the stage id (0: all).</summary>
+        private void OnPveRoomList(Session session, C2SPveRoomList msg)
+        {
+            S2CPveRoomList list = new S2CPveRoomList();
+            foreach (Room room in m_Rooms)
+            {
+                if (room.Kind == KindPve && (msg.id == 0 || room.Scene == msg.id))
+                {
+                    list.rooms.Add(PveRoomInfo(room));
+                }
+            }
+            Send(session, NetOpcodes_S2CEnum.S2C_PVE_GET_ROOM_LIST, list);
+        }
+
+        private void OnPveCreateRoom(Session session, C2SPveCreateRoom msg)
+        {
+            Room room = OpenRoom(session, KindPve, 4, session.Role.Attr.name, msg.scene_id, session.Role.Attr.level);
+            S2CPveCreateRoom reply = new S2CPveCreateRoom();
+            reply.room_id = room.Id;
+            reply.room_name = room.Name;
+            reply.scene_id = room.Scene;
+            Send(session, NetOpcodes_S2CEnum.S2C_PVE_CREATE_ROOM, reply);
+            Send(session, NetOpcodes_S2CEnum.S2C_PVE_ENTER_ROOM, PveEnterReply(room));
+        }
+
+        private static S2CPveEnterRoom PveEnterReply(Room room)
+        {
+            S2CPveEnterRoom reply = new S2CPveEnterRoom();
+            reply.room_id = room.Id;
+            for (int i = 0; i < room.Size; ++i)
+            {
+                reply.room_seats.Add(PveSeat(room, i));
+            }
+            return reply;
+        }
+
+        private void OnPveEnterRoom(Session session, C2SPveEnterRoom msg)
+        {
+            Room room = FindRoom(KindPve, msg.room_id);
+            if (room == null || room.Started)
+            {
+                SendError(session, ERR_NO_SUCH_ROOM);
+                return;
+            }
+            int seat = room.FreeSeat();
+            if (seat < 0)
+            {
+                SendError(session, ERR_ROOM_FULL);
+                return;
+            }
+            Seat(room, session, seat);
+            S2CPveEnterRoomSeat notify = new S2CPveEnterRoomSeat();
+            notify.room_seat = PveSeat(room, seat);
+            foreach (Session member in room.Members())
+            {
+                if (member != session)
+                {
+                    Send(member, NetOpcodes_S2CEnum.S2C_PVE_ENTER_ROOM_SEAT, notify);
+                }
+            }
+            Send(session, NetOpcodes_S2CEnum.S2C_PVE_ENTER_ROOM, PveEnterReply(room));
+        }
+
+        /// <summary>The leaver's seat is seen open (empty) by those who stay.</summary>
+        private void OnPveLeaveRoom(Session session, C2SPveLeaveRoom msg)
+        {
+            Room room = FindRoom(KindPve, msg.room_id);
+            if (room == null)
+            {
+                return;
+            }
+            S2CPveOperateRoomSeat notify = new S2CPveOperateRoomSeat();
+            notify.seat_id = room.SeatOf(session);
+            notify.state = (int)OperateRoomSeatEnum.P_OPERATE_ROOM_SEAT_OPEN;
+            Unseat(room, session);
+            SendRoom(room, NetOpcodes_S2CEnum.S2C_PVE_OPERATE_ROOM_SEAT, notify);
+        }
+
+        /// <summary>The master opens or closes a seat; a member in a closed seat is put out.</summary>
+        private void OnPveOperateSeat(Session session, C2SPveOperateRoomSeat msg)
+        {
+            Room room = FindRoom(KindPve, msg.room_id);
+            if (room == null || room.Master != session || msg.seat_id < 0 || msg.seat_id >= room.Size)
+            {
+                SendError(session, ERR_NO_SUCH_ROOM);
+                return;
+            }
+            S2CPveOperateRoomSeat notify = new S2CPveOperateRoomSeat();
+            notify.seat_id = msg.seat_id;
+            notify.state = msg.state;
+            SendRoom(room, NetOpcodes_S2CEnum.S2C_PVE_OPERATE_ROOM_SEAT, notify);
+            Session sitter = room.Seats[msg.seat_id];
+            if (sitter != null && sitter != session && msg.state == (int)OperateRoomSeatEnum.P_OPERATE_ROOM_SEAT_CLOSE)
+            {
+                Unseat(room, sitter);
+            }
+        }
+
+        private void OnPveRoomStart(Session session, C2SPveRoomStart msg)
+        {
+            Room room = FindRoom(KindPve, msg.room_id);
+            if (room == null || room.Master != session)
+            {
+                SendError(session, ERR_NO_SUCH_ROOM);
+                return;
+            }
+            room.Started = true;
+            S2CPveRoomStart start = new S2CPveRoomStart();
+            start.room_id = room.Id;
+            start.scene_id = room.Scene;
+            foreach (Session member in room.Members())
+            {
+                start.player_attrs.Add(member.Role.ToPlayerAttr());
+            }
+            SendRoom(room, NetOpcodes_S2CEnum.S2C_PVE_ROOM_START, start);
+        }
+
+        private static PBRooom TowerInfo(Room room)
+        {
+            PBRooom info = new PBRooom();
+            info.id = room.Id;
+            info.name = room.Name;
+            info.secen_id = room.Scene;
+            info.size = room.Size;
+            info.playerCount = room.Count;
+            info.state = room.Started ? 1 : 0;
+            for (int i = 0; i < room.Size; ++i)
+            {
+                info.seat_state.Add(room.Seats[i] == null ? 0 : (room.Ready[i] ? 2 : 1));
+            }
+            return info;
+        }
+
+        private static S2CRooomPlayers TowerPlayersMsg(Room room)
+        {
+            S2CRooomPlayers msg = new S2CRooomPlayers();
+            msg.room = TowerInfo(room);
+            for (int i = 0; i < room.Size; ++i)
+            {
+                Session member = room.Seats[i];
+                if (member != null)
+                {
+                    PBRooomPlayer player = new PBRooomPlayer();
+                    player.seat = i;
+                    player.player = member.Role.ToPlayerAttr();
+                    player.isMaster = member == room.Master ? 1 : 0;
+                    player.state = room.Ready[i] ? 1 : 0;
+                    msg.players.Add(player);
+                }
+            }
+            return msg;
+        }
+
+        private void TowerPlayers(Room room, int s2c)
+        {
+            if (room != null)
+            {
+                SendRoom(room, s2c, TowerPlayersMsg(room));
+            }
+        }
+
+        private void OnTowerRoomList(Session session, C2SRooomList msg)
+        {
+            S2CRoooms list = new S2CRoooms();
+            foreach (Room room in m_Rooms)
+            {
+                if (room.Kind == KindTower && room.Scene == msg.dest_id && !room.Started)
+                {
+                    list.rooms.Add(TowerInfo(room));
+                }
+            }
+            Send(session, NetOpcodes_S2CEnum.S2C_ROOOM_LIST, list);
+        }
+
+        private void OnTowerCreate(Session session, C2SRooomCreate msg)
+        {
+            Room room = OpenRoom(session, KindTower, 3, session.Role.Attr.name, msg.dest_id, session.Role.Attr.level);
+            Send(session, NetOpcodes_S2CEnum.S2C_ROOOM_CREATE, TowerInfo(room));
+            Send(session, NetOpcodes_S2CEnum.S2C_ROOOM_ENTER, TowerPlayersMsg(room));
+        }
+
+        private void TowerEnter(Session session, Room room)
+        {
+            int seat = room == null || room.Started ? -1 : room.FreeSeat();
+            if (seat < 0)
+            {
+                SendError(session, room == null ? ERR_NO_SUCH_ROOM : ERR_ROOM_FULL);
+                return;
+            }
+            Seat(room, session, seat);
+            S2CRooomPlayers players = TowerPlayersMsg(room);
+            foreach (Session member in room.Members())
+            {
+                Send(member, member == session ? NetOpcodes_S2CEnum.S2C_ROOOM_ENTER : NetOpcodes_S2CEnum.S2C_ROOOM_PLAYERS, players);
+            }
+        }
+
+        /// <summary>Fast enter: a room of the floor with a free seat, else a new room.</summary>
+        private void OnTowerFastEnter(Session session, C2SRooomEnter msg)
+        {
+            Room room = m_Rooms.Find(delegate(Room r) { return r.Kind == KindTower && r.Scene == msg.room_id && !r.Started && r.FreeSeat() >= 0; });
+            if (room == null)
+            {
+                OnTowerCreate(session, new C2SRooomCreate { dest_id = msg.room_id, room_type = msg.room_type });
+                return;
+            }
+            TowerEnter(session, room);
+        }
+
+        private void OnTowerQuit(Session session)
+        {
+            Room room = RoomOf(session, KindTower);
+            if (room == null)
+            {
+                return;
+            }
+            Unseat(room, session);
+            TowerPlayers(room, NetOpcodes_S2CEnum.S2C_ROOOM_PLAYERS);
+        }
+
+        private void OnTowerKick(Session session, PBLong msg)
+        {
+            Room room = RoomOf(session, KindTower);
+            if (room == null || room.Master != session)
+            {
+                return;
+            }
+            Session kicked = room.Members().Find(delegate(Session s) { return s.Role.Attr.role_id == msg.long_value; });
+            if (kicked == null || kicked == session)
+            {
+                return;
+            }
+            SendRoom(room, NetOpcodes_S2CEnum.S2C_ROOOM_KICK_PLAYER, msg);
+            Unseat(room, kicked);
+            TowerPlayers(room, NetOpcodes_S2CEnum.S2C_ROOOM_PLAYERS);
+        }
+
+        private void TowerReady(Session session, bool ready)
+        {
+            Room room = RoomOf(session, KindTower);
+            if (room != null)
+            {
+                room.Ready[room.SeatOf(session)] = ready;
+                TowerPlayers(room, NetOpcodes_S2CEnum.S2C_ROOOM_PLAYERS);
+            }
+        }
+
+        /// <summary>The master starts the floor: every member goes in with the team's attributes.</summary>
+        private void OnTowerStart(Session session)
+        {
+            Room room = RoomOf(session, KindTower);
+            if (room == null || room.Master != session)
+            {
+                SendError(session, ERR_NO_SUCH_ROOM);
+                return;
+            }
+            room.Started = true;
+            S2CPveRoomStart start = new S2CPveRoomStart();
+            start.room_id = room.Id;
+            start.scene_id = room.Scene;
+            foreach (Session member in room.Members())
+            {
+                start.player_attrs.Add(member.Role.ToPlayerAttr());
+            }
+            SendRoom(room, NetOpcodes_S2CEnum.S2C_ROOOM_START_GAME, start);
+        }
+
+        /// <summary>A passed floor pays each member gold by the floor id.</summary>
+        private void OnTowerPassed(Session session, PBInt msg)
+        {
+            Room room = RoomOf(session, KindTower);
+            S2CRooomSceneAward award = new S2CRooomSceneAward();
+            List<Session> members = room != null ? room.Members() : new List<Session> { session };
+            foreach (Session member in members)
+            {
+                S2CRooomPlayerAward one = new S2CRooomPlayerAward();
+                one.player = member.Role.ToPlayerAttr();
+                one.awards.Add(PlayAward(2, 50 * Math.Max(1, msg.int_value), 0));
+                award.room_award.Add(one);
+            }
+            Send(session, NetOpcodes_S2CEnum.S2C_ROOOM_SCENE_AWARD, award);
+        }
+
+        #endregion
+
+        #region PvP rooms, matching, arena, leaderboards
+
+        private void RegisterPlayPvp()
+        {
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_ROOM_LIST, OnPvpRoomList);
+            On<C2SPvpOpenRoom>(NetOpcodes_C2SEnum.C2S_ROOM_PVP_OPEN_ROOM, OnPvpOpenRoom);
+            On<C2SEnterRoom>(NetOpcodes_C2SEnum.C2S_ROOM_ENTER_ROOM, delegate(Session s, C2SEnterRoom m) { PvpEnter(s, FindRoom(KindPvp, m.room_id), NetOpcodes_S2CEnum.S2C_ROOM_ENTER_ROOM); });
+            OnEmpty(NetOpcodes_C2SEnum.C2S_ROOM_FAST_ENTER_ROOM, OnPvpFastEnter);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_ROOM_OUT_ROOM, OnPvpOut);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_ROOM_QUIT, OnPvpOut);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_ROOM_MOVE_SEAT, OnPvpMoveSeat);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_ROOM_PLAYER_READY, delegate(Session s) { PvpReady(s, true); });
+            OnEmpty(NetOpcodes_C2SEnum.C2S_ROOM_PLAYER_UNREADY, delegate(Session s) { PvpReady(s, false); });
+            On<PBLong>(NetOpcodes_C2SEnum.C2S_ROOM_KICK_ROLE, OnPvpKick);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_ROOM_START_GAME, OnPvpStart);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_ROOM_GAME_LOAD, delegate(Session s) { });
+            On<PBLong>(NetOpcodes_C2SEnum.C2S_ROOM_PLAYER_DEAD, OnPvpDead);
+            On<C2SBattleInfo>(NetOpcodes_C2SEnum.C2S_ROOM_PVP_TIMEUP_SUMMARY, OnPvpTimeUp);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_ROOM_PVP_AWARD, OnPvpAward);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_PVP_ADD_DAYCOUNT, OnPvpAddCount);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_ROOM_PVP_ENTER_MATCH, OnEnterMatch);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_ROOM_PVP_QUIT_MATCH, OnQuitMatch);
+
+            OnEmpty(NetOpcodes_C2SEnum.C2S_ARENA_OPEN, OnArenaOpen);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_ARENA_RECORD, OnArenaRecord);
+            On<PBLong>(NetOpcodes_C2SEnum.C2S_ARENA_START, OnArenaStart);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_ARENA_END, OnArenaEnd);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_ARENA_ADD_DAYCOUNT, OnArenaAddCount);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_ARENA_GET_RANK, delegate(Session s) { SendPlayInt(s, NetOpcodes_S2CEnum.S2C_ARENA_GET_RANK, ArenaOrder(s.Role)); });
+            OnEmpty(NetOpcodes_C2SEnum.C2S_ARENA_RANK_AWARDS, delegate(Session s) { SendPlayInt(s, NetOpcodes_S2CEnum.S2C_ARENA_GET_RANK, ArenaOrder(s.Role)); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_DAILY_AWARD_DRAW, delegate(Session s, PBInt m) { SendPlayInt(s, NetOpcodes_S2CEnum.S2C_DAILY_AWARD_DRAW, m.int_value); });
+
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_RANK_LIST, OnRankList);
+            On<C2SRankSetState>(NetOpcodes_C2SEnum.C2S_RANK_SET_STATE, OnRankSetState);
+        }
+
+        private void SendPlayInt(Session session, int s2c, int value)
+        {
+            PBInt msg = new PBInt();
+            msg.int_value = value;
+            Send(session, s2c, msg);
+        }
+
+        private static PBPvpRoom PvpInfo(Room room)
+        {
+            PBPvpRoom info = new PBPvpRoom();
+            info.id = room.Id;
+            info.size = room.Size;
+            info.name = room.Name;
+            info.playerCount = room.Count;
+            info.level = room.Level;
+            info.state = room.Started ? 1 : 0;
+            return info;
+        }
+
+        private static List<PBRoomPlayer> PvpPlayers(Room room)
+        {
+            List<PBRoomPlayer> list = new List<PBRoomPlayer>();
+            for (int i = 0; i < room.Size; ++i)
+            {
+                Session member = room.Seats[i];
+                if (member != null)
+                {
+                    PBRoomPlayer player = new PBRoomPlayer();
+                    player.player = member.Role.ToPlayerAttr();
+                    player.seat = i;
+                    player.isMaster = member == room.Master ? 1 : 0;
+                    player.isReday = room.Ready[i] ? 1 : 0;
+                    list.Add(player);
+                }
+            }
+            return list;
+        }
+
+        private void SendPvpPlayers(Room room)
+        {
+            S2CRoomPlayers players = new S2CRoomPlayers();
+            players.players.AddRange(PvpPlayers(room));
+            SendRoom(room, NetOpcodes_S2CEnum.S2C_ROOM_PLAYERS, players);
+        }
+
+        /// <summary>The open PvP rooms, eight a page.</summary>
+        private void OnPvpRoomList(Session session, PBInt msg)
+        {
+            S2CPvpRoomList list = new S2CPvpRoomList();
+            list.index = msg.int_value;
+            List<Room> open = m_Rooms.FindAll(delegate(Room r) { return r.Kind == KindPvp && !r.Started && r.Master != null; });
+            for (int i = msg.int_value * 8; i < open.Count && i < (msg.int_value + 1) * 8; ++i)
+            {
+                list.rooms.Add(PvpInfo(open[i]));
+            }
+            Send(session, NetOpcodes_S2CEnum.S2C_ROOM_LIST, list);
+        }
+
+        /// <summary>Type 1 is a room of two seats, type 2 of four.</summary>
+        private void OnPvpOpenRoom(Session session, C2SPvpOpenRoom msg)
+        {
+            Room room = OpenRoom(session, KindPvp, msg.pvp_type == 2 ? 4 : 2, msg.room_name, msg.room_scene, msg.level);
+            SendPlayInt(session, NetOpcodes_S2CEnum.S2C_ROOM_PVP_OPEN_ROOM, room.Id);
+            SendPvpPlayers(room);
+        }
+
+        private void PvpEnter(Session session, Room room, int s2c)
+        {
+            int seat = room == null || room.Started ? -1 : room.FreeSeat();
+            if (seat < 0)
+            {
+                SendError(session, room == null ? ERR_NO_SUCH_ROOM : ERR_ROOM_FULL);
+                return;
+            }
+            Seat(room, session, seat);
+            S2CPvpRoomEnter reply = new S2CPvpRoomEnter();
+            reply.room = PvpInfo(room);
+            reply.players.AddRange(PvpPlayers(room));
+            Send(session, s2c, reply);
+            S2CRoomPlayers players = new S2CRoomPlayers();
+            players.players.AddRange(reply.players);
+            foreach (Session member in room.Members())
+            {
+                if (member != session)
+                {
+                    Send(member, NetOpcodes_S2CEnum.S2C_ROOM_PLAYERS, players);
+                }
+            }
+        }
+
+        private void OnPvpFastEnter(Session session)
+        {
+            Room room = m_Rooms.Find(delegate(Room r) { return r.Kind == KindPvp && !r.Started && r.FreeSeat() >= 0; });
+            PvpEnter(session, room, NetOpcodes_S2CEnum.S2C_ROOM_FAST_ENTER_ROOM);
+        }
+
+        /// <summary>The leaver and those who stay hear who left and who is master now.</summary>
+        private void OnPvpOut(Session session)
+        {
+            Room room = RoomOf(session, KindPvp);
+            if (room == null)
+            {
+                return;
+            }
+            List<Session> told = room.Members();
+            Unseat(room, session);
+            S2CRoomOut msg = new S2CRoomOut();
+            msg.role_id = session.Role.Attr.role_id;
+            msg.master_id = room.Master != null ? room.Master.Role.Attr.role_id : 0;
+            foreach (Session member in told)
+            {
+                Send(member, NetOpcodes_S2CEnum.S2C_ROOM_OUT_ROOM, msg);
+            }
+        }
+
+        private void OnPvpMoveSeat(Session session, PBInt msg)
+        {
+            Room room = RoomOf(session, KindPvp);
+            if (room == null || msg.int_value < 0 || msg.int_value >= room.Size || room.Seats[msg.int_value] != null)
+            {
+                return;
+            }
+            int old = room.SeatOf(session);
+            room.Seats[old] = null;
+            room.Seats[msg.int_value] = session;
+            room.Ready[msg.int_value] = room.Ready[old];
+            room.Ready[old] = false;
+            PBRoomPlayer moved = new PBRoomPlayer();
+            moved.player = session.Role.ToPlayerAttr();
+            moved.seat = msg.int_value;
+            SendRoom(room, NetOpcodes_S2CEnum.S2C_ROOM_MOVE_SEAT, moved);
+        }
+
+        private void PvpReady(Session session, bool ready)
+        {
+            Room room = RoomOf(session, KindPvp);
+            if (room == null)
+            {
+                return;
+            }
+            int seat = room.SeatOf(session);
+            room.Ready[seat] = ready;
+            PBRoomPlayer player = new PBRoomPlayer();
+            player.player = session.Role.ToPlayerAttr();
+            player.seat = seat;
+            player.isReday = ready ? 1 : 0;
+            SendRoom(room, NetOpcodes_S2CEnum.S2C_ROOM_PLAYER_READY, player);
+        }
+
+        private void OnPvpKick(Session session, PBLong msg)
+        {
+            Room room = RoomOf(session, KindPvp);
+            if (room == null || room.Master != session)
+            {
+                return;
+            }
+            Session kicked = room.Members().Find(delegate(Session s) { return s.Role.Attr.role_id == msg.long_value; });
+            if (kicked == null || kicked == session)
+            {
+                return;
+            }
+            SendRoom(room, NetOpcodes_S2CEnum.S2C_ROOM_KICK_ROLE, msg);
+            Unseat(room, kicked);
+        }
+
+        /// <summary>The master starts when every other member is ready; each member spends one PvP entry.</summary>
+        private void OnPvpStart(Session session)
+        {
+            Room room = RoomOf(session, KindPvp);
+            if (room == null || room.Master != session || room.Count < 2)
+            {
+                SendError(session, ERR_NO_SUCH_ROOM);
+                return;
+            }
+            for (int i = 0; i < room.Size; ++i)
+            {
+                if (room.Seats[i] != null && room.Seats[i] != session && !room.Ready[i])
+                {
+                    SendError(session, ERR_NO_SUCH_ROOM);
+                    return;
+                }
+            }
+            StartPvp(room);
+        }
+
+        private void StartPvp(Room room)
+        {
+            room.Started = true;
+            S2CRoomPlayers players = new S2CRoomPlayers();
+            players.players.AddRange(PvpPlayers(room));
+            foreach (Session member in room.Members())
+            {
+                member.Role.PvpCount = Math.Max(0, member.Role.PvpCount - 1);
+            }
+            SendRoom(room, NetOpcodes_S2CEnum.S2C_ROOM_START_GAME, players);
+        }
+
+        /// <summary>Seats of the first half are one side, the rest the other.</summary>
+        private static int Side(Room room, int seat)
+        {
+            return seat < room.Size / 2 ? 0 : 1;
+        }
+
+        private void OnPvpDead(Session session, PBLong msg)
+        {
+            Room room = RoomOf(session, KindPvp);
+            if (room == null || !room.Started)
+            {
+                return;
+            }
+            for (int i = 0; i < room.Size; ++i)
+            {
+                if (room.Seats[i] != null && room.Seats[i].Role.Attr.role_id == msg.long_value)
+                {
+                    room.Dead[i] = true;
+                }
+            }
+            for (int side = 0; side < 2; ++side)
+            {
+                bool alive = false;
+                for (int i = 0; i < room.Size; ++i)
+                {
+                    if (room.Seats[i] != null && Side(room, i) == side && !room.Dead[i])
+                    {
+                        alive = true;
+                    }
+                }
+                if (!alive)
+                {
+                    EndPvp(room, 1 - side);
+                    return;
+                }
+            }
+        }
+
+        /// <summary>At time-up the side with more life left wins (the damage field carries the life).</summary>
+        private void OnPvpTimeUp(Session session, C2SBattleInfo msg)
+        {
+            Room room = RoomOf(session, KindPvp);
+            if (room == null || !room.Started || room.Master != session)
+            {
+                return;
+            }
+            long[] life = new long[2];
+            foreach (PBBattleInfo info in msg.battleInfo)
+            {
+                for (int i = 0; i < room.Size; ++i)
+                {
+                    if (room.Seats[i] != null && room.Seats[i].Role.Attr.role_id == info.role_id)
+                    {
+                        life[Side(room, i)] += info.damage;
+                    }
+                }
+            }
+            EndPvp(room, life[0] >= life[1] ? 0 : 1);
+        }
+
+        /// <summary>win_type 1 for the winners, 2 for the losers; winners gain prestige and honour.</summary>
+        private void EndPvp(Room room, int winner)
+        {
+            for (int i = 0; i < room.Size; ++i)
+            {
+                Session member = room.Seats[i];
+                if (member == null)
+                {
+                    continue;
+                }
+                S2CRoomPvpEnd end = new S2CRoomPvpEnd();
+                bool won = Side(room, i) == winner;
+                end.win_type = won ? 1 : 2;
+                end.prestige = won ? 10 : 0;
+                end.honour = won ? 5 : 1;
+                member.Role.Attr.prestige += (int)end.prestige;
+                member.Role.Attr.honor += (int)end.honour;
+                if (won) member.Role.PvpWins++; else member.Role.PvpLosses++;
+                Send(member, NetOpcodes_S2CEnum.S2C_ROOM_PVP_END, end);
+            }
+            foreach (Session member in room.Members())
+            {
+                Unseat(room, member);
+            }
+            m_Rooms.Remove(room);
+        }
+
+        /// <summary>The reward card: gold.</summary>
+        private void OnPvpAward(Session session)
+        {
+            PBAward award = PlayAward(2, 100, 0);
+            session.Role.Attr.coin += 100;
+            Send(session, NetOpcodes_S2CEnum.S2C_ROOM_PVP_AWARD, award);
+        }
+
+        private void OnPvpAddCount(Session session)
+        {
+            SendPlayInt(session, NetOpcodes_S2CEnum.S2C_PVP_ADD_DAYCOUNT, ++session.Role.PvpCount);
+        }
+
+        /// <summary>Two roles waiting for a duel are put in a room of two and start at once.</summary>
+        private void OnEnterMatch(Session session)
+        {
+            if (!m_MatchQueue.Contains(session))
+            {
+                m_MatchQueue.Add(session);
+            }
+            SendEmpty(session, NetOpcodes_S2CEnum.S2C_ROOM_PVP_ENTER_MATCH);
+            m_MatchQueue.RemoveAll(delegate(Session s) { return s.Role == null || !m_Sessions.Contains(s); });
+            if (m_MatchQueue.Count < 2)
+            {
+                return;
+            }
+            Session first = m_MatchQueue[0], second = m_MatchQueue[1];
+            m_MatchQueue.RemoveRange(0, 2);
+            Room room = OpenRoom(first, KindPvp, 2, first.Role.Attr.name, 0, first.Role.Attr.level);
+            Seat(room, second, 1);
+            S2CRoomPvpMatchSuccess success = new S2CRoomPvpMatchSuccess();
+            success.scene = room.Scene;
+            SendRoom(room, NetOpcodes_S2CEnum.S2C_ROOM_PVP_MATCH_SUCCESS, success);
+            StartPvp(room);
+        }
+
+        private void OnQuitMatch(Session session)
+        {
+            m_MatchQueue.Remove(session);
+            SendEmpty(session, NetOpcodes_S2CEnum.S2C_ROOM_PVP_QUIT_MATCH);
+        }
+
+        /// <summary>All roles that have been in the arena, by their arena order.</summary>
+        private List<Role> ArenaRoles()
+        {
+            List<Role> list = new List<Role>();
+            foreach (Account account in m_Accounts)
+            {
+                foreach (Role role in account.Roles)
+                {
+                    if (role.ArenaOrder > 0)
+                    {
+                        list.Add(role);
+                    }
+                }
+            }
+            list.Sort(delegate(Role a, Role b) { return a.ArenaOrder.CompareTo(b.ArenaOrder); });
+            return list;
+        }
+
+        /// <summary>A role's place in the arena; a role comes in at the end.</summary>
+        private int ArenaOrder(Role role)
+        {
+            if (role.ArenaOrder == 0)
+            {
+                role.ArenaOrder = m_NextArenaOrder++;
+            }
+            return role.ArenaOrder;
+        }
+
+        private Role FindPlayRole(long roleId)
+        {
+            foreach (Account account in m_Accounts)
+            {
+                foreach (Role role in account.Roles)
+                {
+                    if (role.Attr.role_id == roleId)
+                    {
+                        return role;
+                    }
+                }
+            }
+            return null;
+        }
+
+        /// <summary>The challengers offered: the (up to) five roles placed just before this one, or after when it leads.</summary>
+        private void OnArenaOpen(Session session)
+        {
+            int order = ArenaOrder(session.Role);
+            List<Role> roles = ArenaRoles();
+            int mine = roles.IndexOf(session.Role);
+            int from = Math.Max(0, mine - 5);
+            S2CArenaPlayers reply = new S2CArenaPlayers();
+            for (int i = from; i < roles.Count && reply.players.Count < 5; ++i)
+            {
+                if (roles[i] != session.Role)
+                {
+                    PBArenaPlayer player = new PBArenaPlayer();
+                    player.order = roles[i].ArenaOrder;
+                    player.player = roles[i].ToPlayerAttr();
+                    reply.players.Add(player);
+                }
+            }
+            Send(session, NetOpcodes_S2CEnum.S2C_ARENA_OPEN, reply);
+        }
+
+        private void OnArenaRecord(Session session)
+        {
+            S2CArenaRecords reply = new S2CArenaRecords();
+            reply.records.AddRange(session.Role.ArenaRecords);
+            Send(session, NetOpcodes_S2CEnum.S2C_ARENA_RECORD, reply);
+        }
+
+        private void OnArenaStart(Session session, PBLong msg)
+        {
+            Role other = FindPlayRole(msg.long_value);
+            if (other == null || session.Role.ArenaCount <= 0)
+            {
+                SendError(session, ERR_NO_SUCH_ROLE);
+                return;
+            }
+            session.Role.ArenaCount--;
+            session.Role.ArenaOpponent = other.Attr.role_id;
+            LeaveScene(session);
+            S2CPlayerAttrs reply = new S2CPlayerAttrs();
+            reply.player_attrs.Add(session.Role.ToPlayerAttr());
+            reply.player_attrs.Add(other.ToPlayerAttr());
+            Send(session, NetOpcodes_S2CEnum.S2C_ARENA_START, reply);
+        }
+
+        /// <summary>Result 1 is a win: a winner placed below its opponent takes its place. Both get a record.</summary>
+        private void OnArenaEnd(Session session, PBInt msg)
+        {
+            Role me = session.Role;
+            Role other = FindPlayRole(me.ArenaOpponent);
+            S2CArenaEnded reply = new S2CArenaEnded();
+            reply.result = msg.int_value;
+            if (other != null)
+            {
+                int before = ArenaOrder(me);
+                if (msg.int_value == 1 && ArenaOrder(other) < before)
+                {
+                    me.ArenaOrder = other.ArenaOrder;
+                    other.ArenaOrder = before;
+                }
+                me.ArenaRecords.Add(ArenaRecord(msg.int_value == 1 ? 1 : 2, before, me.ArenaOrder, other.Attr.name));
+                other.ArenaRecords.Add(ArenaRecord(msg.int_value == 1 ? 4 : 3, me.ArenaOrder == before ? other.ArenaOrder : me.ArenaOrder, other.ArenaOrder, me.Attr.name));
+            }
+            reply.awards.Add(PlayAward(2, msg.int_value == 1 ? 200 : 50, 0));
+            me.ArenaOpponent = 0;
+            Send(session, NetOpcodes_S2CEnum.S2C_ARENA_END, reply);
+        }
+
+        private static PBArenaRecord ArenaRecord(int type, int before, int order, string adversary)
+        {
+            PBArenaRecord record = new PBArenaRecord();
+            record.type = type;
+            record.before_order = before;
+            record.order = order;
+            record.adversary = adversary;
+            return record;
+        }
+
+        private void OnArenaAddCount(Session session)
+        {
+            SendPlayInt(session, NetOpcodes_S2CEnum.S2C_ARENA_ADD_DAYCOUNT, ++session.Role.ArenaCount);
+        }
+
+        /// <summary>Leaderboard type: 2 ranks prestige, 3 the arena order, others the level; the row of the asker is told apart.</summary>
+        private void OnRankList(Session session, PBInt msg)
+        {
+            int type = msg.int_value;
+            List<Role> roles = new List<Role>();
+            foreach (Account account in m_Accounts)
+            {
+                roles.AddRange(account.Roles);
+            }
+            Comparison<Role> order;
+            if (type == 2)
+            {
+                order = delegate(Role a, Role b) { return b.Attr.prestige.CompareTo(a.Attr.prestige); };
+            }
+            else if (type == 3)
+            {
+                roles.RemoveAll(delegate(Role r) { return r.ArenaOrder == 0; });
+                order = delegate(Role a, Role b) { return a.ArenaOrder.CompareTo(b.ArenaOrder); };
+            }
+            else
+            {
+                order = delegate(Role a, Role b) { return b.Attr.level.CompareTo(a.Attr.level); };
+            }
+            roles.Sort(order);
+            S2CRankListWithRoleData reply = new S2CRankListWithRoleData();
+            reply.rank_data = new S2CRankData();
+            reply.rank_data.rank_type = type;
+            reply.rank_data.rank_list = new S2CRankRowList();
+            for (int i = 0; i < roles.Count && i < 50; ++i)
+            {
+                S2CRankRowData row = new S2CRankRowData();
+                row.obj_id = roles[i].Attr.role_id;
+                row.rank_index = i + 1;
+                row.obj_name = roles[i].Attr.name;
+                row.rank_value = type == 2 ? roles[i].Attr.prestige : (type == 3 ? roles[i].ArenaOrder : roles[i].Attr.level);
+                reply.rank_data.rank_list.rank_rows.Add(row);
+                if (roles[i] == session.Role)
+                {
+                    reply.role_rank_index = i + 1;
+                    reply.role_rank_value = (int)row.rank_value;
+                }
+            }
+            Send(session, NetOpcodes_S2CEnum.S2C_RANK_LIST, reply);
+        }
+
+        /// <summary>Shows (1) or hides (0) a rank title: stored, and the new state echoed.</summary>
+        private void OnRankSetState(Session session, C2SRankSetState msg)
+        {
+            session.Role.RankStates[msg.rank_type] = msg.state;
+            SendPlayInt(session, NetOpcodes_S2CEnum.S2C_RANK_SET_STATE, msg.state);
+        }
+
+        #endregion
+    }
+}
