@@ -1,0 +1,222 @@
+using System.Collections.Generic;
+using net_protocol;
+using Xunit;
+
+/// <summary>Town, quest, PvE and PvP jobs: the game's send, the server stand-in, the dispatcher, the promised state.</summary>
+public class PlayJobTests
+{
+    static Client Game { get { return Singleton<Client>.Instance; } }
+
+    [Fact]
+    public void J12_J13_GoingToAMapListsItsPlayersAndLeavingItTellsThem()
+    {
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            other.Send(NetOpcodes_C2SEnum.C2S_CITY_ENTER, new PBInt { int_value = 3 });
+            other.Wait<S2CPlayerAttrs>(NetOpcodes_S2CEnum.S2C_CITY_ENTER);
+            PBRoleSummary me = Harness.EnterWorld();
+            Assert.True(CClientSendMessage.SendGotoMap(3));
+            Assert.True(Harness.Pump(() => Client.NetCityPlayerList.Exists(p => p.role_id == other.RoleId)));
+            Assert.Equal(me.role_id, other.Wait<PlayerAttr>(NetOpcodes_S2CEnum.S2C_CITY_ENTER_NOTIFY).role_id);
+
+            Assert.True(CClientSendMessage.SendGotoMap(4));
+            Assert.Equal(me.role_id, other.Wait<PBLong>(NetOpcodes_S2CEnum.S2C_CITY_QUIT).long_value);
+        }
+    }
+
+    [Fact]
+    public void J14_TalkingToAnNpcCountsTheTalk()
+    {
+        Harness.EnterWorld();
+        Assert.True(CClientSendMessage.SendQuestNpcDialog(2, 7));
+        Assert.True(Harness.Pump(() => Client.QuestMgr.Talked(2, 7)));
+    }
+
+    [Fact]
+    public void J15_TheFirstQuestIsAcceptedAndFinished()
+    {
+        Harness.EnterWorld();
+        Assert.Equal(1, Client.QuestMgr.GuideQuestId);
+        Assert.Equal(QuestState.QS_Acceptable, Client.QuestMgr.GetQuest(1).State);
+        int finished = 0;
+        Game.QuestFinished += id => finished = id;
+        Client.QuestMgr.AcceptQuest(1);
+        Assert.True(Harness.Pump(() => Client.QuestMgr.GetQuest(1).State == QuestState.QS_Accepted));
+        Client.QuestMgr.FinishQuest(1);
+        Assert.True(Harness.Pump(() => finished == 1));
+        Assert.Equal(QuestState.QS_Finished, Client.QuestMgr.GetQuest(1).State);
+    }
+
+    [Fact]
+    public void J16_DailyQuestsAreListedAcceptedRaisedAndFinished()
+    {
+        Harness.EnterWorld();
+        bool got = false;
+        Game.GetDailyQuest += () => got = true;
+        Client.QuestMgr.GetDailyQuestData();
+        Assert.True(Harness.Pump(() => got));
+        Client.QuestMgr.AcceptedDailyQuest(2);
+        Assert.True(Harness.Pump(() => Client.QuestMgr.GetQuest(2).State == QuestState.QS_Accepted));
+        Client.QuestMgr.RefreshFullStarDailyQuest(2);
+        Assert.True(Harness.Pump(() => Client.QuestMgr.GetQuest(2).Level == 5));
+        Client.QuestMgr.FinishedDailyQuest(2);
+        Assert.True(Harness.Pump(() => Client.QuestMgr.GetQuest(2).State == QuestState.QS_Finished));
+    }
+
+    [Fact]
+    public void J18_J27_TheRunningSiegeIsListedAndItsStageEntered()
+    {
+        Harness.EnterWorld();
+        Assert.True(Harness.Pump(() => Client.ActivityMgr.HasRunActivity(6)));
+        Assert.True(CClientSendMessage.SendActivityEnterScene(6, 1002));
+        Assert.True(Harness.Pump(() => Game.CurrentState == EClientState.E_CS_Activity));
+        Assert.Equal(1002, Client.CurrentScene.ID);
+        Assert.Equal("PVPScene", Client.NextScene);
+    }
+
+    [Fact]
+    public void J19_J20_EnteringAStageLoadsTheFightAndPassingItIsStored()
+    {
+        Harness.EnterWorld();
+        Client.CurrentScene.ID = 1001;
+        Assert.True(CClientSendMessage.SendEnterScene(1001));
+        Assert.True(Harness.Pump(() => Game.CurrentState == EClientState.E_CS_PVEOne));
+        Assert.Equal("PVPScene", Client.NextScene);
+        Assert.True(CClientSendMessage.SendScenePassed(1001, 0, 1, 30, 5, 3, null, 0, 0));
+        Assert.True(Harness.Pump(() => Client.BattleMgr.ContainsPassedScene(1001)));
+    }
+
+    [Fact]
+    public void J23_TheStarChestOfABattlePays()
+    {
+        Harness.EnterWorld();
+        List<PBAward> awards = null;
+        Game.BattleStarAward += (battle, list) => awards = list;
+        Assert.True(Client.NetWork.SendNetMessage<PBInt>(NetOpcodes_C2SEnum.C2S_SCENE_BATTLE_AWARD, new PBInt { int_value = 1 }));
+        Assert.True(Harness.Pump(() => awards != null));
+        Assert.Single(awards);
+    }
+
+    [Fact]
+    public void J24_ASweepBeginsAndSpeedsUpToItsEnd()
+    {
+        Harness.EnterWorld();
+        int begun = -1, done = -1;
+        Game.HangBegin += (s, total, count, i, left, a, m) => begun = total;
+        Game.HangAccelerate += (s, total, count, i, left, a, m) => done = count;
+        Assert.True(CClientSendMessage.SendHangBegin(1001, 3, 0, new List<PBCount>()));
+        Assert.True(Harness.Pump(() => begun == 3));
+        Assert.True(CClientSendMessage.SendHangAccelerate(1001));
+        Assert.True(Harness.Pump(() => done == 3));
+    }
+
+    [Fact]
+    public void J28_ARoomOneOpensIsListedToAnotherWhoEntersIt()
+    {
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            other.Send(NetOpcodes_C2SEnum.C2S_ROOM_PVP_OPEN_ROOM, new C2SPvpOpenRoom { room_name = "duel", password = "", pvp_type = 1, level = 1 });
+            int roomId = other.Wait<PBInt>(NetOpcodes_S2CEnum.S2C_ROOM_PVP_OPEN_ROOM).int_value;
+            Harness.EnterWorld();
+            List<PBPvpRoom> rooms = null;
+            List<PBRoomPlayer> seated = null;
+            Client.Pvp.RoomList += (index, list) => rooms = list;
+            Client.Pvp.RoomFastEntered += (room, players) => seated = players;
+            Assert.True(CClientSendMessage.SendPvpRoomList(0));
+            Assert.True(Harness.Pump(() => rooms != null && rooms.Exists(r => r.id == roomId)));
+            Assert.True(CClientSendMessage.SendPvpEnterRoom(roomId));
+            Assert.True(Harness.Pump(() => seated != null));
+            Assert.Equal(2, seated.Count);
+            Assert.Equal(1, Client.Pvp.Type);
+            Assert.False(Client.Pvp.IsMaster);
+        }
+    }
+
+    [Fact]
+    public void J29_J30_AMatchedDuelLoadsTheFightAndItsEndGivesPrestigeAndACard()
+    {
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            other.Send(NetOpcodes_C2SEnum.C2S_ROOM_PVP_ENTER_MATCH, new PBInt());
+            other.Wait<PBInt>(NetOpcodes_S2CEnum.S2C_ROOM_PVP_ENTER_MATCH);
+            Harness.EnterWorld();
+            bool matched = false;
+            Client.Pvp.PvpSuccessZSZZ += data => matched = true;
+            Assert.True(CClientSendMessage.SendPvpEnterZSZZ());
+            Assert.True(Harness.Pump(() => matched && Game.CurrentState == EClientState.E_CS_PVP));
+            Assert.Equal(2, Client.PlayerList.Count);
+
+            Client.Pvp.Prestige = -1;
+            Assert.True(CClientSendMessage.SendPvpDeath(other.RoleId));
+            Assert.True(Harness.Pump(() => Client.Pvp.Prestige == 10));
+            long card = 0;
+            Client.Pvp.PvpAward += (type, p1, p2) => card = p1;
+            Assert.True(CClientSendMessage.SendPvpAward());
+            Assert.True(Harness.Pump(() => card == 100));
+        }
+    }
+
+    [Fact]
+    public void J31_BuyingAPvpEntryAddsOne()
+    {
+        Harness.EnterWorld();
+        Client.Pvp.PvpCount = 0;
+        Assert.True(CClientSendMessage.SendPvpAddCount());
+        Assert.True(Harness.Pump(() => Client.Pvp.PvpCount == 6));
+    }
+
+    [Fact]
+    public void J32_AWonArenaFightTakesTheOpponentsPlaceAndIsRecorded()
+    {
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            other.Send(NetOpcodes_C2SEnum.C2S_ARENA_OPEN, new PBInt());
+            other.Wait<S2CArenaPlayers>(NetOpcodes_S2CEnum.S2C_ARENA_OPEN);
+            Harness.EnterWorld();
+            List<PBArenaPlayer> offered = null;
+            Client.Pvp.ArenaOpened += list => offered = list;
+            Assert.True(CClientSendMessage.SendArenaOpen());
+            Assert.True(Harness.Pump(() => offered != null));
+            PBArenaPlayer rival = offered.Find(p => p.player.role_id == other.RoleId);
+            Assert.NotNull(rival);
+
+            Assert.True(CClientSendMessage.SendArenaStart(other.RoleId));
+            Assert.True(Harness.Pump(() => Game.CurrentState == EClientState.E_CS_PVPAsync));
+            Client.Pvp.AsyncAwards = null;
+            Assert.True(CClientSendMessage.SendArenaEnd(1));
+            Assert.True(Harness.Pump(() => Client.Pvp.AsyncAwards != null));
+            Client.Pvp.Records = null;
+            Assert.True(CClientSendMessage.SendArenaRecord());
+            Assert.True(Harness.Pump(() => Client.Pvp.Records != null));
+            Assert.Equal(rival.order, Client.Pvp.Records[0].order);
+        }
+    }
+
+    [Fact]
+    public void J33_TheArenaRankAndADailyRewardDrawAreAnswered()
+    {
+        Harness.EnterWorld();
+        int rank = 0, drawn = 0;
+        Game.PvPRank += r => rank = r;
+        Game.DailyAwardDraw += t => drawn = t;
+        Assert.True(CClientSendMessage.SendGetRank());
+        Assert.True(CClientSendMessage.SendAward(2));
+        Assert.True(Harness.Pump(() => rank > 0 && drawn == 2));
+    }
+
+    [Fact]
+    public void J34_ALeaderboardHoldsTheAskerAndATitleIsToggled()
+    {
+        PBRoleSummary me = Harness.EnterWorld();
+        S2CRankListWithRoleData board = null;
+        PBInt state = null;
+        Game.PveRankList += data => board = data;
+        Game.PveRankState += s => state = s;
+        Assert.True(Client.NetWork.SendNetMessage<PBInt>(NetOpcodes_C2SEnum.C2S_RANK_LIST, new PBInt { int_value = 1 }));
+        Assert.True(Harness.Pump(() => board != null));
+        Assert.Contains(board.rank_data.rank_list.rank_rows, r => r.obj_id == me.role_id);
+        Assert.True(board.role_rank_index > 0);
+        Assert.True(Client.NetWork.SendNetMessage<C2SRankSetState>(NetOpcodes_C2SEnum.C2S_RANK_SET_STATE, new C2SRankSetState { rank_type = 1, state = 1 }));
+        Assert.True(Harness.Pump(() => state != null && state.int_value == 1));
+    }
+}
