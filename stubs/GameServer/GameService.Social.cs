@@ -1,0 +1,1664 @@
+// Stand-in for the game server's gang, territory war, gang battlefield, friends, chat, presents, markets, stamina, alchemy, recharge, VIP, reward panels, slot machine, storehouse hunt and achievement requests.
+using System;
+using System.Collections.Generic;
+using net_protocol;
+
+namespace GameServer
+{
+    /// <summary>The role's state of the social and economy screens.</summary>
+    public partial class Role
+    {
+        public long GangId;
+        public int GangContribution;
+        public int GangContributionTotal;
+        public bool SocialPurse;
+        public readonly List<long> Friends = new List<long>();
+        public readonly List<PBAchievement> Achievements = new List<PBAchievement>();
+        public int VipLevel;
+        public int TotalCharge;
+        public int VipAwardStates;
+        public readonly List<int> LoginAwardsTaken = new List<int>();
+        public int AlchemyCount;
+        public int Bank;
+        public readonly List<string> CodesUsed = new List<string>();
+        public readonly List<S2CSlotAward> SlotLog = new List<S2CSlotAward>();
+        public readonly List<S2CAuthurMapAward> HuntLog = new List<S2CAuthurMapAward>();
+        public int HuntPos;
+        public int HuntLife = HuntLifeFull;
+        public int TreasureBought;
+
+        public const int HuntLifeFull = 5;
+    }
+
+    /// <summary>A gang as the server stores it; the list of gangs shows the newest first.</summary>
+    public class Gang
+    {
+        public PBGang Info;
+        public readonly List<PBGangMember> Members = new List<PBGangMember>();
+        public readonly List<PBGangMember> Applicants = new List<PBGangMember>();
+        public readonly List<S2CDonateData> Donations = new List<S2CDonateData>();
+        public readonly List<S2CPrayData> Prays = new List<S2CPrayData>();
+        public readonly List<S2CGangBuilding> Buildings = new List<S2CGangBuilding>();
+        public readonly List<Skill> Skills = new List<Skill>();
+    }
+
+    public partial class GameService
+    {
+        public const int ERR_NOT_ENOUGH_DIAMOND = -101201;
+        public const int ERR_NOT_ENOUGH_GOLD = -101202;
+        public const int ERR_NO_SUCH_GANG = -101203;
+        public const int ERR_GANG_NAME_TAKEN = -101204;
+        public const int ERR_NO_SUCH_PLAYER = -101205;
+        public const int ERR_NOT_GANG_LEADER = -101206;
+        public const int ERR_ALREADY_TAKEN = -101207;
+        public const int ERR_NO_ENTRIES_LEFT = -101208;
+        public const int ERR_VIP_TOO_LOW = -101209;
+
+        // Gang positions as the client reads them: 9 the leader, 8 a vice leader, 1 a member.
+        public const int POS_LEADER = 9;
+        public const int POS_VICE = 8;
+        public const int POS_MEMBER = 1;
+
+        // Fixed prices and amounts of the stand-in (no game rules): a new role's purse, stamina,
+        // alchemy, a gang, the slot machine and the storehouse boat.
+        public const int PURSE_DIAMOND = 1000;
+        public const int PURSE_GOLD = 100000;
+        public const int STAMINA_PRICE = 20;
+        public const int STAMINA_AMOUNT = 50;
+        public const int ALCHEMY_PRICE = 10;
+        public const int ALCHEMY_GOLD = 10000;
+        public const int ALCHEMY_DAY_MAX = 10;
+        public const int GANG_MEMBER_TOTAL = 30;
+        public const int GANG_LEVELUP_EXP = 1000;
+        public const int SLOT_PRICE = 10;
+        public const int SLOT_GOLD = 5000;
+        public const int HUNT_ROOMS = 30;
+        public const int HUNT_LIFE_PRICE = 10;
+        public const int TREASURE_PRICE = 10;
+        public const int GIFT_PRICE = 10;
+
+        // Gangs, and the territories of the territory war, shared by all roles.
+        private readonly List<Gang> m_Gangs = new List<Gang>();
+        private long m_NextGangId = 1;
+        private readonly Dictionary<int, S2CGangBattleTerritory> m_Territories = new Dictionary<int, S2CGangBattleTerritory>();
+        private int m_NextOrder = 1;
+
+        partial void RegisterSocial()
+        {
+            // gang screens, home, management
+            OnEmpty(NetOpcodes_C2SEnum.C2S_GANG_ENTER, OnGangEnter);
+            On<PBString>(NetOpcodes_C2SEnum.C2S_GANG_CREATE, OnGangCreate);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_GANG_LIST, OnGangList);
+            On<PBLong>(NetOpcodes_C2SEnum.C2S_GANG_GET_MEMBER_DATA, OnGangMembers);
+            On<PBLong>(NetOpcodes_C2SEnum.C2S_GANG_APPLY, OnGangApply);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_GANG_APPLY_LIST, OnGangApplyList);
+            On<PBLong>(NetOpcodes_C2SEnum.C2S_GANG_APPROVE, OnGangApprove);
+            On<PBLong>(NetOpcodes_C2SEnum.C2S_GANG_REJECT, OnGangReject);
+            On<PBLong>(NetOpcodes_C2SEnum.C2S_GANG_DISMISS, OnGangDismiss);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_GANG_QUIT, OnGangQuit);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_GANG_DISBAND, OnGangDisband);
+            On<C2SGangAppoint>(NetOpcodes_C2SEnum.C2S_GANG_APPOINT, OnGangAppoint);
+            On<PBLong>(NetOpcodes_C2SEnum.C2S_GANG_CHANGE_LEADER, OnGangChangeLeader);
+            On<PBString>(NetOpcodes_C2SEnum.C2S_GANG_INTRO_MODIFY, OnGangIntro);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_GANG_LEVELUP, OnGangLevelUp);
+            // donate, pray, buildings and skills, shop
+            On<PBGangDonate>(NetOpcodes_C2SEnum.C2S_GANG_DONATE, OnGangDonate);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_GANG_DONATE_LIST, OnGangDonateList);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_GANG_PRAY, OnGangPray);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_GANG_PRAY_LIST, OnGangPrayList);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_GANG_BUILD_GET_BASE_DATA, OnGangBuildings);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_GANG_BUILD_UPGRADE_BUILDING, OnGangBuildingUpgrade);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_GANG_BUILD_UPGRADE_SKILL, OnGangSkillUpgrade);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_GANG_SHOP_DATA_GET, OnGangShopData);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_GANG_SHOP_DIAMOND_FLUSH, OnGangShopData);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_GANG_SHOP_CHARGE, OnGangShopCharge);
+            // territory war
+            OnEmpty(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_TERRITORY_ENTER, OnTerritoryEnter);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_TERRITORY_QUIT, delegate(Session s) { });
+            On<PBGangBattleTerritoryBid>(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_BID, OnTerritoryBid);
+            On<PBGangBattleTerritorySupport>(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_SUPPORT, OnTerritorySupport);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_TERRITORY_GET_AWARD, delegate(Session s, PBInt m) { SendEmpty(s, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_TERRITORY_GET_AWARD); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_SUPPORT_AWARD, delegate(Session s, PBInt m) { SendEmpty(s, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_SUPPORT_AWARD); });
+            // gang battlefield
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_ENTER, OnGangBattleEnter);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_QUIT, OnGangBattleQuit);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_PLAYER_LIST, OnGangBattlePlayerList);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_PLAYER_STATE, OnGangBattleState);
+            On<PBLong>(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_PLAYER_LIFE, delegate(Session s, PBLong m) { });
+            On<C2SGangBattlePvpStart>(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_PVP_START, OnGangBattlePvpStart);
+            On<PBLong>(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_KICKOFF_PLAYER, OnGangBattleKick);
+            // friends, chat, presents
+            OnEmpty(NetOpcodes_C2SEnum.C2S_FRIEND_LIST, OnFriendList);
+            On<PBLong>(NetOpcodes_C2SEnum.C2S_FRIEND_ADD, delegate(Session s, PBLong m) { AddFriend(s, FindRoleAnywhere(m.long_value)); });
+            On<PBString>(NetOpcodes_C2SEnum.C2S_FRIEND_ADD_NAME, delegate(Session s, PBString m) { AddFriend(s, FindRoleAnywhere(m.str_value)); });
+            m_Handlers[NetOpcodes_C2SEnum.C2S_FRIEND_REMOVE] = OnFriendRemove;
+            On<PBLong>(NetOpcodes_C2SEnum.C2S_FRIEND_ATTR, OnFriendAttr);
+            On<PBString>(NetOpcodes_C2SEnum.C2S_FIND_PLAYER_BY_NAME, OnFindPlayer);
+            On<C2SWorldChatMessage>(NetOpcodes_C2SEnum.C2S_WORLD_CHAT_MESSAGE, OnWorldChat);
+            On<C2SGangChatMessage>(NetOpcodes_C2SEnum.C2S_GANG_CHAT_MESSAGE, OnGangChat);
+            On<C2SPrivateChatMessage>(NetOpcodes_C2SEnum.C2S_PRIVATE_CHAT_MESSAGE, OnPrivateChat);
+            On<C2SGiftShopBuyItem>(NetOpcodes_C2SEnum.C2S_GIFTSHOP_BUY_ITEM, OnGiftBuy);
+            // markets, stamina, alchemy
+            OnEmpty(NetOpcodes_C2SEnum.C2S_GET_TREASURE_MARKET_LIST, OnTreasureList);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_VIP_GET_TREASURE_MARKET_LIST, OnTreasureList);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_BUY_TREASURE_MARKET, OnTreasureBuy);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_OFFSHOP_BUY, OnOffshopBuy);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_STAMINA_BUY, OnStaminaBuy);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_ALCHEMY, OnAlchemy);
+            // recharge, VIP, login rewards, reward panels, gift codes
+            OnEmpty(NetOpcodes_C2SEnum.C2S_CHARGE_ORDER, delegate(Session s) { SendOrder(s, NetOpcodes_S2CEnum.S2C_CHARGE_ORDER); });
+            OnEmpty(NetOpcodes_C2SEnum.C2S_CHARGE_360, delegate(Session s) { SendOrder(s, NetOpcodes_S2CEnum.S2C_CHARGE_360); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_AWARD_VIP_GAIN, OnAwardVipGain);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_AWARD_LOGIN_GAIN, OnAwardLoginGain);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_AWARD_FRANCHISE_GAIN, delegate(Session s, PBInt m) { SendEmpty(s, NetOpcodes_S2CEnum.S2C_AWARD_FRANCHISE_GAIN); });
+            OnEmpty(NetOpcodes_C2SEnum.C2S_AWARD_PANEL_COMPENSATION_QUERY, delegate(Session s) { Send(s, NetOpcodes_S2CEnum.S2C_AWARD_PANEL_COMPENSATION_QUERY, new S2CActivityItemQueryResults()); });
+            On<PBUserItemMinus>(NetOpcodes_C2SEnum.C2S_AWARD_PANEL_COMPENSATION_GAIN, delegate(Session s, PBUserItemMinus m) { SendItemResult(s, NetOpcodes_S2CEnum.S2C_AWARD_PANEL_COMPENSATION_GAIN, m); });
+            OnEmpty(NetOpcodes_C2SEnum.C2S_AWARD_PANEL_CHARGE_AWARD_QUERY, delegate(Session s) { Send(s, NetOpcodes_S2CEnum.S2C_AWARD_PANEL_CHARGE_AWARD_QUERY, new S2CActivityItemQueryResults()); });
+            On<PBUserItemMinus>(NetOpcodes_C2SEnum.C2S_AWARD_PANEL_CHARGE_AWARD_GAIN, delegate(Session s, PBUserItemMinus m) { SendItemResult(s, NetOpcodes_S2CEnum.S2C_AWARD_PANEL_CHARGE_AWARD_GAIN, m); });
+            OnEmpty(NetOpcodes_C2SEnum.C2S_BANK_BALANCE, OnBankBalance);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_BANK_DRAW, OnBankDraw);
+            On<PBString>(NetOpcodes_C2SEnum.C2S_AWARD_PANEL_SERIALCODE_AWARD_GAIN, OnSerialCode);
+            // slot machine
+            OnEmpty(NetOpcodes_C2SEnum.C2S_SLOT_MACHINE_STATUS, OnSlotStatus);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_SLOT_SINGLE_OPER, OnSlotSingle);
+            On<C2SSlotMachineNew>(NetOpcodes_C2SEnum.C2S_SLOTMACHINE_NEW, OnSlotNew);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_SLOT_AWARD_LIST, OnSlotLog);
+            // storehouse boat hunt
+            OnEmpty(NetOpcodes_C2SEnum.C2S_AUTHUR_MAP, OnHuntMove);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_AUTHUR_MAP_PAY, OnHuntPay);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_AUTHUR_MAP_RECOVERY_NOTIFY, OnHuntMap);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_AUTHUR_MAP_LIST_AWARD, delegate(Session s) { if (s.Role != null) { SendHuntLog(s, NetOpcodes_S2CEnum.S2C_AUTHUR_MAP_LIST_AWARD); } });
+            OnEmpty(NetOpcodes_C2SEnum.C2S_AUTHUR_MAP_COUNT_AWARD, delegate(Session s) { if (s.Role != null) { SendHuntLog(s, NetOpcodes_S2CEnum.S2C_AUTHUR_MAP_SUM_AWARD); } });
+            OnEmpty(NetOpcodes_C2SEnum.C2S_AUTHUR_MAP_START_BATCH, delegate(Session s) { SendEmpty(s, NetOpcodes_S2CEnum.S2C_AUTHUR_MAP_START_BATCH); });
+            OnEmpty(NetOpcodes_C2SEnum.C2S_AUTHUR_MAP_END_BATCH, delegate(Session s) { if (s.Role != null) { SendHuntLog(s, NetOpcodes_S2CEnum.S2C_AUTHUR_MAP_END_BATCH); } });
+            // achievements
+            OnEmpty(NetOpcodes_C2SEnum.C2S_ACHI_GET_COMPLETE, delegate(Session s) { if (s.Role != null) { SendAchievements(s); } });
+        }
+
+        /// <summary>
+        /// A role entering for the first time gets a purse, so that the stand-in's purchases can be
+        /// paid (payments through the platform always answer unpaid).
+        /// </summary>
+        partial void FillEnterSocial(Session session, S2CEnterData data)
+        {
+            Role role = session.Role;
+            if (!role.SocialPurse)
+            {
+                role.SocialPurse = true;
+                if (role.Attr.coin == 0 && role.Attr.money == 0)
+                {
+                    role.Attr.coin = PURSE_DIAMOND;
+                    role.Attr.money = PURSE_GOLD;
+                }
+            }
+            data.completeAchi = Achievements(role);
+            data.vip_award_status = role.VipAwardStates;
+        }
+
+        /// <summary>The enter handler does not read VIP, charge, achievements and day counts: they follow here.</summary>
+        partial void AfterEnterSocial(Session session)
+        {
+            Role role = session.Role;
+            SendInt(session, NetOpcodes_S2CEnum.S2C_VIP_LEVEL, role.VipLevel);
+            SendInt(session, NetOpcodes_S2CEnum.S2C_TOTAL_CHARGE, role.TotalCharge);
+            SendAchievements(session);
+            Send(session, NetOpcodes_S2CEnum.S2C_DAY_COUNT_RESET, new S2CDayCount());
+            Send(session, NetOpcodes_S2CEnum.S2C_DATA_COUNT_RESET, new S2CDataCount());
+        }
+
+        #region common
+        private void SendInt(Session session, int s2c, int value)
+        {
+            PBInt msg = new PBInt();
+            msg.int_value = value;
+            Send(session, s2c, msg);
+        }
+
+        private void SendLong(Session session, int s2c, long value)
+        {
+            PBLong msg = new PBLong();
+            msg.long_value = value;
+            Send(session, s2c, msg);
+        }
+
+        /// <summary>The stored role attributes after a change of money, diamonds or stamina.</summary>
+        private void SendRoleAttr(Session session)
+        {
+            Send(session, NetOpcodes_S2CEnum.S2C_ROLE_ATTR, session.Role.Attr);
+        }
+
+        /// <summary>Takes a price in diamonds (coin) or gold (money); false and an error when short.</summary>
+        private bool Pay(Session session, int diamonds, int gold)
+        {
+            RoleAttr attr = session.Role.Attr;
+            if (attr.coin < diamonds)
+            {
+                SendError(session, ERR_NOT_ENOUGH_DIAMOND);
+                return false;
+            }
+            if (attr.money < gold)
+            {
+                SendError(session, ERR_NOT_ENOUGH_GOLD);
+                return false;
+            }
+            attr.coin -= diamonds;
+            attr.money -= gold;
+            return true;
+        }
+
+        private IEnumerable<Role> AllRoles()
+        {
+            foreach (Account account in m_Accounts)
+            {
+                foreach (Role role in account.Roles)
+                {
+                    yield return role;
+                }
+            }
+        }
+
+        private Role FindRoleAnywhere(long roleId)
+        {
+            foreach (Role role in AllRoles())
+            {
+                if (role.Attr.role_id == roleId)
+                {
+                    return role;
+                }
+            }
+            return null;
+        }
+
+        private Role FindRoleAnywhere(string name)
+        {
+            foreach (Role role in AllRoles())
+            {
+                if (string.Equals(role.Attr.name, name, StringComparison.OrdinalIgnoreCase))
+                {
+                    return role;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>The session playing this role, or null when it is offline.</summary>
+        private Session SessionOf(Role role)
+        {
+            foreach (Session session in Sessions)
+            {
+                if (session.Role == role)
+                {
+                    return session;
+                }
+            }
+            return null;
+        }
+
+        private static int Now()
+        {
+            return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        }
+        #endregion
+
+        #region gang
+        private Gang FindGang(long gangId)
+        {
+            foreach (Gang gang in m_Gangs)
+            {
+                if (gang.Info.gang_id == gangId)
+                {
+                    return gang;
+                }
+            }
+            return null;
+        }
+
+        private Gang GangOf(Session session)
+        {
+            return session.Role == null ? null : FindGang(session.Role.GangId);
+        }
+
+        private static PBGangMember FindMember(List<PBGangMember> list, long roleId)
+        {
+            foreach (PBGangMember member in list)
+            {
+                if (member.member_role_id == roleId)
+                {
+                    return member;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>A member record of the role, with its current name, level, contribution and presence.</summary>
+        private PBGangMember MemberOf(Role role, long gangId, int position)
+        {
+            PBGangMember member = new PBGangMember();
+            member.gang_id = gangId;
+            member.gang_position = position;
+            member.member_role_id = role.Attr.role_id;
+            Refresh(member, role);
+            return member;
+        }
+
+        private void Refresh(PBGangMember member, Role role)
+        {
+            member.member_role_name = role.Attr.name;
+            member.member_level = role.Attr.level;
+            member.gang_contribution = role.GangContribution;
+            member.gang_contribution_aggregate = role.GangContributionTotal;
+            member.online = SessionOf(role) != null ? 1 : 0;
+        }
+
+        private S2CGangMemberList MemberList(Gang gang)
+        {
+            S2CGangMemberList list = new S2CGangMemberList();
+            foreach (PBGangMember member in gang.Members)
+            {
+                Role role = FindRoleAnywhere(member.member_role_id);
+                if (role != null)
+                {
+                    Refresh(member, role);
+                }
+                list.member.Add(member);
+            }
+            gang.Info.member_num = gang.Members.Count;
+            return list;
+        }
+
+        /// <summary>Sends a message to every member of the gang that is online.</summary>
+        private void SendToGang<T>(Gang gang, int s2c, T msg)
+        {
+            foreach (PBGangMember member in gang.Members)
+            {
+                Role role = FindRoleAnywhere(member.member_role_id);
+                Session session = role == null ? null : SessionOf(role);
+                if (session != null)
+                {
+                    Send(session, s2c, msg);
+                }
+            }
+        }
+
+        private void SendMemberUpdate(Gang gang)
+        {
+            SendToGang(gang, NetOpcodes_S2CEnum.S2C_GANG_MEMBER_UPDATE, MemberList(gang));
+        }
+
+        private S2CGangList GangPage(int page)
+        {
+            S2CGangList list = new S2CGangList();
+            for (int i = page * 10; i < m_Gangs.Count && i < page * 10 + 10; i++)
+            {
+                Gang gang = m_Gangs[m_Gangs.Count - 1 - i];
+                gang.Info.member_num = gang.Members.Count;
+                list.gang.Add(gang.Info);
+            }
+            return list;
+        }
+
+        /// <summary>The role leaves its gang; its session (if online) sees the list of gangs again.</summary>
+        private void LeaveGang(Gang gang, Role role)
+        {
+            PBGangMember member = FindMember(gang.Members, role.Attr.role_id);
+            if (member != null)
+            {
+                gang.Members.Remove(member);
+            }
+            role.GangId = 0;
+            Session session = SessionOf(role);
+            if (session != null)
+            {
+                Send(session, NetOpcodes_S2CEnum.S2C_GANG_QUIT, GangPage(0));
+            }
+        }
+
+        private void OnGangEnter(Session session)
+        {
+            Gang gang = GangOf(session);
+            if (gang == null)
+            {
+                Send(session, NetOpcodes_S2CEnum.S2C_GANG_ENTER, GangPage(0));
+                return;
+            }
+            gang.Info.member_num = gang.Members.Count;
+            Send(session, NetOpcodes_S2CEnum.S2C_GANG_GET, gang.Info);
+        }
+
+        /// <summary>The name comes before the "$@concat@$" marker; the role becomes the leader.</summary>
+        private void OnGangCreate(Session session, PBString msg)
+        {
+            if (session.Role == null)
+            {
+                SendError(session, ERR_NOT_LOGGED_IN);
+                return;
+            }
+            string name = msg.str_value;
+            int mark = name.IndexOf("$@concat@$", StringComparison.Ordinal);
+            if (mark >= 0)
+            {
+                name = name.Substring(0, mark);
+            }
+            name = name.Trim();
+            if (name.Length == 0)
+            {
+                SendError(session, ERR_ROLE_NAME_EMPTY);
+                return;
+            }
+            foreach (Gang other in m_Gangs)
+            {
+                if (string.Equals(other.Info.gang_name, name, StringComparison.OrdinalIgnoreCase))
+                {
+                    SendError(session, ERR_GANG_NAME_TAKEN);
+                    return;
+                }
+            }
+            Gang old = GangOf(session);
+            if (old != null)
+            {
+                LeaveGang(old, session.Role);
+            }
+            Gang gang = new Gang();
+            gang.Info = new PBGang();
+            gang.Info.gang_id = m_NextGangId++;
+            gang.Info.gang_name = name;
+            gang.Info.leader_id = session.Role.Attr.role_id;
+            gang.Info.leader_name = session.Role.Attr.name;
+            gang.Info.gang_level = 1;
+            gang.Info.add_time = Now();
+            gang.Info.member_total = GANG_MEMBER_TOTAL;
+            gang.Info.member_num = 1;
+            gang.Members.Add(MemberOf(session.Role, gang.Info.gang_id, POS_LEADER));
+            m_Gangs.Add(gang);
+            session.Role.GangId = gang.Info.gang_id;
+            Log(session, "created gang " + name);
+            Send(session, NetOpcodes_S2CEnum.S2C_GANG_GET, gang.Info);
+        }
+
+        private void OnGangList(Session session, PBInt msg)
+        {
+            Send(session, NetOpcodes_S2CEnum.S2C_GANG_LIST, GangPage(msg.int_value));
+        }
+
+        private void OnGangMembers(Session session, PBLong msg)
+        {
+            Gang gang = FindGang(msg.long_value) ?? GangOf(session);
+            if (gang == null)
+            {
+                SendError(session, ERR_NO_SUCH_GANG);
+                return;
+            }
+            Send(session, NetOpcodes_S2CEnum.S2C_GANG_GET_MEMBER_DATA, MemberList(gang));
+        }
+
+        private void OnGangApply(Session session, PBLong msg)
+        {
+            Gang gang = FindGang(msg.long_value);
+            if (gang == null || session.Role == null)
+            {
+                SendError(session, ERR_NO_SUCH_GANG);
+                return;
+            }
+            if (FindMember(gang.Applicants, session.Role.Attr.role_id) == null)
+            {
+                gang.Applicants.Add(MemberOf(session.Role, gang.Info.gang_id, 0));
+            }
+            SendLong(session, NetOpcodes_S2CEnum.S2C_GANG_APPLY, gang.Info.gang_id);
+        }
+
+        /// <summary>The gang of a leader or vice leader in session, else null and an error.</summary>
+        private Gang ManagedGang(Session session)
+        {
+            Gang gang = GangOf(session);
+            PBGangMember me = gang == null ? null : FindMember(gang.Members, session.Role.Attr.role_id);
+            if (me == null || me.gang_position < POS_VICE)
+            {
+                SendError(session, ERR_NOT_GANG_LEADER);
+                return null;
+            }
+            return gang;
+        }
+
+        private void OnGangApplyList(Session session)
+        {
+            Gang gang = ManagedGang(session);
+            if (gang == null)
+            {
+                return;
+            }
+            S2CGangMemberList list = new S2CGangMemberList();
+            list.member.AddRange(gang.Applicants);
+            Send(session, NetOpcodes_S2CEnum.S2C_GANG_APPLY_LIST, list);
+        }
+
+        /// <summary>The applicant becomes a member (leaving other gangs' lists); the members see the new list, the applicant its gang.</summary>
+        private void OnGangApprove(Session session, PBLong msg)
+        {
+            Gang gang = ManagedGang(session);
+            if (gang == null)
+            {
+                return;
+            }
+            PBGangMember applicant = FindMember(gang.Applicants, msg.long_value);
+            Role role = FindRoleAnywhere(msg.long_value);
+            if (applicant == null || role == null)
+            {
+                SendError(session, ERR_NO_SUCH_PLAYER);
+                return;
+            }
+            foreach (Gang other in m_Gangs)
+            {
+                PBGangMember row = FindMember(other.Applicants, role.Attr.role_id);
+                if (row != null)
+                {
+                    other.Applicants.Remove(row);
+                }
+            }
+            if (role.GangId != 0)
+            {
+                SendLong(session, NetOpcodes_S2CEnum.S2C_GANG_REJECT, role.Attr.role_id);
+                return;
+            }
+            role.GangId = gang.Info.gang_id;
+            gang.Members.Add(MemberOf(role, gang.Info.gang_id, POS_MEMBER));
+            SendMemberUpdate(gang);
+            Session joined = SessionOf(role);
+            if (joined != null)
+            {
+                Send(joined, NetOpcodes_S2CEnum.S2C_GANG_GET, gang.Info);
+            }
+        }
+
+        private void OnGangReject(Session session, PBLong msg)
+        {
+            Gang gang = ManagedGang(session);
+            if (gang == null)
+            {
+                return;
+            }
+            PBGangMember applicant = FindMember(gang.Applicants, msg.long_value);
+            if (applicant != null)
+            {
+                gang.Applicants.Remove(applicant);
+            }
+            SendLong(session, NetOpcodes_S2CEnum.S2C_GANG_REJECT, msg.long_value);
+        }
+
+        private void OnGangDismiss(Session session, PBLong msg)
+        {
+            Gang gang = ManagedGang(session);
+            if (gang == null)
+            {
+                return;
+            }
+            Role role = FindRoleAnywhere(msg.long_value);
+            PBGangMember member = FindMember(gang.Members, msg.long_value);
+            if (role == null || member == null || member.gang_position == POS_LEADER)
+            {
+                SendError(session, ERR_NO_SUCH_PLAYER);
+                return;
+            }
+            LeaveGang(gang, role);
+            SendMemberUpdate(gang);
+        }
+
+        /// <summary>A member leaves; a leader hands the gang to the next member or, alone, disbands it.</summary>
+        private void OnGangQuit(Session session)
+        {
+            Gang gang = GangOf(session);
+            if (gang == null)
+            {
+                SendError(session, ERR_NO_SUCH_GANG);
+                return;
+            }
+            LeaveGang(gang, session.Role);
+            if (gang.Members.Count == 0)
+            {
+                m_Gangs.Remove(gang);
+                return;
+            }
+            if (gang.Info.leader_id == session.Role.Attr.role_id)
+            {
+                SetLeader(gang, gang.Members[0]);
+            }
+            SendMemberUpdate(gang);
+        }
+
+        private void OnGangDisband(Session session)
+        {
+            Gang gang = GangOf(session);
+            if (gang == null || gang.Info.leader_id != session.Role.Attr.role_id)
+            {
+                SendError(session, ERR_NOT_GANG_LEADER);
+                return;
+            }
+            foreach (PBGangMember member in new List<PBGangMember>(gang.Members))
+            {
+                Role role = FindRoleAnywhere(member.member_role_id);
+                if (role != null)
+                {
+                    LeaveGang(gang, role);
+                }
+            }
+            m_Gangs.Remove(gang);
+            Log(session, "disbanded gang " + gang.Info.gang_name);
+        }
+
+        private void SetLeader(Gang gang, PBGangMember leader)
+        {
+            foreach (PBGangMember member in gang.Members)
+            {
+                if (member.gang_position == POS_LEADER)
+                {
+                    member.gang_position = POS_MEMBER;
+                }
+            }
+            leader.gang_position = POS_LEADER;
+            gang.Info.leader_id = leader.member_role_id;
+            gang.Info.leader_name = leader.member_role_name;
+        }
+
+        private void OnGangAppoint(Session session, C2SGangAppoint msg)
+        {
+            Gang gang = GangOf(session);
+            if (gang == null || gang.Info.leader_id != session.Role.Attr.role_id)
+            {
+                SendError(session, ERR_NOT_GANG_LEADER);
+                return;
+            }
+            PBGangMember member = FindMember(gang.Members, msg.role_id);
+            if (member == null || member.gang_position == POS_LEADER || msg.position == POS_LEADER)
+            {
+                SendError(session, ERR_NO_SUCH_PLAYER);
+                return;
+            }
+            member.gang_position = msg.position;
+            SendMemberUpdate(gang);
+        }
+
+        private void OnGangChangeLeader(Session session, PBLong msg)
+        {
+            Gang gang = GangOf(session);
+            if (gang == null || gang.Info.leader_id != session.Role.Attr.role_id)
+            {
+                SendError(session, ERR_NOT_GANG_LEADER);
+                return;
+            }
+            PBGangMember member = FindMember(gang.Members, msg.long_value);
+            if (member == null)
+            {
+                SendError(session, ERR_NO_SUCH_PLAYER);
+                return;
+            }
+            SetLeader(gang, member);
+            SendMemberUpdate(gang);
+            SendToGang(gang, NetOpcodes_S2CEnum.S2C_GANG_LEVELUP, gang.Info);
+        }
+
+        private void OnGangIntro(Session session, PBString msg)
+        {
+            Gang gang = ManagedGang(session);
+            if (gang == null)
+            {
+                return;
+            }
+            gang.Info.intro = msg.str_value;
+            SendToGang(gang, NetOpcodes_S2CEnum.S2C_GANG_INTRO_MODIFY, msg);
+        }
+
+        /// <summary>The gang's funds pay for the next level.</summary>
+        private void OnGangLevelUp(Session session)
+        {
+            Gang gang = ManagedGang(session);
+            if (gang == null)
+            {
+                return;
+            }
+            int price = gang.Info.gang_level * GANG_LEVELUP_EXP;
+            if (gang.Info.gang_exp < price)
+            {
+                SendError(session, ERR_NOT_ENOUGH_GOLD);
+                return;
+            }
+            gang.Info.gang_exp -= price;
+            gang.Info.gang_level++;
+            SendToGang(gang, NetOpcodes_S2CEnum.S2C_GANG_LEVELUP, gang.Info);
+        }
+
+        /// <summary>Type 1 donates gold, type 2 diamonds (amount = diamonds x the client's rate); the gang's funds and the role's contribution grow by the amount.</summary>
+        private void OnGangDonate(Session session, PBGangDonate msg)
+        {
+            Gang gang = GangOf(session);
+            if (gang == null || msg.amount <= 0)
+            {
+                SendError(session, ERR_NO_SUCH_GANG);
+                return;
+            }
+            int rate = Math.Max(1, ClientValueConfig.GangScene_DiamondToContributeRate);
+            bool paid = msg.type == 2 ? Pay(session, msg.amount / rate, 0) : Pay(session, 0, msg.amount);
+            if (!paid)
+            {
+                return;
+            }
+            SendRoleAttr(session);
+            Role role = session.Role;
+            role.GangContribution += msg.amount;
+            role.GangContributionTotal += msg.amount;
+            gang.Info.gang_exp += msg.amount;
+            S2CDonateData record = new S2CDonateData();
+            record.amount = msg.amount;
+            record.type = msg.type;
+            record.role_name = role.Attr.name;
+            gang.Donations.Insert(0, record);
+            SendToGang(gang, NetOpcodes_S2CEnum.S2C_GANG_DONATE, record);
+            S2CGangMemberDonateData exp = new S2CGangMemberDonateData();
+            exp.gang_exp = gang.Info.gang_exp;
+            SendToGang(gang, NetOpcodes_S2CEnum.S2C_GANG_EXP, exp);
+            PBGangMember member = FindMember(gang.Members, role.Attr.role_id);
+            Refresh(member, role);
+            SendToGang(gang, NetOpcodes_S2CEnum.S2C_GANG_CONTRIBUTION, member);
+        }
+
+        private void OnGangDonateList(Session session)
+        {
+            Gang gang = GangOf(session);
+            if (gang == null)
+            {
+                SendError(session, ERR_NO_SUCH_GANG);
+                return;
+            }
+            S2CGangDonateList list = new S2CGangDonateList();
+            list.data.AddRange(gang.Donations);
+            Send(session, NetOpcodes_S2CEnum.S2C_GANG_DONATE_LIST, list);
+        }
+
+        private void OnGangPray(Session session)
+        {
+            Gang gang = GangOf(session);
+            if (gang == null)
+            {
+                SendError(session, ERR_NO_SUCH_GANG);
+                return;
+            }
+            S2CPrayData pray = new S2CPrayData();
+            pray.role_name = session.Role.Attr.name;
+            pray.addTime = Now();
+            gang.Prays.Insert(0, pray);
+            SendToGang(gang, NetOpcodes_S2CEnum.S2C_GANG_PRAY, pray);
+        }
+
+        private void OnGangPrayList(Session session)
+        {
+            Gang gang = GangOf(session);
+            if (gang == null)
+            {
+                SendError(session, ERR_NO_SUCH_GANG);
+                return;
+            }
+            S2CGangPrayList list = new S2CGangPrayList();
+            list.data.AddRange(gang.Prays);
+            Send(session, NetOpcodes_S2CEnum.S2C_GANG_PRAY_LIST, list);
+        }
+
+        private void OnGangBuildings(Session session)
+        {
+            Gang gang = GangOf(session);
+            if (gang == null)
+            {
+                SendError(session, ERR_NO_SUCH_GANG);
+                return;
+            }
+            S2CGangBuildingInitData data = new S2CGangBuildingInitData();
+            data.building.AddRange(gang.Buildings);
+            data.skills.AddRange(gang.Skills);
+            Send(session, NetOpcodes_S2CEnum.S2C_GANG_BUILD_GET_BASE_DATA, data);
+        }
+
+        /// <summary>A building goes up one level (a new one starts at level 1).</summary>
+        private void OnGangBuildingUpgrade(Session session, PBInt msg)
+        {
+            Gang gang = ManagedGang(session);
+            if (gang == null)
+            {
+                return;
+            }
+            S2CGangBuilding building = null;
+            foreach (S2CGangBuilding b in gang.Buildings)
+            {
+                if (b.building_category == msg.int_value)
+                {
+                    building = b;
+                }
+            }
+            if (building == null)
+            {
+                building = new S2CGangBuilding();
+                building.building_category = msg.int_value;
+                building.gang_id = gang.Info.gang_id;
+                gang.Buildings.Add(building);
+            }
+            building.building_level++;
+            S2CGangBuildingUpgrade reply = new S2CGangBuildingUpgrade();
+            reply.building = building;
+            SendToGang(gang, NetOpcodes_S2CEnum.S2C_GANG_BUILD_UPGRADE_BUILDING, reply);
+        }
+
+        private void OnGangSkillUpgrade(Session session, PBInt msg)
+        {
+            Gang gang = GangOf(session);
+            if (gang == null)
+            {
+                SendError(session, ERR_NO_SUCH_GANG);
+                return;
+            }
+            Skill skill = null;
+            foreach (Skill s in gang.Skills)
+            {
+                if (s.skill_id == msg.int_value)
+                {
+                    skill = s;
+                }
+            }
+            if (skill == null)
+            {
+                skill = new Skill();
+                skill.skill_id = msg.int_value;
+                skill.pos = gang.Skills.Count;
+                gang.Skills.Add(skill);
+            }
+            skill.level++;
+            Send(session, NetOpcodes_S2CEnum.S2C_GANG_BUILD_UPGRADE_SKILL, skill);
+        }
+
+        /// <summary>Four goods of the item table at positions 0-3.</summary>
+        private void OnGangShopData(Session session)
+        {
+            S2CGangShopData data = new S2CGangShopData();
+            int[] items = { 10001, 10002, 10001, 10002 };
+            for (int i = 0; i < items.Length; i++)
+            {
+                PBGangShopItem item = new PBGangShopItem();
+                item.shop_pos = i;
+                item.item_id = items[i];
+                item.amount = 1;
+                data.items.Add(item);
+            }
+            Send(session, NetOpcodes_S2CEnum.S2C_GANG_SHOP_DATA_GET, data);
+        }
+
+        /// <summary>An exchange is paid with the role's gang contribution.</summary>
+        private void OnGangShopCharge(Session session, PBInt msg)
+        {
+            Gang gang = GangOf(session);
+            if (gang == null)
+            {
+                SendError(session, ERR_NO_SUCH_GANG);
+                return;
+            }
+            SendInt(session, NetOpcodes_S2CEnum.S2C_GANG_SHOP_CHARGE, msg.int_value);
+        }
+        #endregion
+
+        #region territory war and gang battlefield
+        private S2CGangBattleTerritory Territory(int id)
+        {
+            S2CGangBattleTerritory territory;
+            if (!m_Territories.TryGetValue(id, out territory))
+            {
+                territory = new S2CGangBattleTerritory();
+                territory.territory_id = id;
+                territory.gangBiddingList = new S2CGangBattleBiddingList();
+                territory.gangSupportList = new S2CGangBattleSupportList();
+                m_Territories[id] = territory;
+            }
+            return territory;
+        }
+
+        private void OnTerritoryEnter(Session session)
+        {
+            S2CGangBattleTerritoryList list = new S2CGangBattleTerritoryList();
+            for (int id = 1; id <= 3; id++)
+            {
+                list.territory.Add(Territory(id));
+            }
+            Gang gang = GangOf(session);
+            if (gang != null)
+            {
+                list.gang_id = gang.Info.gang_id;
+                list.gang = gang.Info;
+                PBGangMember me = FindMember(gang.Members, session.Role.Attr.role_id);
+                list.isGangAdmin = me != null && me.gang_position >= POS_VICE ? 1 : 0;
+            }
+            list.curr_time = Now();
+            Send(session, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_TERRITORY_ENTER, list);
+        }
+
+        /// <summary>A gang's bid on a territory replaces its earlier bid, paid from the gang's funds.</summary>
+        private void OnTerritoryBid(Session session, PBGangBattleTerritoryBid msg)
+        {
+            Gang gang = ManagedGang(session);
+            if (gang == null)
+            {
+                return;
+            }
+            if (gang.Info.gang_exp < msg.bidding_price)
+            {
+                SendError(session, ERR_NOT_ENOUGH_GOLD);
+                return;
+            }
+            gang.Info.gang_exp -= msg.bidding_price;
+            S2CGangBattleTerritory territory = Territory(msg.territory_id);
+            S2CGangBattleBidding bid = null;
+            foreach (S2CGangBattleBidding b in territory.gangBiddingList.gangBidding)
+            {
+                if (b.gang.gang_id == gang.Info.gang_id)
+                {
+                    bid = b;
+                }
+            }
+            if (bid == null)
+            {
+                bid = new S2CGangBattleBidding();
+                bid.gang = gang.Info;
+                territory.gangBiddingList.gangBidding.Add(bid);
+            }
+            bid.bidding_price += msg.bidding_price;
+            PBGangBattleTerritoryBid reply = new PBGangBattleTerritoryBid();
+            reply.territory_id = msg.territory_id;
+            reply.gang = gang.Info;
+            reply.gang_id = gang.Info.gang_id;
+            reply.bidding_price = bid.bidding_price;
+            Send(session, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_BID, reply);
+        }
+
+        private void OnTerritorySupport(Session session, PBGangBattleTerritorySupport msg)
+        {
+            Gang gang = FindGang(msg.gang_id);
+            if (gang == null && msg.gang != null)
+            {
+                gang = FindGang(msg.gang.gang_id);
+            }
+            if (gang == null || session.Role == null)
+            {
+                SendError(session, ERR_NO_SUCH_GANG);
+                return;
+            }
+            S2CGangBattleTerritory territory = Territory(msg.territory_id);
+            S2CGangBattleSupport support = null;
+            foreach (S2CGangBattleSupport s in territory.gangSupportList.gangSupport)
+            {
+                if (s.gang.gang_id == gang.Info.gang_id)
+                {
+                    support = s;
+                }
+            }
+            if (support == null)
+            {
+                support = new S2CGangBattleSupport();
+                support.gang = gang.Info;
+                territory.gangSupportList.gangSupport.Add(support);
+            }
+            if (!support.supporter_role_id.Contains(session.Role.Attr.role_id))
+            {
+                support.supporter_role_id.Add(session.Role.Attr.role_id);
+                support.supportNum++;
+            }
+            PBGangBattleTerritorySupport reply = new PBGangBattleTerritorySupport();
+            reply.territory_id = msg.territory_id;
+            reply.gang = gang.Info;
+            reply.gang_id = gang.Info.gang_id;
+            reply.supporter_role_id = session.Role.Attr.role_id;
+            Send(session, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_SUPPORT, reply);
+        }
+
+        private const string GangBattleScene = "gangbattle";
+
+        private PlayerAttr BattlePlayer(Role role)
+        {
+            PlayerAttr player = new PlayerAttr();
+            player.role_id = role.Attr.role_id;
+            player.name = role.Attr.name;
+            player.level = role.Attr.level;
+            player.occupation = role.Attr.occupation;
+            player.vip = role.VipLevel;
+            player.battleAttr = role.Battle;
+            player.gang_id = role.GangId;
+            return player;
+        }
+
+        private PBGangBattlePlayer BattleEntry(Role role)
+        {
+            PBGangBattlePlayer entry = new PBGangBattlePlayer();
+            entry.player = BattlePlayer(role);
+            entry.life = 3;
+            return entry;
+        }
+
+        /// <summary>The battlefield's sides are the gangs with members on it; the role is told the sides, the others that it came.</summary>
+        private void OnGangBattleEnter(Session session, PBInt msg)
+        {
+            Gang gang = GangOf(session);
+            if (gang == null)
+            {
+                SendError(session, ERR_NO_SUCH_GANG);
+                return;
+            }
+            session.Scene = GangBattleScene;
+            S2CGangBattle battle = new S2CGangBattle();
+            Dictionary<long, PBGangBattleParticipant> sides = new Dictionary<long, PBGangBattleParticipant>();
+            foreach (Session other in Sessions)
+            {
+                if (other.Role == null || other.Scene != GangBattleScene || FindGang(other.Role.GangId) == null)
+                {
+                    continue;
+                }
+                PBGangBattleParticipant side;
+                if (!sides.TryGetValue(other.Role.GangId, out side))
+                {
+                    side = new PBGangBattleParticipant();
+                    side.gang = FindGang(other.Role.GangId).Info;
+                    sides[other.Role.GangId] = side;
+                    battle.participants.Add(side);
+                }
+                side.players.Add(BattleEntry(other.Role));
+                side.leftCount = side.totalCount = side.players.Count;
+            }
+            Send(session, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_ENTER, battle);
+            foreach (Session other in Neighbours(session))
+            {
+                Send(other, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_ENTER_NOTIFY, BattleEntry(session.Role));
+            }
+        }
+
+        private void OnGangBattleQuit(Session session)
+        {
+            if (session.Role == null || session.Scene != GangBattleScene)
+            {
+                return;
+            }
+            foreach (Session other in Neighbours(session))
+            {
+                SendLong(other, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_QUIT_NOTIFY, session.Role.Attr.role_id);
+            }
+            session.Scene = "city:1";
+        }
+
+        private void OnGangBattlePlayerList(Session session)
+        {
+            S2CGangBattlePlayerList list = new S2CGangBattlePlayerList();
+            if (session.Role != null && session.Scene == GangBattleScene)
+            {
+                list.player.Add(BattlePlayer(session.Role));
+                foreach (Session other in Neighbours(session))
+                {
+                    list.player.Add(BattlePlayer(other.Role));
+                }
+            }
+            Send(session, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_PLAYER_LIST, list);
+        }
+
+        private void OnGangBattleState(Session session, PBInt msg)
+        {
+            if (session.Role == null)
+            {
+                return;
+            }
+            PlayerAttr state = BattlePlayer(session.Role);
+            state.state = msg.int_value;
+            Send(session, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_PLAYER_STATE, state);
+            foreach (Session other in Neighbours(session))
+            {
+                Send(other, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_PLAYER_STATE, state);
+            }
+        }
+
+        /// <summary>A fight between the named roles: the first role's side wins (no fight is computed).</summary>
+        private void OnGangBattlePvpStart(Session session, C2SGangBattlePvpStart msg)
+        {
+            S2CGangBattlePvpEnd end = new S2CGangBattlePvpEnd();
+            long winnerGang = -1;
+            foreach (long roleId in msg.roles)
+            {
+                Role role = FindRoleAnywhere(roleId);
+                if (role == null)
+                {
+                    continue;
+                }
+                if (winnerGang == -1)
+                {
+                    winnerGang = role.GangId;
+                }
+                (role.GangId == winnerGang ? end.win_player : end.lose_player).Add(BattleEntry(role));
+            }
+            end.player_count = new S2CGangBattlePlayerCount();
+            Send(session, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_PVP_END, end);
+            foreach (Session other in Neighbours(session))
+            {
+                Send(other, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_PVP_END, end);
+            }
+        }
+
+        private void OnGangBattleKick(Session session, PBLong msg)
+        {
+            SendLong(session, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_KICKOFF_PLAYER, msg.long_value);
+            foreach (Session other in Neighbours(session))
+            {
+                SendLong(other, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_KICKOFF_PLAYER, msg.long_value);
+                if (other.Role.Attr.role_id == msg.long_value)
+                {
+                    other.Scene = "city:1";
+                }
+            }
+        }
+        #endregion
+
+        #region friends, chat, presents
+        private PBFriend FriendOf(Role role)
+        {
+            PBFriend friend = new PBFriend();
+            friend.roleId = role.Attr.role_id;
+            friend.role_name = role.Attr.name;
+            friend.level = role.Attr.level;
+            friend.occupation = role.Attr.occupation;
+            Gang gang = FindGang(role.GangId);
+            if (gang != null)
+            {
+                friend.gang_id = gang.Info.gang_id;
+                friend.gang_name = gang.Info.gang_name;
+            }
+            friend.is_online = SessionOf(role) != null ? 1 : 0;
+            return friend;
+        }
+
+        private void OnFriendList(Session session)
+        {
+            if (session.Role == null)
+            {
+                return;
+            }
+            S2CFriendList list = new S2CFriendList();
+            foreach (long id in session.Role.Friends)
+            {
+                Role friend = FindRoleAnywhere(id);
+                if (friend != null)
+                {
+                    list.friends.Add(FriendOf(friend));
+                }
+            }
+            Send(session, NetOpcodes_S2CEnum.S2C_FRIEND_LIST, list);
+        }
+
+        private void AddFriend(Session session, Role friend)
+        {
+            if (session.Role == null || friend == null || friend == session.Role)
+            {
+                SendError(session, ERR_NO_SUCH_PLAYER);
+                return;
+            }
+            if (!session.Role.Friends.Contains(friend.Attr.role_id))
+            {
+                session.Role.Friends.Add(friend.Attr.role_id);
+            }
+            Send(session, NetOpcodes_S2CEnum.S2C_FRIEND_ADD, FriendOf(friend));
+        }
+
+        /// <summary>The same request carries a role id (PBLong) or a role name (PBString): field 1 is a number or a string.</summary>
+        private void OnFriendRemove(Session session, byte[] body)
+        {
+            if (session.Role == null)
+            {
+                return;
+            }
+            Role friend;
+            if (body.Length > 0 && (body[0] & 7) == 2)
+            {
+                friend = FindRoleAnywhere(ProtoBuf.Serializer.Deserialize<PBString>(new System.IO.MemoryStream(body)).str_value);
+            }
+            else
+            {
+                friend = FindRoleAnywhere(ProtoBuf.Serializer.Deserialize<PBLong>(new System.IO.MemoryStream(body)).long_value);
+            }
+            if (friend == null || !session.Role.Friends.Remove(friend.Attr.role_id))
+            {
+                SendError(session, ERR_NO_SUCH_PLAYER);
+                return;
+            }
+            SendLong(session, NetOpcodes_S2CEnum.S2C_FRIEND_REMOVE, friend.Attr.role_id);
+        }
+
+        private void OnFriendAttr(Session session, PBLong msg)
+        {
+            Role role = FindRoleAnywhere(msg.long_value);
+            if (role == null)
+            {
+                SendError(session, ERR_NO_SUCH_PLAYER);
+                return;
+            }
+            S2CFriendDetail detail = new S2CFriendDetail();
+            detail.battleAttr = role.Battle;
+            detail.vip_level = role.VipLevel;
+            Send(session, NetOpcodes_S2CEnum.S2C_FRIEND_ATTR, detail);
+        }
+
+        private void OnFindPlayer(Session session, PBString msg)
+        {
+            Role role = FindRoleAnywhere(msg.str_value);
+            if (role == null)
+            {
+                SendError(session, ERR_NO_SUCH_PLAYER);
+                return;
+            }
+            S2CPrivateChatPlayer found = new S2CPrivateChatPlayer();
+            found.role_id = role.Attr.role_id;
+            found.role_name = role.Attr.name;
+            Send(session, NetOpcodes_S2CEnum.S2C_FIND_PLAYER_BY_NAME, found);
+        }
+
+        private S2CChatMessage ChatLine(Session session, string text, S2CChatMessage.ChatMessageType type)
+        {
+            S2CChatMessage line = new S2CChatMessage();
+            line.send_role_id = session.Role.Attr.role_id;
+            line.send_role_name = session.Role.Attr.name;
+            line.send_role_vip = session.Role.VipLevel;
+            line.message = text;
+            line.message_type = type;
+            return line;
+        }
+
+        /// <summary>A world line reaches every role in the world, the sender too.</summary>
+        private void OnWorldChat(Session session, C2SWorldChatMessage msg)
+        {
+            if (session.Role == null)
+            {
+                return;
+            }
+            S2CChatMessage line = ChatLine(session, msg.message, S2CChatMessage.ChatMessageType.WORLD);
+            foreach (Session other in Sessions)
+            {
+                if (other.Role != null)
+                {
+                    Send(other, NetOpcodes_S2CEnum.S2C_CHAT_MESSAGE, line);
+                }
+            }
+        }
+
+        private void OnGangChat(Session session, C2SGangChatMessage msg)
+        {
+            Gang gang = GangOf(session);
+            if (gang == null)
+            {
+                SendError(session, ERR_NO_SUCH_GANG);
+                return;
+            }
+            SendToGang(gang, NetOpcodes_S2CEnum.S2C_CHAT_MESSAGE, ChatLine(session, msg.message, S2CChatMessage.ChatMessageType.GANG));
+        }
+
+        /// <summary>A private line reaches the receiver, when online, and comes back to the sender.</summary>
+        private void OnPrivateChat(Session session, C2SPrivateChatMessage msg)
+        {
+            Role receiver = FindRoleAnywhere(msg.receive_role_id);
+            Session to = receiver == null ? null : SessionOf(receiver);
+            if (session.Role == null || to == null)
+            {
+                SendError(session, ERR_NO_SUCH_PLAYER);
+                return;
+            }
+            S2CChatMessage line = ChatLine(session, msg.message, S2CChatMessage.ChatMessageType.PRIVATE);
+            line.receive_role_id = receiver.Attr.role_id;
+            line.receive_role_name = receiver.Attr.name;
+            Send(to, NetOpcodes_S2CEnum.S2C_CHAT_MESSAGE, line);
+            if (to != session)
+            {
+                Send(session, NetOpcodes_S2CEnum.S2C_CHAT_MESSAGE, line);
+            }
+        }
+
+        /// <summary>A present is paid in diamonds; the friend, when online, is told at once.</summary>
+        private void OnGiftBuy(Session session, C2SGiftShopBuyItem msg)
+        {
+            Role friend = FindRoleAnywhere(msg.role_id);
+            if (session.Role == null || friend == null || msg.count <= 0)
+            {
+                SendError(session, ERR_NO_SUCH_PLAYER);
+                return;
+            }
+            if (!Pay(session, GIFT_PRICE * msg.count, 0))
+            {
+                return;
+            }
+            SendRoleAttr(session);
+            SendEmpty(session, NetOpcodes_S2CEnum.S2C_GIFTSHOP_BUY_ITEM);
+            Session to = SessionOf(friend);
+            if (to != null)
+            {
+                S2CGiftGet gift = new S2CGiftGet();
+                gift.roleName = session.Role.Attr.name;
+                gift.itemId = msg.item_id;
+                gift.itemCount = msg.count;
+                Send(to, NetOpcodes_S2CEnum.S2C_GIFT_GET, gift);
+            }
+        }
+        #endregion
+
+        #region markets, stamina, alchemy
+        /// <summary>"refresh time#item,count,exist;..." over the goods of the item table; bought goods show exist 0.</summary>
+        private void OnTreasureList(Session session)
+        {
+            if (session.Role == null)
+            {
+                return;
+            }
+            long refresh = DateTimeOffset.UtcNow.AddHours(1).ToUnixTimeMilliseconds();
+            string list = refresh + "#";
+            int[] items = { 10001, 10002 };
+            for (int i = 0; i < items.Length; i++)
+            {
+                list += items[i] + ",1," + ((session.Role.TreasureBought >> i & 1) == 0 ? 1 : 0) + ";";
+            }
+            PBString reply = new PBString();
+            reply.str_value = list;
+            Send(session, NetOpcodes_S2CEnum.S2C_GET_TREASURE_MARKET_LIST, reply);
+        }
+
+        private void OnTreasureBuy(Session session, PBInt msg)
+        {
+            if (session.Role == null || msg.int_value < 0 || msg.int_value > 1 || (session.Role.TreasureBought >> msg.int_value & 1) != 0)
+            {
+                SendError(session, ERR_ALREADY_TAKEN);
+                return;
+            }
+            if (!Pay(session, TREASURE_PRICE, 0))
+            {
+                return;
+            }
+            session.Role.TreasureBought |= 1 << msg.int_value;
+            SendRoleAttr(session);
+            OnTreasureList(session);
+        }
+
+        private void OnOffshopBuy(Session session, PBInt msg)
+        {
+            if (session.Role == null || !Pay(session, TREASURE_PRICE, 0))
+            {
+                return;
+            }
+            SendRoleAttr(session);
+            SendInt(session, NetOpcodes_S2CEnum.S2C_OFFSHOP_BUY, msg.int_value);
+        }
+
+        private void OnStaminaBuy(Session session)
+        {
+            if (session.Role == null || !Pay(session, STAMINA_PRICE, 0))
+            {
+                return;
+            }
+            session.Role.Attr.stamina += STAMINA_AMOUNT;
+            SendRoleAttr(session);
+            SendLong(session, NetOpcodes_S2CEnum.S2C_STAMINA_BUY, session.Role.Attr.stamina);
+        }
+
+        /// <summary>Diamonds to gold, a fixed number of times a day.</summary>
+        private void OnAlchemy(Session session)
+        {
+            if (session.Role == null)
+            {
+                return;
+            }
+            if (session.Role.AlchemyCount >= ALCHEMY_DAY_MAX)
+            {
+                SendError(session, ERR_NO_ENTRIES_LEFT);
+                return;
+            }
+            if (!Pay(session, ALCHEMY_PRICE, 0))
+            {
+                return;
+            }
+            session.Role.AlchemyCount++;
+            session.Role.Attr.money += ALCHEMY_GOLD;
+            SendRoleAttr(session);
+            S2CAlchemy reply = new S2CAlchemy();
+            reply.max_count = ALCHEMY_DAY_MAX;
+            reply.count = session.Role.AlchemyCount;
+            reply.money = ALCHEMY_GOLD;
+            Send(session, NetOpcodes_S2CEnum.S2C_ALCHEMY, reply);
+        }
+        #endregion
+
+        #region recharge, VIP, rewards
+        /// <summary>An order number for the platform's payment; the payment itself answers unpaid, so nothing is credited.</summary>
+        private void SendOrder(Session session, int s2c)
+        {
+            if (session.Role == null)
+            {
+                return;
+            }
+            PBString order = new PBString();
+            order.str_value = session.Role.Attr.role_id + "-" + m_NextOrder++;
+            Send(session, s2c, order);
+        }
+
+        private void OnAwardVipGain(Session session, PBInt msg)
+        {
+            Role role = session.Role;
+            if (role == null || msg.int_value < 1 || msg.int_value > role.VipLevel)
+            {
+                SendError(session, ERR_VIP_TOO_LOW);
+                return;
+            }
+            if ((role.VipAwardStates >> (msg.int_value - 1) & 1) != 0)
+            {
+                SendError(session, ERR_ALREADY_TAKEN);
+                return;
+            }
+            role.VipAwardStates |= 1 << (msg.int_value - 1);
+            SendInt(session, NetOpcodes_S2CEnum.S2C_AWARD_VIP_GAIN, msg.int_value);
+        }
+
+        private void OnAwardLoginGain(Session session, PBInt msg)
+        {
+            if (session.Role == null || session.Role.LoginAwardsTaken.Contains(msg.int_value))
+            {
+                SendError(session, ERR_ALREADY_TAKEN);
+                return;
+            }
+            session.Role.LoginAwardsTaken.Add(msg.int_value);
+            SendEmpty(session, NetOpcodes_S2CEnum.S2C_AWARD_LOGIN_GAIN);
+        }
+
+        private void SendItemResult(Session session, int s2c, PBUserItemMinus msg)
+        {
+            S2CActivityItemQueryResult result = new S2CActivityItemQueryResult();
+            result.activity_id = msg.activity_id;
+            result.item_code = msg.item_code;
+            result.item_num = msg.item_num;
+            Send(session, s2c, result);
+        }
+
+        private void OnBankBalance(Session session)
+        {
+            if (session.Role != null)
+            {
+                SendInt(session, NetOpcodes_S2CEnum.S2C_BANK_BALANCE, session.Role.Bank);
+            }
+        }
+
+        /// <summary>Draws diamonds from the bank (filled by recharges, which the stand-in never credits).</summary>
+        private void OnBankDraw(Session session, PBInt msg)
+        {
+            Role role = session.Role;
+            if (role == null || msg.int_value <= 0 || msg.int_value > role.Bank)
+            {
+                SendError(session, ERR_NOT_ENOUGH_DIAMOND);
+                return;
+            }
+            role.Bank -= msg.int_value;
+            role.Attr.coin += msg.int_value;
+            SendRoleAttr(session);
+            SendEmpty(session, NetOpcodes_S2CEnum.S2C_BANK_DRAW);
+            SendInt(session, NetOpcodes_S2CEnum.S2C_BANK_BALANCE, role.Bank);
+        }
+
+        /// <summary>A gift code is taken once a role; it gives one of the first item.</summary>
+        private void OnSerialCode(Session session, PBString msg)
+        {
+            string code = msg.str_value == null ? string.Empty : msg.str_value.Trim();
+            if (session.Role == null || code.Length == 0 || session.Role.CodesUsed.Contains(code))
+            {
+                SendError(session, ERR_ALREADY_TAKEN);
+                return;
+            }
+            session.Role.CodesUsed.Add(code);
+            S2CActivityItemQueryResult result = new S2CActivityItemQueryResult();
+            result.item_code = "10001";
+            result.item_num = 1;
+            Send(session, NetOpcodes_S2CEnum.S2C_AWARD_PANEL_SERIALCODE_AWARD_GAIN, result);
+        }
+
+        private S2CAchievements Achievements(Role role)
+        {
+            S2CAchievements list = new S2CAchievements();
+            list.achievements.AddRange(role.Achievements);
+            return list;
+        }
+
+        private void SendAchievements(Session session)
+        {
+            Send(session, NetOpcodes_S2CEnum.S2C_ACHI_GET_COMPLETE, Achievements(session.Role));
+        }
+        #endregion
+
+        #region slot machine, storehouse hunt
+        private void OnSlotStatus(Session session)
+        {
+            S2CSlotMachineStatus status = new S2CSlotMachineStatus();
+            status.status = 0;
+            status.slot.AddRange(new int[] { 0, 0, 0 });
+            Send(session, NetOpcodes_S2CEnum.S2C_SLOT_MACHINE_STATUS, status);
+        }
+
+        private void AddSlotAward(Role role, int gold)
+        {
+            role.Attr.money += gold;
+            S2CSlotAward award = new S2CSlotAward();
+            award.awardType = 1;
+            award.award = gold;
+            role.SlotLog.Insert(0, award);
+        }
+
+        /// <summary>One paid spin: a fixed gold award.</summary>
+        private void OnSlotSingle(Session session)
+        {
+            if (session.Role == null || !Pay(session, SLOT_PRICE, 0))
+            {
+                return;
+            }
+            AddSlotAward(session.Role, SLOT_GOLD);
+            SendRoleAttr(session);
+            S2CSlotSingleOper reply = new S2CSlotSingleOper();
+            reply.award_type = 1;
+            reply.award_count = SLOT_GOLD;
+            reply.is_continue = false;
+            Send(session, NetOpcodes_S2CEnum.S2C_SLOT_SINGLE_OPER, reply);
+        }
+
+        /// <summary>Each reel request (op_code) stops its reel at slot 1; the third stop pays the award.</summary>
+        private void OnSlotNew(Session session, C2SSlotMachineNew msg)
+        {
+            if (session.Role == null)
+            {
+                return;
+            }
+            if (msg.op_code == 0 && !Pay(session, SLOT_PRICE, 0))
+            {
+                return;
+            }
+            S2CSlotMachineNew reel = new S2CSlotMachineNew();
+            reel.slot = 1;
+            reel.op_code = msg.op_code;
+            Send(session, NetOpcodes_S2CEnum.S2C_SLOTMACHINE_NEW, reel);
+            if (msg.op_code >= 2)
+            {
+                AddSlotAward(session.Role, SLOT_GOLD);
+                SendRoleAttr(session);
+                S2CSlotMachineNewAward award = new S2CSlotMachineNewAward();
+                award.award_type = 1;
+                award.award_value = SLOT_GOLD;
+                Send(session, NetOpcodes_S2CEnum.S2C_SLOTMACHINE_NEW_AWARD, award);
+            }
+        }
+
+        private void OnSlotLog(Session session)
+        {
+            if (session.Role == null)
+            {
+                return;
+            }
+            S2CSlotAwardList list = new S2CSlotAwardList();
+            list.awards.AddRange(session.Role.SlotLog);
+            Send(session, NetOpcodes_S2CEnum.S2C_SLOT_AWARD_LIST, list);
+        }
+
+        /// <summary>The boat rolls one to six rooms on, costs a life and picks up one of the first item; at the end it starts over.</summary>
+        private void OnHuntMove(Session session)
+        {
+            Role role = session.Role;
+            if (role == null)
+            {
+                return;
+            }
+            if (role.HuntLife <= 0)
+            {
+                SendError(session, ERR_NO_ENTRIES_LEFT);
+                return;
+            }
+            int roll = m_Random.Next(1, 7);
+            role.HuntLife--;
+            role.HuntPos = (role.HuntPos + roll) % HUNT_ROOMS;
+            S2CAuthurMapAward award = new S2CAuthurMapAward();
+            award.item_id = 10001;
+            award.item_count = 1;
+            role.HuntLog.Insert(0, award);
+            S2CAuthurMapMove move = new S2CAuthurMapMove();
+            move.pos = role.HuntPos;
+            move.boult_num = roll;
+            move.award_value = 1;
+            move.hp = role.HuntLife;
+            Send(session, NetOpcodes_S2CEnum.S2C_AUTHUR_MAP_PAY, move);
+        }
+
+        /// <summary>Diamonds fill the boat's lives again.</summary>
+        private void OnHuntPay(Session session)
+        {
+            Role role = session.Role;
+            if (role == null || role.HuntLife >= Role.HuntLifeFull || !Pay(session, HUNT_LIFE_PRICE, 0))
+            {
+                return;
+            }
+            role.HuntLife = Role.HuntLifeFull;
+            SendRoleAttr(session);
+            SendInt(session, NetOpcodes_S2CEnum.S2C_AUTHUR_MAP_RECOVERY_NOTIFY, role.HuntLife);
+        }
+
+        /// <summary>The screen opens: the boat's lives and room.</summary>
+        private void OnHuntMap(Session session)
+        {
+            Role role = session.Role;
+            if (role == null)
+            {
+                return;
+            }
+            S2CAuthurMap map = new S2CAuthurMap();
+            map.life = role.HuntLife;
+            map.room = role.HuntPos;
+            Send(session, NetOpcodes_S2CEnum.S2C_AUTHUR_MAP, map);
+        }
+
+        private void SendHuntLog(Session session, int s2c)
+        {
+            S2CAuthurMapAwardList list = new S2CAuthurMapAwardList();
+            list.awards.AddRange(session.Role.HuntLog);
+            Send(session, s2c, list);
+        }
+        #endregion
+    }
+}

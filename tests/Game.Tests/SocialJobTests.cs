@@ -1,0 +1,325 @@
+using System.Collections.Generic;
+using net_protocol;
+using Xunit;
+using static SocialSteps;
+
+public class SocialJobTests
+{
+    static Client C { get { return Singleton<Client>.Instance; } }
+
+    [Fact]
+    public void J55_AGangCreatedIsListedToOthersWhoApply()
+    {
+        Enter();
+        long gang = CreateGang();
+        Assert.Equal(9, Client.gangManager.Me.gang_position);
+
+        Enter();
+        Assert.True(CClientSendMessage.SendEnterGang());
+        Until(() => Client.gangManager.GangDictionList.ContainsKey(gang));
+        Assert.Null(Client.gangManager.CurGang);
+        Assert.True(CClientSendMessage.SendGangApply(gang));
+        Until(() => Client.gangManager.HaveApplyThisGang(gang));
+    }
+
+    [Fact]
+    public void J56_GangHomeChangesTheNoticeAndQuitForgetsTheGang()
+    {
+        Enter();
+        CreateGang();
+        Assert.True(CClientSendMessage.SendGangChangeIntro("we meet at dusk"));
+        Until(() => Client.gangManager.CurGang.intro == "we meet at dusk");
+        Assert.True(CClientSendMessage.SendGangQuit());
+        Until(() => Client.gangManager.CurGang == null);
+        Assert.True(Client.gangManager.GangListInited);
+    }
+
+    [Fact]
+    public void J57_LeaderApprovesAnApplicantAndDismissesHim()
+    {
+        PBRoleSummary leader = Enter();
+        long gang = CreateGang();
+        PBRoleSummary applicant = Enter();
+        Assert.True(CClientSendMessage.SendGangApply(gang));
+        Until(() => Client.gangManager.HaveApplyThisGang(gang));
+        // A role outside the gang may not list its applicants: the client does not even ask.
+        Assert.False(CClientSendMessage.SendGangApplyList());
+
+        EnterAgain(leader);
+        Assert.True(CClientSendMessage.SendEnterGang());
+        Until(() => Client.gangManager.CurGang != null);
+        Assert.True(CClientSendMessage.SendGetGangMemberList(gang));
+        Until(() => Client.gangManager.Me != null);
+        Assert.True(CClientSendMessage.SendGangApplyList());
+        Until(() => Client.gangManager.GangMessageList != null && Client.gangManager.GangMessageList.member.Count == 1);
+        Assert.Equal(applicant.role_id, Client.gangManager.GangMessageList.member[0].member_role_id);
+        Assert.True(CClientSendMessage.SendGangApprove(applicant.role_id));
+        Until(() => Client.gangManager.CurGangMembers.member.Count == 2);
+        Assert.True(CClientSendMessage.SendDismiss(applicant.role_id));
+        Until(() => Client.gangManager.CurGangMembers.member.Count == 1);
+    }
+
+    [Fact]
+    public void J58_DonatingGoldFillsTheGangFundsThatPayItsLevel()
+    {
+        Enter();
+        CreateGang();
+        int gold = Client.ClientRole.money;
+        Assert.True(CClientSendMessage.SendGangDonateList());
+        Until(() => Client.gangManager.HaveInitCurGangDonateList);
+        Assert.True(CClientSendMessage.SendGangDonate(50000, 1));
+        Until(() => Client.gangManager.DonateList != null && Client.gangManager.DonateList.data.Count == 1);
+        Until(() => Client.ClientRole.money == gold - 50000 && Client.gangManager.Me.gang_contribution == 50000);
+        Assert.Equal(50000, Client.gangManager.CurGang.gang_exp);
+        Assert.True(CClientSendMessage.SendGangLevelUp());
+        Until(() => Client.gangManager.CurGang.gang_level == 2);
+        // More gold than the role has is refused and nothing is taken.
+        Assert.Equal(GameServer.GameService.ERR_NOT_ENOUGH_GOLD, ErrorOf(() => CClientSendMessage.SendGangDonate(gold * 10, 1)));
+        Assert.Equal(gold - 50000, Client.ClientRole.money);
+    }
+
+    [Fact]
+    public void J59_APrayerGoesOnThePrayList()
+    {
+        Enter();
+        CreateGang();
+        Assert.True(CClientSendMessage.SendGangPrayList());
+        Until(() => Client.gangManager.HaveInitCurGangPrayList);
+        Assert.True(CClientSendMessage.SendGangPray());
+        Until(() => Client.gangManager.PrayList != null && Client.gangManager.PrayList.data.Count == 1);
+        Assert.Equal(Client.ClientRole.name, Client.gangManager.PrayList.data[0].role_name);
+    }
+
+    [Fact]
+    public void J60_BuildingsAndGangSkillsGoUpALevel()
+    {
+        Enter();
+        CreateGang();
+        Assert.True(CClientSendMessage.SendGangBuildingList());
+        Until(() => Client.gangManager.HaveInitCurBuildingList);
+        Assert.True(CClientSendMessage.SendGangBuildingUpgrade(1));
+        Until(() => Client.gangManager.GetBuildingByCategory(1) != null);
+        Assert.Equal(1, Client.gangManager.GetBuildingByCategory(1).building_level);
+        Assert.True(CClientSendMessage.SendGangSkillUpgrade(7));
+        Until(() => Client.gangManager.BuildingList.skills.Exists(s => s.skill_id == 7 && s.level == 1));
+    }
+
+    [Fact]
+    public void J61_GangShopListsItsGoodsAndExchanges()
+    {
+        Enter();
+        CreateGang();
+        int bought = -1;
+        C.GangShopCharge += delegate(int pos) { bought = pos; };
+        Assert.True(CClientSendMessage.SendGangShopDateGet());
+        Until(() => Client.GangShopList.Count == 4);
+        Assert.True(CClientSendMessage.SendGangShopChange(2));
+        Until(() => bought == 2);
+    }
+
+    [Fact]
+    public void J62_TerritoryWarShowsTheGangAndTakesItsBid()
+    {
+        Enter();
+        long gang = CreateGang();
+        Assert.True(CClientSendMessage.SendGangDonate(20000, 1));
+        Until(() => Client.gangManager.CurGang.gang_exp == 20000);
+        Client.NetWork.SendNetEmptyMessage(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_TERRITORY_ENTER);
+        Until(() => Client.GangCityMgr.GetCurRoleGangId() == gang);
+        Assert.True(Client.GangCityMgr.ISLeader());
+        PBGangBattleTerritoryBid bid = new PBGangBattleTerritoryBid();
+        bid.territory_id = 1;
+        bid.bidding_price = 5000;
+        bid.gang_id = gang;
+        bid.gang = Client.gangManager.CurGang;
+        PBGangBattleTerritoryBid taken = null;
+        C.GangBattleBid += delegate(PBGangBattleTerritoryBid b) { taken = b; };
+        Client.NetWork.SendNetMessage<PBGangBattleTerritoryBid>(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_BID, bid);
+        Until(() => taken != null);
+        Assert.Equal(gang, taken.gang.gang_id);
+        Assert.Equal(5000, taken.bidding_price);
+    }
+
+    [Fact]
+    public void J63_EnteringTheBattlefieldPutsTheRoleOnItsGangsSide()
+    {
+        Enter();
+        long gang = CreateGang();
+        // As the territory screen does: the territory's id names the battlefield.
+        Client.GangMgr.GangID = 1;
+        Client.GangMgr.UnInit();
+        Assert.True(CClientSendMessage.SendGangBattleEnter(Client.GangMgr.GangID));
+        Until(() => Client.GangMgr.GangBattle != null);
+        Assert.Equal(gang, Client.GangMgr.GangBattle.participants[0].gang.gang_id);
+        Assert.True(Client.GangMgr.PlayerInfos.ContainsKey(Client.ClientRole.role_id));
+    }
+
+    [Fact]
+    public void J64_AFriendAddedByNameIsListedWithDetails()
+    {
+        PBRoleSummary other = Enter();
+        Enter();
+        Assert.True(CClientSendMessage.SendGetFriendList());
+        Until(() => Client.FriendList.Inited);
+        Assert.True(CClientSendMessage.SendAddFriend(other.role_name));
+        Until(() => Client.FriendList.Friends.friends.Exists(f => f.roleId == other.role_id));
+        S2CFriendDetail detail = null;
+        C.SetFriendDetial += delegate(S2CFriendDetail d) { detail = d; };
+        Assert.True(CClientSendMessage.SendShowFriendDetials(other.role_id));
+        Until(() => detail != null);
+        Assert.True(CClientSendMessage.SendRemoveFriend(other.role_name));
+        Until(() => !Client.FriendList.Friends.friends.Exists(f => f.roleId == other.role_id));
+        Assert.Equal(GameServer.GameService.ERR_NO_SUCH_PLAYER, ErrorOf(() => CClientSendMessage.SendAddFriend("nobody by this name")));
+    }
+
+    [Fact]
+    public void J65_ChatLinesReachTheChatListAndPrivateLinesNeedAnOnlineRole()
+    {
+        PBRoleSummary offline = Enter();
+        PBRoleSummary me = Enter();
+        Assert.True(CClientSendMessage.SendWorldChat("hello world"));
+        Until(() => Client.Chats.Count == 1);
+        ChatCellData line = (ChatCellData)Client.Chats[0];
+        Assert.Equal("hello world", line.chat.message);
+        Assert.Equal(me.role_id, line.chat.send_role_id);
+        Assert.Equal(S2CChatMessage.ChatMessageType.WORLD, line.chat.message_type);
+        Assert.Equal(GameServer.GameService.ERR_NO_SUCH_PLAYER, ErrorOf(() => CClientSendMessage.SendPrivateChat("psst", offline.role_id)));
+    }
+
+    [Fact]
+    public void J66_APresentToAFriendIsPaidInDiamonds()
+    {
+        PBRoleSummary friend = Enter();
+        Enter();
+        int diamonds = Client.ClientRole.coin;
+        bool bought = false;
+        C.BuyGift += delegate() { bought = true; };
+        Assert.True(CClientSendMessage.GiftShopBuyItem(10001, 2, friend.role_id));
+        Until(() => bought);
+        Assert.Equal(diamonds - 2 * GameServer.GameService.GIFT_PRICE, Client.ClientRole.coin);
+        // A present dearer than the purse is refused and costs nothing.
+        Assert.Equal(GameServer.GameService.ERR_NOT_ENOUGH_DIAMOND, ErrorOf(() => CClientSendMessage.GiftShopBuyItem(10001, 1000, friend.role_id)));
+        Assert.Equal(diamonds - 2 * GameServer.GameService.GIFT_PRICE, Client.ClientRole.coin);
+    }
+
+    [Fact]
+    public void J68_TreasureMarketListsGoodsAndABoughtOneIsGone()
+    {
+        Enter();
+        Assert.True(CClientSendMessage.SendGetTreasureMarketList());
+        Until(() => Client.Treasure.ItemList.Count == 2);
+        Assert.True(CClientSendMessage.SendBuyTreasureMarketItem(0));
+        Until(() => Client.Treasure.ItemList.Count == 2 && ((TreasureItem)Client.Treasure.ItemList[0]).exist == 0);
+        Assert.Equal(GameServer.GameService.ERR_ALREADY_TAKEN, ErrorOf(() => CClientSendMessage.SendBuyTreasureMarketItem(0)));
+    }
+
+    [Fact]
+    public void J69_BuyingStaminaRaisesItForDiamonds()
+    {
+        Enter();
+        int diamonds = Client.ClientRole.coin, stamina = Client.ClientRole.stamina;
+        Assert.True(CClientSendMessage.SendBuyStamina());
+        Until(() => Client.ClientRole.stamina == stamina + GameServer.GameService.STAMINA_AMOUNT);
+        Until(() => Client.ClientRole.coin == diamonds - GameServer.GameService.STAMINA_PRICE);
+    }
+
+    [Fact]
+    public void J70_AlchemyTurnsDiamondsIntoGoldAndCountsTheDay()
+    {
+        Enter();
+        int gold = Client.ClientRole.money;
+        Assert.True(CClientSendMessage.SendAlchemy());
+        Until(() => C.CurAlchemyCountOfDay == 1);
+        Assert.Equal(GameServer.GameService.ALCHEMY_DAY_MAX, C.MaxAlchemyCountOfDay);
+        Until(() => Client.ClientRole.money == gold + GameServer.GameService.ALCHEMY_GOLD);
+    }
+
+    [Fact]
+    public void J71_ARechargeOrderIsIssuedButNothingIsCredited()
+    {
+        Enter();
+        string order = null;
+        C.ChargeOrder += delegate(string o) { order = o; };
+        Client.NetWork.SendNetEmptyMessage(NetOpcodes_C2SEnum.C2S_CHARGE_ORDER);
+        Until(() => order != null);
+        Assert.StartsWith(Client.ClientRole.role_id + "-", order);
+        Assert.Equal(0, Client.VipMgr.CurCost);
+    }
+
+    [Fact]
+    public void J72_AVipGiftAboveTheRolesVipLevelIsRefused()
+    {
+        Enter();
+        Assert.Equal(0, Client.VipMgr.Vip.Level);
+        Assert.Equal(GameServer.GameService.ERR_VIP_TOO_LOW, ErrorOf(() => CClientSendMessage.SendAwardVipGain(1)));
+        Assert.Equal(0, Client.VipMgr.VipAwardStates);
+    }
+
+    [Fact]
+    public void J73_ADailyLoginRewardIsTakenOnce()
+    {
+        Enter();
+        bool taken = false;
+        C.AwardLoginGain += delegate() { taken = true; };
+        Assert.True(CClientSendMessage.SendAwardLoginGain(1));
+        Until(() => taken);
+        Assert.Equal(GameServer.GameService.ERR_ALREADY_TAKEN, ErrorOf(() => CClientSendMessage.SendAwardLoginGain(1)));
+    }
+
+    [Fact]
+    public void J74_RewardPanelsAnswerTheirQueriesAndAnEmptyBankPaysNothing()
+    {
+        Enter();
+        List<S2CActivityItemQueryResult> compensation = null;
+        int balance = -1;
+        C.CompensationQuery += delegate(List<S2CActivityItemQueryResult> r) { compensation = r; };
+        C.BankBalance += delegate(int n) { balance = n; };
+        Assert.True(CClientSendMessage.SendCompensationQuery());
+        Assert.True(CClientSendMessage.SendBankBalance());
+        Until(() => compensation != null && balance == 0);
+        Assert.Equal(GameServer.GameService.ERR_NOT_ENOUGH_DIAMOND, ErrorOf(() => CClientSendMessage.SendBankDraw(1)));
+    }
+
+    [Fact]
+    public void J75_AGiftCodeIsRedeemedOncePerRole()
+    {
+        Enter();
+        string item = null;
+        C.SerialCodeGain += delegate(long a, string code, int n) { item = code; };
+        Assert.True(CClientSendMessage.SendAwardSerialCodeGain("SPRING-2026"));
+        Until(() => item != null);
+        Assert.Equal(GameServer.GameService.ERR_ALREADY_TAKEN, ErrorOf(() => CClientSendMessage.SendAwardSerialCodeGain("SPRING-2026")));
+    }
+
+    [Fact]
+    public void J76_ASlotMachineSpinPaysGoldAndIsLogged()
+    {
+        Enter();
+        long won = -1;
+        List<S2CSlotAward> log = null;
+        C.VipSingleStart += delegate(int type, long count, bool more) { won = count; };
+        C.TigerLog += delegate(List<S2CSlotAward> awards) { log = awards; };
+        int gold = Client.ClientRole.money;
+        Assert.True(CClientSendMessage.SendVipSingleStart());
+        Until(() => won == GameServer.GameService.SLOT_GOLD);
+        Until(() => Client.ClientRole.money == gold + GameServer.GameService.SLOT_GOLD);
+        Assert.True(CClientSendMessage.SendGetTigerLog());
+        Until(() => log != null && log.Count == 1);
+    }
+
+    [Fact]
+    public void J77_TheBoatSpendsALifeEachRollAndDiamondsFillThemAgain()
+    {
+        Enter();
+        int life = -1, hp = -1, refilled = -1;
+        C.EnterStoreHouse += delegate(bool buff, int l, int room, int recovery) { life = l; };
+        C.MoveBoat += delegate(int pos, int roll, int award, int h, int buff, int buffAward, int end) { hp = h; };
+        C.SetHp += delegate(int h) { refilled = h; };
+        Assert.True(CClientSendMessage.SendStoreHouseRecovery());
+        Until(() => life == GameServer.Role.HuntLifeFull);
+        Assert.True(CClientSendMessage.SendPlayBoult());
+        Until(() => hp == life - 1);
+        Assert.True(CClientSendMessage.SendBuyBoatHp());
+        Until(() => refilled == GameServer.Role.HuntLifeFull);
+    }
+}

@@ -1,0 +1,66 @@
+using System;
+using net_protocol;
+using Xunit;
+
+/// <summary>
+/// The shared steps of the gang, social and economy tests: a fresh role in the world, logging an
+/// earlier role in again, a gang of one's own, waiting for a reply or a server error.
+/// </summary>
+public static class SocialSteps
+{
+    /// <summary>A new account and role in the world, with the client's role state reset as on a role switch.</summary>
+    public static PBRoleSummary Enter()
+    {
+        Singleton<Client>.Instance.ClearLogicData();
+        return Harness.EnterWorld();
+    }
+
+    /// <summary>Logs the account of an earlier role in again (its name is "R" + the account) and enters with it.</summary>
+    public static void EnterAgain(PBRoleSummary role)
+    {
+        Singleton<Client>.Instance.ClearLogicData();
+        Harness.Connect();
+        Client.RoleList = null;
+        Assert.True(CClientSendMessage.SendAuth(role.role_name.Substring(1), "pw", 0));
+        Until(() => Client.RoleList != null);
+        Client.ClientRole = null;
+        Assert.True(CClientSendMessage.SendEnter(role.role_id));
+        Until(() => Client.ClientRole != null && Client.ClientRole.role_id == role.role_id);
+    }
+
+    /// <summary>Creates a gang with a fresh name and loads its members; returns the gang id.</summary>
+    public static long CreateGang()
+    {
+        string name = "G" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        Assert.True(CClientSendMessage.SendCreateGang(name));
+        Until(() => Client.gangManager.CurGang != null);
+        Assert.Equal(name, Client.gangManager.CurGang.gang_name);
+        long id = Client.gangManager.CurGang.gang_id;
+        Assert.True(CClientSendMessage.SendGetGangMemberList(id));
+        Until(() => Client.gangManager.Me != null);
+        return id;
+    }
+
+    public static void Until(Func<bool> done)
+    {
+        Assert.True(Harness.Pump(done));
+    }
+
+    /// <summary>Runs send() and returns the error code that the server answers with (0: none within a second).</summary>
+    public static int ErrorOf(Func<bool> send)
+    {
+        int code = 0;
+        Client.OnServerError handler = delegate(int c) { code = c; };
+        Singleton<Client>.Instance.ServerError += handler;
+        try
+        {
+            Assert.True(send());
+            Harness.Pump(() => code != 0, 1f);
+        }
+        finally
+        {
+            Singleton<Client>.Instance.ServerError -= handler;
+        }
+        return code;
+    }
+}
