@@ -141,4 +141,62 @@ public class FacilityTests
         Assert.Empty(equip.Tick);
         Assert.Equal(2, equip.Free.Count);
     }
+
+    /// <summary>
+    /// F3: with the settings of gameDefine.txt pointed at an update site and a cache folder, the
+    /// BundleManager of the start reads the server list, downloads the version list, the dependency
+    /// list and data.pkg into the cache (the file's md5 is the one the version list names, and is
+    /// recorded as the local md5); on the next check the cache is current and data.pkg is read back
+    /// from the cache into the tables.
+    /// </summary>
+    [Fact]
+    public void F3_BundleDownloadFillsTheCacheAndIsReadBack()
+    {
+        Harness.Connect();
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int http = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        new GameServer.UpdateSite(Harness.Assets, http, Harness.Port).Start();
+        string cache = Path.Combine(Path.GetTempPath(), "facil-cache-" + Guid.NewGuid().ToString("N")) + "/";
+        string define = File.ReadAllText(Path.Combine(Harness.Assets, "gameDefine.txt"))
+            .Replace("http://127.0.0.1:8080/", "http://127.0.0.1:" + http + "/")
+            .Replace("android_cache_path = cache/", "android_cache_path = " + cache);
+        new GameDefine(define);
+        Assert.Equal(cache, GameDefine.BUNDLE_LOCAL_CACHE_PATH);
+
+        GameObject obj = new GameObject("BundleManagerObj");
+        BundleManager bm = obj.AddComponent<BundleManager>();
+        Singleton<Client>.Instance.BundleManager = bm;
+        try
+        {
+            Assert.True(Harness.Pump(() => bm.Inited));
+            int done = 0;
+            bm.VerSionCheckAndUpdate(null, delegate() { done++; });
+            Assert.True(Harness.Pump(() => done == 1));
+
+            byte[] pkg = File.ReadAllBytes(cache + "data.pkg");
+            string md5 = Convert.ToHexString(System.Security.Cryptography.MD5.HashData(pkg)).ToLowerInvariant();
+            Assert.Equal(md5, bm.m_mCacheMd5["data.pkg"].Md5);
+            Assert.Equal(md5, bm.m_mLocalCacheMd5["data.pkg"].MD5);
+            Assert.True(File.Exists(cache + "version.assetbundle"));
+            Assert.True(File.Exists(cache + "bundleDepend.assetbundle"));
+            Assert.Equal("1.0.0", File.ReadAllText(cache + "ClientVersion.txt").Trim());
+            Assert.StartsWith("http://", Singleton<DataLoader>.Instance.mWWWdata.url);
+
+            bm.WriteToTheVersionTxt();
+            Assert.Contains("data.pkg$" + md5 + "$", File.ReadAllText(cache + "version.txt"));
+
+            bm.VerSionCheckAndUpdate(null, delegate() { done++; });
+            Assert.True(Harness.Pump(() => done == 2));
+            Assert.StartsWith("file://", Singleton<DataLoader>.Instance.mWWWdata.url);
+            Assert.Equal("The update failed.", CDataMgr.GetText(35));
+        }
+        finally
+        {
+            UnityEngine.Object.Destroy(obj);
+            PlayerLoop.RunFrame(0.02f);
+            Directory.Delete(cache, true);
+        }
+    }
 }
