@@ -322,4 +322,29 @@ public class SocialJobTests
         Assert.True(CClientSendMessage.SendBuyBoatHp());
         Until(() => refilled == GameServer.Role.HuntLifeFull);
     }
+
+    [Fact]
+    public void J79_OptionsAreSavedAndReadBackOnTheNextStart()
+    {
+        Harness.Connect();
+        UnityEngine.GameObject options = new UnityEngine.GameObject("Options");
+        options.AddComponent<OptionsControler>();
+        try
+        {
+            options.SendMessage("OnCheckMute", true);
+            options.SendMessage("OnChangeVolume", 0f);
+            options.SetActive(false);
+            SystemConfig next = new SystemConfig();
+            next.Init();
+            Assert.True(next.Mute);
+            // A silenced volume is kept as nearly silent, since a stored 0 reads as "never set".
+            Assert.Equal(0.001f, next.Volume);
+        }
+        finally
+        {
+            UnityEngine.PlayerPrefs.SetInt("Mute", 0);
+            UnityEngine.PlayerPrefs.SetFloat("Volume", 1f);
+            UnityEngine.Object.Destroy(options);
+        }
+    }
 }
