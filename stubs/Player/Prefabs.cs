@@ -9,6 +9,9 @@ namespace PlayerStart
         /// <summary>PlayerLoop.ResourceProvider: the prefab at path, or null (Resources then gives a blank placeholder).</summary>
         public static UnityEngine.Object Load(string path, Type type)
         {
+            if (type == typeof(AnimationTreeAsset)) return AnimationTree();
+            // The shape shown while a figure's art loads, asked for without a type: a blank clip.
+            if (path == "DefaultAsset/weizhi/weizhi_stand") { EasyMotion2D.SpriteAnimationClip c = new EasyMotion2D.SpriteAnimationClip(); c.name = "weizhi_stand"; return c; }
             if (type != typeof(GameObject) && type != typeof(UnityEngine.Object)) return null;
             switch (path)
             {
@@ -16,6 +19,7 @@ namespace PlayerStart
                 case "Prefab/UI/MessageBox": return MessageBox();
                 case "Prefab/UI/ServerViewUI": return ServerViewUI();
                 case RankVip: return RankVipPrefab();
+                case "Prefab/Player/CityPlayer": return CityPlayer();
                 default: return null;
             }
         }
@@ -30,6 +34,36 @@ namespace PlayerStart
             GameObject name = Kit.Node("Name", null);
             Kit.Label("Label", name);
             d.m_NamePrefab = name;
+            return root;
+        }
+
+        /// <summary>An action tree made in the editor is not here: only the two states the town asks for (Stand, Run), each playing the actor's clip of that name, looped.</summary>
+        static AnimationTreeAsset AnimationTree()
+        {
+            AnimationTree tree = new AnimationTree();
+            foreach (string state in new string[] { "Stand", "Run" })
+            {
+                AnimationStatus s = new AnimationStatus();
+                s.m_Name = state;
+                s.m_AnimationName = state;
+                s.m_bLoop = true;
+                tree.m_AnimationNodes.Add(s);
+            }
+            AnimationTreeAsset a = new AnimationTreeAsset();
+            a.Serialize(tree);
+            return a;
+        }
+
+        /// <summary>A player in the town: the sprite, its animation, moves and actions, and its footstep sound.</summary>
+        static GameObject CityPlayer()
+        {
+            GameObject root = Kit.Node("CityPlayer", null);
+            root.AddComponent<EasyMotion2D.SpriteRenderer>();
+            root.AddComponent<EasyMotion2D.SpriteAnimation>();
+            root.AddComponent<AudioSource>();
+            root.AddComponent<ActionControl>();
+            root.AddComponent<MoveControl>();
+            root.AddComponent<CityPlayerControl>();
             return root;
         }
 

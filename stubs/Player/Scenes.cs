@@ -175,6 +175,7 @@ namespace PlayerStart
             GameObject camera2D = Root("Camera2D");
             camera2D.AddComponent<Camera>();
             camera2D.AddComponent<EasyMotion2D.Camera2D>();
+            camera2D.AddComponent<ScreenShake>();
 
             GameObject ui = Root("GameHallUI");
             ui.AddComponent<UIRoot>();
@@ -188,6 +189,11 @@ namespace PlayerStart
             city.mUICamera = camera.GetComponent<Camera>();
             city.LeftBottom = Kit.Node("LeftBottom", camera);
             city.RankVipPrefab = (GameObject)Resources.Load(Prefabs.RankVip, typeof(GameObject));
+            // The mark where a tap on the ground sends the player.
+            GameObject mouse = Kit.Node("MouseEffect", hall);
+            mouse.AddComponent<EasyMotion2D.SpriteRenderer>();
+            mouse.AddComponent<EasyMotion2D.SpriteAnimation>();
+            city.MouseEffect = mouse.AddComponent<CityObject>();
             UIViewController v = panel.AddComponent<UIViewController>();
             v.indirects = new IndirectUIOpen[0];
             v.coexists = new CoexistUIConfig[0];
