@@ -493,14 +493,28 @@ namespace GEM_NET_LIB
             Client.DoSpriteUPdate();
         }
 
+        /// <summary>
+        /// The companion takes the offered (false) or saved (true) training values, which the
+        /// training page shows when the event is raised.
+        /// </summary>
         private void OnSpriteTraining(S2CSpriteTrainingResp msg)
         {
-            Client.DoFairyDataUpdate(msg.trainingValue, false);
+            SetTraining(msg.trainingValue, false);
         }
 
         private void OnSpriteSaveTraining(S2CSpriteTrainingResp msg)
         {
-            Client.DoFairyDataUpdate(msg.trainingValue, true);
+            SetTraining(msg.trainingValue, true);
+        }
+
+        private static void SetTraining(PBSpriteTrainingValue value, bool saved)
+        {
+            CFairy fairy = Client.FairyMgr.GetFairy();
+            if (fairy != null)
+            {
+                fairy.SetTrainingValue(value, saved);
+            }
+            Client.DoFairyDataUpdate(value, saved);
         }
 
         private void OnSpriteStirps(PBSprite msg)

@@ -1,0 +1,1261 @@
+// Stand-in for the game server's character growth requests: bag and items, equipment strengthening and crafting, gems, skills, cooldowns, runes, stars, the companion, the angel realm, ghosts and soul monsters.
+using System;
+using System.Collections.Generic;
+using net_protocol;
+
+namespace GameServer
+{
+    /// <summary>The growth state of a role, made on its first enter.</summary>
+    public partial class Role
+    {
+        public List<PBItem> BagItems;
+        public Dictionary<int, int> BagSizes;
+        public List<Skill> Skills;
+        public List<PBSprite> Sprites;
+        public PBSpriteTrainingValue Training;
+        public S2CPowers Powers;
+        public List<PBGodPowerEquip> PowerEquips;
+        public List<PBConstellation> Constellation;
+        public List<PBStar> Stars;
+        public S2CSoulContract Soul;
+        public long EquipSoul;
+        // Seconds left of the strengthen and skill level-up cooldowns.
+        public int[] Cooldown;
+    }
+
+    public partial class GameService
+    {
+        // Item indexes of the stand-in's items (rows of the item table and of the table of their kind).
+        public const int ITEM_SWORD = 10004;
+        public const int ITEM_GEM = 30001;
+        public const int ITEM_RUNE = 40001;
+        public const int ITEM_POWER = 60001;
+        public const int ITEM_GHOST = 80001;
+        public const int ITEM_TAME = 50501;
+
+        public const int ERR_NO_ITEM = -100020;
+        public const int ERR_NO_MONEY = -100021;
+        public const int ERR_NO_DIAMOND = -100022;
+
+        public const int STR_PRICE = 100;
+        public const int SELL_PRICE = 10;
+        public const int STR_CD = 60;
+        public const int POWER_PRICE = 10;
+        public const int CHIP_PRICE = 10;
+
+        private const int BAG_MAIN = 0, BAG_GEM = 2, BAG_RUNE = 3, BAG_POWER = 4, BAG_GHOST = 5, BAG_EQUIP = 8;
+        public const int ITEM_CRAFTED_SWORD = 10005;
+        // The equipment part (its place in the equipment bag) of each equipment item.
+        private static readonly Dictionary<int, int> EquipParts = new Dictionary<int, int> { { ITEM_SWORD, 0 }, { ITEM_CRAFTED_SWORD, 0 } };
+
+        private long m_NextItemId = 5000001;
+
+        partial void RegisterGrowth()
+        {
+            OnEmpty(NetOpcodes_C2SEnum.C2S_PLAYER_BATTLE_ATTR, OnBattleAttr);
+            On<C2SUseItem>(NetOpcodes_C2SEnum.C2S_USE_ITEM, OnUseItem);
+            On<C2SItemMove>(NetOpcodes_C2SEnum.C2S_EQUIP_OFF_ITEM, OnEquipOff);
+            On<C2SItemSell>(NetOpcodes_C2SEnum.C2S_SOLD_ITEM, OnSellItem);
+            On<PBLong>(NetOpcodes_C2SEnum.C2S_DELETE_ITEM, delegate(Session s, PBLong m) { DropItem(s, FindBagItem(s, m.long_value)); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_INCREASE_BAG, delegate(Session s, PBInt m) { GrowBag(s, BAG_MAIN, m.int_value); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_INCREASE_GEM_BAG, delegate(Session s, PBInt m) { GrowBag(s, BAG_GEM, m.int_value); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_INCREASE_RUNE_BAG, delegate(Session s, PBInt m) { GrowBag(s, BAG_RUNE, m.int_value); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_INCREASE_GODPOWER_BAG, delegate(Session s, PBInt m) { GrowBag(s, BAG_POWER, m.int_value); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_INVENTORY_REARRANGE, OnRearrange);
+            On<PBLong>(NetOpcodes_C2SEnum.C2S_STR_EQUIP, OnStrEquip);
+            On<C2SEquipCraftDirect>(NetOpcodes_C2SEnum.C2S_EQUIP_CRAFT_DIRECT, OnCraft);
+            On<C2SUnfreezeSysCD>(NetOpcodes_C2SEnum.C2S_UNFREEZE_SYSCD, OnUnfreeze);
+
+            On<C2SGemMakeSlot>(NetOpcodes_C2SEnum.C2S_GEM_MAKE_SLOT, OnGemMakeSlot);
+            On<C2SGemEmbed>(NetOpcodes_C2SEnum.C2S_GEM_EMBED, OnGemEmbed);
+            On<C2SGemUnload>(NetOpcodes_C2SEnum.C2S_GEM_UNLOAD, OnGemUnload);
+            On<C2SGemMerge>(NetOpcodes_C2SEnum.C2S_GEM_MERGE, OnGemMerge);
+
+            OnEmpty(NetOpcodes_C2SEnum.C2S_SKILL_GET, SendSkills);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_SKILL_UPDATE, OnSkillUpdate);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_SKILL_EQUIP, OnSkillEquip);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_SKILL_UNLOAD, OnSkillUnload);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_SPRITE_SKILL_GEN, OnSpriteSkillGen);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_SPRITE_SKILL_EQUIP, OnSpriteSkillEquip);
+
+            On<C2SRuneEmbed>(NetOpcodes_C2SEnum.C2S_RUNE_EMBED, OnRuneEmbed);
+            On<C2SRuneUnload>(NetOpcodes_C2SEnum.C2S_RUNE_UNLOAD, OnRuneUnload);
+            On<C2SRuneLockAttr>(NetOpcodes_C2SEnum.C2S_RUNE_LOCK_ATTR, OnRuneLock);
+            On<C2SRuneInherit>(NetOpcodes_C2SEnum.C2S_RUNE_INHERIT, OnRuneInherit);
+
+            OnEmpty(NetOpcodes_C2SEnum.C2S_CONSTELLATION_GET, delegate(Session s) { Send(s, NetOpcodes_S2CEnum.S2C_CONSTELLATION_GET, Constellation(s.Role)); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_CONSTELLATION_OPEN_STAR, OnOpenStar);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_CONSTELLATION_STAR_LEVELUP, OnStarLevelUp);
+
+            OnEmpty(NetOpcodes_C2SEnum.C2S_SPRITE_GET, SendSprites);
+            On<C2SSpriteTraining>(NetOpcodes_C2SEnum.C2S_SPRITE_TRAINING, OnSpriteTraining);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_SPRITE_SAVE_TRAINING, OnSpriteSave);
+            On<C2SSpriteStirps>(NetOpcodes_C2SEnum.C2S_SPRITE_STIRPS, OnSpriteStirps);
+            On<C2SSpriteFeed>(NetOpcodes_C2SEnum.C2S_SPRITE_FEED, OnSpriteFeed);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_SPRITE_ADVANCE, OnSpriteAdvance);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_SPRITE_ADVANCE_PROBABILITY, delegate(Session s, PBInt m) { PBSprite sp = FindSprite(s, m.int_value); if (sp != null) Send(s, NetOpcodes_S2CEnum.S2C_SPRITE_ADVANCE_PRO, sp); });
+
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_POWER_GENERATE, OnPowerGenerate);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_POWER_ENABLE_NPC, OnPowerEnableNpc);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_POWER_SELL, OnPowerSell);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_POWER_COLLECT, OnPowerCollect);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_POWER_GENERATE_BATCH, OnPowerBatch);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_POWER_SELL_IN_BAG, OnPowerSellInBag);
+            On<C2SGodPowerEquip>(NetOpcodes_C2SEnum.C2S_POWER_EQUIP, OnPowerEquip);
+            On<C2SGodPowerOffload>(NetOpcodes_C2SEnum.C2S_POWER_OFFLOAD, OnPowerOffload);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_POWER_LOCK, delegate(Session s, PBInt m) { LockPower(s, m.int_value, 1); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_POWER_UNLOCK, delegate(Session s, PBInt m) { LockPower(s, m.int_value, 0); });
+            On<PBGodPowerMove>(NetOpcodes_C2SEnum.C2S_POWER_MOVE, OnPowerMove);
+            On<C2SMerge>(NetOpcodes_C2SEnum.C2S_POWER_MERGE, OnPowerMerge);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_POWER_EXCHANGE, OnPowerExchange);
+
+            On<PBLong>(NetOpcodes_C2SEnum.C2S_SOUL_EQUIP, OnSoulEquip);
+            On<PBLong>(NetOpcodes_C2SEnum.C2S_SOUL_DELETE, delegate(Session s, PBLong m) { DropItem(s, FindBagItem(s, m.long_value)); });
+            On<C2SSoulMerge>(NetOpcodes_C2SEnum.C2S_SOUL_MERGE, OnSoulMerge);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_SOUL_TAME, OnSoulTame);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_SOUL_GET_CONTRACT, delegate(Session s) { Send(s, NetOpcodes_S2CEnum.S2C_SOUL_GET_CONTRACT, s.Role.Soul); });
+            OnEmpty(NetOpcodes_C2SEnum.C2S_SOUL_REFRESH, OnSoulRefresh);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_SOUL_EJECT, OnSoulEject);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_SOUL_DRAW, OnSoulDraw);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_SOUL_CHALLENGE_BEGIN, OnSoulChallenge);
+            On<C2SSoulChallengeEnd>(NetOpcodes_C2SEnum.C2S_SOUL_CHALLENGE_END, OnSoulChallengeEnd);
+        }
+
+        #region enter
+        /// <summary>
+        /// A role's first enter gives it a little money and diamonds, a sword, a gem, a rune, two ghosts
+        /// and a tame stone, its profession's first skill, a companion, the angels and the stars.
+        /// </summary>
+        private void InitGrowth(Role role)
+        {
+            role.Attr.money += 10000;
+            role.Attr.coin += 100;
+            role.Attr.godpower_piece += 100;
+            role.Attr.rune_bag_size = 8;
+            role.Attr.godpower_bag_size = 8;
+            role.BagItems = new List<PBItem>();
+            role.BagSizes = new Dictionary<int, int>();
+            role.BagSizes[BAG_MAIN] = 24;
+            role.BagSizes[BAG_GEM] = 24;
+            role.BagSizes[BAG_RUNE] = 8;
+            role.BagSizes[BAG_POWER] = 8;
+            role.BagSizes[BAG_GHOST] = 24;
+            NewItem(role, BAG_MAIN, ITEM_SWORD, 1, "sl=0");
+            NewItem(role, BAG_MAIN, ITEM_TAME, 5, string.Empty);
+            NewItem(role, BAG_GEM, ITEM_GEM, 2, string.Empty);
+            NewItem(role, BAG_RUNE, ITEM_RUNE, 1, string.Empty);
+            NewItem(role, BAG_GHOST, ITEM_GHOST, 1, "exp=0#lvl=1#q=10");
+            NewItem(role, BAG_GHOST, ITEM_GHOST, 1, "exp=0#lvl=1#q=10");
+            role.Skills = new List<Skill>();
+            role.Sprites = new List<PBSprite>();
+            PBSprite sprite = new PBSprite();
+            sprite.sprite_id = 1;
+            sprite.bag = 0;
+            sprite.level = 1;
+            sprite.selected = 1;
+            sprite.trainingValue = new PBSpriteTrainingValue();
+            role.Sprites.Add(sprite);
+            role.Powers = new S2CPowers();
+            role.Powers.npc.Add(1);
+            role.Powers.npc.Add(0);
+            role.Powers.npc.Add(0);
+            role.PowerEquips = new List<PBGodPowerEquip>();
+            PBGodPowerEquip equip = new PBGodPowerEquip();
+            equip.group = 0;
+            equip.open_size = 4;
+            role.PowerEquips.Add(equip);
+            role.Constellation = new List<PBConstellation>();
+            role.Stars = new List<PBStar>();
+            role.Soul = new S2CSoulContract();
+            role.Soul.optional_souls.Add(1);
+            role.Soul.optional_souls.Add(2);
+            role.Soul.optional_souls.Add(3);
+            role.Cooldown = new int[2];
+        }
+
+        partial void FillEnterGrowth(Session session, S2CEnterData data)
+        {
+            Role role = session.Role;
+            if (role.BagItems == null)
+            {
+                InitGrowth(role);
+            }
+            data.item_attrs = Inventory(role);
+            data.systemcd = SystemCD(role);
+            data.powers = role.Powers;
+            data.godpower_equip.AddRange(role.PowerEquips);
+            data.constellation = Constellation(role);
+            S2CStars stars = new S2CStars();
+            stars.stars.AddRange(role.Stars);
+            data.stars = stars;
+            data.equip_soul = role.EquipSoul;
+        }
+
+        /// <summary>The client never asks for its skills, companions or soul contract: they follow the enter reply.</summary>
+        partial void AfterEnterGrowth(Session session)
+        {
+            SendSkills(session);
+            SendSprites(session);
+            Send(session, NetOpcodes_S2CEnum.S2C_SOUL_GET_CONTRACT, session.Role.Soul);
+        }
+        #endregion
+
+        #region items
+        private PBItem NewItem(Role role, int bag, int index, int quantity, string data)
+        {
+            PBItem item = new PBItem();
+            item.item_id = m_NextItemId++;
+            item.slot = FreeSlot(role, bag);
+            item.data = new ItemData();
+            item.data.item_index = index;
+            item.data.quantity = quantity;
+            item.data.data = data;
+            role.BagItems.Add(item);
+            return item;
+        }
+
+        private void GiveItem(Session session, int bag, int index, int quantity, string data)
+        {
+            Send(session, NetOpcodes_S2CEnum.S2C_ITEM_CREATED, NewItem(session.Role, bag, index, quantity, data));
+        }
+
+        private static int FreeSlot(Role role, int bag)
+        {
+            for (int i = 0; ; i++)
+            {
+                int slot = (bag << 12) | i;
+                if (role.BagItems.Find(delegate(PBItem it) { return it.slot == slot; }) == null)
+                {
+                    return slot;
+                }
+            }
+        }
+
+        private static PBItem FindBagItem(Session session, long itemId)
+        {
+            return session.Role.BagItems.Find(delegate(PBItem it) { return it.item_id == itemId; });
+        }
+
+        private static PBItem ItemAt(Session session, int slot)
+        {
+            return session.Role.BagItems.Find(delegate(PBItem it) { return it.slot == slot; });
+        }
+
+        private static S2CInventory Inventory(Role role)
+        {
+            S2CInventory inv = new S2CInventory();
+            foreach (KeyValuePair<int, int> size in role.BagSizes)
+            {
+                S2CBagSize bag = new S2CBagSize();
+                bag.bag = size.Key;
+                bag.size = size.Value;
+                inv.bags.Add(bag);
+            }
+            inv.items.AddRange(role.BagItems);
+            return inv;
+        }
+
+        private void DropItem(Session session, PBItem item)
+        {
+            if (item == null)
+            {
+                SendUseResult(session, ERR_NO_ITEM);
+                return;
+            }
+            session.Role.BagItems.Remove(item);
+            PBLong id = new PBLong();
+            id.long_value = item.item_id;
+            Send(session, NetOpcodes_S2CEnum.S2C_ITEM_DELETED, id);
+        }
+
+        /// <summary>Takes count off a stack; the last one removes the item.</summary>
+        private void TakeFromItem(Session session, PBItem item, int count)
+        {
+            if (item.data.quantity <= count)
+            {
+                DropItem(session, item);
+                return;
+            }
+            item.data.quantity -= count;
+            S2CItemQuantity q = new S2CItemQuantity();
+            q.item_id = item.item_id;
+            q.quantity = item.data.quantity;
+            Send(session, NetOpcodes_S2CEnum.S2C_ITEM_QUANTITY, q);
+        }
+
+        private void PutItem(Session session, PBItem item, int slot)
+        {
+            item.slot = slot;
+            Send(session, NetOpcodes_S2CEnum.S2C_ITEM_MOVED, item);
+        }
+
+        private void SetItemData(Session session, PBItem item, string data)
+        {
+            item.data.data = data;
+            S2CItemData msg = new S2CItemData();
+            msg.item_id = item.item_id;
+            msg.data = data;
+            Send(session, NetOpcodes_S2CEnum.S2C_ITEM_DATA, msg);
+        }
+
+        private void SendUseResult(Session session, int result)
+        {
+            PBInt msg = new PBInt();
+            msg.int_value = result;
+            Send(session, NetOpcodes_S2CEnum.S2C_USE_ITEM, msg);
+        }
+
+        private void SendGrowthAttr(Session session)
+        {
+            Send(session, NetOpcodes_S2CEnum.S2C_ROLE_ATTR, session.Role.Attr);
+        }
+
+        private void OnBattleAttr(Session session)
+        {
+            S2CPlayerBattleAttr msg = new S2CPlayerBattleAttr();
+            msg.player_attr = session.Role.Battle;
+            Send(session, NetOpcodes_S2CEnum.S2C_PLAYER_BATTLE_ATTR, msg);
+        }
+
+        /// <summary>
+        /// Equipment goes to its part's place in the equipment bag (what was there goes to the freed
+        /// slot); anything else is used up by one.
+        /// </summary>
+        private void OnUseItem(Session session, C2SUseItem msg)
+        {
+            PBItem item = FindBagItem(session, msg.item_id);
+            if (item == null)
+            {
+                SendUseResult(session, ERR_NO_ITEM);
+                return;
+            }
+            int part;
+            if (EquipParts.TryGetValue(item.data.item_index, out part))
+            {
+                int from = item.slot;
+                PBItem worn = ItemAt(session, (BAG_EQUIP << 12) | part);
+                PutItem(session, item, (BAG_EQUIP << 12) | part);
+                if (worn != null)
+                {
+                    PutItem(session, worn, from);
+                }
+            }
+            else
+            {
+                TakeFromItem(session, item, 1);
+            }
+            SendUseResult(session, 0);
+        }
+
+        private void OnEquipOff(Session session, C2SItemMove msg)
+        {
+            PBItem item = FindBagItem(session, msg.item_id);
+            if (item == null)
+            {
+                SendUseResult(session, ERR_NO_ITEM);
+                return;
+            }
+            int target = msg.target_slot;
+            if (target < 0 || ItemAt(session, target) != null)
+            {
+                target = FreeSlot(session.Role, BAG_MAIN);
+            }
+            PutItem(session, item, target);
+            SendUseResult(session, 0);
+        }
+
+        private void OnSellItem(Session session, C2SItemSell msg)
+        {
+            PBItem item = FindBagItem(session, msg.item_id);
+            DropItem(session, item);
+            if (item != null)
+            {
+                session.Role.Attr.money += SELL_PRICE * item.data.quantity;
+                SendGrowthAttr(session);
+            }
+        }
+
+        private void GrowBag(Session session, int bag, int count)
+        {
+            Role role = session.Role;
+            role.BagSizes[bag] += count;
+            if (bag == BAG_RUNE)
+            {
+                role.Attr.rune_bag_size = role.BagSizes[bag];
+            }
+            else if (bag == BAG_POWER)
+            {
+                role.Attr.godpower_bag_size = role.BagSizes[bag];
+            }
+            S2CBagSize msg = new S2CBagSize();
+            msg.bag = bag;
+            msg.size = role.BagSizes[bag];
+            Send(session, NetOpcodes_S2CEnum.S2C_BAG_SIZE, msg);
+        }
+
+        /// <summary>The bag's items close up to its first slots, in their order.</summary>
+        private void OnRearrange(Session session, PBInt msg)
+        {
+            List<PBItem> items = session.Role.BagItems.FindAll(delegate(PBItem it) { return it.slot >> 12 == msg.int_value; });
+            items.Sort(delegate(PBItem a, PBItem b) { return a.slot.CompareTo(b.slot); });
+            for (int i = 0; i < items.Count; i++)
+            {
+                items[i].slot = (msg.int_value << 12) | i;
+            }
+            Send(session, NetOpcodes_S2CEnum.S2C_INVENTORY, Inventory(session.Role));
+        }
+        #endregion
+
+        #region strengthen, craft, cooldown
+        private static PBString SystemCD(Role role)
+        {
+            PBString cd = new PBString();
+            cd.str_value = role.Cooldown[0] + ",0," + role.Cooldown[0] + ";" + role.Cooldown[1] + ",0," + role.Cooldown[1];
+            return cd;
+        }
+
+        private static string DataValue(string data, string key)
+        {
+            foreach (string part in data.Split('#'))
+            {
+                if (part.StartsWith(key + "="))
+                {
+                    return part.Substring(key.Length + 1);
+                }
+            }
+            return string.Empty;
+        }
+
+        private static string SetDataValue(string data, string key, string value)
+        {
+            List<string> parts = new List<string>(data.Split(new char[] { '#' }, StringSplitOptions.RemoveEmptyEntries));
+            parts.RemoveAll(delegate(string p) { return p.StartsWith(key + "="); });
+            parts.Add(key + "=" + value);
+            return string.Join("#", parts.ToArray());
+        }
+
+        private static int IntValue(string data, string key, int none)
+        {
+            int value;
+            return int.TryParse(DataValue(data, key), out value) ? value : none;
+        }
+
+        private bool PayGold(Session session, int money)
+        {
+            if (session.Role.Attr.money < money)
+            {
+                SendUseResult(session, ERR_NO_MONEY);
+                return false;
+            }
+            session.Role.Attr.money -= money;
+            SendGrowthAttr(session);
+            return true;
+        }
+
+        /// <summary>One strengthen level for its price; the strengthen cooldown grows.</summary>
+        private void OnStrEquip(Session session, PBLong msg)
+        {
+            PBItem item = FindBagItem(session, msg.long_value);
+            if (item == null)
+            {
+                SendUseResult(session, ERR_NO_ITEM);
+                return;
+            }
+            if (!PayGold(session, STR_PRICE))
+            {
+                return;
+            }
+            SetItemData(session, item, SetDataValue(item.data.data, "sl", (IntValue(item.data.data, "sl", 0) + 1).ToString()));
+            session.Role.Cooldown[0] += STR_CD;
+            Send(session, NetOpcodes_S2CEnum.S2C_SYSTEM_CD, SystemCD(session.Role));
+        }
+
+        /// <summary>The equipment is made into the craft's product, which has the craft's id as its item index.</summary>
+        private void OnCraft(Session session, C2SEquipCraftDirect msg)
+        {
+            PBItem item = FindBagItem(session, msg.equip_id);
+            if (item == null)
+            {
+                SendUseResult(session, ERR_NO_ITEM);
+                return;
+            }
+            int bag = item.slot >> 12;
+            DropItem(session, item);
+            GiveItem(session, bag, (int)msg.craft_id, 1, item.data.data);
+            SendUseResult(session, 0);
+        }
+
+        /// <summary>Clearing a cooldown costs a diamond a started minute.</summary>
+        private void OnUnfreeze(Session session, C2SUnfreezeSysCD msg)
+        {
+            Role role = session.Role;
+            if (msg.type < 0 || msg.type >= role.Cooldown.Length)
+            {
+                return;
+            }
+            int price = (role.Cooldown[msg.type] + 59) / 60;
+            if (role.Attr.coin < price)
+            {
+                SendError(session, ERR_NO_DIAMOND);
+                return;
+            }
+            role.Attr.coin -= price;
+            role.Cooldown[msg.type] = 0;
+            SendGrowthAttr(session);
+            Send(session, NetOpcodes_S2CEnum.S2C_SYSTEM_CD, SystemCD(role));
+        }
+        #endregion
+
+        #region gems
+        // An equipment's sockets in its data: stn=slot,open,gem;slot,open,gem;slot,open,gem
+        private static string[] Sockets(PBItem equip)
+        {
+            string stn = DataValue(equip.data.data, "stn");
+            string[] sockets = stn.Split(';');
+            if (sockets.Length != 3)
+            {
+                sockets = new string[] { "0,0,0", "1,0,0", "2,0,0" };
+            }
+            return sockets;
+        }
+
+        private static void SetSockets(PBItem equip, string[] sockets)
+        {
+            equip.data.data = SetDataValue(equip.data.data, "stn", string.Join(";", sockets));
+        }
+
+        private void OnGemMakeSlot(Session session, C2SGemMakeSlot msg)
+        {
+            PBItem equip = FindBagItem(session, msg.item_id);
+            if (equip == null || msg.gem_slot < 0 || msg.gem_slot > 2)
+            {
+                SendUseResult(session, ERR_NO_ITEM);
+                return;
+            }
+            string[] sockets = Sockets(equip);
+            sockets[msg.gem_slot] = msg.gem_slot + ",1,0";
+            SetSockets(equip, sockets);
+            SetItemData(session, equip, equip.data.data);
+            Send(session, NetOpcodes_S2CEnum.S2C_GEM_MAKE_SLOT, msg);
+        }
+
+        /// <summary>A gem goes into an open socket of the equipment; one gem leaves the gem bag.</summary>
+        private void OnGemEmbed(Session session, C2SGemEmbed msg)
+        {
+            PBItem equip = FindBagItem(session, msg.equip_item_id);
+            PBItem gem = FindBagItem(session, msg.gem_item_id);
+            if (equip == null || gem == null || msg.gem_slot < 0 || msg.gem_slot > 2 || Sockets(equip)[msg.gem_slot].Split(',')[1] != "1")
+            {
+                SendUseResult(session, ERR_NO_ITEM);
+                return;
+            }
+            string[] sockets = Sockets(equip);
+            sockets[msg.gem_slot] = msg.gem_slot + ",1," + gem.data.item_index;
+            SetSockets(equip, sockets);
+            TakeFromItem(session, gem, 1);
+            SetItemData(session, equip, equip.data.data);
+            Send(session, NetOpcodes_S2CEnum.S2C_GEM_EMBED, msg);
+        }
+
+        private void OnGemUnload(Session session, C2SGemUnload msg)
+        {
+            PBItem equip = FindBagItem(session, msg.equip_item_id);
+            if (equip == null || msg.gem_slot < 0 || msg.gem_slot > 2)
+            {
+                SendUseResult(session, ERR_NO_ITEM);
+                return;
+            }
+            string[] sockets = Sockets(equip);
+            int gem = int.Parse(sockets[msg.gem_slot].Split(',')[2]);
+            if (gem == 0)
+            {
+                SendUseResult(session, ERR_NO_ITEM);
+                return;
+            }
+            sockets[msg.gem_slot] = msg.gem_slot + ",1,0";
+            SetSockets(equip, sockets);
+            GiveItem(session, BAG_GEM, gem, 1, string.Empty);
+            SetItemData(session, equip, equip.data.data);
+            Send(session, NetOpcodes_S2CEnum.S2C_GEM_UNLOAD, msg);
+        }
+
+        /// <summary>Two gems of the named items become one of the first's kind.</summary>
+        private void OnGemMerge(Session session, C2SGemMerge msg)
+        {
+            List<PBItem> gems = new List<PBItem>();
+            foreach (long id in msg.items)
+            {
+                PBItem gem = FindBagItem(session, id);
+                if (gem == null)
+                {
+                    SendUseResult(session, ERR_NO_ITEM);
+                    return;
+                }
+                gems.Add(gem);
+            }
+            int index = gems[0].data.item_index;
+            foreach (PBItem gem in gems)
+            {
+                TakeFromItem(session, gem, 1);
+            }
+            GiveItem(session, BAG_GEM, index, 1, string.Empty);
+            SendEmpty(session, NetOpcodes_S2CEnum.S2C_GEM_MERGE);
+        }
+        #endregion
+
+        #region skills
+        private Skill FindSkill(Role role, int id)
+        {
+            Skill skill = role.Skills.Find(delegate(Skill s) { return s.skill_id == id; });
+            if (skill == null)
+            {
+                skill = new Skill();
+                skill.skill_id = id;
+                role.Skills.Add(skill);
+            }
+            return skill;
+        }
+
+        private void SendSkills(Session session)
+        {
+            S2CSkills msg = new S2CSkills();
+            msg.skills.AddRange(session.Role.Skills);
+            Send(session, NetOpcodes_S2CEnum.S2C_SKILL_GET, msg);
+        }
+
+        /// <summary>One level for the price of a strengthen; the level-up cooldown grows.</summary>
+        private void OnSkillUpdate(Session session, PBInt msg)
+        {
+            if (!PayGold(session, STR_PRICE))
+            {
+                return;
+            }
+            Skill skill = FindSkill(session.Role, msg.int_value);
+            skill.level++;
+            session.Role.Cooldown[1] += STR_CD;
+            Send(session, NetOpcodes_S2CEnum.S2C_SKILL_UPDATE, skill);
+            Send(session, NetOpcodes_S2CEnum.S2C_SYSTEM_CD, SystemCD(session.Role));
+        }
+
+        /// <summary>A skill takes the first free position (1 to 4).</summary>
+        private void OnSkillEquip(Session session, PBInt msg)
+        {
+            Skill skill = FindSkill(session.Role, msg.int_value);
+            for (int pos = 1; skill.pos == 0 && pos <= 4; pos++)
+            {
+                if (session.Role.Skills.Find(delegate(Skill s) { return s.pos == pos; }) == null)
+                {
+                    skill.pos = pos;
+                }
+            }
+            Send(session, NetOpcodes_S2CEnum.S2C_SKILL_UPDATE, skill);
+        }
+
+        private void OnSkillUnload(Session session, PBInt msg)
+        {
+            Skill skill = session.Role.Skills.Find(delegate(Skill s) { return s.pos == msg.int_value; });
+            if (skill != null)
+            {
+                skill.pos = 0;
+            }
+            Send(session, NetOpcodes_S2CEnum.S2C_SKILL_UNLOAD, msg);
+        }
+
+        /// <summary>A companion skill is learnt at level 1.</summary>
+        private void OnSpriteSkillGen(Session session, PBInt msg)
+        {
+            Skill skill = FindSkill(session.Role, msg.int_value);
+            if (skill.level == 0)
+            {
+                skill.level = 1;
+            }
+            Send(session, NetOpcodes_S2CEnum.S2C_SKILL_UPDATE, skill);
+        }
+
+        private void OnSpriteSkillEquip(Session session, PBInt msg)
+        {
+            Skill skill = FindSkill(session.Role, msg.int_value);
+            skill.pos = 1;
+            Send(session, NetOpcodes_S2CEnum.S2C_SPRITE_SKILL_EQUIP, skill);
+        }
+        #endregion
+
+        #region runes
+        private void SendItemChange(Session session, PBItem item)
+        {
+            Send(session, NetOpcodes_S2CEnum.S2C_ITEM_CHANGE, item);
+        }
+
+        private static PBRuneSlot RuneSlot(PBItem equip, int slot)
+        {
+            return equip.data.rune_slots.Find(delegate(PBRuneSlot r) { return r.slot == slot; });
+        }
+
+        /// <summary>The rune leaves the rune bag for the first free (or the named) rune slot of the equipment.</summary>
+        private void OnRuneEmbed(Session session, C2SRuneEmbed msg)
+        {
+            PBItem equip = FindBagItem(session, msg.equip_item_id);
+            PBItem rune = FindBagItem(session, msg.rune_item_id);
+            if (equip == null || rune == null)
+            {
+                SendUseResult(session, ERR_NO_ITEM);
+                return;
+            }
+            PBRuneSlot slot = new PBRuneSlot();
+            slot.slot = msg.rune_slot;
+            while (slot.slot < 0 || RuneSlot(equip, slot.slot) != null)
+            {
+                slot.slot = slot.slot < 0 ? 0 : slot.slot + 1;
+            }
+            slot.rune_id = rune.data.item_index;
+            PBRuneAttr attr = new PBRuneAttr();
+            attr.attrId = 1;
+            attr.effect = 1;
+            attr.value = 1;
+            slot.rune_attrs.Add(attr);
+            equip.data.rune_slots.Add(slot);
+            TakeFromItem(session, rune, 1);
+            SendItemChange(session, equip);
+            SendRuneUpdate(session, slot.slot);
+        }
+
+        private void SendRuneUpdate(Session session, int slot)
+        {
+            PBInt msg = new PBInt();
+            msg.int_value = slot;
+            Send(session, NetOpcodes_S2CEnum.S2C_RUNE_UPDATE, msg);
+        }
+
+        private void OnRuneUnload(Session session, C2SRuneUnload msg)
+        {
+            PBItem equip = FindBagItem(session, msg.equip_item_id);
+            PBRuneSlot slot = equip == null ? null : RuneSlot(equip, msg.rune_slot);
+            if (slot == null)
+            {
+                SendUseResult(session, ERR_NO_ITEM);
+                return;
+            }
+            equip.data.rune_slots.Remove(slot);
+            GiveItem(session, BAG_RUNE, slot.rune_id, 1, string.Empty);
+            SendItemChange(session, equip);
+            SendRuneUpdate(session, msg.rune_slot);
+        }
+
+        private void OnRuneLock(Session session, C2SRuneLockAttr msg)
+        {
+            PBItem item = FindBagItem(session, msg.item_id);
+            PBRuneSlot slot = item == null ? null : RuneSlot(item, msg.rune_slot);
+            PBRuneAttr attr = slot == null ? null : slot.rune_attrs.Find(delegate(PBRuneAttr a) { return a.attrId == msg.attr_id; });
+            if (attr == null)
+            {
+                SendUseResult(session, ERR_NO_ITEM);
+                return;
+            }
+            attr.locked = msg.lock_flag;
+            SendItemChange(session, item);
+            SendRuneUpdate(session, msg.rune_slot);
+        }
+
+        /// <summary>The named item's rune slot (its first) passes its attributes to the equipment's slot; the item is used up.</summary>
+        private void OnRuneInherit(Session session, C2SRuneInherit msg)
+        {
+            PBItem equip = FindBagItem(session, msg.equip_item_id);
+            PBItem from = FindBagItem(session, msg.item_id);
+            PBRuneSlot slot = equip == null ? null : RuneSlot(equip, msg.rune_slot);
+            if (slot == null || from == null || from.data.rune_slots.Count == 0)
+            {
+                SendUseResult(session, ERR_NO_ITEM);
+                return;
+            }
+            slot.rune_attrs.Clear();
+            slot.rune_attrs.AddRange(from.data.rune_slots[0].rune_attrs);
+            DropItem(session, from);
+            SendItemChange(session, equip);
+            SendRuneUpdate(session, msg.rune_slot);
+        }
+        #endregion
+
+        #region stars
+        private static S2CConstellation Constellation(Role role)
+        {
+            S2CConstellation msg = new S2CConstellation();
+            msg.constellation.AddRange(role.Constellation);
+            return msg;
+        }
+
+        /// <summary>A star is opened for star stones (one a star); the opened stars are stored by type 1.</summary>
+        private void OnOpenStar(Session session, PBInt msg)
+        {
+            Role role = session.Role;
+            if (role.Constellation.Count == 0)
+            {
+                PBConstellation c = new PBConstellation();
+                c.type = 1;
+                role.Constellation.Add(c);
+            }
+            if (!role.Constellation[0].open_star.Contains(msg.int_value))
+            {
+                role.Constellation[0].open_star.Add(msg.int_value);
+            }
+            Send(session, NetOpcodes_S2CEnum.S2C_CONSTELLATION_OPEN_STAR, msg);
+        }
+
+        private void OnStarLevelUp(Session session, PBInt msg)
+        {
+            PBStar star = session.Role.Stars.Find(delegate(PBStar s) { return s.star_id == msg.int_value; });
+            if (star == null)
+            {
+                star = new PBStar();
+                star.star_id = msg.int_value;
+                session.Role.Stars.Add(star);
+            }
+            star.level++;
+            Send(session, NetOpcodes_S2CEnum.S2C_CONSTELLATION_STAR_LEVELUP, star);
+        }
+        #endregion
+
+        #region companion
+        private void SendSprites(Session session)
+        {
+            S2CSprites msg = new S2CSprites();
+            msg.sprites.AddRange(session.Role.Sprites);
+            Send(session, NetOpcodes_S2CEnum.S2C_SPRITE_GET, msg);
+        }
+
+        private PBSprite FindSprite(Session session, int id)
+        {
+            return session.Role.Sprites.Find(delegate(PBSprite s) { return s.sprite_id == id; });
+        }
+
+        /// <summary>Training offers one more point of growth and each attribute; saving keeps the offer.</summary>
+        private void OnSpriteTraining(Session session, C2SSpriteTraining msg)
+        {
+            PBSprite sprite = FindSprite(session, msg.sprite_id);
+            if (sprite == null || !PayGold(session, STR_PRICE))
+            {
+                return;
+            }
+            PBSpriteTrainingValue now = sprite.trainingValue ?? new PBSpriteTrainingValue();
+            PBSpriteTrainingValue offer = new PBSpriteTrainingValue();
+            offer.grow = now.grow + 1;
+            offer.attr0 = now.attr0 + 1;
+            offer.attr1 = now.attr1 + 1;
+            offer.attr2 = now.attr2 + 1;
+            session.Role.Training = offer;
+            S2CSpriteTrainingResp resp = new S2CSpriteTrainingResp();
+            resp.trainingValue = offer;
+            Send(session, NetOpcodes_S2CEnum.S2C_SPRITE_TRAINING, resp);
+        }
+
+        private void OnSpriteSave(Session session, PBInt msg)
+        {
+            PBSprite sprite = FindSprite(session, msg.int_value);
+            if (sprite == null || session.Role.Training == null)
+            {
+                return;
+            }
+            sprite.trainingValue = session.Role.Training;
+            session.Role.Training = null;
+            S2CSpriteTrainingResp resp = new S2CSpriteTrainingResp();
+            resp.trainingValue = sprite.trainingValue;
+            Send(session, NetOpcodes_S2CEnum.S2C_SPRITE_SAVE_TRAINING, resp);
+            Send(session, NetOpcodes_S2CEnum.S2C_SPRITE_UPDATE, sprite);
+        }
+
+        /// <summary>The companion changes its race: it becomes the named one.</summary>
+        private void OnSpriteStirps(Session session, C2SSpriteStirps msg)
+        {
+            PBSprite sprite = FindSprite(session, msg.sprite_id);
+            if (sprite == null)
+            {
+                return;
+            }
+            sprite.sprite_id = msg.stirps;
+            Send(session, NetOpcodes_S2CEnum.S2C_SPRITE_STIRPS, sprite);
+            Send(session, NetOpcodes_S2CEnum.S2C_SPRITE_UPDATE, sprite);
+        }
+
+        /// <summary>One of the item is eaten for ten experience a unit.</summary>
+        private void OnSpriteFeed(Session session, C2SSpriteFeed msg)
+        {
+            PBSprite sprite = FindSprite(session, msg.sprite_id);
+            PBItem item = FindBagItem(session, msg.item_id);
+            if (sprite == null || item == null)
+            {
+                SendUseResult(session, ERR_NO_ITEM);
+                return;
+            }
+            TakeFromItem(session, item, 1);
+            sprite.exp += 10;
+            Send(session, NetOpcodes_S2CEnum.S2C_SPRITE_FEED, sprite);
+            Send(session, NetOpcodes_S2CEnum.S2C_SPRITE_UPDATE, sprite);
+        }
+
+        /// <summary>The companion becomes the next one (its id plus one) with its experience spent.</summary>
+        private void OnSpriteAdvance(Session session, PBInt msg)
+        {
+            PBSprite sprite = FindSprite(session, msg.int_value);
+            if (sprite == null)
+            {
+                return;
+            }
+            sprite.sprite_id++;
+            sprite.exp = 0;
+            sprite.level++;
+            Send(session, NetOpcodes_S2CEnum.S2C_SPRITE_ADVANCE, sprite);
+            Send(session, NetOpcodes_S2CEnum.S2C_SPRITE_UPDATE, sprite);
+        }
+        #endregion
+
+        #region angel realm
+        private void SendPowers(Session session, int s2c, List<int> change)
+        {
+            S2CGodPowerResp resp = new S2CGodPowerResp();
+            resp.godPower = session.Role.Powers;
+            resp.change.AddRange(change);
+            Send(session, s2c, resp);
+        }
+
+        /// <summary>An active angel (its place in the angel list), for its price, leaves a god power on the field; the next angel wakes.</summary>
+        private void OnPowerGenerate(Session session, PBInt msg)
+        {
+            S2CPowers powers = session.Role.Powers;
+            int npc = msg.int_value;
+            if (npc < 0 || npc >= powers.npc.Count || powers.npc[npc] == 0 || !PayGold(session, POWER_PRICE))
+            {
+                return;
+            }
+            powers.power.Add(ITEM_POWER);
+            if (npc + 1 < powers.npc.Count)
+            {
+                powers.npc[npc + 1] = 1;
+            }
+            SendPowers(session, NetOpcodes_S2CEnum.S2C_POWER_GENERATE, new List<int> { powers.power.Count - 1 });
+        }
+
+        private void OnPowerEnableNpc(Session session)
+        {
+            S2CPowers powers = session.Role.Powers;
+            for (int i = 0; i < powers.npc.Count; i++)
+            {
+                powers.npc[i] = 1;
+            }
+            SendPowers(session, NetOpcodes_S2CEnum.S2C_POWER_GENERATE, new List<int>());
+        }
+
+        private void OnPowerBatch(Session session)
+        {
+            S2CPowers powers = session.Role.Powers;
+            S2CPowerGenerateBatchResp resp = new S2CPowerGenerateBatchResp();
+            int count = powers.npc.FindAll(delegate(int n) { return n != 0; }).Count;
+            if (session.Role.Attr.money < POWER_PRICE * count)
+            {
+                resp.result = ERR_NO_MONEY;
+            }
+            else
+            {
+                PayGold(session, POWER_PRICE * count);
+                for (int i = 0; i < count; i++)
+                {
+                    powers.power.Add(ITEM_POWER);
+                }
+            }
+            resp.powers = powers;
+            Send(session, NetOpcodes_S2CEnum.S2C_POWER_GENERATE_BATCH, resp);
+        }
+
+        private bool TakePower(Session session, int pos)
+        {
+            List<int> power = session.Role.Powers.power;
+            if (pos < 0 || pos >= power.Count)
+            {
+                return false;
+            }
+            power.RemoveAt(pos);
+            return true;
+        }
+
+        private void OnPowerSell(Session session, PBInt msg)
+        {
+            if (TakePower(session, msg.int_value))
+            {
+                session.Role.Attr.money += SELL_PRICE;
+                SendGrowthAttr(session);
+                SendPowers(session, NetOpcodes_S2CEnum.S2C_POWER_SELL, new List<int> { msg.int_value });
+            }
+        }
+
+        /// <summary>The god power on the field goes into the god power bag.</summary>
+        private void OnPowerCollect(Session session, PBInt msg)
+        {
+            List<int> power = session.Role.Powers.power;
+            if (msg.int_value < 0 || msg.int_value >= power.Count)
+            {
+                return;
+            }
+            int index = power[msg.int_value];
+            TakePower(session, msg.int_value);
+            GiveItem(session, BAG_POWER, index, 1, "exp=0#lvl=1#lck=0");
+            SendPowers(session, NetOpcodes_S2CEnum.S2C_POWER_COLLECT, new List<int> { msg.int_value });
+        }
+
+        private void OnPowerSellInBag(Session session, PBInt msg)
+        {
+            PBItem item = ItemAt(session, msg.int_value);
+            DropItem(session, item);
+            if (item != null)
+            {
+                session.Role.Attr.money += SELL_PRICE;
+                SendGrowthAttr(session);
+            }
+        }
+
+        private PBGodPowerEquip PowerGroup(Session session, int group)
+        {
+            return session.Role.PowerEquips.Find(delegate(PBGodPowerEquip e) { return e.group == group; });
+        }
+
+        private void SendPowerEquips(Session session)
+        {
+            S2CGodPowerEquip msg = new S2CGodPowerEquip();
+            msg.godPowerEquips.AddRange(session.Role.PowerEquips);
+            Send(session, NetOpcodes_S2CEnum.S2C_POWER_EQUIP, msg);
+        }
+
+        /// <summary>The god power of the bag slot is worn at the group's first free position.</summary>
+        private void OnPowerEquip(Session session, C2SGodPowerEquip msg)
+        {
+            PBItem item = ItemAt(session, msg.slot);
+            PBGodPowerEquip group = PowerGroup(session, msg.group);
+            if (item == null || group == null || group.godPowerAttr.Count >= group.open_size)
+            {
+                SendUseResult(session, ERR_NO_ITEM);
+                return;
+            }
+            PBGodPowerAttribute attr = new PBGodPowerAttribute();
+            attr.powerId = item.data.item_index;
+            attr.exp = IntValue(item.data.data, "exp", 0);
+            attr.level = IntValue(item.data.data, "lvl", 1);
+            attr.group = msg.group;
+            for (attr.pos = 0; group.godPowerAttr.Exists(delegate(PBGodPowerAttribute a) { return a.pos == attr.pos; }); attr.pos++)
+            {
+            }
+            group.godPowerAttr.Add(attr);
+            DropItem(session, item);
+            SendPowerEquips(session);
+        }
+
+        private void OnPowerOffload(Session session, C2SGodPowerOffload msg)
+        {
+            PBGodPowerEquip group = PowerGroup(session, msg.group);
+            PBGodPowerAttribute attr = group == null ? null : group.godPowerAttr.Find(delegate(PBGodPowerAttribute a) { return a.pos == msg.pos; });
+            if (attr == null)
+            {
+                SendUseResult(session, ERR_NO_ITEM);
+                return;
+            }
+            group.godPowerAttr.Remove(attr);
+            GiveItem(session, BAG_POWER, attr.powerId, 1, "exp=" + attr.exp + "#lvl=" + attr.level + "#lck=0");
+            SendPowerEquips(session);
+        }
+
+        private void LockPower(Session session, int slot, int locked)
+        {
+            PBItem item = ItemAt(session, slot);
+            if (item == null)
+            {
+                SendUseResult(session, ERR_NO_ITEM);
+                return;
+            }
+            SetItemData(session, item, SetDataValue(item.data.data, "lck", locked.ToString()));
+        }
+
+        /// <summary>A god power moves between two bag slots (from, to: bag slots of bag 4); what was at the target swaps.</summary>
+        private void OnPowerMove(Session session, PBGodPowerMove msg)
+        {
+            PBItem item = ItemAt(session, (BAG_POWER << 12) | msg.from);
+            if (item == null)
+            {
+                SendUseResult(session, ERR_NO_ITEM);
+                return;
+            }
+            PBItem other = ItemAt(session, (BAG_POWER << 12) | msg.to);
+            PutItem(session, item, (BAG_POWER << 12) | msg.to);
+            if (other != null)
+            {
+                PutItem(session, other, (BAG_POWER << 12) | msg.from);
+            }
+        }
+
+        /// <summary>The god power at from is eaten by the one at to, which takes its experience.</summary>
+        private void OnPowerMerge(Session session, C2SMerge msg)
+        {
+            PBItem small = ItemAt(session, (BAG_POWER << 12) | msg.from);
+            PBItem big = ItemAt(session, (BAG_POWER << 12) | msg.to);
+            if (small == null || big == null || small == big)
+            {
+                SendUseResult(session, ERR_NO_ITEM);
+                return;
+            }
+            int exp = IntValue(big.data.data, "exp", 0) + IntValue(small.data.data, "exp", 0) + 1;
+            DropItem(session, small);
+            SetItemData(session, big, SetDataValue(big.data.data, "exp", exp.ToString()));
+            S2CGodPowerMergeMessage merge = new S2CGodPowerMergeMessage();
+            merge.move_param = new PBGodPowerMove();
+            merge.move_param.from = msg.from;
+            merge.move_param.to = msg.to;
+            merge.move_param.src_id = msg.src_id;
+            merge.move_param.dest_id = msg.dest_id;
+            merge.move_param.group = msg.group;
+            merge.big_godpower = big.data.item_index;
+            merge.small_godpower = small.data.item_index;
+            merge.exp = exp;
+            merge.level = IntValue(big.data.data, "lvl", 1);
+            Send(session, NetOpcodes_S2CEnum.S2C_POWER_MERGE, merge);
+        }
+
+        /// <summary>God power chips buy the named god power into the bag.</summary>
+        private void OnPowerExchange(Session session, PBInt msg)
+        {
+            Role role = session.Role;
+            if (role.Attr.godpower_piece < CHIP_PRICE)
+            {
+                SendUseResult(session, ERR_NO_MONEY);
+                return;
+            }
+            role.Attr.godpower_piece -= CHIP_PRICE;
+            GiveItem(session, BAG_POWER, msg.int_value, 1, "exp=0#lvl=1#lck=0");
+            SendGrowthAttr(session);
+        }
+        #endregion
+
+        #region ghost and soul
+        private void OnSoulEquip(Session session, PBLong msg)
+        {
+            PBItem item = FindBagItem(session, msg.long_value);
+            session.Role.EquipSoul = item == null ? 0 : item.item_id;
+            PBLong reply = new PBLong();
+            reply.long_value = session.Role.EquipSoul;
+            Send(session, NetOpcodes_S2CEnum.S2C_SOUL_EQUIP, reply);
+        }
+
+        /// <summary>The first ghost eats the others and takes their experience.</summary>
+        private void OnSoulMerge(Session session, C2SSoulMerge msg)
+        {
+            List<PBItem> ghosts = new List<PBItem>();
+            foreach (long id in msg.merge_souls)
+            {
+                PBItem ghost = FindBagItem(session, id);
+                if (ghost != null)
+                {
+                    ghosts.Add(ghost);
+                }
+            }
+            if (ghosts.Count < 2)
+            {
+                SendUseResult(session, ERR_NO_ITEM);
+                return;
+            }
+            int exp = 0;
+            for (int i = 1; i < ghosts.Count; i++)
+            {
+                exp += IntValue(ghosts[i].data.data, "exp", 0) + 10;
+                DropItem(session, ghosts[i]);
+            }
+            SetItemData(session, ghosts[0], SetDataValue(ghosts[0].data.data, "exp", (IntValue(ghosts[0].data.data, "exp", 0) + exp).ToString()));
+            SendEmpty(session, NetOpcodes_S2CEnum.S2C_SOUL_MERGE);
+        }
+
+        /// <summary>A tame stone raises the worn ghost's quality value by one; type 3 tames until the stones run out.</summary>
+        private void OnSoulTame(Session session, PBInt msg)
+        {
+            PBItem ghost = FindBagItem(session, session.Role.EquipSoul);
+            PBItem stone = session.Role.BagItems.Find(delegate(PBItem it) { return it.data.item_index == ITEM_TAME; });
+            if (ghost == null || stone == null)
+            {
+                SendUseResult(session, ERR_NO_ITEM);
+                return;
+            }
+            int times = msg.int_value == 3 ? stone.data.quantity : 1;
+            TakeFromItem(session, stone, times);
+            SetItemData(session, ghost, SetDataValue(ghost.data.data, "q", (IntValue(ghost.data.data, "q", 10) + times).ToString()));
+            if (msg.int_value == 3)
+            {
+                SendEmpty(session, NetOpcodes_S2CEnum.S2C_GHOST_FAST_TAME_STOP);
+            }
+        }
+
+        /// <summary>A new choice of soul monsters, the next three after the last one offered.</summary>
+        private void OnSoulRefresh(Session session)
+        {
+            S2CSoulContract soul = session.Role.Soul;
+            int last = soul.optional_souls.Count == 0 ? 0 : soul.optional_souls[soul.optional_souls.Count - 1];
+            soul.optional_souls.Clear();
+            for (int i = 1; i <= 3; i++)
+            {
+                soul.optional_souls.Add(last % 3 + i > 3 ? last % 3 + i - 3 : last % 3 + i);
+            }
+            Send(session, NetOpcodes_S2CEnum.S2C_SOUL_REFRESH, soul);
+        }
+
+        private void OnSoulEject(Session session, PBInt msg)
+        {
+            S2CSoulContract soul = session.Role.Soul;
+            if (msg.int_value < 0 || msg.int_value >= soul.optional_souls.Count)
+            {
+                return;
+            }
+            soul.optional_souls.RemoveAt(msg.int_value);
+            Send(session, NetOpcodes_S2CEnum.S2C_SOUL_EJECT, msg);
+        }
+
+        /// <summary>The first monster offered becomes the one challenged.</summary>
+        private void OnSoulChallenge(Session session)
+        {
+            S2CSoulContract soul = session.Role.Soul;
+            if (soul.optional_souls.Count == 0)
+            {
+                return;
+            }
+            soul.challenge_soul = soul.optional_souls[0];
+            PBInt reply = new PBInt();
+            reply.int_value = soul.challenge_soul;
+            Send(session, NetOpcodes_S2CEnum.S2C_SOUL_CHALLENGE_BEGIN, reply);
+        }
+
+        /// <summary>A won challenge adds the monster to the collection and its ghost to the ghost bag.</summary>
+        private void OnSoulChallengeEnd(Session session, C2SSoulChallengeEnd msg)
+        {
+            S2CSoulContract soul = session.Role.Soul;
+            S2CSoulChallengeEnd end = new S2CSoulChallengeEnd();
+            end.success = msg.success;
+            end.monster_id = soul.challenge_soul;
+            if (msg.success != 0 && soul.challenge_soul > 0)
+            {
+                soul.collections.Add(soul.challenge_soul);
+                soul.optional_souls.Remove(soul.challenge_soul);
+                GiveItem(session, BAG_GHOST, ITEM_GHOST, 1, "exp=0#lvl=1#q=10");
+            }
+            soul.challenge_soul = 0;
+            Send(session, NetOpcodes_S2CEnum.S2C_SOUL_CHALLENGE_END, end);
+            Send(session, NetOpcodes_S2CEnum.S2C_SOUL_GET_CONTRACT, soul);
+        }
+
+        /// <summary>The first monster offered is taken directly (no fight) into the collection.</summary>
+        private void OnSoulDraw(Session session)
+        {
+            S2CSoulContract soul = session.Role.Soul;
+            if (soul.optional_souls.Count == 0)
+            {
+                return;
+            }
+            int monster = soul.optional_souls[0];
+            soul.optional_souls.RemoveAt(0);
+            soul.collections.Add(monster);
+            PBInt reply = new PBInt();
+            reply.int_value = monster;
+            Send(session, NetOpcodes_S2CEnum.S2C_SOUL_DRAW, reply);
+        }
+        #endregion
+    }
+}
