@@ -1561,14 +1561,20 @@ namespace GameServer
             Send(session, NetOpcodes_S2CEnum.S2C_SLOT_SINGLE_OPER, reply);
         }
 
-        /// <summary>Each reel request (op_code) stops its reel at slot 1; the third stop pays the award.</summary>
+        // The slot machine's operations as the client sends them.
+        private const int SLOT_BEGIN = 10024, SLOT_GET_FOURTH = 10028;
+
+        /// <summary>
+        /// The operation comes back (the begin is paid; each stop lands its reel on slot 1; a
+        /// doubling is echoed); the fourth stop pays the award.
+        /// </summary>
         private void OnSlotNew(Session session, C2SSlotMachineNew msg)
         {
             if (session.Role == null)
             {
                 return;
             }
-            if (msg.op_code == 0 && !Pay(session, SLOT_PRICE, 0))
+            if (msg.op_code == SLOT_BEGIN && !Pay(session, SLOT_PRICE, 0))
             {
                 return;
             }
@@ -1576,7 +1582,11 @@ namespace GameServer
             reel.slot = 1;
             reel.op_code = msg.op_code;
             Send(session, NetOpcodes_S2CEnum.S2C_SLOTMACHINE_NEW, reel);
-            if (msg.op_code >= 2)
+            if (msg.op_code == SLOT_BEGIN)
+            {
+                SendRoleAttr(session);
+            }
+            if (msg.op_code == SLOT_GET_FOURTH)
             {
                 AddSlotAward(session.Role, SLOT_GOLD);
                 SendRoleAttr(session);
