@@ -67,7 +67,7 @@ public class ClientDebugger : MonoBehaviour
     private void ReceiveBroadCast()
     {
         Socket _BroadCastRec = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-        IPEndPoint ep = new IPEndPoint(IPAddress.Any, BroadCastPort);
+        IPEndPoint ep = new IPEndPoint(IPAddress.Loopback, BroadCastPort);
         _BroadCastRec.Bind(ep);
         EndPoint Point = ep;
 
@@ -145,6 +145,7 @@ public class ClientDebugger : MonoBehaviour
         {
 
             IPAddress IP = new IPAddress(ip);
+            if (!IPAddress.IsLoopback(IP)) throw new ArgumentException("The debugger's peer must be on this machine: " + IP);
             IPEndPoint ep = new IPEndPoint(IP, Port);
             _ClientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
             _ClientSocket.Connect(ep);

@@ -199,4 +199,83 @@ public class FacilityTests
             Directory.Delete(cache, true);
         }
     }
+
+    /// <summary>
+    /// F6: the remote debugger listens for its tool's announcement on 127.0.0.1 only, connects to
+    /// the announced tool on this machine and answers the tool's requests in its own frames
+    /// (length, action, BinaryFormatter body): a bundle dump is asked for and comes back.
+    /// </summary>
+    [Fact]
+    public void F6_RemoteDebuggerAnswersItsToolOnLoopback()
+    {
+        TcpListener tool = new TcpListener(IPAddress.Loopback, 12345);
+        tool.Start();
+        GameObject obj = new GameObject("ClientDebugger");
+        obj.AddComponent<ClientDebugger>();
+        Socket peer = null;
+        try
+        {
+            PlayerLoop.RunFrame(0.02f);
+            // The tool announces its address (the IPv4 address as a number) until the debugger calls.
+            byte[] hello = Encoding.UTF8.GetBytes(BitConverter.ToUInt32(IPAddress.Loopback.GetAddressBytes(), 0) + ":");
+            using (UdpClient udp = new UdpClient())
+            {
+                DateTime end = DateTime.Now.AddSeconds(5);
+                while (!tool.Pending() && DateTime.Now < end)
+                {
+                    udp.Send(hello, hello.Length, new IPEndPoint(IPAddress.Loopback, 54321));
+                    Thread.Sleep(50);
+                }
+            }
+            Assert.True(tool.Pending());
+            peer = tool.AcceptSocket();
+            Assert.True(IPAddress.IsLoopback(((IPEndPoint)peer.RemoteEndPoint).Address));
+            peer.ReceiveTimeout = 5000;
+
+            byte[] ask = new byte[] { 5, 0, 0, 0, (byte)ActionType.DumpBundle };
+            peer.Send(ask);
+            object answer = null;
+            DateTime stop = DateTime.Now.AddSeconds(5);
+            while (answer == null && DateTime.Now < stop)
+            {
+                PlayerLoop.RunFrame(0.02f);
+                while (answer == null && peer.Available >= 4)
+                {
+                    byte[] head = ReadExactly(peer, 5);
+                    int length = BitConverter.ToInt32(head, 0);
+                    byte[] body = ReadExactly(peer, length - 5);
+                    if ((ActionType)head[4] == ActionType.DumpBundle)
+                    {
+#pragma warning disable SYSLIB0011
+                        answer = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(new MemoryStream(body));
+#pragma warning restore SYSLIB0011
+                    }
+                }
+            }
+            Assert.IsType<System.Collections.Generic.List<RemoteDebugger.OI>>(answer);
+        }
+        finally
+        {
+            if (peer != null)
+            {
+                peer.Close();
+            }
+            tool.Stop();
+            UnityEngine.Object.Destroy(obj);
+            PlayerLoop.RunFrame(0.02f);
+        }
+    }
+
+    static byte[] ReadExactly(Socket socket, int count)
+    {
+        byte[] buffer = new byte[count];
+        int got = 0;
+        while (got < count)
+        {
+            int n = socket.Receive(buffer, got, count - got, SocketFlags.None);
+            Assert.True(n > 0);
+            got += n;
+        }
+        return buffer;
+    }
 }
