@@ -202,6 +202,8 @@ namespace PlayerStart
             v.TipsCentre = Kit.Tips("Tips", panel);
             v.TipsCentre.gameObject.SetActive(false);
             panel.AddComponent<GoLoginForUI>();
+            // The system menu's log-out button (a message box asks first).
+            Kit.Tap("Logout", panel, panel, "GoLogin");
             Kit.Node("NPC", hall);
             Kit.Node("Monster", hall);
             Kit.Node("Trigger", hall);
