@@ -1,0 +1,142 @@
+// Stand-in for the prefabs made in the editor that the jobs after the town load with Resources.Load, and for the job scenes' own templates: only the objects, scripts and fields that the code looks up.
+using System;
+using UnityEngine;
+
+namespace PlayerStart
+{
+    public static class JobPrefabs
+    {
+        // The job scenes' own templates (scene references, not Resources paths of the game).
+        public const string BigInfo = "Scene/Battle/BigInfo";
+        public const string SmallInfo = "Scene/Battle/SmallInfo";
+        public const string Name = "Scene/Battle/Name";
+        public const string DamageNumber = "Scene/Battle/DamageNumber";
+        public const string BossRoomItem = "Scene/PVEMore/RoomItem";
+        public const string SceneItem = "Scene/PVEMore/SceneItem";
+        public const string TowerRoomItem = "Scene/RoomScene/RoomItem";
+
+        /// <summary>The prefab at path, or null (the start's other prefabs, else a blank placeholder).</summary>
+        public static UnityEngine.Object Load(string path, Type type)
+        {
+            if (type != typeof(GameObject) && type != typeof(UnityEngine.Object)) return null;
+            switch (path)
+            {
+                case BigInfo: return InfoBox("BigInfo", null).gameObject;
+                case SmallInfo: return InfoBox("SmallInfo", null).gameObject;
+                case Name: return NameTag();
+                case DamageNumber: return Number();
+                case BossRoomItem: return BossRoom();
+                case SceneItem: return StageItem();
+                case TowerRoomItem: return TowerRoom();
+                case "Prefab/Scene/SceneMessage": return SceneMessage();
+                case "Prefab/Scene/Relive": return Relive();
+                case "Prefab/Scene/ReliveAddUI": return ReliveAddUI();
+                case "Prefab/Scene/ReliveSmall": return ReliveSmall();
+                case "Prefab/UI/Tower/Tower": return TowerButton();
+                default: return null;
+            }
+        }
+
+        /// <summary>A player-info box of the battle (head, name, VIP, experience, life bar, auto-fight button).</summary>
+        public static UIPlayerInfo InfoBox(string name, GameObject parent)
+        {
+            GameObject box = Kit.Node(name, parent);
+            UIPlayerInfo info = box.AddComponent<UIPlayerInfo>();
+            info.RoleHeads = new string[] { "head0", "head1", "head2", "head3" };
+            info.ExpBar = Kit.Slider("Exp", "Bar", box);
+            info.LifeBar = Kit.Add<UISliderAnimation>("Life", box);
+            return JobScenes.Wire(info);
+        }
+
+        static GameObject NameTag()
+        {
+            GameObject root = Kit.Node("Name", null);
+            root.AddComponent<DisplayName>();
+            Kit.Label("Label", root);
+            return root;
+        }
+
+        static GameObject Number()
+        {
+            GameObject root = Kit.Node("DamageNumber", null);
+            root.AddComponent<EasyMotion2D.BitmapFontTextRenderer>();
+            return root;
+        }
+
+        /// <summary>A row of the boss-room list: a reusable table cell.</summary>
+        static GameObject BossRoom()
+        {
+            GameObject root = Kit.Node("RoomItem", null);
+            LKUITableViewCell cell = root.AddComponent<LKUITableViewCell>();
+            cell.cachedCellName = "RoomItem";
+            cell.cellSize = new Vector2(380, 80);
+            JobScenes.Wire(root.AddComponent<RoomItemControl>());
+            return root;
+        }
+
+        static GameObject StageItem()
+        {
+            GameObject root = Kit.Node("SceneItem", null);
+            JobScenes.Wire(root.AddComponent<SceneItemControl>());
+            root.AddComponent<UIDragObject>();
+            return root;
+        }
+
+        static GameObject TowerRoom()
+        {
+            GameObject root = Kit.Node("RoomItem", null);
+            JobScenes.Wire(root.AddComponent<RoomItemController>());
+            root.AddComponent<UIDragObject>();
+            return root;
+        }
+
+        /// <summary>A message line shown over the battle.</summary>
+        static GameObject SceneMessage()
+        {
+            GameObject root = Kit.Node("SceneMessage", null);
+            JobScenes.Wire(root.AddComponent<SceneMessage>());
+            return root;
+        }
+
+        /// <summary>The revive window: cost, revive and auto-revive texts, OK (revive) and Exit.</summary>
+        static GameObject Relive()
+        {
+            GameObject root = Kit.Node("Relive", null);
+            UIRelive r = JobScenes.Wire(root.AddComponent<UIRelive>());
+            Kit.Tap("OK", root, root, "OnClickOk");
+            Kit.Tap("Exit", root, root, "OnClickExit");
+            return root;
+        }
+
+        /// <summary>The three comparison bars under the revive window.</summary>
+        static GameObject ReliveAddUI()
+        {
+            GameObject root = Kit.Node("ReliveAddUI", null);
+            UIReliveAddUIContro c = root.AddComponent<UIReliveAddUIContro>();
+            for (int i = 0; i < c.ReliveBar.Length; i++)
+            {
+                UIReliveProgressBar bar = JobScenes.Wire(Kit.Add<UIReliveProgressBar>("Bar" + i, root));
+                bar.ProgressBar = Kit.Slider("Progress", "Bar", bar.gameObject);
+                c.ReliveBar[i] = bar;
+            }
+            JobScenes.Wire(c);
+            return root;
+        }
+
+        static GameObject ReliveSmall()
+        {
+            GameObject root = Kit.Node("ReliveSmall", null);
+            JobScenes.Wire(root.AddComponent<UISmallRelive>());
+            return root;
+        }
+
+        /// <summary>A tower's button on the tower screen.</summary>
+        static GameObject TowerButton()
+        {
+            GameObject root = Kit.Node("Tower", null);
+            root.AddComponent<UIRadioButton>();
+            JobScenes.Wire(root.AddComponent<Tower>());
+            return root;
+        }
+    }
+}

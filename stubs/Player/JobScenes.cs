@@ -1,0 +1,214 @@
+// Stand-in for the scenes made in the editor that the jobs after the town load by name (battle, boss rooms, tower rooms, PvP rooms, storehouse, gang battle, angel, soul, self-update): only the objects, scripts and fields that the game's code looks up there.
+using System;
+using System.Reflection;
+using UnityEngine;
+
+namespace PlayerStart
+{
+    public static class JobScenes
+    {
+        /// <summary>The roots of the named scene (inactive; the caller wakes them), or null for a scene the start does not know.</summary>
+        public static GameObject[] Build(string name)
+        {
+            switch (name)
+            {
+                case "PVPScene": case "PvPScene": return Battle();
+                case "PVEMore": return PVEMore();
+                case "RoomScene": return RoomScene();
+                case "TowerScene": return TowerScene();
+                default: return null;
+            }
+        }
+
+        /// <summary>
+        /// The editor's wiring of a panel script's widgets: each empty public field of a widget
+        /// type gets a child object of the field's name carrying that widget.
+        /// </summary>
+        public static T Wire<T>(T script) where T : Component
+        {
+            foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                if (f.GetValue(script) != null) continue;
+                if (f.FieldType == typeof(UILabel)) f.SetValue(script, Kit.Label(f.Name, script.gameObject));
+                else if (f.FieldType == typeof(UISprite)) f.SetValue(script, Kit.Add<UISprite>(f.Name, script.gameObject));
+                else if (f.FieldType == typeof(UITexture)) f.SetValue(script, Kit.Add<UITexture>(f.Name, script.gameObject));
+                else if (f.FieldType == typeof(GameObject)) f.SetValue(script, Kit.Node(f.Name, script.gameObject));
+                else if (f.FieldType == typeof(Transform)) f.SetValue(script, Kit.Node(f.Name, script.gameObject).transform);
+            }
+            return script;
+        }
+
+        /// <summary>A scene's own prefab (a template that is not in the scene).</summary>
+        static GameObject Template(string path)
+        {
+            return (GameObject)Resources.Load(path, typeof(GameObject));
+        }
+
+        /// <summary>A UI root "UIRoot" with its camera "Camera" (the parent of the screens).</summary>
+        static GameObject UI(out GameObject camera)
+        {
+            GameObject root = Kit.Hidden("UIRoot", null);
+            root.AddComponent<UIRoot>();
+            camera = Kit.Node("Camera", root);
+            camera.AddComponent<Camera>();
+            camera.AddComponent<UICamera>();
+            return root;
+        }
+
+        /// <summary>A list that makes its rows from a data source, clipped by its panel.</summary>
+        static T Table<T>(string name, GameObject parent) where T : LKUITableView
+        {
+            GameObject frame = Kit.Node(name, parent);
+            UIPanel panel = frame.AddComponent<UIPanel>();
+            panel.clipping = UIDrawCall.Clipping.SoftClip;
+            panel.clipRange = new Vector4(0, 0, 400, 400);
+            T table = Kit.Add<T>("Table", frame);
+            table.clipPanel = panel;
+            table.tableType = LKUITableView.TableType.Advance;
+            table.cachedCellCount = 4;
+            return table;
+        }
+
+        // ---- PVPScene: the battle of stages, siege, tower, boss rooms, PvP and arena ----
+        static GameObject[] Battle()
+        {
+            GameObject main = Kit.Hidden("MainControl", null);
+            SceneControl c = main.AddComponent<SceneControl>();
+            main.AddComponent<TotalDamageControl>();
+
+            GameObject camera2D = Kit.Hidden("Camera2D", null);
+            camera2D.AddComponent<Camera>();
+            c.m_Camera2D = camera2D.AddComponent<EasyMotion2D.Camera2D>();
+            camera2D.AddComponent<ScreenShake>();
+            c.mCamera2D = camera2D.GetComponent<Camera>();
+
+            GameObject camera;
+            GameObject ui = UI(out camera);
+            c.mUICamera = camera.GetComponent<Camera>();
+            c.CenterObj = Kit.Node("Center", camera);
+            c.LeftBottom = Kit.Node("LeftBottom", camera);
+            Kit.Node("LeftInfo", camera);
+            Kit.Node("MainUI", camera);
+            // The sticks draw through the UI camera's stick painter.
+            DrawStick draw = camera.AddComponent<DrawStick>();
+            Kit.Node("joystick", camera).AddComponent<Joystick>().GLDrawStick = draw;
+            Kit.Node("Attackstick", camera).AddComponent<Attackstick>().GLDrawStick = draw;
+            for (int i = 0; i < 4; i++) Kit.Node("AttackSkill" + i, camera).AddComponent<Attackstick>().GLDrawStick = draw;
+            c.uiExitButton = Kit.Node("Exit", camera);
+            c.UIRoleInfo = JobPrefabs.InfoBox("RoleInfo", camera);
+            c.UILPlayerPanel = Kit.Add<UIPlayerPanel>("LeftPlayers", camera);
+            c.UIRPlayerPanel = Kit.Add<UIPlayerPanel>("RightPlayers", camera);
+            foreach (UIPlayerPanel panel in new UIPlayerPanel[] { c.UILPlayerPanel, c.UIRPlayerPanel })
+            {
+                panel.BigPrefab = Template(JobPrefabs.BigInfo);
+                panel.SmallPrefab = Template(JobPrefabs.SmallInfo);
+            }
+            c.NamePrefab = Template(JobPrefabs.Name);
+            c.MonsterNamePrefab = c.NamePrefab;
+
+            // The numbers that fly off a hit, drawn in the 2D camera.
+            GameObject effects = Kit.Node("Effects", camera2D);
+            c.DamageEffect = effects.AddComponent<DamageEffect>();
+            c.DamageEffect.m_DamgePrefab = Template(JobPrefabs.DamageNumber);
+
+            GameObject players = Kit.Hidden("Players", null);
+            GameObject scene = Kit.Hidden("Scene", null);
+            return new GameObject[] { main, camera2D, ui, players, scene };
+        }
+
+        // ---- PVEMore: the multi-player boss rooms (hall of rooms, room creation, one room's seats) ----
+        static GameObject[] PVEMore()
+        {
+            GameObject camera;
+            GameObject root = UI(out camera);
+            GameObject pve = Kit.Node("PVEMove", camera);
+            PVEMoreControl c = pve.AddComponent<PVEMoreControl>();
+            c.Label = Kit.Label("RoomLabel", pve);
+            c.TipsCentre = Kit.Tips("TipsCentre", pve);
+            c.TipsCentre.gameObject.SetActive(false);
+            Kit.Tap("Close", pve, pve, "OnClose");
+            Kit.Tap("CreateRoom", pve, pve, "OnCreateRoom");
+
+            GameObject hall = Kit.Node("Hall", pve);
+            HallControl h = hall.AddComponent<HallControl>();
+            h.ImgNames = new string[] { "head0", "head1", "head2", "head3" };
+            h.roomTableView = Table<PVEMoreRoomTableView>("Rooms", hall);
+            h.RoomPrefab = Template(JobPrefabs.BossRoomItem);
+            Wire(h);
+            c.hallControl = h;
+
+            GameObject create = Kit.Hidden("Create", pve);
+            CreateControl cc = create.AddComponent<CreateControl>();
+            cc.SceneItemPrefab = Template(JobPrefabs.SceneItem);
+            cc.awardItems = new AwardItemControl[0];
+            Wire(cc);
+            Kit.Tap("OK", create, create, "OnCreate");
+            Kit.Tap("Cancel", create, create, "OnCancel");
+            c.createControl = cc;
+
+            GameObject room = Kit.Hidden("Room", pve);
+            RoomControl rc = room.AddComponent<RoomControl>();
+            rc.CRoomSeats = new RoomSeatControl[4];
+            for (int i = 0; i < rc.CRoomSeats.Length; i++)
+            {
+                rc.CRoomSeats[i] = Wire(Kit.Add<RoomSeatControl>("Seat" + i, room));
+                rc.CRoomSeats[i].ImgNames = h.ImgNames;
+            }
+            rc.BeginButton = Kit.Tap("Begin", room, room, "OnClickBegin");
+            rc.ButtonLabel = Kit.Label("Label", rc.BeginButton);
+            Wire(rc);
+            c.roomControl = rc;
+            return new GameObject[] { root };
+        }
+
+        // ---- RoomScene: the tower's team rooms ----
+        static GameObject[] RoomScene()
+        {
+            GameObject camera;
+            GameObject root = UI(out camera);
+            GameObject scene = Kit.Node("Room", camera);
+            RoomSceneController c = scene.AddComponent<RoomSceneController>();
+            c.Label = Kit.Label("RoomLabel", scene);
+            c.countlabel = Kit.Label("Count", scene);
+            c.TipsCentre = Kit.Tips("TipsCentre", scene);
+            c.TipsCentre.gameObject.SetActive(false);
+            Kit.Tap("Close", scene, scene, "OnClose");
+            Kit.Tap("CreateRoom", scene, scene, "OnCreateRoom");
+            Kit.Tap("FastEnter", scene, scene, "OnFastEnter");
+
+            GameObject hall = Kit.Node("Hall", scene);
+            HallController h = hall.AddComponent<HallController>();
+            h.ImgNames = new string[] { "head0", "head1", "head2", "head3" };
+            h.RoomListGird = Kit.Node("Grid", hall).transform;
+            h.RoomListGird.gameObject.AddComponent<UIGrid>();
+            h.RoomPrefab = Template(JobPrefabs.TowerRoomItem);
+            Wire(h);
+            c.hallControl = h;
+
+            GameObject room = Kit.Hidden("Seats", scene);
+            RoomController rc = room.AddComponent<RoomController>();
+            rc.CRoomSeats = new RoomSeatController[3];
+            for (int i = 0; i < rc.CRoomSeats.Length; i++)
+            {
+                rc.CRoomSeats[i] = Wire(Kit.Add<RoomSeatController>("Seat" + i, room));
+                rc.CRoomSeats[i].index = i;
+                rc.CRoomSeats[i].ImgNames = h.ImgNames;
+            }
+            rc.BeginButton = Kit.Tap("Begin", room, room, "OnClickBegin");
+            rc.ButtonLabel = Kit.Label("Label", rc.BeginButton);
+            c.roomControl = rc;
+            return new GameObject[] { root };
+        }
+
+        // ---- TowerScene: the list of towers (its buttons come from the prefab Prefab/UI/Tower/Tower) ----
+        static GameObject[] TowerScene()
+        {
+            GameObject camera;
+            GameObject root = UI(out camera);
+            Kit.Node("Towers", camera).AddComponent<TowerUI>();
+            GameObject hallUI = Kit.Node("Back", camera);
+            hallUI.AddComponent<OpenLevel>();
+            return new GameObject[] { root };
+        }
+    }
+}

@@ -1,0 +1,99 @@
+using System;
+using net_protocol;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Jobs that run in a scene: the start's scene builder makes the scene that the game loads, the
+/// server stand-in answers and the dispatcher reaches the scene's controller.
+/// </summary>
+public class SceneJobTests
+{
+    static Client Game { get { return Singleton<Client>.Instance; } }
+
+    /// <summary>Runs body with the start's scenes and prefabs, then clears the scene away for the other tests.</summary>
+    static void InScenes(Action body)
+    {
+        PlayerLoop.BuildScene = PlayerStart.Scenes.Build;
+        PlayerLoop.ResourceProvider = PlayerStart.Prefabs.Load;
+        try
+        {
+            // The start's bundle manager (made by the start-up screen, kept across scenes): the loading screen drops its bundles.
+            if (Game.BundleManager == null)
+            {
+                if (string.IsNullOrEmpty(GameDefine.BUNDLE_LOCAL_CACHE_PATH))
+                {
+                    new GameDefine(System.IO.File.ReadAllText(System.IO.Path.Combine(Harness.Assets, "gameDefine.txt")));
+                }
+                GameObject obj = new GameObject("BundleManagerObj");
+                Game.BundleManager = obj.AddComponent<BundleManager>();
+                UnityEngine.Object.DontDestroyOnLoad(obj);
+            }
+            body();
+        }
+        finally
+        {
+            PlayerLoop.Reset();
+            PlayerLoop.BuildScene = null;
+            PlayerLoop.ResourceProvider = null;
+        }
+    }
+
+    static T Loaded<T>() where T : UnityEngine.Object
+    {
+        T found = null;
+        Assert.True(Harness.Pump(() => (found = UnityEngine.Object.FindObjectOfType<T>()) != null), typeof(T).Name + " not loaded");
+        return found;
+    }
+
+    [Fact]
+    public void J21_ARevivePaidInTheStageClosesTheWindowAndCountsTheRevive()
+    {
+        InScenes(delegate
+        {
+            Harness.EnterWorld();
+            Client.CurrentScene.ID = 1001;
+            Assert.True(CClientSendMessage.SendEnterScene(1001));
+            SceneControl scene = Loaded<SceneControl>();
+            Harness.Pump(() => false, 0.3f);
+            Assert.Same(scene, SceneControl.mSelf);
+
+            int answer = -1;
+            scene.UIRelive(delegate(int type) { answer = type; }, false);
+            UIRelive window = scene.CenterObj.GetComponentInChildren<UIRelive>();
+            Assert.NotNull(window);
+            window.transform.Find("OK").gameObject.SendMessage("OnClick");
+            Assert.True(Harness.Pump(() => answer == 1));
+            Assert.True(window == null);
+            Assert.Equal(200, scene.GetReliveAward());
+        });
+    }
+
+    [Fact]
+    public void J25_ABossRoomOpenedByAnotherIsListedInTheHallAndEntered()
+    {
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            InScenes(delegate
+            {
+                Harness.EnterWorld();
+                Game.AsyncLoadLevel("PVEMore", EClientState.E_CS_PVEMulity);
+                PVEMoreControl pve = Loaded<PVEMoreControl>();
+                // The hall asks for the rooms of its battle (BattalId); the server stand-in lists the rooms opened with that id.
+                other.Send(NetOpcodes_C2SEnum.C2S_PVE_CREATE_ROOM, new C2SPveCreateRoom { scene_id = pve.BattalId });
+                int roomId = other.Wait<S2CPveCreateRoom>(NetOpcodes_S2CEnum.S2C_PVE_CREATE_ROOM).room_id;
+                RoomItemControl item = null;
+                Assert.True(Harness.Pump(delegate
+                {
+                    item = pve.hallControl.GetCRoomItem(roomId);
+                    return item != null;
+                }, 8f));
+                item.gameObject.SendMessage("OnClick");
+                Assert.True(Harness.Pump(() => pve.roomControl.CurrRoomId == roomId));
+                Assert.Equal(EPVEMoreUIStatus.E_ROOM, pve.Status);
+                Assert.False(pve.hallControl.Visible);
+                Assert.Equal(Client.ClientRole.role_id, other.Wait<S2CPveEnterRoomSeat>(NetOpcodes_S2CEnum.S2C_PVE_ENTER_ROOM_SEAT).room_seat.player.role_id);
+            });
+        }
+    }
+}
