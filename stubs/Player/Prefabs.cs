@@ -4,11 +4,13 @@ using UnityEngine;
 
 namespace PlayerStart
 {
-    static class Prefabs
+    public static class Prefabs
     {
         /// <summary>PlayerLoop.ResourceProvider: the prefab at path, or null (Resources then gives a blank placeholder).</summary>
         public static UnityEngine.Object Load(string path, Type type)
         {
+            UnityEngine.Object job = JobPrefabs.Load(path, type);
+            if (job != null) return job;
             if (type == typeof(AnimationTreeAsset)) return AnimationTree();
             // The shape shown while a figure's art loads, asked for without a type: a blank clip.
             if (path == "DefaultAsset/weizhi/weizhi_stand") { EasyMotion2D.SpriteAnimationClip c = new EasyMotion2D.SpriteAnimationClip(); c.name = "weizhi_stand"; return c; }

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace PlayerStart
 {
-    static class Scenes
+    public static class Scenes
     {
         /// <summary>PlayerLoop.BuildScene: builds the named scene; false for a scene the start does not know.</summary>
         public static bool Build(string name)
@@ -15,7 +15,7 @@ namespace PlayerStart
                 case "LoginUI": case "1": roots = LoginUI(); break;
                 case "LoadingScene": roots = LoadingScene(); break;
                 case "GameHall": roots = GameHall(); break;
-                default: return false;
+                default: roots = JobScenes.Build(name); if (roots == null) return false; break;
             }
             // The editor's objects wake together once the whole scene is in place.
             foreach (GameObject r in roots) r.SetActive(true);
