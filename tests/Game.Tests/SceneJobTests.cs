@@ -96,4 +96,32 @@ public class SceneJobTests
             });
         }
     }
+
+    [Fact]
+    public void J26_ATowerTeamRoomIsOpenedJoinedAndStartsTheFloor()
+    {
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            InScenes(delegate
+            {
+                Harness.EnterWorld();
+                // What a tower's button does on the tower screen once its message box is confirmed.
+                Client.TowerMgr.TowerEnterID = 1;
+                Game.AsyncLoadLevel("RoomScene", EClientState.E_CS_RoomScene);
+                RoomSceneController rooms = Loaded<RoomSceneController>();
+                rooms.transform.Find("CreateRoom").gameObject.SendMessage("OnClick");
+                Assert.True(Harness.Pump(() => rooms.roomControl.CurrRoomId > 0));
+                int roomId = rooms.roomControl.CurrRoomId;
+
+                other.Send(NetOpcodes_C2SEnum.C2S_ROOOM_ENTER, new C2SRooomEnter { room_id = roomId });
+                Assert.Equal(roomId, other.Wait<S2CRooomPlayers>(NetOpcodes_S2CEnum.S2C_ROOOM_ENTER).room.id);
+
+                rooms.roomControl.BeginButton.SendMessage("OnClick");
+                Assert.True(Harness.Pump(() => Game.CurrentState == EClientState.E_CS_Tower));
+                Assert.Equal("PVPScene", Client.NextScene);
+                Assert.True(Client.CurrentScene.IsTower);
+                Assert.Equal(2, Client.PlayerList.Count);
+            });
+        }
+    }
 }
