@@ -46,4 +46,18 @@ public class BattleRuleTests
         Assert.Equal(20f, under.GetDefence(2));
         Assert.Equal(45f, under.GetDefence(3));
     }
+
+    [Fact]
+    public void UnderTypeEffectFollowsTheTargetsUnderTypeTheAttackTypeAndTheNoEffectFlag()
+    {
+        UnderAttackControl under = new GameObject("target").AddComponent<UnderAttackControl>();
+        under.Data = Fighter(1);
+        under.Data.Under_Type = 0;
+        Assert.False(under.GetUnderTypeAffect(1));
+        under.Data.Under_Type = 1;
+        Assert.True(under.GetUnderTypeAffect(1));
+        Assert.False(under.GetUnderTypeAffect(3));
+        under.m_bUnderAttackNoEffect = true;
+        Assert.True(under.GetUnderTypeAffect(3));
+    }
 }
