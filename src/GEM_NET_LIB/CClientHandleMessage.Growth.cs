@@ -13,8 +13,9 @@ namespace GEM_NET_LIB
     /// </summary>
     public partial class CClientHandleMessage
     {
-        // The angel list is built from the table once; later power lists only set the flags.
-        private bool m_AngelsLoaded = false;
+        // The angel list is built from the table once for each angel manager (Client.Init makes a
+        // new one); later power lists only set the flags.
+        private AngelSystemManger m_AngelsLoaded = null;
 
         partial void RegisterGrowth()
         {
@@ -422,6 +423,11 @@ namespace GEM_NET_LIB
         /// </summary>
         private void OnSkillGet(S2CSkills msg)
         {
+            // A list that arrives after the role has left is dropped.
+            if (Client.ClientRole == null)
+            {
+                return;
+            }
             Client.RoleSkills.Init(Client.ClientRole.occupation);
             foreach (Skill skill in msg.skills)
             {
@@ -541,10 +547,10 @@ namespace GEM_NET_LIB
         #region angel realm
         private void LoadPowers(S2CPowers powers)
         {
-            if (!m_AngelsLoaded)
+            if (m_AngelsLoaded != Client.AngelMgr)
             {
                 Client.AngelMgr.Init(powers.npc, powers.power);
-                m_AngelsLoaded = true;
+                m_AngelsLoaded = Client.AngelMgr;
             }
             else
             {

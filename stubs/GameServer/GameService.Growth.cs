@@ -123,13 +123,12 @@ namespace GameServer
 
         #region enter
         /// <summary>
-        /// A role's first enter gives it a little money and diamonds, a sword, a gem, a rune, two ghosts
+        /// A role's first enter gives it god power chips, a sword, a gem, a rune, two ghosts
         /// and a tame stone, its profession's first skill, a companion, the angels and the stars.
         /// </summary>
         private void InitGrowth(Role role)
         {
-            role.Attr.money += 10000;
-            role.Attr.coin += 100;
+            // Gold and diamonds come with the social part's starting purse.
             role.Attr.godpower_piece += 100;
             role.Attr.rune_bag_size = 8;
             role.Attr.godpower_bag_size = 8;
@@ -651,14 +650,19 @@ namespace GameServer
             Send(session, NetOpcodes_S2CEnum.S2C_SKILL_UPDATE, skill);
         }
 
+        /// <summary>The skill at the position leaves it: its update, then the unload with its id.</summary>
         private void OnSkillUnload(Session session, PBInt msg)
         {
             Skill skill = session.Role.Skills.Find(delegate(Skill s) { return s.pos == msg.int_value; });
-            if (skill != null)
+            if (skill == null)
             {
-                skill.pos = 0;
+                return;
             }
-            Send(session, NetOpcodes_S2CEnum.S2C_SKILL_UNLOAD, msg);
+            skill.pos = 0;
+            Send(session, NetOpcodes_S2CEnum.S2C_SKILL_UPDATE, skill);
+            PBInt id = new PBInt();
+            id.int_value = skill.skill_id;
+            Send(session, NetOpcodes_S2CEnum.S2C_SKILL_UNLOAD, id);
         }
 
         /// <summary>A companion skill is learnt at level 1.</summary>

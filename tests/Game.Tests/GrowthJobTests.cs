@@ -1,0 +1,273 @@
+using System.Collections.Generic;
+using net_protocol;
+using Xunit;
+using S = GameServer.GameService;
+
+public class GrowthJobTests
+{
+    static int Slot(int bag, int i) { return InventoryFormula.MakeSlot(bag, i); }
+
+    [Fact]
+    public void J35_BattleAttributesAskedForArriveInTheRoleBattle()
+    {
+        Harness.EnterWorld();
+        Client.RoleBattle.Battle = null;
+        Assert.True(CClientSendMessage.SendGetPlayerBattleAttr());
+        Assert.True(Harness.Pump(() => Client.RoleBattle.Battle != null));
+        Assert.Equal(1, Client.RoleBattle.Battle.level);
+    }
+
+    [Fact]
+    public void J36_EquippingMovesTheSwordToItsPartAndUnequippingBack()
+    {
+        Harness.EnterWorld();
+        CItem sword = GrowthSteps.Item(S.ITEM_SWORD);
+        Assert.Equal(Slot(0, 0), sword.m_nSlot);
+        Assert.True(ItemOperator.UseItem(sword, false));
+        Assert.True(Harness.Pump(() => sword.m_nSlot == Slot(8, 0)));
+        Assert.Same(sword, Client.Inventory.GetEquipBag().LookItem(0));
+        Assert.True(CClientSendMessage.SendEquipOffItem(sword.m_lItemID, CContainer.INVAILD_SLOT));
+        Assert.True(Harness.Pump(() => InventoryFormula.GetBag(sword.m_nSlot) == 0));
+    }
+
+    [Fact]
+    public void J36_SellingPaysThePriceAndEmptiesTheSlotAndTheBagGrows()
+    {
+        Harness.EnterWorld();
+        CItem sword = GrowthSteps.Item(S.ITEM_SWORD);
+        int money = Client.ClientRole.money;
+        int size = Client.Inventory.GetMainBag().GetCapability();
+        Assert.True(CClientSendMessage.SendSoldItem(sword.m_lItemID, sword.m_nSlot));
+        Assert.True(Harness.Pump(() => Client.ClientRole.money == money + S.SELL_PRICE));
+        Assert.False(GrowthSteps.Known(sword.m_lItemID));
+        Assert.Null(Client.Inventory.GetMainBag().LookItem(0));
+        Assert.True(CClientSendMessage.SendIncreaseBag());
+        Assert.True(Harness.Pump(() => Client.Inventory.GetMainBag().GetCapability() == size + 1));
+    }
+
+    [Fact]
+    public void J37_And_J41_StrengthenRaisesTheLevelForItsPriceAndPayingClearsTheCooldown()
+    {
+        Harness.EnterWorld();
+        CItem sword = GrowthSteps.Item(S.ITEM_SWORD);
+        int money = Client.ClientRole.money;
+        int coin = Client.ClientRole.coin;
+        Assert.True(CClientSendMessage.SendStrEquip(sword.m_lItemID));
+        Assert.True(Harness.Pump(() => sword.Mutable.StrLevel == 1 && Client.SysCDGroup.GetWaterCup(SystemCD2.equip_str).NowML > 0));
+        Assert.Equal(money - S.STR_PRICE, Client.ClientRole.money);
+        Assert.True(CClientSendMessage.SendUnfreezeSysCD(SystemCD2.equip_str, 0));
+        Assert.True(Harness.Pump(() => Client.SysCDGroup.GetWaterCup(SystemCD2.equip_str).NowML == 0));
+        Assert.Equal(coin - 1, Client.ClientRole.coin);
+    }
+
+    [Fact]
+    public void J38_CraftingTurnsTheSwordIntoTheProduct()
+    {
+        Harness.EnterWorld();
+        CItem sword = GrowthSteps.Item(S.ITEM_SWORD);
+        Assert.True(CClientSendMessage.SendEquipCraftDirect(S.ITEM_CRAFTED_SWORD, sword.m_lItemID));
+        Assert.True(Harness.Pump(() => GrowthSteps.Item(S.ITEM_CRAFTED_SWORD) != null));
+        Assert.False(GrowthSteps.Known(sword.m_lItemID));
+        Assert.NotNull(GrowthSteps.Item(S.ITEM_CRAFTED_SWORD).Mutable);
+    }
+
+    [Fact]
+    public void J39_AGemGoesIntoAnOpenedSocketAndComesOutAgain()
+    {
+        Harness.EnterWorld();
+        CItem sword = GrowthSteps.Item(S.ITEM_SWORD);
+        CItem gem = GrowthSteps.Item(S.ITEM_GEM);
+        int slot = -1;
+        Client.OnGemMakeSlot made = delegate(long id, int s) { slot = s; };
+        Assert.True(GrowthSteps.Raised("GemMakeSlot", made, () => CClientSendMessage.SendGemMakeSlot(sword.m_lItemID, 0), () => slot == 0));
+        Assert.True(sword.Mutable.Slots[0].Open);
+        Assert.True(CClientSendMessage.SendGemEmbed(sword.m_lItemID, gem.m_lItemID, 0));
+        Assert.True(Harness.Pump(() => sword.Mutable.Slots[0].ItemID == S.ITEM_GEM));
+        Assert.Equal(1, gem.m_nQuantity);
+        Assert.True(CClientSendMessage.SendGemUnLoad(sword.m_lItemID, 0));
+        Assert.True(Harness.Pump(() => sword.Mutable.Slots[0].ItemID == 0));
+    }
+
+    [Fact]
+    public void J39_EmbeddingIntoAClosedSocketIsRefusedAndMergingMakesOneGem()
+    {
+        Harness.EnterWorld();
+        CItem sword = GrowthSteps.Item(S.ITEM_SWORD);
+        CItem gem = GrowthSteps.Item(S.ITEM_GEM);
+        Assert.True(CClientSendMessage.SendGemEmbed(sword.m_lItemID, gem.m_lItemID, 1));
+        Assert.True(CClientSendMessage.SendGemMerge(gem.m_lItemID, gem.m_lItemID));
+        Assert.True(Harness.Pump(() => !GrowthSteps.Known(gem.m_lItemID) && GrowthSteps.Item(S.ITEM_GEM) != null));
+        Assert.True(sword.Mutable.Slots[1].ItemID <= 0);
+        Assert.Equal(1, GrowthSteps.Item(S.ITEM_GEM).m_nQuantity);
+    }
+
+    [Fact]
+    public void J40_ASkillLevelsUpAndTakesAPosition()
+    {
+        Harness.EnterWorld();
+        // The skill list that follows the enter reply rebuilds the skills, so each look is fresh.
+        System.Func<RoleSkillData> skill = () => Client.RoleSkills.GetSkillData(Client.RoleSkills.GetSkill(201));
+        Assert.True(CClientSendMessage.SendSkillUpdate(201));
+        Assert.True(Harness.Pump(() => skill().skill_level == 1));
+        Assert.True(CClientSendMessage.SendSkillEquip(201));
+        Assert.True(Harness.Pump(() => skill().skillPos == 1));
+        Assert.True(CClientSendMessage.SendSkillUnload(1));
+        Assert.True(Harness.Pump(() => skill().skillPos == 0));
+    }
+
+    [Fact]
+    public void J42_And_J43_ARuneIsInlaidItsAttributeLockedAndItComesBack()
+    {
+        Harness.EnterWorld();
+        CItem sword = GrowthSteps.Item(S.ITEM_SWORD);
+        CItem rune = GrowthSteps.Item(S.ITEM_RUNE);
+        Assert.True(CClientSendMessage.SendRuneEmbed(sword.m_lItemID, rune.m_lItemID, -1));
+        Assert.True(Harness.Pump(() => sword.Rune_slots != null && sword.Rune_slots.Count == 1));
+        Assert.False(GrowthSteps.Known(rune.m_lItemID));
+        Assert.True(CClientSendMessage.SendRuneLockAttr(sword.m_lItemID, 0, 1, 1, 0));
+        Assert.True(Harness.Pump(() => sword.Rune_slots[0].rune_attrs[0].locked == 1));
+        Assert.True(CClientSendMessage.SendRuneUnLoad(sword.m_lItemID, 0, -1));
+        Assert.True(Harness.Pump(() => sword.Rune_slots.Count == 0 && GrowthSteps.Item(S.ITEM_RUNE) != null));
+        int size = Client.ClientRole.rune_bag_size;
+        Assert.True(CClientSendMessage.SendRuneIncreaseBag());
+        Assert.True(Harness.Pump(() => Client.ClientRole.rune_bag_size == size + 1));
+    }
+
+    [Fact]
+    public void J44_AStarOpensAndLevelsUp()
+    {
+        Harness.EnterWorld();
+        int opened = 0;
+        Client.OnConstellationOpenStar open = delegate(int id) { opened = id; };
+        Assert.True(GrowthSteps.Raised("ConstellationOpenStar", open, () => CClientSendMessage.SendConstellationOpenStar(2), () => opened == 2));
+        PBStar star = null;
+        Client.OnStarUpgrade up = delegate(PBStar s) { star = s; };
+        PBInt id = new PBInt();
+        id.int_value = 2;
+        Assert.True(GrowthSteps.Raised("StarUpgrade", up, () => Client.NetWork.SendNetMessage<PBInt>(NetOpcodes_C2SEnum.C2S_CONSTELLATION_STAR_LEVELUP, id), () => star != null));
+        Assert.Equal(2, star.star_id);
+        Assert.Equal(1, star.level);
+    }
+
+    [Fact]
+    public void J45_TheCompanionArrivesAfterEntering()
+    {
+        Harness.EnterWorld();
+        Assert.True(Harness.Pump(() => Client.FairyMgr.GetFairyCount() == 1));
+        Assert.Equal(1, Client.FairyMgr.GetFairy().ID);
+    }
+
+    [Fact]
+    public void J46_TrainingOffersValuesThatSavingKeeps()
+    {
+        Harness.EnterWorld();
+        Assert.True(Harness.Pump(() => Client.FairyMgr.GetFairy() != null));
+        Assert.True(CClientSendMessage.SendRequestSpriteTraining(1, 0));
+        Assert.True(Harness.Pump(() => Client.FairyMgr.GetFairy().CultivateTrainingAttr.Grow > 0));
+        Assert.True(CClientSendMessage.SendRequestSpriteSave(1));
+        Assert.True(Harness.Pump(() => Client.FairyMgr.GetFairy().TrainingAttr.Grow > 0));
+    }
+
+    [Fact]
+    public void J47_FeedingEatsAnItemAndTheRaceChanges()
+    {
+        Harness.EnterWorld();
+        Assert.True(Harness.Pump(() => Client.FairyMgr.GetFairy() != null));
+        CItem stone = GrowthSteps.Item(S.ITEM_TAME);
+        Assert.True(CClientSendMessage.SendSpriteFeed(1, stone.m_lItemID));
+        Assert.True(Harness.Pump(() => stone.m_nQuantity == 4));
+        bool changed = false;
+        Client.OnSpriteStirpsResp race = delegate() { changed = true; };
+        Assert.True(GrowthSteps.Raised("SpriteStirpsResp", race, () => CClientSendMessage.SendSpriteStirp(1, 2), () => changed && Client.FairyMgr.GetFairy().ID == 2));
+    }
+
+    [Fact]
+    public void J48_EvolvingMakesTheNextCompanion()
+    {
+        Harness.EnterWorld();
+        Assert.True(Harness.Pump(() => Client.FairyMgr.GetFairy() != null));
+        Assert.True(CClientSendMessage.SendRequstSprite_advance(1));
+        Assert.True(Harness.Pump(() => Client.FairyMgr.GetFairy().ID == 2));
+    }
+
+    [Fact]
+    public void J49_ACompanionSkillIsLearnt()
+    {
+        Harness.EnterWorld();
+        int updated = 0;
+        Client.OnSkillDataUpdate learnt = delegate(int id) { updated = id; };
+        Assert.True(GrowthSteps.Raised("SkillDataUpdate", learnt, () => CClientSendMessage.SendGenSpriteSkill(202), () => updated == 202));
+    }
+
+    [Fact]
+    public void J50_AnAngelLeavesAGodPowerThatIsPickedUp()
+    {
+        Harness.EnterWorld();
+        Assert.True(CClientSendMessage.SendRequestPowerCreate(0));
+        Assert.True(Harness.Pump(() => Client.AngelMgr.GetItem(0) != null));
+        Assert.Equal(1, Client.AngelMgr.GetAngel(1).Active);
+        Assert.True(CClientSendMessage.SendRequestPowerCollect(0));
+        Assert.True(Harness.Pump(() => GrowthSteps.Item(S.ITEM_POWER) != null));
+        Assert.Null(Client.AngelMgr.GetItem(0));
+        Assert.Equal(4, InventoryFormula.GetBag(GrowthSteps.Item(S.ITEM_POWER).m_nSlot));
+    }
+
+    [Fact]
+    public void J51_And_J52_ChipsBuyGodPowersThatAreWornTakenOffAndMerged()
+    {
+        Harness.EnterWorld();
+        int chips = Client.ClientRole.godpower_piece;
+        Assert.True(CClientSendMessage.SendPowerExchange(S.ITEM_POWER));
+        Assert.True(CClientSendMessage.SendPowerExchange(S.ITEM_POWER));
+        Assert.True(Harness.Pump(() => Client.ClientRole.godpower_piece == chips - 2 * S.CHIP_PRICE));
+        CItem power = GrowthSteps.Item(S.ITEM_POWER);
+        Assert.True(CClientSendMessage.SendRequestPowerEquip(0, power.m_nSlot));
+        Assert.True(Harness.Pump(() => ((GodPowerEquip)Client.AngelMgr.GetGodPowerList()[0]).m_ItemList.Count == 1));
+        Assert.False(GrowthSteps.Known(power.m_lItemID));
+        Assert.True(CClientSendMessage.SendRequestOffLoad(0, 0));
+        Assert.True(Harness.Pump(() => ((GodPowerEquip)Client.AngelMgr.GetGodPowerList()[0]).m_ItemList.Count == 0));
+        S2CGodPowerMergeMessage merged = null;
+        Client.OnGodPowerMerge merge = delegate(S2CGodPowerMergeMessage m) { merged = m; };
+        Assert.True(GrowthSteps.Raised("GodPowerMerge", merge, () => CClientSendMessage.SendRequestPowerMerge(0, 1, 0, 0, 0), () => merged != null));
+        Assert.Null(Client.Inventory.GetContainerEx(4).LookItem(0));
+        Assert.NotNull(Client.Inventory.GetContainerEx(4).LookItem(1));
+    }
+
+    [Fact]
+    public void J53_AGhostIsWornMergedAndTamed()
+    {
+        Harness.EnterWorld();
+        CItem first = Client.Inventory.GetContainerEx(5).LookItem(0);
+        CItem second = Client.Inventory.GetContainerEx(5).LookItem(1);
+        Assert.True(CClientSendMessage.SendSoulEquip(first.m_lItemID));
+        Assert.True(Harness.Pump(() => Client.GhostMar.CurEquipItemID == first.m_lItemID));
+        bool merged = false;
+        Client.OnGhostMerge merge = delegate() { merged = true; };
+        Assert.True(GrowthSteps.Raised("GhostMerge", merge, () => CClientSendMessage.SendSoulMerge(new List<long> { first.m_lItemID, second.m_lItemID }), () => merged));
+        Assert.False(GrowthSteps.Known(second.m_lItemID));
+        Assert.True(first.MutableGhost.Exp > 0);
+        bool stopped = false;
+        Client.OnGhostFastTameStop stop = delegate() { stopped = true; };
+        PBInt fast = new PBInt();
+        fast.int_value = 3;
+        Assert.True(GrowthSteps.Raised("GhostFastTameStop", stop, () => Client.NetWork.SendNetMessage<PBInt>(NetOpcodes_C2SEnum.C2S_SOUL_TAME, fast), () => stopped));
+        Assert.Equal(15, first.MutableGhost.QualityValue);
+        Assert.Null(GrowthSteps.Item(S.ITEM_TAME));
+    }
+
+    [Fact]
+    public void J54_ASoulMonsterIsChallengedAndWonIntoTheCollection()
+    {
+        Harness.EnterWorld();
+        Assert.True(Harness.Pump(() => Client.SoulManager.SoulContract != null && Client.SoulManager.SoulContract.optional_souls.Count == 3));
+        int challenged = 0;
+        Client.OnSoulChallenge begin = delegate(int m) { challenged = m; };
+        Assert.True(GrowthSteps.Raised("SoulChallenge", begin, () => CClientSendMessage.SendSoulChallenge(), () => challenged == 1));
+        int won = -1;
+        Client.OnSoulChallengeWin end = delegate(int w, int m) { won = w; };
+        Assert.True(GrowthSteps.Raised("SoulChallengeWin", end, () => CClientSendMessage.SendSoulChallengeEnd(1), () => won == 1 && Client.SoulManager.SoulContract.collections.Contains(1)));
+        int deleted = -1;
+        Client.OnSoulDelete eject = delegate(int p) { deleted = p; };
+        Assert.True(GrowthSteps.Raised("SoulDelete", eject, () => CClientSendMessage.SendSoulEject(0), () => deleted == 0));
+    }
+}
