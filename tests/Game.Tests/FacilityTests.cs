@@ -159,7 +159,8 @@ public class FacilityTests
         probe.Stop();
         new GameServer.UpdateSite(Harness.Assets, http, Harness.Port).Start();
         string cache = Path.Combine(Path.GetTempPath(), "facil-cache-" + Guid.NewGuid().ToString("N")) + "/";
-        string define = File.ReadAllText(Path.Combine(Harness.Assets, "gameDefine.txt"))
+        string shipped = File.ReadAllText(Path.Combine(Harness.Assets, "gameDefine.txt"));
+        string define = shipped
             .Replace("http://127.0.0.1:8080/", "http://127.0.0.1:" + http + "/")
             .Replace("android_cache_path = cache/", "android_cache_path = " + cache);
         new GameDefine(define);
@@ -194,6 +195,8 @@ public class FacilityTests
         }
         finally
         {
+            // The shipped settings again, so no later start reaches this test's site and cache.
+            new GameDefine(shipped);
             UnityEngine.Object.Destroy(obj);
             PlayerLoop.RunFrame(0.02f);
             Directory.Delete(cache, true);
