@@ -10,7 +10,7 @@ namespace GameServer
 {
     /// <summary>
     /// Paths: /serverlist.xml, /pid.txt, /safeaccount; under /android/assetbundles/: version.assetbundle (one line per file,
-    /// "name$md5$size", here data.pkg), bundleDepend.assetbundle (an empty &lt;Root/&gt;), data.pkg;
+    /// "name$md5$size", here data.pkg and the art bundles that the tables name), bundleDepend.assetbundle (an empty &lt;Root/&gt;), data.pkg;
     /// any other file there (music, bundles) is a blank placeholder. The query string is ignored.
     /// </summary>
     public class UpdateSite
@@ -22,12 +22,14 @@ namespace GameServer
         private readonly int m_GamePort;
         private readonly HttpListener m_Listener = new HttpListener();
         private readonly byte[] m_DataPkg;
+        private readonly string[] m_Art;
 
         public UpdateSite(string assets, int port, int gamePort)
         {
             m_Port = port;
             m_GamePort = gamePort;
             m_DataPkg = BuildDataPkg(Path.Combine(assets, "Data"));
+            m_Art = ArtBundles(Path.Combine(assets, "Data"));
             m_Listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
         }
 
@@ -80,9 +82,54 @@ namespace GameServer
                 + "</root>\n";
         }
 
+        /// <summary>
+        /// The art bundles that the tables name, as the client asks for them: the maps of the town,
+        /// gang battle and soul city tables ("Assets/Resources/&lt;BackGround&gt;.prefab") and the sprite
+        /// clips of the town's NPCs, triggers and companions ("Assets/Resources/&lt;clip&gt;.asset"). The
+        /// site serves each as a blank placeholder (no contents): the art is not here.
+        /// </summary>
+        private static string[] ArtBundles(string dataDir)
+        {
+            string[][] named = new string[][]
+            {
+                new string[] { ".prefab", "City.txt", "BackGround" },
+                new string[] { ".prefab", "GangTower.txt", "BackGround" },
+                new string[] { ".prefab", "Soul_City.txt", "BackGround" },
+                new string[] { ".asset", "NPC.txt", "Aim_1", "Aim_2" },
+                new string[] { ".asset", "CityTrigger.txt", "Effect" },
+                new string[] { ".asset", "Fairys.txt", "Stand", "Run" },
+            };
+            System.Collections.Generic.List<string> bundles = new System.Collections.Generic.List<string>();
+            foreach (string[] n in named)
+            {
+                string file = Path.Combine(dataDir, n[1]);
+                string[] lines = File.Exists(file) ? File.ReadAllLines(file) : new string[0];
+                for (int c = 2; c < n.Length && lines.Length > 0; c++)
+                {
+                    int column = Array.IndexOf(lines[0].Split('\t'), n[c]);
+                    for (int i = 2; column >= 0 && i < lines.Length; i++)
+                    {
+                        string[] cells = lines[i].Split('\t');
+                        string art = column < cells.Length ? cells[column].Trim() : string.Empty;
+                        string bundle = "Assets/Resources/" + art + n[0];
+                        if (art.Length > 0 && art != "0" && !bundles.Contains(bundle))
+                        {
+                            bundles.Add(bundle);
+                        }
+                    }
+                }
+            }
+            return bundles.ToArray();
+        }
+
         public string VersionList()
         {
-            return "data.pkg$" + Md5(m_DataPkg) + "$" + m_DataPkg.Length + "\n";
+            StringBuilder list = new StringBuilder("data.pkg$" + Md5(m_DataPkg) + "$" + m_DataPkg.Length + "\n");
+            foreach (string art in m_Art)
+            {
+                list.Append(art + "$" + Md5(new byte[0]) + "$0\n");
+            }
+            return list.ToString();
         }
 
         private static string Md5(byte[] bytes)

@@ -12,9 +12,19 @@ namespace PlayerStart
             UnityEngine.Object job = JobPrefabs.Load(path, type);
             if (job != null) return job;
             if (type == typeof(AnimationTreeAsset)) return AnimationTree();
-            // The shape shown while a figure's art loads, asked for without a type: a blank clip.
-            if (path == "DefaultAsset/weizhi/weizhi_stand") { EasyMotion2D.SpriteAnimationClip c = new EasyMotion2D.SpriteAnimationClip(); c.name = "weizhi_stand"; return c; }
+            // Sprite clips are asked for without a type (the stand-in shape while a figure's art loads,
+            // the main asset of a clip's bundle: actors, NPCs, effects): a blank clip named as asked.
+            if (type == typeof(UnityEngine.Object) && IsClip(path))
+            {
+                EasyMotion2D.SpriteAnimationClip c = new EasyMotion2D.SpriteAnimationClip();
+                c.name = path.Substring(path.LastIndexOf('/') + 1);
+                return c;
+            }
             if (type != typeof(GameObject) && type != typeof(UnityEngine.Object)) return null;
+            // A map's bundle (City/GangTower/Soul_City BackGround "Map/...") is built from its level prefab.
+            if (path.StartsWith("Map/", StringComparison.Ordinal)) return Level(path.Substring(4));
+            // A companion's prefab (Fairys' Prefab column "Fairy/...").
+            if (path.StartsWith("Prefab/Fairy/", StringComparison.Ordinal)) return Fairy(path.Substring(13));
             switch (path)
             {
                 case "Prefab/UI/LoginPrefab": return LoginPrefab();
@@ -22,8 +32,18 @@ namespace PlayerStart
                 case "Prefab/UI/ServerViewUI": return ServerViewUI();
                 case RankVip: return RankVipPrefab();
                 case "Prefab/Player/CityPlayer": return CityPlayer();
+                case "Prefab/Player/NPC": return CityNpc();
+                case "Prefab/Player/Trigger": return CityTriggerPrefab();
                 default: return null;
             }
+        }
+
+        /// <summary>The game keeps its prefabs, maps, materials, textures, sounds and render settings in these folders; its other untyped art is sprite clips.</summary>
+        static bool IsClip(string path)
+        {
+            foreach (string folder in new string[] { "Prefab/", "prefab/", "Map/", "Material/", "Textures/", "Music/", "RenderModeSetting/" })
+                if (path.StartsWith(folder, StringComparison.Ordinal)) return false;
+            return true;
         }
 
         /// <summary>The town scene's own prefab of the names over a player's head (a scene reference, not a Resources path of the game).</summary>
@@ -66,6 +86,67 @@ namespace PlayerStart
             root.AddComponent<ActionControl>();
             root.AddComponent<MoveControl>();
             root.AddComponent<CityPlayerControl>();
+            return root;
+        }
+
+        /// <summary>
+        /// A level (town map): the root with its three layers, as LevelMgr and CameraControl find them by
+        /// name: Near holds the move bounds (MoveRange) and depth range (NearRange), Middle its
+        /// scroll factors, Far the far background. The art on the layers is not here.
+        /// </summary>
+        static GameObject Level(string name)
+        {
+            GameObject root = Kit.Node(name, null);
+            root.AddComponent<DepthModify>();
+            GameObject near = Kit.Node("Near", root);
+            MoveRange range = near.AddComponent<MoveRange>();
+            range.left = 0;
+            range.right = 2000;
+            near.AddComponent<NearRange>();
+            Scroll scroll = Kit.Add<Scroll>("Middle", root);
+            scroll.m_ScrollSpeedX = 0.8f;
+            scroll.m_ScrollSpeedY = 0.1f;
+            Kit.Node("Far", root);
+            return root;
+        }
+
+        /// <summary>A town NPC: its sprite and animation, the quest mark over it (one sprite shown at a time) and the shop title it may show.</summary>
+        static GameObject CityNpc()
+        {
+            GameObject root = Kit.Node("NPC", null);
+            root.AddComponent<EasyMotion2D.SpriteRenderer>();
+            root.AddComponent<EasyMotion2D.SpriteAnimation>();
+            Npc npc = root.AddComponent<Npc>();
+            npc.spriteRenderer = Kit.Add<EasyMotion2D.SpriteRenderer>("QuestMark", root);
+            npc.finishableSprite = new EasyMotion2D.Sprite();
+            npc.acceptableSprite = new EasyMotion2D.Sprite();
+            npc.acceptedSprite = new EasyMotion2D.Sprite();
+            npc.spriteRenderer.AttachSprite(npc.acceptableSprite);
+            GameObject title = Kit.Node("NpcTitle", null);
+            UILabel label = title.AddComponent<UILabel>();
+            label.font = title.AddComponent<UIFont>();
+            title.AddComponent<NpcTitle>();
+            npc.titlePrefab = title;
+            return root;
+        }
+
+        /// <summary>A town trigger (the way to another map or a battle): sprite, animation and the trigger script.</summary>
+        static GameObject CityTriggerPrefab()
+        {
+            GameObject root = Kit.Node("Trigger", null);
+            root.AddComponent<EasyMotion2D.SpriteRenderer>();
+            root.AddComponent<EasyMotion2D.SpriteAnimation>();
+            root.AddComponent<CityTrigger>();
+            return root;
+        }
+
+        /// <summary>A companion floating beside its owner.</summary>
+        static GameObject Fairy(string name)
+        {
+            GameObject root = Kit.Node(name, null);
+            root.AddComponent<EasyMotion2D.SpriteRenderer>();
+            root.AddComponent<EasyMotion2D.SpriteAnimation>();
+            root.AddComponent<FairyControl>();
             return root;
         }
 

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
+using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
 
@@ -33,15 +34,20 @@ namespace PlayerStart
                 return 2;
             }
 
-            // The phone's package is the repository (jar:file://<root>!/assets/...); the cache and the
-            // settings live in the work folder.
+            // The phone: the work folder is its storage. The package installed on it is a copy of the
+            // repository's assets (jar:file://<work>/package!/assets/...) whose gameDefine names the
+            // phone's own absolute storage folder as the cache, as a phone build's settings do; the
+            // settings (PlayerPrefs) live in the work folder too.
+            work = Path.GetFullPath(work);
             Directory.CreateDirectory(work);
             Directory.SetCurrentDirectory(work);
             Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.Combine(work, "PlayerPrefs.txt"));
-            PlayerLoop.DataPath = root;
+            string package = Path.Combine(work, "package");
+            Install(Path.Combine(root, "assets"), Path.Combine(package, "assets"), Path.Combine(work, "cache") + "/");
+            PlayerLoop.DataPath = package;
             PlayerLoop.BuildScene = Scenes.Build;
             PlayerLoop.ResourceProvider = Prefabs.Load;
-            Console.WriteLine("Player: package " + root + ", work folder " + work);
+            Console.WriteLine("Player: package " + root + "/assets installed in " + package + ", work folder " + work);
 
             Thread reader = new Thread(ReadCommands);
             reader.IsBackground = true;
@@ -55,6 +61,19 @@ namespace PlayerStart
             PlayerPrefs.Save();
             Console.WriteLine("Player: stopped");
             return 0;
+        }
+
+        /// <summary>Copies the package's files and sets gameDefine's cache folder to the phone's storage folder.</summary>
+        static void Install(string from, string to, string cache)
+        {
+            foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+            {
+                string dest = Path.Combine(to, Path.GetRelativePath(from, f));
+                Directory.CreateDirectory(Path.GetDirectoryName(dest));
+                File.Copy(f, dest, true);
+            }
+            string define = Path.Combine(to, "gameDefine.txt");
+            File.WriteAllText(define, Regex.Replace(File.ReadAllText(define), @"(?m)^android_cache_path\s*=.*$", "android_cache_path = " + cache));
         }
 
         static string FindRoot(string dir)

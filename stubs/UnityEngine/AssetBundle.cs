@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's AssetBundle and AssetBundleRequest: the downloaded file's bytes are the main asset (a TextAsset); named assets come as Resources.Load gives them.
+// Stand-in for the Unity engine's AssetBundle and AssetBundleRequest: the downloaded file's bytes are the main asset (a TextAsset); a bundle with no contents (its art is not here) has as main asset what Resources.Load gives for the asset it was built from; named assets come as Resources.Load gives them.
 using System;
 using System.Collections.Generic;
 
@@ -7,7 +7,9 @@ namespace UnityEngine
     public class AssetBundle : Object
     {
         byte[] bytes;
-        TextAsset main;
+        Object main;
+        /// <summary>The asset under Assets/Resources/ that the bundle was built from (from its file's path), or null.</summary>
+        internal string resourcePath;
         readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
         internal static AssetBundle CreateFromMemoryImmediate(byte[] binary)
@@ -21,7 +23,12 @@ namespace UnityEngine
         {
             get
             {
-                if (main == null) { main = new TextAsset(bytes); main.name = name; }
+                if (main == null)
+                {
+                    if (bytes.Length == 0 && resourcePath != null) return Resources.Load(resourcePath);
+                    main = new TextAsset(bytes);
+                    main.name = name;
+                }
                 return main;
             }
         }

@@ -98,6 +98,9 @@ namespace UnityEngine
             int bang = path.IndexOf("!/", StringComparison.Ordinal);
             if (bang >= 0)
                 path = path.Substring(0, bang) + "/" + path.Substring(bang + 2);
+            // file:/// before an absolute path (file:////a/b) names the same /a/b
+            while (path.StartsWith("//", StringComparison.Ordinal))
+                path = path.Substring(1);
             // file:///C:/x on Windows
             if (path.Length > 2 && path[0] == '/' && path[2] == ':')
                 path = path.Substring(1);
@@ -144,7 +147,9 @@ namespace UnityEngine
 
         public AudioClip GetAudioClip(bool threeD, bool stream, AudioType audioType) { return GetAudioClip(threeD); }
 
-        /// <summary>The downloaded file as a bundle (named after the file); null on error.</summary>
+        const string ResourcesFolder = "Assets/Resources/";
+
+        /// <summary>The downloaded file as a bundle (named after the file, knowing the asset under Assets/Resources/ it was built from); null on error.</summary>
         public AssetBundle assetBundle
         {
             get
@@ -155,6 +160,13 @@ namespace UnityEngine
                 {
                     m_AssetBundle = AssetBundle.CreateFromMemoryImmediate(m_Bytes);
                     m_AssetBundle.name = Path.GetFileNameWithoutExtension(m_Url);
+                    string file = Uri.UnescapeDataString(m_Url);
+                    int at = file.IndexOf(ResourcesFolder, StringComparison.Ordinal);
+                    if (at >= 0)
+                    {
+                        file = file.Substring(at + ResourcesFolder.Length);
+                        m_AssetBundle.resourcePath = file.Substring(0, file.Length - Path.GetExtension(file).Length);
+                    }
                 }
                 return m_AssetBundle;
             }
