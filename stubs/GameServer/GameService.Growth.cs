@@ -33,9 +33,8 @@ namespace GameServer
         public const int ITEM_GHOST = 80001;
         public const int ITEM_TAME = 50501;
 
-        public const int ERR_NO_ITEM = -100020;
-        public const int ERR_NO_MONEY = -100021;
-        public const int ERR_NO_DIAMOND = -100022;
+        // Gold and diamonds short: the social part's ERR_NOT_ENOUGH_GOLD / ERR_NOT_ENOUGH_DIAMOND.
+        public const int ERR_NO_ITEM = -100301;
 
         public const int STR_PRICE = 100;
         public const int SELL_PRICE = 10;
@@ -110,7 +109,7 @@ namespace GameServer
             On<PBInt>(NetOpcodes_C2SEnum.C2S_POWER_EXCHANGE, OnPowerExchange);
 
             On<PBLong>(NetOpcodes_C2SEnum.C2S_SOUL_EQUIP, OnSoulEquip);
-            On<PBLong>(NetOpcodes_C2SEnum.C2S_SOUL_DELETE, delegate(Session s, PBLong m) { DropItem(s, FindBagItem(s, m.long_value)); });
+            On<PBLong>(NetOpcodes_C2SEnum.C2S_SOUL_DELETE, OnSoulDelete);
             On<C2SSoulMerge>(NetOpcodes_C2SEnum.C2S_SOUL_MERGE, OnSoulMerge);
             On<PBInt>(NetOpcodes_C2SEnum.C2S_SOUL_TAME, OnSoulTame);
             OnEmpty(NetOpcodes_C2SEnum.C2S_SOUL_GET_CONTRACT, delegate(Session s) { Send(s, NetOpcodes_S2CEnum.S2C_SOUL_GET_CONTRACT, s.Role.Soul); });
@@ -443,7 +442,7 @@ namespace GameServer
         {
             if (session.Role.Attr.money < money)
             {
-                SendUseResult(session, ERR_NO_MONEY);
+                SendUseResult(session, ERR_NOT_ENOUGH_GOLD);
                 return false;
             }
             session.Role.Attr.money -= money;
@@ -495,7 +494,7 @@ namespace GameServer
             int price = (role.Cooldown[msg.type] + 59) / 60;
             if (role.Attr.coin < price)
             {
-                SendError(session, ERR_NO_DIAMOND);
+                SendError(session, ERR_NOT_ENOUGH_DIAMOND);
                 return;
             }
             role.Attr.coin -= price;
@@ -954,7 +953,7 @@ namespace GameServer
             int count = powers.npc.FindAll(delegate(int n) { return n != 0; }).Count;
             if (session.Role.Attr.money < POWER_PRICE * count)
             {
-                resp.result = ERR_NO_MONEY;
+                resp.result = ERR_NOT_ENOUGH_GOLD;
             }
             else
             {
@@ -1124,7 +1123,7 @@ namespace GameServer
             Role role = session.Role;
             if (role.Attr.godpower_piece < CHIP_PRICE)
             {
-                SendUseResult(session, ERR_NO_MONEY);
+                SendUseResult(session, ERR_NOT_ENOUGH_GOLD);
                 return;
             }
             role.Attr.godpower_piece -= CHIP_PRICE;
@@ -1141,6 +1140,16 @@ namespace GameServer
             PBLong reply = new PBLong();
             reply.long_value = session.Role.EquipSoul;
             Send(session, NetOpcodes_S2CEnum.S2C_SOUL_EQUIP, reply);
+        }
+
+        /// <summary>A deleted ghost that was worn leaves no worn ghost.</summary>
+        private void OnSoulDelete(Session session, PBLong msg)
+        {
+            if (session.Role.EquipSoul == msg.long_value)
+            {
+                session.Role.EquipSoul = 0;
+            }
+            DropItem(session, FindBagItem(session, msg.long_value));
         }
 
         /// <summary>The first ghost eats the others and takes their experience.</summary>

@@ -121,6 +121,7 @@ public class GrowthJobTests
         Harness.EnterWorld();
         CItem sword = GrowthSteps.Item(S.ITEM_SWORD);
         CItem rune = GrowthSteps.Item(S.ITEM_RUNE);
+        Assert.False(CClientSendMessage.SendRuneEmbed(-1, rune.m_lItemID, -1));
         Assert.True(CClientSendMessage.SendRuneEmbed(sword.m_lItemID, rune.m_lItemID, -1));
         Assert.True(Harness.Pump(() => sword.Rune_slots != null && sword.Rune_slots.Count == 1));
         Assert.False(GrowthSteps.Known(rune.m_lItemID));
@@ -207,8 +208,7 @@ public class GrowthJobTests
         Assert.True(Harness.Pump(() => Client.AngelMgr.GetItem(0) != null));
         Assert.Equal(1, Client.AngelMgr.GetAngel(1).Active);
         Assert.True(CClientSendMessage.SendRequestPowerCollect(0));
-        Assert.True(Harness.Pump(() => GrowthSteps.Item(S.ITEM_POWER) != null));
-        Assert.Null(Client.AngelMgr.GetItem(0));
+        Assert.True(Harness.Pump(() => GrowthSteps.Item(S.ITEM_POWER) != null && Client.AngelMgr.GetItem(0) == null));
         Assert.Equal(4, InventoryFormula.GetBag(GrowthSteps.Item(S.ITEM_POWER).m_nSlot));
     }
 
@@ -253,6 +253,18 @@ public class GrowthJobTests
         Assert.True(GrowthSteps.Raised("GhostFastTameStop", stop, () => Client.NetWork.SendNetMessage<PBInt>(NetOpcodes_C2SEnum.C2S_SOUL_TAME, fast), () => stopped));
         Assert.Equal(15, first.MutableGhost.QualityValue);
         Assert.Null(GrowthSteps.Item(S.ITEM_TAME));
+    }
+
+    [Fact]
+    public void J53_DeletingTheWornGhostTakesItOffBeforeTheReply()
+    {
+        Harness.EnterWorld();
+        CItem ghost = Client.Inventory.GetContainerEx(5).LookItem(0);
+        Assert.True(CClientSendMessage.SendSoulEquip(ghost.m_lItemID));
+        Assert.True(Harness.Pump(() => Client.GhostMar.CurEquipItemID == ghost.m_lItemID));
+        Assert.True(CClientSendMessage.SendSoulDelete(ghost.m_lItemID));
+        Assert.Equal(0, Client.GhostMar.CurEquipItemID);
+        Assert.True(Harness.Pump(() => !GrowthSteps.Known(ghost.m_lItemID)));
     }
 
     [Fact]
