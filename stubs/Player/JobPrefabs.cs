@@ -33,6 +33,8 @@ namespace PlayerStart
                 case "Prefab/Scene/ReliveAddUI": return ReliveAddUI();
                 case "Prefab/Scene/ReliveSmall": return ReliveSmall();
                 case "Prefab/UI/Tower/Tower": return TowerButton();
+                case "Prefab/Player/Fighter": return Fighter(false);
+                case "Prefab/Monster/Monster": return Fighter(true);
                 default: return null;
             }
         }
@@ -136,6 +138,24 @@ namespace PlayerStart
             GameObject root = Kit.Node("Tower", null);
             root.AddComponent<UIRadioButton>();
             JobScenes.Wire(root.AddComponent<Tower>());
+            return root;
+        }
+    
+        /// <summary>A fighter of the battle (Players' and Monsters' Prefab column): sprite, animation, sound and the fight components that ModelGameObject.Init looks up; a monster also thinks (MonsterAIControl).</summary>
+        static GameObject Fighter(bool monster)
+        {
+            GameObject root = Kit.Node(monster ? "Monster" : "Fighter", null);
+            root.AddComponent<EasyMotion2D.SpriteRenderer>();
+            root.AddComponent<EasyMotion2D.SpriteAnimation>();
+            root.AddComponent<AudioSource>();
+            root.AddComponent<ActionControl>();
+            root.AddComponent<MoveControl>();
+            root.AddComponent<ComAttackControl>();
+            root.AddComponent<SkillControl>();
+            root.AddComponent<UnderAttackControl>();
+            root.AddComponent<BufferControl>();
+            root.AddComponent<AttackControl>();
+            if (monster) root.AddComponent<MonsterAIControl>();
             return root;
         }
     }

@@ -10,6 +10,7 @@ using Xunit;
 public class SceneJobTests
 {
     static Client Game { get { return Singleton<Client>.Instance; } }
+    static BundleManager s_Bundles;
 
     /// <summary>Runs body with the start's scenes and prefabs, then clears the scene away for the other tests.</summary>
     static void InScenes(Action body)
@@ -18,17 +19,30 @@ public class SceneJobTests
         PlayerLoop.ResourceProvider = PlayerStart.Prefabs.Load;
         try
         {
-            // The start's bundle manager (made by the start-up screen, kept across scenes): the loading screen drops its bundles.
-            if (Game.BundleManager == null)
+            // The start's bundle manager (made by the start-up screen, kept across scenes), after the
+            // start-up's version check against an update site: the loading screens keep the listed bundles (maps, art).
+            if (s_Bundles == null)
             {
-                if (string.IsNullOrEmpty(GameDefine.BUNDLE_LOCAL_CACHE_PATH))
-                {
-                    new GameDefine(System.IO.File.ReadAllText(System.IO.Path.Combine(Harness.Assets, "gameDefine.txt")));
-                }
+                Harness.Connect();
+                System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+                probe.Start();
+                int http = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+                new GameServer.UpdateSite(Harness.Assets, http, Harness.Port).Start();
+                string shipped = System.IO.File.ReadAllText(System.IO.Path.Combine(Harness.Assets, "gameDefine.txt"));
+                string cache = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "scenes-cache-" + Guid.NewGuid().ToString("N")) + "/";
+                new GameDefine(shipped.Replace("http://127.0.0.1:8080/", "http://127.0.0.1:" + http + "/").Replace("android_cache_path = cache/", "android_cache_path = " + cache));
                 GameObject obj = new GameObject("BundleManagerObj");
-                Game.BundleManager = obj.AddComponent<BundleManager>();
                 UnityEngine.Object.DontDestroyOnLoad(obj);
+                s_Bundles = obj.AddComponent<BundleManager>();
+                Game.BundleManager = s_Bundles;
+                Assert.True(Harness.Pump(() => s_Bundles.Inited));
+                bool checkedVersion = false;
+                s_Bundles.VerSionCheckAndUpdate(null, delegate() { checkedVersion = true; });
+                Assert.True(Harness.Pump(() => checkedVersion));
+                new GameDefine(shipped);
             }
+            Game.BundleManager = s_Bundles;
             body();
         }
         finally
@@ -52,6 +66,7 @@ public class SceneJobTests
         InScenes(delegate
         {
             Harness.EnterWorld();
+            Loaded<CityControl>();
             Client.CurrentScene.ID = 1001;
             Assert.True(CClientSendMessage.SendEnterScene(1001));
             SceneControl scene = Loaded<SceneControl>();
