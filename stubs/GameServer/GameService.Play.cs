@@ -567,13 +567,57 @@ namespace GameServer
             return info;
         }
 
-        /// <summary>The boss rooms of the stage id (0: all).</summary>
+        /// <summary>The game's data folder (assets/Data, found above the working or program folder unless set).</summary>
+        public static string DataDir;
+        static Dictionary<int, int> s_StageBattles;
+        static string s_StageFile;
+
+        /// <summary>The battle a stage belongs to (GameScene's BattleType by its Id), 0 if unknown.</summary>
+        private static int BattleOfStage(int stage)
+        {
+            string file = System.IO.Path.Combine(DataDir ?? FindData(), "GameScene.txt");
+            if (s_StageFile != file)
+            {
+                Dictionary<int, int> battles = new Dictionary<int, int>();
+                string[] lines = System.IO.File.Exists(file) ? System.IO.File.ReadAllLines(file) : new string[0];
+                int id = lines.Length > 0 ? Array.IndexOf(lines[0].Split('\t'), "Id") : -1;
+                int battle = lines.Length > 0 ? Array.IndexOf(lines[0].Split('\t'), "BattleType") : -1;
+                for (int i = 2; id >= 0 && battle >= 0 && i < lines.Length; ++i)
+                {
+                    string[] cells = lines[i].Split('\t');
+                    int s, b;
+                    if (cells.Length > Math.Max(id, battle) && int.TryParse(cells[id], out s) && int.TryParse(cells[battle], out b))
+                    {
+                        battles[s] = b;
+                    }
+                }
+                s_StageBattles = battles;
+                s_StageFile = file;
+            }
+            int found;
+            return s_StageBattles.TryGetValue(stage, out found) ? found : 0;
+        }
+
+        private static string FindData()
+        {
+            foreach (string start in new string[] { System.IO.Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+            {
+                for (System.IO.DirectoryInfo d = new System.IO.DirectoryInfo(start); d != null; d = d.Parent)
+                {
+                    string data = System.IO.Path.Combine(d.FullName, "assets", "Data");
+                    if (System.IO.Directory.Exists(data)) return data;
+                }
+            }
+            return string.Empty;
+        }
+
+        /// <summary>The boss rooms of a battle (its stages' rooms) or of one stage (0: all).</summary>
         private void OnPveRoomList(Session session, C2SPveRoomList msg)
         {
             S2CPveRoomList list = new S2CPveRoomList();
             foreach (Room room in m_Rooms)
             {
-                if (room.Kind == KindPve && (msg.id == 0 || room.Scene == msg.id))
+                if (room.Kind == KindPve && (msg.id == 0 || room.Scene == msg.id || BattleOfStage(room.Scene) == msg.id))
                 {
                     list.rooms.Add(PveRoomInfo(room));
                 }
@@ -713,7 +757,7 @@ namespace GameServer
                     player.seat = i;
                     player.player = member.Role.ToPlayerAttr();
                     player.isMaster = member == room.Master ? 1 : 0;
-                    player.state = room.Ready[i] ? 1 : 0;
+                    player.state = room.Ready[i] ? (int)RoomSeatStatusEnum.ROOM_SEAT_STATE_READY : 0;
                     msg.players.Add(player);
                 }
             }

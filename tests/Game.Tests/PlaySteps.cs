@@ -67,6 +67,14 @@ public class OtherPlayer : IDisposable
         stream.Write(bytes, 0, bytes.Length);
     }
 
+    /// <summary>A request without a body (as SendNetEmptyMessage sends it).</summary>
+    public void SendEmpty(int c2s)
+    {
+        NetworkStream stream = m_Tcp.GetStream();
+        stream.Write(BitConverter.GetBytes(4), 0, 4);
+        stream.Write(BitConverter.GetBytes(c2s), 0, 4);
+    }
+
     /// <summary>Takes the first message of this opcode received (waiting while the game client runs frames).</summary>
     public T Wait<T>(int s2c)
     {

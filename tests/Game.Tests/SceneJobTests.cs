@@ -24,6 +24,7 @@ public class SceneJobTests
             if (s_Bundles == null)
             {
                 Harness.Connect();
+                GameServer.GameService.DataDir = System.IO.Path.Combine(Harness.Assets, "Data");
                 System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
                 probe.Start();
                 int http = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
@@ -92,10 +93,12 @@ public class SceneJobTests
             InScenes(delegate
             {
                 Harness.EnterWorld();
+                Loaded<CityControl>();
                 Game.AsyncLoadLevel("PVEMore", EClientState.E_CS_PVEMulity);
                 PVEMoreControl pve = Loaded<PVEMoreControl>();
-                // The hall asks for the rooms of its battle (BattalId); the server stand-in lists the rooms opened with that id.
-                other.Send(NetOpcodes_C2SEnum.C2S_PVE_CREATE_ROOM, new C2SPveCreateRoom { scene_id = pve.BattalId });
+                // The hall asks for the rooms of its battle (500); another opens a room on its stage 5001.
+                Assert.Equal(500, pve.BattalId);
+                other.Send(NetOpcodes_C2SEnum.C2S_PVE_CREATE_ROOM, new C2SPveCreateRoom { scene_id = 5001 });
                 int roomId = other.Wait<S2CPveCreateRoom>(NetOpcodes_S2CEnum.S2C_PVE_CREATE_ROOM).room_id;
                 RoomItemControl item = null;
                 Assert.True(Harness.Pump(delegate
@@ -120,6 +123,7 @@ public class SceneJobTests
             InScenes(delegate
             {
                 Harness.EnterWorld();
+                Loaded<CityControl>();
                 // What a tower's button does on the tower screen once its message box is confirmed.
                 Client.TowerMgr.TowerEnterID = 1;
                 Game.AsyncLoadLevel("RoomScene", EClientState.E_CS_RoomScene);
@@ -130,6 +134,8 @@ public class SceneJobTests
 
                 other.Send(NetOpcodes_C2SEnum.C2S_ROOOM_ENTER, new C2SRooomEnter { room_id = roomId });
                 Assert.Equal(roomId, other.Wait<S2CRooomPlayers>(NetOpcodes_S2CEnum.S2C_ROOOM_ENTER).room.id);
+                other.SendEmpty(NetOpcodes_C2SEnum.C2S_ROOOM_PLAYER_READY);
+                Assert.True(Harness.Pump(() => rooms.roomControl.CRoomSeats[1].UIReadyImg.gameObject.activeSelf));
 
                 rooms.roomControl.BeginButton.SendMessage("OnClick");
                 Assert.True(Harness.Pump(() => Game.CurrentState == EClientState.E_CS_Tower));
