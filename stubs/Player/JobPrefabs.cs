@@ -35,6 +35,8 @@ namespace PlayerStart
                 case "Prefab/UI/Tower/Tower": return TowerButton();
                 case "Prefab/Player/Fighter": return Fighter(false);
                 case "Prefab/Monster/Monster": return Fighter(true);
+                case "Prefab/Effects/Effects": return Sprite("Effects").AddComponent<EffectControl>().gameObject;
+                case "Prefab/Bullets/Bullet": return Bullet();
                 default: return null;
             }
         }
@@ -156,6 +158,23 @@ namespace PlayerStart
             root.AddComponent<BufferControl>();
             root.AddComponent<AttackControl>();
             if (monster) root.AddComponent<MonsterAIControl>();
+            return root;
+        }
+    
+        /// <summary>An object that shows a sprite clip (renderer and animation).</summary>
+        static GameObject Sprite(string name)
+        {
+            GameObject root = Kit.Node(name, null);
+            root.AddComponent<EasyMotion2D.SpriteRenderer>();
+            root.AddComponent<EasyMotion2D.SpriteAnimation>();
+            return root;
+        }
+
+        /// <summary>A bullet of the battle: its sprite, the bullet script and the hit and attack parts a bullet carries.</summary>
+        static GameObject Bullet()
+        {
+            GameObject root = Sprite("Bullet");
+            root.AddComponent<BulletControl>();
             return root;
         }
     }

@@ -110,6 +110,10 @@ namespace PlayerStart
             GameObject effects = Kit.Node("Effects", camera2D);
             c.DamageEffect = effects.AddComponent<DamageEffect>();
             c.DamageEffect.m_DamgePrefab = Template(JobPrefabs.DamageNumber);
+            // The combo counter: its number and its text.
+            c.CombEffect = Kit.Add<ComboEffect>("Combo", effects);
+            c.CombEffect.m_NumRenderer = Kit.Add<EasyMotion2D.BitmapFontTextRenderer>("Number", c.CombEffect.gameObject);
+            c.CombEffect.m_TextRenderer = Kit.Add<EasyMotion2D.BitmapFontTextRenderer>("Text", c.CombEffect.gameObject);
 
             GameObject players = Kit.Hidden("Players", null);
             GameObject scene = Kit.Hidden("Scene", null);

@@ -60,4 +60,34 @@ public class BattleRuleTests
         under.m_bUnderAttackNoEffect = true;
         Assert.True(under.GetUnderTypeAffect(3));
     }
+
+    [Fact]
+    public void AStageMonsterLosesTheHitLessItsDefenceAtLeastTheMinimumWithSpreadFromAKnownAttackerAndMoreOnACritical()
+    {
+        SceneJobTests.InScenes(delegate
+        {
+            Harness.EnterWorld();
+            SceneJobTests.Loaded<CityControl>();
+            Client.CurrentScene.ID = 1001;
+            Assert.True(CClientSendMessage.SendEnterScene(1001));
+            SceneJobTests.Loaded<SceneControl>();
+            UnderAttackControl monster = null;
+            Assert.True(Harness.Pump(delegate
+            {
+                foreach (MonsterAIControl ai in Object.FindObjectsOfType<MonsterAIControl>()) monster = ai.GetComponent<UnderAttackControl>();
+                return monster != null;
+            }));
+            monster.Data.Physics_Defence = 10;
+            monster.Life = 1000;
+            monster.UnderAttack(0, 1, false, 50, 1, 5, 1, 0, 0, 0, false, null);
+            Assert.Equal(960, monster.Life);
+            monster.UnderAttack(0, 1, false, 12, 1, 5, 1, 0, 0, 0, false, null);
+            Assert.Equal(955, monster.Life);
+            monster.UnderAttack(0, 1, true, 50, 1, 5, 1, 0, 0, 0, false, null);
+            Assert.Equal(885, monster.Life);
+            // From the hero (a fighter of the scene) the hit is spread by 0.95 to 1.05.
+            monster.UnderAttack(Client.ClientRole.role_id, 1, false, 50, 1, 5, 1, 0, 0, 0, false, null);
+            Assert.InRange(885 - monster.Life, 38, 42);
+        });
+    }
 }

@@ -13,7 +13,7 @@ public class SceneJobTests
     static BundleManager s_Bundles;
 
     /// <summary>Runs body with the start's scenes and prefabs, then clears the scene away for the other tests.</summary>
-    static void InScenes(Action body)
+    internal static void InScenes(Action body)
     {
         PlayerLoop.BuildScene = PlayerStart.Scenes.Build;
         PlayerLoop.ResourceProvider = PlayerStart.Prefabs.Load;
@@ -54,7 +54,7 @@ public class SceneJobTests
         }
     }
 
-    static T Loaded<T>() where T : UnityEngine.Object
+    internal static T Loaded<T>() where T : UnityEngine.Object
     {
         T found = null;
         Assert.True(Harness.Pump(() => (found = UnityEngine.Object.FindObjectOfType<T>()) != null), typeof(T).Name + " not loaded");
