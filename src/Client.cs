@@ -927,6 +927,7 @@ public class Client : Singleton<Client>
         ClearLogicData();
         Singleton<CXmlDataMgr>.Instance.Init();
         Singleton<CDataMgr>.Instance.Init();
+        m_Achi.Init();
 
         m_GuideMgr.Clear();
         m_GuideMgr.Init();

@@ -13,10 +13,15 @@ public class ShopItemCell : ItemCellData
 	public void setShopData(int itemId, int shopType)
 	{
 		m_nShopType = shopType;
-		SetItemProto(itemId);
-		CItemProto item = GetItemProto();
-		if (item == null)
+		// The goods are an item of the shop's type, so its tooltip offers the shop's buy order.
+		CItem item = new CItem();
+		item.m_shopType = shopType;
+		if (!item.Init(itemId, 0, 0, string.Empty))
+		{
+			SetItemProto((CItemProto)null);
 			return;
+		}
+		SetItemProto(item);
 		if (m_Name != null)
 		{
 			m_Name.text = item.GetName();

@@ -107,9 +107,9 @@ namespace GEM_NET_LIB
             On<S2CSlotMachineNewAward>(NetOpcodes_S2CEnum.S2C_SLOTMACHINE_NEW_AWARD, delegate(S2CSlotMachineNewAward msg) { Singleton<Client>.Instance.DoSlotMachineNewAward(msg.award_type, msg.award_value, msg.add_count); });
             On<S2CSlotAwardList>(NetOpcodes_S2CEnum.S2C_SLOT_AWARD_LIST, delegate(S2CSlotAwardList msg) { Client.DoTigerLog(msg.awards); });
             // storehouse boat hunt
-            On<S2CAuthurMap>(NetOpcodes_S2CEnum.S2C_AUTHUR_MAP, delegate(S2CAuthurMap msg) { Client.DoEnterStoreHouse(msg.buff, msg.life, msg.room, msg.recovery); });
-            On<S2CAuthurMapMove>(NetOpcodes_S2CEnum.S2C_AUTHUR_MAP_PAY, delegate(S2CAuthurMapMove msg) { Client.DoMoveBoat(msg.pos, msg.boult_num, msg.award_value, msg.hp, msg.buff, msg.buff_award, msg.end_batch); });
-            On<PBInt>(NetOpcodes_S2CEnum.S2C_AUTHUR_MAP_RECOVERY_NOTIFY, delegate(PBInt msg) { Client.DoSetHp(msg.int_value); });
+            On<S2CAuthurMapMove>(NetOpcodes_S2CEnum.S2C_AUTHUR_MAP, delegate(S2CAuthurMapMove msg) { Client.DoMoveBoat(msg.pos, msg.boult_num, msg.award_value, msg.hp, msg.buff, msg.buff_award, msg.end_batch); });
+            On<PBInt>(NetOpcodes_S2CEnum.S2C_AUTHUR_MAP_PAY, delegate(PBInt msg) { Client.DoSetHp(msg.int_value); });
+            On<S2CAuthurMap>(NetOpcodes_S2CEnum.S2C_AUTHUR_MAP_RECOVERY_NOTIFY, delegate(S2CAuthurMap msg) { Client.DoEnterStoreHouse(msg.buff, msg.life, msg.room, msg.recovery); });
             On<PBInt>(NetOpcodes_S2CEnum.S2C_AUTHUR_MAP_COUNT_AWARD, delegate(PBInt msg) { Client.DoCheckAwardStatus(msg.int_value); });
             On<S2CAuthurMapAwardList>(NetOpcodes_S2CEnum.S2C_AUTHUR_MAP_LIST_AWARD, delegate(S2CAuthurMapAwardList msg) { Client.DoGetAuthurMapLog(msg.awards); });
             On<S2CAuthurMapAwardList>(NetOpcodes_S2CEnum.S2C_AUTHUR_MAP_SUM_AWARD, delegate(S2CAuthurMapAwardList msg) { Client.DoGetAuthurMapSumLog(msg.awards); });
@@ -409,6 +409,12 @@ namespace GEM_NET_LIB
 
         private void OnAchievement(PBAchievement msg)
         {
+            // An achievement already finished is not counted again when the list comes once more.
+            AchiDataClient known;
+            if (Client.AchiMgr.m_Data.TryGetValue(msg.achi_id, out known) && known.finished)
+            {
+                return;
+            }
             AchiDataClient data = Client.AchiMgr.CompleteAchi(msg.achi_id, msg.complete_time);
             if (data != null)
             {

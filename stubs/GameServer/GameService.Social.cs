@@ -18,7 +18,8 @@ namespace GameServer
         public int TotalCharge;
         public int VipAwardStates;
         public readonly List<int> LoginAwardsTaken = new List<int>();
-        public int AlchemyCount;
+        private List<PBDayCount> m_DayCounts;
+        public readonly List<PBCount> DataCounts = new List<PBCount>();
         public int Bank;
         public readonly List<string> CodesUsed = new List<string>();
         public readonly List<S2CSlotAward> SlotLog = new List<S2CSlotAward>();
@@ -28,6 +29,33 @@ namespace GameServer
         public int TreasureBought;
 
         public const int HuntLifeFull = 5;
+
+        /// <summary>
+        /// The role's day counts, one of each kind (the client updates only kinds it was sent on
+        /// enter): the one place every part reads and changes them (GameService.SetDayCount).
+        /// </summary>
+        public List<PBDayCount> DayCounts
+        {
+            get
+            {
+                if (m_DayCounts == null)
+                {
+                    m_DayCounts = new List<PBDayCount>();
+                    foreach (DayCountEnum kind in Enum.GetValues(typeof(DayCountEnum)))
+                    {
+                        PBDayCount count = new PBDayCount();
+                        count.type = (int)kind;
+                        m_DayCounts.Add(count);
+                    }
+                }
+                return m_DayCounts;
+            }
+        }
+
+        public int DayCount(DayCountEnum kind)
+        {
+            return DayCounts.Find(delegate(PBDayCount c) { return c.type == (int)kind; }).count;
+        }
     }
 
     /// <summary>A gang as the server stores it; the list of gangs shows the newest first.</summary>
@@ -53,6 +81,7 @@ namespace GameServer
         public const int ERR_ALREADY_TAKEN = -101207;
         public const int ERR_NO_ENTRIES_LEFT = -101208;
         public const int ERR_VIP_TOO_LOW = -101209;
+        public const int ERR_NOT_IN_SHOP = -101210;
 
         // Gang positions as the client reads them: 9 the leader, 8 a vice leader, 1 a member.
         public const int POS_LEADER = 9;
@@ -71,11 +100,14 @@ namespace GameServer
         public const int GANG_MEMBER_TOTAL = 30;
         public const int GANG_LEVELUP_EXP = 1000;
         public const int SLOT_PRICE = 10;
+        // The one achievement condition the stand-in knows: the role's level.
+        private const int ACHI_LEVEL = 1;
         public const int SLOT_GOLD = 5000;
         public const int HUNT_ROOMS = 30;
         public const int HUNT_LIFE_PRICE = 10;
         public const int TREASURE_PRICE = 10;
         public const int GIFT_PRICE = 10;
+        public const int CODE_ITEM = 10001;
 
         // Gangs, and the territories of the territory war, shared by all roles.
         private readonly List<Gang> m_Gangs = new List<Gang>();
@@ -143,6 +175,7 @@ namespace GameServer
             OnEmpty(NetOpcodes_C2SEnum.C2S_VIP_GET_TREASURE_MARKET_LIST, OnTreasureList);
             On<PBInt>(NetOpcodes_C2SEnum.C2S_BUY_TREASURE_MARKET, OnTreasureBuy);
             On<PBInt>(NetOpcodes_C2SEnum.C2S_OFFSHOP_BUY, OnOffshopBuy);
+            On<C2SShopBuyItem>(NetOpcodes_C2SEnum.C2S_SHOP_BUY_ITEM, OnShopBuy);
             OnEmpty(NetOpcodes_C2SEnum.C2S_STAMINA_BUY, OnStaminaBuy);
             OnEmpty(NetOpcodes_C2SEnum.C2S_ALCHEMY, OnAlchemy);
             // recharge, VIP, login rewards, reward panels, gift codes
@@ -166,7 +199,7 @@ namespace GameServer
             // storehouse boat hunt
             OnEmpty(NetOpcodes_C2SEnum.C2S_AUTHUR_MAP, OnHuntMove);
             OnEmpty(NetOpcodes_C2SEnum.C2S_AUTHUR_MAP_PAY, OnHuntPay);
-            OnEmpty(NetOpcodes_C2SEnum.C2S_AUTHUR_MAP_RECOVERY_NOTIFY, OnHuntMap);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_AUTHUR_MAP_RECOVERY_NOTIFY, OnHuntState);
             OnEmpty(NetOpcodes_C2SEnum.C2S_AUTHUR_MAP_LIST_AWARD, delegate(Session s) { if (s.Role != null) { SendHuntLog(s, NetOpcodes_S2CEnum.S2C_AUTHUR_MAP_LIST_AWARD); } });
             OnEmpty(NetOpcodes_C2SEnum.C2S_AUTHUR_MAP_COUNT_AWARD, delegate(Session s) { if (s.Role != null) { SendHuntLog(s, NetOpcodes_S2CEnum.S2C_AUTHUR_MAP_SUM_AWARD); } });
             OnEmpty(NetOpcodes_C2SEnum.C2S_AUTHUR_MAP_START_BATCH, delegate(Session s) { SendEmpty(s, NetOpcodes_S2CEnum.S2C_AUTHUR_MAP_START_BATCH); });
@@ -191,19 +224,35 @@ namespace GameServer
                     role.Attr.money = PURSE_GOLD;
                 }
             }
+            CompleteAchievements(role);
             data.completeAchi = Achievements(role);
             data.vip_award_status = role.VipAwardStates;
         }
 
-        /// <summary>The enter handler does not read VIP, charge, achievements and day counts: they follow here.</summary>
+        /// <summary>
+        /// The enter handler does not read VIP, charge, achievements and day counts: they follow
+        /// here, the day counts from the stored role (other parts change them through SetDayCount).
+        /// </summary>
         partial void AfterEnterSocial(Session session)
         {
             Role role = session.Role;
             SendInt(session, NetOpcodes_S2CEnum.S2C_VIP_LEVEL, role.VipLevel);
             SendInt(session, NetOpcodes_S2CEnum.S2C_TOTAL_CHARGE, role.TotalCharge);
             SendAchievements(session);
-            Send(session, NetOpcodes_S2CEnum.S2C_DAY_COUNT_RESET, new S2CDayCount());
-            Send(session, NetOpcodes_S2CEnum.S2C_DATA_COUNT_RESET, new S2CDataCount());
+            S2CDayCount days = new S2CDayCount();
+            days.day_count.AddRange(role.DayCounts);
+            Send(session, NetOpcodes_S2CEnum.S2C_DAY_COUNT_RESET, days);
+            S2CDataCount data = new S2CDataCount();
+            data.data_count.AddRange(role.DataCounts);
+            Send(session, NetOpcodes_S2CEnum.S2C_DATA_COUNT_RESET, data);
+        }
+
+        /// <summary>Stores a day count of the role and tells its client.</summary>
+        public void SetDayCount(Session session, DayCountEnum kind, int count)
+        {
+            PBDayCount stored = session.Role.DayCounts.Find(delegate(PBDayCount c) { return c.type == (int)kind; });
+            stored.count = count;
+            Send(session, NetOpcodes_S2CEnum.S2C_DAY_COUNT, stored);
         }
 
         #region common
@@ -1386,6 +1435,34 @@ namespace GameServer
             SendInt(session, NetOpcodes_S2CEnum.S2C_OFFSHOP_BUY, msg.int_value);
         }
 
+        /// <summary>
+        /// The NPC shop: the item's price (the item table's Price, in diamonds or gold by its
+        /// CostType) is taken from the stored role and the item goes to the stored bag of its kind.
+        /// </summary>
+        private void OnShopBuy(Session session, C2SShopBuyItem msg)
+        {
+            if (session.Role == null)
+            {
+                return;
+            }
+            string[] item = TableRows("item.txt", "ID", "Function", "CostType", "Price").Find(delegate(string[] r) { return r[0] == msg.item_id.ToString(); });
+            int function, costType, price;
+            if (msg.count <= 0 || item == null || !int.TryParse(item[1], out function) || !int.TryParse(item[2], out costType) || !int.TryParse(item[3], out price))
+            {
+                SendError(session, ERR_NOT_IN_SHOP);
+                return;
+            }
+            price *= msg.count;
+            if (!Pay(session, costType == (int)EItemCostType.E_ICT_IB ? price : 0, costType == (int)EItemCostType.E_ICT_IB ? 0 : price))
+            {
+                return;
+            }
+            SendRoleAttr(session);
+            // The item's kind by its function: gems, runes, god powers and ghosts have bags of their own.
+            int bag = function / 100 == 7 ? BAG_GEM : function / 100 == 9 ? BAG_RUNE : function / 100 == 6 ? BAG_POWER : function / 100 == 8 ? BAG_GHOST : BAG_MAIN;
+            GiveItem(session, bag, msg.item_id, msg.count, string.Empty);
+        }
+
         private void OnStaminaBuy(Session session)
         {
             if (session.Role == null || !Pay(session, STAMINA_PRICE, 0))
@@ -1394,6 +1471,7 @@ namespace GameServer
             }
             session.Role.Attr.stamina += STAMINA_AMOUNT;
             SendRoleAttr(session);
+            SetDayCount(session, DayCountEnum.DC_STAMINA_BUY, session.Role.DayCount(DayCountEnum.DC_STAMINA_BUY) + 1);
             SendLong(session, NetOpcodes_S2CEnum.S2C_STAMINA_BUY, session.Role.Attr.stamina);
         }
 
@@ -1404,7 +1482,8 @@ namespace GameServer
             {
                 return;
             }
-            if (session.Role.AlchemyCount >= ALCHEMY_DAY_MAX)
+            int done = session.Role.DayCount(DayCountEnum.DC_ALCHEMY);
+            if (done >= ALCHEMY_DAY_MAX)
             {
                 SendError(session, ERR_NO_ENTRIES_LEFT);
                 return;
@@ -1413,12 +1492,12 @@ namespace GameServer
             {
                 return;
             }
-            session.Role.AlchemyCount++;
             session.Role.Attr.money += ALCHEMY_GOLD;
             SendRoleAttr(session);
+            SetDayCount(session, DayCountEnum.DC_ALCHEMY, done + 1);
             S2CAlchemy reply = new S2CAlchemy();
             reply.max_count = ALCHEMY_DAY_MAX;
-            reply.count = session.Role.AlchemyCount;
+            reply.count = done + 1;
             reply.money = ALCHEMY_GOLD;
             Send(session, NetOpcodes_S2CEnum.S2C_ALCHEMY, reply);
         }
@@ -1498,7 +1577,10 @@ namespace GameServer
             SendInt(session, NetOpcodes_S2CEnum.S2C_BANK_BALANCE, role.Bank);
         }
 
-        /// <summary>A gift code is taken once a role; it gives one of the first item.</summary>
+        /// <summary>
+        /// A gift code is taken once a role; it puts one of the first item in the bag. The award
+        /// code reads "index-award type-item" as the gift screens split it.
+        /// </summary>
         private void OnSerialCode(Session session, PBString msg)
         {
             string code = msg.str_value == null ? string.Empty : msg.str_value.Trim();
@@ -1508,10 +1590,57 @@ namespace GameServer
                 return;
             }
             session.Role.CodesUsed.Add(code);
+            GiveItem(session, BAG_MAIN, CODE_ITEM, 1, string.Empty);
             S2CActivityItemQueryResult result = new S2CActivityItemQueryResult();
-            result.item_code = "10001";
+            result.item_code = "1-" + (int)AwardType.AT_Item + "-" + CODE_ITEM;
             result.item_num = 1;
             Send(session, NetOpcodes_S2CEnum.S2C_AWARD_PANEL_SERIALCODE_AWARD_GAIN, result);
+        }
+
+        /// <summary>
+        /// Stores as completed (once, with the time) each achievement of the Achi table whose first
+        /// condition is the role's level (ReqType1 1) and which the stored level has reached; the
+        /// stand-in knows no other condition.
+        /// </summary>
+        private void CompleteAchievements(Role role)
+        {
+            foreach (string[] row in TableRows("Achi.txt", "ID", "ReqType1", "ReqValue1"))
+            {
+                int id, type, value;
+                if (int.TryParse(row[0], out id) && int.TryParse(row[1], out type) && int.TryParse(row[2], out value)
+                    && type == ACHI_LEVEL && role.Attr.level >= value
+                    && !role.Achievements.Exists(delegate(PBAchievement a) { return a.achi_id == id; }))
+                {
+                    PBAchievement achi = new PBAchievement();
+                    achi.achi_id = id;
+                    achi.complete_time = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+                    role.Achievements.Add(achi);
+                }
+            }
+        }
+
+        /// <summary>The named columns of each row of a table in the game's data folder.</summary>
+        private static List<string[]> TableRows(string table, params string[] columns)
+        {
+            List<string[]> rows = new List<string[]>();
+            string file = System.IO.Path.Combine(DataDir ?? FindData(), table);
+            string[] lines = System.IO.File.Exists(file) ? System.IO.File.ReadAllLines(file) : new string[0];
+            int[] at = new int[columns.Length];
+            for (int c = 0; c < columns.Length && lines.Length > 0; c++)
+            {
+                at[c] = Array.IndexOf(lines[0].Split('\t'), columns[c]);
+            }
+            for (int i = 2; i < lines.Length; i++)
+            {
+                string[] cells = lines[i].Split('\t');
+                string[] row = new string[columns.Length];
+                for (int c = 0; c < columns.Length; c++)
+                {
+                    row[c] = at[c] >= 0 && at[c] < cells.Length ? cells[at[c]].Trim() : string.Empty;
+                }
+                rows.Add(row);
+            }
+            return rows;
         }
 
         private S2CAchievements Achievements(Role role)
@@ -1633,7 +1762,7 @@ namespace GameServer
             move.boult_num = roll;
             move.award_value = 1;
             move.hp = role.HuntLife;
-            Send(session, NetOpcodes_S2CEnum.S2C_AUTHUR_MAP_PAY, move);
+            Send(session, NetOpcodes_S2CEnum.S2C_AUTHUR_MAP, move);
         }
 
         /// <summary>Diamonds fill the boat's lives again.</summary>
@@ -1646,11 +1775,11 @@ namespace GameServer
             }
             role.HuntLife = Role.HuntLifeFull;
             SendRoleAttr(session);
-            SendInt(session, NetOpcodes_S2CEnum.S2C_AUTHUR_MAP_RECOVERY_NOTIFY, role.HuntLife);
+            SendInt(session, NetOpcodes_S2CEnum.S2C_AUTHUR_MAP_PAY, role.HuntLife);
         }
 
-        /// <summary>The screen opens: the boat's lives and room.</summary>
-        private void OnHuntMap(Session session)
+        /// <summary>The screen opens and asks for the boat's state: its lives and room.</summary>
+        private void OnHuntState(Session session)
         {
             Role role = session.Role;
             if (role == null)
@@ -1660,7 +1789,7 @@ namespace GameServer
             S2CAuthurMap map = new S2CAuthurMap();
             map.life = role.HuntLife;
             map.room = role.HuntPos;
-            Send(session, NetOpcodes_S2CEnum.S2C_AUTHUR_MAP, map);
+            Send(session, NetOpcodes_S2CEnum.S2C_AUTHUR_MAP_RECOVERY_NOTIFY, map);
         }
 
         private void SendHuntLog(Session session, int s2c)

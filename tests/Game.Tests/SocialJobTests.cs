@@ -203,6 +203,33 @@ public class SocialJobTests
     }
 
     [Fact]
+    public void J67_AShopBuyOrderTakesThePriceAndPutsTheItemInTheBag()
+    {
+        Enter();
+        int diamonds = Client.ClientRole.coin;
+        UnityEngine.GameObject o = new UnityEngine.GameObject("ShopCell");
+        try
+        {
+            ShopItemCell cell = o.AddComponent<ShopItemCell>();
+            cell.setShopData(GameServer.GameService.ITEM_CRAFTED_SWORD, (int)ShopTypes.ST_Equip);
+            CItemProto goods = cell.GetItemProto();
+            // The goods' tooltip offers the shop's buy order, and the order goes to the server.
+            Assert.Contains("id=\"" + (int)ItemOperCode.E_IOC_EQUIPBUY + "\"", goods.ShopTooltipsXML());
+            Assert.True(ItemOperator.UseOrder(goods, (int)ItemOperCode.E_IOC_EQUIPBUY));
+            Until(() => GrowthSteps.Item(GameServer.GameService.ITEM_CRAFTED_SWORD) != null);
+            Until(() => Client.ClientRole.coin == diamonds - goods.GetPrice());
+        }
+        finally
+        {
+            UnityEngine.Object.Destroy(o);
+        }
+        // Dearer than the purse, or not an item at all: refused, nothing taken.
+        Assert.Equal(GameServer.GameService.ERR_NOT_ENOUGH_DIAMOND, ErrorOf(() => CClientSendMessage.SendShopBuyItem(GameServer.GameService.ITEM_CRAFTED_SWORD, 1000)));
+        Assert.Equal(GameServer.GameService.ERR_NOT_IN_SHOP, ErrorOf(() => CClientSendMessage.SendShopBuyItem(1, 1)));
+        Assert.Equal(diamonds - 10, Client.ClientRole.coin);
+    }
+
+    [Fact]
     public void J68_TreasureMarketListsGoodsAndABoughtOneIsGone()
     {
         Enter();
@@ -226,12 +253,17 @@ public class SocialJobTests
     [Fact]
     public void J70_AlchemyTurnsDiamondsIntoGoldAndCountsTheDay()
     {
-        Enter();
+        PBRoleSummary role = Enter();
         int gold = Client.ClientRole.money;
         Assert.True(CClientSendMessage.SendAlchemy());
         Until(() => C.CurAlchemyCountOfDay == 1);
         Assert.Equal(GameServer.GameService.ALCHEMY_DAY_MAX, C.MaxAlchemyCountOfDay);
         Until(() => Client.ClientRole.money == gold + GameServer.GameService.ALCHEMY_GOLD);
+        Until(() => Client.QueryDayCountByType(DayCountEnum.DC_ALCHEMY) == 1);
+        // The day count is the stored role's: the next enter sends it again, with the other kinds.
+        EnterAgain(role);
+        Until(() => Client.QueryDayCountByType(DayCountEnum.DC_ALCHEMY) == 1);
+        Assert.Equal(0, Client.QueryDayCountByType(DayCountEnum.DC_PVP));
     }
 
     [Fact]
@@ -288,6 +320,7 @@ public class SocialJobTests
         C.SerialCodeGain += delegate(long a, string code, int n) { item = code; };
         Assert.True(CClientSendMessage.SendAwardSerialCodeGain("SPRING-2026"));
         Until(() => item != null);
+        Until(() => GrowthSteps.Item(GameServer.GameService.CODE_ITEM) != null);
         Assert.Equal(GameServer.GameService.ERR_ALREADY_TAKEN, ErrorOf(() => CClientSendMessage.SendAwardSerialCodeGain("SPRING-2026")));
     }
 
@@ -321,6 +354,29 @@ public class SocialJobTests
         Until(() => hp == life - 1);
         Assert.True(CClientSendMessage.SendBuyBoatHp());
         Until(() => refilled == GameServer.Role.HuntLifeFull);
+    }
+
+    [Fact]
+    public void J78_AchievementsTheRoleReachedArriveFinishedOnceAfterEnter()
+    {
+        PBRoleSummary role = Enter();
+        // As the start does after loading the tables: the achievements of the table, none finished.
+        C.InitData();
+        Assert.Equal(3, Client.AchiMgr.TotalCount);
+        Assert.Equal(0, Client.AchiMgr.CompleteCount);
+        List<int> changed = new List<int>();
+        C.AchiChanged += delegate(AchiDataClient a) { changed.Add((int)a.GetData(WDB_Achi.ID)); };
+        LogInAgain(role);
+        // Achievements 1 and 2 ask for level 1, achievement 3 for level 99.
+        Until(() => Client.AchiMgr.CompleteCount == 2);
+        Assert.Equal(new[] { 1, 2 }, changed);
+        Assert.True(Client.AchiMgr.m_Data[2].finished);
+        Assert.False(Client.AchiMgr.m_Data[3].finished);
+        // Asking again lists the same ones; nothing is counted twice.
+        Assert.True(CClientSendMessage.SendLoadAchi());
+        Harness.Pump(() => false, 0.3f);
+        Assert.Equal(2, Client.AchiMgr.CompleteCount);
+        Assert.Equal(2, Client.AchiMgr.CurrentAchiPoint);
     }
 
     [Fact]

@@ -8,6 +8,12 @@ using Xunit;
 /// </summary>
 public static class SocialSteps
 {
+    /// <summary>The server stand-in reads prices and achievements from the repository's tables, wherever the tests run.</summary>
+    static SocialSteps()
+    {
+        GameServer.GameService.DataDir = System.IO.Path.Combine(Harness.Assets, "Data");
+    }
+
     /// <summary>A new account and role in the world, with the client's role state reset as on a role switch.</summary>
     public static PBRoleSummary Enter()
     {
@@ -19,6 +25,12 @@ public static class SocialSteps
     public static void EnterAgain(PBRoleSummary role)
     {
         Singleton<Client>.Instance.ClearLogicData();
+        LogInAgain(role);
+    }
+
+    /// <summary>EnterAgain with the client's role state as it is (e.g. just loaded by the start).</summary>
+    public static void LogInAgain(PBRoleSummary role)
+    {
         Harness.Connect();
         Client.RoleList = null;
         Assert.True(CClientSendMessage.SendAuth(role.role_name.Substring(1), "pw", 0));
