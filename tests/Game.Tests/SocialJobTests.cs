@@ -403,4 +403,37 @@ public class SocialJobTests
             UnityEngine.Object.Destroy(options);
         }
     }
+
+    [Fact]
+    public void J80_TheGmButtonOpensTheListedLocalPageWithTheRolesParameters()
+    {
+        Enter();
+        // The url list the start downloads from the update site names the GM page.
+        GameDefine.InitTheUrls("\uFEFFVipUrl = http://127.0.0.1:8080/gm\n");
+        UnityEngine.GameObject page = new UnityEngine.GameObject("GmInfo");
+        UnityEngine.GameObject gm = new UnityEngine.GameObject("BtnGm");
+        UnityEngine.GameObject forum = new UnityEngine.GameObject("BtnDisCuss");
+        forum.AddComponent<UILabel>();
+        try
+        {
+            GmInfoController info = page.AddComponent<GmInfoController>();
+            info.BtnGm = gm;
+            info.BtnDisCuss = forum;
+            Harness.Pump(() => gm.GetComponent<DelegateButton>() != null, 1f);
+            // No forum on this platform (it answers neither GetBBSURL nor EnterBBS, and the texts name none): its button is hidden.
+            Assert.False(forum.activeSelf);
+            gm.SendMessage("OnClick");
+            WebViewObject view = page.GetComponent<WebViewObject>();
+            Assert.NotNull(view);
+            string url = (string)typeof(WebViewObject).GetField("m_Url", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+            Assert.StartsWith("http://127.0.0.1:", url);
+            Assert.Contains("?playerId=" + CClientConfig.Instance.UserId + "&playerAccount=" + CClientConfig.Instance.UserName + "&gameRole=" + Client.ClientRole.name + "&", url);
+        }
+        finally
+        {
+            UnityEngine.Object.Destroy(page);
+            UnityEngine.Object.Destroy(gm);
+            UnityEngine.Object.Destroy(forum);
+        }
+    }
 }
