@@ -36,6 +36,8 @@ namespace GameServer
             OnEmpty(NetOpcodes_C2SEnum.C2S_CLEAR_ROLE, OnClearRole);
             On<C2SEnter>(NetOpcodes_C2SEnum.C2S_ENTER, OnEnter);
             OnEmpty(NetOpcodes_C2SEnum.C2S_PING_TIME, OnPing);
+            // The loading screen's keep-alive: the connection is alive, nothing to answer.
+            OnEmpty(NetOpcodes_C2SEnum.C2S_MONITOR_ALIVE, delegate(Session session) { });
             On<PBLong>(NetOpcodes_C2SEnum.C2S_GET_SERVER_TIME, OnGetServerTime);
             OnEmpty(NetOpcodes_C2SEnum.C2S_GET_SERVER_TIMESTAMP, OnGetServerTimeStamp);
             On<PBLong>(NetOpcodes_C2SEnum.C2S_PLAYER_LOGOUT, OnLogout);
@@ -343,6 +345,7 @@ namespace GameServer
             resp.client_time = 0;
             resp.server_time = NowMills();
             Send(session, NetOpcodes_S2CEnum.S2C_PING_TIME_RESP, resp);
+            Log(session, "ping, server time " + resp.server_time);
         }
 
         /// <summary>The client's send time comes back with the server time in ms since 1970.</summary>

@@ -38,12 +38,12 @@ namespace PlayerStart
             }
         }
 
-        /// <summary>The game keeps its prefabs, maps, materials, textures, sounds and render settings in these folders; its other untyped art is sprite clips.</summary>
+        /// <summary>The folders of the sprite clips asked for without a type: the stand-in shape, effects and the clips the tables name (Clips/...).</summary>
         static bool IsClip(string path)
         {
-            foreach (string folder in new string[] { "Prefab/", "prefab/", "Map/", "Material/", "Textures/", "Music/", "RenderModeSetting/" })
-                if (path.StartsWith(folder, StringComparison.Ordinal)) return false;
-            return true;
+            foreach (string folder in new string[] { "DefaultAsset/", "Effects/", "Clips/" })
+                if (path.StartsWith(folder, StringComparison.Ordinal)) return true;
+            return false;
         }
 
         /// <summary>The town scene's own prefab of the names over a player's head (a scene reference, not a Resources path of the game).</summary>
@@ -177,10 +177,11 @@ namespace PlayerStart
             m.newPwd = Kit.Input("NewPassword", password);
             m.newPwdAgain = Kit.Input("NewPasswordAgain", password);
             Kit.Tap("OK", password, password, "OnModifyPwd");
-            Kit.Switch("Back", password, new GameObject[] { page }, new GameObject[] { password });
+            // The password page opens over the login page, which stays open beneath it.
+            Kit.Switch("Back", password, new GameObject[0], new GameObject[] { password });
 
             Kit.Switch("Register", page, new GameObject[] { account }, new GameObject[] { page });
-            Kit.Switch("ChangePassword", page, new GameObject[] { password }, new GameObject[] { page });
+            Kit.Switch("ChangePassword", page, new GameObject[] { password }, new GameObject[0]);
             // Client.DoUINodeShow("PasswordUI", false) closes the password page when the change is done.
             UINodeShow nodes = root.AddComponent<UINodeShow>();
             nodes.m_DisableNodes = new GameObject[] { password };

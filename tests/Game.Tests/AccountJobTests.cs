@@ -41,7 +41,6 @@ public class AccountJobTests
     [Fact]
     public void J1_StartUpChecksThePackageAndTheUpdateSiteGivesTheGamesVersion()
     {
-        AndroidJavaObject.Register("PluginTool", () => new JavaPluginTool());
         string dataPath = PlayerLoop.DataPath;
         PlayerLoop.DataPath = System.IO.Path.GetDirectoryName(Harness.Assets);
         try
@@ -216,7 +215,6 @@ public class AccountJobTests
     [Fact]
     public void J11_AnAccountDeletedInTheSdkClearsItsRolesOnTheServer()
     {
-        AndroidJavaObject.Register("UnityAndroidBridge", () => new JavaUnityAndroidBridge());
         Harness.EnterWorld();
         string user = CClientConfig.Instance.UserName;
         int platform = GameDefine.PingTaiType;

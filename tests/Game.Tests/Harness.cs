@@ -20,6 +20,17 @@ public static class Harness
     static int s_Port;
     static int s_Users;
 
+    /// <summary>
+    /// The phone's Java side (the package's plug-in and the platform SDK's bridge), registered when
+    /// the tests load, before anything creates PlatformCall or PluginTool, as the start does.
+    /// </summary>
+    [ModuleInitializer]
+    internal static void RegisterJavaSide()
+    {
+        AndroidJavaObject.Register("PluginTool", () => new JavaPluginTool());
+        AndroidJavaObject.Register("UnityAndroidBridge", () => new JavaUnityAndroidBridge());
+    }
+
     static int FreePort()
     {
         TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
