@@ -76,7 +76,7 @@ namespace GameServer
             string site = "http://127.0.0.1:" + m_Port + "/";
             return "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n"
                 + "<root>\n"
-                + "  <serverlist version=\"" + Version + "\" updateserver=\"" + site + "\" linkurl=\"" + site + "fullversion\">\n"
+                + "  <serverlist version=\"" + Version + "\" updateserver=\"" + site + "\" linkurl=\"" + site + "fullversion\" urllist=\"" + site + "urllist.txt\">\n"
                 + "    <server server_name=\"Local\" server_ID=\"1\" new=\"1\" game=\"127.0.0.1:" + m_GamePort + "\"/>\n"
                 + "  </serverlist>\n"
                 + "</root>\n";
@@ -148,6 +148,21 @@ namespace GameServer
             {
                 // The store's product list (CustomPayDownload reads it as key = value lines).
                 return Encoding.UTF8.GetBytes("product_0 = diamond_60\n");
+            }
+            if (path == "/urllist.txt")
+            {
+                // The pages the game opens by name (GameDefine.InitTheUrls drops the first character, the byte order mark).
+                return Encoding.UTF8.GetBytes("\uFEFF# name = address\nVipUrl = http://127.0.0.1:" + m_Port + "/gm\n");
+            }
+            if (path == "/gm")
+            {
+                // The customer service page that the GM button opens in its web view.
+                return Encoding.UTF8.GetBytes("<html><body>Customer service</body></html>\n");
+            }
+            if (path == "/cash")
+            {
+                // The recharge page of the VIP screen: no payment is taken here.
+                return Encoding.UTF8.GetBytes("<html><body>Recharge is not available.</body></html>\n");
             }
             if (path == "/safeaccount")
             {

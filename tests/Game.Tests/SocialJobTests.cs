@@ -408,8 +408,15 @@ public class SocialJobTests
     public void J80_TheGmButtonOpensTheListedLocalPageWithTheRolesParameters()
     {
         Enter();
-        // The url list the start downloads from the update site names the GM page.
-        GameDefine.InitTheUrls("\uFEFFVipUrl = http://127.0.0.1:8080/gm\n");
+        // As the start does: the server list names the url list, which names the GM page.
+        System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        probe.Start();
+        int http = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        new GameServer.UpdateSite(Harness.Assets, http, Harness.Port).Start();
+        ServerlistAnalyse list = new ServerlistAnalyse();
+        Assert.True(list.Analyse(Download("http://127.0.0.1:" + http + "/serverlist.xml").bytes));
+        GameDefine.InitTheUrls(Download(list.mUrllist).text);
         UnityEngine.GameObject page = new UnityEngine.GameObject("GmInfo");
         UnityEngine.GameObject gm = new UnityEngine.GameObject("BtnGm");
         UnityEngine.GameObject forum = new UnityEngine.GameObject("BtnDisCuss");
@@ -428,6 +435,7 @@ public class SocialJobTests
             string url = (string)typeof(WebViewObject).GetField("m_Url", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
             Assert.StartsWith("http://127.0.0.1:", url);
             Assert.Contains("?playerId=" + CClientConfig.Instance.UserId + "&playerAccount=" + CClientConfig.Instance.UserName + "&gameRole=" + Client.ClientRole.name + "&", url);
+            Assert.Contains("Customer service", Download(url).text);
         }
         finally
         {
@@ -435,5 +443,13 @@ public class SocialJobTests
             UnityEngine.Object.Destroy(gm);
             UnityEngine.Object.Destroy(forum);
         }
+    }
+
+    static UnityEngine.WWW Download(string url)
+    {
+        UnityEngine.WWW w = new UnityEngine.WWW(url);
+        Until(() => w.isDone);
+        Assert.Null(w.error);
+        return w;
     }
 }
