@@ -34,19 +34,23 @@ public class WDBData
     public void Init()
     {
         m_FieldIndex = new Dictionary<string, int>();
-        int idField = 0;
+        int idField = -1;
         for (int i = 0; i < m_FieldNames.Length; i++)
         {
             if (!m_FieldIndex.ContainsKey(m_FieldNames[i]))
             {
                 m_FieldIndex.Add(m_FieldNames[i], i);
             }
-            if (string.Equals(m_FieldNames[i], "ID", StringComparison.OrdinalIgnoreCase) && idField == 0)
+            if (string.Equals(m_FieldNames[i], "ID", StringComparison.OrdinalIgnoreCase) && idField < 0)
             {
                 idField = i;
             }
         }
 
+        if (idField < 0)
+        {
+            idField = 0;
+        }
         m_Data = new Dictionary<int, WDBSheetLine>();
         for (int i = 0; i < m_Lines.Count; i++)
         {
