@@ -184,8 +184,8 @@ namespace GameServer
             On<PBInt>(NetOpcodes_C2SEnum.C2S_AWARD_VIP_GAIN, OnAwardVipGain);
             On<PBInt>(NetOpcodes_C2SEnum.C2S_AWARD_LOGIN_GAIN, OnAwardLoginGain);
             On<PBInt>(NetOpcodes_C2SEnum.C2S_AWARD_FRANCHISE_GAIN, delegate(Session s, PBInt m) { SendEmpty(s, NetOpcodes_S2CEnum.S2C_AWARD_FRANCHISE_GAIN); });
-            OnEmpty(NetOpcodes_C2SEnum.C2S_AWARD_PANEL_COMPENSATION_QUERY, delegate(Session s) { Send(s, NetOpcodes_S2CEnum.S2C_AWARD_PANEL_COMPENSATION_QUERY, new S2CActivityItemQueryResults()); });
-            On<PBUserItemMinus>(NetOpcodes_C2SEnum.C2S_AWARD_PANEL_COMPENSATION_GAIN, delegate(Session s, PBUserItemMinus m) { SendItemResult(s, NetOpcodes_S2CEnum.S2C_AWARD_PANEL_COMPENSATION_GAIN, m); });
+            OnEmpty(NetOpcodes_C2SEnum.C2S_AWARD_PANEL_COMPENSATION_QUERY, OnCompensationQuery);
+            On<PBUserItemMinus>(NetOpcodes_C2SEnum.C2S_AWARD_PANEL_COMPENSATION_GAIN, OnCompensationGain);
             OnEmpty(NetOpcodes_C2SEnum.C2S_AWARD_PANEL_CHARGE_AWARD_QUERY, delegate(Session s) { Send(s, NetOpcodes_S2CEnum.S2C_AWARD_PANEL_CHARGE_AWARD_QUERY, new S2CActivityItemQueryResults()); });
             On<PBUserItemMinus>(NetOpcodes_C2SEnum.C2S_AWARD_PANEL_CHARGE_AWARD_GAIN, delegate(Session s, PBUserItemMinus m) { SendItemResult(s, NetOpcodes_S2CEnum.S2C_AWARD_PANEL_CHARGE_AWARD_GAIN, m); });
             OnEmpty(NetOpcodes_C2SEnum.C2S_BANK_BALANCE, OnBankBalance);
@@ -1578,6 +1578,89 @@ namespace GameServer
         }
 
         /// <summary>
+        /// The update site's gift code page (GiftCodeItemCell): a code is taken once an account
+        /// ("1"; "-105" when the account took it already, "-100" without a user or code); its award
+        /// then waits on the compensation panel of the account's roles. The site runs on its own
+        /// thread, hence the lock.
+        /// </summary>
+        public static string RedeemCode(string user, string code)
+        {
+            code = code == null ? string.Empty : code.Trim();
+            if (string.IsNullOrEmpty(user) || code.Length == 0)
+            {
+                return "-100";
+            }
+            lock (s_SiteCodes)
+            {
+                if (s_SiteCodes.Exists(delegate(SiteCode c) { return c.User == user && c.Code == code; }))
+                {
+                    return "-105";
+                }
+                SiteCode taken = new SiteCode();
+                taken.User = user;
+                taken.Code = code;
+                taken.Award = s_SiteCodes.Count + 1;
+                s_SiteCodes.Add(taken);
+                return "1";
+            }
+        }
+
+        private class SiteCode
+        {
+            public string User;
+            public string Code;
+            public long Award;
+            public bool Claimed;
+        }
+
+        private static readonly List<SiteCode> s_SiteCodes = new List<SiteCode>();
+        private static readonly string CODE_AWARD = "1-" + (int)AwardType.AT_Item + "-" + CODE_ITEM;
+
+        /// <summary>The awards of the account's redeemed gift codes that no role has claimed yet.</summary>
+        private void OnCompensationQuery(Session session)
+        {
+            S2CActivityItemQueryResults list = new S2CActivityItemQueryResults();
+            lock (s_SiteCodes)
+            {
+                foreach (SiteCode c in s_SiteCodes)
+                {
+                    if (session.Account != null && c.User == session.Account.Name && !c.Claimed)
+                    {
+                        S2CActivityItemQueryResult award = new S2CActivityItemQueryResult();
+                        award.activity_id = c.Award;
+                        award.item_code = CODE_AWARD;
+                        award.item_num = 1;
+                        list.results.Add(award);
+                    }
+                }
+            }
+            Send(session, NetOpcodes_S2CEnum.S2C_AWARD_PANEL_COMPENSATION_QUERY, list);
+        }
+
+        /// <summary>A waiting award is claimed once: its item goes to the bag.</summary>
+        private void OnCompensationGain(Session session, PBUserItemMinus msg)
+        {
+            SiteCode waiting;
+            lock (s_SiteCodes)
+            {
+                waiting = s_SiteCodes.Find(delegate(SiteCode c) { return session.Role != null && c.User == session.Account.Name && c.Award == msg.activity_id && !c.Claimed; });
+                if (waiting != null)
+                {
+                    waiting.Claimed = true;
+                }
+            }
+            if (waiting == null)
+            {
+                SendError(session, ERR_ALREADY_TAKEN);
+                return;
+            }
+            GiveItem(session, BAG_MAIN, CODE_ITEM, 1, string.Empty);
+            msg.item_code = CODE_AWARD;
+            msg.item_num = 1;
+            SendItemResult(session, NetOpcodes_S2CEnum.S2C_AWARD_PANEL_COMPENSATION_GAIN, msg);
+        }
+
+        /// <summary>
         /// A gift code is taken once a role; it puts one of the first item in the bag. The award
         /// code reads "index-award type-item" as the gift screens split it.
         /// </summary>
@@ -1592,7 +1675,7 @@ namespace GameServer
             session.Role.CodesUsed.Add(code);
             GiveItem(session, BAG_MAIN, CODE_ITEM, 1, string.Empty);
             S2CActivityItemQueryResult result = new S2CActivityItemQueryResult();
-            result.item_code = "1-" + (int)AwardType.AT_Item + "-" + CODE_ITEM;
+            result.item_code = CODE_AWARD;
             result.item_num = 1;
             Send(session, NetOpcodes_S2CEnum.S2C_AWARD_PANEL_SERIALCODE_AWARD_GAIN, result);
         }

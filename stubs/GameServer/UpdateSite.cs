@@ -95,6 +95,7 @@ namespace GameServer
                 new string[] { ".prefab", "City.txt", "BackGround" },
                 new string[] { ".prefab", "GangTower.txt", "BackGround" },
                 new string[] { ".prefab", "Soul_City.txt", "BackGround" },
+                new string[] { ".prefab", "GameScene.txt", "Map" },
                 new string[] { ".asset", "NPC.txt", "Aim_1", "Aim_2" },
                 new string[] { ".asset", "CityTrigger.txt", "Effect" },
                 new string[] { ".asset", "Fairys.txt", "Stand", "Run" },
@@ -197,7 +198,8 @@ namespace GameServer
                     return;
                 }
                 string path = Uri.UnescapeDataString(context.Request.Url.AbsolutePath);
-                byte[] body = Get(path);
+                // The gift code page answers from the game service's codes (user and code in the query).
+                byte[] body = path == "/activecode" ? Encoding.UTF8.GetBytes(GameService.RedeemCode(context.Request.QueryString["user"], context.Request.QueryString["code"])) : Get(path);
                 try
                 {
                     if (body == null)

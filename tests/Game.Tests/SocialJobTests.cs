@@ -313,7 +313,7 @@ public class SocialJobTests
     }
 
     [Fact]
-    public void J75_AGiftCodeIsRedeemedOncePerRole()
+    public void J75_ASerialCodeRequestIsRedeemedOncePerRoleIntoTheBag()
     {
         Enter();
         string item = null;
@@ -322,6 +322,48 @@ public class SocialJobTests
         Until(() => item != null);
         Until(() => GrowthSteps.Item(GameServer.GameService.CODE_ITEM) != null);
         Assert.Equal(GameServer.GameService.ERR_ALREADY_TAKEN, ErrorOf(() => CClientSendMessage.SendAwardSerialCodeGain("SPRING-2026")));
+    }
+
+    [Fact]
+    public void J75_ACodeTakenOnTheCodePageWaitsOnTheCompensationPanelAndGoesToTheBagOnce()
+    {
+        Enter();
+        string shipped = System.IO.File.ReadAllText(System.IO.Path.Combine(Harness.Assets, "gameDefine.txt"));
+        new GameDefine(shipped.Replace("http://127.0.0.1:8080/", StartSite()));
+        UnityEngine.GameObject o = new UnityEngine.GameObject("GiftCode");
+        List<S2CActivityItemQueryResult> waiting = null;
+        string tip = null;
+        Client.OnCompensationQuery listed = delegate(List<S2CActivityItemQueryResult> r) { waiting = r; };
+        Client.OnTishiCentreDisplay told = delegate(int id, string text, int color) { tip = text; };
+        C.CompensationQuery += listed;
+        C.TishiCentreDisplay += told;
+        try
+        {
+            GiftCodeItemCell cell = o.AddComponent<GiftCodeItemCell>();
+            cell.m_InputText = o.AddComponent<UILabel>();
+            cell.m_ObtainBtn = o.AddComponent<UIImageButton>();
+            string code = "SUMMER-" + Harness.NewUser();
+            cell.m_InputText.text = code;
+            o.SendMessage("OnObtainBtn");
+            Until(() => waiting != null && waiting.Count == 1);
+            Assert.True(cell.m_ObtainBtn.enable);
+            S2CActivityItemQueryResult award = waiting[0];
+            Assert.True(CClientSendMessage.SendCompensationGain(award.activity_id, award.item_code, award.item_num));
+            Until(() => GrowthSteps.Item(GameServer.GameService.CODE_ITEM) != null);
+            Assert.Equal(GameServer.GameService.ERR_ALREADY_TAKEN, ErrorOf(() => CClientSendMessage.SendCompensationGain(award.activity_id, award.item_code, award.item_num)));
+            // The same code again: the page refuses it with its text.
+            tip = null;
+            o.SendMessage("OnObtainBtn");
+            Until(() => tip != null);
+            Assert.Equal(CDataMgr.GetText(EClientText.E_CT_3079), tip);
+        }
+        finally
+        {
+            C.CompensationQuery -= listed;
+            C.TishiCentreDisplay -= told;
+            new GameDefine(shipped);
+            UnityEngine.Object.Destroy(o);
+        }
     }
 
     [Fact]
@@ -409,13 +451,8 @@ public class SocialJobTests
     {
         Enter();
         // As the start does: the server list names the url list, which names the GM page.
-        System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-        probe.Start();
-        int http = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        new GameServer.UpdateSite(Harness.Assets, http, Harness.Port).Start();
         ServerlistAnalyse list = new ServerlistAnalyse();
-        Assert.True(list.Analyse(Download("http://127.0.0.1:" + http + "/serverlist.xml").bytes));
+        Assert.True(list.Analyse(Download(StartSite() + "serverlist.xml").bytes));
         GameDefine.InitTheUrls(Download(list.mUrllist).text);
         UnityEngine.GameObject page = new UnityEngine.GameObject("GmInfo");
         UnityEngine.GameObject gm = new UnityEngine.GameObject("BtnGm");
@@ -443,6 +480,17 @@ public class SocialJobTests
             UnityEngine.Object.Destroy(gm);
             UnityEngine.Object.Destroy(forum);
         }
+    }
+
+    /// <summary>A fresh update site on a free port; returns its address.</summary>
+    static string StartSite()
+    {
+        System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        probe.Start();
+        int http = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        new GameServer.UpdateSite(Harness.Assets, http, Harness.Port).Start();
+        return "http://127.0.0.1:" + http + "/";
     }
 
     static UnityEngine.WWW Download(string url)
