@@ -106,7 +106,7 @@ namespace GEM_NET_LIB
             On<S2CSlotMachineNew>(NetOpcodes_S2CEnum.S2C_SLOTMACHINE_NEW, delegate(S2CSlotMachineNew msg) { Singleton<Client>.Instance.DoSlotMachineNewOper(msg.slot, msg.op_code); });
             On<S2CSlotMachineNewAward>(NetOpcodes_S2CEnum.S2C_SLOTMACHINE_NEW_AWARD, delegate(S2CSlotMachineNewAward msg) { Singleton<Client>.Instance.DoSlotMachineNewAward(msg.award_type, msg.award_value, msg.add_count); });
             On<S2CSlotAwardList>(NetOpcodes_S2CEnum.S2C_SLOT_AWARD_LIST, delegate(S2CSlotAwardList msg) { Client.DoTigerLog(msg.awards); });
-            // storehouse boat hunt
+            // storehouse boat hunt: each reply comes under its request's name (roll, buy lives, the boat's state)
             On<S2CAuthurMapMove>(NetOpcodes_S2CEnum.S2C_AUTHUR_MAP, delegate(S2CAuthurMapMove msg) { Client.DoMoveBoat(msg.pos, msg.boult_num, msg.award_value, msg.hp, msg.buff, msg.buff_award, msg.end_batch); });
             On<PBInt>(NetOpcodes_S2CEnum.S2C_AUTHUR_MAP_PAY, delegate(PBInt msg) { Client.DoSetHp(msg.int_value); });
             On<S2CAuthurMap>(NetOpcodes_S2CEnum.S2C_AUTHUR_MAP_RECOVERY_NOTIFY, delegate(S2CAuthurMap msg) { Client.DoEnterStoreHouse(msg.buff, msg.life, msg.room, msg.recovery); });

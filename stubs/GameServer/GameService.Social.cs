@@ -1,4 +1,4 @@
-// Stand-in for the game server's gang, territory war, gang battlefield, friends, chat, presents, markets, stamina, alchemy, recharge, VIP, reward panels, slot machine, storehouse hunt and achievement requests.
+// Stand-in for the game server's gang, territory war, gang battlefield, friends, chat, presents, NPC shop, markets, stamina, alchemy, recharge, VIP, reward panels and gift codes, slot machine, storehouse hunt, achievement and day count requests.
 using System;
 using System.Collections.Generic;
 using net_protocol;
