@@ -38,6 +38,7 @@ namespace GameServer
                 return 2;
             }
 
+            GameService.DataDir = Path.Combine(assets, "Data");
             GameService game = new GameService();
             game.Start(tcpPort);
             UpdateSite site = new UpdateSite(assets, httpPort, tcpPort);
