@@ -1412,14 +1412,17 @@ namespace GameServer
             reply.rank_data = new S2CRankData();
             reply.rank_data.rank_type = type;
             reply.rank_data.rank_list = new S2CRankRowList();
-            for (int i = 0; i < roles.Count && i < 50; ++i)
+            for (int i = 0; i < roles.Count; ++i)
             {
                 S2CRankRowData row = new S2CRankRowData();
                 row.obj_id = roles[i].Attr.role_id;
                 row.rank_index = i + 1;
                 row.obj_name = roles[i].Attr.name;
                 row.rank_value = type == 2 ? roles[i].Attr.prestige : (type == 3 ? roles[i].ArenaOrder : roles[i].Attr.level);
-                reply.rank_data.rank_list.rank_rows.Add(row);
+                if (i < 50)
+                {
+                    reply.rank_data.rank_list.rank_rows.Add(row);
+                }
                 if (roles[i] == session.Role)
                 {
                     reply.role_rank_index = i + 1;

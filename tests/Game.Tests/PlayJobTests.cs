@@ -214,8 +214,10 @@ public class PlayJobTests
         Game.PveRankState += s => state = s;
         Assert.True(Client.NetWork.SendNetMessage<PBInt>(NetOpcodes_C2SEnum.C2S_RANK_LIST, new PBInt { int_value = 1 }));
         Assert.True(Harness.Pump(() => board != null));
-        Assert.Contains(board.rank_data.rank_list.rank_rows, r => r.obj_id == me.role_id);
+        // The board holds the first 50; the asker's own place comes with it, wherever it stands.
+        Assert.InRange(board.rank_data.rank_list.rank_rows.Count, 1, 50);
         Assert.True(board.role_rank_index > 0);
+        Assert.Equal(me.level, board.role_rank_value);
         Assert.True(Client.NetWork.SendNetMessage<C2SRankSetState>(NetOpcodes_C2SEnum.C2S_RANK_SET_STATE, new C2SRankSetState { rank_type = 1, state = 1 }));
         Assert.True(Harness.Pump(() => state != null && state.int_value == 1));
     }
