@@ -928,6 +928,7 @@ public class Client : Singleton<Client>
         Singleton<CXmlDataMgr>.Instance.Init();
         Singleton<CDataMgr>.Instance.Init();
         m_Achi.Init();
+        m_TowerMgr.Init();
 
         m_GuideMgr.Clear();
         m_GuideMgr.Init();

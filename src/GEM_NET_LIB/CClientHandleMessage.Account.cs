@@ -96,6 +96,7 @@ namespace GEM_NET_LIB
             Client.RoleBattle.Battle = data.battle_attr;
             Client.ClientRanks = new List<PBRank>(data.rank_list);
             Client.BattleMgr.Init(data.pass_scene_info);
+            Singleton<Client>.Instance.m_HeroDayCountList = data.scene_day_count != null ? data.scene_day_count.scene_day_count : new List<PBCount>();
             if (data.questData != null && data.quests != null)
             {
                 Client.QuestMgr.Init(data.questData.questData, data.quests.quests);

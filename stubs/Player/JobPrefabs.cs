@@ -37,6 +37,7 @@ namespace PlayerStart
                 case "Prefab/Monster/Monster": return Fighter(true);
                 case "Prefab/Effects/Effects": return Sprite("Effects").AddComponent<EffectControl>().gameObject;
                 case "Prefab/Bullets/Bullet": return Bullet();
+                case "RenderModeSetting/RenderMode": return RenderModes();
                 default: return null;
             }
         }
@@ -49,7 +50,10 @@ namespace PlayerStart
             info.RoleHeads = new string[] { "head0", "head1", "head2", "head3" };
             info.ExpBar = Kit.Slider("Exp", "Bar", box);
             info.LifeBar = Kit.Add<UISliderAnimation>("Life", box);
-            return JobScenes.Wire(info);
+            JobScenes.Wire(info);
+            // The auto-fight button shows its state in its sprite.
+            Kit.Add<UISprite>("Background", info.AutoFightButton);
+            return info;
         }
 
         static GameObject NameTag()
@@ -121,6 +125,8 @@ namespace PlayerStart
             {
                 UIReliveProgressBar bar = JobScenes.Wire(Kit.Add<UIReliveProgressBar>("Bar" + i, root));
                 bar.ProgressBar = Kit.Slider("Progress", "Bar", bar.gameObject);
+                // The bar's colour is its foreground's sliced sprite.
+                bar.ProgressBar.foreground.gameObject.AddComponent<UISlicedSprite>();
                 c.ReliveBar[i] = bar;
             }
             JobScenes.Wire(c);
@@ -168,6 +174,15 @@ namespace PlayerStart
             root.AddComponent<EasyMotion2D.SpriteRenderer>();
             root.AddComponent<EasyMotion2D.SpriteAnimation>();
             return root;
+        }
+
+        /// <summary>The sprites' render modes (a ghost monster is drawn additive).</summary>
+        static RenderModeAsset RenderModes()
+        {
+            RenderModeAsset modes = new RenderModeAsset();
+            modes.m_Additive = new EasyMotion2D.SpriteRenderModeSetting();
+            modes.m_AlphaBlend = new EasyMotion2D.SpriteRenderModeSetting();
+            return modes;
         }
 
         /// <summary>A bullet of the battle: its sprite, the bullet script and the hit and attack parts a bullet carries.</summary>

@@ -89,8 +89,8 @@ namespace PlayerStart
             c.LeftBottom = Kit.Node("LeftBottom", camera);
             Kit.Node("LeftInfo", camera);
             Kit.Node("MainUI", camera);
-            // The sticks draw through the UI camera's stick painter.
-            DrawStick draw = camera.AddComponent<DrawStick>();
+            // The sticks draw through the stick painter, which lays them out in the 2D camera's screen.
+            DrawStick draw = camera2D.AddComponent<DrawStick>();
             Kit.Node("joystick", camera).AddComponent<Joystick>().GLDrawStick = draw;
             Kit.Node("Attackstick", camera).AddComponent<Attackstick>().GLDrawStick = draw;
             for (int i = 0; i < 4; i++) Kit.Node("AttackSkill" + i, camera).AddComponent<Attackstick>().GLDrawStick = draw;
@@ -116,8 +116,7 @@ namespace PlayerStart
             c.CombEffect.m_TextRenderer = Kit.Add<EasyMotion2D.BitmapFontTextRenderer>("Text", c.CombEffect.gameObject);
 
             GameObject players = Kit.Hidden("Players", null);
-            GameObject scene = Kit.Hidden("Scene", null);
-            return new GameObject[] { main, camera2D, ui, players, scene };
+            return new GameObject[] { main, camera2D, ui, players };
         }
 
         // ---- PVEMore: the multi-player boss rooms (hall of rooms, room creation, one room's seats) ----

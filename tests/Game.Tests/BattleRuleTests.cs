@@ -74,7 +74,8 @@ public class BattleRuleTests
             UnderAttackControl monster = null;
             Assert.True(Harness.Pump(delegate
             {
-                foreach (MonsterAIControl ai in Object.FindObjectsOfType<MonsterAIControl>()) monster = ai.GetComponent<UnderAttackControl>();
+                // The stage's first monsters wait in the scene's pool (hidden) until their wave.
+                foreach (MonsterAIControl ai in Resources.FindObjectsOfTypeAll(typeof(MonsterAIControl))) monster = ai.GetComponent<UnderAttackControl>();
                 return monster != null;
             }));
             monster.Data.Physics_Defence = 10;
