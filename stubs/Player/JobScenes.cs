@@ -16,6 +16,10 @@ namespace PlayerStart
                 case "PVEMore": return PVEMore();
                 case "RoomScene": return RoomScene();
                 case "TowerScene": return TowerScene();
+                case "PVPUI": case "PvPUI": return PvpUI();
+                case "StoreHouse": return StoreHouse();
+                case "Angel": return Angel();
+                case "SelfUpdate": return SelfUpdate();
                 default: return null;
             }
         }
@@ -36,6 +40,44 @@ namespace PlayerStart
                 else if (f.FieldType == typeof(Transform)) f.SetValue(script, Kit.Node(f.Name, script.gameObject).transform);
             }
             return script;
+        }
+
+        /// <summary>
+        /// Wire, one level deeper: an empty public field of another game script (or an array of
+        /// widgets or scripts, made with count elements) also gets children of the field's name
+        /// carrying it, wired the same way down to depth levels.
+        /// </summary>
+        public static T WireAll<T>(T script, int depth, int count) where T : Component
+        {
+            Wire(script);
+            if (depth <= 0) return script;
+            foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                if (f.GetValue(script) != null) continue;
+                Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+                if (!typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject)) continue;
+                if (t.IsAbstract || t == typeof(Transform) || t.Assembly == typeof(GameObject).Assembly && t != typeof(GameObject)) continue;
+                if (!f.FieldType.IsArray)
+                {
+                    if (t == typeof(GameObject)) continue;
+                    f.SetValue(script, Deeper(Kit.Node(f.Name, script.gameObject).AddComponent(t), depth - 1, count));
+                    continue;
+                }
+                Array items = Array.CreateInstance(t, count);
+                for (int i = 0; i < count; i++)
+                {
+                    GameObject g = Kit.Node(f.Name + i, script.gameObject);
+                    items.SetValue(t == typeof(GameObject) ? (object)g : Deeper(g.AddComponent(t), depth - 1, count), i);
+                }
+                f.SetValue(script, items);
+            }
+            return script;
+        }
+
+        /// <summary>A game script is wired further; a widget of the kit is left as it is.</summary>
+        static Component Deeper(Component c, int depth, int count)
+        {
+            return c.GetType().Assembly == typeof(SceneControl).Assembly ? WireAll(c, depth, count) : c;
         }
 
         /// <summary>A scene's own prefab (a template that is not in the scene).</summary>
@@ -211,6 +253,73 @@ namespace PlayerStart
             Kit.Node("Towers", camera).AddComponent<TowerUI>();
             GameObject hallUI = Kit.Node("Back", camera);
             hallUI.AddComponent<OpenLevel>();
+            return new GameObject[] { root };
+        }
+    
+        // ---- PVPUI / PvPUI: the PvP rooms (main menu, hall of rooms, room creation, one room, arena, duel) ----
+        static GameObject[] PvpUI()
+        {
+            GameObject camera;
+            GameObject root = UI(out camera);
+            GameObject node = Kit.Node("PVP", camera);
+            PVPController c = node.AddComponent<PVPController>();
+            c.m_Effect = node.AddComponent<ScreenEffect>();
+            c.m_PvpBack = Kit.Hidden("PVPBack", node);
+            c.m_PvpRoleInfo = Kit.Hidden("PVPRoleInfo", node);
+            c.m_PvpMain = Kit.Hidden("PVPMain", node);
+            c.m_PvpHall = Kit.Hidden("PVPHall", node);
+            c.m_PvpAsync = Kit.Hidden("PVPAsync", node);
+            c.m_Hall = WireAll(c.m_PvpHall.AddComponent<PVPHall>(), 1, 3);
+            c.m_Hall.m_UIGrid = Kit.Add<UIGrid>("Grid", c.m_PvpHall);
+            c.m_Room = WireAll(Kit.Hidden("PVPRoom", node).AddComponent<PVPRoom>(), 1, 3);
+            c.m_Hall.pvpRoom = c.m_Room;
+            c.m_Async = WireAll(c.m_PvpAsync.AddComponent<PVPAsync>(), 1, 3);
+            c.mPvpZSZZ = WireAll(Kit.Hidden("PVPZSZZ", node).AddComponent<PVPZSZZController>(), 1, 3);
+            PVPMain main = WireAll(c.m_PvpMain.AddComponent<PVPMain>(), 1, 3);
+            main.PvpBack = c.m_PvpBack;
+            main.PvpRoleInfo = c.m_PvpRoleInfo;
+            main.PvpHall = c.m_PvpHall;
+            main.PvpAsync = c.m_PvpAsync;
+            PVPCreate create = WireAll(Kit.Hidden("PVPCreate", node).AddComponent<PVPCreate>(), 1, 3);
+            create.pvpHall = c.m_Hall;
+            c.m_Room.m_PvpBack = c.m_PvpBack;
+            c.m_Room.m_PvpHall = c.m_PvpHall;
+            c.m_Room.m_PvpRoleInfo = c.m_PvpRoleInfo;
+            c.m_Room.m_PvpCreate = create.gameObject;
+            return new GameObject[] { root };
+        }
+
+        // ---- StoreHouse: the storehouse boat treasure hunt ----
+        static GameObject[] StoreHouse()
+        {
+            GameObject camera;
+            GameObject root = UI(out camera);
+            StoreHouseUI s = WireAll(Kit.Add<StoreHouseUI>("StoreHouse", camera), 1, 20);
+            return new GameObject[] { root };
+        }
+
+        // ---- Angel: the angel summons and god powers (opened from the ghost screen) ----
+        static GameObject[] Angel()
+        {
+            GameObject camera;
+            GameObject root = UI(out camera);
+            AngelMainUI a = WireAll(Kit.Add<AngelMainUI>("AngelMain", camera), 2, 4);
+            // A god power slot shows its animation and its name.
+            foreach (AngelMainShenLiBtn b in a.ShenLiBtn)
+            {
+                Kit.Add<UISpriteAnimation_Ex>("Animation", b.gameObject);
+                Kit.Label("Name", b.gameObject);
+            }
+            return new GameObject[] { root };
+        }
+
+        // ---- SelfUpdate: the download of a new package ----
+        static GameObject[] SelfUpdate()
+        {
+            GameObject camera;
+            GameObject root = UI(out camera);
+            SelfUpdateController c = WireAll(Kit.Add<SelfUpdateController>("SelfUpdate", camera), 0, 0);
+            c.progressBar = Kit.Slider("Progress", "Bar", c.gameObject);
             return new GameObject[] { root };
         }
     }
