@@ -91,4 +91,62 @@ public class BattleRuleTests
             Assert.InRange(885 - monster.Life, 38, 42);
         });
     }
+
+    /// <summary>Enters stage 1001 from the loaded town and returns the hero of the battle scene.</summary>
+    static GameObject BattleHero()
+    {
+        Harness.EnterWorld();
+        SceneJobTests.Loaded<CityControl>();
+        Client.CurrentScene.ID = 1001;
+        Assert.True(CClientSendMessage.SendEnterScene(1001));
+        SceneControl scene = SceneJobTests.Loaded<SceneControl>();
+        ModelGameObject hero = null;
+        Assert.True(Harness.Pump(() => (hero = scene.GetGameObject(Client.ClientRole.role_id)) != null && hero.GObject != null));
+        return hero.GObject;
+    }
+
+    [Fact]
+    public void AnAttackAndDefenceBuffAddsItsValueTimesItsLevelAndTakesItBackWhenItsServerTimeRunsOut()
+    {
+        SceneJobTests.InScenes(delegate
+        {
+            GameObject hero = BattleHero();
+            BufferControl buffers = hero.GetComponent<BufferControl>();
+            ModelPlayer data = hero.GetComponent<ComAttackControl>().Data;
+            int attack = data.AddedPhysics_Attack, defence = hero.GetComponent<UnderAttackControl>().Data.AddedPhysics_Defence;
+            // Buffer 603: effects 50 (attack) and 60 (defence), 10 a level, 3 seconds.
+            ModelBufferParams p = new ModelBufferParams { EffectId = 603, Param1 = -1, Param2 = -1, Param3 = -1, Level = 2 };
+            ModelBuffer buff = buffers.CreateBuffer(p);
+            Assert.Equal(attack + 20, (int)data.AddedPhysics_Attack);
+            Assert.Equal(defence + 20, (int)hero.GetComponent<UnderAttackControl>().Data.AddedPhysics_Defence);
+            Harness.Pump(() => false, 0.2f);
+            Assert.Equal(attack + 20, (int)data.AddedPhysics_Attack);
+            buff.BeginTime = Client.GetServerTimeMills() - 3100;
+            Assert.True(Harness.Pump(() => buffers.m_mBuffers.Count == 0));
+            Assert.Equal(attack, (int)data.AddedPhysics_Attack);
+            Assert.Equal(defence, (int)hero.GetComponent<UnderAttackControl>().Data.AddedPhysics_Defence);
+        });
+    }
+
+    [Fact]
+    public void ASkillIsReadyOnlyAfterItsCooldownLessTheReductionAndAResetClearsTheOthersCooldowns()
+    {
+        SceneJobTests.InScenes(delegate
+        {
+            SkillControl skills = BattleHero().GetComponent<SkillControl>();
+            // A fighter's skill ids (as a monster's Skill_Ids column gives them): skill 201 from the skill table.
+            skills.SetSkillIds("201");
+            ModelSkill skill = skills.SkillList[0];
+            skill.Valid = true;
+            skill.Cd = 5;
+            skill.ReduceCd = 2;
+            skill.BeginTime = Client.GetServerTimeMills() - 2500;
+            Assert.False(skills.SkillValid(0));
+            skill.BeginTime = Client.GetServerTimeMills() - 3100;
+            Assert.True(skills.SkillValid(0));
+            skill.BeginTime = Client.GetServerTimeMills();
+            skills.BrushAllCd();
+            Assert.True(skills.SkillValid(0));
+        });
+    }
 }
