@@ -266,16 +266,108 @@ public class SocialJobTests
         Assert.Equal(0, Client.QueryDayCountByType(DayCountEnum.DC_PVP));
     }
 
-    [Fact]
-    public void J71_ARechargeOrderIsIssuedButNothingIsCredited()
+    /// <summary>The town's VIP screen as the start builds it: opened by the panel's VIP button, its pages built.</summary>
+    static UnityEngine.GameObject OpenVipScreen()
     {
-        Enter();
-        string order = null;
-        C.ChargeOrder += delegate(string o) { order = o; };
-        Client.NetWork.SendNetEmptyMessage(NetOpcodes_C2SEnum.C2S_CHARGE_ORDER);
-        Until(() => order != null);
-        Assert.StartsWith(Client.ClientRole.role_id + "-", order);
-        Assert.Equal(0, Client.VipMgr.CurCost);
+        UnityEngine.Transform camera = UnityEngine.GameObject.Find("GameHallUI").transform.Find("Camera");
+        camera.Find("MainUIPanel/Vip").gameObject.SendMessage("OnClick");
+        UnityEngine.GameObject vip = camera.Find("VipUI").gameObject;
+        Assert.True(vip.activeSelf);
+        // One page a VIP level above 0 (the table has levels 0 to 3).
+        Until(() => vip.GetComponent<VipUI>().m_UIPageController.pages.Length == 3);
+        return vip;
+    }
+
+    [Fact]
+    public void J71_TheTownsRechargeButtonOpensTheRechargePageAndNothingIsCredited()
+    {
+        SceneJobTests.InScenes(delegate
+        {
+            Harness.EnterWorld();
+            SceneJobTests.Loaded<CityControl>();
+            // As the server list screen does when the server is chosen.
+            UnityEngine.PlayerPrefs.SetInt("lastServerID", 1);
+            int coin = Client.ClientRole.coin;
+            UnityEngine.GameObject vip = OpenVipScreen();
+            // The shipped platform (0) pays on the recharge page in a web view, not through an SDK.
+            Assert.Equal(0, GameDefine.PingTaiType);
+            vip.transform.Find("Cash").gameObject.SendMessage("OnClick");
+            WebViewObject view = vip.GetComponent<WebViewObject>();
+            Assert.NotNull(view);
+            string url = (string)typeof(WebViewObject).GetField("m_Url", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+            Assert.Equal(GameDefine.m_CashURL, url);
+            Assert.StartsWith("http://127.0.0.1:", url);
+            Harness.Pump(() => false, 0.3f);
+            Assert.Equal(0, Client.VipMgr.CurCost);
+            Assert.Equal(coin, Client.ClientRole.coin);
+        });
+    }
+
+    /// <summary>Listens beside the game's pay download on the SDK's message object for the SDK's payment answers.</summary>
+    class PaymentAnswer : UnityEngine.MonoBehaviour
+    {
+        public string Failed;
+        public string Finished;
+        void onPaymentFailed(string msg) { Failed = msg; }
+        void onPayFinish(string msg) { Finished = msg; }
+    }
+
+    [Fact]
+    public void J71_AnSdkPlatformsPurchaseFromThePayPageAnswersUnpaidAndNothingIsCredited()
+    {
+        int platform = GameDefine.PingTaiType;
+        string pidUrl = GameDefine.m_PidURL;
+        SceneJobTests.InScenes(delegate
+        {
+            PaymentAnswer answer = null;
+            try
+            {
+                // This test's setting: the SDK platform 15 with its product list on the update site.
+                GameDefine.PingTaiType = 15;
+                GameDefine.m_PidURL = StartSite() + "pid.txt";
+                CustomPayDownload.gConfig = null;
+                Harness.EnterWorld();
+                SceneJobTests.Loaded<CityControl>();
+                // The town fetched the product list into the pay download on the SDK's message object.
+                CustomPayDownload download = PlatformSdkMessageController.SharedInstance().GetComponent<CustomPayDownload>();
+                Assert.NotNull(download);
+                Until(() => CustomPayDownload.gConfig != null);
+                Assert.Equal("diamond_60", CustomPayDownload.gConfig.GetString("product_0", string.Empty));
+                answer = download.gameObject.AddComponent<PaymentAnswer>();
+                UnityEngine.PlayerPrefs.SetInt("lastServerID", 1);
+                int coin = Client.ClientRole.coin;
+                string order = null;
+                Client.OnChargeOrder h = delegate(string o) { order = o; };
+                C.ChargeOrder += h;
+                try
+                {
+                    UnityEngine.GameObject vip = OpenVipScreen();
+                    vip.transform.Find("Cash").gameObject.SendMessage("OnClick");
+                    // The server's order opens the pay page.
+                    UnityEngine.GameObject pay = vip.transform.parent.Find("PayUI").gameObject;
+                    Until(() => order != null && pay.activeSelf);
+                    Assert.StartsWith(Client.ClientRole.role_id + "-", order);
+                    // The product cell's tap.
+                    pay.GetComponent<miPayUI>().OnBuyBtnClick(0);
+                    Until(() => answer.Failed != null);
+                }
+                finally
+                {
+                    C.ChargeOrder -= h;
+                }
+                Harness.Pump(() => false, 0.3f);
+                Assert.Null(answer.Finished);
+                Assert.Equal(0, Client.VipMgr.CurCost);
+                Assert.Equal(coin, Client.ClientRole.coin);
+            }
+            finally
+            {
+                if (answer != null) UnityEngine.Object.Destroy(answer);
+                GameDefine.PingTaiType = platform;
+                GameDefine.m_PidURL = pidUrl;
+                CustomPayDownload.gConfig = null;
+            }
+        });
     }
 
     [Fact]
