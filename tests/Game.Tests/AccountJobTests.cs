@@ -218,7 +218,10 @@ public class AccountJobTests
         Harness.EnterWorld();
         string user = CClientConfig.Instance.UserName;
         int platform = GameDefine.PingTaiType;
-        // The platform whose SDK account page can delete the account (the game then clears the roles).
+        // The game's own delete button (GmInfoController.OnClearRole, after its message box) asks the SDK
+        // with U3dUnregister, which this SDK bridge (PlatformState) does not have on any platform, the
+        // shipped 0 included: it stops at "call U3dUnregister Error!". The account is deleted on the SDK's
+        // own account page, which tells the game; only platform 15 then clears the roles on the server.
         GameDefine.PingTaiType = 15;
         bool cleared = false;
         Client.OnClearRole h = delegate() { cleared = true; };
