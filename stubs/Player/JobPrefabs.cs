@@ -14,10 +14,19 @@ namespace PlayerStart
         public const string BossRoomItem = "Scene/PVEMore/RoomItem";
         public const string SceneItem = "Scene/PVEMore/SceneItem";
         public const string TowerRoomItem = "Scene/RoomScene/RoomItem";
+        public const string SoulLine = "Scene/Soul/SoulLine";
 
         /// <summary>The prefab at path, or null (the start's other prefabs, else a blank placeholder).</summary>
         public static UnityEngine.Object Load(string path, Type type)
         {
+            // The ready text's clip: a second long (the ready effect tells the battle to begin when it ends).
+            if (path == ReadyEffect.m_effectName && type == typeof(UnityEngine.Object))
+            {
+                EasyMotion2D.SpriteAnimationClip clip = new EasyMotion2D.SpriteAnimationClip();
+                clip.name = "fx_ui_ready";
+                clip.length = 1f;
+                return clip;
+            }
             if (type != typeof(GameObject) && type != typeof(UnityEngine.Object)) return null;
             switch (path)
             {
@@ -28,6 +37,8 @@ namespace PlayerStart
                 case BossRoomItem: return BossRoom();
                 case SceneItem: return StageItem();
                 case TowerRoomItem: return TowerRoom();
+                case SoulLine: return SoulLineRow();
+                case "Prefab/TextEffect/Ready": return Sprite("Ready").AddComponent<ReadyEffect>().gameObject;
                 case "Prefab/Scene/SceneMessage": return SceneMessage();
                 case "Prefab/Scene/Relive": return Relive();
                 case "Prefab/Scene/ReliveAddUI": return ReliveAddUI();
@@ -94,6 +105,15 @@ namespace PlayerStart
         {
             GameObject root = Kit.Node("RoomItem", null);
             JobScenes.Wire(root.AddComponent<RoomItemController>());
+            root.AddComponent<UIDragObject>();
+            return root;
+        }
+
+        /// <summary>A soul of the soul list: its name and quality, dragged with the list.</summary>
+        static GameObject SoulLineRow()
+        {
+            GameObject root = Kit.Node("SoulLine", null);
+            JobScenes.Wire(root.AddComponent<SoulLine>());
             root.AddComponent<UIDragObject>();
             return root;
         }

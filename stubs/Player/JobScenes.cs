@@ -20,6 +20,8 @@ namespace PlayerStart
                 case "StoreHouse": return StoreHouse();
                 case "Angel": return Angel();
                 case "SelfUpdate": return SelfUpdate();
+                case "GangBattle": return GangBattle();
+                case "Soul": return Soul();
                 default: return null;
             }
         }
@@ -320,6 +322,68 @@ namespace PlayerStart
             GameObject root = UI(out camera);
             SelfUpdateController c = WireAll(Kit.Add<SelfUpdateController>("SelfUpdate", camera), 0, 0);
             c.progressBar = Kit.Slider("Progress", "Bar", c.gameObject);
+            return new GameObject[] { root };
+        }
+        // ---- GangBattle: the gang battlefield, a town whose controller is GangBattleControl ----
+        static GameObject[] GangBattle()
+        {
+            GameObject hall = Kit.Hidden("GangBattle", null);
+            hall.AddComponent<ChatWindow>();
+            hall.AddComponent<ScreenEffect>();
+            GangBattleControl c = hall.AddComponent<GangBattleControl>();
+            GameObject camera2D = Kit.Hidden("Camera2D", null);
+            camera2D.AddComponent<Camera>();
+            camera2D.AddComponent<EasyMotion2D.Camera2D>();
+            camera2D.AddComponent<ScreenShake>();
+            c.mCamera2D = camera2D.GetComponent<Camera>();
+
+            GameObject ui = Kit.Hidden("GameHallUI", null);
+            ui.AddComponent<UIRoot>();
+            GameObject camera = Kit.Node("Camera", ui);
+            camera.AddComponent<Camera>();
+            camera.AddComponent<UICamera>();
+            c.mUICamera = camera.GetComponent<Camera>();
+            GameObject panel = Kit.Node("MainUIPanel", camera);
+            c.LeftBottom = Kit.Node("LeftBottom", camera);
+            c.RankVipPrefab = Template(Prefabs.RankVip);
+            GameObject mouse = Kit.Node("MouseEffect", hall);
+            mouse.AddComponent<EasyMotion2D.SpriteRenderer>();
+            mouse.AddComponent<EasyMotion2D.SpriteAnimation>();
+            c.MouseEffect = mouse.AddComponent<CityObject>();
+            c.mPlayerInfo = JobPrefabs.InfoBox("PlayerInfo", panel);
+            // The lives: a ball a life, made from the ball template under the bar.
+            c.BallControl = Kit.Add<LifeBallControl>("Lives", panel);
+            c.BallControl.Parent = c.BallControl.gameObject;
+            c.BallControl.LBPrefab = Kit.Hidden("LifeBall", c.BallControl.gameObject);
+            Wire(c.BallControl.LBPrefab.AddComponent<LifeBall>());
+            c.LeaveFriends = Wire(Kit.Add<GangLeave>("Friends", panel));
+            c.LeaveEnemys = Wire(Kit.Add<GangLeave>("Enemies", panel));
+            c.KillNum = Kit.Add<EasyMotion2D.BitmapFontTextRenderer>("KillNum", camera2D);
+            c.MemeberBtn = Kit.Node("Members", panel);
+            // The reminder's frame is shown and hidden through the label's parent.
+            GameObject remind = Kit.Node("Remind", panel);
+            c.RemindLblTitle = Kit.Label("Title", remind);
+            c.RemindLbl = Kit.Label("Time", remind);
+            c.BattleSummary = Wire(Kit.Hidden("Summary", panel).AddComponent<GangBattleSummary>());
+            Kit.Tap("Exit", panel, hall, "OnExit");
+            Kit.Node("NPC", hall);
+            Kit.Node("Monster", hall);
+            Kit.Node("Trigger", hall);
+            return new GameObject[] { hall, camera2D, ui };
+        }
+
+        // ---- Soul: the soul city's contract screen (collected souls listed by their best quality, the soul dialog) ----
+        static GameObject[] Soul()
+        {
+            GameObject camera;
+            GameObject root = UI(out camera);
+            GameObject panel = Kit.Node("MainUIPanel", camera);
+            SoulControl c = panel.AddComponent<SoulControl>();
+            c.SoulDialog = Kit.Hidden("SoulDialog", panel);
+            c.SoulDialog.AddComponent<SoulDialog>();
+            SoulUI list = Kit.Add<SoulUI>("Souls", panel);
+            list.TranParent = Kit.Node("Lines", list.gameObject).transform;
+            list.SoulLinePrefab = Template(JobPrefabs.SoulLine);
             return new GameObject[] { root };
         }
     }
