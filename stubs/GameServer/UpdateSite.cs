@@ -148,7 +148,7 @@ namespace GameServer
             if (path == "/pid.txt")
             {
                 // The store's product list (CustomPayDownload reads it as key = value lines).
-                return Encoding.UTF8.GetBytes("product_0 = diamond_60\n");
+                return Encoding.UTF8.GetBytes("product_0 = diamond_60\nmoney_0 = 6\nredcount_0 = 60\n");
             }
             if (path == "/urllist.txt")
             {
