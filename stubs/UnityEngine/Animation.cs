@@ -36,7 +36,6 @@ namespace UnityEngine
     {
         readonly List<AnimationState> states = new List<AnimationState>();
         public AnimationClip clip;
-        public bool playAutomatically = true;
         public WrapMode wrapMode;
 
         public AnimationState this[string name]
@@ -72,6 +71,5 @@ namespace UnityEngine
         }
         public void Stop() { foreach (AnimationState s in states) s.playing = false; }
         public bool isPlaying { get { return states.Exists(s => s.IsPlaying); } }
-        public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.IsPlaying; }
     }
 }

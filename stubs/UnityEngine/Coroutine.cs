@@ -13,7 +13,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal string methodName;
-        internal IEnumerator routine;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waitingFor;
         internal bool done;
@@ -30,7 +29,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         internal bool doneValue;
-        public bool isDone { get { return doneValue; } }
         public float progress { get { return doneValue ? 1f : 0f; } }
         internal override bool KeepWaiting { get { return !doneValue; } }
     }

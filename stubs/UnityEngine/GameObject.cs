@@ -24,10 +24,6 @@ namespace UnityEngine
         }
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { PlayerLoop.Register(this); }
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
 
         public Transform transform { get { return transformValue; } }
         public GameObject gameObject { get { return this; } }
@@ -106,13 +102,6 @@ namespace UnityEngine
                 if (!c.destroyed && type.IsInstanceOfType(c)) r.Add(c);
             return r.ToArray();
         }
-        public T[] GetComponents<T>()
-        {
-            List<T> r = new List<T>();
-            foreach (Component c in components)
-                if (!c.destroyed && c is T) r.Add((T)(object)c);
-            return r.ToArray();
-        }
         public Component GetComponentInChildren(Type type)
         {
             if (!activeInHierarchy) return null;
@@ -126,7 +115,6 @@ namespace UnityEngine
             return null;
         }
         public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
-        public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive)
         {
             List<Component> r = new List<Component>();

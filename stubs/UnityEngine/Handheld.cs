@@ -11,9 +11,6 @@ namespace UnityEngine
 
     public enum FullScreenMovieControlMode
     {
-        Full,
-        Minimal,
-        CancelOnInput,
-        Hidden
+        CancelOnInput
     }
 }

@@ -19,15 +19,11 @@ namespace UnityEngine
             if (e == null) { Debug.LogError("StartCoroutine: no coroutine named " + methodName); return null; }
             return PlayerLoop.StartRoutine(this, e, methodName);
         }
-        public void StopCoroutine(string methodName) { PlayerLoop.StopRoutines(this, methodName, null); }
-        public void StopCoroutine(IEnumerator routine) { PlayerLoop.StopRoutines(this, null, routine); }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopAllCoroutines() { PlayerLoop.StopRoutines(this, null, null); }
+        public void StopCoroutine(string methodName) { PlayerLoop.StopRoutines(this, methodName); }
+        public void StopAllCoroutines() { PlayerLoop.StopRoutines(this, null); }
 
         // ---- invoke ----
-        public void Invoke(string methodName, float time) { PlayerLoop.AddTimer(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { PlayerLoop.AddTimer(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { PlayerLoop.CancelTimers(this, null); }
         public void CancelInvoke(string methodName) { PlayerLoop.CancelTimers(this, methodName); }
     }
 }

@@ -197,7 +197,7 @@ namespace UnityEngine
                     MonoBehaviour mb = c as MonoBehaviour;
                     if (mb == null || mb.destroyed) continue;
                     if (mb.awoken && mb.enabledValue) Call(mb, "OnDisable");
-                    StopRoutines(mb, null, null);
+                    StopRoutines(mb, null);
                 }
             }
             foreach (Transform c in t.children.ToArray()) ApplyActivation(c, before);
@@ -253,7 +253,7 @@ namespace UnityEngine
             {
                 if (wasActive && mb.awoken && mb.enabledValue) Call(mb, "OnDisable");
                 if (mb.awoken) Call(mb, "OnDestroy");
-                StopRoutines(mb, null, null);
+                StopRoutines(mb, null);
                 CancelTimers(mb, null);
             }
             c.destroyed = true;
@@ -340,7 +340,6 @@ namespace UnityEngine
             Coroutine c = new Coroutine();
             c.owner = owner;
             c.methodName = name;
-            c.routine = routine;
             if (routine == null) { c.done = true; return c; }
             if (owner.gameObject != null && !owner.gameObject.activeInHierarchy)
             {
@@ -382,13 +381,12 @@ namespace UnityEngine
                 if (c.done) routines.Remove(c);
             }
         }
-        internal static void StopRoutines(MonoBehaviour owner, string name, IEnumerator routine)
+        internal static void StopRoutines(MonoBehaviour owner, string name)
         {
             foreach (Coroutine c in routines.ToArray())
             {
                 if (c.owner != owner) continue;
                 if (name != null && c.methodName != name) continue;
-                if (routine != null && c.routine != routine) continue;
                 c.done = true;
                 routines.Remove(c);
             }
@@ -407,10 +405,6 @@ namespace UnityEngine
         internal static void CancelTimers(MonoBehaviour target, string method)
         {
             timers.RemoveAll(t => t.target == (object)target && (method == null || t.method == method));
-        }
-        internal static bool HasTimer(MonoBehaviour target, string method)
-        {
-            return timers.Exists(t => t.target == (object)target && (method == null || t.method == method));
         }
         static void TickTimers()
         {

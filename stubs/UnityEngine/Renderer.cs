@@ -4,7 +4,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         Material materialValue;
-        public bool enabled = true;
         public Material material { get { return materialValue; } set { materialValue = value; } }
     }
 }

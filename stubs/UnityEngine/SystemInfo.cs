@@ -9,14 +9,12 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        LinuxPlayer,
         Android,
         IPhonePlayer
     }
 
     public enum NetworkReachability
     {
-        NotReachable,
         ReachableViaCarrierDataNetwork,
         ReachableViaLocalAreaNetwork
     }

@@ -10,8 +10,6 @@ namespace UnityEngine
         /// <summary>An empty asset (a placeholder when nothing provides the file).</summary>
         public TextAsset() { m_Bytes = new byte[0]; }
 
-        public TextAsset(string text) { m_Bytes = Encoding.UTF8.GetBytes(text ?? string.Empty); }
-
         /// <summary>The asset of a file's raw bytes (what a loader read from disk or a download).</summary>
         public TextAsset(byte[] bytes) { m_Bytes = bytes ?? new byte[0]; }
 

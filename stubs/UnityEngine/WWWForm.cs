@@ -13,11 +13,6 @@ namespace UnityEngine
             m_Fields.Add(new KeyValuePair<string, string>(fieldName, value ?? string.Empty));
         }
 
-        public void AddField(string fieldName, int i)
-        {
-            AddField(fieldName, i.ToString(System.Globalization.CultureInfo.InvariantCulture));
-        }
-
         internal HttpContent ToContent() { return new FormUrlEncodedContent(m_Fields); }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UICamera: hands a tap to the object under it as NGUI does (OnPress(true), OnPress(false), OnClick by SendMessage).
+// Stand-in for NGUI's UICamera: the UI camera and the state of the last touch, which the game reads.
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
@@ -20,25 +20,5 @@ public class UICamera : MonoBehaviour
 			if (mMain == null) mMain = (UICamera)FindObjectOfType(typeof(UICamera));
 			return mMain != null ? mMain.GetComponent<Camera>() : null;
 		}
-	}
-
-	/// <summary>
-	/// Taps the object: it gets OnPress(true), OnPress(false) and OnClick, as a finger that lands on
-	/// its collider and lifts. An inactive object, or one whose collider is disabled, takes no tap.
-	/// Returns whether the tap was handed over.
-	/// </summary>
-	public static bool Tap(GameObject go)
-	{
-		if (go == null || !go.active) return false;
-		Collider col = go.GetComponent<Collider>();
-		if (col != null && !col.enabled) return false;
-		lastCamera = mainCamera;
-		TouchPressObject = go;
-		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-		if (go.active)
-			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-		TouchPressObject = null;
-		return true;
 	}
 }

@@ -6,12 +6,11 @@ public class UISlider : MonoBehaviour
 	public enum Direction
 	{
 		Horizontal,
-		Vertical,
 	}
 
 	public Direction direction = Direction.Horizontal;
 
-	/// <summary>The bar that grows with the value: its scale along the direction is fullSize times the value.</summary>
+	/// <summary>The bar that grows with the value: its x scale is fullSize.x times the value.</summary>
 	public Transform foreground;
 
 	/// <summary>Size of the bar at value 1, in local units; taken from the foreground's scale when not set.</summary>
@@ -49,8 +48,7 @@ public class UISlider : MonoBehaviour
 		if (foreground == null) return;
 		Vector3 scale = foreground.localScale;
 		if (fullSize == Vector2.zero) fullSize = new Vector2(scale.x, scale.y);
-		if (direction == Direction.Horizontal) scale.x = fullSize.x * mValue;
-		else scale.y = fullSize.y * mValue;
+		scale.x = fullSize.x * mValue;
 		foreground.localScale = scale;
 	}
 }
