@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public bool loop;
         public bool mute;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = clip != null; }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Color and Color32: RGBA colours (floats 0..1, bytes 0..255).
+// Stand-in for the Unity engine's Color and Color32: RGBA colours (floats 0..1); Color32 only as a type name.
 namespace UnityEngine
 {
     [System.Serializable]
@@ -34,11 +34,8 @@ namespace UnityEngine
         public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
     }
 
+    /// <summary>Only named as a type (the remote debugger's type filter).</summary>
     public struct Color32
     {
-        public byte r;
-        public byte g;
-        public byte b;
-        public byte a;
     }
 }

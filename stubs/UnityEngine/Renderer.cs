@@ -1,9 +1,7 @@
-// Stand-in for the Unity engine's Renderer: material and visibility settings kept as set (nothing draws).
+// Stand-in for the Unity engine's Renderer: a component that the game looks up (nothing draws).
 namespace UnityEngine
 {
     public class Renderer : Component
     {
-        Material materialValue;
-        public Material material { get { return materialValue; } set { materialValue = value; } }
     }
 }
