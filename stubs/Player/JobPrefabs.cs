@@ -62,8 +62,11 @@ namespace PlayerStart
             info.ExpBar = Kit.Slider("Exp", "Bar", box);
             info.LifeBar = Kit.Add<UISliderAnimation>("Life", box);
             JobScenes.Wire(info);
-            // The auto-fight button shows its state in its sprite.
+            // The auto-fight button shows its state in its sprite; a tap toggles the fight.
             Kit.Add<UISprite>("Background", info.AutoFightButton);
+            SceneButton tap = info.AutoFightButton.AddComponent<SceneButton>();
+            tap.target = box;
+            tap.message = "AutoFight";
             return info;
         }
 
@@ -169,7 +172,7 @@ namespace PlayerStart
             return root;
         }
     
-        /// <summary>A fighter of the battle (Players' and Monsters' Prefab column): sprite, animation, sound and the fight components that ModelGameObject.Init looks up; a monster also thinks (MonsterAIControl).</summary>
+        /// <summary>A fighter of the battle (Players' and Monsters' Prefab column): sprite, animation, sound and the fight components that ModelGameObject.Init looks up; a monster also thinks (MonsterAIControl), a player is steered (PlayerControl).</summary>
         static GameObject Fighter(bool monster)
         {
             GameObject root = Kit.Node(monster ? "Monster" : "Fighter", null);
@@ -184,6 +187,8 @@ namespace PlayerStart
             root.AddComponent<BufferControl>();
             root.AddComponent<AttackControl>();
             if (monster) root.AddComponent<MonsterAIControl>();
+            // A player's fighter takes the sticks and, on its first frame, tells the battle that it is drawn (the ready text follows).
+            else root.AddComponent<PlayerControl>();
             return root;
         }
     

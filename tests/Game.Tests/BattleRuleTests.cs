@@ -35,6 +35,7 @@ public class BattleRuleTests
         attack.Data = Fighter(2);
         Assert.Equal(80f, Damage(attack, 1));
         Assert.Equal(100f * 1.2f + 80f * 0.5f, Damage(attack, 3));
+        UnityEngine.Object.DestroyImmediate(attack.gameObject);
     }
 
     [Fact]
@@ -45,6 +46,7 @@ public class BattleRuleTests
         Assert.Equal(10f, under.GetDefence(1));
         Assert.Equal(20f, under.GetDefence(2));
         Assert.Equal(45f, under.GetDefence(3));
+        UnityEngine.Object.DestroyImmediate(under.gameObject);
     }
 
     [Fact]
@@ -59,6 +61,7 @@ public class BattleRuleTests
         Assert.False(under.GetUnderTypeAffect(3));
         under.m_bUnderAttackNoEffect = true;
         Assert.True(under.GetUnderTypeAffect(3));
+        UnityEngine.Object.DestroyImmediate(under.gameObject);
     }
 
     [Fact]

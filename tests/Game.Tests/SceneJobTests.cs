@@ -145,4 +145,52 @@ public class SceneJobTests
             });
         }
     }
+
+    [Fact]
+    public void J63_TheGangBattlefieldPutsTheHeroInAndCountsBothSides()
+    {
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            InScenes(delegate
+            {
+                // The other side: another's gang already on battlefield 1.
+                other.Send(NetOpcodes_C2SEnum.C2S_GANG_CREATE, new PBString { str_value = "G" + Guid.NewGuid().ToString("N").Substring(0, 8) + "$@concat@$ x" });
+                other.Send(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_ENTER, new PBInt { int_value = 1 });
+                other.Wait<S2CGangBattle>(NetOpcodes_S2CEnum.S2C_GANG_BATTLE_ENTER);
+                Harness.EnterWorld();
+                Loaded<CityControl>();
+                SocialSteps.CreateGang();
+                Client.GangMgr.GangID = 1;
+                Client.GangMgr.UnInit();
+                Assert.True(CClientSendMessage.SendGangBattleEnter(Client.GangMgr.GangID));
+                Assert.True(Harness.Pump(() => Client.GangMgr.GangBattle != null));
+                Assert.Equal(2, Client.GangMgr.GangBattle.participants.Count);
+                // What the gang auction screen does on the enter reply.
+                Client.GangMgr.SetLife();
+                Game.AsyncLoadLevel("GangBattle", EClientState.E_CS_GangScene);
+                GangBattleControl battle = Loaded<GangBattleControl>();
+                Assert.True(Harness.Pump(() => battle.LocalPlayer != null && battle.LeaveEnemys.lbl_num.text != ""));
+                Assert.Same(battle, CityControl.mSelf);
+                Assert.Equal("Allies left: 1/1", battle.LeaveFriends.lbl_num.text);
+                Assert.Equal("Enemies left: 1/1", battle.LeaveEnemys.lbl_num.text);
+            });
+        }
+    }
+
+    [Fact]
+    public void J54_TheSoulScreenListsEachCollectedCardOnce()
+    {
+        InScenes(delegate
+        {
+            Harness.EnterWorld();
+            Loaded<CityControl>();
+            // Ghosts 1 and 2 are of card 1, ghost 3 of card 2.
+            Client.SoulManager.SoulContract = new S2CSoulContract();
+            Client.SoulManager.SoulContract.collections.AddRange(new int[] { 1, 2, 3 });
+            Game.AsyncLoadLevel("Soul", EClientState.E_CS_Soul);
+            SoulUI souls = Loaded<SoulUI>();
+            Assert.True(Harness.Pump(() => souls.TranParent.childCount == 2));
+            Assert.NotNull(SoulControl.GetSoulControl());
+        });
+    }
 }
