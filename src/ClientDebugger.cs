@@ -145,7 +145,6 @@ public class ClientDebugger : MonoBehaviour
         {
 
             IPAddress IP = new IPAddress(ip);
-            if (!IPAddress.IsLoopback(IP)) throw new ArgumentException("The debugger's peer must be on this machine: " + IP);
             IPEndPoint ep = new IPEndPoint(IP, Port);
             _ClientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
             _ClientSocket.Connect(ep);
