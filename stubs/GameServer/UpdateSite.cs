@@ -120,6 +120,8 @@ namespace GameServer
                     }
                 }
             }
+            // And the one the code names: the battle's ready text clip (ReadyEffect.m_effectName), which the loading screen fetches.
+            bundles.Add("Assets/Resources/Effects/UI/fx_ui_ready.asset");
             return bundles.ToArray();
         }
 

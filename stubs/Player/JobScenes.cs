@@ -119,6 +119,16 @@ namespace PlayerStart
             GameObject main = Kit.Hidden("MainControl", null);
             SceneControl c = main.AddComponent<SceneControl>();
             main.AddComponent<TotalDamageControl>();
+            // The start flash over the stage: a clip that plays on its own when the battle starts and, at its end,
+            // tells the battle (an event on the clip) that the stage is shown (ShowStartFlash).
+            EasyMotion2D.SpriteAnimation flash = main.AddComponent<EasyMotion2D.SpriteAnimation>();
+            flash.clip = new EasyMotion2D.SpriteAnimationClip();
+            flash.clip.name = "StartFlash";
+            flash.clip.length = 0.5f;
+            EasyMotion2D.SpriteAnimationEvent shown = new EasyMotion2D.SpriteAnimationEvent();
+            shown.time = 0.5f;
+            shown.functionName = "ShowStartFlash";
+            flash.clip.events = new EasyMotion2D.SpriteAnimationEvent[] { shown };
 
             GameObject camera2D = Kit.Hidden("Camera2D", null);
             camera2D.AddComponent<Camera>();

@@ -27,7 +27,7 @@ namespace UnityEngine
         /// <summary>True once the game called Application.Quit; the start stops running frames.</summary>
         public static bool QuitRequested { get; private set; }
 
-        /// <summary>Runs one frame: advances the clock by deltaTime, then Start, Update, coroutines, Invoke timers, LateUpdate, destruction and a requested scene load.</summary>
+        /// <summary>Runs one frame: advances the clock by deltaTime, then Start, Update, coroutines, Invoke timers, LateUpdate, OnRenderObject, destruction and a requested scene load.</summary>
         public static void RunFrame(float deltaTime)
         {
             Time.Advance(deltaTime);
@@ -43,6 +43,8 @@ namespace UnityEngine
             TickRoutines();
             TickTimers();
             foreach (MonoBehaviour mb in live) if (mb.started && Alive(mb)) Call(mb, "LateUpdate");
+            // The frame is drawn: OnRenderObject after the cameras have rendered.
+            foreach (MonoBehaviour mb in live) if (mb.started && Alive(mb)) Call(mb, "OnRenderObject");
             List<KeyValuePair<Object, float>> due = pendingDestroy.FindAll(kv => kv.Value <= Time.time);
             pendingDestroy.RemoveAll(kv => kv.Value <= Time.time);
             foreach (KeyValuePair<Object, float> kv in due) DestroyNow(kv.Key);

@@ -152,4 +152,36 @@ public class BattleRuleTests
             Assert.True(skills.SkillValid(0));
         });
     }
+
+    /// <summary>The stage's monsters that are shown in the battle (out of the pool).</summary>
+    static System.Collections.Generic.List<GameObject> ShownMonsters(SceneControl scene)
+    {
+        System.Collections.Generic.List<GameObject> shown = new System.Collections.Generic.List<GameObject>();
+        foreach (ModelGameObject m in scene.EnemyGamObjs.Values)
+            if (m != null && m.GObject != null && m.GObject.activeInHierarchy) shown.Add(m.GObject);
+        return shown;
+    }
+
+    /// <summary>Enters stage 1001 and waits for its start: the start flash, the ready text, then the first wave.</summary>
+    static GameObject FirstWave()
+    {
+        GameObject hero = BattleHero();
+        SceneControl scene = SceneControl.mSelf;
+        Assert.True(Harness.Pump(() => scene.m_bBegin && ShownMonsters(scene).Count > 0, 10f));
+        return hero;
+    }
+
+    [Fact]
+    public void AStageStartsWithItsFlashThenTheReadyTextAndSpawnsItsFirstWave()
+    {
+        SceneJobTests.InScenes(delegate
+        {
+            GameObject hero = BattleHero();
+            SceneControl scene = SceneControl.mSelf;
+            Assert.False(scene.m_bBegin);
+            Assert.True(Harness.Pump(() => scene.m_bBegin, 10f));
+            Assert.True(Harness.Pump(() => ShownMonsters(scene).Count > 0, 10f));
+            Assert.True(hero.activeInHierarchy);
+        });
+    }
 }
