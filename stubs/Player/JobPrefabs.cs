@@ -172,7 +172,7 @@ namespace PlayerStart
             return root;
         }
     
-        /// <summary>A fighter of the battle (Players' and Monsters' Prefab column): sprite, animation, sound and the fight components that ModelGameObject.Init looks up; a monster also thinks (MonsterAIControl), a player is steered (PlayerControl).</summary>
+        /// <summary>A fighter of the battle (Players' and Monsters' Prefab column): sprite, animation, sound and the fight components that ModelGameObject.Init looks up; a monster also thinks (MonsterAIControl) and enters its wave at its place (InitControl), a player is steered (PlayerControl).</summary>
         static GameObject Fighter(bool monster)
         {
             GameObject root = Kit.Node(monster ? "Monster" : "Fighter", null);
@@ -187,6 +187,8 @@ namespace PlayerStart
             root.AddComponent<BufferControl>();
             root.AddComponent<AttackControl>();
             if (monster) root.AddComponent<MonsterAIControl>();
+            // A monster enters its wave at its place (a grid cell or beside the screen).
+            if (monster) root.AddComponent<InitControl>();
             // A player's fighter takes the sticks and, on its first frame, tells the battle that it is drawn (the ready text follows).
             else root.AddComponent<PlayerControl>();
             return root;

@@ -184,4 +184,45 @@ public class BattleRuleTests
             Assert.True(hero.activeInHierarchy);
         });
     }
+
+    [Fact]
+    public void OnAutoFightTheHeroTakesAMonsterOfTheWaveAndRunsIntoItsAttackReach()
+    {
+        SceneJobTests.InScenes(delegate
+        {
+            GameObject hero = FirstWave();
+            SceneControl scene = SceneControl.mSelf;
+            // The auto-fight button of the hero's info box.
+            scene.UIRoleInfo.AutoFightButton.SendMessage("OnClick");
+            PlayerAutoAIControl auto = hero.GetComponent<PlayerAutoAIControl>();
+            Assert.True(auto.IsAuto());
+            FieldInfo target = typeof(PlayerAutoAIControl).GetField("m_mAttackObject", BindingFlags.NonPublic | BindingFlags.Instance);
+            // The common attack reaches 100 to 200 in front (the fighter's range), less 10 at each end.
+            Assert.True(Harness.Pump(delegate
+            {
+                ModelGameObject m = (ModelGameObject)target.GetValue(auto);
+                return m != null && scene.EnemyGamObjs.ContainsValue(m) && Mathf.Abs(m.GObject.transform.position.x - hero.transform.position.x) <= 190f + m.CUnderAttack.Data.Collider_Width / 2;
+            }, 15f));
+        });
+    }
+
+    [Fact]
+    public void AWaveMonsterTakesTheHeroAsItsTargetAndGoesFromStandingToAttackingAsItsAITableRolls()
+    {
+        SceneJobTests.InScenes(delegate
+        {
+            GameObject hero = FirstWave();
+            // Monster 11 (AI 903;904): stand 0.3 to 0.6 s or attack once, even odds.
+            MonsterAIControl ai = ShownMonsters(SceneControl.mSelf)[0].GetComponent<MonsterAIControl>();
+            Assert.Same(hero, ai.GetAttackObject().GObject);
+            bool stood = false, attacked = false;
+            Assert.True(Harness.Pump(delegate
+            {
+                stood |= ai.CurrState == StateEnumClass.Stand;
+                // An attack starts by walking up to the hero (attacking begins) unless it is in reach.
+                attacked |= ai.CurrState == StateEnumClass.Attack && ai.CurrAttackState != AttackStateEnumClass.NoAttack;
+                return stood && attacked;
+            }, 10f));
+        });
+    }
 }
