@@ -1079,6 +1079,8 @@ namespace GameServer
         {
             PBGangBattlePlayer entry = new PBGangBattlePlayer();
             entry.player = BattlePlayer(role);
+            // Where it stands on the field: nowhere yet (0, 0), so the client puts it at its side's start.
+            entry.player.cityPosition = new PBVector3();
             entry.life = 3;
             return entry;
         }

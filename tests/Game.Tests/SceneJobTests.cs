@@ -147,7 +147,7 @@ public class SceneJobTests
     }
 
     [Fact]
-    public void J63_TheGangBattlefieldPutsTheHeroInAndCountsBothSides()
+    public void J63_TheGangBattlefieldPutsTheHeroInCountsBothSidesAndShowsTheStartTime()
     {
         using (OtherPlayer other = new OtherPlayer())
         {
@@ -173,6 +173,11 @@ public class SceneJobTests
                 Assert.Same(battle, CityControl.mSelf);
                 Assert.Equal("Allies left: 1/1", battle.LeaveFriends.lbl_num.text);
                 Assert.Equal("Enemies left: 1/1", battle.LeaveEnemys.lbl_num.text);
+                // Start went on past the other side's player (no field position yet: put at its side's start): before the
+                // fight the reminder shows the battle's start time (battlefield 1's BattleTimeS), without its title.
+                Assert.True(Harness.Pump(() => battle.RemindLbl.text == "01:01"));
+                Assert.True(battle.RemindLbl.transform.parent.gameObject.activeSelf);
+                Assert.False(battle.RemindLblTitle.gameObject.activeSelf);
             });
         }
     }
