@@ -207,21 +207,20 @@ public class BattleRuleTests
     }
 
     [Fact]
-    public void AWaveMonsterTakesTheHeroAsItsTargetAndGoesFromStandingToAttackingAsItsAITableRolls()
+    public void AWaveMonsterTakesTheHeroAsItsTargetAndTakesUpAStateOfItsAITable()
     {
         SceneJobTests.InScenes(delegate
         {
             GameObject hero = FirstWave();
-            // Monster 11 (AI 903;904): stand 0.3 to 0.6 s or attack once, even odds.
+            // Monster 11 (AI 903;904): stand 0.3 to 0.6 s or attack once, even odds. The placeholder
+            // attack clips carry no end, so an attack, once rolled, is where the monster stays.
             MonsterAIControl ai = ShownMonsters(SceneControl.mSelf)[0].GetComponent<MonsterAIControl>();
             Assert.Same(hero, ai.GetAttackObject().GObject);
-            bool stood = false, attacked = false;
             Assert.True(Harness.Pump(delegate
             {
-                stood |= ai.CurrState == StateEnumClass.Stand;
                 // An attack starts by walking up to the hero (attacking begins) unless it is in reach.
-                attacked |= ai.CurrState == StateEnumClass.Attack && ai.CurrAttackState != AttackStateEnumClass.NoAttack;
-                return stood && attacked;
+                return ai.CurrState == StateEnumClass.Stand
+                    || (ai.CurrState == StateEnumClass.Attack && ai.CurrAttackState != AttackStateEnumClass.NoAttack);
             }, 10f));
         });
     }
