@@ -717,6 +717,12 @@ namespace GameServer
                 SendError(session, ERR_NO_SUCH_ROOM);
                 return;
             }
+            StartRoom(room, NetOpcodes_S2CEnum.S2C_PVE_ROOM_START);
+        }
+
+        /// <summary>The room's game begins: every member goes in with the team's attributes.</summary>
+        private void StartRoom(Room room, int s2c)
+        {
             room.Started = true;
             S2CPveRoomStart start = new S2CPveRoomStart();
             start.room_id = room.Id;
@@ -725,7 +731,7 @@ namespace GameServer
             {
                 start.player_attrs.Add(member.Role.ToPlayerAttr());
             }
-            SendRoom(room, NetOpcodes_S2CEnum.S2C_PVE_ROOM_START, start);
+            SendRoom(room, s2c, start);
         }
 
         private static PBRooom TowerInfo(Room room)
@@ -867,15 +873,7 @@ namespace GameServer
                 SendError(session, ERR_NO_SUCH_ROOM);
                 return;
             }
-            room.Started = true;
-            S2CPveRoomStart start = new S2CPveRoomStart();
-            start.room_id = room.Id;
-            start.scene_id = room.Scene;
-            foreach (Session member in room.Members())
-            {
-                start.player_attrs.Add(member.Role.ToPlayerAttr());
-            }
-            SendRoom(room, NetOpcodes_S2CEnum.S2C_ROOOM_START_GAME, start);
+            StartRoom(room, NetOpcodes_S2CEnum.S2C_ROOOM_START_GAME);
         }
 
         /// <summary>A passed floor pays each member gold by the floor id.</summary>
