@@ -92,6 +92,8 @@ namespace GEM_NET_LIB
                 return;
             }
             S2CEnterData data = msg.data;
+            // The bags, cooldowns and god powers first: EnterResp's handlers (the bag and equipment pages) read them.
+            OnEnterGrowth(data);
             Client.ClientRole = data.role_attr;
             Client.RoleBattle.Battle = data.battle_attr;
             Client.ClientRanks = new List<PBRank>(data.rank_list);

@@ -19,8 +19,6 @@ namespace GEM_NET_LIB
 
         partial void RegisterGrowth()
         {
-            JoinEnterResp();
-
             On<S2CInventory>(NetOpcodes_S2CEnum.S2C_INVENTORY, LoadInventory);
             On<PBItem>(NetOpcodes_S2CEnum.S2C_ITEM_CREATED, OnItemCreated);
             On<PBLong>(NetOpcodes_S2CEnum.S2C_ITEM_DELETED, OnItemDeleted);
@@ -86,28 +84,9 @@ namespace GEM_NET_LIB
 
         #region enter
         /// <summary>
-        /// The entered role's inventory, cooldowns, god powers and stars come in the enter reply;
-        /// they are taken over before the account part's handler raises EnterResp, whose handlers
-        /// (the bag and equipment pages) read them. The account part registers first.
+        /// The entered role's inventory, cooldowns, god powers and stars from the enter reply; the
+        /// account part's enter handler takes them over before it raises EnterResp.
         /// </summary>
-        private void JoinEnterResp()
-        {
-            Action<byte[]> account;
-            if (!m_Handlers.TryGetValue(NetOpcodes_S2CEnum.S2C_ENTER_RESP, out account))
-            {
-                return;
-            }
-            m_Handlers[NetOpcodes_S2CEnum.S2C_ENTER_RESP] = delegate(byte[] body)
-            {
-                S2CEnterResp msg = ProtoBuf.Serializer.Deserialize<S2CEnterResp>(new MemoryStream(body));
-                if (msg.result == 0 && msg.data != null)
-                {
-                    OnEnterGrowth(msg.data);
-                }
-                account(body);
-            };
-        }
-
         private void OnEnterGrowth(S2CEnterData data)
         {
             if (data.item_attrs != null)
