@@ -99,6 +99,7 @@ namespace GameServer
                 new string[] { ".asset", "NPC.txt", "Aim_1", "Aim_2" },
                 new string[] { ".asset", "CityTrigger.txt", "Effect" },
                 new string[] { ".asset", "Fairys.txt", "Stand", "Run" },
+                new string[] { ".asset", "Actor.txt", "Stand", "Run", "Win", "Swim", "Enter", "Interim", "Ready", "Intermission", "Walk", "Flash", "Fast", "Dead", "Fly", "Wound", "Attack_01", "Attack_02", "Attack_03", "Attack_04", "Cast_01", "Cast_02", "Cast_03", "Cast_04", "Cast_05", "Cast_06", "Cast_07", "Cast_08", "Cast_09" },
             };
             System.Collections.Generic.List<string> bundles = new System.Collections.Generic.List<string>();
             foreach (string[] n in named)

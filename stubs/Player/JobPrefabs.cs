@@ -27,6 +27,10 @@ namespace PlayerStart
                 clip.length = 1f;
                 return clip;
             }
+            // A fighter's action tree (Players' and Monsters' Animation_Tree column).
+            if (type == typeof(AnimationTreeAsset) && path.StartsWith("AnimationTree/", StringComparison.Ordinal)) return FighterTree();
+            // A fighter's action clip (an Actor column's value, the main asset of its bundle).
+            if (type == typeof(UnityEngine.Object) && ActorNode(path) != null) return ActionClip(path);
             if (type != typeof(GameObject) && type != typeof(UnityEngine.Object)) return null;
             switch (path)
             {
@@ -51,6 +55,82 @@ namespace PlayerStart
                 case "RenderModeSetting/RenderMode": return RenderModes();
                 default: return null;
             }
+        }
+
+        /// <summary>The actions of the Actor table (its clip columns), in its column order; the tree starts in the first.</summary>
+        static readonly string[] Actions = { "Stand", "Run", "Win", "Swim", "Enter", "Interim", "Ready", "Intermission", "Walk", "Flash", "Fast", "Dead", "Fly", "Wound",
+            "Attack_01", "Attack_02", "Attack_03", "Attack_04", "Cast_01", "Cast_02", "Cast_03", "Cast_04", "Cast_05", "Cast_06", "Cast_07", "Cast_08", "Cast_09" };
+
+        static readonly string[] Combo = { "Attack_01", "Attack_02", "Attack_03" };
+
+        /// <summary>The message (and clip name) of an action node: its name in lower case without the underscore ("Attack_01" plays "attack01").</summary>
+        static string Message(string node)
+        {
+            return node.Replace("_", string.Empty).ToLowerInvariant();
+        }
+
+        /// <summary>The Actor column whose clips are named clip, or null.</summary>
+        static string ActorNode(string clip)
+        {
+            foreach (string node in Actions)
+                if (Message(node) == clip) return node;
+            return null;
+        }
+
+        static bool Looped(string node)
+        {
+            return node == "Stand" || node == "Run" || node == "Walk" || node == "Swim";
+        }
+
+        /// <summary>
+        /// An action tree made in the editor is not here: a state a clip column of the Actor table, each
+        /// playing the actor's clip of that column, every state going to every other at once on its
+        /// message, and the common attack's message through the combo; standing, running, walking and swimming loop, the others end (their end handlers).
+        /// </summary>
+        static AnimationTreeAsset FighterTree()
+        {
+            AnimationTree tree = new AnimationTree();
+            foreach (string node in Actions)
+            {
+                AnimationStatus s = new AnimationStatus();
+                s.m_Name = node;
+                s.m_AnimationName = Message(node);
+                s.m_bLoop = Looped(node);
+                tree.m_AnimationNodes.Add(s);
+            }
+            foreach (AnimationNode from in tree.m_AnimationNodes)
+            {
+                foreach (AnimationNode to in tree.m_AnimationNodes)
+                    from.m_Connects[Message(to.m_Name)] = new AnimationConnect { m_ConnectNode = to };
+                // The common attack ("attack", ComAttackControl.AttackClip) goes through the combo: Attack_01, then 02, 03, then 01 again.
+                int step = Array.IndexOf(Combo, from.m_Name);
+                from.m_Connects["attack"] = new AnimationConnect { m_ConnectNode = tree.m_AnimationNodes[Array.IndexOf(Actions, Combo[(step + 1) % Combo.Length])] };
+            }
+            AnimationTreeAsset a = new AnimationTreeAsset();
+            a.Serialize(tree);
+            return a;
+        }
+
+        /// <summary>
+        /// A fighter's action clip: half a second (a looped one a second, looping); an attack or cast
+        /// clip sends AttackHandler (ActionControl: the attack's emitter fires, intParameter 0 keeps the
+        /// attack row's emitter) at its middle, the frame where the hit lands.
+        /// </summary>
+        static EasyMotion2D.SpriteAnimationClip ActionClip(string name)
+        {
+            string node = ActorNode(name);
+            EasyMotion2D.SpriteAnimationClip clip = new EasyMotion2D.SpriteAnimationClip();
+            clip.name = name;
+            clip.length = Looped(node) ? 1f : 0.5f;
+            clip.wrapMode = Looped(node) ? WrapMode.Loop : WrapMode.Default;
+            if (node.StartsWith("Attack_", StringComparison.Ordinal) || node.StartsWith("Cast_", StringComparison.Ordinal))
+            {
+                EasyMotion2D.SpriteAnimationEvent hit = new EasyMotion2D.SpriteAnimationEvent();
+                hit.time = 0.25f;
+                hit.functionName = "AttackHandler";
+                clip.events = new EasyMotion2D.SpriteAnimationEvent[] { hit };
+            }
+            return clip;
         }
 
         /// <summary>A player-info box of the battle (head, name, VIP, experience, life bar, auto-fight button).</summary>

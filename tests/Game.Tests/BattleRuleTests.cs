@@ -203,6 +203,13 @@ public class BattleRuleTests
                 ModelGameObject m = (ModelGameObject)target.GetValue(auto);
                 return m != null && scene.EnemyGamObjs.ContainsValue(m) && Mathf.Abs(m.GObject.transform.position.x - hero.transform.position.x) <= 190f + m.CUnderAttack.Data.Collider_Width / 2;
             }, 15f));
+            // In reach the hero's common attack plays; its clip's hit frame fires the attack row's emitter and the bullet lowers the monster's life.
+            ModelGameObject aim = (ModelGameObject)target.GetValue(auto);
+            int life = aim.CUnderAttack.Life;
+            // The server stand-in sends the hero no battle attributes: give it an attack and a minimum hit (strength).
+            hero.GetComponent<AttackControl>().Data.Physics_Attack = 50;
+            hero.GetComponent<AttackControl>().Data.Str = 5;
+            Assert.True(Harness.Pump(() => aim.CUnderAttack.Life < life, 10f));
         });
     }
 
