@@ -214,21 +214,19 @@ public class BattleRuleTests
     }
 
     [Fact]
-    public void AWaveMonsterTakesTheHeroAsItsTargetAndTakesUpAStateOfItsAITable()
+    public void AWaveMonsterTakesTheHeroAsItsTargetAttacksAsItsAITableRollsAndItsAttackEnds()
     {
         SceneJobTests.InScenes(delegate
         {
             GameObject hero = FirstWave();
-            // Monster 11 (AI 903;904): stand 0.3 to 0.6 s or attack once, even odds. The placeholder
-            // attack clips carry no end, so an attack, once rolled, is where the monster stays.
+            // Monster 11 (AI 903;904): stand 0.3 to 0.6 s or attack once, even odds.
             MonsterAIControl ai = ShownMonsters(SceneControl.mSelf)[0].GetComponent<MonsterAIControl>();
             Assert.Same(hero, ai.GetAttackObject().GObject);
-            Assert.True(Harness.Pump(delegate
-            {
-                // An attack starts by walking up to the hero (attacking begins) unless it is in reach.
-                return ai.CurrState == StateEnumClass.Stand
-                    || (ai.CurrState == StateEnumClass.Attack && ai.CurrAttackState != AttackStateEnumClass.NoAttack);
-            }, 10f));
+            ActionControl action = ai.GetComponent<ActionControl>();
+            // It walks up to the hero unless in reach, then plays its attack (status 4) ...
+            Assert.True(Harness.Pump(() => ai.CurrState == StateEnumClass.Attack && action.CurrStatus == (int)ActionStatus.Attack, 15f));
+            // ... whose clip ends, so the monster leaves its attack.
+            Assert.True(Harness.Pump(() => action.CurrStatus != (int)ActionStatus.Attack, 5f));
         });
     }
 }
