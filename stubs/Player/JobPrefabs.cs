@@ -98,6 +98,14 @@ namespace PlayerStart
                 s.m_bLoop = Looped(node);
                 tree.m_AnimationNodes.Add(s);
             }
+            // After a death the fighter is cleared ("clear", UnderAttackControl.ClearAction): no Actor column, half a second fading out.
+            AnimationStatus clear = new AnimationStatus();
+            clear.m_Name = "Clear";
+            clear.m_fCustomTime = 0.5f;
+            clear.m_eFadeColorMode = FadeColorMode.E_FCM_Out;
+            clear.m_FadeColorA = 0f;
+            clear.m_FadeColorR = clear.m_FadeColorG = clear.m_FadeColorB = 1f;
+            tree.m_AnimationNodes.Add(clear);
             foreach (AnimationNode from in tree.m_AnimationNodes)
             {
                 foreach (AnimationNode to in tree.m_AnimationNodes)
