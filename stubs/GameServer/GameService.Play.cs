@@ -839,19 +839,29 @@ namespace GameServer
 
         private void OnTowerKick(Session session, PBLong msg)
         {
-            Room room = RoomOf(session, KindTower);
+            Room room = Kick(session, msg, KindTower, NetOpcodes_S2CEnum.S2C_ROOOM_KICK_PLAYER);
+            if (room != null)
+            {
+                TowerPlayers(room, NetOpcodes_S2CEnum.S2C_ROOOM_PLAYERS);
+            }
+        }
+
+        /// <summary>The master sends another member of its room out; the room is told. The room, or null if nobody left.</summary>
+        private Room Kick(Session session, PBLong msg, int kind, int s2c)
+        {
+            Room room = RoomOf(session, kind);
             if (room == null || room.Master != session)
             {
-                return;
+                return null;
             }
             Session kicked = room.Members().Find(delegate(Session s) { return s.Role.Attr.role_id == msg.long_value; });
             if (kicked == null || kicked == session)
             {
-                return;
+                return null;
             }
-            SendRoom(room, NetOpcodes_S2CEnum.S2C_ROOOM_KICK_PLAYER, msg);
+            SendRoom(room, s2c, msg);
             Unseat(room, kicked);
-            TowerPlayers(room, NetOpcodes_S2CEnum.S2C_ROOOM_PLAYERS);
+            return room;
         }
 
         private void TowerReady(Session session, bool ready)
@@ -1081,18 +1091,7 @@ namespace GameServer
 
         private void OnPvpKick(Session session, PBLong msg)
         {
-            Room room = RoomOf(session, KindPvp);
-            if (room == null || room.Master != session)
-            {
-                return;
-            }
-            Session kicked = room.Members().Find(delegate(Session s) { return s.Role.Attr.role_id == msg.long_value; });
-            if (kicked == null || kicked == session)
-            {
-                return;
-            }
-            SendRoom(room, NetOpcodes_S2CEnum.S2C_ROOM_KICK_ROLE, msg);
-            Unseat(room, kicked);
+            Kick(session, msg, KindPvp, NetOpcodes_S2CEnum.S2C_ROOM_KICK_ROLE);
         }
 
         /// <summary>The master starts when every other member is ready; each member spends one PvP entry.</summary>
