@@ -11,6 +11,8 @@ namespace PlayerStart
         {
             UnityEngine.Object job = JobPrefabs.Load(path, type);
             if (job != null) return job;
+            GameObject town = Town.Prefab(path);
+            if (town != null) return town;
             if (type == typeof(AnimationTreeAsset)) return AnimationTree();
             // Sprite clips are asked for without a type (the stand-in shape while a figure's art loads,
             // the main asset of a clip's bundle: actors, NPCs, effects): a blank clip named as asked.

@@ -245,16 +245,8 @@ namespace PlayerStart
             Kit.Label("Price", payCell);
             payUI.m_PayCells = new GameObject[] { payCell };
             camera.AddComponent<UINodeShow>().m_DisableNodes = new GameObject[] { pay };
-            // The guide on the panel (it ticks the guide manager and opens the buttons that a guide step unlocks), its
-            // hidden dialog and pointer, and the top-right button bar; a bar button stays hidden until the guide opens it.
-            GuideViewController guide = panel.AddComponent<GuideViewController>();
-            guide.guideDialog = Kit.Hidden("GuideDialog", camera).AddComponent<GuideDialog>();
-            guide.guideClick = Kit.Hidden("GuideClick", camera).AddComponent<GuideClick>();
-            guide.guideClick.m_GuideIcon = Kit.Hidden("GuideIcon", camera).AddComponent<GuideIcon>();
-            guide.m_TopRightHorizontal = Kit.Add<SimpleButtonController>("TopRight", panel);
-            GameObject locked = Kit.Node("ButtonOpen 4", guide.m_TopRightHorizontal.gameObject);
-            locked.AddComponent<ButtonOpen>();
-            guide.m_TopRightHorizontal.btn_objects = new SimpleButtonObject[] { new SimpleButtonObject { btn = locked, btnSize = 40, btnSpace = 10 } };
+            // The HUD: the guide with its button bars and the screens they open.
+            Town.Build(hall, camera, panel, v);
             Kit.Node("NPC", hall);
             Kit.Node("Monster", hall);
             Kit.Node("Trigger", hall);
