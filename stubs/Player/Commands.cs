@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace PlayerStart
 {
-    static class Commands
+    public static class Commands
     {
         /// <summary>Runs one command line; wait gives the seconds to run frames before the next one. False means quit.</summary>
         public static bool Execute(string line, out double wait)
@@ -41,7 +41,7 @@ namespace PlayerStart
         }
 
         /// <summary>The active object at the path from a root, else the first active object whose path ends with it.</summary>
-        static GameObject Find(string path)
+        public static GameObject Find(string path)
         {
             GameObject g = GameObject.Find(path);
             if (g != null) return g;
@@ -56,31 +56,33 @@ namespace PlayerStart
             return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
         }
 
-        /// <summary>What NGUI does on a tap: OnClick to the object's scripts, unless its button is disabled.</summary>
-        static void Click(string path)
+        /// <summary>What NGUI does on a tap: OnClick to the object's scripts, unless its button is disabled. False when nothing took the tap.</summary>
+        public static bool Click(string path)
         {
             GameObject g = Find(path);
-            if (g == null) return;
+            if (g == null) return false;
             UIImageButton button = g.GetComponent<UIImageButton>();
             Collider collider = g.GetComponent<Collider>();
             if ((button != null && !button.enable) || (collider != null && !collider.enabled))
             {
                 Console.WriteLine(path + " is disabled");
-                return;
+                return false;
             }
             g.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            return true;
         }
 
         /// <summary>Types into the input field on the object (or its label).</summary>
-        static void Type(string path, string value)
+        public static bool Type(string path, string value)
         {
             GameObject g = Find(path);
-            if (g == null) return;
+            if (g == null) return false;
             UIInput input = g.GetComponent<UIInput>();
-            if (input != null) { input.text = value; return; }
+            if (input != null) { input.text = value; return true; }
             UILabel label = g.GetComponent<UILabel>();
-            if (label != null) { label.text = value; return; }
+            if (label != null) { label.text = value; return true; }
             Console.WriteLine(path + " has no input field");
+            return false;
         }
 
         /// <summary>Prints every active object, indented by depth, with the text of its label.</summary>

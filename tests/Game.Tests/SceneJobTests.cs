@@ -54,6 +54,24 @@ public class SceneJobTests
         }
     }
 
+    /// <summary>Runs body in the town that a fresh role has entered, with the start's scenes and prefabs.</summary>
+    internal static void InTown(Action body)
+    {
+        InScenes(delegate
+        {
+            Harness.EnterWorld();
+            Loaded<CityControl>();
+            body();
+        });
+    }
+
+    /// <summary>A tap as the start's typed "click" makes it; the object must be there and take it.</summary>
+    internal static void Tap(string path)
+    {
+        Assert.True(PlayerStart.Commands.Click(path), "no tap on " + path);
+        Harness.Pump(() => false, 0.05f);
+    }
+
     internal static T Loaded<T>() where T : UnityEngine.Object
     {
         T found = null;
