@@ -919,14 +919,15 @@ public class Client : Singleton<Client>
     }
 
     /// <summary>
-    /// Clears all per-role data first, so the data tables are loaded into a fresh state. The guide
-    /// manager is cleared before it is re-initialised so old guide progress does not carry over.
+    /// Loads the data tables, then clears all per-role data, so the managers built anew read the
+    /// loaded tables (the VIP manager its level 0 row). The guide manager is cleared before it is
+    /// re-initialised so old guide progress does not carry over.
     /// </summary>
     public void InitData()
     {
-        ClearLogicData();
         Singleton<CXmlDataMgr>.Instance.Init();
         Singleton<CDataMgr>.Instance.Init();
+        ClearLogicData();
         m_Achi.Init();
         m_TowerMgr.Init();
 

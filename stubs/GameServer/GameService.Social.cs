@@ -17,7 +17,9 @@ namespace GameServer
         public int VipLevel;
         public int TotalCharge;
         public int VipAwardStates;
-        public readonly List<int> LoginAwardsTaken = new List<int>();
+        /// <summary>The role's run of login days before today, and the day (days since 1970) it last entered.</summary>
+        public int LoginDays;
+        public long LastLoginDay = -1;
         private List<PBDayCount> m_DayCounts;
         public readonly List<PBCount> DataCounts = new List<PBCount>();
         public int Bank;
@@ -92,11 +94,7 @@ namespace GameServer
         // alchemy, a gang, the slot machine and the storehouse boat.
         public const int PURSE_DIAMOND = 1000;
         public const int PURSE_GOLD = 100000;
-        public const int STAMINA_PRICE = 20;
         public const int STAMINA_AMOUNT = 50;
-        public const int ALCHEMY_PRICE = 10;
-        public const int ALCHEMY_GOLD = 10000;
-        public const int ALCHEMY_DAY_MAX = 10;
         public const int GANG_MEMBER_TOTAL = 30;
         public const int GANG_LEVELUP_EXP = 1000;
         public const int SLOT_PRICE = 10;
@@ -183,7 +181,7 @@ namespace GameServer
             OnEmpty(NetOpcodes_C2SEnum.C2S_CHARGE_360, delegate(Session s) { SendOrder(s, NetOpcodes_S2CEnum.S2C_CHARGE_360); });
             On<PBInt>(NetOpcodes_C2SEnum.C2S_AWARD_VIP_GAIN, OnAwardVipGain);
             On<PBInt>(NetOpcodes_C2SEnum.C2S_AWARD_LOGIN_GAIN, OnAwardLoginGain);
-            On<PBInt>(NetOpcodes_C2SEnum.C2S_AWARD_FRANCHISE_GAIN, delegate(Session s, PBInt m) { SendEmpty(s, NetOpcodes_S2CEnum.S2C_AWARD_FRANCHISE_GAIN); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_AWARD_FRANCHISE_GAIN, OnAwardFranchiseGain);
             OnEmpty(NetOpcodes_C2SEnum.C2S_AWARD_PANEL_COMPENSATION_QUERY, OnCompensationQuery);
             On<PBUserItemMinus>(NetOpcodes_C2SEnum.C2S_AWARD_PANEL_COMPENSATION_GAIN, OnCompensationGain);
             OnEmpty(NetOpcodes_C2SEnum.C2S_AWARD_PANEL_CHARGE_AWARD_QUERY, delegate(Session s) { Send(s, NetOpcodes_S2CEnum.S2C_AWARD_PANEL_CHARGE_AWARD_QUERY, new S2CActivityItemQueryResults()); });
@@ -224,6 +222,17 @@ namespace GameServer
                     role.Attr.money = PURSE_GOLD;
                 }
             }
+            long today = DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400;
+            if (role.LastLoginDay >= 0 && today != role.LastLoginDay)
+            {
+                role.LoginDays = today == role.LastLoginDay + 1 ? role.LoginDays + 1 : 0;
+                SetStoredDataCount(role, DataCountEnum.LOGIN_ONGOING_DAY_NUM, role.LoginDays);
+            }
+            if (role.LastLoginDay < 0)
+            {
+                SetStoredDataCount(role, DataCountEnum.LOGIN_ONGOING_DAY_NUM, 0);
+            }
+            role.LastLoginDay = today;
             CompleteAchievements(role);
             data.completeAchi = Achievements(role);
             data.vip_award_status = role.VipAwardStates;
@@ -238,6 +247,7 @@ namespace GameServer
             Role role = session.Role;
             SendInt(session, NetOpcodes_S2CEnum.S2C_VIP_LEVEL, role.VipLevel);
             SendInt(session, NetOpcodes_S2CEnum.S2C_TOTAL_CHARGE, role.TotalCharge);
+            SendDiamonds(session);
             SendAchievements(session);
             S2CDayCount days = new S2CDayCount();
             days.day_count.AddRange(role.DayCounts);
@@ -245,6 +255,19 @@ namespace GameServer
             S2CDataCount data = new S2CDataCount();
             data.data_count.AddRange(role.DataCounts);
             Send(session, NetOpcodes_S2CEnum.S2C_DATA_COUNT_RESET, data);
+        }
+
+        /// <summary>Stores a data count of the role (sent on enter).</summary>
+        private static void SetStoredDataCount(Role role, DataCountEnum kind, int count)
+        {
+            PBCount stored = role.DataCounts.Find(delegate(PBCount c) { return c.id == (int)kind; });
+            if (stored == null)
+            {
+                stored = new PBCount();
+                stored.id = (int)kind;
+                role.DataCounts.Add(stored);
+            }
+            stored.count = count;
         }
 
         /// <summary>Stores a day count of the role and tells its client.</summary>
@@ -274,6 +297,16 @@ namespace GameServer
         private void SendRoleAttr(Session session)
         {
             Send(session, NetOpcodes_S2CEnum.S2C_ROLE_ATTR, session.Role.Attr);
+            SendDiamonds(session);
+        }
+
+        /// <summary>The diamonds that the hall's bar shows (the blue count: the role's coin).</summary>
+        private void SendDiamonds(Session session)
+        {
+            S2CDiamond diamonds = new S2CDiamond();
+            diamonds.type = (int)EDiamondTypes.E_DIAMOND_BLUE;
+            diamonds.count = session.Role.Attr.coin;
+            Send(session, NetOpcodes_S2CEnum.S2C_DIAMOND, diamonds);
         }
 
         /// <summary>Takes a price in diamonds (coin) or gold (money); false and an error when short.</summary>
@@ -328,6 +361,15 @@ namespace GameServer
                 }
             }
             return null;
+        }
+
+        /// <summary>The stored role of this id, for a test to set what only a recharge changes (the VIP level).</summary>
+        public Role StoredRole(long roleId)
+        {
+            lock (m_Lock)
+            {
+                return FindRoleAnywhere(roleId);
+            }
         }
 
         /// <summary>The session playing this role, or null when it is offline.</summary>
@@ -1460,24 +1502,111 @@ namespace GameServer
                 return;
             }
             SendRoleAttr(session);
-            // The item's kind by its function: gems, runes, god powers and ghosts have bags of their own.
-            int bag = function / 100 == 7 ? BAG_GEM : function / 100 == 9 ? BAG_RUNE : function / 100 == 6 ? BAG_POWER : function / 100 == 8 ? BAG_GHOST : BAG_MAIN;
-            GiveItem(session, bag, msg.item_id, msg.count, string.Empty);
+            GiveItem(session, BagOf(function), msg.item_id, msg.count, string.Empty);
         }
 
+        /// <summary>The bag of an item by its function: gems, runes, god powers and ghosts have bags of their own.</summary>
+        private static int BagOf(int function)
+        {
+            return function / 100 == 7 ? BAG_GEM : function / 100 == 9 ? BAG_RUNE : function / 100 == 6 ? BAG_POWER : function / 100 == 8 ? BAG_GHOST : BAG_MAIN;
+        }
+
+        /// <summary>A column of the Vip table for the role's VIP level (the purchases a day its level allows).</summary>
+        private static int VipValue(Role role, string column)
+        {
+            string[] row = TableRows("Vip.txt", "Level", column).Find(delegate(string[] r) { return r[0] == role.VipLevel.ToString(); });
+            int value;
+            return row != null && int.TryParse(row[1], out value) ? value : 0;
+        }
+
+        /// <summary>
+        /// Pays the awards of a table row, read as the reward screens read it: (type, amount, extra)
+        /// triples; gold, diamonds, experience and stamina by amount, items as "id,count;id,count".
+        /// </summary>
+        private void PayAwards(Session session, string[] cells, int first)
+        {
+            RoleAttr attr = session.Role.Attr;
+            for (int i = first; i + 1 < cells.Length; i += 3)
+            {
+                int type, amount;
+                if (!int.TryParse(cells[i], out type))
+                {
+                    break;
+                }
+                int.TryParse(cells[i + 1], out amount);
+                switch ((AwardType)type)
+                {
+                    case AwardType.AT_Money: attr.money += amount; break;
+                    case AwardType.AT_Diamond: attr.coin += amount; break;
+                    case AwardType.AT_EXP: attr.exp += amount; break;
+                    case AwardType.AT_Tili: attr.stamina += amount; break;
+                    case AwardType.AT_Item:
+                        foreach (string pair in cells[i + 1].Split(';'))
+                        {
+                            string[] p = pair.Split(',');
+                            int id, count;
+                            string[] item = p.Length == 2 && int.TryParse(p[0], out id) && int.TryParse(p[1], out count)
+                                ? TableRows("item.txt", "ID", "Function").Find(delegate(string[] r) { return r[0] == p[0]; }) : null;
+                            int function;
+                            if (item != null && int.TryParse(item[1], out function))
+                            {
+                                GiveItem(session, BagOf(function), int.Parse(p[0]), int.Parse(p[1]), string.Empty);
+                            }
+                        }
+                        break;
+                }
+            }
+            SendRoleAttr(session);
+        }
+
+        /// <summary>The cells of a reward table's row by its id, all columns in order; null when absent.</summary>
+        private static string[] AwardRow(string table, int id)
+        {
+            string file = System.IO.Path.Combine(DataDir ?? FindData(), table);
+            foreach (string line in System.IO.File.Exists(file) ? System.IO.File.ReadAllLines(file) : new string[0])
+            {
+                string[] cells = line.Split('\t');
+                if (cells[0].Trim() == id.ToString())
+                {
+                    return cells;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Stamina for diamonds, as many times a day as the VIP level allows; the price rises with
+        /// the purchases of the day as the buy dialog shows it (ClientValueConfig's tiers).
+        /// </summary>
         private void OnStaminaBuy(Session session)
         {
-            if (session.Role == null || !Pay(session, STAMINA_PRICE, 0))
+            if (session.Role == null)
+            {
+                return;
+            }
+            int done = session.Role.DayCount(DayCountEnum.DC_STAMINA_BUY);
+            if (done >= VipValue(session.Role, "Sinew"))
+            {
+                SendError(session, ERR_NO_ENTRIES_LEFT);
+                return;
+            }
+            int next = done + 1;
+            int price = next <= 4 ? ClientValueConfig.BuyStamina_1to4 : next <= 8 ? ClientValueConfig.BuyStamina_5to8 : next <= 20 ? ClientValueConfig.BuyStamina_9to20 : ClientValueConfig.BuyStamina_20more;
+            if (!Pay(session, price, 0))
             {
                 return;
             }
             session.Role.Attr.stamina += STAMINA_AMOUNT;
             SendRoleAttr(session);
-            SetDayCount(session, DayCountEnum.DC_STAMINA_BUY, session.Role.DayCount(DayCountEnum.DC_STAMINA_BUY) + 1);
+            SetDayCount(session, DayCountEnum.DC_STAMINA_BUY, next);
             SendLong(session, NetOpcodes_S2CEnum.S2C_STAMINA_BUY, session.Role.Attr.stamina);
         }
 
-        /// <summary>Diamonds to gold, a fixed number of times a day.</summary>
+        /// <summary>
+        /// Diamonds to gold as the alchemy screen shows it: the gold of the Alchemy row for the
+        /// role's level (row n up to level n x 10), for 5 diamonds more each time of the day (at
+        /// most 500), as many times as the VIP level allows.
+        /// </summary>
         private void OnAlchemy(Session session)
         {
             if (session.Role == null)
@@ -1485,22 +1614,36 @@ namespace GameServer
                 return;
             }
             int done = session.Role.DayCount(DayCountEnum.DC_ALCHEMY);
-            if (done >= ALCHEMY_DAY_MAX)
+            int max = VipValue(session.Role, "Alchemy");
+            if (done >= max)
             {
                 SendError(session, ERR_NO_ENTRIES_LEFT);
                 return;
             }
-            if (!Pay(session, ALCHEMY_PRICE, 0))
+            List<string[]> rows = TableRows("Alchemy.txt", "ID", "Money");
+            int line = 1;
+            while (line < rows.Count && session.Role.Attr.level > line * 10)
+            {
+                line++;
+            }
+            string[] row = rows.Find(delegate(string[] r) { return r[0] == line.ToString(); });
+            int gold;
+            if (row == null || !int.TryParse(row[1], out gold))
+            {
+                SendError(session, ERR_NOT_IN_SHOP);
+                return;
+            }
+            if (!Pay(session, Math.Min((done + 1) * ClientValueConfig.Dymond2Money_Coefficient, ClientValueConfig.Dymond2Money_MaxCount), 0))
             {
                 return;
             }
-            session.Role.Attr.money += ALCHEMY_GOLD;
+            session.Role.Attr.money += gold;
             SendRoleAttr(session);
             SetDayCount(session, DayCountEnum.DC_ALCHEMY, done + 1);
             S2CAlchemy reply = new S2CAlchemy();
-            reply.max_count = ALCHEMY_DAY_MAX;
+            reply.max_count = max;
             reply.count = done + 1;
-            reply.money = ALCHEMY_GOLD;
+            reply.money = gold;
             Send(session, NetOpcodes_S2CEnum.S2C_ALCHEMY, reply);
         }
         #endregion
@@ -1531,19 +1674,62 @@ namespace GameServer
                 SendError(session, ERR_ALREADY_TAKEN);
                 return;
             }
+            string[] gift = AwardRow("VipAward.txt", msg.int_value);
+            if (gift == null)
+            {
+                SendError(session, ERR_NOT_IN_SHOP);
+                return;
+            }
             role.VipAwardStates |= 1 << (msg.int_value - 1);
+            PayAwards(session, gift, 1);
             SendInt(session, NetOpcodes_S2CEnum.S2C_AWARD_VIP_GAIN, msg.int_value);
         }
 
+        /// <summary>
+        /// The day of the login row (1-7) follows the role's run of login days (sent on enter as
+        /// LOGIN_ONGOING_DAY_NUM): only that day's award, once a day, paid from the LoginAward row.
+        /// </summary>
         private void OnAwardLoginGain(Session session, PBInt msg)
         {
-            if (session.Role == null || session.Role.LoginAwardsTaken.Contains(msg.int_value))
+            Role role = session.Role;
+            if (role == null || role.DayCount(DayCountEnum.DC_LOGIN_ONGOING_AWARD) != 0 || msg.int_value != role.LoginDays % 7 + 1)
             {
                 SendError(session, ERR_ALREADY_TAKEN);
                 return;
             }
-            session.Role.LoginAwardsTaken.Add(msg.int_value);
+            string[] award = AwardRow("LoginAward.txt", msg.int_value);
+            if (award == null)
+            {
+                SendError(session, ERR_NOT_IN_SHOP);
+                return;
+            }
+            SetDayCount(session, DayCountEnum.DC_LOGIN_ONGOING_AWARD, 1);
+            PayAwards(session, award, 1);
             SendEmpty(session, NetOpcodes_S2CEnum.S2C_AWARD_LOGIN_GAIN);
+        }
+
+        /// <summary>
+        /// The VIP daily reward: a VIP role's franchise row (its triples from the third column), once
+        /// a day for its level (bit level-1 of the FRANCHISE day count, as the login screen reads it).
+        /// </summary>
+        private void OnAwardFranchiseGain(Session session, PBInt msg)
+        {
+            Role role = session.Role;
+            if (role == null || role.VipLevel < 1 || msg.int_value != role.VipLevel)
+            {
+                SendError(session, ERR_VIP_TOO_LOW);
+                return;
+            }
+            int taken = role.DayCount(DayCountEnum.FRANCHISE);
+            string[] award = AwardRow("franchise.txt", role.VipLevel);
+            if ((taken >> (role.VipLevel - 1) & 1) != 0 || award == null)
+            {
+                SendError(session, ERR_ALREADY_TAKEN);
+                return;
+            }
+            SetDayCount(session, DayCountEnum.FRANCHISE, taken | 1 << (role.VipLevel - 1));
+            PayAwards(session, award, 2);
+            SendEmpty(session, NetOpcodes_S2CEnum.S2C_AWARD_FRANCHISE_GAIN);
         }
 
         private void SendItemResult(Session session, int s2c, PBUserItemMinus msg)

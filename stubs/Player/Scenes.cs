@@ -204,47 +204,6 @@ namespace PlayerStart
             panel.AddComponent<GoLoginForUI>();
             // The system menu's log-out button (a message box asks first).
             Kit.Tap("Logout", panel, panel, "GoLogin");
-            // The VIP screen that the panel's VIP button opens: its level pages (one a level above 0, from
-            // the page prefab), the progress to the next level and the recharge button (OnCashBtn).
-            GameObject vip = Kit.Hidden("VipUI", camera);
-            VipUI vipUI = vip.AddComponent<VipUI>();
-            vipUI.m_UIPageController = Kit.Add<UIPageController>("Pages", vip);
-            // The screen's prefabs (the level page, the privilege line) wait outside the scene's running objects.
-            GameObject vipPrefabs = Kit.Hidden("VipPrefabs", null);
-            GameObject vipPage = Kit.Node("VipPage", vipPrefabs);
-            VipPageUI pageUI = vipPage.AddComponent<VipPageUI>();
-            pageUI.m_LeftTitle = Kit.Label("LeftTitle", vipPage);
-            pageUI.m_RightTitle = Kit.Label("RightTitle", vipPage);
-            pageUI.m_CostLabel = Kit.Label("Cost", vipPage);
-            pageUI.m_ObtainGiftBtn = Kit.ImageTap("ObtainGift", vipPage, vipPage, "OnObtainVipGift").gameObject.AddComponent<UIButtonText>();
-            pageUI.m_ObtainGiftBtn.lable = Kit.Label("Label", pageUI.m_ObtainGiftBtn.gameObject);
-            // The privilege lines (one a franchise entry of the level) under Info, from the line prefab.
-            pageUI.m_VipInfoCon = Kit.Node("Info", vipPage);
-            pageUI.m_LeftPrefab = Kit.Node("VipInfoLine", vipPrefabs);
-            Kit.Label("Label", pageUI.m_LeftPrefab);
-            Kit.Add<UISprite>("Icon", pageUI.m_LeftPrefab);
-            vipUI.m_VipPagePrefab = vipPage;
-            vipUI.m_PreButton = Kit.ImageTap("Pre", vip, vip, "OnPrePage").gameObject;
-            vipUI.m_NextButton = Kit.ImageTap("Next", vip, vip, "OnNextPage").gameObject;
-            vipUI.m_VipText = Kit.Node("VipText", vip);
-            vipUI.m_NextVipLevel = Kit.Label("NextVipLevel", vipUI.m_VipText);
-            vipUI.m_CrashDiamond = Kit.Label("CrashDiamond", vipUI.m_VipText);
-            vipUI.m_expBar = Kit.Slider("Exp", "Bar", vip);
-            vipUI.m_ExpLabel = Kit.Label("ExpLabel", vip);
-            vipUI.m_VipLevel = Kit.Label("VipLevel", vip);
-            Kit.Tap("Cash", vip, vip, "OnCashBtn");
-            Kit.Switch("Close", vip, new GameObject[0], new GameObject[] { vip });
-            Kit.Switch("Vip", panel, new GameObject[] { vip }, new GameObject[0]);
-            // The pay page that an SDK platform's recharge order opens (Client.DoUINodeShow "PayUI"): the
-            // product cells (amount and price labels) and the tips.
-            GameObject pay = Kit.Hidden("PayUI", camera);
-            miPayUI payUI = pay.AddComponent<miPayUI>();
-            payUI.m_TipsLabel = Kit.Label("Tips", pay);
-            GameObject payCell = Kit.Node("Pay0", pay);
-            Kit.Label("Amount", payCell);
-            Kit.Label("Price", payCell);
-            payUI.m_PayCells = new GameObject[] { payCell };
-            camera.AddComponent<UINodeShow>().m_DisableNodes = new GameObject[] { pay };
             // The HUD: the guide with its button bars and the screens they open.
             Town.Build(hall, camera, panel, v);
             Kit.Node("NPC", hall);

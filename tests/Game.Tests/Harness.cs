@@ -18,6 +18,9 @@ using Xunit;
 public static class Harness
 {
     static int s_Port;
+
+    /// <summary>The server stand-in of this process (a test may set a stored role's state that no request changes).</summary>
+    public static GameServer.GameService Server;
     static int s_Users;
 
     /// <summary>
@@ -51,7 +54,8 @@ public static class Harness
             if (s_Port == 0)
             {
                 int port = FreePort(), http = FreePort();
-                new GameServer.GameService().Start(port);
+                Server = new GameServer.GameService();
+                Server.Start(port);
                 new GameServer.UpdateSite(Assets, http, port).Start();
                 WWW data = new WWW("http://127.0.0.1:" + http + GameServer.UpdateSite.BundleDir + "data.pkg");
                 Assert.True(Pump(() => data.isDone));

@@ -241,36 +241,54 @@ public class SocialJobTests
     }
 
     [Fact]
-    public void J69_BuyingStaminaRaisesItForDiamonds()
+    public void J69_TheBarsStaminaButtonBuysStaminaAtTheDialogsPrice()
     {
-        Enter();
-        int diamonds = Client.ClientRole.coin, stamina = Client.ClientRole.stamina;
-        Assert.True(CClientSendMessage.SendBuyStamina());
-        Until(() => Client.ClientRole.stamina == stamina + GameServer.GameService.STAMINA_AMOUNT);
-        Until(() => Client.ClientRole.coin == diamonds - GameServer.GameService.STAMINA_PRICE);
+        SceneJobTests.InTown(delegate
+        {
+            int diamonds = Client.ClientRole.coin, stamina = Client.ClientRole.stamina;
+            SceneJobTests.Tap("RoleInfo/BuyStamina");
+            // The dialog names the first tier's price; OK buys.
+            Assert.Contains(ClientValueConfig.BuyStamina_1to4.ToString(), PlayerStart.Commands.Find("MessageBox/Message").GetComponent<UILabel>().text);
+            SceneJobTests.Tap("MessageBox/OK");
+            Until(() => Client.ClientRole.stamina == stamina + GameServer.GameService.STAMINA_AMOUNT);
+            Until(() => Client.ClientRole.coin == diamonds - ClientValueConfig.BuyStamina_1to4);
+            Assert.Equal("50/200", PlayerStart.Commands.Find("RoleInfo/Stamina").GetComponent<UILabel>().text);
+        });
     }
 
     [Fact]
-    public void J70_AlchemyTurnsDiamondsIntoGoldAndCountsTheDay()
+    public void J70_AlchemyGivesTheTablesGoldForTheScreensDiamondsAsOftenAsTheVipLevelAllows()
     {
-        PBRoleSummary role = Enter();
-        int gold = Client.ClientRole.money;
-        Assert.True(CClientSendMessage.SendAlchemy());
-        Until(() => C.CurAlchemyCountOfDay == 1);
-        Assert.Equal(GameServer.GameService.ALCHEMY_DAY_MAX, C.MaxAlchemyCountOfDay);
-        Until(() => Client.ClientRole.money == gold + GameServer.GameService.ALCHEMY_GOLD);
-        Until(() => Client.QueryDayCountByType(DayCountEnum.DC_ALCHEMY) == 1);
-        // The day count is the stored role's: the next enter sends it again, with the other kinds.
-        EnterAgain(role);
-        Until(() => Client.QueryDayCountByType(DayCountEnum.DC_ALCHEMY) == 1);
-        Assert.Equal(0, Client.QueryDayCountByType(DayCountEnum.DC_PVP));
+        SceneJobTests.InTown(delegate
+        {
+            int gold = Client.ClientRole.money, diamonds = Client.ClientRole.coin;
+            SceneJobTests.Tap("RoleInfo/AddGold");
+            // A level-1 role: Alchemy row 1's gold for 5 diamonds, the first of VIP 0's 3 a day.
+            Assert.Equal("10000", PlayerStart.Commands.Find("AlchemyUI/Gold/Label").GetComponent<UILabel>().text);
+            Assert.Equal("5", PlayerStart.Commands.Find("AlchemyUI/Diamond/Label").GetComponent<UILabel>().text);
+            SceneJobTests.Tap("AlchemyUI/OK");
+            Until(() => Client.ClientRole.money == gold + 10000 && Client.ClientRole.coin == diamonds - 5);
+            Assert.Equal("10", PlayerStart.Commands.Find("AlchemyUI/Diamond/Label").GetComponent<UILabel>().text);
+            TextTip tip = null;
+            Until(() => (tip = PlayerStart.Commands.Find("AlchemyUI").GetComponentInChildren<TextTip>()) != null);
+            Assert.Equal("Alchemy: gold +10000", tip.GetComponent<UILabel>().text);
+            Assert.Equal(3, C.MaxAlchemyCountOfDay);
+            SceneJobTests.Tap("AlchemyUI/OK");
+            SceneJobTests.Tap("AlchemyUI/OK");
+            Until(() => Client.QueryDayCountByType(DayCountEnum.DC_ALCHEMY) == 3);
+            // The fourth of the day is past VIP 0's limit: the screen says so and sends nothing.
+            SceneJobTests.Tap("AlchemyUI/OK");
+            Assert.NotNull(PlayerStart.Commands.Find("AlchemyUI/MessageBox"));
+            Harness.Pump(() => false, 0.3f);
+            Assert.Equal(gold + 30000, Client.ClientRole.money);
+        });
     }
 
     /// <summary>The town's VIP screen as the start builds it: opened by the panel's VIP button, its pages built.</summary>
     static UnityEngine.GameObject OpenVipScreen()
     {
         UnityEngine.Transform camera = UnityEngine.GameObject.Find("GameHallUI").transform.Find("Camera");
-        camera.Find("MainUIPanel/Vip").gameObject.SendMessage("OnClick");
+        SceneJobTests.Tap("MainUIPanel/TopRight/Vip");
         UnityEngine.GameObject vip = camera.Find("VipUI").gameObject;
         Assert.True(vip.activeSelf);
         // One page a VIP level above 0 (the table has levels 0 to 3).
@@ -371,12 +389,31 @@ public class SocialJobTests
     }
 
     [Fact]
-    public void J72_AVipGiftAboveTheRolesVipLevelIsRefused()
+    public void J72_AVipRolesGiftPaysItsTableRowOnceAndAVip0RoleHasNone()
     {
-        Enter();
-        Assert.Equal(0, Client.VipMgr.Vip.Level);
-        Assert.Equal(GameServer.GameService.ERR_VIP_TOO_LOW, ErrorOf(() => CClientSendMessage.SendAwardVipGain(1)));
-        Assert.Equal(0, Client.VipMgr.VipAwardStates);
+        SceneJobTests.InTown(delegate
+        {
+            // VIP 0: each level's gift button is off and the server refuses a claim all the same.
+            UnityEngine.GameObject vip = OpenVipScreen();
+            Assert.Equal("Recharge 100 diamonds in total to reach VIP 1.", vip.transform.Find("Pages").GetChild(0).Find("Cost").GetComponent<UILabel>().text);
+            Assert.False(PlayerStart.Commands.Click("VipUI/Pages/VipPage/ObtainGift"));
+            Assert.Equal(GameServer.GameService.ERR_VIP_TOO_LOW, ErrorOf(() => CClientSendMessage.SendAwardVipGain(1)));
+
+            // Only a recharge raises the level, and the stand-in credits none: the test sets the stored level.
+            Harness.Server.StoredRole(Client.ClientRole.role_id).VipLevel = 1;
+            PBRoleSummary role = new PBRoleSummary { role_id = Client.ClientRole.role_id, role_name = Client.ClientRole.name };
+            LogInAgain(role);
+            SceneJobTests.Loaded<CityControl>();
+            Until(() => Client.VipMgr.Vip.Level == 1);
+            int gold = Client.ClientRole.money, diamonds = Client.ClientRole.coin;
+            vip = OpenVipScreen();
+            SceneJobTests.Tap("VipUI/Pages/VipPage/ObtainGift");
+            // VipAward row 1: 10000 gold and 20 diamonds.
+            Until(() => Client.ClientRole.money == gold + 10000 && Client.ClientRole.coin == diamonds + 20);
+            Until(() => Client.VipMgr.VipAwardStates == 1);
+            Assert.Equal("Taken", vip.transform.Find("Pages").GetChild(0).Find("ObtainGift/Label").GetComponent<UILabel>().text);
+            Assert.Equal(GameServer.GameService.ERR_ALREADY_TAKEN, ErrorOf(() => CClientSendMessage.SendAwardVipGain(1)));
+        });
     }
 
     [Fact]
