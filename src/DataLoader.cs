@@ -13,6 +13,8 @@ using UnityEngine;
 ///
 /// A table file is tab-separated text: the first line holds the column names, the second the
 /// column types (int, float or string), every further line one row. An empty cell is 0 or "".
+/// A table under "Data/BattleMap/" is a battle's world map (a BattleMapAsset): a row a stage, its
+/// sceneId, its flag's place (flagX, flagY) and the dots of the path to it ("x,y;x,y").
 /// </summary>
 public class DataLoader : Singleton<DataLoader>
 {
@@ -46,6 +48,10 @@ public class DataLoader : Singleton<DataLoader>
         }
 
         ZipArchiveEntry entry = package.GetEntry(name + ".txt");
+        if (entry != null && name.StartsWith("Data/BattleMap/", StringComparison.Ordinal))
+        {
+            return ReadBattleMap(ReadTable(ReadText(entry)), name);
+        }
         if (entry != null)
         {
             WDBAsset asset = new WDBAsset();
@@ -134,6 +140,29 @@ public class DataLoader : Singleton<DataLoader>
             data.m_Lines.Add(line);
         }
         return data;
+    }
+
+    static BattleMapAsset ReadBattleMap(WDBData table, string name)
+    {
+        BattleMapAsset map = new BattleMapAsset();
+        map.name = name;
+        int scene = Array.IndexOf(table.m_FieldNames, "sceneId");
+        int x = Array.IndexOf(table.m_FieldNames, "flagX");
+        int y = Array.IndexOf(table.m_FieldNames, "flagY");
+        int path = Array.IndexOf(table.m_FieldNames, "path");
+        foreach (WDBSheetLine line in table.m_Lines)
+        {
+            SceneData data = new SceneData();
+            data.sceneId = (int)line.m_Line[scene];
+            data.flag = new Vector2((int)line.m_Line[x], (int)line.m_Line[y]);
+            foreach (string dot in ((string)line.m_Line[path]).Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] xy = dot.Split(',');
+                data.path.Add(new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture)));
+            }
+            map.m_Data.Add(data);
+        }
+        return map;
     }
 
     static object ReadCell(string cell, string type)

@@ -226,7 +226,7 @@ namespace GEM_NET_LIB
         private void RegisterStage()
         {
             On<PBInt>(NetOpcodes_S2CEnum.S2C_SCENE_ENTER_SCENE, OnSceneEnter);
-            On<PBPassSceneInfo>(NetOpcodes_S2CEnum.S2C_SCENE_PASSED, delegate(PBPassSceneInfo msg) { Client.BattleMgr.OnScenePassed(msg); });
+            On<S2CScenePassed>(NetOpcodes_S2CEnum.S2C_SCENE_PASSED, OnScenePassed);
             OnEmpty(NetOpcodes_S2CEnum.S2C_SCENE_ADD_DAY_COUNT, OnSceneAddDayCount);
             On<PBInt>(NetOpcodes_S2CEnum.S2C_SCENE_RELIVE, OnSceneRelive);
             On<S2CBattleStarAward>(NetOpcodes_S2CEnum.S2C_SCENE_BATTLE_AWARD, delegate(S2CBattleStarAward msg) { Singleton<Client>.Instance.DoBattleStarAward(msg.battle_id, msg.awards); });
@@ -245,7 +245,16 @@ namespace GEM_NET_LIB
                 ShowError(msg.int_value);
                 return;
             }
+            Client.GuideMgr.OnEnterPVPScene();
             Client.CurrentScene.Enter();
+        }
+
+        /// <summary>A stage passed: stored with its stars (the next stages open), its rewards for the summary, and the guide's tip of a hero mode it opened.</summary>
+        private void OnScenePassed(S2CScenePassed msg)
+        {
+            Client.BattleMgr.OnScenePassed(msg.info);
+            Client.CurrentScene.Award = msg.awards;
+            Client.GuideMgr.OnScenePassed(msg.info.scene_id, msg.awards);
         }
 
         private void OnSceneAddDayCount()

@@ -29,7 +29,7 @@ namespace GameServer
             summary.role_name = Attr.name;
             summary.level = Attr.level;
             summary.occupation = Attr.occupation;
-            summary.diamond = Attr.money;
+            summary.diamond = Attr.coin;
             return summary;
         }
     }

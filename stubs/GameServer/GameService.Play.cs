@@ -40,6 +40,9 @@ namespace GameServer
     {
         public const int ERR_NO_SUCH_ROOM = -100101;
         public const int ERR_ROOM_FULL = -100102;
+        public const int ERR_STARS_MISSING = -100103;
+        public const int ERR_STAGE_NOT_PASSED = -100104;
+        public const int ERR_NO_SWEEP = -100105;
 
         /// <summary>A new role's first quest (the first row of the quest table) is acceptable.</summary>
         public const int FirstQuest = 1;
@@ -135,7 +138,7 @@ namespace GameServer
             // sweep and hang
             On<C2SHangBegin>(NetOpcodes_C2SEnum.C2S_HANG_BEGIN, OnHangBegin);
             On<PBInt>(NetOpcodes_C2SEnum.C2S_HANG_ACTION, delegate(Session s, PBInt m) { HangStep(s, 1, NetOpcodes_S2CEnum.S2C_HANG_ACTION); });
-            On<PBInt>(NetOpcodes_C2SEnum.C2S_HANG_ACCELERATE, delegate(Session s, PBInt m) { HangStep(s, int.MaxValue, NetOpcodes_S2CEnum.S2C_HANG_ACCELERATE); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_HANG_ACCELERATE, OnHangAccelerate);
             On<PBInt>(NetOpcodes_C2SEnum.C2S_HANG_CANCEL, delegate(Session s, PBInt m) { HangStep(s, 0, NetOpcodes_S2CEnum.S2C_HANG_CANCEL); });
             On<C2SHangOffline>(NetOpcodes_C2SEnum.C2S_HANG_OFFLINE_ACTION, OnHangOffline);
             RegisterPlayRooms();
@@ -149,6 +152,7 @@ namespace GameServer
             {
                 role.Quests[FirstQuest] = QuestState(FirstQuest, 1, 0);
             }
+            OpenFirstStage(role);
             data.quests = new S2CQuests();
             data.quests.quests.AddRange(role.Quests.Values);
             data.questData = new S2CQuestData();
@@ -358,7 +362,10 @@ namespace GameServer
             Send(session, NetOpcodes_S2CEnum.S2C_SCENE_ENTER_SCENE, reply);
         }
 
-        /// <summary>A passed stage is stored with its best star count and answered.</summary>
+        /// <summary>
+        /// A passed stage is stored with its best star count, opens the stages of its Connect and pays
+        /// the gold picked up in it (the request's money), credited; the reply carries the rewards.
+        /// </summary>
         private void OnSceneOut(Session session, C2SOutScene msg)
         {
             if (msg.is_pass == 0)
@@ -373,39 +380,166 @@ namespace GameServer
                 session.Role.PassedScenes.Add(info);
             }
             info.star = Math.Max(info.star, msg.star);
-            Send(session, NetOpcodes_S2CEnum.S2C_SCENE_PASSED, info);
+            foreach (string[] row in TableRows("GameScene.txt", "Id", "Connect"))
+            {
+                if (row[0] == msg.scene_id.ToString())
+                {
+                    foreach (string next in row[1].Split(new char[] { ',', ';', '|' }, StringSplitOptions.RemoveEmptyEntries))
+                    {
+                        OpenStage(session.Role, next.Trim());
+                    }
+                }
+            }
+            S2CScenePassed reply = new S2CScenePassed();
+            reply.info = info;
+            if (msg.money > 0)
+            {
+                reply.awards.Add(PlayAward(2, msg.money, 0));
+                session.Role.Attr.money += msg.money;
+                SendRoleAttr(session);
+            }
+            Send(session, NetOpcodes_S2CEnum.S2C_SCENE_PASSED, reply);
         }
 
+        /// <summary>A role with no battle open yet starts with the first stage of the stage table (and its battle) open.</summary>
+        private static void OpenFirstStage(Role role)
+        {
+            if (string.IsNullOrEmpty(role.Attr.open_battles))
+            {
+                foreach (string[] row in TableRows("GameScene.txt", "Id"))
+                {
+                    OpenStage(role, row[0]);
+                    return;
+                }
+            }
+        }
+
+        /// <summary>Opens a stage of the stage table (a Connect of a passed one; 0 is none) and its battle, as comma lists of the role.</summary>
+        private static void OpenStage(Role role, string stage)
+        {
+            foreach (string[] row in TableRows("GameScene.txt", "Id", "BattleType"))
+            {
+                if (row[0] == stage && stage != "0")
+                {
+                    role.Attr.open_scenes = AddToList(role.Attr.open_scenes, row[0]);
+                    role.Attr.open_battles = AddToList(role.Attr.open_battles, row[1]);
+                }
+            }
+        }
+
+        private static string AddToList(string list, string id)
+        {
+            list = list ?? string.Empty;
+            return Array.IndexOf(list.Split(','), id) >= 0 ? list : (list.Length == 0 ? id : list + "," + id);
+        }
+
+        /// <summary>The passed stages of a battle (the stages of its world map page, BattleMap/Battle{id}) and how many stages it has.</summary>
+        private static List<PBPassSceneInfo> PassedInBattle(Role role, int battle, out int stages)
+        {
+            stages = 0;
+            List<PBPassSceneInfo> passed = new List<PBPassSceneInfo>();
+            foreach (string[] row in TableRows(System.IO.Path.Combine("BattleMap", "Battle" + battle + ".txt"), "sceneId"))
+            {
+                stages++;
+                PBPassSceneInfo info = role.PassedScenes.Find(delegate(PBPassSceneInfo p) { return p.scene_id.ToString() == row[0]; });
+                if (info != null) passed.Add(info);
+            }
+            return passed;
+        }
+
+        /// <summary>A paid revive costs the diamonds that the client's revive window quotes (ReLiveCoin of the player settings).</summary>
         private void OnSceneRelive(Session session, PBInt msg)
         {
+            if (!Pay(session, PlayerSetting("ReLiveCoin"), 0))
+            {
+                return;
+            }
+            SendRoleAttr(session);
             PBInt reply = new PBInt();
             reply.int_value = ++session.Role.Relives;
             Send(session, NetOpcodes_S2CEnum.S2C_SCENE_RELIVE, reply);
         }
 
-        /// <summary>The star chest of a battle: gold by the stars the role has won in all stages.</summary>
+        /// <summary>
+        /// The star chest of a battle: only when every stage of the battle has three stars, and once
+        /// (the claim is kept in battle_award, ",id" a battle, as the world map reads it). It pays the
+        /// battle's row of the battle award table; gold (type 2) is credited.
+        /// </summary>
         private void OnBattleAward(Session session, PBInt msg)
         {
-            int stars = 0;
-            foreach (PBPassSceneInfo info in session.Role.PassedScenes)
+            Role role = session.Role;
+            int battle = msg.int_value;
+            if (Array.IndexOf((role.Attr.battle_award ?? string.Empty).Split(','), battle.ToString()) >= 0)
             {
-                stars += info.star;
+                SendError(session, ERR_ALREADY_TAKEN);
+                return;
+            }
+            int stages;
+            List<PBPassSceneInfo> passed = PassedInBattle(role, battle, out stages);
+            if (stages == 0 || passed.Count < stages || passed.Exists(delegate(PBPassSceneInfo p) { return p.star < 3; }))
+            {
+                SendError(session, ERR_STARS_MISSING);
+                return;
             }
             S2CBattleStarAward reply = new S2CBattleStarAward();
-            reply.battle_id = msg.int_value;
-            reply.awards.Add(PlayAward(2, 100 * Math.Max(1, stars), 0));
+            reply.battle_id = battle;
+            foreach (string[] row in TableRows("battleaward.txt", BattleAwardColumns))
+            {
+                if (row[0] != battle.ToString()) continue;
+                for (int i = 1; i + 2 < row.Length; i += 3)
+                {
+                    int type, amount;
+                    if (!int.TryParse(row[i], out type) || type == -1 || !int.TryParse(row[i + 1], out amount)) continue;
+                    reply.awards.Add(PlayAward(type, amount, 0));
+                    if (type == 2) role.Attr.money += amount;
+                }
+            }
+            role.Attr.battle_award = (role.Attr.battle_award ?? string.Empty) + "," + battle;
+            SendRoleAttr(session);
             Send(session, NetOpcodes_S2CEnum.S2C_SCENE_BATTLE_AWARD, reply);
         }
 
-        private const int HangInterval = 10;
+        /// <summary>The battle award table's columns: ID, then type, value and count of its eight awards.</summary>
+        private static readonly string[] BattleAwardColumns =
+        {
+            "ID", "BType_1", "B_1_1", "B_1_2", "BType_2", "B_2_1", "B_2_2", "BType_3", "B_3_1", "B_3_2", "BType_4", "B_4_1", "B_4_2",
+            "BType_5", "B_5_1", "B_5_2", "BType_6", "B_6_1", "B_6_2", "BType_7", "B_7_1", "B_7_2", "BType_8", "B_8_1", "B_8_2",
+        };
 
+        /// <summary>A number of the player settings that the client reads too (Data/Player.bytes, "key = value" lines); 0 if absent.</summary>
+        private static int PlayerSetting(string key)
+        {
+            string file = System.IO.Path.Combine(DataDir ?? FindData(), "Player.bytes");
+            foreach (string line in System.IO.File.Exists(file) ? System.IO.File.ReadAllLines(file) : new string[0])
+            {
+                string[] pair = line.Split('=');
+                int value;
+                if (pair.Length == 2 && pair[0].Trim() == key && int.TryParse(pair[1].Trim(), out value)) return value;
+            }
+            return 0;
+        }
+
+        private const int HangInterval = 10;
+        private const int HangGold = 10;
+
+        /// <summary>A sweep takes only a stage the role has passed.</summary>
         private void OnHangBegin(Session session, C2SHangBegin msg)
         {
+            if (!session.Role.PassedScenes.Exists(delegate(PBPassSceneInfo p) { return p.scene_id == msg.scene_id; }))
+            {
+                SendError(session, ERR_STAGE_NOT_PASSED);
+                return;
+            }
             S2CHang hang = new S2CHang();
             hang.scene_id = msg.scene_id;
+            // -1 (the window's first choice) sweeps the stage as often as it may be fought a day (its Number).
             hang.total_count = msg.total_count;
+            foreach (string[] row in TableRows("GameScene.txt", "Id", "Number"))
+            {
+                if (msg.total_count <= 0 && row[0] == msg.scene_id.ToString()) hang.total_count = Math.Max(1, int.Parse(row[1]));
+            }
             hang.interval = HangInterval;
-            hang.left_time = msg.total_count * HangInterval;
+            hang.left_time = hang.total_count * HangInterval;
             foreach (PBCount count in msg.monster)
             {
                 PBMonsterCount monster = new PBMonsterCount();
@@ -417,7 +551,27 @@ namespace GameServer
             Send(session, NetOpcodes_S2CEnum.S2C_HANG_BEGIN, hang);
         }
 
-        /// <summary>Advances the sweep by steps runs (0: cancels it); each run pays gold.</summary>
+        /// <summary>
+        /// Finishing a sweep at once costs what the sweep window quotes: a diamond price of 3 (the
+        /// client's AutoFightCoefficient) for each started minute left.
+        /// </summary>
+        private void OnHangAccelerate(Session session, PBInt msg)
+        {
+            S2CHang hang = session.Role.Hang;
+            if (hang == null)
+            {
+                SendError(session, ERR_NO_SWEEP);
+                return;
+            }
+            if (!Pay(session, (hang.left_time / 60 + 1) * 3, 0))
+            {
+                return;
+            }
+            SendRoleAttr(session);
+            HangStep(session, int.MaxValue, NetOpcodes_S2CEnum.S2C_HANG_ACCELERATE);
+        }
+
+        /// <summary>Advances the sweep by steps runs (0: cancels it); each run pays gold, credited.</summary>
         private void HangStep(Session session, int steps, int s2c)
         {
             S2CHang hang = session.Role.Hang;
@@ -426,12 +580,19 @@ namespace GameServer
                 hang = new S2CHang();
             }
             int end = steps == int.MaxValue ? hang.total_count : Math.Min(hang.total_count, hang.action_count + steps);
+            bool paid = false;
             while (hang.action_count < end)
             {
                 PBHangAward award = new PBHangAward();
                 award.action_id = ++hang.action_count;
-                award.awards.Add(PlayAward(2, 10, 0));
+                award.awards.Add(PlayAward(2, HangGold, 0));
                 hang.awards.Add(award);
+                session.Role.Attr.money += HangGold;
+                paid = true;
+            }
+            if (paid)
+            {
+                SendRoleAttr(session);
             }
             hang.left_time = (hang.total_count - hang.action_count) * HangInterval;
             if (steps == 0 || hang.action_count >= hang.total_count)

@@ -44,6 +44,7 @@ namespace PlayerStart
                 case SoulLine: return SoulLineRow();
                 case "Prefab/TextEffect/Ready": return Sprite("Ready").AddComponent<ReadyEffect>().gameObject;
                 case "Prefab/Scene/SceneMessage": return SceneMessage();
+                case "Prefab/UI/SummaryUI": return Summary();
                 case "Prefab/Scene/Relive": return Relive();
                 case "Prefab/Scene/ReliveAddUI": return ReliveAddUI();
                 case "Prefab/Scene/ReliveSmall": return ReliveSmall();
@@ -217,6 +218,58 @@ namespace PlayerStart
             return root;
         }
 
+        /// <summary>
+        /// A stage's summary. Won: the grade (difficulty, time, combo, kills) whose opening tween draws
+        /// the stars (AddStar), then the rewards whose opening tween drops their items (OnAddItem) and
+        /// the exit button; lost: the lost panel with its own exit.
+        /// </summary>
+        static GameObject Summary()
+        {
+            GameObject root = Kit.Node("SummaryUI", null);
+            SummaryUI s = root.AddComponent<SummaryUI>();
+            s.m_WinBack = Kit.Node("WinBack", root);
+            s.m_Grade = Kit.Node("Grade", s.m_WinBack);
+            foreach (string label in new string[] { "m_HardTitle", "m_TimeTitle", "m_ComboTitle", "m_KillTitle", "m_Hard", "m_Time", "m_Combo", "m_Kill" })
+                typeof(SummaryUI).GetField(label).SetValue(s, Kit.Label(label.Substring(2), s.m_Grade));
+            s.m_GradeLine = Kit.Node("GradeLine", s.m_WinBack);
+            s.m_Booty = Kit.Node("Booty", s.m_WinBack);
+            foreach (string label in new string[] { "m_RoleName", "m_SpiritName", "m_Money", "m_RoleExp", "m_SpiritExp", "m_MoneyLabel", "m_lblNoneItem" })
+                typeof(SummaryUI).GetField(label).SetValue(s, Kit.Label(label.Substring(2), s.m_Booty));
+            s.m_BootySprite = Kit.Node("BootySprite", s.m_WinBack);
+            s.m_GradeStart = Opening("GradeStart", root, "AddStar");
+            s.m_BootyStart = Opening("BootyStart", root, "OnAddItem");
+            s.m_BootyButton = Kit.Node("Exit", root);
+            s.m_Lost = Kit.Node("Lost", root);
+            Kit.Tap("Exit", s.m_Lost, root, "OnLost");
+            s.m_LastEffect = Kit.Node("LastEffect", root);
+            s.m_LevelUpObj = Kit.Node("LevelUp", root);
+            s.m_KakaostoryBtn = Kit.Node("Kakaostory", root);
+            s.m_Effects = new GameObject[3];
+            for (int i = 0; i < s.m_Effects.Length; i++) s.m_Effects[i] = Kit.Node("Effect" + i, root);
+            s.m_AtlasPrefab = Kit.Node("Atlas", root);
+            s.m_AtlasPrefab.AddComponent<UIAtlas>();
+            s.m_Shake = root.AddComponent<UIShake>();
+            s.m_ItemPrefab = Kit.Node("Item", null);
+            s.m_ItemPrefab.AddComponent<ItemCellProto>();
+            Kit.Add<UISprite>("Icon", s.m_ItemPrefab).gameObject.AddComponent<ItemCellImageData>();
+            Kit.Label("Count", s.m_ItemPrefab);
+            s.m_ItemPrefab.transform.parent = root.transform;
+            s.m_ItemPrefab.SetActive(false);
+            return root;
+        }
+
+        /// <summary>An opening of a summary phase: a short tween that, when it has played, calls the summary's next step.</summary>
+        static GameObject Opening(string name, GameObject summary, string next)
+        {
+            GameObject g = Kit.Node(name, summary);
+            TweenScale t = g.AddComponent<TweenScale>();
+            t.from = t.to = Vector3.one;
+            t.duration = 0.5f;
+            t.eventReceiver = summary;
+            t.callWhenFinished = next;
+            return g;
+        }
+
         /// <summary>The revive window: cost, revive and auto-revive texts, OK (revive) and Exit.</summary>
         static GameObject Relive()
         {
@@ -274,6 +327,8 @@ namespace PlayerStart
             root.AddComponent<UnderAttackControl>();
             root.AddComponent<BufferControl>();
             root.AddComponent<AttackControl>();
+            // A player's fighter plays its win at the end of a won stage, which then shows the summary.
+            if (!monster) root.AddComponent<WinControl>();
             if (monster) root.AddComponent<MonsterAIControl>();
             // A monster enters its wave at its place (a grid cell or beside the screen).
             if (monster) root.AddComponent<InitControl>();

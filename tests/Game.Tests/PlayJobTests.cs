@@ -75,39 +75,26 @@ public class PlayJobTests
     }
 
     [Fact]
-    public void J19_J20_EnteringAStageLoadsTheFightAndPassingItIsStored()
+    public void TheStarChestIsRefusedUntilEveryStageOfItsBattleHasThreeStarsAndPaysOnce()
     {
         Harness.EnterWorld();
-        Client.CurrentScene.ID = 1001;
-        Assert.True(CClientSendMessage.SendEnterScene(1001));
-        Assert.True(Harness.Pump(() => Game.CurrentState == EClientState.E_CS_PVEOne));
-        Assert.Equal("PVPScene", Client.NextScene);
+        int gold = Client.ClientRole.money;
         Assert.True(CClientSendMessage.SendScenePassed(1001, 0, 1, 30, 5, 3, null, 0, 0));
-        Assert.True(Harness.Pump(() => Client.BattleMgr.ContainsPassedScene(1001)));
-    }
-
-    [Fact]
-    public void J23_TheStarChestOfABattlePays()
-    {
-        Harness.EnterWorld();
-        List<PBAward> awards = null;
-        Game.BattleStarAward += (battle, list) => awards = list;
+        Assert.True(CClientSendMessage.SendScenePassed(1002, 0, 1, 30, 5, 3, null, 0, 0));
+        Assert.True(CClientSendMessage.SendScenePassed(1003, 0, 1, 30, 5, 2, null, 0, 0));
+        Assert.True(Harness.Pump(() => Client.BattleMgr.ContainsPassedScene(1003)));
+        int paid = 0;
+        Game.BattleStarAward += (battle, list) => paid++;
         Assert.True(Client.NetWork.SendNetMessage<PBInt>(NetOpcodes_C2SEnum.C2S_SCENE_BATTLE_AWARD, new PBInt { int_value = 1 }));
-        Assert.True(Harness.Pump(() => awards != null));
-        Assert.Single(awards);
-    }
-
-    [Fact]
-    public void J24_ASweepBeginsAndSpeedsUpToItsEnd()
-    {
-        Harness.EnterWorld();
-        int begun = -1, done = -1;
-        Game.HangBegin += (s, total, count, i, left, a, m) => begun = total;
-        Game.HangAccelerate += (s, total, count, i, left, a, m) => done = count;
-        Assert.True(CClientSendMessage.SendHangBegin(1001, 3, 0, new List<PBCount>()));
-        Assert.True(Harness.Pump(() => begun == 3));
-        Assert.True(CClientSendMessage.SendHangAccelerate(1001));
-        Assert.True(Harness.Pump(() => done == 3));
+        Harness.Pump(() => false, 0.3f);
+        Assert.Equal(0, paid);
+        Assert.True(CClientSendMessage.SendScenePassed(1003, 0, 1, 30, 5, 3, null, 0, 0));
+        for (int i = 0; i < 2; i++)
+            Assert.True(Client.NetWork.SendNetMessage<PBInt>(NetOpcodes_C2SEnum.C2S_SCENE_BATTLE_AWARD, new PBInt { int_value = 1 }));
+        Assert.True(Harness.Pump(() => paid == 1 && Client.ClientRole.money == gold + 500));
+        Harness.Pump(() => false, 0.3f);
+        Assert.Equal(1, paid);
+        Assert.Equal(",1", Client.ClientRole.battle_award);
     }
 
     [Fact]

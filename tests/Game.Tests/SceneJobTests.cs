@@ -79,27 +79,163 @@ public class SceneJobTests
         return found;
     }
 
-    [Fact]
-    public void J21_ARevivePaidInTheStageClosesTheWindowAndCountsTheRevive()
+    /// <summary>The town's portal (the city trigger) opens the world map with the battle's page.</summary>
+    internal static BattleUI WorldMap()
     {
-        InScenes(delegate
-        {
-            Harness.EnterWorld();
-            Loaded<CityControl>();
-            Client.CurrentScene.ID = 1001;
-            Assert.True(CClientSendMessage.SendEnterScene(1001));
-            SceneControl scene = Loaded<SceneControl>();
-            Harness.Pump(() => false, 0.3f);
-            Assert.Same(scene, SceneControl.mSelf);
+        Tap("Trigger/Trigger(Clone)");
+        BattleUI page = null;
+        Assert.True(Harness.Pump(() => (page = UnityEngine.Object.FindObjectOfType<BattleUI>()) != null && page.m_BattleID == 1));
+        return page;
+    }
 
-            int answer = -1;
-            scene.UIRelive(delegate(int type) { answer = type; }, false);
-            UIRelive window = scene.CenterObj.GetComponentInChildren<UIRelive>();
-            Assert.NotNull(window);
-            window.transform.Find("OK").gameObject.SendMessage("OnClick");
-            Assert.True(Harness.Pump(() => answer == 1));
-            Assert.True(window == null);
+    [Fact]
+    public void J19_TheWorldMapsFlagOpensAStageWhoseEnterLoadsItAndALockedStageIsRefusedByItsLevel()
+    {
+        InTown(delegate
+        {
+            // Main quest 5 leads to the Forest Road's stages: the map shows its first open one.
+            Client.QuestMgr.AcceptQuest(5);
+            Assert.True(Harness.Pump(() => Client.QuestMgr.AcceptedQuests.Contains(5)));
+            // Stage 1001 passed opens 1002 (its Connect), which needs level 3.
+            Assert.True(CClientSendMessage.SendScenePassed(1001, 0, 1, 30, 5, 1, null, 0, 0));
+            Assert.True(Harness.Pump(() => Client.BattleMgr.ContainsOpenedScene(1002)));
+            WorldMap();
+            Tap("Flags/Flag1002");
+            Assert.True(PlayerStart.Commands.Find("SceneUI").activeSelf);
+            Assert.Equal("Old Mine", PlayerStart.Commands.Find("SceneUI/m_Title").GetComponent<UILabel>().text);
+            Tap("SceneUI/Enter");
+            Assert.Equal("Level 3 is needed to enter.", PlayerStart.Commands.Find("MainUIPanel/Tips/Text").GetComponent<UILabel>().text);
+            Harness.Pump(() => false, 0.5f);
+            Assert.Equal(EClientState.E_CS_Hall, Game.CurrentState);
+
+            Tap("Flags/Flag1001");
+            Tap("SceneUI/Enter");
+            Assert.True(Harness.Pump(() => Game.CurrentState == EClientState.E_CS_PVEOne));
+            Assert.Equal(1001, Client.CurrentScene.ID);
+            Loaded<SceneControl>();
+        });
+    }
+
+    /// <summary>With main quest 5 (to the Forest Road) accepted, enters stage 1001 from its flag on the world map; the stage's hero.</summary>
+    internal static ModelGameObject EnterForestRoad()
+    {
+        Client.QuestMgr.AcceptQuest(5);
+        Assert.True(Harness.Pump(() => Client.QuestMgr.AcceptedQuests.Contains(5)));
+        WorldMap();
+        Tap("Flags/Flag1001");
+        Tap("SceneUI/Enter");
+        SceneControl scene = Loaded<SceneControl>();
+        ModelGameObject hero = null;
+        Assert.True(Harness.Pump(() => (hero = scene.GetGameObject(Client.ClientRole.role_id)) != null && hero.GObject != null && scene.m_bBegin, 10f));
+        return hero;
+    }
+
+    [Fact]
+    public void J20_AStageFoughtThroughItsThreeWavesEndsInThePassSummaryAndIsStored()
+    {
+        InTown(delegate
+        {
+            ModelGameObject hero = EnterForestRoad();
+            SceneControl scene = SceneControl.mSelf;
+            // A hero that kills with a hit and does not die (the stand-in's new role is weak), on auto-fight.
+            hero.GObject.GetComponent<AttackControl>().Data.Physics_Attack = 100000;
+            hero.GObject.GetComponent<AttackControl>().Data.Str = 100000;
+            hero.CUnderAttack.Life = 1000000;
+            scene.UIRoleInfo.AutoFightButton.SendMessage("OnClick");
+            // Six monsters in three waves; the third enters beside the screen; then the hero's win, the summary.
+            Assert.True(Harness.Pump(() => scene.SummaryResultUI != null && scene.SummaryResultUI.m_WinBack.activeSelf, 90f));
+            Assert.Equal(6, scene.m_iDeathMonster);
+            Assert.True(Client.BattleMgr.ContainsPassedScene(1001));
+            // The rewards follow the grade, then the exit back to the town, which shows the world map again.
+            Assert.True(Harness.Pump(() => scene.SummaryResultUI.m_BootyButton.activeSelf, 10f));
+            Tap("SummaryUI/Exit");
+            Loaded<CityControl>();
+            Assert.True(Harness.Pump(() => UnityEngine.Object.FindObjectOfType<GameBattleMap>() != null));
+        });
+    }
+
+    /// <summary>Lets the stage's monsters kill the hero (left with one life) and waits for the revive window.</summary>
+    static UIRelive Killed(ModelGameObject hero)
+    {
+        hero.CUnderAttack.Life = 1;
+        UIRelive window = null;
+        Assert.True(Harness.Pump(() => (window = SceneControl.mSelf.CenterObj.GetComponentInChildren<UIRelive>()) != null, 30f));
+        return window;
+    }
+
+    [Fact]
+    public void J21_ADeadHeroRevivesForTheQuotedDiamondsAndLeavingTheReviveWindowLosesTheStage()
+    {
+        InTown(delegate
+        {
+            ModelGameObject hero = EnterForestRoad();
+            SceneControl scene = SceneControl.mSelf;
+            int diamonds = Client.ClientRole.coin;
+            UIRelive window = Killed(hero);
+            Tap("Relive(Clone)/OK");
+            Assert.True(Harness.Pump(() => window == null && Client.ClientRole.coin == diamonds - CPlayerConfig.ReLiveCoin));
+            Assert.Equal(10, CPlayerConfig.ReLiveCoin);
             Assert.Equal(200, scene.GetReliveAward());
+            Assert.True(hero.CUnderAttack.Life > 1);
+            // Dead again, the hero leaves: the stage is lost, back to the town, not passed.
+            Harness.Pump(() => false, 3.5f);
+            Killed(hero);
+            Tap("Relive(Clone)/Exit");
+            Loaded<CityControl>();
+            Assert.False(Client.BattleMgr.ContainsPassedScene(1001));
+        });
+    }
+
+    [Fact]
+    public void J23_TheStarChestOfAWorldMapPageWithAllStarsPaysItsGoldOnceAndThenSaysItWasClaimed()
+    {
+        InTown(delegate
+        {
+            foreach (int stage in new int[] { 1001, 1002, 1003 })
+                Assert.True(CClientSendMessage.SendScenePassed(stage, 0, 1, 30, 5, 3, null, 0, 0));
+            Assert.True(Harness.Pump(() => Client.BattleMgr.ContainsPassedScene(1003)));
+            int gold = Client.ClientRole.money;
+            BattleUI page = WorldMap();
+            Assert.Equal("9/9", page.m_BattleAwardCtr.StarNumLable.text);
+            Tap("BattlePage/StarBox");
+            Tap("BattleStarAward/Get");
+            // The chest's gold (battle award row 1), credited and told to the client; the box shows it taken.
+            Assert.True(Harness.Pump(() => Client.ClientRole.money == gold + 500 && Client.ClientRole.battle_award == ",1"));
+            Assert.True(Harness.Pump(() => page.StarAwardBox.spriteName == "goodbox_no"));
+            Tap("BattlePage/StarBox");
+            Assert.Equal("This chest was already claimed.", PlayerStart.Commands.Find("MainUIPanel/Tips/Text").GetComponent<UILabel>().text);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<BattleStarAwardContorller>());
+        });
+    }
+
+    [Fact]
+    public void J24_APassedStageIsSweptFromItsWindowAndSpedUpForDiamondsAnUnpassedOneCannotBe()
+    {
+        InTown(delegate
+        {
+            Assert.True(CClientSendMessage.SendScenePassed(1001, 0, 1, 30, 5, 1, null, 0, 0));
+            Assert.True(Harness.Pump(() => Client.BattleMgr.ContainsOpenedScene(1002)));
+            Client.QuestMgr.AcceptQuest(5);
+            Assert.True(Harness.Pump(() => Client.QuestMgr.AcceptedQuests.Contains(5)));
+            WorldMap();
+            // Stage 1002 is open but not passed: its sweep button is off.
+            Tap("Flags/Flag1002");
+            Tap("SceneUI/Normal");
+            Assert.False(PlayerStart.Commands.Click("SceneUI/AutoPlay"));
+            Tap("Flags/Flag1001");
+            Tap("SceneUI/Normal");
+            Tap("SceneUI/AutoPlay");
+            AutoFightControl sweep = Loaded<AutoFightControl>();
+            int begun = -1, done = -1, gold = Client.ClientRole.money, diamonds = Client.ClientRole.coin;
+            Game.HangBegin += (sc, total, count, i, left, a, m) => begun = total;
+            Game.HangAccelerate += (sc, total, count, i, left, a, m) => done = count;
+            // The first choice sweeps the stage as often as it may be fought a day (once).
+            Tap("AutoFight/Start");
+            Assert.True(Harness.Pump(() => begun == 1));
+            Tap("AutoFight/Start");
+            Tap("MessageBox/OK");
+            Assert.True(Harness.Pump(() => done == 1 && Client.ClientRole.money == gold + 10));
+            Assert.Equal(diamonds - 3, Client.ClientRole.coin);
         });
     }
 
