@@ -88,17 +88,9 @@ namespace PlayerStart
             }
             JobScenes.Wire(s);
             Kit.Switch("Close", ui, new GameObject[0], new GameObject[] { ui });
-            GameObject sweep = SweepWindow(hud);
-            hud.Camera.GetComponent<UINodeShow>().m_DisableNodes = Append(hud.Camera.GetComponent<UINodeShow>().m_DisableNodes, sweep);
+            // The sweep window opens by name (Client.DoUINodeShow "AutoFight").
+            Kit.Node("PlayNodes", hud.Camera).AddComponent<UINodeShow>().m_DisableNodes = new GameObject[] { SweepWindow(hud) };
             return ui;
-        }
-
-        static GameObject[] Append(GameObject[] list, GameObject one)
-        {
-            GameObject[] longer = new GameObject[list.Length + 1];
-            list.CopyTo(longer, 0);
-            longer[list.Length] = one;
-            return longer;
         }
 
         /// <summary>The sweep window ("AutoFight", shown by the stage window's sweep button): run counts, start/speed-up, close, the runs' rewards.</summary>
