@@ -209,7 +209,9 @@ public class NpcDialog : MonoBehaviour
             for (int i = 1; i < dialogBoxes.Length; ++i)
                 dialogBoxes[i].gameObject.SetActiveRecursively(false);
             
-            dialogBoxes[0].Init(quest);
+            // A talk script has no quest (null): its box shows only the script's own lines.
+            if (quest != null)
+                dialogBoxes[0].Init(quest);
             if (m_QuestDialogId == -1)
             {
                 switch (quest.State)
@@ -269,6 +271,8 @@ public class NpcDialog : MonoBehaviour
             }
             else
             {
+                // The talk script was heard to its end: the server counts the talk for its quest.
+                CClientSendMessage.SendQuestNpcDialog(m_CurrentNpcId, m_QuestDialogId);
                 OnDialogEnd(-1);
             }
             m_Dialogs = null;

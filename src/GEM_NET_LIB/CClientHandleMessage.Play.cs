@@ -49,7 +49,7 @@ namespace GEM_NET_LIB
 
         private void RegisterTown()
         {
-            On<S2CPlayerAttrs>(NetOpcodes_S2CEnum.S2C_CITY_ENTER, OnCityEnter);
+            On<S2CCityEnter>(NetOpcodes_S2CEnum.S2C_CITY_ENTER, OnCityEnter);
             On<PlayerAttr>(NetOpcodes_S2CEnum.S2C_CITY_ENTER_NOTIFY, OnCityEnterNotify);
             On<PBLong>(NetOpcodes_S2CEnum.S2C_CITY_QUIT, OnCityQuit);
             On<PlayerAttr>(NetOpcodes_S2CEnum.S2C_CITY_EQUIP, OnCityEquip);
@@ -60,9 +60,14 @@ namespace GEM_NET_LIB
             On<PBLong>(NetOpcodes_S2CEnum.S2C_OFFLINE_EXP, delegate(PBLong msg) { Client.DoOffLineExp(msg.long_value); });
         }
 
-        /// <summary>The other players already in the town, answered to C2S_CITY_ENTER.</summary>
-        private void OnCityEnter(S2CPlayerAttrs msg)
+        /// <summary>
+        /// The town the role stands in and the other players there, answered to C2S_CITY_ENTER and
+        /// to the town's start. Another map than the one shown loads the town again on that map.
+        /// </summary>
+        private void OnCityEnter(S2CCityEnter msg)
         {
+            bool moved = msg.map_id != Client.CurrentMapID;
+            Client.CurrentMapID = msg.map_id;
             Client.NetCityPlayerList.Clear();
             foreach (PlayerAttr attr in msg.player_attrs)
             {
@@ -70,6 +75,11 @@ namespace GEM_NET_LIB
                 {
                     Client.NetCityPlayerList.Add(attr);
                 }
+            }
+            if (moved && CityControl.mSelf != null && Singleton<Client>.Instance.CurrentState == EClientState.E_CS_Hall)
+            {
+                Singleton<Client>.Instance.AsyncLoadLevel("GameHall", EClientState.E_CS_Hall);
+                return;
             }
             Client.DoCityEnterNotify();
         }

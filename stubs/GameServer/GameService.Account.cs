@@ -321,7 +321,7 @@ namespace GameServer
 
         /// <summary>
         /// The enter data of a stored role: its attributes, and empty bags, buffs, quests and
-        /// records. The session then stands in the first town.
+        /// records. The session stands nowhere until its client enters the town.
         /// </summary>
         private void OnEnter(Session session, C2SEnter msg)
         {
@@ -346,7 +346,8 @@ namespace GameServer
             data.completeAchi = new S2CAchievements();
             resp.data = data;
             session.Role = role;
-            session.Scene = "city:1";
+            // The role comes into its town when its client starts there (C2S_CITY_HIDDEN 0).
+            session.Scene = null;
             FillEnterPlay(session, data);
             FillEnterGrowth(session, data);
             FillEnterSocial(session, data);

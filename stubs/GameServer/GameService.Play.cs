@@ -22,6 +22,10 @@ namespace GameServer
         public int HideOthers;
         public S2CHang Hang;
         public long ArenaOpponent;
+        /// <summary>The town map the role stands in (a new role in the first).</summary>
+        public int MapId = 1;
+        /// <summary>The NPC talks counted for quests: npc id, then dialog id, then the count.</summary>
+        public readonly Dictionary<int, Dictionary<int, int>> Talks = new Dictionary<int, Dictionary<int, int>>();
 
         public PlayerAttr ToPlayerAttr()
         {
@@ -43,13 +47,15 @@ namespace GameServer
         public const int ERR_STARS_MISSING = -100103;
         public const int ERR_STAGE_NOT_PASSED = -100104;
         public const int ERR_NO_SWEEP = -100105;
+        public const int ERR_QUEST_STATE = -100401;
 
-        /// <summary>A new role's first quest (the first row of the quest table) is acceptable.</summary>
+        /// <summary>A new role's first quest (the first row of the quest table) is acceptable; the prologue before it is done.</summary>
         public const int FirstQuest = 1;
+        public const int Prologue = 100;
         /// <summary>The daily quests offered to every role.</summary>
         private static readonly int[] DailyQuestIds = { 2, 3 };
-        /// <summary>The stand-in keeps the monster siege of the town (activity 6) running.</summary>
-        private readonly List<int> m_RunningActivities = new List<int> { 6 };
+        /// <summary>The server's clock, which decides the running activities (a test may set another).</summary>
+        public static Func<DateTime> Clock = delegate { return DateTime.Now; };
 
         private class Room
         {
@@ -113,7 +119,7 @@ namespace GameServer
             On<PBInt>(NetOpcodes_C2SEnum.C2S_CITY_ENTER, OnCityEnter);
             On<PBInt>(NetOpcodes_C2SEnum.C2S_CITY_HIDDEN, OnCityHidden);
             // quests
-            OnEmpty(NetOpcodes_C2SEnum.C2S_QUEST_DATA, delegate(Session s) { Send(s, NetOpcodes_S2CEnum.S2C_QUEST_DATA, new S2CQuestData()); });
+            OnEmpty(NetOpcodes_C2SEnum.C2S_QUEST_DATA, delegate(Session s) { Send(s, NetOpcodes_S2CEnum.S2C_QUEST_DATA, QuestData(s.Role)); });
             OnEmpty(NetOpcodes_C2SEnum.C2S_QUEST_LIST, OnQuestList);
             On<PBInt>(NetOpcodes_C2SEnum.C2S_QUEST_TAKE_QUEST, delegate(Session s, PBInt m) { QuestReply(s, m.int_value, 2, NetOpcodes_S2CEnum.S2C_QUEST_TAKE_QUEST); });
             On<PBInt>(NetOpcodes_C2SEnum.C2S_QUEST_COMPLETE_QUEST, delegate(Session s, PBInt m) { QuestReply(s, m.int_value, 4, NetOpcodes_S2CEnum.S2C_QUEST_COMPLETE_QUEST); });
@@ -150,12 +156,13 @@ namespace GameServer
             Role role = session.Role;
             if (role.Quests.Count == 0)
             {
+                role.Quests[Prologue] = QuestState(Prologue, 4, 0);
                 role.Quests[FirstQuest] = QuestState(FirstQuest, 1, 0);
             }
             OpenFirstStage(role);
             data.quests = new S2CQuests();
             data.quests.quests.AddRange(role.Quests.Values);
-            data.questData = new S2CQuestData();
+            data.questData = QuestData(role);
             data.pass_scene_info.AddRange(role.PassedScenes);
             data.pvp_count = role.PvpCount;
             data.arena_count = role.ArenaCount;
@@ -166,7 +173,7 @@ namespace GameServer
         partial void AfterEnterPlay(Session session)
         {
             S2CActivity list = new S2CActivity();
-            foreach (int id in m_RunningActivities)
+            foreach (int id in RunningActivities())
             {
                 PBActivity activity = new PBActivity();
                 activity.activity_id = id;
@@ -187,8 +194,8 @@ namespace GameServer
         #region town
 
         /// <summary>
-        /// The role goes to town map id: the players of its old map see it leave, it gets the players of
-        /// the new one, and they see it arrive.
+        /// The role goes to town map id: the players of its old map see it leave, it gets the map and
+        /// the players of the new one, and they see it arrive.
         /// </summary>
         private void OnCityEnter(Session session, PBInt msg)
         {
@@ -198,23 +205,44 @@ namespace GameServer
                 return;
             }
             LeaveScene(session);
-            session.Scene = "city:" + msg.int_value;
-            S2CPlayerAttrs players = new S2CPlayerAttrs();
+            session.Role.MapId = msg.int_value;
+            EnterTown(session);
+        }
+
+        /// <summary>The session stands in its role's town: the others there see it arrive, it gets the map and their list.</summary>
+        private void EnterTown(Session session)
+        {
+            session.Scene = "city:" + session.Role.MapId;
             foreach (Session other in Neighbours(session))
             {
                 if (other.Role.HideOthers == 0)
                 {
                     Send(other, NetOpcodes_S2CEnum.S2C_CITY_ENTER_NOTIFY, session.Role.ToPlayerAttr());
                 }
-                players.player_attrs.Add(other.Role.ToPlayerAttr());
             }
-            Send(session, NetOpcodes_S2CEnum.S2C_CITY_ENTER, players);
+            SendTownPlayers(session);
+        }
+
+        private void SendTownPlayers(Session session)
+        {
+            S2CCityEnter reply = new S2CCityEnter();
+            reply.map_id = session.Role.MapId;
+            foreach (Session other in Neighbours(session))
+            {
+                reply.player_attrs.Add(other.Role.ToPlayerAttr());
+            }
+            Send(session, NetOpcodes_S2CEnum.S2C_CITY_ENTER, reply);
+        }
+
+        private static bool InTown(Session session)
+        {
+            return session.Scene != null && session.Scene.StartsWith("city:");
         }
 
         /// <summary>The others of the session's present place see it leave; it then stands nowhere.</summary>
         private void LeaveScene(Session session)
         {
-            if (session.Scene != null && session.Scene.StartsWith("city:"))
+            if (InTown(session))
             {
                 PBLong quit = new PBLong();
                 quit.long_value = session.Role.Attr.role_id;
@@ -226,13 +254,55 @@ namespace GameServer
             session.Scene = null;
         }
 
+        /// <summary>
+        /// The town screen's show (0) or hide (1) of the other players; it sends 0 on each start in
+        /// the town, so a role that stands elsewhere (a new log-in, back from a stage) comes into its
+        /// town then, and a shown town gets its list again.
+        /// </summary>
         private void OnCityHidden(Session session, PBInt msg)
         {
-            if (session.Role != null)
+            if (session.Role == null)
             {
-                session.Role.HideOthers = msg.int_value;
+                SendError(session, ERR_NOT_LOGGED_IN);
+                return;
+            }
+            session.Role.HideOthers = msg.int_value;
+            if (msg.int_value == 0)
+            {
+                if (session.Scene != "city:" + session.Role.MapId)
+                {
+                    LeaveScene(session);
+                    EnterTown(session);
+                }
+                else
+                {
+                    SendTownPlayers(session);
+                }
             }
             Send(session, NetOpcodes_S2CEnum.S2C_CITY_HIDDEN, msg);
+        }
+
+        /// <summary>A walk stop sent as a stage's raw UsWalkStopNotify, to the town as its S2CWalkStopNotify.</summary>
+        private void CityWalkStop(Session session, byte[] raw)
+        {
+            UsWalkStopNotify stop = UsStructTo.BytesToStruct<UsWalkStopNotify>(raw);
+            S2CWalkStopNotify notify = new S2CWalkStopNotify();
+            notify.session = stop.session;
+            notify.position = Vector(stop.position);
+            notify.direction = Vector(stop.direction);
+            foreach (Session other in Neighbours(session))
+            {
+                Send(other, NetOpcodes_S2CEnum.S2C_WALK_STOP_NOTIFY, notify);
+            }
+        }
+
+        private static PBVector3 Vector(UsVector v)
+        {
+            PBVector3 p = new PBVector3();
+            p.x = v.x;
+            p.y = v.y;
+            p.z = v.z;
+            return p;
         }
 
         #endregion
@@ -246,26 +316,121 @@ namespace GameServer
             Send(session, NetOpcodes_S2CEnum.S2C_QUEST_LIST, list);
         }
 
-        /// <summary>Stores the quest's new state (2 accepted, 4 finished) and echoes the quest id.</summary>
+        /// <summary>
+        /// Accepting (state 2) needs an acceptable quest, finishing (4) a finishable one; the new state
+        /// is stored and the quest id echoed. An accepted quest whose conditions already hold is
+        /// finishable at once.
+        /// </summary>
         private void QuestReply(Session session, int questId, int state, int s2c)
         {
+            PBQuestState stored;
+            if (!session.Role.Quests.TryGetValue(questId, out stored) || stored.state != state - 1)
+            {
+                SendError(session, ERR_QUEST_STATE);
+                return;
+            }
             session.Role.Quests[questId] = QuestState(questId, state, 0);
             PBInt reply = new PBInt();
             reply.int_value = questId;
             Send(session, s2c, reply);
+            if (state == 2)
+            {
+                UpdateFinishable(session);
+            }
+            else
+            {
+                OpenNextQuests(session, questId);
+            }
         }
 
-        /// <summary>A talk with an NPC is counted as a quest condition (type 3: npc, dialog).</summary>
-        private void OnNpcDialog(Session session, C2SNpcDialogMessage msg)
+        /// <summary>The quests that follow a finished one (UnLockQuest) become acceptable and are listed.</summary>
+        private void OpenNextQuests(Session session, int questId)
+        {
+            S2CQuests changed = new S2CQuests();
+            foreach (string[] row in TableRows("Quest.txt", "ID", "UnLockQuest", "Type"))
+            {
+                int id = int.Parse(row[0]);
+                if (row[1] == questId.ToString() && row[2] != "3" && !session.Role.Quests.ContainsKey(id))
+                {
+                    session.Role.Quests[id] = QuestState(id, 1, 0);
+                    changed.quests.Add(session.Role.Quests[id]);
+                }
+            }
+            if (changed.quests.Count > 0)
+            {
+                Send(session, NetOpcodes_S2CEnum.S2C_QUEST_LIST, changed);
+            }
+        }
+
+        /// <summary>Each accepted quest whose finish conditions all hold becomes finishable (3) and is listed.</summary>
+        private void UpdateFinishable(Session session)
+        {
+            S2CQuests changed = new S2CQuests();
+            foreach (string[] row in TableRows("Quest.txt", "ID", "Finish1Type", "Finish1Param1", "Finish1Param2", "Finish1Param3",
+                "Finish2Type", "Finish2Param1", "Finish2Param2", "Finish2Param3", "Finish3Type", "Finish3Param1", "Finish3Param2", "Finish3Param3"))
+            {
+                PBQuestState quest;
+                if (!session.Role.Quests.TryGetValue(int.Parse(row[0]), out quest) || quest.state != 2)
+                {
+                    continue;
+                }
+                bool done = true;
+                for (int c = 1; c < row.Length; c += 4)
+                {
+                    done &= row[c] == "0" || row[c] == "" || row[c] == "5" && Talked(session.Role, row[c + 1], row[c + 2]) >= int.Parse(row[c + 3]);
+                }
+                if (done)
+                {
+                    quest.state = 3;
+                    changed.quests.Add(quest);
+                }
+            }
+            if (changed.quests.Count > 0)
+            {
+                Send(session, NetOpcodes_S2CEnum.S2C_QUEST_LIST, changed);
+            }
+        }
+
+        private static int Talked(Role role, string npc, string dialog)
+        {
+            Dictionary<int, int> talks;
+            int count;
+            return role.Talks.TryGetValue(int.Parse(npc), out talks) && talks.TryGetValue(int.Parse(dialog), out count) ? count : 0;
+        }
+
+        /// <summary>The counted conditions of a role's quests: its NPC talks (type 5: npc, dialog, count).</summary>
+        private static S2CQuestData QuestData(Role role)
         {
             S2CQuestData data = new S2CQuestData();
-            PBCondition talk = new PBCondition();
-            talk.type = 5;
-            talk.param1 = msg.npc_id;
-            talk.param2 = msg.dialog_id;
-            talk.param3 = 1;
-            data.questData.Add(talk);
-            Send(session, NetOpcodes_S2CEnum.S2C_QUEST_DATA, data);
+            foreach (KeyValuePair<int, Dictionary<int, int>> npc in role.Talks)
+            {
+                foreach (KeyValuePair<int, int> dialog in npc.Value)
+                {
+                    PBCondition talk = new PBCondition();
+                    talk.type = 5;
+                    talk.param1 = npc.Key;
+                    talk.param2 = dialog.Key;
+                    talk.param3 = dialog.Value;
+                    data.questData.Add(talk);
+                }
+            }
+            return data;
+        }
+
+        /// <summary>A talk with an NPC is counted and stored; the quests it completes become finishable.</summary>
+        private void OnNpcDialog(Session session, C2SNpcDialogMessage msg)
+        {
+            Dictionary<int, int> talks;
+            if (!session.Role.Talks.TryGetValue(msg.npc_id, out talks))
+            {
+                talks = new Dictionary<int, int>();
+                session.Role.Talks[msg.npc_id] = talks;
+            }
+            int count;
+            talks.TryGetValue(msg.dialog_id, out count);
+            talks[msg.dialog_id] = count + 1;
+            Send(session, NetOpcodes_S2CEnum.S2C_QUEST_DATA, QuestData(session.Role));
+            UpdateFinishable(session);
         }
 
         private void OnDailyQuests(Session session)
@@ -318,7 +483,7 @@ namespace GameServer
 
         private void OnActivityEnter(Session session, C2SActivityEnterScene msg)
         {
-            if (!m_RunningActivities.Contains(msg.activity_id))
+            if (!RunningActivities().Contains(msg.activity_id))
             {
                 SendError(session, ERR_NO_SUCH_ROOM);
                 return;
@@ -327,15 +492,43 @@ namespace GameServer
             Send(session, NetOpcodes_S2CEnum.S2C_ACTIVITY_ENTER_SCENE, msg);
         }
 
-        /// <summary>A won siege stage pays a sum of gold set by the stage id.</summary>
+        /// <summary>A won siege stage pays a sum of gold set by the stage id (award type 2, money), credited to the role.</summary>
         private void OnActivityOut(Session session, C2SActivityOutScene msg)
         {
             S2CActivityOutScene reply = new S2CActivityOutScene();
             if (msg.is_pass != 0)
             {
                 reply.awards.Add(PlayAward(2, msg.scene_id * 10, 0));
+                session.Role.Attr.money += msg.scene_id * 10;
+                SendRoleAttr(session);
             }
             Send(session, NetOpcodes_S2CEnum.S2C_ACTIVITY_OUT_SCENE, reply);
+        }
+
+        /// <summary>The activities of the activity table whose time ("HH:mm-HH:mm") holds the server clock.</summary>
+        private static List<int> RunningActivities()
+        {
+            List<int> running = new List<int>();
+            TimeSpan now = Clock().TimeOfDay;
+            foreach (string[] row in TableRows("activity.txt", "ID", "time"))
+            {
+                string[] span = row[1].Split('-');
+                TimeSpan from, to;
+                if (span.Length == 2 && TryClock(span[0], out from) && TryClock(span[1], out to) && now >= from && now < to)
+                {
+                    running.Add(int.Parse(row[0]));
+                }
+            }
+            return running;
+        }
+
+        private static bool TryClock(string text, out TimeSpan time)
+        {
+            string[] hm = text.Trim().Split(':');
+            int h = 0, m = 0;
+            bool ok = hm.Length == 2 && int.TryParse(hm[0], out h) && int.TryParse(hm[1], out m);
+            time = new TimeSpan(h, m, 0);
+            return ok;
         }
 
         private static PBAward PlayAward(int type, long param1, int param2)

@@ -230,7 +230,7 @@ namespace GameServer
             }
         }
 
-        /// <summary>C2S_ROOM_BROADCAST: the body is the 4-byte s2c opcode and the raw bytes.</summary>
+        /// <summary>C2S_ROOM_BROADCAST: the body is the 4-byte s2c opcode and the raw bytes, for the members of the sender's stage.</summary>
         private void OnRoomBroadcast(Session session, byte[] body)
         {
             if (body.Length < 4)
@@ -240,6 +240,15 @@ namespace GameServer
             int s2c = BitConverter.ToInt32(body, 0);
             byte[] raw = new byte[body.Length - 4];
             Array.Copy(body, 4, raw, 0, raw.Length);
+            // A town is no stage: its walk stop reaches the town in the town's form, other stage messages no one.
+            if (InTown(session))
+            {
+                if (s2c == NetOpcodes_S2CEnum.S2C_WALK_STOP_NOTIFY)
+                {
+                    CityWalkStop(session, raw);
+                }
+                return;
+            }
             foreach (Session other in Neighbours(session))
             {
                 other.SendFrame(s2c, raw);

@@ -36,6 +36,7 @@ namespace PlayerStart
                 case "Prefab/Player/CityPlayer": return CityPlayer();
                 case "Prefab/Player/NPC": return CityNpc();
                 case "Prefab/Player/Trigger": return CityTriggerPrefab();
+                case "Prefab/Player/CityMonster": return CityMonsterPrefab();
                 default: return null;
             }
         }
@@ -139,6 +140,17 @@ namespace PlayerStart
             root.AddComponent<EasyMotion2D.SpriteRenderer>();
             root.AddComponent<EasyMotion2D.SpriteAnimation>();
             root.AddComponent<CityTrigger>();
+            return root;
+        }
+
+        /// <summary>A monster of the town's siege: sprite, animation, the monster (a tap offers its stage) and its wandering.</summary>
+        static GameObject CityMonsterPrefab()
+        {
+            GameObject root = Kit.Node("CityMonster", null);
+            root.AddComponent<EasyMotion2D.SpriteRenderer>();
+            root.AddComponent<EasyMotion2D.SpriteAnimation>();
+            root.AddComponent<CityMonster>();
+            root.AddComponent<CityMonsterAIControl>();
             return root;
         }
 

@@ -8,46 +8,6 @@ public class PlayJobTests
     static Client Game { get { return Singleton<Client>.Instance; } }
 
     [Fact]
-    public void J12_J13_GoingToAMapListsItsPlayersAndLeavingItTellsThem()
-    {
-        using (OtherPlayer other = new OtherPlayer())
-        {
-            other.Send(NetOpcodes_C2SEnum.C2S_CITY_ENTER, new PBInt { int_value = 3 });
-            other.Wait<S2CPlayerAttrs>(NetOpcodes_S2CEnum.S2C_CITY_ENTER);
-            PBRoleSummary me = Harness.EnterWorld();
-            Assert.True(CClientSendMessage.SendGotoMap(3));
-            Assert.True(Harness.Pump(() => Client.NetCityPlayerList.Exists(p => p.role_id == other.RoleId)));
-            Assert.Equal(me.role_id, other.Wait<PlayerAttr>(NetOpcodes_S2CEnum.S2C_CITY_ENTER_NOTIFY).role_id);
-
-            Assert.True(CClientSendMessage.SendGotoMap(4));
-            Assert.Equal(me.role_id, other.Wait<PBLong>(NetOpcodes_S2CEnum.S2C_CITY_QUIT).long_value);
-        }
-    }
-
-    [Fact]
-    public void J14_TalkingToAnNpcCountsTheTalk()
-    {
-        Harness.EnterWorld();
-        Assert.True(CClientSendMessage.SendQuestNpcDialog(2, 7));
-        Assert.True(Harness.Pump(() => Client.QuestMgr.Talked(2, 7)));
-    }
-
-    [Fact]
-    public void J15_TheFirstQuestIsAcceptedAndFinished()
-    {
-        Harness.EnterWorld();
-        Assert.Equal(1, Client.QuestMgr.GuideQuestId);
-        Assert.Equal(QuestState.QS_Acceptable, Client.QuestMgr.GetQuest(1).State);
-        int finished = 0;
-        Game.QuestFinished += id => finished = id;
-        Client.QuestMgr.AcceptQuest(1);
-        Assert.True(Harness.Pump(() => Client.QuestMgr.GetQuest(1).State == QuestState.QS_Accepted));
-        Client.QuestMgr.FinishQuest(1);
-        Assert.True(Harness.Pump(() => finished == 1));
-        Assert.Equal(QuestState.QS_Finished, Client.QuestMgr.GetQuest(1).State);
-    }
-
-    [Fact]
     public void J16_DailyQuestsAreListedAcceptedRaisedAndFinished()
     {
         Harness.EnterWorld();

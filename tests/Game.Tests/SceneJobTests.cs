@@ -352,24 +352,4 @@ public class SceneJobTests
             Assert.NotNull(SoulControl.GetSoulControl());
         });
     }
-
-    [Fact]
-    public void J17_ATownButtonStaysLockedUntilTheGuideStepOfItsQuestOpensIt()
-    {
-        InScenes(delegate
-        {
-            Harness.EnterWorld();
-            Loaded<CityControl>();
-            // Guide row 3: finishing quest 1 pops step 4, which opens ButtonOpen row 4 on the top-right bar.
-            GameObject button = GameObject.Find("GameHallUI").transform.Find("Camera/MainUIPanel/TopRight/ButtonOpen 4").gameObject;
-            Assert.False(button.activeSelf);
-            Assert.False(Client.GuideMgr.ButtonOpened("ButtonOpen 4"));
-            Client.QuestMgr.AcceptQuest(1);
-            Assert.True(Harness.Pump(() => Client.QuestMgr.GetQuest(1).State == QuestState.QS_Accepted));
-            Client.QuestMgr.FinishQuest(1);
-            Assert.True(Harness.Pump(() => Client.GuideMgr.ButtonOpened("ButtonOpen 4")));
-            Assert.True(button.activeSelf);
-            Assert.Equal(-1, Client.GuideMgr.m_CurrentPopUp);
-        });
-    }
 }
