@@ -324,7 +324,11 @@ namespace GameServer
         private void QuestReply(Session session, int questId, int state, int s2c)
         {
             PBQuestState stored;
-            if (!session.Role.Quests.TryGetValue(questId, out stored) || stored.state != state - 1)
+            if (!session.Role.Quests.TryGetValue(questId, out stored))
+            {
+                stored = QuestState(questId, Unlocked(session.Role, questId) ? 1 : 0, 0);
+            }
+            if (stored.state != state - 1)
             {
                 SendError(session, ERR_QUEST_STATE);
                 return;
@@ -341,6 +345,21 @@ namespace GameServer
             {
                 OpenNextQuests(session, questId);
             }
+        }
+
+        /// <summary>A main or branch quest not yet given to the role is acceptable when it follows none (UnLockQuest 0 or -1) or a finished one.</summary>
+        private static bool Unlocked(Role role, int questId)
+        {
+            foreach (string[] row in TableRows("Quest.txt", "ID", "UnLockQuest", "Type"))
+            {
+                PBQuestState before;
+                if (row[0] == questId.ToString() && row[2] != "3")
+                {
+                    int unlock = int.Parse(row[1]);
+                    return unlock <= 0 || role.Quests.TryGetValue(unlock, out before) && before.state == 4;
+                }
+            }
+            return false;
         }
 
         /// <summary>The quests that follow a finished one (UnLockQuest) become acceptable and are listed.</summary>
