@@ -7,7 +7,8 @@ namespace GameServer
 {
     /// <summary>
     /// GameServer [--tcp 9000] [--http 8080] [--assets path/to/assets]. Runs until killed; it never
-    /// reads standard input, so it can run in the background beside the Player.
+    /// reads standard input, so it can run in the background beside the Player. A second game
+    /// server (its own accounts and roles) listens on the next TCP port; the server list names both.
     /// </summary>
     public static class Program
     {
@@ -39,11 +40,19 @@ namespace GameServer
             }
 
             GameService.DataDir = Path.Combine(assets, "Data");
-            GameService game = new GameService();
-            game.Start(tcpPort);
-            UpdateSite site = new UpdateSite(assets, httpPort, tcpPort);
-            site.Start();
-            Console.WriteLine("GameServer: game on 127.0.0.1:" + tcpPort + ", http on 127.0.0.1:" + httpPort + ", assets " + Path.GetFullPath(assets));
+            try
+            {
+                new GameService().Start(tcpPort);
+                new GameService().Start(tcpPort + 1);
+                new UpdateSite(assets, httpPort, tcpPort, tcpPort + 1).Start();
+            }
+            catch (Exception e) when (e is System.Net.Sockets.SocketException || e is System.Net.HttpListenerException)
+            {
+                // A port that another program holds: say which ports and stop.
+                Console.WriteLine("GameServer: cannot listen on 127.0.0.1 TCP " + tcpPort + ", " + (tcpPort + 1) + " and HTTP " + httpPort + ": " + e.Message);
+                return 1;
+            }
+            Console.WriteLine("GameServer: game on 127.0.0.1:" + tcpPort + " and :" + (tcpPort + 1) + ", http on 127.0.0.1:" + httpPort + ", assets " + Path.GetFullPath(assets));
 
             Thread.Sleep(Timeout.Infinite);
             return 0;

@@ -9,7 +9,7 @@ using System.Threading;
 namespace GameServer
 {
     /// <summary>
-    /// Paths: /serverlist.xml, /pid.txt, /safeaccount; under /android/assetbundles/: version.assetbundle (one line per file,
+    /// Paths: /serverlist.xml, /updateinfo.txt, /pid.txt, /safeaccount; under /android/assetbundles/: version.assetbundle (one line per file,
     /// "name$md5$size", here data.pkg and the art bundles that the tables name), bundleDepend.assetbundle (an empty &lt;Root/&gt;), data.pkg;
     /// any other file there (music, bundles) is a blank placeholder. The query string is ignored.
     /// </summary>
@@ -19,15 +19,16 @@ namespace GameServer
         private const string Version = "1.0.0";
 
         private readonly int m_Port;
-        private readonly int m_GamePort;
+        private readonly int[] m_GamePorts;
         private readonly HttpListener m_Listener = new HttpListener();
         private readonly byte[] m_DataPkg;
         private readonly string[] m_Art;
 
-        public UpdateSite(string assets, int port, int gamePort)
+        /// <summary>The site of the game servers on gamePorts (server IDs 1, 2, ... in that order).</summary>
+        public UpdateSite(string assets, int port, params int[] gamePorts)
         {
             m_Port = port;
-            m_GamePort = gamePort;
+            m_GamePorts = gamePorts;
             m_DataPkg = BuildDataPkg(Path.Combine(assets, "Data"));
             m_Art = ArtBundles(Path.Combine(assets, "Data"));
             m_Listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
@@ -71,15 +72,17 @@ namespace GameServer
             return stream.ToArray();
         }
 
+        /// <summary>The server list: each game server as recommended ("new" 1), and where the update notes are.</summary>
         public string ServerListXml()
         {
             string site = "http://127.0.0.1:" + m_Port + "/";
-            return "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n"
-                + "<root>\n"
-                + "  <serverlist version=\"" + Version + "\" updateserver=\"" + site + "\" linkurl=\"" + site + "fullversion\" urllist=\"" + site + "urllist.txt\">\n"
-                + "    <server server_name=\"Local\" server_ID=\"1\" new=\"1\" game=\"127.0.0.1:" + m_GamePort + "\"/>\n"
-                + "  </serverlist>\n"
-                + "</root>\n";
+            StringBuilder xml = new StringBuilder("<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<root>\n");
+            xml.Append("  <serverlist version=\"" + Version + "\" updateserver=\"" + site + "\" linkurl=\"" + site + "fullversion\" urllist=\"" + site + "urllist.txt\" updateinfourl=\"" + site + "updateinfo.txt\">\n");
+            for (int i = 0; i < m_GamePorts.Length; i++)
+            {
+                xml.Append("    <server server_name=\"Local " + (i + 1) + "\" server_ID=\"" + (i + 1) + "\" new=\"1\" game=\"127.0.0.1:" + m_GamePorts[i] + "\"/>\n");
+            }
+            return xml.Append("  </serverlist>\n</root>\n").ToString();
         }
 
         /// <summary>
@@ -152,6 +155,11 @@ namespace GameServer
             {
                 // The store's product list (CustomPayDownload reads it as key = value lines).
                 return Encoding.UTF8.GetBytes("product_0 = diamond_60\nmoney_0 = 6\nredcount_0 = 60\n");
+            }
+            if (path == "/updateinfo.txt")
+            {
+                // The update notes of the site's version (the options screen's update notes show them).
+                return Encoding.UTF8.GetBytes("Version " + Version + ": " + m_GamePorts.Length + " servers, " + m_Art.Length + " art bundles and the data tables.\n");
             }
             if (path == "/urllist.txt")
             {

@@ -40,13 +40,19 @@ namespace PlayerStart
             }
         }
 
-        /// <summary>The active object at the path from a root, else the first active object whose path ends with it.</summary>
+        /// <summary>
+        /// The active object at the path from a root, else the first active object whose path ends
+        /// with it; "path#n" is the n-th of them (a list's cells share their template's name).
+        /// </summary>
         public static GameObject Find(string path)
         {
-            GameObject g = GameObject.Find(path);
+            int n, hash = path.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(path.Substring(hash + 1), out n)) path = path.Substring(0, hash);
+            else n = 1;
+            GameObject g = n == 1 ? GameObject.Find(path) : null;
             if (g != null) return g;
             foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-                if (("/" + PathOf(t)).EndsWith("/" + path.TrimStart('/'), StringComparison.Ordinal)) return t.gameObject;
+                if (("/" + PathOf(t)).EndsWith("/" + path.TrimStart('/'), StringComparison.Ordinal) && --n == 0) return t.gameObject;
             Console.WriteLine("no active object " + path);
             return null;
         }
@@ -72,13 +78,16 @@ namespace PlayerStart
             return true;
         }
 
-        /// <summary>Types into the input field on the object (or its label).</summary>
+        /// <summary>Types into the input field on the object (or its label); on a slider, drags it to the value (0 to 1).</summary>
         public static bool Type(string path, string value)
         {
             GameObject g = Find(path);
             if (g == null) return false;
             UIInput input = g.GetComponent<UIInput>();
             if (input != null) { input.text = value; return true; }
+            UISlider slider = g.GetComponent<UISlider>();
+            float v;
+            if (slider != null && float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out v)) { slider.sliderValue = v; return true; }
             UILabel label = g.GetComponent<UILabel>();
             if (label != null) { label.text = value; return true; }
             Console.WriteLine(path + " has no input field");

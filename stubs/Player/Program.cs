@@ -10,8 +10,8 @@ using UnityEngine;
 namespace PlayerStart
 {
     /// <summary>
-    /// Player [--root repo] [--work folder]. Reads one command a line from standard input; the end
-    /// of input quits.
+    /// Player [--root repo] [--work folder] [--set key=value ...]. Reads one command a line from
+    /// standard input; the end of input quits. --set gives a setting of the installed package's gameDefine.
     /// </summary>
     public static class Program
     {
@@ -21,11 +21,13 @@ namespace PlayerStart
         {
             string root = null;
             string work = Path.Combine(Path.GetTempPath(), "game-player");
+            System.Collections.Generic.List<string> settings = new System.Collections.Generic.List<string>();
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 if (args[i] == "--root") root = args[i + 1];
                 else if (args[i] == "--work") work = args[i + 1];
-                else { Console.Error.WriteLine("usage: Player [--root repo] [--work folder]"); return 2; }
+                else if (args[i] == "--set" && args[i + 1].Contains('=')) settings.Add(args[i + 1]);
+                else { Console.Error.WriteLine("usage: Player [--root repo] [--work folder] [--set key=value ...]"); return 2; }
             }
             root = Path.GetFullPath(root ?? FindRoot(Directory.GetCurrentDirectory()) ?? FindRoot(AppContext.BaseDirectory) ?? ".");
             if (!File.Exists(Path.Combine(root, "assets", "gameDefine.txt")))
@@ -43,7 +45,8 @@ namespace PlayerStart
             Directory.SetCurrentDirectory(work);
             Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.Combine(work, "PlayerPrefs.txt"));
             string package = Path.Combine(work, "package");
-            Install(Path.Combine(root, "assets"), Path.Combine(package, "assets"), Path.Combine(work, "cache") + "/");
+            settings.Add("android_cache_path=" + Path.Combine(work, "cache") + "/");
+            Install(Path.Combine(root, "assets"), Path.Combine(package, "assets"), settings);
             PlayerLoop.DataPath = package;
             PlayerLoop.BuildScene = Scenes.Build;
             PlayerLoop.ResourceProvider = Prefabs.Load;
@@ -63,8 +66,8 @@ namespace PlayerStart
             return 0;
         }
 
-        /// <summary>Copies the package's files and sets gameDefine's cache folder to the phone's storage folder.</summary>
-        static void Install(string from, string to, string cache)
+        /// <summary>Copies the package's files and sets gameDefine's settings (key=value each; the cache folder is the phone's storage folder).</summary>
+        static void Install(string from, string to, System.Collections.Generic.List<string> settings)
         {
             foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
             {
@@ -73,7 +76,14 @@ namespace PlayerStart
                 File.Copy(f, dest, true);
             }
             string define = Path.Combine(to, "gameDefine.txt");
-            File.WriteAllText(define, Regex.Replace(File.ReadAllText(define), @"(?m)^android_cache_path\s*=.*$", "android_cache_path = " + cache));
+            string text = File.ReadAllText(define);
+            foreach (string setting in settings)
+            {
+                string key = setting.Substring(0, setting.IndexOf('=')).Trim();
+                string value = setting.Substring(setting.IndexOf('=') + 1).Trim();
+                text = Regex.Replace(text, "(?m)^" + Regex.Escape(key) + @"\s*=.*$", key + " = " + value.Replace("$", "$$"));
+            }
+            File.WriteAllText(define, text);
         }
 
         static string FindRoot(string dir)
