@@ -17,4 +17,18 @@ public static class BridgeUtil  {
 	public static readonly string Unity2SdkBuy = "unity2SdkBuy";
 	
 	public static readonly string Unity2SdkInitBilling = "unity2SdkInitBilling";
+	
+	public static readonly string Unity2SdkSetKakaoMessageObjName = "unity2SdkSetKakaoMessageObjName";
+	
+	public static readonly string Unity2SdkInitServer = "unity2SdkInitServer";
+	
+	public static readonly string Unity2SdkCreateRole = "unity2SdkCreateRole";
+	
+	public static readonly string Unity2SdkEnterGame = "unity2SdkEnterGame";
+	
+	public static readonly string Unity2SdkUnregister = "unity2SdkUnregister";
+	
+	public static readonly string Unity2SdkGetBBSURL = "unity2SdkGetBBSURL";
+	
+	public static readonly string Unity2SdkEnterBBS = "unity2SdkEnterBBS";
 }

@@ -44,4 +44,37 @@ public class PlatformState {
 	public void U3dLogout(){
 		SendMessageToSdk(BridgeUtil.Unity2SdkLogout);
 	}
+	
+	// The Kakao platform's name for the same SDK log-out.
+	public void U3dLoginOut(){
+		U3dLogout();
+	}
+	
+	public void U3dSetKakaoMessageObjName(string objName){
+		SendMessageToSdk(BridgeUtil.Unity2SdkSetKakaoMessageObjName,objName);
+	}
+	
+	public void U3dInitServer(string serverId){
+		SendMessageToSdk(BridgeUtil.Unity2SdkInitServer,serverId);
+	}
+	
+	public void U3dCreateRole(string serverId){
+		SendMessageToSdk(BridgeUtil.Unity2SdkCreateRole,serverId);
+	}
+	
+	public void U3dEnterGame(string serverId){
+		SendMessageToSdk(BridgeUtil.Unity2SdkEnterGame,serverId);
+	}
+	
+	public void U3dUnregister(){
+		SendMessageToSdk(BridgeUtil.Unity2SdkUnregister);
+	}
+	
+	public string GetBBSURL(){
+		return javaObject_.Call<string>(BridgeUtil.Unity2SdkGetBBSURL,new object[]{ new string[0] });
+	}
+	
+	public void EnterBBS(){
+		SendMessageToSdk(BridgeUtil.Unity2SdkEnterBBS);
+	}
 }

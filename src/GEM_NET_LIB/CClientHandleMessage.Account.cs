@@ -14,7 +14,7 @@ namespace GEM_NET_LIB
         partial void RegisterAccount()
         {
             On<S2CAuthResp>(NetOpcodes_S2CEnum.S2C_AUTH_RESP, OnAuthResp);
-            On<S2CAuthResp>(NetOpcodes_S2CEnum.S2C_CREATE_USER_RESP, OnAuthResp);
+            On<S2CAuthResp>(NetOpcodes_S2CEnum.S2C_CREATE_USER_RESP, OnCreateUserResp);
             On<S2CAuthResp>(NetOpcodes_S2CEnum.S2C_RECONNECT_RESP, OnAuthResp);
             On<S2CRoleList>(NetOpcodes_S2CEnum.S2C_ROLE_LIST, OnRoleList);
             On<PBString>(NetOpcodes_S2CEnum.S2C_RANDOM_ROLE_NAME, OnRandomName);
@@ -29,7 +29,7 @@ namespace GEM_NET_LIB
             OnEmpty(NetOpcodes_S2CEnum.S2C_LOGIN_IN_OTHER_PLACE, OnLoginInOtherPlace);
             OnEmpty(NetOpcodes_S2CEnum.S2C_VERSION_CHANGE, Client.DoVesionChange);
             On<PBInt>(NetOpcodes_S2CEnum.S2C_ERROR_CODE, OnErrorCode);
-            OnEmpty(NetOpcodes_S2CEnum.S2C_CLEAR_ROLE, Client.DoClearRole);
+            OnEmpty(NetOpcodes_S2CEnum.S2C_CLEAR_ROLE, OnClearRole);
         }
 
         /// <summary>
@@ -51,6 +51,19 @@ namespace GEM_NET_LIB
             Singleton<CreatePassport>.Instance.OnCreateResp(msg.user_name, msg.password, msg.user_type, msg.user_id, msg.bind);
             Singleton<Client>.Instance.Info.ServerTime.SendGetServerTime();
             Client.DoLoginSuccess();
+        }
+
+        /// <summary>
+        /// A create from the security page binds the account: the reply's bind flag tells the page
+        /// (BindSuccess) once the bound account is stored.
+        /// </summary>
+        private void OnCreateUserResp(S2CAuthResp msg)
+        {
+            OnAuthResp(msg);
+            if (msg.result == 0 && msg.bind == 1)
+            {
+                Client.DoBindSuccess();
+            }
         }
 
         /// <summary>
@@ -139,6 +152,16 @@ namespace GEM_NET_LIB
             Client.RoleList = null;
             Client.DoLoginClose();
             Client.DoLoginInOtherPlace();
+        }
+
+        /// <summary>
+        /// The account's roles are gone: the login screen that the client goes back to shows no
+        /// role until the next login brings the list.
+        /// </summary>
+        private void OnClearRole()
+        {
+            Client.RoleList = null;
+            Client.DoClearRole();
         }
 
         private void OnChangePwdResp(PBString msg)

@@ -36,12 +36,12 @@ namespace GEM_NET_LIB
             m_Handlers[opcode] = delegate(byte[] body) { handle(); };
         }
 
-        public void OnConnected()
+        public virtual void OnConnected()
         {
             Client.DoConnectServerOk();
         }
 
-        public void HandleMessage(int opcode, byte[] body)
+        public virtual void HandleMessage(int opcode, byte[] body)
         {
             Action<byte[]> handle;
             if (m_Handlers.TryGetValue(opcode, out handle))

@@ -1,4 +1,4 @@
-// Stand-in for the game server's account requests: register, log in (and a login elsewhere), roles, enter, ping and server time, log out, password and binding.
+// Stand-in for the game server's account requests: register, log in (and a login elsewhere), roles, enter, ping and server time, log out, password, binding (a create from the world) and clearing the roles.
 using System;
 using System.Collections.Generic;
 using net_protocol;
@@ -42,7 +42,6 @@ namespace GameServer
             OnEmpty(NetOpcodes_C2SEnum.C2S_GET_SERVER_TIMESTAMP, OnGetServerTimeStamp);
             On<PBLong>(NetOpcodes_C2SEnum.C2S_PLAYER_LOGOUT, OnLogout);
             On<C2SChgPwd>(NetOpcodes_C2SEnum.C2S_CHANGE_PWD, OnChangePwd);
-            On<C2SBindDevicePassport>(NetOpcodes_C2SEnum.C2S_BIND_DEVICE_PASSPORT, OnBind);
         }
 
         private Account FindAccount(string name)
@@ -141,11 +140,27 @@ namespace GameServer
             SendRoleList(session);
         }
 
+        /// <summary>
+        /// Registers an account and logs in with it; from a player in the world whose account is not
+        /// bound yet (the security page's bind), it binds that account to the name and password instead.
+        /// </summary>
         private void OnCreateUser(Session session, C2SCreateUser msg)
         {
-            if (string.IsNullOrEmpty(msg.user_name) || FindAccount(msg.user_name) != null)
+            Account unbound = session.Role != null && session.Account.Bind == 0 ? session.Account : null;
+            Account holder = string.IsNullOrEmpty(msg.user_name) ? null : FindAccount(msg.user_name);
+            if (string.IsNullOrEmpty(msg.user_name) || (holder != null && holder != unbound))
             {
                 Send(session, NetOpcodes_S2CEnum.S2C_CREATE_USER_RESP, AuthResp(ERR_USER_EXISTS, null));
+                return;
+            }
+            if (unbound != null)
+            {
+                unbound.Name = msg.user_name;
+                unbound.Password = msg.password;
+                unbound.Bind = 1;
+                Log(session, "account bound as " + unbound.Name);
+                Send(session, NetOpcodes_S2CEnum.S2C_CREATE_USER_RESP, AuthResp(0, unbound));
+                SendRoleList(session);
                 return;
             }
             Account account = new Account();
@@ -173,10 +188,36 @@ namespace GameServer
             return 0;
         }
 
+        /// <summary>
+        /// A platform SDK's sign-in (extended names the SDK's version or sign-in time; user type is the
+        /// platform): the SDK vouches for the user with its token, which only the SDK's own server could
+        /// check (not here). Its account is made on the first sign-in; another platform's account of the
+        /// same name is not the SDK's.
+        /// </summary>
+        private int SdkLogin(C2SAuth msg, out Account account)
+        {
+            account = FindAccount(msg.user_name);
+            if (account == null)
+            {
+                account = new Account();
+                account.UserId = m_NextUserId++;
+                account.Name = msg.user_name;
+                account.Password = msg.password;
+                account.Type = msg.user_type;
+                m_Accounts.Add(account);
+            }
+            if (account.Type != msg.user_type)
+            {
+                account = null;
+                return ERR_WRONG_PASSWORD;
+            }
+            return 0;
+        }
+
         private void OnAuth(Session session, C2SAuth msg)
         {
             Account account;
-            int result = CheckLogin(msg.user_name, msg.password, out account);
+            int result = string.IsNullOrEmpty(msg.extended) ? CheckLogin(msg.user_name, msg.password, out account) : SdkLogin(msg, out account);
             if (result != 0)
             {
                 Log(session, "login of " + msg.user_name + " refused (" + result + ")");
@@ -418,34 +459,6 @@ namespace GameServer
             PBString resp = new PBString();
             resp.str_value = account.Password;
             Send(session, NetOpcodes_S2CEnum.S2C_CHANGE_PWD_RESP, resp);
-        }
-
-        /// <summary>
-        /// Gives the (guest) account a new name and password; the name must not belong to another
-        /// account.
-        /// </summary>
-        private void OnBind(Session session, C2SBindDevicePassport msg)
-        {
-            Account account;
-            int result = CheckLogin(msg.old_name, msg.old_pwd, out account);
-            if (result == 0)
-            {
-                Account holder = FindAccount(msg.passport_name);
-                if (holder != null && holder != account)
-                {
-                    result = ERR_USER_EXISTS;
-                }
-            }
-            if (result != 0)
-            {
-                Send(session, NetOpcodes_S2CEnum.S2C_BIND_PASSPORT_RESP, AuthResp(result, null));
-                return;
-            }
-            account.Name = msg.passport_name;
-            account.Password = msg.pwd;
-            account.Bind = 1;
-            Log(session, "account bound as " + account.Name);
-            Send(session, NetOpcodes_S2CEnum.S2C_BIND_PASSPORT_RESP, AuthResp(0, account));
         }
     }
 }

@@ -176,23 +176,9 @@ namespace PlayerStart
             l.PasswordLable = Kit.Label("PasswordLabel", page);
             Kit.Tap("OK", page, page, "OnLoginOK");
 
-            GameObject account = Kit.Hidden("AccountUI", root);
-            AccountUIController a = account.AddComponent<AccountUIController>();
-            a.account = Kit.Input("Account", account);
-            a.pwd = Kit.Input("Password", account);
-            a.pwd_again = Kit.Input("PasswordAgain", account);
-            a.mail = Kit.Input("Mail", account);
-            Kit.Tap("OK", account, account, "OnDoAccount");
-            Kit.Switch("Back", account, new GameObject[] { page }, new GameObject[] { account });
-
-            GameObject password = Kit.Hidden("PasswordUI", root);
-            ModifyPwdUI m = password.AddComponent<ModifyPwdUI>();
-            m.oldPwd = Kit.Input("OldPassword", password);
-            m.newPwd = Kit.Input("NewPassword", password);
-            m.newPwdAgain = Kit.Input("NewPasswordAgain", password);
-            Kit.Tap("OK", password, password, "OnModifyPwd");
+            GameObject account = AccountUI(root, page);
             // The password page opens over the login page, which stays open beneath it.
-            Kit.Switch("Back", password, new GameObject[0], new GameObject[] { password });
+            GameObject password = PasswordUI(root);
 
             Kit.Switch("Register", page, new GameObject[] { account }, new GameObject[] { page });
             Kit.Switch("ChangePassword", page, new GameObject[] { password }, new GameObject[0]);
@@ -200,6 +186,33 @@ namespace PlayerStart
             UINodeShow nodes = root.AddComponent<UINodeShow>();
             nodes.m_DisableNodes = new GameObject[] { password };
             return root;
+        }
+
+        /// <summary>The account page (register, or bind on the town's security page): its Back shows back instead.</summary>
+        internal static GameObject AccountUI(GameObject parent, GameObject back)
+        {
+            GameObject account = Kit.Hidden("AccountUI", parent);
+            AccountUIController a = account.AddComponent<AccountUIController>();
+            a.account = Kit.Input("Account", account);
+            a.pwd = Kit.Input("Password", account);
+            a.pwd_again = Kit.Input("PasswordAgain", account);
+            a.mail = Kit.Input("Mail", account);
+            Kit.Tap("OK", account, account, "OnDoAccount");
+            Kit.Switch("Back", account, back == null ? new GameObject[0] : new GameObject[] { back }, new GameObject[] { account });
+            return account;
+        }
+
+        /// <summary>The change password page, over the page that opened it.</summary>
+        internal static GameObject PasswordUI(GameObject parent)
+        {
+            GameObject password = Kit.Hidden("PasswordUI", parent);
+            ModifyPwdUI m = password.AddComponent<ModifyPwdUI>();
+            m.oldPwd = Kit.Input("OldPassword", password);
+            m.newPwd = Kit.Input("NewPassword", password);
+            m.newPwdAgain = Kit.Input("NewPasswordAgain", password);
+            Kit.Tap("OK", password, password, "OnModifyPwd");
+            Kit.Switch("Back", password, new GameObject[0], new GameObject[] { password });
+            return password;
         }
 
         /// <summary>A message with OK and Cancel.</summary>

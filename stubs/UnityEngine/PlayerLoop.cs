@@ -62,7 +62,10 @@ namespace UnityEngine
         /// <summary>Destroys every object and clears coroutines, timers and pending work (for tests).</summary>
         public static void Reset()
         {
-            foreach (GameObject g in objects.ToArray()) if (g.transform.parent == null) DestroyNow(g);
+            // What a script makes while it is torn down (in OnDisable or OnDestroy) goes too.
+            List<GameObject> roots;
+            while ((roots = objects.FindAll(g => g.transform.parent == null && !g.destroyed)).Count > 0)
+                foreach (GameObject g in roots) DestroyNow(g);
             objects.Clear();
             routines.Clear();
             timers.Clear();

@@ -1,10 +1,12 @@
 using System;
-using System.Net;
-using System.Net.Sockets;
 using net_protocol;
 using UnityEngine;
 using Xunit;
 
+/// <summary>
+/// Start-up and account jobs, each from the screen's own buttons as the start builds them: the login
+/// screen (its server buttons, login page, role list) and the town's options screen.
+/// </summary>
 public class AccountJobTests
 {
     /// <summary>Runs the action with the handler on the client's event, taking it off again afterwards.</summary>
@@ -15,27 +17,84 @@ public class AccountJobTests
         finally { remove(handler); }
     }
 
+    /// <summary>An update site for the game servers on these ports; its address.</summary>
+    static string Site(params int[] games)
+    {
+        int http = Harness.FreePort();
+        new GameServer.UpdateSite(Harness.Assets, http, games).Start();
+        return "http://127.0.0.1:" + http + "/";
+    }
+
+    static ServerlistAnalyse ServerList(string site)
+    {
+        WWW w = new WWW(site + "serverlist.xml");
+        Assert.True(Harness.Pump(() => w.isDone));
+        ServerlistAnalyse list = new ServerlistAnalyse();
+        Assert.True(list.Analyse(w.bytes));
+        return list;
+    }
+
+    /// <summary>The text the screen's centre notice shows.</summary>
+    static string Tip()
+    {
+        return UnityEngine.Object.FindObjectOfType<UIViewController>().TipsCentre.tips.text;
+    }
+
+    /// <summary>The text of the label at the path (as the typed "show" prints it).</summary>
+    static string Text(string path)
+    {
+        GameObject g = PlayerStart.Commands.Find(path);
+        Assert.True(g != null, "no object " + path);
+        return g.GetComponent<UILabel>().text;
+    }
+
+    static void Type(string path, string text)
+    {
+        Assert.True(PlayerStart.Commands.Type(path, text), "no input " + path);
+    }
+
+    /// <summary>The login screen as the start builds it, connected to the game server (the server the screen chose).</summary>
+    static void OnLoginScreen(Action body)
+    {
+        SceneJobTests.InScenes(delegate
+        {
+            Harness.Connect();
+            Application.LoadLevel("LoginUI");
+            SceneJobTests.Loaded<LoginUIController>();
+            body();
+        });
+    }
+
+    /// <summary>The login page from the start-up screen's login button, filled in and sent.</summary>
+    static void LogIn(string user, string password)
+    {
+        SceneJobTests.Tap("ClientInit/OldLogin");
+        Type("LoginPage/UserName", user);
+        Type("LoginPage/Password", password);
+        Client.RoleList = null;
+        SceneJobTests.Tap("LoginPage/OK");
+    }
+
+    /// <summary>An account registered on the login page's register page (logged in with it).</summary>
     static string Register()
     {
-        Harness.Connect();
         string user = Harness.NewUser();
+        SceneJobTests.Tap("ClientInit/OldLogin");
+        SceneJobTests.Tap("LoginPage/Register");
+        Type("AccountUI/Account", user);
+        Type("AccountUI/Password", "secret01");
+        Type("AccountUI/PasswordAgain", "secret01");
         Client.RoleList = null;
-        Assert.True(CClientSendMessage.SendCreateUser(user, "secret01", 0));
+        SceneJobTests.Tap("AccountUI/OK");
         Assert.True(Harness.Pump(() => Client.RoleList != null));
         return user;
     }
 
-    /// <summary>The error code the client shows for the next failed request.</summary>
-    static int NextError(Func<bool> send)
+    /// <summary>Opens a form of the town's options screen from its top-right button.</summary>
+    static void Options(string form)
     {
-        int code = 0;
-        Client.OnServerError h = delegate(int c) { code = c; };
-        With(x => Singleton<Client>.Instance.ServerError += x, x => Singleton<Client>.Instance.ServerError -= x, h, delegate
-        {
-            Assert.True(send());
-            Assert.True(Harness.Pump(() => code != 0));
-        });
-        return code;
+        SceneJobTests.Tap("MainUIPanel/TopRight/Options");
+        SceneJobTests.Tap("Options/Main/" + form);
     }
 
     [Fact]
@@ -55,143 +114,215 @@ public class AccountJobTests
         {
             PlayerLoop.DataPath = dataPath;
         }
-
-        ServerlistAnalyse list = ServerList();
-        Assert.True(list.gameversion == GameVersion.AnalyseVersion("1.0.0"));
-    }
-
-    static ServerlistAnalyse ServerList()
-    {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int http = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        new GameServer.UpdateSite(Harness.Assets, http, Harness.Port).Start();
-        WWW w = new WWW("http://127.0.0.1:" + http + "/serverlist.xml");
-        Assert.True(Harness.Pump(() => w.isDone));
-        ServerlistAnalyse list = new ServerlistAnalyse();
-        Assert.True(list.Analyse(w.bytes));
-        return list;
+        Assert.True(ServerList(Site(Harness.Port)).gameversion == GameVersion.AnalyseVersion("1.0.0"));
     }
 
     [Fact]
-    public void J2_TheServerListNamesTheGameServerAndItsAddressConnects()
+    public void J2_TheFullServerListOpensFromTheLoginScreenAndAnotherServerConnects()
     {
-        ServerlistAnalyse list = ServerList();
-        ServerNode server = (ServerNode)list.serverList[0];
-        Assert.Equal("127.0.0.1:" + Harness.Port, server.serverIp);
-        string[] ipPort = server.serverIp.Split(':');
-        Client.NetWork.DisConnect();
-        Assert.True(Client.NetWork.Connect(ipPort[0], ushort.Parse(ipPort[1])));
-    }
-
-    [Fact]
-    public void J3_AWrongPasswordShowsItsTextAndGivesNoRoleList()
-    {
-        string user = Register();
-        Harness.Connect();
-        Client.RoleList = null;
-        Assert.Equal(GameServer.GameService.ERR_WRONG_PASSWORD, NextError(() => CClientSendMessage.SendAuth(user, "wrong", 0)));
-        Assert.False(string.IsNullOrEmpty(CDataMgr.GetText(GameServer.GameService.ERR_WRONG_PASSWORD)));
-        Assert.Null(Client.RoleList);
-        Assert.True(CClientSendMessage.SendAuth(user, "secret01", 0));
-        Assert.True(Harness.Pump(() => Client.RoleList != null));
-    }
-
-    [Fact]
-    public void J4_RegisteringATakenAccountNameIsRefused()
-    {
-        string user = Register();
-        Assert.Equal(GameServer.GameService.ERR_USER_EXISTS, NextError(() => CClientSendMessage.SendCreateUser(user, "other1", 0)));
-    }
-
-    [Fact]
-    public void J5_BindingTheGuestAccountLetsItLogInUnderTheNewName()
-    {
-        Register();
-        string passport = Harness.NewUser();
-        bool bound = false;
-        Client.OnBindSuccess h = delegate() { bound = true; };
-        With(x => Singleton<Client>.Instance.BindSuccess += x, x => Singleton<Client>.Instance.BindSuccess -= x, h, delegate
+        int second = Harness.FreePort();
+        new GameServer.GameService().Start(second);
+        string site = Site(Harness.Port, second);
+        string shipped = System.IO.File.ReadAllText(System.IO.Path.Combine(Harness.Assets, "gameDefine.txt"));
+        SceneJobTests.InScenes(delegate
         {
-            Assert.True(CClientSendMessage.SendBindPassport(passport, "bound01", string.Empty));
-            Assert.True(Harness.Pump(() => bound));
+            // Back on the login screen after the start-up: its server list and bundle manager are there.
+            new GameDefine(shipped.Replace("http://127.0.0.1:8080/", site));
+            Singleton<Client>.Instance.ServerlistResult = ServerList(site);
+            ClientInitController.bundleManager = Singleton<Client>.Instance.BundleManager;
+            PlayerPrefs.SetInt("lastServerID", 1);
+            try
+            {
+                Application.LoadLevel("LoginUI");
+                SceneJobTests.Loaded<LoginUIController>();
+                Assert.True(Harness.Pump(() => CIpConfig.Port == Harness.Port && Client.NetWork.IsConnected()));
+                SceneJobTests.Tap("LoginUI/MoreServer");
+                SceneJobTests.Tap("ServerViewUI/Pages/ServerPage/Servers/Server#2");
+                Assert.True(Harness.Pump(() => CIpConfig.Port == second && Client.NetWork.IsConnected()));
+                Assert.Equal(2, PlayerPrefs.GetInt("lastServerID"));
+                Assert.Null(GameObject.Find("ServerViewUI"));
+            }
+            finally
+            {
+                ClientInitController.bundleManager = null;
+                new GameDefine(shipped);
+            }
         });
-        Assert.Equal(passport, CClientConfig.Instance.UserName);
+    }
+
+    [Fact]
+    public void J3_AWrongPasswordShowsItsTextAndTheRightOneListsTheRoles()
+    {
+        OnLoginScreen(delegate
+        {
+            string user = Register();
+            LogIn(user, "wrong01");
+            Assert.True(Harness.Pump(() => Tip() == CDataMgr.GetText(GameServer.GameService.ERR_WRONG_PASSWORD)));
+            Assert.Null(Client.RoleList);
+            LogIn(user, "secret01");
+            Assert.True(Harness.Pump(() => Client.RoleList != null));
+            // No role yet: the first slot offers to create one.
+            Assert.True(Harness.Pump(() => GameObject.Find("StartGame") != null));
+        });
+    }
+
+    [Fact]
+    public void J4_RegisteringChecksThePasswordTwiceAndRefusesATakenName()
+    {
+        OnLoginScreen(delegate
+        {
+            string user = Register();
+            SceneJobTests.Tap("ClientInit/OldLogin");
+            SceneJobTests.Tap("LoginPage/Register");
+            Type("AccountUI/Account", user);
+            Type("AccountUI/Password", "secret01");
+            Type("AccountUI/PasswordAgain", "secret02");
+            SceneJobTests.Tap("AccountUI/OK");
+            Assert.Equal("The two passwords do not match.", Tip());
+            Type("AccountUI/PasswordAgain", "secret01");
+            SceneJobTests.Tap("AccountUI/OK");
+            Assert.True(Harness.Pump(() => Tip() == CDataMgr.GetText(GameServer.GameService.ERR_USER_EXISTS)));
+        });
+    }
+
+    [Fact]
+    public void J5_TheSecurityPageBindsAnUnboundAccountOnceAndItLogsInUnderTheNewName()
+    {
+        int platform = GameDefine.PingTaiType;
+        try
+        {
+            SceneJobTests.InTown(delegate
+            {
+                // The options' account button is for platform 5 (and the app stores).
+                GameDefine.PingTaiType = 5;
+                Options("Account");
+                SceneJobTests.Tap("Security/Bind");
+                string passport = Harness.NewUser();
+                Type("AccountUI/Account", passport);
+                Type("AccountUI/Password", "bound01");
+                Type("AccountUI/PasswordAgain", "bound01");
+                SceneJobTests.Tap("AccountUI/OK");
+                Assert.True(Harness.Pump(() => Tip() == CDataMgr.GetText(EClientText.E_CT_3051)));
+                Assert.False(GameObject.Find("AccountUI"));
+                Assert.Equal(passport, Text("Security/AccountName"));
+                SceneJobTests.Tap("Security/Bind");
+                Assert.Equal(CDataMgr.GetText(9037), Tip());
+            });
+        }
+        finally
+        {
+            GameDefine.PingTaiType = platform;
+        }
         Harness.Connect();
         Client.RoleList = null;
         Assert.True(CClientSendMessage.SendAuth(CClientConfig.Instance.UserName, CClientConfig.Instance.PassWord, 0));
-        Assert.True(Harness.Pump(() => Client.RoleList != null));
+        Assert.True(Harness.Pump(() => Client.RoleList != null && Client.RoleList.Count == 1));
     }
 
     [Fact]
     public void J6_AChangedPasswordIsTheOneTheNextLogInTakes()
     {
-        string user = Register();
-        bool changed = false;
-        Client.OnChangePwdSuccess h = delegate() { changed = true; };
-        With(x => Singleton<Client>.Instance.ChangePwdSuccess += x, x => Singleton<Client>.Instance.ChangePwdSuccess -= x, h, delegate
+        OnLoginScreen(delegate
         {
-            Assert.True(CClientSendMessage.SendChangePassword("secret01", "secret02", Singleton<Client>.Instance.use_id));
-            Assert.True(Harness.Pump(() => changed));
+            string user = Register();
+            SceneJobTests.Tap("AccountLogin");
+            SceneJobTests.Tap("LoginPage/ChangePassword");
+            Type("PasswordUI/OldPassword", "secret01");
+            Type("PasswordUI/NewPassword", "secret02");
+            Type("PasswordUI/NewPasswordAgain", "secret02");
+            SceneJobTests.Tap("PasswordUI/OK");
+            Assert.True(Harness.Pump(() => Tip() == CDataMgr.GetText(EClientText.E_CT_3056)));
+            LogIn(user, "secret01");
+            Assert.True(Harness.Pump(() => Tip() == CDataMgr.GetText(GameServer.GameService.ERR_WRONG_PASSWORD)));
+            LogIn(user, "secret02");
+            Assert.True(Harness.Pump(() => Client.RoleList != null));
         });
-        Harness.Connect();
-        Assert.Equal(GameServer.GameService.ERR_WRONG_PASSWORD, NextError(() => CClientSendMessage.SendAuth(user, "secret01", 0)));
-        Client.RoleList = null;
-        Assert.True(CClientSendMessage.SendAuth(user, "secret02", 0));
-        Assert.True(Harness.Pump(() => Client.RoleList != null));
     }
 
     [Fact]
     public void J7_ARandomNameCreatesARoleAndTheSameNameIsThenTaken()
     {
-        Register();
-        string name = null;
-        Client.OnGetRandomName h = delegate(string n) { name = n; };
-        With(x => Singleton<Client>.Instance.GetRandomName += x, x => Singleton<Client>.Instance.GetRandomName -= x, h, delegate
+        OnLoginScreen(delegate
         {
-            Assert.True(CClientSendMessage.SendGetRandomName());
-            Assert.True(Harness.Pump(() => name != null));
+            Register();
+            SceneJobTests.Tap("StartGame");
+            SceneJobTests.Tap("CreateRole/RandomName");
+            Assert.True(Harness.Pump(() => Text("CreateRole/Name/Label").Length > 0));
+            string chosen = Text("CreateRole/Name/Label");
+            SceneJobTests.Tap("CreateRole/OK");
+            Assert.True(Harness.Pump(() => Client.RoleList.Count == 1));
+            Assert.Equal(chosen, Client.RoleList[0].role_name);
+            Assert.Equal(chosen, Text("Roles/Role0/Name"));
+            // The same name again, from another account's creation page.
+            Register();
+            SceneJobTests.Tap("StartGame");
+            Type("CreateRole/Name", chosen);
+            SceneJobTests.Tap("CreateRole/OK");
+            Assert.True(Harness.Pump(() => Tip() == CDataMgr.GetText(GameServer.GameService.ERR_ROLE_NAME_TAKEN)));
         });
-        Assert.True(CClientSendMessage.SendCreateRole(1, name));
-        Assert.True(Harness.Pump(() => Client.RoleList.Count == 1));
-        Assert.Equal(name, Client.RoleList[0].role_name);
-        Assert.Equal(GameServer.GameService.ERR_ROLE_NAME_TAKEN, NextError(() => CClientSendMessage.SendCreateRole(1, name)));
-        Assert.Equal(GameServer.GameService.ERR_ROLE_NAME_EMPTY, NextError(() => CClientSendMessage.SendCreateRole(1, " ")));
     }
 
     [Fact]
-    public void J8_EnteringWithACreatedRoleFillsTheClientRole()
+    public void J8_ADeletedRoleLeavesTheListAndTheOtherEntersTheTown()
     {
-        PBRoleSummary role = Harness.EnterWorld();
-        Assert.Equal(role.role_id, Client.ClientRole.role_id);
-        Assert.Equal(role.role_name, Client.ClientRole.name);
-    }
-
-    [Fact]
-    public void J9_QuittingTheGameLogsTheRoleOut()
-    {
-        Harness.EnterWorld();
-        bool loggedOut = false;
-        Client.OnLogout h = delegate() { loggedOut = true; };
-        With(x => Singleton<Client>.Instance.Logout += x, x => Singleton<Client>.Instance.Logout -= x, h, delegate
+        SceneJobTests.InScenes(delegate
         {
-            Singleton<Client>.Instance.QuitGame();
-            Assert.True(Harness.Pump(() => loggedOut));
+            Harness.Connect();
+            Client.RoleList = null;
+            Assert.True(CClientSendMessage.SendCreateUser(Harness.NewUser(), "pw", 0));
+            Assert.True(CClientSendMessage.SendCreateRole(1, "K" + Harness.NewUser()));
+            Assert.True(CClientSendMessage.SendCreateRole(2, "D" + Harness.NewUser()));
+            Assert.True(Harness.Pump(() => Client.RoleList != null && Client.RoleList.Count == 2));
+            PBRoleSummary kept = Client.RoleList[0];
+            Application.LoadLevel("LoginUI");
+            SceneJobTests.Loaded<LoginUIController>();
+            // The list chooses the last role; deleting it asks first.
+            SceneJobTests.Tap("LoginUI/DeleteRole");
+            SceneJobTests.Tap("LoginUI/MessageBox/OK");
+            Assert.True(Harness.Pump(() => Client.RoleList.Count == 1));
+            Assert.Equal(kept.role_name, Text("Roles/Role0/Name"));
+            SceneJobTests.Tap("Roles/Role0");
+            SceneJobTests.Tap("EnterGame");
+            SceneJobTests.Loaded<CityControl>();
+            Assert.Equal(kept.role_id, Client.ClientRole.role_id);
         });
-        Assert.Null(Client.RoleList);
     }
 
     [Fact]
-    public void J10_APingSetsTheServerTimeAndASecondLoginTellsTheFirstClient()
+    public void J9_SwitchingRoleGoesBackToTheRolesAndLoggingOutLeavesTheAccountsRoles()
     {
-        string user = Register();
+        SceneJobTests.InTown(delegate
+        {
+            Options("ChangeRole");
+            SceneJobTests.Loaded<LoginUIController>();
+            Assert.True(Harness.Pump(() => GameObject.Find("EnterGame") != null));
+            SceneJobTests.Tap("EnterGame");
+            Assert.True(Harness.Pump(() => CityControl.mSelf != null && GameObject.Find("MainUIPanel") != null));
+            bool loggedOut = false;
+            Client.OnLogout h = delegate() { loggedOut = true; };
+            With(x => Singleton<Client>.Instance.Logout += x, x => Singleton<Client>.Instance.Logout -= x, h, delegate
+            {
+                Options("Logout");
+                SceneJobTests.Tap("MainUIPanel/MessageBox/OK");
+                Assert.True(Harness.Pump(() => loggedOut));
+            });
+            SceneJobTests.Loaded<LoginUIController>();
+            Assert.Null(Client.RoleList);
+        });
+    }
+
+    [Fact]
+    public void J10_TheClientPingsByItselfAndASecondLoginTellsTheFirstClient()
+    {
+        Harness.Connect();
+        string user = Harness.NewUser();
+        Assert.True(CClientSendMessage.SendCreateUser(user, "secret01", 0));
         long serverTime = 0;
         Client.OnPingTimeResp ping = delegate(long t, long s) { serverTime = s; };
         With(x => Singleton<Client>.Instance.PingTimeResp += x, x => Singleton<Client>.Instance.PingTimeResp -= x, ping, delegate
         {
-            Assert.True(CClientSendMessage.SendPing());
-            Assert.True(Harness.Pump(() => serverTime != 0));
+            // Five idle seconds of frames, then the client's own ping.
+            Assert.True(Harness.Pump(() => serverTime != 0, 15f));
         });
         Assert.True(Math.Abs((Singleton<Client>.Instance.Info.ServerTime.GetServerTime() - DateTime.UtcNow).TotalMinutes) < 1);
 
@@ -213,25 +344,30 @@ public class AccountJobTests
     }
 
     [Fact]
-    public void J11_AnAccountDeletedInTheSdkClearsItsRolesOnTheServer()
+    public void J11_DeletingTheSdkAccountFromTheOptionsClearsItsRolesOnPlatform15()
     {
-        Harness.EnterWorld();
-        string user = CClientConfig.Instance.UserName;
         int platform = GameDefine.PingTaiType;
-        // The game's own delete button (GmInfoController.OnClearRole, after its message box) asks the SDK
-        // with U3dUnregister, which this SDK bridge (PlatformState) does not have on any platform, the
-        // shipped 0 included: it stops at "call U3dUnregister Error!". The account is deleted on the SDK's
-        // own account page, which tells the game; only platform 15 then clears the roles on the server.
-        GameDefine.PingTaiType = 15;
-        bool cleared = false;
-        Client.OnClearRole h = delegate() { cleared = true; };
         try
         {
-            With(x => Singleton<Client>.Instance.ClearRole += x, x => Singleton<Client>.Instance.ClearRole -= x, h, delegate
+            SceneJobTests.InTown(delegate
             {
+                GameDefine.PingTaiType = 15;
+                // The platform's sign-in (ClientInitController.SendAuth on platform 15) signed this phone's SDK account in.
                 PlatformSdkMessageController.SharedInstance();
-                JavaUnityAndroidBridge.sharedInstance().Unregister();
-                Assert.True(Harness.Pump(() => cleared));
+                Assert.True(Singleton<PlatformCall>.Instance.Call("U3dLogin"));
+                bool cleared = false;
+                Client.OnClearRole h = delegate() { cleared = true; };
+                With(x => Singleton<Client>.Instance.ClearRole += x, x => Singleton<Client>.Instance.ClearRole -= x, h, delegate
+                {
+                    SceneJobTests.Tap("MainUIPanel/TopRight/Options");
+                    SceneJobTests.Tap("Options/Main/GmInfo/DeleteAccount");
+                    SceneJobTests.Tap("GmInfo/MessageBox/OK");
+                    Assert.True(Harness.Pump(() => cleared));
+                });
+                // Back on the login screen, whose role list waits for the next login.
+                SceneJobTests.Loaded<LoginUIController>();
+                Assert.Null(Client.RoleList);
+                Assert.Null(GameObject.Find("EnterGame"));
             });
         }
         finally
@@ -240,8 +376,24 @@ public class AccountJobTests
         }
         Harness.Connect();
         Client.RoleList = null;
-        Assert.True(CClientSendMessage.SendAuth(user, "pw", 0));
+        Assert.True(CClientSendMessage.SendAuth(CClientConfig.Instance.UserName, CClientConfig.Instance.PassWord, 0));
         Assert.True(Harness.Pump(() => Client.RoleList != null));
         Assert.Empty(Client.RoleList);
+    }
+
+    [Fact]
+    public void J79_TheOptionsFillTheLanguageListChooseALanguageAndShowTheSitesUpdateNotes()
+    {
+        SceneJobTests.InTown(delegate
+        {
+            Options("System");
+            SceneJobTests.Tap("SystemSetting/Language");
+            SceneJobTests.Tap("SystemSetting/Language/English");
+            Assert.Equal("English", Localization.instance.currentLanguage);
+            Assert.Equal("English", Text("SystemSetting/Language/Label"));
+            SceneJobTests.Tap("SystemSetting/Back");
+            SceneJobTests.Tap("Options/Main/UpdateInfo");
+            Assert.StartsWith("Version 1.0.0", Text("UpdateInfo/Info"));
+        });
     }
 }

@@ -34,7 +34,7 @@ public static class Harness
         AndroidJavaObject.Register("UnityAndroidBridge", () => new JavaUnityAndroidBridge());
     }
 
-    static int FreePort()
+    internal static int FreePort()
     {
         TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();

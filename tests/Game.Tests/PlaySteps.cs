@@ -1,28 +1,39 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Net.Sockets;
-using System.Threading;
 using net_protocol;
 using Xunit;
 
 /// <summary>
-/// A second player for the play tests (the game's client is one per process): a bare connection to
-/// the server stand-in in the game's frame that logs in, enters the world and keeps what it receives.
+/// A second player for the play tests (the game's client is one per process): a connection of the
+/// game's own network class to the server stand-in that logs in, enters the world and keeps what it
+/// receives instead of handing it to the game.
 /// </summary>
 public class OtherPlayer : IDisposable
 {
-    readonly TcpClient m_Tcp = new TcpClient();
-    readonly List<KeyValuePair<int, byte[]>> m_Received = new List<KeyValuePair<int, byte[]>>();
+    /// <summary>Keeps each message the connection hands over (on Update), in order.</summary>
+    class Inbox : GEM_NET_LIB.CClientHandleMessage
+    {
+        public readonly List<KeyValuePair<int, byte[]>> Received = new List<KeyValuePair<int, byte[]>>();
+
+        public override void OnConnected()
+        {
+        }
+
+        public override void HandleMessage(int opcode, byte[] body)
+        {
+            Received.Add(new KeyValuePair<int, byte[]>(opcode, body));
+        }
+    }
+
+    readonly GEM_NET_LIB.CNetWorkGlobal m_Net = new GEM_NET_LIB.CNetWorkGlobal();
+    readonly Inbox m_Inbox = new Inbox();
     public long RoleId;
     public string Name;
 
     public OtherPlayer()
     {
-        m_Tcp.Connect("127.0.0.1", Harness.Port);
-        Thread reader = new Thread(Read);
-        reader.IsBackground = true;
-        reader.Start();
+        m_Net.RegisterHandleMessageClient(m_Inbox);
+        Assert.True(m_Net.Connect("127.0.0.1", (ushort)Harness.Port));
         string user = Harness.NewUser();
         Name = "O" + user;
         Send(NetOpcodes_C2SEnum.C2S_CREATE_USER, new C2SCreateUser { user_name = user, password = "pw" });
@@ -32,47 +43,15 @@ public class OtherPlayer : IDisposable
         Wait<S2CEnterResp>(NetOpcodes_S2CEnum.S2C_ENTER_RESP);
     }
 
-    void Read()
-    {
-        try
-        {
-            NetworkStream stream = m_Tcp.GetStream();
-            byte[] head = new byte[4];
-            while (true)
-            {
-                stream.ReadExactly(head, 0, 4);
-                byte[] frame = new byte[BitConverter.ToInt32(head, 0)];
-                stream.ReadExactly(frame, 0, frame.Length);
-                byte[] body = new byte[frame.Length - 4];
-                Array.Copy(frame, 4, body, 0, body.Length);
-                lock (m_Received)
-                {
-                    m_Received.Add(new KeyValuePair<int, byte[]>(BitConverter.ToInt32(frame, 0), body));
-                }
-            }
-        }
-        catch (Exception)
-        {
-        }
-    }
-
     public void Send<T>(int c2s, T msg)
     {
-        MemoryStream body = new MemoryStream();
-        ProtoBuf.Serializer.Serialize<T>(body, msg);
-        byte[] bytes = body.ToArray();
-        NetworkStream stream = m_Tcp.GetStream();
-        stream.Write(BitConverter.GetBytes(4 + bytes.Length), 0, 4);
-        stream.Write(BitConverter.GetBytes(c2s), 0, 4);
-        stream.Write(bytes, 0, bytes.Length);
+        Assert.True(m_Net.SendNetMessage(c2s, msg));
     }
 
-    /// <summary>A request without a body (as SendNetEmptyMessage sends it).</summary>
+    /// <summary>A request without a body.</summary>
     public void SendEmpty(int c2s)
     {
-        NetworkStream stream = m_Tcp.GetStream();
-        stream.Write(BitConverter.GetBytes(4), 0, 4);
-        stream.Write(BitConverter.GetBytes(c2s), 0, 4);
+        Assert.True(m_Net.SendNetEmptyMessage(c2s));
     }
 
     /// <summary>Takes the first message of this opcode received (waiting while the game client runs frames).</summary>
@@ -81,22 +60,20 @@ public class OtherPlayer : IDisposable
         byte[] body = null;
         Assert.True(Harness.Pump(delegate
         {
-            lock (m_Received)
+            m_Net.Update();
+            int i = m_Inbox.Received.FindIndex(delegate(KeyValuePair<int, byte[]> m) { return m.Key == s2c; });
+            if (i >= 0)
             {
-                int i = m_Received.FindIndex(delegate(KeyValuePair<int, byte[]> m) { return m.Key == s2c; });
-                if (i >= 0)
-                {
-                    body = m_Received[i].Value;
-                    m_Received.RemoveAt(i);
-                }
+                body = m_Inbox.Received[i].Value;
+                m_Inbox.Received.RemoveAt(i);
             }
             return body != null;
         }), "no message " + s2c);
-        return ProtoBuf.Serializer.Deserialize<T>(new MemoryStream(body));
+        return ProtoBuf.Serializer.Deserialize<T>(new System.IO.MemoryStream(body));
     }
 
     public void Dispose()
     {
-        m_Tcp.Close();
+        m_Net.DisConnect();
     }
 }

@@ -593,8 +593,9 @@ public class SocialJobTests
             info.BtnGm = gm;
             info.BtnDisCuss = forum;
             Harness.Pump(() => gm.GetComponent<DelegateButton>() != null, 1f);
-            // No forum on this platform (it answers neither GetBBSURL nor EnterBBS, and the texts name none): its button is hidden.
-            Assert.False(forum.activeSelf);
+            // The texts name this platform's forum (Discuss_0): its button shows with that name.
+            Assert.True(forum.activeSelf);
+            Assert.Equal("Forum", forum.GetComponent<UILabel>().text);
             gm.SendMessage("OnClick");
             WebViewObject view = page.GetComponent<WebViewObject>();
             Assert.NotNull(view);
