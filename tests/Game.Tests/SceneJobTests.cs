@@ -233,7 +233,7 @@ public class SceneJobTests
             Tap("AutoFight/Start");
             Assert.True(Harness.Pump(() => begun == 1));
             Tap("AutoFight/Start");
-            Tap("MessageBox/OK");
+            Tap("AutoFight/MessageBox/OK");
             Assert.True(Harness.Pump(() => done == 1 && Client.ClientRole.money == gold + 10));
             Assert.Equal(diamonds - 3, Client.ClientRole.coin);
         });
