@@ -29,6 +29,7 @@ namespace GameServer
         public int HuntPos;
         public int HuntLife = HuntLifeFull;
         public int TreasureBought;
+        public readonly List<int> GangShopBought = new List<int>();
 
         public const int HuntLifeFull = 5;
 
@@ -84,20 +85,22 @@ namespace GameServer
         public const int ERR_NO_ENTRIES_LEFT = -101208;
         public const int ERR_VIP_TOO_LOW = -101209;
         public const int ERR_NOT_IN_SHOP = -101210;
+        public const int ERR_NOT_ENOUGH_CONTRIBUTION = -101211;
+        public const int ERR_NO_TERRITORY = -101212;
 
-        // Gang positions as the client reads them: 9 the leader, 8 a vice leader, 1 a member.
+        // Gang positions as the client reads them: 9 the leader, 8 a vice leader, 0 a member.
         public const int POS_LEADER = 9;
         public const int POS_VICE = 8;
-        public const int POS_MEMBER = 1;
+        public const int POS_MEMBER = 0;
 
         // Fixed prices and amounts of the stand-in (no game rules): a new role's purse, stamina,
         // alchemy, a gang, the slot machine and the storehouse boat.
         public const int PURSE_DIAMOND = 1000;
         public const int PURSE_GOLD = 100000;
         public const int STAMINA_AMOUNT = 50;
-        public const int GANG_MEMBER_TOTAL = 30;
-        public const int GANG_LEVELUP_EXP = 1000;
         public const int SLOT_PRICE = 10;
+        public const int PRAY_CONTRIBUTION = 40;
+        public const int PRAY_FUNDS = 10;
         // The one achievement condition the stand-in knows: the role's level.
         private const int ACHI_LEVEL = 1;
         public const int SLOT_GOLD = 5000;
@@ -140,7 +143,7 @@ namespace GameServer
             On<PBInt>(NetOpcodes_C2SEnum.C2S_GANG_BUILD_UPGRADE_BUILDING, OnGangBuildingUpgrade);
             On<PBInt>(NetOpcodes_C2SEnum.C2S_GANG_BUILD_UPGRADE_SKILL, OnGangSkillUpgrade);
             OnEmpty(NetOpcodes_C2SEnum.C2S_GANG_SHOP_DATA_GET, OnGangShopData);
-            OnEmpty(NetOpcodes_C2SEnum.C2S_GANG_SHOP_DIAMOND_FLUSH, OnGangShopData);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_GANG_SHOP_DIAMOND_FLUSH, OnGangShopFlush);
             On<PBInt>(NetOpcodes_C2SEnum.C2S_GANG_SHOP_CHARGE, OnGangShopCharge);
             // territory war
             OnEmpty(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_TERRITORY_ENTER, OnTerritoryEnter);
@@ -557,7 +560,7 @@ namespace GameServer
             gang.Info.leader_name = session.Role.Attr.name;
             gang.Info.gang_level = 1;
             gang.Info.add_time = Now();
-            gang.Info.member_total = GANG_MEMBER_TOTAL;
+            gang.Info.member_total = GangLevelRow(1, "Members");
             gang.Info.member_num = 1;
             gang.Members.Add(MemberOf(session.Role, gang.Info.gang_id, POS_LEADER));
             m_Gangs.Add(gang);
@@ -805,15 +808,24 @@ namespace GameServer
             {
                 return;
             }
-            int price = gang.Info.gang_level * GANG_LEVELUP_EXP;
-            if (gang.Info.gang_exp < price)
+            int price = GangLevelRow(gang.Info.gang_level, "Exp");
+            if (price < 0 || gang.Info.gang_exp < price)
             {
                 SendError(session, ERR_NOT_ENOUGH_GOLD);
                 return;
             }
             gang.Info.gang_exp -= price;
             gang.Info.gang_level++;
+            gang.Info.member_total = GangLevelRow(gang.Info.gang_level, "Members");
             SendToGang(gang, NetOpcodes_S2CEnum.S2C_GANG_LEVELUP, gang.Info);
+        }
+
+        /// <summary>A column of the gang level's Union row: the funds its next level needs (-1 at the top), its members.</summary>
+        private static int GangLevelRow(int level, string column)
+        {
+            string[] row = TableRows("Union.txt", "Level", column).Find(delegate(string[] r) { return r[0] == level.ToString(); });
+            int value;
+            return row != null && int.TryParse(row[1], out value) ? value : -1;
         }
 
         /// <summary>Type 1 donates gold, type 2 diamonds (amount = diamonds x the client's rate); the gang's funds and the role's contribution grow by the amount.</summary>
@@ -842,6 +854,12 @@ namespace GameServer
             record.role_name = role.Attr.name;
             gang.Donations.Insert(0, record);
             SendToGang(gang, NetOpcodes_S2CEnum.S2C_GANG_DONATE, record);
+            SendFunds(gang, role);
+        }
+
+        /// <summary>The gang's funds and the member's contribution after they grew, to every member online.</summary>
+        private void SendFunds(Gang gang, Role role)
+        {
             S2CGangMemberDonateData exp = new S2CGangMemberDonateData();
             exp.gang_exp = gang.Info.gang_exp;
             SendToGang(gang, NetOpcodes_S2CEnum.S2C_GANG_EXP, exp);
@@ -871,11 +889,22 @@ namespace GameServer
                 SendError(session, ERR_NO_SUCH_GANG);
                 return;
             }
+            if (session.Role.DayCount(DayCountEnum.DAY_PRAY_COUNT) >= 1)
+            {
+                SendError(session, ERR_ALREADY_TAKEN);
+                return;
+            }
+            // What the pray screen promises: contribution +40 for the role, funds +10 for the gang.
+            session.Role.GangContribution += PRAY_CONTRIBUTION;
+            session.Role.GangContributionTotal += PRAY_CONTRIBUTION;
+            gang.Info.gang_exp += PRAY_FUNDS;
+            SetDayCount(session, DayCountEnum.DAY_PRAY_COUNT, 1);
             S2CPrayData pray = new S2CPrayData();
             pray.role_name = session.Role.Attr.name;
             pray.addTime = Now();
             gang.Prays.Insert(0, pray);
             SendToGang(gang, NetOpcodes_S2CEnum.S2C_GANG_PRAY, pray);
+            SendFunds(gang, session.Role);
         }
 
         private void OnGangPrayList(Session session)
@@ -921,6 +950,16 @@ namespace GameServer
                     building = b;
                 }
             }
+            int level = building == null ? 0 : building.building_level;
+            // As the building screen shows it: from gang level 3, below the gang's level, paid from the gang's funds (Build row of the next level).
+            string[] cost = TableRows("Build.txt", "ID", "money").Find(delegate(string[] r) { return r[0] == (level + 1).ToString(); });
+            int price = cost == null ? 0 : int.Parse(cost[1]);
+            if (gang.Info.gang_level < 3 || level >= gang.Info.gang_level || price == 0 || gang.Info.gang_exp < price)
+            {
+                SendError(session, ERR_NOT_ENOUGH_GOLD);
+                return;
+            }
+            gang.Info.gang_exp -= price;
             if (building == null)
             {
                 building = new S2CGangBuilding();
@@ -929,6 +968,7 @@ namespace GameServer
                 gang.Buildings.Add(building);
             }
             building.building_level++;
+            SendFunds(gang, session.Role);
             S2CGangBuildingUpgrade reply = new S2CGangBuildingUpgrade();
             reply.building = building;
             SendToGang(gang, NetOpcodes_S2CEnum.S2C_GANG_BUILD_UPGRADE_BUILDING, reply);
@@ -950,6 +990,27 @@ namespace GameServer
                     skill = s;
                 }
             }
+            // As the building screen shows it: a skill of building (Skill_Type - 10), up to three
+            // levels a building level, from the role's level UnLock + level x Level_V, paid with the
+            // role's contribution (Cost row of the next level, column Contribution_<its Contribution>).
+            string[] row = TableRows("Skills.txt", "Id", "Skill_Type", "UnLock", "Level_V", "Contribution").Find(delegate(string[] r) { return r[0] == msg.int_value.ToString(); });
+            int level = skill == null ? 0 : skill.level;
+            S2CGangBuilding building = row == null ? null : gang.Buildings.Find(delegate(S2CGangBuilding b) { return b.building_category == int.Parse(row[1]) - 10; });
+            string[] cost = row == null ? null : TableRows("Cost.txt", "Level", "Contribution_" + row[4]).Find(delegate(string[] r) { return r[0] == (level + 1).ToString(); });
+            int price;
+            if (building == null || level >= building.building_level * 3 || cost == null || !int.TryParse(cost[1], out price)
+                || session.Role.Attr.level < int.Parse(row[2]) + level * int.Parse(row[3]))
+            {
+                SendError(session, ERR_NOT_IN_SHOP);
+                return;
+            }
+            if (session.Role.GangContribution < price)
+            {
+                SendError(session, ERR_NOT_ENOUGH_CONTRIBUTION);
+                return;
+            }
+            session.Role.GangContribution -= price;
+            SendFunds(gang, session.Role);
             if (skill == null)
             {
                 skill = new Skill();
@@ -961,23 +1022,39 @@ namespace GameServer
             Send(session, NetOpcodes_S2CEnum.S2C_GANG_BUILD_UPGRADE_SKILL, skill);
         }
 
-        /// <summary>Four goods of the item table at positions 0-3.</summary>
+        /// <summary>The gang shop's goods: the Shop_HG rows at positions 1 on, a good the role bought shows sold (chargeTime 1).</summary>
         private void OnGangShopData(Session session)
         {
+            if (GangOf(session) == null)
+            {
+                SendError(session, ERR_NO_SUCH_GANG);
+                return;
+            }
             S2CGangShopData data = new S2CGangShopData();
-            int[] items = { 10001, 10002, 10001, 10002 };
-            for (int i = 0; i < items.Length; i++)
+            List<string[]> goods = TableRows("Shop_HG.txt", "ItemID", "StackSum");
+            for (int i = 0; i < goods.Count; i++)
             {
                 PBGangShopItem item = new PBGangShopItem();
-                item.shop_pos = i;
-                item.item_id = items[i];
-                item.amount = 1;
+                item.shop_pos = i + 1;
+                item.item_id = int.Parse(goods[i][0]);
+                item.amount = int.Parse(goods[i][1]);
+                item.chargeTime = session.Role.GangShopBought.Contains(item.shop_pos) ? 1 : 0;
                 data.items.Add(item);
             }
             Send(session, NetOpcodes_S2CEnum.S2C_GANG_SHOP_DATA_GET, data);
         }
 
-        /// <summary>An exchange is paid with the role's gang contribution.</summary>
+        /// <summary>The refresh puts every good on sale again for the role.</summary>
+        private void OnGangShopFlush(Session session)
+        {
+            if (session.Role != null)
+            {
+                session.Role.GangShopBought.Clear();
+            }
+            OnGangShopData(session);
+        }
+
+        /// <summary>A good of the gang shop is paid with the role's gang contribution (its Expend) and goes to the bag, once until a refresh.</summary>
         private void OnGangShopCharge(Session session, PBInt msg)
         {
             Gang gang = GangOf(session);
@@ -986,6 +1063,26 @@ namespace GameServer
                 SendError(session, ERR_NO_SUCH_GANG);
                 return;
             }
+            List<string[]> goods = TableRows("Shop_HG.txt", "ItemID", "StackSum", "Expend");
+            Role role = session.Role;
+            if (msg.int_value < 1 || msg.int_value > goods.Count || role.GangShopBought.Contains(msg.int_value))
+            {
+                SendError(session, ERR_ALREADY_TAKEN);
+                return;
+            }
+            string[] good = goods[msg.int_value - 1];
+            int price = int.Parse(good[2]);
+            if (role.GangContribution < price)
+            {
+                SendError(session, ERR_NOT_ENOUGH_CONTRIBUTION);
+                return;
+            }
+            role.GangContribution -= price;
+            role.GangShopBought.Add(msg.int_value);
+            int index = int.Parse(good[0]);
+            string[] item = TableRows("item.txt", "ID", "Function").Find(delegate(string[] r) { return r[0] == good[0]; });
+            GiveItem(session, BagOf(item == null ? 0 : int.Parse(item[1])), index, int.Parse(good[1]), string.Empty);
+            SendFunds(gang, role);
             SendInt(session, NetOpcodes_S2CEnum.S2C_GANG_SHOP_CHARGE, msg.int_value);
         }
         #endregion

@@ -84,7 +84,14 @@ namespace PlayerStart
             GameObject g = Find(path);
             if (g == null) return false;
             UIInput input = g.GetComponent<UIInput>();
-            if (input != null) { input.text = value; return true; }
+            if (input != null)
+            {
+                // The field has the focus while it is typed into (NGUI's OnSelect true, then false).
+                g.SendMessage("OnSelect", true, SendMessageOptions.DontRequireReceiver);
+                input.text = value;
+                g.SendMessage("OnSelect", false, SendMessageOptions.DontRequireReceiver);
+                return true;
+            }
             UISlider slider = g.GetComponent<UISlider>();
             float v;
             if (slider != null && float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out v)) { slider.sliderValue = v; return true; }

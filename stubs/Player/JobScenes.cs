@@ -100,7 +100,7 @@ namespace PlayerStart
         }
 
         /// <summary>A list that makes its rows from a data source, clipped by its panel.</summary>
-        static T Table<T>(string name, GameObject parent) where T : LKUITableView
+        internal static T Table<T>(string name, GameObject parent) where T : LKUITableView
         {
             GameObject frame = Kit.Node(name, parent);
             UIPanel panel = frame.AddComponent<UIPanel>();

@@ -10,13 +10,41 @@ namespace PlayerStart
             // The screens that Client.DoUINodeShow opens by name.
             UINodeShow nodes = Kit.Node("SocialNodes", hud.Camera).AddComponent<UINodeShow>();
             System.Collections.Generic.List<GameObject> shown = new System.Collections.Generic.List<GameObject>();
+            s_Templates = Kit.Hidden("SocialTemplates", null);
             RoleInfo(hud);
             Vip(hud, shown);
+            Gang(hud);
             nodes.m_DisableNodes = shown.ToArray();
         }
 
         static partial void SocialPrefab(string path, ref GameObject prefab)
         {
+        }
+
+        /// <summary>The screens' own prefabs (list rows, cells): templates outside the scene's running objects.</summary>
+        static GameObject s_Templates;
+
+        static GameObject Template(string name)
+        {
+            return Kit.Node(name, s_Templates);
+        }
+
+        /// <summary>
+        /// A sliding list (UISliderPage) whose rows come from a template made by row(), filled by
+        /// target's function; the choice frame is the first child of the rows' parent.
+        /// </summary>
+        static UISliderPage Slider(string name, GameObject parent, Component target, string function, System.Func<GameObject, Component> row)
+        {
+            UISliderPage page = Kit.Node(name, parent).AddComponent<UISliderPage>();
+            page.SlideNodeParent = Kit.Node("Rows", page.gameObject);
+            page.chooseFrame = Kit.Node("Chosen", page.SlideNodeParent);
+            page.m_InfoPrefab = Template(name + "Row");
+            page.m_InfoPrefab.AddComponent<BoxCollider>().size = new Vector3(400, 40, 1);
+            Kit.Add<UIDragObject>("Drag", page.m_InfoPrefab);
+            JobScenes.WireAll(row(page.m_InfoPrefab), 1, 1);
+            page.targetComm = target;
+            page.FunctionName = function;
+            return page;
         }
 
         /// <summary>A button that hides its screen (the editor's close button).</summary>
@@ -106,6 +134,169 @@ namespace PlayerStart
             Kit.Label("Price", payCell);
             payUI.m_PayCells = new GameObject[] { payCell };
             shown.Add(pay);
+        }
+    
+
+        // ---- Gang: the gang screen (GangSenceController) with its enter, home, contribute, pray, shop and building screens ----
+        static void Gang(Hud hud)
+        {
+            GameObject ui = hud.Screen("GangUI");
+            GangSenceController scene = ui.AddComponent<GangSenceController>();
+            GameObject enter = Kit.Node("GangEnter", ui);
+            GameObject main = Kit.Node("GangMain", ui);
+            scene.GangUIs = new GameObject[] { enter, main, Kit.Node("GangFight", ui), Kit.Node("GangContribute", ui),
+                Kit.Node("GangPray", ui), Kit.Node("GangShop", ui), Kit.Node("GangBuilding", ui) };
+            Close(ui);
+            hud.Opens(Bar.BottomHorizontal, "Gang", ui);
+
+            // Without a gang: create one (the name typed into CreateGang/Name) or join one from the list.
+            GangEnterController e = JobScenes.Wire(enter.AddComponent<GangEnterController>());
+            CreatGangUIController create = e.CreateGangUI.AddComponent<CreatGangUIController>();
+            create.Inputtext = Kit.Label("Name", e.CreateGangUI).gameObject;
+            create.BtnCreate = Kit.Node("OK", e.CreateGangUI);
+            e.CreateGangUI.name = "CreateGang";
+            GangInfoGetControler list = e.GangInfoPage.AddComponent<GangInfoGetControler>();
+            e.GangInfoPage.name = "GangList";
+            list.GangJoinButton = Kit.Node("Join", e.GangInfoPage);
+            list.gangSelectedBgSprite = Kit.Node("Selected", e.GangInfoPage);
+            list.gangTableView = JobScenes.Table<GangTableView>("Gangs", e.GangInfoPage);
+            list.gangTableView.eventReceiver = e.GangInfoPage;
+            list.gangInfoPerfab = Template("GangItem");
+            LKUITableViewCell cell = list.gangInfoPerfab.AddComponent<LKUITableViewCell>();
+            cell.cachedCellName = "GangItem";
+            cell.cellSize = new Vector2(380, 40);
+            JobScenes.Wire(list.gangInfoPerfab.AddComponent<GangInfoController>());
+            e.BtnJoin.AddComponent<OpenUICommon>().m_UI = e.GangInfoPage;
+
+            GangHome(main, scene.GangUIs[1]);
+            GangContribute(scene.GangUIs[3], main);
+            GangPray(scene.GangUIs[4], main);
+            GangShop(scene.GangUIs[5]);
+            GangBuildings(scene.GangUIs[6], main);
+        }
+
+        /// <summary>A switch back to the gang's home screen (its member list is asked again).</summary>
+        static void BackHome(GameObject screen, GameObject main)
+        {
+            Kit.Switch("Back", screen, new GameObject[] { main }, new GameObject[] { screen });
+        }
+
+        static void GangHome(GameObject main, GameObject screen)
+        {
+            GangMainUIcontroller c = main.AddComponent<GangMainUIcontroller>();
+            // 0 pray, 1 level up, 2 manage, 3 contribute, 4 other gangs, 5 disband or quit, 6 shop, 7 buildings.
+            string[] buttons = { "Pray", "LevelUp", "Manage", "Contribute", "OtherGangs", "Quit", "Shop", "Buildings" };
+            c.Btns = new GameObject[buttons.Length];
+            for (int i = 0; i < buttons.Length; i++) c.Btns[i] = Kit.Node(buttons[i], main);
+            c.QuitOrDisBand = Kit.Label("Label", c.Btns[5]);
+            GameObject notice = Kit.Node("Notice", main);
+            c.GongGaoInput = notice.AddComponent<UIInput>();
+            Kit.Label("Label", notice);
+            notice.AddComponent<GangIntroController>().input = c.GongGaoInput;
+            // Manage, other gangs and quit drop down from the "More" button.
+            c.ChooseBtn = Kit.Node("More", main).AddComponent<GangButtonPopList>();
+            c.ChooseBtn.chooseButton = new GameObject[] { c.Btns[2], c.Btns[4], c.Btns[5] };
+            c.ChooseBtn.scale_backgroud = Kit.Node("Back", c.ChooseBtn.gameObject).transform;
+            c.ChooseBtn.scale_backgroud_back = Kit.Node("BackShadow", c.ChooseBtn.gameObject).transform;
+            c.ChooseBtn.init_scale = 1;
+            c.ChooseBtn.selectedLabelText = Kit.Label("Label", c.ChooseBtn.gameObject);
+            GangMemberInfosGetController members = main.AddComponent<GangMemberInfosGetController>();
+            c.MemberInfoUI = Slider("Members", main, members, "GetMemberDataInSliderPage", r => r.AddComponent<GangMemberInfoController>()).gameObject;
+            c.PopBtn = Kit.Node("Applicants", main);
+            JobScenes.Wire(c);
+
+            // Management: the applicants (approve, reject), the members (kick) and, for the leader, handing the gang over.
+            GameObject manage = c.ManagerUI;
+            manage.name = "Manage";
+            GangManageUIController m = manage.AddComponent<GangManageUIController>();
+            GangMessageInfosGetController applicants = manage.AddComponent<GangMessageInfosGetController>();
+            m.ApplyUI = Slider("ApplyList", manage, applicants, "OnMessageDataInSliderPage", r => r.AddComponent<GangMessageInfoController>()).gameObject;
+            m.GroupUI = Kit.Node("Group", manage);
+            GangGroupmainUIController group = m.GroupUI.AddComponent<GangGroupmainUIController>();
+            group.BtnKick = Kit.Node("Kick", m.GroupUI);
+            GangGroupInfosGetController groupList = m.GroupUI.AddComponent<GangGroupInfosGetController>();
+            groupList.GoupMainUI = group;
+            groupList.page = Slider("GroupList", m.GroupUI, groupList, "OnGangDataInSliderPage", r => r.AddComponent<GangGroupInfoController>());
+            m.GiveUpUI = Kit.Node("GiveUp", manage);
+            GangGiveUplistGetController giveUp = m.GiveUpUI.AddComponent<GangGiveUplistGetController>();
+            giveUp.GoupMainUI = group;
+            giveUp.page = Slider("GiveUpList", m.GiveUpUI, giveUp, "OnGangDataInSliderPage", r => r.AddComponent<GangGiveupInfoController>());
+            m.RadioApply = Tab("ApplyTab", manage, m.ApplyUI, m.GroupUI, m.GiveUpUI);
+            m.RadioGroup = Tab("GroupTab", manage, m.GroupUI, m.ApplyUI, m.GiveUpUI);
+            m.RadioGiveup = Tab("GiveUpTab", manage, m.GiveUpUI, m.ApplyUI, m.GroupUI);
+            Close(manage);
+        }
+
+        /// <summary>A tab (radio button) that shows its page and hides the others.</summary>
+        static UIRadioButton Tab(string name, GameObject parent, GameObject page, params GameObject[] others)
+        {
+            GameObject g = Kit.Switch(name, parent, new GameObject[] { page }, others);
+            return g.AddComponent<UIRadioButton>();
+        }
+
+        static void GangContribute(GameObject screen, GameObject main)
+        {
+            JobScenes.Wire(screen.AddComponent<GangContributeController>());
+            // The last seven donations, one line each.
+            GangContriInfosGetControllerr donors = screen.AddComponent<GangContriInfosGetControllerr>();
+            donors.infos = new GangContributeInfoController[7];
+            for (int i = 0; i < donors.infos.Length; i++) donors.infos[i] = JobScenes.Wire(Kit.Add<GangContributeInfoController>("Donation" + i, screen));
+            BackHome(screen, main);
+        }
+
+        static void GangPray(GameObject screen, GameObject main)
+        {
+            GangPrayUIController p = JobScenes.WireAll(screen.AddComponent<GangPrayUIController>(), 1, 7);
+            for (int i = 0; i < p.lblPrayInfos.Length; i++) p.lblPrayInfos[i].name = "Prayer" + i;
+            p.LightAniUI.AddComponent<TweenScale>().enabled = false;
+            BackHome(screen, main);
+        }
+
+        static void GangShop(GameObject screen)
+        {
+            GemBusinessUI shop = screen.AddComponent<GemBusinessUI>();
+            // The goods (cells of the exchange, three a row) and the paid refresh.
+            shop.m_ShopCellPrefab = Template("GangShopItem");
+            JobScenes.Wire(shop.m_ShopCellPrefab.AddComponent<GangShopItemCell>());
+            shop.m_RefreshBtn = Kit.Tap("Refresh", screen, screen, "OnRefreshBtn");
+            JobScenes.Wire(shop);
+            Close(screen);
+        }
+
+        /// <summary>The four buildings a page, each with its skills and the result panel of the chosen one.</summary>
+        static void GangBuildings(GameObject screen, GameObject main)
+        {
+            GangSkillController c = screen.AddComponent<GangSkillController>();
+            c.pageController = Kit.Add<UIPageController>("Pages", screen);
+            c.pages = new GangSkillPageController[4];
+            GameObject[] tabs = new GameObject[4];
+            for (int i = 0; i < 4; i++)
+            {
+                GangSkillPageController page = Kit.Node("Building" + (i + 1), c.pageController.gameObject).AddComponent<GangSkillPageController>();
+                page.pageTab = Kit.Label("Tab", page.gameObject);
+                // The skills a building teaches are the Skills rows of its type (11 the hall, which teaches none, to 14).
+                page.skill_type = 10 + i + 1;
+                // The page's result panel shows its building or the chosen skill, with the upgrade button.
+                GangSkillResultController result = JobScenes.WireAll(Kit.Add<GangSkillResultController>("Result", page.gameObject), 1, 1);
+                result.ok_btn = Kit.ImageTap("Upgrade", result.gameObject, null, null).gameObject.AddComponent<UIButtonText>();
+                result.ok_btn.lable = Kit.Label("Label", result.ok_btn.gameObject);
+                page.building = Kit.Node("Building", page.gameObject).AddComponent<GangBuildingController>();
+                page.building.building_parts = new GangBuildingNodeDisable[] { Kit.Add<GangBuildingNodeDisable>("Part", page.building.gameObject) };
+                page.building.result = result;
+                page.skills = new GangSkillIconController[i == 0 ? 0 : 1];
+                for (int k = 0; k < page.skills.Length; k++)
+                {
+                    page.skills[k] = JobScenes.Wire(Kit.Add<GangSkillIconController>("Skill" + k, page.gameObject));
+                    page.skills[k].result = result;
+                }
+                c.pages[i] = page;
+                tabs[i] = Kit.Node("Tab" + (i + 1), screen);
+                UIRadioLableButton tab = tabs[i].AddComponent<UIRadioLableButton>();
+                tab.lable = Kit.Label("Label", tabs[i]);
+            }
+            c.pageController.pages = System.Array.ConvertAll(c.pages, p => p.gameObject);
+            c.pageController.pageBtns = tabs;
+            BackHome(screen, main);
         }
     }
 }

@@ -8,113 +8,188 @@ public class SocialJobTests
     static Client C { get { return Singleton<Client>.Instance; } }
 
     [Fact]
-    public void J55_AGangCreatedIsListedToOthersWhoApply()
+    public void J55_TheGangScreenListsAnotherPlayersGangToApplyToAndCreatesOneByName()
     {
-        Enter();
-        long gang = CreateGang();
-        Assert.Equal(9, Client.gangManager.Me.gang_position);
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            other.Send(NetOpcodes_C2SEnum.C2S_GANG_CREATE, new PBString { str_value = "Other" + other.RoleId + "$@concat@$ x" });
+            long gang = other.Wait<PBGang>(NetOpcodes_S2CEnum.S2C_GANG_GET).gang_id;
+            SceneJobTests.InTown(delegate
+            {
+                SceneJobTests.Tap("MainUIPanel/BottomHorizontal/Gang");
+                Until(() => PlayerStart.Commands.Find("GangEnter/BtnJoin") != null);
+                SceneJobTests.Tap("GangEnter/BtnJoin");
+                GangInfoController row = null;
+                Until(() => System.Array.Exists(PlayerStart.Commands.Find("GangList").GetComponentsInChildren<GangInfoController>(), r => (row = r).gangID == gang));
+                row.gameObject.SendMessage("OnClick");
+                SceneJobTests.Tap("GangList/Join");
+                Until(() => Client.gangManager.HaveApplyThisGang(gang));
+                Assert.Equal("Applied", row.labelApplied.text);
 
-        Enter();
-        Assert.True(CClientSendMessage.SendEnterGang());
-        Until(() => Client.gangManager.GangDictionList.ContainsKey(gang));
-        Assert.Null(Client.gangManager.CurGang);
-        Assert.True(CClientSendMessage.SendGangApply(gang));
-        Until(() => Client.gangManager.HaveApplyThisGang(gang));
+                // An empty name is refused on the screen; a name creates the gang and opens its home.
+                SceneJobTests.Tap("GangEnter/BtnCreate");
+                SceneJobTests.Tap("CreateGang/OK");
+                Told("Enter a gang name.");
+                Assert.True(PlayerStart.Commands.Type("CreateGang/Name", "Wolves" + other.RoleId));
+                SceneJobTests.Tap("CreateGang/OK");
+                Until(() => PlayerStart.Commands.Find("GangMain/lblName") != null);
+                Assert.Equal("Wolves" + other.RoleId, Text("GangMain/lblName"));
+                Assert.Equal(9, Client.gangManager.Me.gang_position);
+            });
+        }
     }
 
     [Fact]
-    public void J56_GangHomeChangesTheNoticeAndQuitForgetsTheGang()
+    public void J56_TheGangHomeChangesTheNoticeAndTheLeaderDisbandsFromTheMoreMenu()
     {
-        Enter();
-        CreateGang();
-        Assert.True(CClientSendMessage.SendGangChangeIntro("we meet at dusk"));
-        Until(() => Client.gangManager.CurGang.intro == "we meet at dusk");
-        Assert.True(CClientSendMessage.SendGangQuit());
-        Until(() => Client.gangManager.CurGang == null);
-        Assert.True(Client.gangManager.GangListInited);
+        SceneJobTests.InTown(delegate
+        {
+            GangInTown();
+            // The leader's notice, typed into its field and confirmed.
+            Assert.True(PlayerStart.Commands.Type("GangMain/Notice", "we meet at dusk"));
+            SceneJobTests.Tap("GameHallUI/Camera/MessageBox/OK");
+            Until(() => Client.gangManager.CurGang.intro == "we meet at dusk");
+            SceneJobTests.Tap("GangMain/More");
+            Until(() => PlayerStart.Commands.Find("GangMain/Quit") != null);
+            Assert.Equal("Disband", Text("GangMain/Quit/Label"));
+            SceneJobTests.Tap("GangMain/Quit");
+            SceneJobTests.Tap("GangMain/MessageBox/OK");
+            SceneJobTests.Tap("GangMain/MessageBox/OK");
+            Until(() => Client.gangManager.CurGang == null && PlayerStart.Commands.Find("GangEnter/BtnCreate") != null);
+        });
     }
 
     [Fact]
-    public void J57_LeaderApprovesAnApplicantAndDismissesHim()
+    public void J57_TheLeaderApprovesAnApplicantOnTheManageScreenAndKicksHim()
     {
-        PBRoleSummary leader = Enter();
-        long gang = CreateGang();
-        PBRoleSummary applicant = Enter();
-        Assert.True(CClientSendMessage.SendGangApply(gang));
-        Until(() => Client.gangManager.HaveApplyThisGang(gang));
-        // A role outside the gang may not list its applicants: the client does not even ask.
-        Assert.False(CClientSendMessage.SendGangApplyList());
-
-        EnterAgain(leader);
-        Assert.True(CClientSendMessage.SendEnterGang());
-        Until(() => Client.gangManager.CurGang != null);
-        Assert.True(CClientSendMessage.SendGetGangMemberList(gang));
-        Until(() => Client.gangManager.Me != null);
-        Assert.True(CClientSendMessage.SendGangApplyList());
-        Until(() => Client.gangManager.GangMessageList != null && Client.gangManager.GangMessageList.member.Count == 1);
-        Assert.Equal(applicant.role_id, Client.gangManager.GangMessageList.member[0].member_role_id);
-        Assert.True(CClientSendMessage.SendGangApprove(applicant.role_id));
-        Until(() => Client.gangManager.CurGangMembers.member.Count == 2);
-        Assert.True(CClientSendMessage.SendDismiss(applicant.role_id));
-        Until(() => Client.gangManager.CurGangMembers.member.Count == 1);
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            SceneJobTests.InTown(delegate
+            {
+                GangInTown();
+                other.Send(NetOpcodes_C2SEnum.C2S_GANG_APPLY, new PBLong { long_value = Client.gangManager.CurGang.gang_id });
+                // The applicants' button shows on the home screen the next time it lists its members.
+                other.Wait<PBLong>(NetOpcodes_S2CEnum.S2C_GANG_APPLY);
+                Assert.True(CClientSendMessage.SendGangApplyList());
+                Until(() => PlayerStart.Commands.Find("GangMain/Applicants") != null);
+                SceneJobTests.Tap("GangMain/Applicants");
+                Until(() => PlayerStart.Commands.Find("ApplyList/Rows/ApplyListRow(Clone)/BtnOk") != null);
+                Assert.Equal(other.Name, Text("ApplyListRow(Clone)/lblname"));
+                SceneJobTests.Tap("ApplyListRow(Clone)/BtnOk");
+                Until(() => Client.gangManager.CurGangMembers.member.Count == 2);
+                SceneJobTests.Tap("Manage/GroupTab");
+                Until(() => PlayerStart.Commands.Find("GroupListRow(Clone)") != null);
+                SceneJobTests.Tap("GroupListRow(Clone)");
+                SceneJobTests.Tap("Group/Kick");
+                Until(() => Client.gangManager.CurGangMembers.member.Count == 1);
+            });
+        }
     }
 
     [Fact]
-    public void J58_DonatingGoldFillsTheGangFundsThatPayItsLevel()
+    public void J58_DonatedGoldFillsTheGangFundsThatPayItsLevelAndMoreThanOwnedIsRefused()
     {
-        Enter();
-        CreateGang();
-        int gold = Client.ClientRole.money;
-        Assert.True(CClientSendMessage.SendGangDonateList());
-        Until(() => Client.gangManager.HaveInitCurGangDonateList);
-        Assert.True(CClientSendMessage.SendGangDonate(50000, 1));
-        Until(() => Client.gangManager.DonateList != null && Client.gangManager.DonateList.data.Count == 1);
-        Until(() => Client.ClientRole.money == gold - 50000 && Client.gangManager.Me.gang_contribution == 50000);
-        Assert.Equal(50000, Client.gangManager.CurGang.gang_exp);
-        Assert.True(CClientSendMessage.SendGangLevelUp());
-        Until(() => Client.gangManager.CurGang.gang_level == 2);
-        // More gold than the role has is refused and nothing is taken.
-        Assert.Equal(GameServer.GameService.ERR_NOT_ENOUGH_GOLD, ErrorOf(() => CClientSendMessage.SendGangDonate(gold * 10, 1)));
-        Assert.Equal(gold - 50000, Client.ClientRole.money);
+        SceneJobTests.InTown(delegate
+        {
+            GangInTown();
+            int gold = Client.ClientRole.money;
+            SceneJobTests.Tap("GangMain/Contribute");
+            // The field counts ten thousands of gold: 50 is more than the purse.
+            Assert.True(PlayerStart.Commands.Type("GangContribute/lblMoney", "50"));
+            SceneJobTests.Tap("GangContribute/BtnMoneyCon");
+            Told("Not enough gold.");
+            Assert.True(PlayerStart.Commands.Type("GangContribute/lblMoney", "5"));
+            SceneJobTests.Tap("GangContribute/BtnMoneyCon");
+            Until(() => Client.ClientRole.money == gold - 50000 && Client.gangManager.Me.gang_contribution == 50000);
+            Until(() => Text("Donation0/name") == Client.ClientRole.name + " donated 50000");
+            SceneJobTests.Tap("GangContribute/Back");
+            // Union row 1: level 2 costs 1000 of the funds and takes 40 members.
+            Until(() => Text("GangMain/lblContibutionNow") == "50000");
+            SceneJobTests.Tap("GangMain/LevelUp");
+            Until(() => Text("GangMain/lblLevel") == "2");
+            Assert.Equal("49000", Text("GangMain/lblContibutionNow"));
+            Assert.Equal("40", Text("GangMain/lblPeopleMax"));
+        });
     }
 
     [Fact]
-    public void J59_APrayerGoesOnThePrayList()
+    public void J59_APrayerPaysWhatThePrayScreenSaysOnceADay()
     {
-        Enter();
-        CreateGang();
-        Assert.True(CClientSendMessage.SendGangPrayList());
-        Until(() => Client.gangManager.HaveInitCurGangPrayList);
-        Assert.True(CClientSendMessage.SendGangPray());
-        Until(() => Client.gangManager.PrayList != null && Client.gangManager.PrayList.data.Count == 1);
-        Assert.Equal(Client.ClientRole.name, Client.gangManager.PrayList.data[0].role_name);
+        SceneJobTests.InTown(delegate
+        {
+            GangInTown();
+            SceneJobTests.Tap("GangMain/Pray");
+            SceneJobTests.Tap("GangPray/BtnPray");
+            Until(() => Text("GangPray/Prayer0/lbl").EndsWith(Client.ClientRole.name + " prayed"));
+            Until(() => Client.gangManager.Me.gang_contribution == 40 && Client.gangManager.CurGang.gang_exp == 10);
+            SceneJobTests.Tap("GangPray/BtnPray");
+            Told("You have prayed today.");
+            Assert.Equal(GameServer.GameService.ERR_ALREADY_TAKEN, ErrorOf(() => CClientSendMessage.SendGangPray()));
+        });
+    }
+
+    /// <summary>Donates the gold (in ten thousands) on the contribute screen and raises the gang to the level from the home screen.</summary>
+    static void FundGang(int tenThousands, int level)
+    {
+        SceneJobTests.Tap("GangMain/Contribute");
+        Assert.True(PlayerStart.Commands.Type("GangContribute/lblMoney", tenThousands.ToString()));
+        SceneJobTests.Tap("GangContribute/BtnMoneyCon");
+        Until(() => Client.gangManager.Me.gang_contribution == tenThousands * 10000);
+        SceneJobTests.Tap("GangContribute/Back");
+        while (Client.gangManager.CurGang.gang_level < level)
+        {
+            int next = Client.gangManager.CurGang.gang_level + 1;
+            Until(() => PlayerStart.Commands.Find("GangMain/LevelUp") != null);
+            SceneJobTests.Tap("GangMain/LevelUp");
+            Until(() => Client.gangManager.CurGang.gang_level == next);
+        }
     }
 
     [Fact]
-    public void J60_BuildingsAndGangSkillsGoUpALevel()
+    public void J60_AtGangLevel3TheHallIsBuiltFromTheGangsFunds()
     {
-        Enter();
-        CreateGang();
-        Assert.True(CClientSendMessage.SendGangBuildingList());
-        Until(() => Client.gangManager.HaveInitCurBuildingList);
-        Assert.True(CClientSendMessage.SendGangBuildingUpgrade(1));
-        Until(() => Client.gangManager.GetBuildingByCategory(1) != null);
-        Assert.Equal(1, Client.gangManager.GetBuildingByCategory(1).building_level);
-        Assert.True(CClientSendMessage.SendGangSkillUpgrade(7));
-        Until(() => Client.gangManager.BuildingList.skills.Exists(s => s.skill_id == 7 && s.level == 1));
+        SceneJobTests.InTown(delegate
+        {
+            GangInTown();
+            FundGang(1, 3);
+            // 10000 less levels 2 and 3 (1000 and 3000).
+            Assert.Equal(6000, Client.gangManager.CurGang.gang_exp);
+            Until(() => PlayerStart.Commands.Find("GangMain/Buildings") != null);
+            SceneJobTests.Tap("GangMain/Buildings");
+            Until(() => PlayerStart.Commands.Find("Building1/Result/Upgrade") != null && Client.gangManager.HaveInitCurBuildingList);
+            Assert.Equal("2000", Text("Building1/Result/requestMoney"));
+            SceneJobTests.Tap("Building1/Result/Upgrade");
+            Until(() => Client.gangManager.GetBuildingByCategory(1) != null && Client.gangManager.GetBuildingByCategory(1).building_level == 1);
+            Until(() => Client.gangManager.CurGang.gang_exp == 4000);
+            // The smithy (built the same way) teaches its skill for the role's contribution (Cost row 1: 100).
+            SceneJobTests.Tap("Building2/Building");
+            SceneJobTests.Tap("Building2/Result/Upgrade");
+            Until(() => Client.gangManager.GetBuildingByCategory(2) != null);
+            SceneJobTests.Tap("Building2/Skill0");
+            SceneJobTests.Tap("Building2/Result/Upgrade");
+            Until(() => Client.gangManager.BuildingList.skills.Exists(k => k.skill_id == 5101 && k.level == 1));
+            Until(() => Client.gangManager.Me.gang_contribution == 10000 - 100);
+        });
     }
 
     [Fact]
-    public void J61_GangShopListsItsGoodsAndExchanges()
+    public void J61_TheGangShopSellsItsTablesGoodsForContribution()
     {
-        Enter();
-        CreateGang();
-        int bought = -1;
-        C.GangShopCharge += delegate(int pos) { bought = pos; };
-        Assert.True(CClientSendMessage.SendGangShopDateGet());
-        Until(() => Client.GangShopList.Count == 4);
-        Assert.True(CClientSendMessage.SendGangShopChange(2));
-        Until(() => bought == 2);
+        SceneJobTests.InTown(delegate
+        {
+            GangInTown();
+            FundGang(1, 2);
+            Until(() => PlayerStart.Commands.Find("GangMain/Shop") != null);
+            SceneJobTests.Tap("GangMain/Shop");
+            GangShopItemCell ruby = null;
+            Until(() => (ruby = System.Array.Find(PlayerStart.Commands.Find("GangShop").GetComponentsInChildren<GangShopItemCell>(), c => c.m_Name.text == "Ruby")) != null);
+            ruby.gameObject.SendMessage("OnClick");
+            SceneJobTests.Tap("GangShopItem/MessageBox/OK");
+            // Shop_HG row 3: a ruby for 500 contribution.
+            Until(() => GrowthSteps.Item(30001) != null && Client.gangManager.Me.gang_contribution == 10000 - 500);
+            Until(() => ruby.m_SoldOut.activeSelf);
+            Assert.Equal(GameServer.GameService.ERR_ALREADY_TAKEN, ErrorOf(() => CClientSendMessage.SendGangShopChange(3)));
+        });
     }
 
     [Fact]
@@ -248,8 +323,8 @@ public class SocialJobTests
             int diamonds = Client.ClientRole.coin, stamina = Client.ClientRole.stamina;
             SceneJobTests.Tap("RoleInfo/BuyStamina");
             // The dialog names the first tier's price; OK buys.
-            Assert.Contains(ClientValueConfig.BuyStamina_1to4.ToString(), PlayerStart.Commands.Find("MessageBox/Message").GetComponent<UILabel>().text);
-            SceneJobTests.Tap("MessageBox/OK");
+            Assert.Contains(ClientValueConfig.BuyStamina_1to4.ToString(), PlayerStart.Commands.Find("RoleInfo/MessageBox/Message").GetComponent<UILabel>().text);
+            SceneJobTests.Tap("RoleInfo/MessageBox/OK");
             Until(() => Client.ClientRole.stamina == stamina + GameServer.GameService.STAMINA_AMOUNT);
             Until(() => Client.ClientRole.coin == diamonds - ClientValueConfig.BuyStamina_1to4);
             Assert.Equal("50/200", PlayerStart.Commands.Find("RoleInfo/Stamina").GetComponent<UILabel>().text);

@@ -53,6 +53,33 @@ public static class SocialSteps
         return id;
     }
 
+    /// <summary>In the town: the HUD's gang button, then a gang of a fresh name created on the gang screen; returns its home screen.</summary>
+    public static UnityEngine.GameObject GangInTown()
+    {
+        SceneJobTests.Tap("MainUIPanel/BottomHorizontal/Gang");
+        Until(() => PlayerStart.Commands.Find("GangEnter/BtnCreate") != null);
+        SceneJobTests.Tap("GangEnter/BtnCreate");
+        Assert.True(PlayerStart.Commands.Type("CreateGang/Name", "G" + Guid.NewGuid().ToString("N").Substring(0, 8)));
+        SceneJobTests.Tap("CreateGang/OK");
+        UnityEngine.GameObject home = null;
+        Until(() => (home = PlayerStart.Commands.Find("GangUI/GangMain")) != null && Client.gangManager.Me != null);
+        return home;
+    }
+
+    /// <summary>The text of the label at the path (the Player's "show" prints the same).</summary>
+    public static string Text(string path)
+    {
+        UnityEngine.GameObject g = PlayerStart.Commands.Find(path);
+        Assert.True(g != null, "no " + path);
+        return g.GetComponent<UILabel>().text;
+    }
+
+    /// <summary>Waits for the centre notice to show the text.</summary>
+    public static void Told(string text)
+    {
+        Until(() => PlayerStart.Commands.Find("MainUIPanel/Tips/Text") != null && Text("MainUIPanel/Tips/Text") == text);
+    }
+
     public static void Until(Func<bool> done)
     {
         Assert.True(Harness.Pump(done));
