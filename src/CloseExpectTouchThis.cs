@@ -15,6 +15,15 @@ public class CloseExpectTouchThis : MonoBehaviour
 		gameObject.SetActiveRecursively(false);
 	}
 
+	/// <summary>
+	/// Closes it as a touch outside does: the tool tip's buttons and the cooldown tip send "Hide"
+	/// when they are done.
+	/// </summary>
+	void Hide()
+	{
+		gameObject.SetActiveRecursively(false);
+	}
+
 	bool IsSelfOrChild(Transform t)
 	{
 		while (t != null)

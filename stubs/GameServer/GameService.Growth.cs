@@ -1,6 +1,7 @@
 // Stand-in for the game server's character growth requests: bag and items, equipment strengthening and crafting, gems, skills, cooldowns, runes, stars, the companion, the angel realm, ghosts and soul monsters.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using net_protocol;
 
 namespace GameServer
@@ -19,8 +20,9 @@ namespace GameServer
         public List<PBStar> Stars;
         public S2CSoulContract Soul;
         public long EquipSoul;
-        // Seconds left of the strengthen and skill level-up cooldowns.
-        public int[] Cooldown;
+        // When the strengthen and skill level-up cooldowns run out, and whether each forbids its action until then.
+        public DateTime[] CooldownEnd;
+        public bool[] CooldownForbid;
     }
 
     public partial class GameService
@@ -35,10 +37,14 @@ namespace GameServer
 
         // Gold and diamonds short: the social part's ERR_NOT_ENOUGH_GOLD / ERR_NOT_ENOUGH_DIAMOND.
         public const int ERR_NO_ITEM = -100301;
+        // The equipment is strengthened up to the role's level.
+        public const int ERR_STR_LEVEL = -100302;
+        // The action waits for its cooldown.
+        public const int ERR_COOLDOWN = -100303;
 
-        public const int STR_PRICE = 100;
-        public const int SELL_PRICE = 10;
-        public const int STR_CD = 60;
+        // A strengthen or skill level adds to its cooldown; past the limit the action waits for it to run out.
+        public const int STR_CD = 50;
+        public const int CD_LIMIT = 120;
         public const int POWER_PRICE = 10;
         public const int CHIP_PRICE = 10;
 
@@ -56,10 +62,10 @@ namespace GameServer
             On<C2SItemMove>(NetOpcodes_C2SEnum.C2S_EQUIP_OFF_ITEM, OnEquipOff);
             On<C2SItemSell>(NetOpcodes_C2SEnum.C2S_SOLD_ITEM, OnSellItem);
             On<PBLong>(NetOpcodes_C2SEnum.C2S_DELETE_ITEM, delegate(Session s, PBLong m) { DropItem(s, FindBagItem(s, m.long_value)); });
-            On<PBInt>(NetOpcodes_C2SEnum.C2S_INCREASE_BAG, delegate(Session s, PBInt m) { GrowBag(s, BAG_MAIN, m.int_value); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_INCREASE_BAG, delegate(Session s, PBInt m) { BuyBagSlot(s, BAG_MAIN, DataCountEnum.OPEN_INVENTORY_BAG); });
             On<PBInt>(NetOpcodes_C2SEnum.C2S_INCREASE_GEM_BAG, delegate(Session s, PBInt m) { GrowBag(s, BAG_GEM, m.int_value); });
-            On<PBInt>(NetOpcodes_C2SEnum.C2S_INCREASE_RUNE_BAG, delegate(Session s, PBInt m) { GrowBag(s, BAG_RUNE, m.int_value); });
-            On<PBInt>(NetOpcodes_C2SEnum.C2S_INCREASE_GODPOWER_BAG, delegate(Session s, PBInt m) { GrowBag(s, BAG_POWER, m.int_value); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_INCREASE_RUNE_BAG, delegate(Session s, PBInt m) { BuyBagSlot(s, BAG_RUNE, DataCountEnum.OPEN_RUNE_BAG); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_INCREASE_GODPOWER_BAG, delegate(Session s, PBInt m) { BuyBagSlot(s, BAG_POWER, DataCountEnum.OPEN_GODPOWER_BAG); });
             On<PBInt>(NetOpcodes_C2SEnum.C2S_INVENTORY_REARRANGE, OnRearrange);
             On<PBLong>(NetOpcodes_C2SEnum.C2S_STR_EQUIP, OnStrEquip);
             On<C2SEquipCraftDirect>(NetOpcodes_C2SEnum.C2S_EQUIP_CRAFT_DIRECT, OnCraft);
@@ -168,7 +174,14 @@ namespace GameServer
             role.Soul.optional_souls.Add(1);
             role.Soul.optional_souls.Add(2);
             role.Soul.optional_souls.Add(3);
-            role.Cooldown = new int[2];
+            role.CooldownEnd = new DateTime[] { DateTime.UtcNow, DateTime.UtcNow };
+            role.CooldownForbid = new bool[2];
+            foreach (DataCountEnum bought in new DataCountEnum[] { DataCountEnum.OPEN_INVENTORY_BAG, DataCountEnum.OPEN_GODPOWER_BAG, DataCountEnum.OPEN_RUNE_BAG })
+            {
+                PBCount count = new PBCount();
+                count.id = (int)bought;
+                role.DataCounts.Add(count);
+            }
         }
 
         partial void FillEnterGrowth(Session session, S2CEnterData data)
@@ -362,15 +375,78 @@ namespace GameServer
             SendUseResult(session, 0);
         }
 
+        /// <summary>The item's row of the item table, by its index: the named columns.</summary>
+        private static string[] ItemRow(int index, params string[] columns)
+        {
+            string[] names = new string[columns.Length + 1];
+            names[0] = "ID";
+            columns.CopyTo(names, 1);
+            string[] row = TableRows("item.txt", names).Find(delegate(string[] r) { return r[0] == index.ToString(); });
+            return row == null ? null : row.Skip(1).ToArray();
+        }
+
+        private static int ItemInt(int index, string column)
+        {
+            string[] row = ItemRow(index, column);
+            int value;
+            return row != null && int.TryParse(row[0], out value) ? value : 0;
+        }
+
+        /// <summary>A sold stack pays its item's price (the item table's Price) a unit.</summary>
         private void OnSellItem(Session session, C2SItemSell msg)
         {
             PBItem item = FindBagItem(session, msg.item_id);
             DropItem(session, item);
             if (item != null)
             {
-                session.Role.Attr.money += SELL_PRICE * item.data.quantity;
+                session.Role.Attr.money += ItemInt(item.data.item_index, "Price") * item.data.quantity;
                 SendGrowthAttr(session);
             }
+        }
+
+        /// <summary>
+        /// The value of a key of the player settings (Data/Player.bytes, "key = value" lines), 0 if absent.
+        /// </summary>
+        private static int PlayerSetting(string key)
+        {
+            string file = System.IO.Path.Combine(DataDir ?? FindData(), "Player.bytes");
+            foreach (string line in System.IO.File.Exists(file) ? System.IO.File.ReadAllLines(file) : new string[0])
+            {
+                string[] kv = line.Split('=');
+                int value;
+                if (kv.Length == 2 && kv[0].Trim() == key && int.TryParse(kv[1].Trim(), out value))
+                {
+                    return value;
+                }
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// A bought slot costs what the bag's locked cell quotes: diamonds, one step more for each slot
+        /// bought before (the main and rune bags: BagCost a step; the god power bag: 5 a step, 50 from
+        /// the tenth on); the count of slots bought grows.
+        /// </summary>
+        private void BuyBagSlot(Session session, int bag, DataCountEnum kind)
+        {
+            Role role = session.Role;
+            PBCount bought = role.DataCounts.Find(delegate(PBCount c) { return c.id == (int)kind; });
+            int price;
+            if (bag == BAG_POWER)
+            {
+                price = bought.count < 10 ? ClientValueConfig.Bag_EachCostAdd * (bought.count + 1) : ClientValueConfig.Bag_MaxCost;
+            }
+            else
+            {
+                price = (bought.count + 1) * PlayerSetting("BagCost");
+            }
+            if (!PayDiamonds(session, price))
+            {
+                return;
+            }
+            bought.count++;
+            Send(session, NetOpcodes_S2CEnum.S2C_DATA_COUNT, bought);
+            GrowBag(session, bag, 1);
         }
 
         private void GrowBag(Session session, int bag, int count)
@@ -405,11 +481,49 @@ namespace GameServer
         #endregion
 
         #region strengthen, craft, cooldown
+        /// <summary>Whole seconds left of a cooldown (0: run out, which lifts its forbid).</summary>
+        private static int CooldownLeft(Role role, int type)
+        {
+            int left = (int)Math.Ceiling((role.CooldownEnd[type] - DateTime.UtcNow).TotalSeconds);
+            if (left <= 0)
+            {
+                role.CooldownForbid[type] = false;
+            }
+            return Math.Max(0, left);
+        }
+
+        /// <summary>Both cooldowns as the client reads them: "left,forbid,left" each, strengthen first.</summary>
         private static PBString SystemCD(Role role)
         {
             PBString cd = new PBString();
-            cd.str_value = role.Cooldown[0] + ",0," + role.Cooldown[0] + ";" + role.Cooldown[1] + ",0," + role.Cooldown[1];
+            cd.str_value = string.Empty;
+            for (int type = 0; type < role.CooldownEnd.Length; type++)
+            {
+                int left = CooldownLeft(role, type);
+                cd.str_value += left + "," + (role.CooldownForbid[type] ? 1 : 0) + "," + left + ";";
+            }
             return cd;
+        }
+
+        /// <summary>False (and an error) while the cooldown forbids its action.</summary>
+        private bool CooldownFree(Session session, int type)
+        {
+            CooldownLeft(session.Role, type);
+            if (session.Role.CooldownForbid[type])
+            {
+                SendUseResult(session, ERR_COOLDOWN);
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>The action adds its time to the cooldown; past the limit the cooldown forbids it until it runs out.</summary>
+        private void AddCooldown(Session session, int type)
+        {
+            Role role = session.Role;
+            role.CooldownEnd[type] = DateTime.UtcNow.AddSeconds(CooldownLeft(role, type) + STR_CD);
+            role.CooldownForbid[type] = CooldownLeft(role, type) > CD_LIMIT;
+            Send(session, NetOpcodes_S2CEnum.S2C_SYSTEM_CD, SystemCD(role));
         }
 
         private static string DataValue(string data, string key)
@@ -450,22 +564,52 @@ namespace GameServer
             return true;
         }
 
-        /// <summary>One strengthen level for its price; the strengthen cooldown grows.</summary>
+        private bool PayDiamonds(Session session, int coin)
+        {
+            if (session.Role.Attr.coin < coin)
+            {
+                SendError(session, ERR_NOT_ENOUGH_DIAMOND);
+                return false;
+            }
+            session.Role.Attr.coin -= coin;
+            SendGrowthAttr(session);
+            return true;
+        }
+
+        /// <summary>The value of a column of the Cost table in the row of the level, 0 if absent.</summary>
+        private static int CostOf(int level, string column)
+        {
+            string[] row = TableRows("Cost.txt", "Level", column).Find(delegate(string[] r) { return r[0] == level.ToString(); });
+            int value;
+            return row != null && int.TryParse(row[1], out value) ? value : 0;
+        }
+
+        /// <summary>
+        /// One strengthen level for the price the screen shows (the Cost table's Money_3 of the next
+        /// level times the part's StrEquipMoney setting), while the level stays below the role's level
+        /// minus one; the strengthen cooldown grows.
+        /// </summary>
         private void OnStrEquip(Session session, PBLong msg)
         {
             PBItem item = FindBagItem(session, msg.long_value);
-            if (item == null)
+            string[] equip = item == null ? null : TableRows("Equip.txt", "ID", "PartID").Find(delegate(string[] r) { return r[0] == item.data.item_index.ToString(); });
+            if (equip == null)
             {
                 SendUseResult(session, ERR_NO_ITEM);
                 return;
             }
-            if (!PayGold(session, STR_PRICE))
+            int level = IntValue(item.data.data, "sl", 0);
+            if (level >= session.Role.Attr.level - 1)
+            {
+                SendUseResult(session, ERR_STR_LEVEL);
+                return;
+            }
+            if (!CooldownFree(session, 0) || !PayGold(session, CostOf(level + 1, "Money_3") * PlayerSetting("StrEquipMoney_" + equip[1])))
             {
                 return;
             }
-            SetItemData(session, item, SetDataValue(item.data.data, "sl", (IntValue(item.data.data, "sl", 0) + 1).ToString()));
-            session.Role.Cooldown[0] += STR_CD;
-            Send(session, NetOpcodes_S2CEnum.S2C_SYSTEM_CD, SystemCD(session.Role));
+            SetItemData(session, item, SetDataValue(item.data.data, "sl", (level + 1).ToString()));
+            AddCooldown(session, 0);
         }
 
         /// <summary>The equipment is made into the craft's product, which has the craft's id as its item index.</summary>
@@ -483,23 +627,24 @@ namespace GameServer
             SendUseResult(session, 0);
         }
 
-        /// <summary>Clearing a cooldown costs a diamond a started minute.</summary>
+        /// <summary>
+        /// Clearing a cooldown costs what the strengthen and skill pages quote: the started minutes
+        /// plus one, times the reset coefficient of its kind, in diamonds.
+        /// </summary>
         private void OnUnfreeze(Session session, C2SUnfreezeSysCD msg)
         {
             Role role = session.Role;
-            if (msg.type < 0 || msg.type >= role.Cooldown.Length)
+            if (msg.type < 0 || msg.type >= role.CooldownEnd.Length)
             {
                 return;
             }
-            int price = (role.Cooldown[msg.type] + 59) / 60;
-            if (role.Attr.coin < price)
+            int coefficient = msg.type == 0 ? ClientValueConfig.ResetEquipmentCDCoefficient : ClientValueConfig.ResetSkillCDCoefficient;
+            if (!PayDiamonds(session, (CooldownLeft(role, msg.type) / 60 + 1) * coefficient))
             {
-                SendError(session, ERR_NOT_ENOUGH_DIAMOND);
                 return;
             }
-            role.Attr.coin -= price;
-            role.Cooldown[msg.type] = 0;
-            SendGrowthAttr(session);
+            role.CooldownEnd[msg.type] = DateTime.UtcNow;
+            role.CooldownForbid[msg.type] = false;
             Send(session, NetOpcodes_S2CEnum.S2C_SYSTEM_CD, SystemCD(role));
         }
         #endregion
@@ -621,18 +766,21 @@ namespace GameServer
             Send(session, NetOpcodes_S2CEnum.S2C_SKILL_GET, msg);
         }
 
-        /// <summary>One level for the price of a strengthen; the level-up cooldown grows.</summary>
+        /// <summary>
+        /// One level for the price the skill page shows (the Cost table's Money_&lt;the skill's Money&gt;
+        /// of the next level); the level-up cooldown grows.
+        /// </summary>
         private void OnSkillUpdate(Session session, PBInt msg)
         {
-            if (!PayGold(session, STR_PRICE))
+            string[] row = TableRows("Skills.txt", "Id", "Money").Find(delegate(string[] r) { return r[0] == msg.int_value.ToString(); });
+            Skill skill = FindSkill(session.Role, msg.int_value);
+            if (row == null || !CooldownFree(session, 1) || !PayGold(session, CostOf(skill.level + 1, "Money_" + row[1])))
             {
                 return;
             }
-            Skill skill = FindSkill(session.Role, msg.int_value);
             skill.level++;
-            session.Role.Cooldown[1] += STR_CD;
             Send(session, NetOpcodes_S2CEnum.S2C_SKILL_UPDATE, skill);
-            Send(session, NetOpcodes_S2CEnum.S2C_SYSTEM_CD, SystemCD(session.Role));
+            AddCooldown(session, 1);
         }
 
         /// <summary>A skill takes the first free position (1 to 4).</summary>
@@ -830,11 +978,20 @@ namespace GameServer
             return session.Role.Sprites.Find(delegate(PBSprite s) { return s.sprite_id == id; });
         }
 
-        /// <summary>Training offers one more point of growth and each attribute; saving keeps the offer.</summary>
+        /// <summary>
+        /// Training, for the price of its tier that the training page quotes (1: gold, 2 to 4:
+        /// diamonds), offers one more point of growth and each attribute; saving keeps the offer.
+        /// </summary>
         private void OnSpriteTraining(Session session, C2SSpriteTraining msg)
         {
             PBSprite sprite = FindSprite(session, msg.sprite_id);
-            if (sprite == null || !PayGold(session, STR_PRICE))
+            int[] diamonds = { 0, 0, ClientValueConfig.Cultivate_Enhance, ClientValueConfig.Cultivate_Platinum, ClientValueConfig.Cultivate_Extreme };
+            if (sprite == null || msg.type < 1 || msg.type > 4)
+            {
+                SendUseResult(session, ERR_NO_ITEM);
+                return;
+            }
+            if (msg.type == 1 ? !PayGold(session, ClientValueConfig.Cultivate_GoldCost) : !PayDiamonds(session, diamonds[msg.type]))
             {
                 return;
             }
@@ -980,9 +1137,11 @@ namespace GameServer
 
         private void OnPowerSell(Session session, PBInt msg)
         {
+            List<int> power = session.Role.Powers.power;
+            int index = msg.int_value >= 0 && msg.int_value < power.Count ? power[msg.int_value] : 0;
             if (TakePower(session, msg.int_value))
             {
-                session.Role.Attr.money += SELL_PRICE;
+                session.Role.Attr.money += ItemInt(index, "Price");
                 SendGrowthAttr(session);
                 SendPowers(session, NetOpcodes_S2CEnum.S2C_POWER_SELL, new List<int> { msg.int_value });
             }
@@ -1008,7 +1167,7 @@ namespace GameServer
             DropItem(session, item);
             if (item != null)
             {
-                session.Role.Attr.money += SELL_PRICE;
+                session.Role.Attr.money += ItemInt(item.data.item_index, "Price");
                 SendGrowthAttr(session);
             }
         }

@@ -102,6 +102,7 @@ namespace GameServer
                 new string[] { ".asset", "NPC.txt", "Aim_1", "Aim_2" },
                 new string[] { ".asset", "CityTrigger.txt", "Effect" },
                 new string[] { ".asset", "Fairys.txt", "Stand", "Run" },
+                new string[] { ".asset", "Equip.txt", "Model" },
                 new string[] { ".asset", "Actor.txt", "Stand", "Run", "Win", "Swim", "Enter", "Interim", "Ready", "Intermission", "Walk", "Flash", "Fast", "Dead", "Fly", "Wound", "Attack_01", "Attack_02", "Attack_03", "Attack_04", "Cast_01", "Cast_02", "Cast_03", "Cast_04", "Cast_05", "Cast_06", "Cast_07", "Cast_08", "Cast_09" },
             };
             System.Collections.Generic.List<string> bundles = new System.Collections.Generic.List<string>();
@@ -126,6 +127,13 @@ namespace GameServer
             }
             // And the one the code names: the battle's ready text clip (ReadyEffect.m_effectName), which the loading screen fetches.
             bundles.Add("Assets/Resources/Effects/UI/fx_ui_ready.asset");
+            // And the hero preview's stand clip and default gear of each class (RoleAvatar).
+            foreach (string c in new string[] { "ZS", "YX", "FS" })
+            {
+                bundles.Add("Assets/Resources/Animations/Player/" + c + "/" + c + "_stand.asset");
+                bundles.Add("Assets/Resources/Equip/" + c + "/" + c + "_Weapon_T01.asset");
+                bundles.Add("Assets/Resources/Equip/" + c + "/" + c + "_Body_T01.asset");
+            }
             return bundles.ToArray();
         }
 

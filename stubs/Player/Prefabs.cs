@@ -22,6 +22,13 @@ namespace PlayerStart
                 c.name = path.Substring(path.LastIndexOf('/') + 1);
                 return c;
             }
+            // A gear piece of the hero preview (RoleAvatar, "Equip/<class>/..."): its sprites are art, not here.
+            if (type == typeof(UnityEngine.Object) && path.StartsWith("Equip/", StringComparison.Ordinal))
+            {
+                EquipAsset e = new EquipAsset();
+                e.m_Sprites = new EasyMotion2D.Sprite[0];
+                return e;
+            }
             if (type != typeof(GameObject) && type != typeof(UnityEngine.Object)) return null;
             // A map's bundle (City/GangTower/Soul_City BackGround "Map/...") is built from its level prefab.
             if (path.StartsWith("Map/", StringComparison.Ordinal)) return Level(path.Substring(4));
@@ -41,10 +48,10 @@ namespace PlayerStart
             }
         }
 
-        /// <summary>The folders of the sprite clips asked for without a type: the stand-in shape, effects and the clips the tables name (Clips/...).</summary>
+        /// <summary>The folders of the sprite clips asked for without a type: the stand-in shape, effects, the clips the tables name (Clips/...) and the hero preview's (Animations/...).</summary>
         static bool IsClip(string path)
         {
-            foreach (string folder in new string[] { "DefaultAsset/", "Effects/", "Clips/" })
+            foreach (string folder in new string[] { "DefaultAsset/", "Effects/", "Clips/", "Animations/" })
                 if (path.StartsWith(folder, StringComparison.Ordinal)) return true;
             return false;
         }

@@ -112,7 +112,7 @@ public class FacilityTests
         Assert.True(Harness.Pump(() => Client.SysCDGroup.GetWaterCup(SystemCD2.skill_lv_up).NowML > 0));
         TimeWaterCup cup = Client.SysCDGroup.GetWaterCup(SystemCD2.skill_lv_up);
         double full = cup.GetFullML();
-        Assert.True(full >= 60);
+        Assert.True(full >= GameServer.GameService.STR_CD);
 
         GameObject go = new GameObject("CDDisplay");
         go.AddComponent<UITexture>();

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using net_protocol;
+using UnityEngine;
 using Xunit;
 using S = GameServer.GameService;
 
@@ -18,46 +19,78 @@ public class GrowthJobTests
     }
 
     [Fact]
-    public void J36_EquippingMovesTheSwordToItsPartAndUnequippingBack()
+    public void J36_TheSwordsToolTipEquipsItAndOnTheHerosPageUnequipsIt()
     {
-        Harness.EnterWorld();
-        CItem sword = GrowthSteps.Item(S.ITEM_SWORD);
-        Assert.Equal(Slot(0, 0), sword.m_nSlot);
-        Assert.True(ItemOperator.UseItem(sword, false));
-        Assert.True(Harness.Pump(() => sword.m_nSlot == Slot(8, 0)));
-        Assert.Same(sword, Client.Inventory.GetEquipBag().LookItem(0));
-        Assert.True(CClientSendMessage.SendEquipOffItem(sword.m_lItemID, CContainer.INVAILD_SLOT));
-        Assert.True(Harness.Pump(() => InventoryFormula.GetBag(sword.m_nSlot) == 0));
+        SceneJobTests.InTown(delegate
+        {
+            CItem sword = GrowthSteps.Item(S.ITEM_SWORD);
+            SceneJobTests.Tap("MainUIPanel/BottomHorizontal/Bag");
+            SceneJobTests.Tap("Bag/Pages/Page0/ItemCell00");
+            SceneJobTests.Tap("Tooltips/Box/Rows/TooltipsButton" + (int)ItemOperCode.E_IOC_Equip);
+            Assert.True(Harness.Pump(() => sword.m_nSlot == Slot(8, 0)));
+            SceneJobTests.Tap("MainUIPanel/BottomHorizontal/Role");
+            SceneJobTests.Tap("RolePage/Equip0");
+            SceneJobTests.Tap("Tooltips/Box/Rows/TooltipsButton" + (int)ItemOperCode.E_IOC_UnEquip);
+            Assert.True(Harness.Pump(() => InventoryFormula.GetBag(sword.m_nSlot) == 0));
+        });
     }
 
     [Fact]
-    public void J36_SellingPaysThePriceAndEmptiesTheSlotAndTheBagGrows()
+    public void J36_SellingPaysTheTablesPriceAndALockedCellSellsASlotForWhatItQuotes()
     {
-        Harness.EnterWorld();
-        CItem sword = GrowthSteps.Item(S.ITEM_SWORD);
-        int money = Client.ClientRole.money;
-        int size = Client.Inventory.GetMainBag().GetCapability();
-        Assert.True(CClientSendMessage.SendSoldItem(sword.m_lItemID, sword.m_nSlot));
-        Assert.True(Harness.Pump(() => Client.ClientRole.money == money + S.SELL_PRICE));
-        Assert.False(GrowthSteps.Known(sword.m_lItemID));
-        Assert.Null(Client.Inventory.GetMainBag().LookItem(0));
-        Assert.True(CClientSendMessage.SendIncreaseBag());
-        Assert.True(Harness.Pump(() => Client.Inventory.GetMainBag().GetCapability() == size + 1));
+        SceneJobTests.InTown(delegate
+        {
+            CItem sword = GrowthSteps.Item(S.ITEM_SWORD);
+            int money = Client.ClientRole.money;
+            int coin = Client.ClientRole.coin;
+            int size = Client.Inventory.GetMainBag().GetCapability();
+            SceneJobTests.Tap("MainUIPanel/BottomHorizontal/Bag");
+            SceneJobTests.Tap("Bag/Pages/Page0/ItemCell00");
+            SceneJobTests.Tap("Tooltips/Box/Rows/TooltipsButton" + (int)ItemOperCode.E_IOC_Sale);
+            Assert.True(Harness.Pump(() => Client.ClientRole.money == money + sword.GetPrice()));
+            Assert.Null(Client.Inventory.GetMainBag().LookItem(0));
+            // The first locked cell (slot 24, on the second page) quotes a slot, and the quote rises with each slot bought.
+            for (int bought = 1; bought <= 2; bought++)
+            {
+                SceneJobTests.Tap("Bag/Pages/Page1/ItemCell" + (size - BagPageController.perPageSize + bought - 1).ToString("D2"));
+                Assert.Equal(string.Format(CDataMgr.GetText(EClientText.E_CT_309), bought * 10), PlayerStart.Commands.Find("MessageBox/Message").GetComponent<UILabel>().text);
+                SceneJobTests.Tap("MessageBox/OK");
+                Assert.True(Harness.Pump(() => Client.Inventory.GetMainBag().GetCapability() == size + bought));
+            }
+            Assert.Equal(coin - 30, Client.ClientRole.coin);
+        });
     }
 
     [Fact]
-    public void J37_And_J41_StrengthenRaisesTheLevelForItsPriceAndPayingClearsTheCooldown()
+    public void J37_And_J41_StrengtheningTakesTheTablesPriceUpToTheLevelAndAForbiddingCooldownIsClearedForItsQuote()
     {
-        Harness.EnterWorld();
-        CItem sword = GrowthSteps.Item(S.ITEM_SWORD);
-        int money = Client.ClientRole.money;
-        int coin = Client.ClientRole.coin;
-        Assert.True(CClientSendMessage.SendStrEquip(sword.m_lItemID));
-        Assert.True(Harness.Pump(() => sword.Mutable.StrLevel == 1 && Client.SysCDGroup.GetWaterCup(SystemCD2.equip_str).NowML > 0));
-        Assert.Equal(money - S.STR_PRICE, Client.ClientRole.money);
-        Assert.True(CClientSendMessage.SendUnfreezeSysCD(SystemCD2.equip_str, 0));
-        Assert.True(Harness.Pump(() => Client.SysCDGroup.GetWaterCup(SystemCD2.equip_str).NowML == 0));
-        Assert.Equal(coin - 1, Client.ClientRole.coin);
+        SceneJobTests.InTown(delegate
+        {
+            CItem sword = GrowthSteps.EquipSword();
+            SceneJobTests.Tap("MainUIPanel/BottomHorizontal/Strengthen");
+            // A level-1 role's gear is as strong as its level allows.
+            SceneJobTests.Tap("StrEquipPage/Result/Strengthen");
+            Assert.Equal(CDataMgr.GetText(EClientText.E_CT_305), GameObject.Find("GameHallUI/Camera/MainUIPanel/Tips/Text").GetComponent<UILabel>().text);
+            GrowthSteps.SetLevel(5);
+            int money = Client.ClientRole.money;
+            for (int level = 1; level <= 3; level++)
+            {
+                SceneJobTests.Tap("StrEquipPage/Result/Strengthen");
+                Assert.True(Harness.Pump(() => sword.Mutable.StrLevel == level));
+                money -= CDataMgr.Cost.GetData<int>(level, WDB_CostTableField.MoneyField(3));
+                Assert.Equal(money, Client.ClientRole.money);
+            }
+            // Past its limit the cooldown forbids strengthening: the bar button opens the cooldown tip
+            // instead, and the page's button offers to clear it for diamonds.
+            Assert.True(Client.SysCDGroup.GetWaterCup(SystemCD2.equip_str).Forbid);
+            SceneJobTests.Tap("MainUIPanel/BottomHorizontal/Strengthen");
+            Assert.NotNull(Object.FindObjectOfType<SystemCDTipsUI>());
+            int coin = Client.ClientRole.coin;
+            SceneJobTests.Tap("StrEquipPage/Result/Strengthen");
+            Assert.Equal(string.Format(CDataMgr.GetText(EClientText.E_CT_310), 9), PlayerStart.Commands.Find("Result/MessageBox/Message").GetComponent<UILabel>().text);
+            SceneJobTests.Tap("Result/MessageBox/OK");
+            Assert.True(Harness.Pump(() => Client.ClientRole.coin == coin - 9 && !Client.SysCDGroup.GetWaterCup(SystemCD2.equip_str).Forbid));
+        });
     }
 
     [Fact]
@@ -163,7 +196,7 @@ public class GrowthJobTests
     {
         Harness.EnterWorld();
         Assert.True(Harness.Pump(() => Client.FairyMgr.GetFairy() != null));
-        Assert.True(CClientSendMessage.SendRequestSpriteTraining(1, 0));
+        Assert.True(CClientSendMessage.SendRequestSpriteTraining(1, 1));
         Assert.True(Harness.Pump(() => Client.FairyMgr.GetFairy().CultivateTrainingAttr.Grow > 0));
         Assert.True(CClientSendMessage.SendRequestSpriteSave(1));
         Assert.True(Harness.Pump(() => Client.FairyMgr.GetFairy().TrainingAttr.Grow > 0));

@@ -44,4 +44,32 @@ public static class GrowthSteps
             info.RemoveEventHandler(Singleton<Client>.Instance, handler);
         }
     }
+
+    /// <summary>
+    /// The stored role reaches the level and its client is told (no job of the game hands out
+    /// experience yet, and strengthening and skills wait for levels).
+    /// </summary>
+    public static void SetLevel(int level)
+    {
+        foreach (GameServer.Session s in Harness.Server.Sessions.ToArray())
+        {
+            if (s.Role != null && s.Role.Attr.role_id == Client.ClientRole.role_id)
+            {
+                s.Role.Attr.level = level;
+                Harness.Server.Send(s, NetOpcodes_S2CEnum.S2C_ROLE_ATTR, s.Role.Attr);
+            }
+        }
+        Assert.True(Harness.Pump(() => Client.ClientRole.level == level));
+    }
+
+    /// <summary>The sword goes on from the bag by its tool tip's equip button; the bag stays open.</summary>
+    public static CItem EquipSword()
+    {
+        CItem sword = Item(GameServer.GameService.ITEM_SWORD);
+        SceneJobTests.Tap("MainUIPanel/BottomHorizontal/Bag");
+        SceneJobTests.Tap("Bag/Pages/Page0/ItemCell00");
+        SceneJobTests.Tap("Tooltips/Box/Rows/TooltipsButton" + (int)ItemOperCode.E_IOC_Equip);
+        Assert.True(Harness.Pump(() => InventoryFormula.GetBag(sword.m_nSlot) == 8));
+        return sword;
+    }
 }

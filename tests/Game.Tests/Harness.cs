@@ -62,6 +62,7 @@ public static class Harness
                 Singleton<DataLoader>.Instance.mWWWdata = data;
                 Singleton<Client>.Instance.InitData();
                 Singleton<CDataMgr>.Instance.InitText();
+                Singleton<CClientConfig>.Instance.Init();
                 s_Port = port;
             }
             return s_Port;

@@ -1,0 +1,211 @@
+// Stand-in for the town's growth screens made in the editor: the item tool tip, the hero and bag, strengthening, crafting, gems, skills, cooldown tips, runes, stars, the companion, the angel realm and the ghosts, each opened as the game's code opens it.
+using System;
+using UnityEngine;
+
+namespace PlayerStart
+{
+    public static partial class Town
+    {
+        // The growth screens' own templates (scene references, not Resources paths of the game).
+        const string TipButton = "Scene/Town/TooltipsButton";
+        const string RolePage = "Scene/Town/RolePage";
+        const string StrPage = "Scene/Town/StrEquipPage";
+        const string TurnLabel = "Scene/Town/TurnLabel";
+
+        static partial void GrowthScreens(Hud hud)
+        {
+            hud.View.ToolTips = ToolTips(hud);
+            GameObject role = RoleScreen(hud);
+            hud.Opens(Bar.BottomHorizontal, "Role", role);
+            hud.Indirect("Role", role);
+            hud.Opens(Bar.BottomHorizontal, "Bag", role.GetComponent<RoleUIMainController>().bagUI);
+            SystemCDTipsUI cdTips = CooldownTips(hud);
+            CooldownButton(hud, "Strengthen", SystemCD2.equip_str, StrEquipScreen(hud), cdTips);
+        }
+
+        static partial void GrowthPrefab(string path, ref GameObject prefab)
+        {
+            switch (path)
+            {
+                case TipButton: prefab = TooltipsButton(); break;
+                case RolePage: prefab = RolePagePrefab(); break;
+                case StrPage: prefab = StrEquipPagePrefab(); break;
+                case TurnLabel: prefab = TurnLabelButton(); break;
+                case "Prefab/UI/CompseLabel": prefab = Kit.Label("Label", Kit.Node("CompseLabel", null)).transform.parent.gameObject; break;
+            }
+        }
+
+        /// <summary>An item cell: its back sprite, the icon and the count label (the cell's first label).</summary>
+        static T Cell<T>(string name, GameObject parent) where T : ItemCellProto
+        {
+            GameObject g = Kit.Node(name, parent);
+            g.AddComponent<UISprite>();
+            Kit.Add<UISprite>("Icon", g).gameObject.AddComponent<ItemCellImageData>();
+            Kit.Label("Count", g);
+            return g.AddComponent<T>();
+        }
+
+        // ---- the item tool tip (UIViewController.ToolTips): rows and buttons built from the item's tool tip text ----
+        static GameObject ToolTips(Hud hud)
+        {
+            GameObject tips = hud.Screen("Tooltips");
+            ToolTipsCtrl c = tips.AddComponent<ToolTipsCtrl>();
+            // A tap outside the tool tip closes it.
+            tips.AddComponent<CloseExpectTouchThis>();
+            c.ui_camera = hud.Camera.GetComponent<Camera>();
+            c.root = hud.Camera.transform.parent;
+            c.moveObj = Kit.Node("Box", tips);
+            c.moveObj.AddComponent<BoxCollider>();
+            c.backgroud = Kit.Add<UISprite>("Background", c.moveObj).gameObject;
+            c.m_Collector = Kit.Node("Rows", c.moveObj);
+            c.m_Font = Kit.Node("Font", tips);
+            c.m_Font.AddComponent<UIFont>();
+            c.m_Font24 = Kit.Node("Font24", tips);
+            c.m_Font24.AddComponent<UIFont>();
+            c.m_ButtonPrefab = (GameObject)Resources.Load(TipButton, typeof(GameObject));
+            return tips;
+        }
+
+        /// <summary>A tool tip button (TooltipsButton&lt;order&gt;): its sprite, its text and the order it runs.</summary>
+        static GameObject TooltipsButton()
+        {
+            GameObject g = Kit.Node("TooltipsButton", null);
+            Kit.Add<UISprite>("Background", g);
+            Kit.Label("Label", g);
+            g.AddComponent<UIImageButton>();
+            g.AddComponent<ToolTipsBtnResp>();
+            return g;
+        }
+
+        // ---- J35/J36 the hero: its page (gear, stats), the details and the bag ----
+        static GameObject RoleScreen(Hud hud)
+        {
+            GameObject ui = hud.Screen("RoleUI");
+            RoleUIMainController c = ui.AddComponent<RoleUIMainController>();
+            c.pageControl = Kit.Add<UIPageController>("Pages", ui);
+            c.rolePagePrefeb = (GameObject)Resources.Load(RolePage, typeof(GameObject));
+            c.pageSize = 600;
+            c.turnRoot = Kit.Node("Turns", ui).transform;
+            c.role_avatar = Kit.Add<RoleAvatar>("Avatar", ui);
+            c.role_avatar.target_animation = c.role_avatar.gameObject.AddComponent<EasyMotion2D.SpriteAnimation>();
+            c.role_avatar.gameObject.AddComponent<EasyMotion2D.SpriteRenderer>();
+            // The details and the bag are screens of their own beside it (the page's buttons show and hide them).
+            c.detailUI = JobScenes.Wire(hud.Screen("RoleDetail").AddComponent<RoleDetailUIController>()).gameObject;
+            Kit.Switch("Close", c.detailUI, new GameObject[0], new GameObject[] { c.detailUI });
+            c.bagUI = Bag(hud);
+            Kit.Switch("Close", ui, new GameObject[0], new GameObject[] { ui });
+            return ui;
+        }
+
+        /// <summary>The hero page: experience, name, class, honour and stats, a cell a gear part, their craft buttons and the detail and bag buttons.</summary>
+        static GameObject RolePagePrefab()
+        {
+            GameObject page = Kit.Node("RolePage", null);
+            RoleEquipController c = page.AddComponent<RoleEquipController>();
+            c.expBar = Kit.Slider("Exp", "Bar", page);
+            JobScenes.Wire(c);
+            c.craftCells = new EquipDeCraftCellController[EquipSlot.MAX];
+            for (int i = 0; i < EquipSlot.MAX; i++)
+            {
+                Cell<ItemCell>("Equip" + i, page);
+                c.craftCells[i] = Kit.Add<EquipDeCraftCellController>("Craft" + i, page);
+            }
+            c.OpenDetail = Kit.Node("Details", page).AddComponent<OpenUICommon>();
+            c.OpenBag = Kit.Node("OpenBag", page).AddComponent<OpenUICommon>();
+            return page;
+        }
+
+        /// <summary>The bag: pages of 16 cells (ItemCell00 ...) and their turn buttons (TurnPage0 ...).</summary>
+        static GameObject Bag(Hud hud)
+        {
+            GameObject bag = hud.Screen("Bag");
+            UIPageController pages = Kit.Add<UIPageController>("Pages", bag);
+            pages.pageSize = 400;
+            const int count = 3;
+            pages.pages = new GameObject[count];
+            pages.pageBtns = new GameObject[count];
+            for (int p = 0; p < count; p++)
+            {
+                GameObject page = Kit.Node("Page" + p, pages.gameObject);
+                page.AddComponent<BagPageController>().page = p;
+                for (int i = 0; i < BagPageController.perPageSize; i++)
+                    Cell<ItemCell>(string.Format("ItemCell{0:D2}", i), page).gameObject.AddComponent<UIDragXPage>();
+                pages.pages[p] = page;
+                UIRadioButton turn = Kit.Add<UIRadioButton>("TurnPage" + p, bag);
+                turn.user_data = p;
+                turn.user_data_recvs = new GameObject[] { pages.gameObject };
+                turn.user_data_send_name = "OnTurnToPage";
+                pages.pageBtns[p] = turn.gameObject;
+            }
+            Kit.Switch("Close", bag, new GameObject[0], new GameObject[] { bag });
+            return bag;
+        }
+
+        /// <summary>A page's turn button that shows a name (the hero's or a companion's).</summary>
+        static GameObject TurnLabelButton()
+        {
+            GameObject g = Kit.Node("Turn", null);
+            g.AddComponent<UIRadioLableButton>().lable = Kit.Label("Label", g);
+            return g;
+        }
+
+        // ---- J41 the cooldown tip: a bar button of a cooled action opens it instead of the action's screen while the cooldown forbids the action ----
+        static SystemCDTipsUI CooldownTips(Hud hud)
+        {
+            GameObject ui = hud.Screen("SystemCDTips");
+            ui.AddComponent<CloseExpectTouchThis>();
+            SystemCDTipsUI c = ui.AddComponent<SystemCDTipsUI>();
+            c.move_object = Kit.Node("Box", ui);
+            c.cdPostions = new Vector3[SystemCD2.type_max];
+            c.time_text = Kit.Label("Time", c.move_object);
+            Kit.Tap("Unfreeze", c.move_object, ui, "OnUnfreeze");
+            Kit.Tap("Close", c.move_object, ui, "Close");
+            return c;
+        }
+
+        static void CooldownButton(Hud hud, string name, int type, GameObject screen, SystemCDTipsUI tips)
+        {
+            OpenSystemCDTips open = hud.Button(Bar.BottomHorizontal, name).AddComponent<OpenSystemCDTips>();
+            open.type = type;
+            open.false_open = screen;
+            open.tips = tips;
+        }
+
+        // ---- J37 strengthening: a page a gear bag (the hero's, then each companion's), the gear list and the result with its button ----
+        static GameObject StrEquipScreen(Hud hud)
+        {
+            GameObject ui = hud.Screen("StrEquipUI");
+            StrEquipUIController c = ui.AddComponent<StrEquipUIController>();
+            c.pageControl = Kit.Add<UIPageController>("Pages", ui);
+            c.strPagePrefeb = (GameObject)Resources.Load(StrPage, typeof(GameObject));
+            c.turnPrefeb = (GameObject)Resources.Load(TurnLabel, typeof(GameObject));
+            c.turnRoot = Kit.Node("Turns", ui).transform;
+            c.pageSize = 600;
+            c.turnButtonSpace = 80;
+            c.mFariyTips = Kit.Label("FairyTips", ui);
+            Kit.Switch("Close", ui, new GameObject[0], new GameObject[] { ui });
+            return ui;
+        }
+
+        /// <summary>A strengthen page: a slot a gear part (choosing one shows it in the result) and the result with the strengthen button.</summary>
+        static GameObject StrEquipPagePrefab()
+        {
+            GameObject page = Kit.Node("StrEquipPage", null);
+            StrEquipPageMain main = page.AddComponent<StrEquipPageMain>();
+            main.result = JobScenes.Wire(Kit.Add<StrEquipResultController>("Result", page));
+            main.result.btn = Kit.Tap("Strengthen", main.result.gameObject, main.result.gameObject, "StrEquipOK").AddComponent<UIButtonText>();
+            main.result.btn.lable = Kit.Label("Label", main.result.btn.gameObject);
+            main.list = Kit.Add<StrEquipListController>("List", page);
+            main.list.Items = new StrEquipSlotController[EquipSlot.MAX];
+            for (int i = 0; i < EquipSlot.MAX; i++)
+            {
+                StrEquipSlotController slot = JobScenes.Wire(Kit.Add<StrEquipSlotController>("Slot" + i, main.list.gameObject));
+                slot.radio = slot.gameObject.AddComponent<UIRadioButton>();
+                slot.radio.user_data_recvs = new GameObject[] { main.result.gameObject };
+                slot.radio.user_data_send_name = "OnChooseEquip";
+                main.list.Items[i] = slot;
+            }
+            return page;
+        }
+    }
+}
