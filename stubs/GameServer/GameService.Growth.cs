@@ -405,24 +405,6 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The value of a key of the player settings (Data/Player.bytes, "key = value" lines), 0 if absent.
-        /// </summary>
-        private static int PlayerSetting(string key)
-        {
-            string file = System.IO.Path.Combine(DataDir ?? FindData(), "Player.bytes");
-            foreach (string line in System.IO.File.Exists(file) ? System.IO.File.ReadAllLines(file) : new string[0])
-            {
-                string[] kv = line.Split('=');
-                int value;
-                if (kv.Length == 2 && kv[0].Trim() == key && int.TryParse(kv[1].Trim(), out value))
-                {
-                    return value;
-                }
-            }
-            return 0;
-        }
-
-        /// <summary>
         /// A bought slot costs what the bag's locked cell quotes: diamonds, one step more for each slot
         /// bought before (the main and rune bags: BagCost a step; the god power bag: 5 a step, 50 from
         /// the tenth on); the count of slots bought grows.
