@@ -126,6 +126,7 @@ public class NetOpcodes_S2CEnum {
 	public static readonly int S2C_ROOM_PVP_END = 200333; 
 	public static readonly int S2C_ROOM_PVP_AWARD = 200334; 
 	public static readonly int S2C_PVP_ADD_DAYCOUNT = 200335; 
+	public static readonly int S2C_ROOM_GAME_LOAD = 200336; 
 
 	public static readonly int S2C_ARENA_OPEN = 200350; 
 	public static readonly int S2C_ARENA_RECORD = 200351; 

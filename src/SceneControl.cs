@@ -2244,6 +2244,11 @@ public class SceneControl : MonoBehaviour {
         else
         {
             m_fUseTime += Time.smoothDeltaTime;
+            // When a PvP fight's time runs out, both sides' life decides it.
+            if (this.SceneType == GameType.TYPE_PVP && m_fTotalTime > 0 && m_fUseTime >= m_fTotalTime)
+            {
+                PvpTimeEnd();
+            }
             //自动刷新怪物
             if (this.SceneType == GameType.TYPE_PVEONE
                 || this.SceneType == GameType.TYPE_PVEMORE)

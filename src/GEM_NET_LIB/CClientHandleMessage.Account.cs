@@ -111,6 +111,13 @@ namespace GEM_NET_LIB
             Client.RoleBattle.Battle = data.battle_attr;
             Client.ClientRanks = new List<PBRank>(data.rank_list);
             Client.BattleMgr.Init(data.pass_scene_info);
+            Client.Pvp.PvpCount = data.pvp_count;
+            Client.Pvp.ArenaCount = data.arena_count;
+            if (data.pvp_info != null)
+            {
+                Client.Pvp.PvpWinCount = data.pvp_info.win_count;
+                Client.Pvp.PvpLostCount = data.pvp_info.lose_count;
+            }
             Singleton<Client>.Instance.m_HeroDayCountList = data.scene_day_count != null ? data.scene_day_count.scene_day_count : new List<PBCount>();
             if (data.questData != null && data.quests != null)
             {

@@ -357,6 +357,7 @@ namespace GEM_NET_LIB
             OnEmpty(NetOpcodes_S2CEnum.S2C_ROOM_PVP_QUIT_MATCH, delegate() { Client.Pvp.DoPvpQuitZSZZ(); });
             On<S2CRoomPvpMatchSuccess>(NetOpcodes_S2CEnum.S2C_ROOM_PVP_MATCH_SUCCESS, delegate(S2CRoomPvpMatchSuccess m) { Client.Pvp.DoPvpSuccessZSZZ(m); });
             On<S2CRoomPlayers>(NetOpcodes_S2CEnum.S2C_ROOM_START_GAME, OnPvpStart);
+            On<PBInt>(NetOpcodes_S2CEnum.S2C_ROOM_GAME_LOAD, delegate(PBInt m) { WithScene(delegate(SceneControl s) { s.PlayPvp(m.int_value); }); });
             On<S2CRoomPvpEnd>(NetOpcodes_S2CEnum.S2C_ROOM_PVP_END, OnPvpEnd);
             On<PBAward>(NetOpcodes_S2CEnum.S2C_ROOM_PVP_AWARD, delegate(PBAward m) { Client.Pvp.DoPvpAward(m.type, m.param1, m.param2); });
             On<PBInt>(NetOpcodes_S2CEnum.S2C_PVP_ADD_DAYCOUNT, OnPvpAddCount);
@@ -392,7 +393,7 @@ namespace GEM_NET_LIB
             Client.Pvp.DoKickRole(msg.long_value);
         }
 
-        /// <summary>The room's fight begins: the fighters in seat order, then the fight scene.</summary>
+        /// <summary>The room's fight begins: the fighters in seat order, then the fight scene (a PvP scene).</summary>
         private void OnPvpStart(S2CRoomPlayers msg)
         {
             List<PlayerAttr> players = new List<PlayerAttr>();
@@ -401,6 +402,7 @@ namespace GEM_NET_LIB
                 players.Add(player.player);
             }
             Client.PlayerList = players;
+            Client.CurrentScene.Type = (int)ESceneType.E_PVP;
             Client.DoEnterPVP();
             Singleton<Client>.Instance.AsyncLoadLevel("PVPScene", EClientState.E_CS_PVP);
         }
@@ -424,6 +426,7 @@ namespace GEM_NET_LIB
         private void OnArenaStart(S2CPlayerAttrs msg)
         {
             Client.PlayerList = msg.player_attrs;
+            Client.CurrentScene.Type = (int)ESceneType.E_PVPAsync;
             Client.DoEnterPVPAsync();
             Singleton<Client>.Instance.AsyncLoadLevel("PVPScene", EClientState.E_CS_PVPAsync);
         }

@@ -26,6 +26,10 @@ namespace GameServer
         public int MapId = 1;
         /// <summary>The NPC talks counted for quests: npc id, then dialog id, then the count.</summary>
         public readonly Dictionary<int, Dictionary<int, int>> Talks = new Dictionary<int, Dictionary<int, int>>();
+        /// <summary>The reward card a PvP fight earned, not yet drawn (null: none).</summary>
+        public PBAward PvpCard;
+        /// <summary>The role's last ping time (ms) as its client measured it.</summary>
+        public int Ping;
 
         public PlayerAttr ToPlayerAttr()
         {
@@ -69,6 +73,7 @@ namespace GameServer
             public readonly Session[] Seats;
             public readonly bool[] Ready;
             public readonly bool[] Dead;
+            public readonly bool[] Loaded;
             public bool Started;
 
             public Room(int size)
@@ -77,6 +82,7 @@ namespace GameServer
                 Seats = new Session[size];
                 Ready = new bool[size];
                 Dead = new bool[size];
+                Loaded = new bool[size];
             }
 
             public int Count
@@ -160,6 +166,11 @@ namespace GameServer
                 role.Quests[FirstQuest] = QuestState(FirstQuest, 1, 0);
             }
             OpenFirstStage(role);
+            // The role's PvP and arena fights are counted from the start (the client updates only counts it was sent on enter).
+            foreach (DataCountEnum fights in new DataCountEnum[] { DataCountEnum.PVP_COUNT, DataCountEnum.ARENA_COUNT })
+            {
+                if (!role.DataCounts.Exists(delegate(PBCount c) { return c.id == (int)fights; })) SetStoredDataCount(role, fights, 0);
+            }
             data.quests = new S2CQuests();
             data.quests.quests.AddRange(role.Quests.Values);
             data.questData = QuestData(role);
@@ -1292,7 +1303,8 @@ namespace GameServer
             OnEmpty(NetOpcodes_C2SEnum.C2S_ROOM_PLAYER_UNREADY, delegate(Session s) { PvpReady(s, false); });
             On<PBLong>(NetOpcodes_C2SEnum.C2S_ROOM_KICK_ROLE, OnPvpKick);
             OnEmpty(NetOpcodes_C2SEnum.C2S_ROOM_START_GAME, OnPvpStart);
-            OnEmpty(NetOpcodes_C2SEnum.C2S_ROOM_GAME_LOAD, delegate(Session s) { });
+            OnEmpty(NetOpcodes_C2SEnum.C2S_ROOM_GAME_LOAD, OnPvpLoaded);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_PLAYER_PING_TIME, delegate(Session s, PBInt m) { if (s.Role != null) s.Role.Ping = m.int_value; });
             On<PBLong>(NetOpcodes_C2SEnum.C2S_ROOM_PLAYER_DEAD, OnPvpDead);
             On<C2SBattleInfo>(NetOpcodes_C2SEnum.C2S_ROOM_PVP_TIMEUP_SUMMARY, OnPvpTimeUp);
             OnEmpty(NetOpcodes_C2SEnum.C2S_ROOM_PVP_AWARD, OnPvpAward);
@@ -1307,7 +1319,7 @@ namespace GameServer
             OnEmpty(NetOpcodes_C2SEnum.C2S_ARENA_ADD_DAYCOUNT, OnArenaAddCount);
             OnEmpty(NetOpcodes_C2SEnum.C2S_ARENA_GET_RANK, delegate(Session s) { SendPlayInt(s, NetOpcodes_S2CEnum.S2C_ARENA_GET_RANK, ArenaOrder(s.Role)); });
             OnEmpty(NetOpcodes_C2SEnum.C2S_ARENA_RANK_AWARDS, delegate(Session s) { SendPlayInt(s, NetOpcodes_S2CEnum.S2C_ARENA_GET_RANK, ArenaOrder(s.Role)); });
-            On<PBInt>(NetOpcodes_C2SEnum.C2S_DAILY_AWARD_DRAW, delegate(Session s, PBInt m) { SendPlayInt(s, NetOpcodes_S2CEnum.S2C_DAILY_AWARD_DRAW, m.int_value); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_DAILY_AWARD_DRAW, OnDailyDraw);
 
             On<PBInt>(NetOpcodes_C2SEnum.C2S_RANK_LIST, OnRankList);
             On<C2SRankSetState>(NetOpcodes_C2SEnum.C2S_RANK_SET_STATE, OnRankSetState);
@@ -1344,7 +1356,8 @@ namespace GameServer
                     player.player = member.Role.ToPlayerAttr();
                     player.seat = i;
                     player.isMaster = member == room.Master ? 1 : 0;
-                    player.isReday = room.Ready[i] ? 1 : 0;
+                    // The master counts as ready (the room shows it so, and its start needs every seat ready).
+                    player.isReday = room.Ready[i] || member == room.Master ? 1 : 0;
                     list.Add(player);
                 }
             }
@@ -1484,6 +1497,12 @@ namespace GameServer
                     return;
                 }
             }
+            // Every fighter spends an entry of the day: one without entries left stops the start.
+            if (room.Members().Exists(delegate(Session m) { return m.Role.PvpCount <= 0; }))
+            {
+                SendError(session, ERR_NO_ENTRIES_LEFT);
+                return;
+            }
             StartPvp(room);
         }
 
@@ -1497,6 +1516,39 @@ namespace GameServer
                 member.Role.PvpCount = Math.Max(0, member.Role.PvpCount - 1);
             }
             SendRoom(room, NetOpcodes_S2CEnum.S2C_ROOM_START_GAME, players);
+        }
+
+        /// <summary>When every fighter of the room has loaded the fight, it begins for all: its time limit in seconds.</summary>
+        private void OnPvpLoaded(Session session)
+        {
+            Room room = RoomOf(session, KindPvp);
+            if (room == null || !room.Started)
+            {
+                return;
+            }
+            room.Loaded[room.SeatOf(session)] = true;
+            for (int i = 0; i < room.Size; ++i)
+            {
+                if (room.Seats[i] != null && !room.Loaded[i])
+                {
+                    return;
+                }
+            }
+            foreach (Session member in room.Members())
+            {
+                SendPlayInt(member, NetOpcodes_S2CEnum.S2C_ROOM_GAME_LOAD, PvpFightSeconds);
+            }
+        }
+
+        /// <summary>A PvP fight's time limit in seconds (a test may set a shorter one).</summary>
+        public static int PvpFightSeconds = 180;
+
+        /// <summary>A fight of the role counted (PVP_COUNT or ARENA_COUNT), kept and told to its client.</summary>
+        private void CountFight(Session session, DataCountEnum kind)
+        {
+            PBCount stored = session.Role.DataCounts.Find(delegate(PBCount c) { return c.id == (int)kind; });
+            SetStoredDataCount(session.Role, kind, stored == null ? 1 : stored.count + 1);
+            Send(session, NetOpcodes_S2CEnum.S2C_DATA_COUNT, session.Role.DataCounts.Find(delegate(PBCount c) { return c.id == (int)kind; }));
         }
 
         /// <summary>Seats of the first half are one side, the rest the other.</summary>
@@ -1559,7 +1611,10 @@ namespace GameServer
             EndPvp(room, life[0] >= life[1] ? 0 : 1);
         }
 
-        /// <summary>win_type 1 for the winners, 2 for the losers; winners gain prestige and honour.</summary>
+        /// <summary>
+        /// win_type 1 for the winners, 2 for the losers; winners gain prestige and honour. Each fighter
+        /// earns a reward card of gold (more for a win), drawn once afterwards, and the fight is counted.
+        /// </summary>
         private void EndPvp(Room room, int winner)
         {
             for (int i = 0; i < room.Size; ++i)
@@ -1577,6 +1632,9 @@ namespace GameServer
                 member.Role.Attr.prestige += (int)end.prestige;
                 member.Role.Attr.honor += (int)end.honour;
                 if (won) member.Role.PvpWins++; else member.Role.PvpLosses++;
+                member.Role.PvpCard = PlayAward(2, won ? PvpCardWin : PvpCardLoss, 0);
+                CountFight(member, DataCountEnum.PVP_COUNT);
+                SendRoleAttr(member);
                 Send(member, NetOpcodes_S2CEnum.S2C_ROOM_PVP_END, end);
             }
             foreach (Session member in room.Members())
@@ -1586,17 +1644,52 @@ namespace GameServer
             m_Rooms.Remove(room);
         }
 
-        /// <summary>The reward card: gold.</summary>
+        private const int PvpCardWin = 100, PvpCardLoss = 40;
+
+        /// <summary>The reward card pays what the role's last fight earned (gold, credited), once.</summary>
         private void OnPvpAward(Session session)
         {
-            PBAward award = PlayAward(2, 100, 0);
-            session.Role.Attr.coin += 100;
-            Send(session, NetOpcodes_S2CEnum.S2C_ROOM_PVP_AWARD, award);
+            PBAward card = session.Role.PvpCard;
+            if (card == null)
+            {
+                SendError(session, ERR_ALREADY_TAKEN);
+                return;
+            }
+            session.Role.PvpCard = null;
+            session.Role.Attr.money += (int)card.param1;
+            SendRoleAttr(session);
+            Send(session, NetOpcodes_S2CEnum.S2C_ROOM_PVP_AWARD, card);
+        }
+
+        /// <summary>
+        /// An extra entry costs what the buy dialog quotes: 15 diamonds (the client's PVP_AddArenaCount)
+        /// more for every three bought today, at most 200; the day's purchases are counted, up to the
+        /// VIP level's number.
+        /// </summary>
+        private bool BuyEntry(Session session, DayCountEnum bought)
+        {
+            int count = session.Role.DayCount(bought);
+            // As many a day as the role's VIP level allows (the Vip table's Pvp, for both kinds of entries).
+            if (!TableRows("Vip.txt", "Level", "Pvp").Exists(delegate(string[] v) { return v[0] == session.Role.VipLevel.ToString() && count < int.Parse(v[1]); }))
+            {
+                SendError(session, ERR_VIP_TOO_LOW);
+                return false;
+            }
+            if (!Pay(session, Math.Min(200, (count / 3 + 1) * 15), 0))
+            {
+                return false;
+            }
+            SetDayCount(session, bought, count + 1);
+            SendRoleAttr(session);
+            return true;
         }
 
         private void OnPvpAddCount(Session session)
         {
-            SendPlayInt(session, NetOpcodes_S2CEnum.S2C_PVP_ADD_DAYCOUNT, ++session.Role.PvpCount);
+            if (BuyEntry(session, DayCountEnum.DC_PVP_COUNT_BUY))
+            {
+                SendPlayInt(session, NetOpcodes_S2CEnum.S2C_PVP_ADD_DAYCOUNT, ++session.Role.PvpCount);
+            }
         }
 
         /// <summary>Two roles waiting for a duel are put in a room of two and start at once.</summary>
@@ -1702,16 +1795,21 @@ namespace GameServer
         private void OnArenaStart(Session session, PBLong msg)
         {
             Role other = FindPlayRole(msg.long_value);
-            if (other == null || session.Role.ArenaCount <= 0)
+            if (other == null)
             {
                 SendError(session, ERR_NO_SUCH_ROLE);
+                return;
+            }
+            if (session.Role.ArenaCount <= 0)
+            {
+                SendError(session, ERR_NO_ENTRIES_LEFT);
                 return;
             }
             session.Role.ArenaCount--;
             session.Role.ArenaOpponent = other.Attr.role_id;
             LeaveScene(session);
+            // The fight's other side: the rival (the client sets up its own hero).
             S2CPlayerAttrs reply = new S2CPlayerAttrs();
-            reply.player_attrs.Add(session.Role.ToPlayerAttr());
             reply.player_attrs.Add(other.ToPlayerAttr());
             Send(session, NetOpcodes_S2CEnum.S2C_ARENA_START, reply);
         }
@@ -1735,7 +1833,10 @@ namespace GameServer
                 other.ArenaRecords.Add(ArenaRecord(msg.int_value == 1 ? 4 : 3, me.ArenaOrder == before ? other.ArenaOrder : me.ArenaOrder, other.ArenaOrder, me.Attr.name));
             }
             reply.awards.Add(PlayAward(2, msg.int_value == 1 ? 200 : 50, 0));
+            me.Attr.money += (int)reply.awards[0].param1;
             me.ArenaOpponent = 0;
+            CountFight(session, DataCountEnum.ARENA_COUNT);
+            SendRoleAttr(session);
             Send(session, NetOpcodes_S2CEnum.S2C_ARENA_END, reply);
         }
 
@@ -1751,10 +1852,59 @@ namespace GameServer
 
         private void OnArenaAddCount(Session session)
         {
-            SendPlayInt(session, NetOpcodes_S2CEnum.S2C_ARENA_ADD_DAYCOUNT, ++session.Role.ArenaCount);
+            if (BuyEntry(session, DayCountEnum.DC_ARENA_COUNT_BUY))
+            {
+                SendPlayInt(session, NetOpcodes_S2CEnum.S2C_ARENA_ADD_DAYCOUNT, ++session.Role.ArenaCount);
+            }
         }
 
-        /// <summary>Leaderboard type: 2 ranks prestige, 3 the arena order, others the level; the row of the asker is told apart.</summary>
+        /// <summary>
+        /// The daily draw of a role that has fought: 3 pays the peerage row of the arena award table
+        /// (type 1, by the knight rank of its prestige), 4 the arena row (type 2, by its arena order);
+        /// once a day each (the day count keeps it), gold credited.
+        /// </summary>
+        private void OnDailyDraw(Session session, PBInt msg)
+        {
+            Role role = session.Role;
+            bool peerage = msg.int_value == 3;
+            DayCountEnum day = peerage ? DayCountEnum.DC_PEERAGE_AWARD : DayCountEnum.DC_ARENA_RANK_AWARD;
+            PBCount fought = role.DataCounts.Find(delegate(PBCount c) { return c.id == (int)(peerage ? DataCountEnum.PVP_COUNT : DataCountEnum.ARENA_COUNT); });
+            if ((msg.int_value != 3 && msg.int_value != 4) || fought == null || fought.count == 0 || role.DayCount(day) > 0)
+            {
+                SendError(session, ERR_ALREADY_TAKEN);
+                return;
+            }
+            int rank = peerage ? KnightOf(role.Attr.prestige) : ArenaOrder(role);
+            foreach (string[] row in TableRows("ArenaAward.txt", "Type", "Levelup", "Leveldown", "WinType_1", "Win_1_1", "WinType_2", "Win_2_1", "WinType_3", "Win_3_1"))
+            {
+                if (row[0] != (peerage ? "1" : "2") || rank < int.Parse(row[1]) || rank > int.Parse(row[2])) continue;
+                for (int i = 3; i + 1 < row.Length; i += 2)
+                {
+                    if (row[i] == "2") role.Attr.money += int.Parse(row[i + 1]);
+                }
+                break;
+            }
+            SetDayCount(session, day, 1);
+            SendRoleAttr(session);
+            SendPlayInt(session, NetOpcodes_S2CEnum.S2C_DAILY_AWARD_DRAW, msg.int_value);
+        }
+
+        /// <summary>The knight rank of a prestige: the last row of the Knight table it reaches.</summary>
+        private static int KnightOf(int prestige)
+        {
+            int knight = 0;
+            foreach (string[] row in TableRows("Knight.txt", "ID", "Prestige"))
+            {
+                if (prestige >= int.Parse(row[1])) knight = int.Parse(row[0]);
+            }
+            return knight;
+        }
+
+        /// <summary>
+        /// Leaderboard type (the board's category + 1): 1 level, 2 prestige, 3 attack, 4 recovery
+        /// (defence), 5 life, 6 the shown companion's level; the first 50 rows, the asker's place and value, and
+        /// the rows around it (two above, two below).
+        /// </summary>
         private void OnRankList(Session session, PBInt msg)
         {
             int type = msg.int_value;
@@ -1763,50 +1913,59 @@ namespace GameServer
             {
                 roles.AddRange(account.Roles);
             }
-            Comparison<Role> order;
-            if (type == 2)
-            {
-                order = delegate(Role a, Role b) { return b.Attr.prestige.CompareTo(a.Attr.prestige); };
-            }
-            else if (type == 3)
-            {
-                roles.RemoveAll(delegate(Role r) { return r.ArenaOrder == 0; });
-                order = delegate(Role a, Role b) { return a.ArenaOrder.CompareTo(b.ArenaOrder); };
-            }
-            else
-            {
-                order = delegate(Role a, Role b) { return b.Attr.level.CompareTo(a.Attr.level); };
-            }
-            roles.Sort(order);
+            roles.Sort(delegate(Role a, Role b) { return RankValue(b, type).CompareTo(RankValue(a, type)); });
             S2CRankListWithRoleData reply = new S2CRankListWithRoleData();
             reply.rank_data = new S2CRankData();
             reply.rank_data.rank_type = type;
             reply.rank_data.rank_list = new S2CRankRowList();
+            reply.rank_data_extra = new S2CRankRowList();
+            int mine = roles.IndexOf(session.Role);
             for (int i = 0; i < roles.Count; ++i)
             {
                 S2CRankRowData row = new S2CRankRowData();
                 row.obj_id = roles[i].Attr.role_id;
                 row.rank_index = i + 1;
                 row.obj_name = roles[i].Attr.name;
-                row.rank_value = type == 2 ? roles[i].Attr.prestige : (type == 3 ? roles[i].ArenaOrder : roles[i].Attr.level);
+                row.rank_value = RankValue(roles[i], type);
                 if (i < 50)
                 {
                     reply.rank_data.rank_list.rank_rows.Add(row);
                 }
-                if (roles[i] == session.Role)
+                if (Math.Abs(i - mine) <= 2)
                 {
-                    reply.role_rank_index = i + 1;
-                    reply.role_rank_value = (int)row.rank_value;
+                    reply.rank_data_extra.rank_rows.Add(row);
                 }
             }
+            reply.role_rank_index = mine + 1;
+            reply.role_rank_value = (int)RankValue(session.Role, type);
             Send(session, NetOpcodes_S2CEnum.S2C_RANK_LIST, reply);
         }
 
-        /// <summary>Shows (1) or hides (0) a rank title: stored, and the new state echoed.</summary>
+        private static long RankValue(Role role, int type)
+        {
+            switch (type)
+            {
+                case 2: return role.Attr.prestige;
+                case 3: return Math.Max(role.Battle.physics_attack, role.Battle.magic_attack);
+                case 4: return role.Battle.physics_defence + role.Battle.magic_defence;
+                case 5: return role.Battle.life;
+                case 6:
+                    PBSprite shown = role.Sprites == null ? null : role.Sprites.Find(delegate(PBSprite f) { return f.selected != 0; });
+                    return shown == null ? 0 : shown.level;
+                default: return role.Attr.level;
+            }
+        }
+
+        /// <summary>Shows (1) or hides (0) the role's title of a board; the answer is the role's titles shown, a bit a board.</summary>
         private void OnRankSetState(Session session, C2SRankSetState msg)
         {
             session.Role.RankStates[msg.rank_type] = msg.state;
-            SendPlayInt(session, NetOpcodes_S2CEnum.S2C_RANK_SET_STATE, msg.state);
+            int shown = 0;
+            foreach (KeyValuePair<int, int> state in session.Role.RankStates)
+            {
+                if (state.Value != 0) shown |= 1 << (state.Key - 1);
+            }
+            SendPlayInt(session, NetOpcodes_S2CEnum.S2C_RANK_SET_STATE, shown);
         }
 
         #endregion

@@ -62,9 +62,22 @@ namespace PlayerStart
             return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
         }
 
-        /// <summary>What NGUI does on a tap: OnClick to the object's scripts, unless its button is disabled. False when nothing took the tap.</summary>
+        /// <summary>
+        /// What NGUI does on a tap: OnClick to the object's scripts, unless its button is disabled. A
+        /// path ending in " @x,y" taps at that screen point (pixels from the lower left), else at the
+        /// screen's centre. False when nothing took the tap.
+        /// </summary>
         public static bool Click(string path)
         {
+            PlayerLoop.TapPosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
+            int at = path.LastIndexOf(" @", StringComparison.Ordinal);
+            string[] xy = at > 0 ? path.Substring(at + 2).Split(',') : new string[0];
+            float x, y;
+            if (xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x) && float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+            {
+                PlayerLoop.TapPosition = new Vector3(x, y, 0);
+                path = path.Substring(0, at);
+            }
             GameObject g = Find(path);
             if (g == null) return false;
             UIImageButton button = g.GetComponent<UIImageButton>();

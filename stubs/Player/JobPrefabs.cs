@@ -15,6 +15,8 @@ namespace PlayerStart
         public const string SceneItem = "Scene/PVEMore/SceneItem";
         public const string TowerRoomItem = "Scene/RoomScene/RoomItem";
         public const string SoulLine = "Scene/Soul/SoulLine";
+        public const string PvpRoomItem = "Scene/PVPUI/RoomItem";
+        public const string PvpRoomPlayer = "Scene/PVPUI/RoomPlayer";
 
         /// <summary>The prefab at path, or null (the start's other prefabs, else a blank placeholder).</summary>
         public static UnityEngine.Object Load(string path, Type type)
@@ -42,7 +44,17 @@ namespace PlayerStart
                 case SceneItem: return StageItem();
                 case TowerRoomItem: return TowerRoom();
                 case SoulLine: return SoulLineRow();
+                case PvpRoomItem: return PvpRoom();
+                case PvpRoomPlayer: return PvpSeat();
+                case "Prefab/UI/PVPSummarys": return PvpSummary();
                 case "Prefab/TextEffect/Ready": return Sprite("Ready").AddComponent<ReadyEffect>().gameObject;
+                // The countdown before a PvP fight: 1, 2, 3, fight in the 2D camera (a bitmap text with its sound).
+                case "Prefab/TextEffect/Fight":
+                    GameObject fight = Kit.Node("Fight", null);
+                    fight.AddComponent<EasyMotion2D.BitmapFontTextRenderer>();
+                    fight.AddComponent<AudioSource>();
+                    fight.AddComponent<FightUI>();
+                    return fight;
                 case "Prefab/Scene/SceneMessage": return SceneMessage();
                 case "Prefab/UI/SummaryUI": return Summary();
                 case "Prefab/Scene/Relive": return Relive();
@@ -201,6 +213,68 @@ namespace PlayerStart
             return root;
         }
 
+        /// <summary>A room of the PvP hall's list: its number, name, level limit, state and players; a tap enters it.</summary>
+        static GameObject PvpRoom()
+        {
+            GameObject root = Kit.Node("RoomItem", null);
+            root.AddComponent<UIDragObject>();
+            JobScenes.Wire(root.AddComponent<PVPRoomItem>());
+            return root;
+        }
+
+        /// <summary>A seat of a PvP room (and a card of the duel's search): the player's texts and sprites; a tap on the seat moves there or kicks its player.</summary>
+        static GameObject PvpSeat()
+        {
+            GameObject root = Kit.Node("Seat", null);
+            JobScenes.Wire(root.AddComponent<PVPRoomPlayer>());
+            Kit.Tap("Sit", root, root, "OnSeatClick");
+            return root;
+        }
+
+        /// <summary>
+        /// The end of a PvP fight: the result (prestige and honour won; a tap or five seconds go on)
+        /// and, under it, the reward cards whose chosen card is paid. The summary is the root: the game
+        /// shows it by activating the summary alone (in the Unity the game was made for, an object
+        /// showed without its parent, which this engine stand-in does not do).
+        /// </summary>
+        static GameObject PvpSummary()
+        {
+            GameObject root = Kit.Node("PVPSummarys", null);
+            PVPSummary s = root.AddComponent<PVPSummary>();
+            s.m_Pvp = Kit.Node("Pvp", root);
+            s.m_PrestigeLabelSPR = Kit.Label("PrestigeTitle", s.m_Pvp);
+            s.m_PrestigeLabel = Kit.Label("Prestige", s.m_Pvp);
+            s.m_RongYuSPR = Kit.Label("HonourTitle", s.m_Pvp);
+            s.m_RongYu = Kit.Label("Honour", s.m_Pvp);
+            s.m_Async = Kit.Node("Async", root);
+            s.m_MoneyLabel = Kit.Label("Gold", s.m_Async);
+            s.m_StarStoneLabel = Kit.Label("StarStones", s.m_Async);
+            s.m_Sole = Kit.Node("Sole", root);
+            s.m_SoulRemind = Kit.Label("Soul", s.m_Sole);
+            JobScenes.Wire(s);
+            s.m_PVPEncouragement = Kit.Hidden("Cards", root);
+            PVPEncouragement e = s.m_PVPEncouragement.AddComponent<PVPEncouragement>();
+            e.m_Cells = new PVPEncouragementCell[3];
+            e.m_Labels = new UILabel[3];
+            for (int i = 0; i < e.m_Cells.Length; i++)
+            {
+                e.m_Cells[i] = Kit.Add<PVPEncouragementCell>("Card" + i, e.gameObject);
+                e.m_Cells[i].index = i;
+                e.m_Cells[i].Encouragement = e.gameObject;
+                e.m_Labels[i] = Kit.Label("Label", e.m_Cells[i].gameObject);
+            }
+            e.m_ItemPrefab = ItemCell();
+            e.m_TimeLabel = Kit.Label("Time", e.gameObject);
+            // The button back to the PvP scene.
+            OpenLevel back = Kit.Add<OpenLevel>("Back", e.gameObject);
+            back.async = true;
+            back.levelName = "PvPUI";
+            back.state = EClientState.E_CS_PVPUI;
+            e.m_Button = back.gameObject;
+            e.m_kakaoStoryBtn = Kit.Node("KakaoStory", e.gameObject);
+            return root;
+        }
+
         /// <summary>A soul of the soul list: its name and quality, dragged with the list.</summary>
         static GameObject SoulLineRow()
         {
@@ -249,13 +323,18 @@ namespace PlayerStart
             s.m_AtlasPrefab = Kit.Node("Atlas", root);
             s.m_AtlasPrefab.AddComponent<UIAtlas>();
             s.m_Shake = root.AddComponent<UIShake>();
-            s.m_ItemPrefab = Kit.Node("Item", null);
-            s.m_ItemPrefab.AddComponent<ItemCellProto>();
-            Kit.Add<UISprite>("Icon", s.m_ItemPrefab).gameObject.AddComponent<ItemCellImageData>();
-            Kit.Label("Count", s.m_ItemPrefab);
-            s.m_ItemPrefab.transform.parent = root.transform;
-            s.m_ItemPrefab.SetActive(false);
+            s.m_ItemPrefab = ItemCell();
             return root;
+        }
+
+        /// <summary>An item's cell (its icon and count), the template of a reward list (built beside the prefab that uses it).</summary>
+        public static GameObject ItemCell()
+        {
+            GameObject cell = Kit.Node("Item", null);
+            cell.AddComponent<ItemCellProto>();
+            Kit.Add<UISprite>("Icon", cell).gameObject.AddComponent<ItemCellImageData>();
+            Kit.Label("Count", cell);
+            return cell;
         }
 
         /// <summary>An opening of a summary phase: a short tween that, when it has played, calls the summary's next step.</summary>

@@ -268,7 +268,7 @@ namespace PlayerStart
             return new GameObject[] { root };
         }
     
-        // ---- PVPUI / PvPUI: the PvP rooms (main menu, hall of rooms, room creation, one room, arena, duel) ----
+        // ---- PVPUI / PvPUI: the PvP rooms (the picker, the hall of rooms, room creation, one room, the arena, the duel's search) ----
         static GameObject[] PvpUI()
         {
             GameObject camera;
@@ -281,23 +281,89 @@ namespace PlayerStart
             c.m_PvpMain = Kit.Hidden("PVPMain", node);
             c.m_PvpHall = Kit.Hidden("PVPHall", node);
             c.m_PvpAsync = Kit.Hidden("PVPAsync", node);
-            c.m_Hall = WireAll(c.m_PvpHall.AddComponent<PVPHall>(), 1, 3);
+
+            // The hall: its rooms (from the room template), the role's texts, create, fast enter, the duel and buying entries.
+            c.m_Hall = c.m_PvpHall.AddComponent<PVPHall>();
+            c.m_Hall.m_RoomPrefab = Template(JobPrefabs.PvpRoomItem);
             c.m_Hall.m_UIGrid = Kit.Add<UIGrid>("Grid", c.m_PvpHall);
-            c.m_Room = WireAll(Kit.Hidden("PVPRoom", node).AddComponent<PVPRoom>(), 1, 3);
+            c.m_Hall.VipAddNumBtn = Kit.Tap("AddCount", c.m_PvpHall, c.m_PvpHall, "AddPvpCount");
+            Wire(c.m_Hall);
+            Kit.Add<PVPFastEnterRoom>("FastEnter", c.m_PvpHall);
+            PVPOpenZSZZ duel = Kit.Add<PVPOpenZSZZ>("Duel", c.m_PvpHall);
+            duel.NormalSprite = Kit.Node("Normal", duel.gameObject);
+            duel.CheckSprite = Kit.Node("Check", duel.gameObject);
+
+            // Room creation: 1v1 or 2v2, the mode, the level limit; OK (PVPCreate) opens the room.
+            GameObject create = Kit.Hidden("PVPCreate", node);
+            PVPCreate ok = Kit.Add<PVPCreate>("OK", create);
+            ok.pvpHall = c.m_Hall;
+            ok.m_InputName = Kit.Label("Name", create);
+            ok.m_Limit = Kit.Label("Limit", create);
+            foreach (string m in new string[] { "OnPVP1V1", "OnPVP2V2", "OnPVPModeMelee", "OnPVPModeArena", "OnLimitLeft", "OnLimitRight" })
+                Kit.Tap(m.Substring(2), create, ok.gameObject, m);
+            Kit.Switch("Close", create, new GameObject[0], new GameObject[] { create });
+            Kit.Switch("Create", c.m_PvpHall, new GameObject[] { create }, new GameObject[0]);
+
+            // One room: its seats (from the seat template), name, ready/start and the friends' button.
+            c.m_Room = Kit.Hidden("PVPRoom", node).AddComponent<PVPRoom>();
+            c.m_Room.m_PlayerPrefab = Template(JobPrefabs.PvpRoomPlayer);
+            c.m_Room.m_RoomName = Kit.Label("Name", c.m_Room.gameObject);
+            PVPReady ready = Kit.Add<PVPReady>("Ready", c.m_Room.gameObject);
+            ready.m_Ready = c.m_Room.m_PvpReady = Kit.Label("Label", ready.gameObject);
+            c.m_Room.kakaoFriBtn = Kit.Node("KakaoFriends", c.m_Room.gameObject);
+            c.m_Room.kakaoFriCon = Kit.Node("KakaoFriendList", c.m_Room.gameObject);
+            c.m_Room.m_PvpBack = c.m_PvpBack;
+            c.m_Room.m_PvpHall = c.m_PvpHall;
+            c.m_Room.m_PvpRoleInfo = c.m_PvpRoleInfo;
+            c.m_Room.m_PvpCreate = create;
             c.m_Hall.pvpRoom = c.m_Room;
-            c.m_Async = WireAll(c.m_PvpAsync.AddComponent<PVPAsync>(), 1, 3);
-            c.mPvpZSZZ = WireAll(Kit.Hidden("PVPZSZZ", node).AddComponent<PVPZSZZController>(), 1, 3);
-            PVPMain main = WireAll(c.m_PvpMain.AddComponent<PVPMain>(), 1, 3);
+
+            // The arena against offline roles: five challengers (each with its fight button), five records.
+            c.m_Async = c.m_PvpAsync.AddComponent<PVPAsync>();
+            c.m_Async.roles = new PVPAsyncRoleInfo[5];
+            c.m_Async.battleInfos = new GameObject[5];
+            for (int i = 0; i < 5; i++)
+            {
+                c.m_Async.roles[i] = Wire(Kit.Add<PVPAsyncRoleInfo>("Rival" + i, c.m_PvpAsync));
+                Kit.Tap("Fight", c.m_Async.roles[i].gameObject, c.m_Async.roles[i].gameObject, "OnEnter");
+                c.m_Async.battleInfos[i] = Kit.Node("Record" + i, c.m_PvpAsync);
+                Kit.Label("Label", c.m_Async.battleInfos[i]);
+            }
+            c.m_Async.VipAddNumBtn = Kit.Tap("AddCount", c.m_PvpAsync, c.m_PvpAsync, "AddArenaCount");
+            Wire(c.m_Async);
+
+            // The duel's search: both cards (from the seat template) and the search time.
+            c.mPvpZSZZ = Kit.Hidden("PVPZSZZ", node).AddComponent<PVPZSZZController>();
+            c.mPvpZSZZ.mPvpBack = c.m_PvpBack;
+            c.mPvpZSZZ.mPvpHall = c.m_PvpHall;
+            c.mPvpZSZZ.mPvpRoleInfo = c.m_PvpRoleInfo;
+            c.mPvpZSZZ.mPlayerPrefab = c.m_Room.m_PlayerPrefab;
+            Wire(c.mPvpZSZZ);
+            duel.TargetUI = c.mPvpZSZZ.gameObject;
+
+            // The picker: a tap below the screen's diagonal (lower right) opens the rooms, above it the arena.
+            PVPMain main = c.m_PvpMain.AddComponent<PVPMain>();
             main.PvpBack = c.m_PvpBack;
             main.PvpRoleInfo = c.m_PvpRoleInfo;
             main.PvpHall = c.m_PvpHall;
             main.PvpAsync = c.m_PvpAsync;
-            PVPCreate create = WireAll(Kit.Hidden("PVPCreate", node).AddComponent<PVPCreate>(), 1, 3);
-            create.pvpHall = c.m_Hall;
-            c.m_Room.m_PvpBack = c.m_PvpBack;
-            c.m_Room.m_PvpHall = c.m_PvpHall;
-            c.m_Room.m_PvpRoleInfo = c.m_PvpRoleInfo;
-            c.m_Room.m_PvpCreate = create.gameObject;
+            main.PvpZSZZBtn = duel;
+            Kit.Add<UISprite>("Background", c.m_PvpMain);
+
+            // The back button: leaves the room or the duel's search, else goes back to the picker.
+            PVPClose close = Kit.Add<PVPClose>("Close", c.m_PvpBack);
+            close.m_PvpRoom = c.m_Room.gameObject;
+            close.m_PvpMain = c.m_PvpMain;
+            close.m_PvpBack = c.m_PvpBack;
+            close.m_PvpRoleInfo = c.m_PvpRoleInfo;
+            close.m_PvpHall = c.m_PvpHall;
+            close.m_PvpAsync = c.m_PvpAsync;
+            close.mPvpZSZZ = c.mPvpZSZZ.gameObject;
+            // Back to the town.
+            OpenLevel town = Kit.Add<OpenLevel>("Town", c.m_PvpMain);
+            town.async = true;
+            town.levelName = "GameHall";
+            town.state = EClientState.E_CS_Hall;
             return new GameObject[] { root };
         }
 

@@ -10,6 +10,7 @@ namespace PlayerStart
         const string SceneFlagPath = "Scene/Town/SceneFlag";
         const string FlagGuidePath = "Scene/Town/FlagGuide";
         const string StageItemPath = "Scene/Town/StageItem";
+        const string RankRowPath = "Scene/Town/RankRow";
 
         static partial void PlayScreens(Hud hud)
         {
@@ -18,6 +19,44 @@ namespace PlayerStart
             LoadsLevel(hud, "BossRooms", "PVEMore", EClientState.E_CS_PVEMulity);
             LoadsLevel(hud, "Tower", "TowerScene", EClientState.E_CS_Tower);
             LoadsLevel(hud, "PvP", "PVPUI", EClientState.E_CS_PVPUI);
+            hud.Button(Bar.TopRight, "Rank").AddComponent<OpenPveRankUI>().m_UI = Leaderboards(hud);
+        }
+
+        /// <summary>
+        /// The leaderboards (OpenPveRankUI shows and hides them): a board a category (level, prestige,
+        /// attack, recovery, life, companion) from its radio button, ten rows, the role's own place, the
+        /// button to the rows around it, and the switches that show or hide the role's title.
+        /// </summary>
+        static GameObject Leaderboards(Hud hud)
+        {
+            GameObject ui = hud.Screen("PveRank");
+            PveRankController c = ui.AddComponent<PveRankController>();
+            c.ItemPrefab = (GameObject)Resources.Load(RankRowPath, typeof(GameObject));
+            c.ItemParent = Kit.Add<PveRankList>("Rows", ui);
+            GameObject boards = Kit.Node("Boards", ui);
+            foreach (string board in new string[] { "Lever", "Credit", "Attack", "Recovery", "Life", "Fairy" })
+            {
+                RadioPveRankBtn radio = Kit.Add<RadioPveRankBtn>(board, boards);
+                radio.NormalSprite = Kit.Add<UISprite>("Normal", radio.gameObject);
+                radio.CheckSprite = Kit.Add<UISprite>("Check", radio.gameObject);
+                radio.ReceiveTarget = ui;
+                radio.BtnSendMessage = "On" + board + "Btn";
+                if (c.FirstChooseBtn == null) c.FirstChooseBtn = radio.gameObject;
+            }
+            string[] checks = { "OnCheckBtnOff", "OnCheckBtnOn" };
+            for (int i = 0; i < checks.Length; i++)
+            {
+                PveRankCheckBox check = Kit.Add<PveRankCheckBox>(checks[i].Substring(2), ui);
+                check.normalSprite = Kit.Add<UISprite>("Normal", check.gameObject);
+                check.checkSprite = Kit.Add<UISprite>("Check", check.gameObject);
+                check.eventReceiver = ui;
+                check.functionName = checks[i];
+                c.Check[i] = check;
+            }
+            // The bottom button (to the rows around the role) carries its label.
+            c.RankBottomBtnLabel = Kit.Label("Label", Kit.Tap("Around", ui, ui, "OnChooseLastBtn"));
+            JobScenes.Wire(c);
+            return ui;
         }
 
         static void LoadsLevel(Hud hud, string name, string level, EClientState state)
@@ -126,11 +165,12 @@ namespace PlayerStart
                     prefab = Kit.Node("FlagGuide", null);
                     Kit.Label("Label", prefab);
                     break;
-                case StageItemPath:
-                    prefab = Kit.Node("StageItem", null);
-                    prefab.AddComponent<ItemCellProto>();
-                    Kit.Add<UISprite>("Icon", prefab).gameObject.AddComponent<ItemCellImageData>();
-                    Kit.Label("Count", prefab);
+                case StageItemPath: prefab = JobPrefabs.ItemCell(); break;
+                // A leaderboard row: place, name, value and the mark of the role's own row.
+                case RankRowPath:
+                    prefab = Kit.Node("RankRow", null);
+                    prefab.AddComponent<UIDragObject>();
+                    JobScenes.Wire(prefab.AddComponent<PveRankItemInfo>());
                     break;
                 // A run's rewards and a monster of the stage in the sweep window's lists.
                 case "Prefab/UI/FightInfoCell":

@@ -1,9 +1,9 @@
-// Stand-in for the Unity engine's Input, Touch and KeyCode: no device, so there is never any input.
+// Stand-in for the Unity engine's Input, Touch and KeyCode: no device; the pointer stands where the last tap touched.
 namespace UnityEngine
 {
     public static class Input
     {
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        public static Vector3 mousePosition { get { return PlayerLoop.TapPosition; } }
         public static int touchCount { get { return 0; } }
 
         public static Touch GetTouch(int index) { return new Touch(); }

@@ -11,6 +11,8 @@ namespace UnityEngine
         public static Func<string, bool> BuildScene;
         public static Func<string, Type, Object> ResourceProvider;
         public static string DataPath = System.IO.Directory.GetCurrentDirectory();
+        /// <summary>Where the last tap touched the screen (pixels from the lower left); the start's click sets it.</summary>
+        public static Vector3 TapPosition;
 
         class Timer { public MonoBehaviour target; public string method; public float time; public float repeat; }
 

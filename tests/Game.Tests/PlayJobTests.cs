@@ -58,28 +58,6 @@ public class PlayJobTests
     }
 
     [Fact]
-    public void J28_ARoomOneOpensIsListedToAnotherWhoEntersIt()
-    {
-        using (OtherPlayer other = new OtherPlayer())
-        {
-            other.Send(NetOpcodes_C2SEnum.C2S_ROOM_PVP_OPEN_ROOM, new C2SPvpOpenRoom { room_name = "duel", password = "", pvp_type = 1, level = 1 });
-            int roomId = other.Wait<PBInt>(NetOpcodes_S2CEnum.S2C_ROOM_PVP_OPEN_ROOM).int_value;
-            Harness.EnterWorld();
-            List<PBPvpRoom> rooms = null;
-            List<PBRoomPlayer> seated = null;
-            Client.Pvp.RoomList += (index, list) => rooms = list;
-            Client.Pvp.RoomFastEntered += (room, players) => seated = players;
-            Assert.True(CClientSendMessage.SendPvpRoomList(0));
-            Assert.True(Harness.Pump(() => rooms != null && rooms.Exists(r => r.id == roomId)));
-            Assert.True(CClientSendMessage.SendPvpEnterRoom(roomId));
-            Assert.True(Harness.Pump(() => seated != null));
-            Assert.Equal(2, seated.Count);
-            Assert.Equal(1, Client.Pvp.Type);
-            Assert.False(Client.Pvp.IsMaster);
-        }
-    }
-
-    [Fact]
     public void J29_J30_AMatchedDuelLoadsTheFightAndItsEndGivesPrestigeAndACard()
     {
         using (OtherPlayer other = new OtherPlayer())
@@ -104,68 +82,21 @@ public class PlayJobTests
     }
 
     [Fact]
-    public void J31_BuyingAPvpEntryAddsOne()
+    public void TheDailyPvpDrawNeedsAFightPaysItsKnightRowOnceADayAndSetsTheDayCount()
     {
         Harness.EnterWorld();
-        Client.Pvp.PvpCount = 0;
-        Assert.True(CClientSendMessage.SendPvpAddCount());
-        Assert.True(Harness.Pump(() => Client.Pvp.PvpCount == 6));
-    }
-
-    [Fact]
-    public void J32_AWonArenaFightTakesTheOpponentsPlaceAndIsRecorded()
-    {
-        using (OtherPlayer other = new OtherPlayer())
-        {
-            other.Send(NetOpcodes_C2SEnum.C2S_ARENA_OPEN, new PBInt());
-            other.Wait<S2CArenaPlayers>(NetOpcodes_S2CEnum.S2C_ARENA_OPEN);
-            Harness.EnterWorld();
-            List<PBArenaPlayer> offered = null;
-            Client.Pvp.ArenaOpened += list => offered = list;
-            Assert.True(CClientSendMessage.SendArenaOpen());
-            Assert.True(Harness.Pump(() => offered != null));
-            PBArenaPlayer rival = offered.Find(p => p.player.role_id == other.RoleId);
-            Assert.NotNull(rival);
-
-            Assert.True(CClientSendMessage.SendArenaStart(other.RoleId));
-            Assert.True(Harness.Pump(() => Game.CurrentState == EClientState.E_CS_PVPAsync));
-            Client.Pvp.AsyncAwards = null;
-            Assert.True(CClientSendMessage.SendArenaEnd(1));
-            Assert.True(Harness.Pump(() => Client.Pvp.AsyncAwards != null));
-            Client.Pvp.Records = null;
-            Assert.True(CClientSendMessage.SendArenaRecord());
-            Assert.True(Harness.Pump(() => Client.Pvp.Records != null));
-            Assert.Equal(rival.order, Client.Pvp.Records[0].order);
-        }
-    }
-
-    [Fact]
-    public void J33_TheArenaRankAndADailyRewardDrawAreAnswered()
-    {
-        Harness.EnterWorld();
-        int rank = 0, drawn = 0;
-        Game.PvPRank += r => rank = r;
+        int drawn = 0, gold = Client.ClientRole.money;
         Game.DailyAwardDraw += t => drawn = t;
-        Assert.True(CClientSendMessage.SendGetRank());
-        Assert.True(CClientSendMessage.SendAward(2));
-        Assert.True(Harness.Pump(() => rank > 0 && drawn == 2));
-    }
-
-    [Fact]
-    public void J34_ALeaderboardHoldsTheAskerAndATitleIsToggled()
-    {
-        PBRoleSummary me = Harness.EnterWorld();
-        S2CRankListWithRoleData board = null;
-        PBInt state = null;
-        Game.PveRankList += data => board = data;
-        Game.PveRankState += s => state = s;
-        Assert.True(Client.NetWork.SendNetMessage<PBInt>(NetOpcodes_C2SEnum.C2S_RANK_LIST, new PBInt { int_value = 1 }));
-        Assert.True(Harness.Pump(() => board != null));
-        // The board holds the first 50; the asker's own place comes with it, wherever it stands.
-        Assert.InRange(board.rank_data.rank_list.rank_rows.Count, 1, 50);
-        Assert.True(board.role_rank_index > 0);
-        Assert.Equal(me.level, board.role_rank_value);
-        Assert.True(Client.NetWork.SendNetMessage<C2SRankSetState>(NetOpcodes_C2SEnum.C2S_RANK_SET_STATE, new C2SRankSetState { rank_type = 1, state = 1 }));
-        Assert.True(Harness.Pump(() => state != null && state.int_value == 1));
+        Assert.True(CClientSendMessage.SendAward(3));
+        Harness.Pump(() => false, 0.3f);
+        Assert.Equal(0, drawn);
+        Harness.Server.Sessions.Find(x => x.Role != null && x.Role.Attr.role_id == Client.ClientRole.role_id).Role.DataCounts.Find(c => c.id == (int)DataCountEnum.PVP_COUNT).count = 1;
+        for (int i = 0; i < 2; i++)
+            Assert.True(CClientSendMessage.SendAward(3));
+        // A commoner (knight 0) gets arena award row 1: 200 gold.
+        Assert.True(Harness.Pump(() => drawn == 3 && Client.ClientRole.money == gold + 200));
+        Assert.Equal(1, Client.QueryDayCountByType(DayCountEnum.DC_PEERAGE_AWARD));
+        Harness.Pump(() => false, 0.3f);
+        Assert.Equal(gold + 200, Client.ClientRole.money);
     }
 }

@@ -300,6 +300,157 @@ public class SceneJobTests
         }
     }
 
+    /// <summary>The PvP scene from the town's HUD, and its picker's lower-right half: the hall of rooms.</summary>
+    internal static PVPHall PvpHall()
+    {
+        Tap("MainUIPanel/BottomVertical/PvP");
+        Loaded<PVPController>();
+        Tap("PVP/PVPMain @720,160");
+        PVPHall hall = null;
+        Assert.True(Harness.Pump(() => (hall = UnityEngine.Object.FindObjectOfType<PVPHall>()) != null && hall.gameObject.activeInHierarchy));
+        return hall;
+    }
+
+    [Fact]
+    public void J28_APvpRoomOpenedByAnotherIsListedInTheHallAndEnteredWithBothSeatsTheirPingAndReady()
+    {
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            InTown(delegate
+            {
+                other.Send(NetOpcodes_C2SEnum.C2S_ROOM_PVP_OPEN_ROOM, new C2SPvpOpenRoom { room_name = other.Name, password = "", pvp_type = 1, level = 0 });
+                int roomId = other.Wait<PBInt>(NetOpcodes_S2CEnum.S2C_ROOM_PVP_OPEN_ROOM).int_value;
+                PVPHall hall = PvpHall();
+                Assert.Equal("Commoner (0 prestige)", hall.m_RoleNobility.text);
+                PVPRoomItem item = null;
+                Assert.True(Harness.Pump(() => (item = Array.Find(hall.m_UIGrid.GetComponentsInChildren<PVPRoomItem>(), r => r.m_ID == roomId)) != null));
+                Assert.Equal("Any level", item.m_LimitLabel.text);
+                item.gameObject.name = "Room" + roomId;
+                Tap("Grid/Room" + roomId);
+                Assert.True(Harness.Pump(() => Client.Pvp.Players.Count == 2 && Client.Pvp.Players[1].m_Attr != null));
+                Assert.Equal(other.Name, Client.Pvp.Players[0].m_LabelName.text);
+                Assert.Equal(Client.ClientRole.name, Client.Pvp.Players[1].m_LabelName.text);
+                // Every three seconds the room shows this player's ping (and sends it to the server).
+                Assert.True(Harness.Pump(() => Client.Pvp.Players[1].m_LabelPing.text.StartsWith("Ping ")));
+                Tap("PVPRoom/Ready");
+                Assert.True(Harness.Pump(() => Client.Pvp.Players[1].m_SpriteReady.gameObject.activeSelf));
+                Assert.Equal(1, other.Wait<PBRoomPlayer>(NetOpcodes_S2CEnum.S2C_ROOM_PLAYER_READY).isReday);
+            });
+        }
+    }
+
+    [Fact]
+    public void J30_APvpRoomFoughtToItsTimeEndsInTheWinnersSummaryWhoseCardPaysTheFightsGoldOnce()
+    {
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            InTown(delegate
+            {
+                GameServer.GameService.PvpFightSeconds = 3;
+                PvpHall();
+                Tap("PVPHall/Create");
+                Tap("PVPCreate/PVP1V1");
+                Tap("PVPCreate/OK");
+                Assert.True(Harness.Pump(() => Client.Pvp.IsMaster && Client.Pvp.Players.Count == 2));
+                // The other finds the room by its name (the master's) and comes in ready; the master starts.
+                other.Send(NetOpcodes_C2SEnum.C2S_ROOM_LIST, new PBInt());
+                PBPvpRoom room = other.Wait<S2CPvpRoomList>(NetOpcodes_S2CEnum.S2C_ROOM_LIST).rooms.Find(r => r.name == Client.ClientRole.name);
+                other.Send(NetOpcodes_C2SEnum.C2S_ROOM_ENTER_ROOM, new C2SEnterRoom { room_id = room.id });
+                other.SendEmpty(NetOpcodes_C2SEnum.C2S_ROOM_PLAYER_READY);
+                Assert.True(Harness.Pump(() => Client.Pvp.Players[1].m_bReady));
+                Tap("PVPRoom/Ready");
+                SceneControl scene = Loaded<SceneControl>();
+                other.SendEmpty(NetOpcodes_C2SEnum.C2S_ROOM_GAME_LOAD);
+                Assert.True(Harness.Pump(() => scene.m_bBegin, 15f));
+                Assert.Equal(GameType.TYPE_PVP, scene.SceneType);
+                int gold = Client.ClientRole.money;
+                // At the time's end the master's side, with no less life, wins: the summary; a tap shows the cards, one is drawn.
+                Assert.True(Harness.Pump(() => scene.PVPSummaryUI != null && scene.PVPSummaryUI.m_Victory.activeSelf, 15f));
+                Assert.Equal(2, other.Wait<S2CRoomPvpEnd>(NetOpcodes_S2CEnum.S2C_ROOM_PVP_END).win_type);
+                Tap("PVPSummarys");
+                // The cards are under the summary, which the engine stand-in keeps hidden (see the prefab): the card's own tap.
+                scene.PVPSummaryUI.m_PVPEncouragement.transform.Find("Card1").gameObject.SendMessage("OnClick");
+                Assert.True(Harness.Pump(() => Client.ClientRole.money == gold + 100));
+                Assert.Equal(1, Client.Instance.QueryDataCountByEnum(DataCountEnum.PVP_COUNT));
+                // A second draw pays nothing.
+                Assert.True(CClientSendMessage.SendPvpAward());
+                Harness.Pump(() => false, 0.3f);
+                Assert.Equal(gold + 100, Client.ClientRole.money);
+                GameServer.GameService.PvpFightSeconds = 180;
+            });
+        }
+    }
+
+    [Fact]
+    public void J31_AnExtraPvpEntryFromTheHallCostsTheQuotedDiamondsAndAVipZeroRoleGetsOneADay()
+    {
+        InTown(delegate
+        {
+            PVPHall hall = PvpHall();
+            int entries = Client.Pvp.PvpCount, diamonds = Client.ClientRole.coin;
+            Tap("PVPHall/AddCount");
+            Tap("PVPHall/MessageBox/OK");
+            Assert.True(Harness.Pump(() => Client.Pvp.PvpCount == entries + 1 && Client.ClientRole.coin == diamonds - 15));
+            Assert.Equal("Entries left today: " + (entries + 1), hall.m_RolePKCount.text);
+            // VIP 0 buys one a day: the hall offers no second.
+            Tap("PVPHall/AddCount");
+            Assert.Null(PlayerStart.Commands.Find("PVPHall/MessageBox/OK"));
+        });
+    }
+
+    [Fact]
+    public void J32_TheArenaFromThePickersUpperHalfFightsAnOfflineRivalAndRecordsTheResult()
+    {
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            other.Send(NetOpcodes_C2SEnum.C2S_ARENA_OPEN, new PBInt());
+            other.Wait<S2CArenaPlayers>(NetOpcodes_S2CEnum.S2C_ARENA_OPEN);
+            InTown(delegate
+            {
+                Tap("MainUIPanel/BottomVertical/PvP");
+                Loaded<PVPController>();
+                Tap("PVP/PVPMain @240,480");
+                PVPAsync arena = Loaded<PVPAsync>();
+                PVPAsyncRoleInfo rival = null;
+                Assert.True(Harness.Pump(() => (rival = Array.Find(arena.roles, r => r.gameObject.activeInHierarchy && r.m_NameLabel.text == other.Name)) != null));
+                rival.gameObject.name = "Rival";
+                Tap("Rival/Fight");
+                SceneControl scene = Loaded<SceneControl>();
+                ModelGameObject hero = null;
+                Assert.True(Harness.Pump(() => (hero = scene.GetGameObject(Client.ClientRole.role_id)) != null && scene.m_bBegin, 15f));
+                Assert.Equal(GameType.TYPE_PVPASYNC, scene.SceneType);
+                // The rival fights by itself; the hero, left with one life, falls: the arena's lost summary and a record.
+                hero.CUnderAttack.Life = 1;
+                Assert.True(Harness.Pump(() => scene.PVPSummaryUI != null && scene.PVPSummaryUI.m_Failed.activeSelf, 30f));
+                Assert.True(Harness.Pump(() => Client.Instance.QueryDataCountByEnum(DataCountEnum.ARENA_COUNT) == 1));
+                Client.Pvp.Records = null;
+                Assert.True(CClientSendMessage.SendArenaRecord());
+                Assert.True(Harness.Pump(() => Client.Pvp.Records != null && Client.Pvp.Records.Count == 1));
+                Assert.Equal(2, Client.Pvp.Records[0].type);
+            });
+        }
+    }
+
+    [Fact]
+    public void J34_TheLeaderboardsFromTheHudListTheRoleAndItsTitleIsShownAndHidden()
+    {
+        InTown(delegate
+        {
+            // The role leads the prestige board (other tests' roles share the server).
+            Harness.Server.Sessions.Find(x => x.Role != null && x.Role.Attr.role_id == Client.ClientRole.role_id).Role.Attr.prestige = 1000000;
+            Tap("MainUIPanel/TopRight/Rank");
+            PveRankController boards = Loaded<PveRankController>();
+            Assert.True(Harness.Pump(() => boards.ItemParent.GetComponentsInChildren<PveRankItemInfo>().Length > 0));
+            Assert.StartsWith("My place: ", boards.RankBottomRoleIdxLabel.text);
+            Tap("Boards/Credit");
+            Assert.True(Harness.Pump(() => boards.RankTopNUmLabel.text == "Prestige" && boards.RankBottomRoleIdxLabel.text == "My place: 1"));
+            Tap("PveRank/CheckBtnOn");
+            Assert.True(Harness.Pump(() => Client.Instance.m_PveRankState == 2));
+            Tap("PveRank/CheckBtnOff");
+            Assert.True(Harness.Pump(() => Client.Instance.m_PveRankState == 0));
+        });
+    }
+
     [Fact]
     public void J63_TheGangBattlefieldPutsTheHeroInCountsBothSidesAndShowsTheStartTime()
     {
