@@ -321,7 +321,7 @@ public class SceneJobTests
                 other.Send(NetOpcodes_C2SEnum.C2S_ROOM_PVP_OPEN_ROOM, new C2SPvpOpenRoom { room_name = other.Name, password = "", pvp_type = 1, level = 0 });
                 int roomId = other.Wait<PBInt>(NetOpcodes_S2CEnum.S2C_ROOM_PVP_OPEN_ROOM).int_value;
                 PVPHall hall = PvpHall();
-                Assert.Equal("Commoner (0 prestige)", hall.m_RoleNobility.text);
+                Assert.Equal("Rank: Commoner (0)", hall.m_RoleNobility.text);
                 PVPRoomItem item = null;
                 Assert.True(Harness.Pump(() => (item = Array.Find(hall.m_UIGrid.GetComponentsInChildren<PVPRoomItem>(), r => r.m_ID == roomId)) != null));
                 Assert.Equal("Any level", item.m_LimitLabel.text);
