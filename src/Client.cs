@@ -930,6 +930,7 @@ public class Client : Singleton<Client>
         ClearLogicData();
         m_Achi.Init();
         m_TowerMgr.Init();
+        m_GangCity.Init();
 
         m_GuideMgr.Clear();
         m_GuideMgr.Init();

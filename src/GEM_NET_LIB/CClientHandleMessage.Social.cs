@@ -295,10 +295,18 @@ namespace GEM_NET_LIB
             Client.DoGangShopDataGet();
         }
 
+        /// <summary>
+        /// The territories' states; the territory screen is a scene of its own (GangCityUI runs the
+        /// client's frames and says it quits when it goes), which reads them when it wakes.
+        /// </summary>
         private void OnGangTerritoryEnter(S2CGangBattleTerritoryList msg)
         {
             Client.GangCityMgr.InitGangBattleTerritoryList(msg);
             Client.DoGangTerritoryEnter(msg);
+            if (Singleton<Client>.Instance.CurrentState != EClientState.E_CS_GangCity)
+            {
+                Singleton<Client>.Instance.AsyncLoadLevel("GangCity", EClientState.E_CS_GangCity);
+            }
         }
 
         /// <summary>

@@ -30,6 +30,8 @@ namespace GameServer
         public int HuntLife = HuntLifeFull;
         public int TreasureBought;
         public readonly List<int> GangShopBought = new List<int>();
+        public readonly List<int> TerritoryAwards = new List<int>();
+        public readonly List<int> SupportAwards = new List<int>();
 
         public const int HuntLifeFull = 5;
 
@@ -150,8 +152,8 @@ namespace GameServer
             OnEmpty(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_TERRITORY_QUIT, delegate(Session s) { });
             On<PBGangBattleTerritoryBid>(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_BID, OnTerritoryBid);
             On<PBGangBattleTerritorySupport>(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_SUPPORT, OnTerritorySupport);
-            On<PBInt>(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_TERRITORY_GET_AWARD, delegate(Session s, PBInt m) { SendEmpty(s, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_TERRITORY_GET_AWARD); });
-            On<PBInt>(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_SUPPORT_AWARD, delegate(Session s, PBInt m) { SendEmpty(s, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_SUPPORT_AWARD); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_TERRITORY_GET_AWARD, OnTerritoryAward);
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_SUPPORT_AWARD, OnSupportAward);
             // gang battlefield
             On<PBInt>(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_ENTER, OnGangBattleEnter);
             OnEmpty(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_QUIT, OnGangBattleQuit);
@@ -857,12 +859,18 @@ namespace GameServer
             SendFunds(gang, role);
         }
 
-        /// <summary>The gang's funds and the member's contribution after they grew, to every member online.</summary>
-        private void SendFunds(Gang gang, Role role)
+        /// <summary>The gang's funds after they changed, to every member online.</summary>
+        private void SendGangExp(Gang gang)
         {
             S2CGangMemberDonateData exp = new S2CGangMemberDonateData();
             exp.gang_exp = gang.Info.gang_exp;
             SendToGang(gang, NetOpcodes_S2CEnum.S2C_GANG_EXP, exp);
+        }
+
+        /// <summary>The gang's funds and the member's contribution after they changed, to every member online.</summary>
+        private void SendFunds(Gang gang, Role role)
+        {
+            SendGangExp(gang);
             PBGangMember member = FindMember(gang.Members, role.Attr.role_id);
             Refresh(member, role);
             SendToGang(gang, NetOpcodes_S2CEnum.S2C_GANG_CONTRIBUTION, member);
@@ -1088,6 +1096,12 @@ namespace GameServer
         #endregion
 
         #region territory war and gang battlefield
+        /// <summary>
+        /// A territory of the GangTower table in its state of the day, as the territory screen counts
+        /// it on the local clock: bidding until Hour + Minute (minutes after midnight), then ReadyTime
+        /// minutes ready, BattleTime minutes of battle; after the battle the top bidder holds it until a
+        /// later battle.
+        /// </summary>
         private S2CGangBattleTerritory Territory(int id)
         {
             S2CGangBattleTerritory territory;
@@ -1099,15 +1113,108 @@ namespace GameServer
                 territory.gangSupportList = new S2CGangBattleSupportList();
                 m_Territories[id] = territory;
             }
+            string[] row = TableRows("GangTower.txt", "ID", "Hour", "Minute", "ReadyTime", "BattleTime").Find(delegate(string[] r) { return r[0] == id.ToString(); });
+            if (row == null)
+            {
+                return territory;
+            }
+            int stop = int.Parse(row[1]) + int.Parse(row[2]), ready = stop + int.Parse(row[3]), end = ready + int.Parse(row[4]);
+            int now = (int)Clock().TimeOfDay.TotalMinutes;
+            int state = now < stop ? (int)GangCityState.TERRITORY_STATE_BIDDING_OR_SIGNING
+                : now < ready ? (int)GangCityState.TERRITORY_STATE_READY_FOR_BATTLE
+                : now < end ? (int)GangCityState.TERRITORY_STATE_BATTLE : (int)GangCityState.TERRITORY_STATE_OCCUPIED;
+            // A new day's bidding starts without the last one's bids and supports.
+            if (state == (int)GangCityState.TERRITORY_STATE_BIDDING_OR_SIGNING && territory.territory_state != state)
+            {
+                territory.gangBiddingList.gangBidding.Clear();
+                territory.gangSupportList.gangSupport.Clear();
+            }
+            if (state == (int)GangCityState.TERRITORY_STATE_OCCUPIED && territory.territory_state != state && territory.gangBiddingList.gangBidding.Count > 0)
+            {
+                territory.occupant_gang = TopBidder(territory).gang;
+            }
+            territory.territory_state = state == (int)GangCityState.TERRITORY_STATE_OCCUPIED && territory.occupant_gang == null ? (int)GangCityState.TERRITORY_STATE_LOCK : state;
             return territory;
+        }
+
+        private static S2CGangBattleBidding TopBidder(S2CGangBattleTerritory territory)
+        {
+            S2CGangBattleBidding top = null;
+            foreach (S2CGangBattleBidding b in territory.gangBiddingList.gangBidding)
+            {
+                if (top == null || b.bidding_price > top.bidding_price)
+                {
+                    top = b;
+                }
+            }
+            return top;
+        }
+
+        /// <summary>
+        /// A member of the gang holding the territory takes its GangTower Award in gold once a day;
+        /// a gang that holds none is refused.
+        /// </summary>
+        private void OnTerritoryAward(Session session, PBInt msg)
+        {
+            Gang gang = GangOf(session);
+            S2CGangBattleTerritory territory = m_Territories.ContainsKey(msg.int_value) ? Territory(msg.int_value) : null;
+            if (gang == null || territory == null || territory.occupant_gang == null || territory.occupant_gang.gang_id != gang.Info.gang_id)
+            {
+                SendError(session, ERR_NO_TERRITORY);
+                return;
+            }
+            if (session.Role.TerritoryAwards.Contains(msg.int_value))
+            {
+                SendError(session, ERR_ALREADY_TAKEN);
+                return;
+            }
+            string[] row = TableRows("GangTower.txt", "ID", "Award").Find(delegate(string[] r) { return r[0] == msg.int_value.ToString(); });
+            session.Role.TerritoryAwards.Add(msg.int_value);
+            session.Role.Attr.money += row == null ? 0 : int.Parse(row[1]);
+            SendRoleAttr(session);
+            SendEmpty(session, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_TERRITORY_GET_AWARD);
+        }
+
+        /// <summary>
+        /// A role that supported the gang now holding the territory takes the Support row's gold
+        /// (Win_1_1) of its level band, once; any other role is refused.
+        /// </summary>
+        private void OnSupportAward(Session session, PBInt msg)
+        {
+            S2CGangBattleTerritory territory = session.Role != null && m_Territories.ContainsKey(msg.int_value) ? Territory(msg.int_value) : null;
+            S2CGangBattleSupport supported = territory == null || territory.occupant_gang == null ? null
+                : territory.gangSupportList.gangSupport.Find(delegate(S2CGangBattleSupport g) { return g.gang.gang_id == territory.occupant_gang.gang_id && g.supporter_role_id.Contains(session.Role.Attr.role_id); });
+            if (supported == null)
+            {
+                SendError(session, ERR_NO_TERRITORY);
+                return;
+            }
+            if (session.Role.SupportAwards.Contains(msg.int_value))
+            {
+                SendError(session, ERR_ALREADY_TAKEN);
+                return;
+            }
+            int level = session.Role.Attr.level, gold = 0;
+            foreach (string[] row in TableRows("Support.txt", "Levelup", "Leveldown", "Win_1_1"))
+            {
+                if (level >= int.Parse(row[0]) && level <= int.Parse(row[1]))
+                {
+                    gold = int.Parse(row[2]);
+                    break;
+                }
+            }
+            session.Role.SupportAwards.Add(msg.int_value);
+            session.Role.Attr.money += gold;
+            SendRoleAttr(session);
+            SendEmpty(session, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_SUPPORT_AWARD);
         }
 
         private void OnTerritoryEnter(Session session)
         {
             S2CGangBattleTerritoryList list = new S2CGangBattleTerritoryList();
-            for (int id = 1; id <= 3; id++)
+            foreach (string[] row in TableRows("GangTower.txt", "ID"))
             {
-                list.territory.Add(Territory(id));
+                list.territory.Add(Territory(int.Parse(row[0])));
             }
             Gang gang = GangOf(session);
             if (gang != null)
@@ -1121,7 +1228,7 @@ namespace GameServer
             Send(session, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_TERRITORY_ENTER, list);
         }
 
-        /// <summary>A gang's bid on a territory replaces its earlier bid, paid from the gang's funds.</summary>
+        /// <summary>A gang's bid on a territory in its bidding time replaces its earlier bid, paid from the gang's funds.</summary>
         private void OnTerritoryBid(Session session, PBGangBattleTerritoryBid msg)
         {
             Gang gang = ManagedGang(session);
@@ -1129,13 +1236,27 @@ namespace GameServer
             {
                 return;
             }
-            if (gang.Info.gang_exp < msg.bidding_price)
+            S2CGangBattleTerritory territory = Territory(msg.territory_id);
+            if (territory.territory_state != (int)GangCityState.TERRITORY_STATE_BIDDING_OR_SIGNING)
+            {
+                SendError(session, ERR_NOT_IN_SHOP);
+                return;
+            }
+            // A raised bid costs what it adds to the gang's earlier bid.
+            S2CGangBattleBidding earlier = territory.gangBiddingList.gangBidding.Find(delegate(S2CGangBattleBidding b) { return b.gang.gang_id == gang.Info.gang_id; });
+            int paid = earlier == null ? 0 : earlier.bidding_price;
+            if (msg.bidding_price <= paid)
+            {
+                SendError(session, ERR_NOT_IN_SHOP);
+                return;
+            }
+            if (gang.Info.gang_exp < msg.bidding_price - paid)
             {
                 SendError(session, ERR_NOT_ENOUGH_GOLD);
                 return;
             }
-            gang.Info.gang_exp -= msg.bidding_price;
-            S2CGangBattleTerritory territory = Territory(msg.territory_id);
+            gang.Info.gang_exp -= msg.bidding_price - paid;
+            SendGangExp(gang);
             S2CGangBattleBidding bid = null;
             foreach (S2CGangBattleBidding b in territory.gangBiddingList.gangBidding)
             {
@@ -1150,7 +1271,7 @@ namespace GameServer
                 bid.gang = gang.Info;
                 territory.gangBiddingList.gangBidding.Add(bid);
             }
-            bid.bidding_price += msg.bidding_price;
+            bid.bidding_price = msg.bidding_price;
             PBGangBattleTerritoryBid reply = new PBGangBattleTerritoryBid();
             reply.territory_id = msg.territory_id;
             reply.gang = gang.Info;
@@ -1231,6 +1352,14 @@ namespace GameServer
             if (gang == null)
             {
                 SendError(session, ERR_NO_SUCH_GANG);
+                return;
+            }
+            // The battlefield of a territory in its battle time, for the gangs that bid on it.
+            S2CGangBattleTerritory territory = Territory(msg.int_value);
+            if (territory.territory_state != (int)GangCityState.TERRITORY_STATE_BATTLE
+                || !territory.gangBiddingList.gangBidding.Exists(delegate(S2CGangBattleBidding b) { return b.gang.gang_id == gang.Info.gang_id; }))
+            {
+                SendError(session, ERR_NO_TERRITORY);
                 return;
             }
             session.Scene = GangBattleScene;

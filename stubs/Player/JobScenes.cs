@@ -21,6 +21,7 @@ namespace PlayerStart
                 case "Angel": return Angel();
                 case "SelfUpdate": return SelfUpdate();
                 case "GangBattle": return GangBattle();
+                case "GangCity": return GangCity();
                 case "Soul": return Soul();
                 default: return null;
             }
@@ -446,6 +447,57 @@ namespace PlayerStart
             Kit.Node("Monster", hall);
             Kit.Node("Trigger", hall);
             return new GameObject[] { hall, camera2D, ui };
+        }
+
+        // ---- GangCity: the territory war (GangCityUI makes a city a territory; a city opens its bidding or its holder's award) ----
+        static GameObject[] GangCity()
+        {
+            GameObject camera;
+            GameObject root = UI(out camera);
+            GameObject map = Kit.Node("GangCityUI", camera);
+            GameObject occupy = Kit.Hidden("Occupy", map);
+            GangOccupy o = Wire(occupy.AddComponent<GangOccupy>());
+            Kit.Tap("Award", occupy, occupy, "OnAwardBtn");
+            Kit.Tap("Close", occupy, occupy, "Hide");
+            GameObject auction = Kit.Hidden("Auction", map);
+            GangAuction a = Wire(auction.AddComponent<GangAuction>());
+            // The two bidding gangs a member may support; a tap opens the support box.
+            a.gIcons = new GangIcon[2];
+            for (int i = 0; i < a.gIcons.Length; i++)
+            {
+                a.gIcons[i] = Wire(Kit.Add<GangIcon>("Gang" + i, auction));
+                a.gIcons[i].gameObject.AddComponent<BoxCollider>();
+                a.gIcons[i].gAuction = a;
+            }
+            Kit.Tap("Bid", auction, auction, "OnSendAuction");
+            a.IntoFightBtn.AddComponent<SceneButton>().target = auction;
+            a.IntoFightBtn.GetComponent<SceneButton>().message = "OnIntoFightBtn";
+            Kit.Tap("Close", auction, auction, "Hide");
+            GameObject award = Kit.Hidden("SupportAward", map);
+            GangAwardController aw = Wire(award.AddComponent<GangAwardController>());
+            aw.OKBtn = Kit.ImageTap("OK", award, award, "OnOKBtn");
+            aw.CloseBtn = Kit.ImageTap("CloseAward", award, award, "OnCloseBtn");
+            // The support award's button shows as on (normal) once a territory is held.
+            GameObject support = Kit.Tap("SupportAwardBtn", map, map, "OnGetSupportAwardBtn");
+            GangCityUI c = map.AddComponent<GangCityUI>();
+            c.GangOccupyObj = occupy;
+            c.GangAuctionObj = auction;
+            c.GangSupportAwardUI = award;
+            c.normalSprite = Kit.Add<UISprite>("Normal", support);
+            c.checkSprite = Kit.Add<UISprite>("Check", support);
+            // The centre notice of the awards and refusals.
+            UIViewController v = map.AddComponent<UIViewController>();
+            v.indirects = new IndirectUIOpen[0];
+            v.coexists = new CoexistUIConfig[0];
+            v.mutexs = new MutexUIOpen[0];
+            v.mutexs2UI = new Mutex2UIOpen[0];
+            v.TipsCentre = Kit.Tips("Tips", map);
+            v.TipsCentre.gameObject.SetActive(false);
+            OpenLevel exit = Kit.Node("Exit", map).AddComponent<OpenLevel>();
+            exit.async = true;
+            exit.levelName = "GameHall";
+            exit.state = EClientState.E_CS_Hall;
+            return new GameObject[] { root };
         }
 
         // ---- Soul: the soul city's contract screen (collected souls listed by their best quality, the soul dialog) ----

@@ -19,6 +19,26 @@ namespace PlayerStart
 
         static partial void SocialPrefab(string path, ref GameObject prefab)
         {
+            switch (path)
+            {
+                // The territory war's city on its map, a line of the bids, the box to support a bidder.
+                case "Prefab/UI/GangCity/GangCity":
+                    prefab = Kit.Node("GangCity", null);
+                    JobScenes.Wire(prefab.AddComponent<GangCity>());
+                    prefab.AddComponent<UIRadioButton>();
+                    break;
+                case "Prefab/UI/GangCity/AuctionRanking":
+                    prefab = Kit.Node("AuctionRanking", null);
+                    JobScenes.Wire(prefab.AddComponent<AuctionRanking>());
+                    prefab.AddComponent<UIDragObject>();
+                    break;
+                case "Prefab/UI/GangCity/GangSupport":
+                    prefab = Kit.Node("GangSupport", null);
+                    JobScenes.Wire(prefab.AddComponent<GangSupport>());
+                    Kit.Tap("Support", prefab, prefab, "OnSendSupportBtn");
+                    Kit.Tap("Close", prefab, prefab, "Hide");
+                    break;
+            }
         }
 
         /// <summary>The screens' own prefabs (list rows, cells): templates outside the scene's running objects.</summary>

@@ -452,37 +452,38 @@ public class SceneJobTests
     }
 
     [Fact]
-    public void J63_TheGangBattlefieldPutsTheHeroInCountsBothSidesAndShowsTheStartTime()
+    public void J63_InItsBattleTimeTheTerritorysFightButtonTakesTheHeroToTheBattlefieldWithBothSides()
     {
         using (OtherPlayer other = new OtherPlayer())
         {
-            InScenes(delegate
+            InTown(delegate
             {
-                // The other side: another's gang already on battlefield 1.
+                SocialJobTests.BidOnNorthFort();
+                // The other side: another gang that bid too.
                 other.Send(NetOpcodes_C2SEnum.C2S_GANG_CREATE, new PBString { str_value = "G" + Guid.NewGuid().ToString("N").Substring(0, 8) + "$@concat@$ x" });
-                other.Send(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_ENTER, new PBInt { int_value = 1 });
-                other.Wait<S2CGangBattle>(NetOpcodes_S2CEnum.S2C_GANG_BATTLE_ENTER);
-                Harness.EnterWorld();
-                Loaded<CityControl>();
-                SocialSteps.CreateGang();
-                Client.GangMgr.GangID = 1;
-                Client.GangMgr.UnInit();
-                Assert.True(CClientSendMessage.SendGangBattleEnter(Client.GangMgr.GangID));
-                Assert.True(Harness.Pump(() => Client.GangMgr.GangBattle != null));
-                Assert.Equal(2, Client.GangMgr.GangBattle.participants.Count);
-                // What the gang auction screen does on the enter reply.
-                Client.GangMgr.SetLife();
-                Game.AsyncLoadLevel("GangBattle", EClientState.E_CS_GangScene);
-                GangBattleControl battle = Loaded<GangBattleControl>();
-                Assert.True(Harness.Pump(() => battle.LocalPlayer != null && battle.LeaveEnemys.lbl_num.text != ""));
-                Assert.Same(battle, CityControl.mSelf);
-                Assert.Equal("Allies left: 1/1", battle.LeaveFriends.lbl_num.text);
-                Assert.Equal("Enemies left: 1/1", battle.LeaveEnemys.lbl_num.text);
-                // Start went on past the other side's player (no field position yet: put at its side's start): before the
-                // fight the reminder shows the battle's start time (battlefield 1's BattleTimeS), without its title.
-                Assert.True(Harness.Pump(() => battle.RemindLbl.text == "01:01"));
-                Assert.True(battle.RemindLbl.transform.parent.gameObject.activeSelf);
-                Assert.False(battle.RemindLblTitle.gameObject.activeSelf);
+                long otherGang = other.Wait<PBGang>(NetOpcodes_S2CEnum.S2C_GANG_GET).gang_id;
+                other.Send(NetOpcodes_C2SEnum.C2S_GANG_DONATE, new PBGangDonate { amount = 50000, type = 1 });
+                SocialJobTests.At(12, () => other.Send(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_BID, new PBGangBattleTerritoryBid { territory_id = 1, bidding_price = 1200, gang_id = otherGang }));
+                other.Wait<PBGangBattleTerritoryBid>(NetOpcodes_S2CEnum.S2C_GANG_BATTLE_BID);
+                SocialJobTests.At(20.25, delegate
+                {
+                    other.Send(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_ENTER, new PBInt { int_value = 1 });
+                    other.Wait<S2CGangBattle>(NetOpcodes_S2CEnum.S2C_GANG_BATTLE_ENTER);
+                    SocialJobTests.EnterTerritories();
+                    Tap("GangCityUI/GangCity_1");
+                    Tap("Auction/IntoFightBtn");
+                    GangBattleControl battle = Loaded<GangBattleControl>();
+                    Assert.Equal(1, Client.GangMgr.GangID);
+                    Assert.True(Harness.Pump(() => battle.LocalPlayer != null && battle.LeaveEnemys.lbl_num.text != ""));
+                    Assert.Same(battle, CityControl.mSelf);
+                    Assert.Equal("Allies left: 1/1", battle.LeaveFriends.lbl_num.text);
+                    Assert.Equal("Enemies left: 1/1", battle.LeaveEnemys.lbl_num.text);
+                    // Start went on past the other side's player (no field position yet: put at its side's start): before the
+                    // fight the reminder shows the battle's start time (battlefield 1's BattleTimeS), without its title.
+                    Assert.True(Harness.Pump(() => battle.RemindLbl.text == "20:10"));
+                    Assert.True(battle.RemindLbl.transform.parent.gameObject.activeSelf);
+                    Assert.False(battle.RemindLblTitle.gameObject.activeSelf);
+                });
             });
         }
     }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using net_protocol;
 using Xunit;
@@ -192,41 +193,72 @@ public class SocialJobTests
         });
     }
 
-    [Fact]
-    public void J62_TerritoryWarShowsTheGangAndTakesItsBid()
+    /// <summary>The territory war's screen, entered as the activity list's territory entry does it.</summary>
+    internal static GangCityUI EnterTerritories()
     {
-        Enter();
-        long gang = CreateGang();
-        Assert.True(CClientSendMessage.SendGangDonate(20000, 1));
-        Until(() => Client.gangManager.CurGang.gang_exp == 20000);
         Client.NetWork.SendNetEmptyMessage(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_TERRITORY_ENTER);
-        Until(() => Client.GangCityMgr.GetCurRoleGangId() == gang);
-        Assert.True(Client.GangCityMgr.ISLeader());
-        PBGangBattleTerritoryBid bid = new PBGangBattleTerritoryBid();
-        bid.territory_id = 1;
-        bid.bidding_price = 5000;
-        bid.gang_id = gang;
-        bid.gang = Client.gangManager.CurGang;
-        PBGangBattleTerritoryBid taken = null;
-        C.GangBattleBid += delegate(PBGangBattleTerritoryBid b) { taken = b; };
-        Client.NetWork.SendNetMessage<PBGangBattleTerritoryBid>(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_BID, bid);
-        Until(() => taken != null);
-        Assert.Equal(gang, taken.gang.gang_id);
-        Assert.Equal(5000, taken.bidding_price);
+        return SceneJobTests.Loaded<GangCityUI>();
+    }
+
+    /// <summary>Runs body with the server's clock at the time of day (the territory war follows it).</summary>
+    internal static void At(double hours, Action body)
+    {
+        GameServer.GameService.Clock = () => DateTime.Today.AddHours(hours);
+        try
+        {
+            body();
+        }
+        finally
+        {
+            GameServer.GameService.Clock = () => DateTime.Now;
+        }
+    }
+
+    /// <summary>At noon the gang (funded on the gang screen) bids North Fort's start price from the territory screen.</summary>
+    internal static void BidOnNorthFort()
+    {
+        GangInTown();
+        FundGang(1, 2);
+        At(12, delegate
+        {
+            EnterTerritories();
+            // North Fort bids until 20:00, from its GangTower price.
+            SceneJobTests.Tap("GangCityUI/GangCity_1");
+            Until(() => PlayerStart.Commands.Find("Auction/inputNumber") != null);
+            Assert.Equal("1000", Text("Auction/inputNumber"));
+            SceneJobTests.Tap("Auction/Bid");
+            SceneJobTests.Tap("Auction/MessageBox/OK");
+            Until(() => PlayerStart.Commands.Find("Auction/ParentTrans/AuctionRanking-1") != null);
+            Assert.Equal("1000", Text("AuctionRanking-1/auction"));
+            SceneJobTests.Tap("GangCityUI/Exit");
+            SceneJobTests.Loaded<CityControl>();
+        });
     }
 
     [Fact]
-    public void J63_EnteringTheBattlefieldPutsTheRoleOnItsGangsSide()
+    public void J62_AfterItsBattleTheTopBiddersGangHoldsTheTerritoryAndOnlyItTakesTheAward()
     {
-        Enter();
-        long gang = CreateGang();
-        // As the territory screen does: the territory's id names the battlefield.
-        Client.GangMgr.GangID = 1;
-        Client.GangMgr.UnInit();
-        Assert.True(CClientSendMessage.SendGangBattleEnter(Client.GangMgr.GangID));
-        Until(() => Client.GangMgr.GangBattle != null);
-        Assert.Equal(gang, Client.GangMgr.GangBattle.participants[0].gang.gang_id);
-        Assert.True(Client.GangMgr.PlayerInfos.ContainsKey(Client.ClientRole.role_id));
+        SceneJobTests.InTown(delegate
+        {
+            BidOnNorthFort();
+            Assert.Equal(9000 - 1000, Client.gangManager.CurGang.gang_exp);
+            // River Keep's battle is over and no gang holds it: its award is refused.
+            Assert.Equal(GameServer.GameService.ERR_NO_TERRITORY, ErrorOf(() => Client.NetWork.SendNetMessage(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_TERRITORY_GET_AWARD, new PBInt { int_value = 2 })));
+            At(21, delegate
+            {
+                EnterTerritories();
+                int gold = Client.ClientRole.money;
+                SceneJobTests.Tap("GangCityUI/GangCity_1");
+                Until(() => PlayerStart.Commands.Find("Occupy/gangname") != null);
+                Assert.Equal(Client.gangManager.CurGang.gang_name, Text("Occupy/gangname"));
+                Assert.Equal("Gold +5000 a day", Text("Occupy/Profit"));
+                SceneJobTests.Tap("Occupy/Award");
+                // GangTower row 1's Award, once.
+                Until(() => Client.ClientRole.money == gold + 5000);
+                Until(() => Text("GangCityUI/Tips/Text") == "The award was taken.");
+                Assert.Equal(GameServer.GameService.ERR_ALREADY_TAKEN, ErrorOf(() => Client.NetWork.SendNetMessage(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_TERRITORY_GET_AWARD, new PBInt { int_value = 1 })));
+            });
+        });
     }
 
     [Fact]
