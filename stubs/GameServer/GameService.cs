@@ -19,6 +19,8 @@ namespace GameServer
 
         public readonly int Id = Interlocked.Increment(ref s_NextId);
         public readonly TcpClient Client;
+        // The game server's port that the client connected to (the log tells the servers apart).
+        public readonly int Port;
         public Account Account;
         public Role Role;
         public string Scene;
@@ -28,6 +30,7 @@ namespace GameServer
         public Session(TcpClient client)
         {
             Client = client;
+            Port = ((IPEndPoint)client.Client.LocalEndPoint).Port;
             m_Stream = client.GetStream();
         }
 
@@ -257,7 +260,7 @@ namespace GameServer
 
         public static void Log(Session session, string text)
         {
-            Console.WriteLine("[game #" + session.Id + "] " + text);
+            Console.WriteLine("[game #" + session.Id + " :" + session.Port + "] " + text);
         }
     }
 }

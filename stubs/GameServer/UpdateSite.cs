@@ -1,4 +1,4 @@
-// Stand-in for the game's update / server-list web site: serves the server list XML, the version and dependency lists, data.pkg (a zip of assets/Data) and blank placeholders for the music and bundle files, on 127.0.0.1.
+// Stand-in for the game's update / server-list web site: serves the server list XML (both game servers), the update notes, the version and dependency lists, data.pkg (a zip of assets/Data) and blank placeholders for the music and bundle files, on 127.0.0.1.
 using System;
 using System.IO;
 using System.IO.Compression;
