@@ -45,7 +45,8 @@ public static class Harness
 
     /// <summary>
     /// The game port of the server stand-in. On first use it starts, with its update site, and the
-    /// client loads data.pkg from the site into its tables as the update check does.
+    /// client reads the package's texts and loads data.pkg from the site into its tables as the
+    /// start-up and its update check do.
     /// </summary>
     public static int Port
     {
@@ -54,6 +55,7 @@ public static class Harness
             if (s_Port == 0)
             {
                 int port = FreePort(), http = FreePort();
+                Singleton<InnerLocalization>.Instance.ChangedLanguage(File.ReadAllBytes(Path.Combine(Assets, "InnerText.txt")));
                 Server = new GameServer.GameService();
                 Server.Start(port);
                 new GameServer.UpdateSite(Assets, http, port).Start();
