@@ -931,6 +931,7 @@ public class Client : Singleton<Client>
         m_Achi.Init();
         m_TowerMgr.Init();
         m_GangCity.Init();
+        m_ActivityManager.Init();
 
         m_GuideMgr.Clear();
         m_GuideMgr.Init();

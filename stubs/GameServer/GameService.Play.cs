@@ -22,8 +22,9 @@ namespace GameServer
         public int HideOthers;
         public S2CHang Hang;
         public long ArenaOpponent;
-        /// <summary>The town map the role stands in (a new role in the first).</summary>
+        /// <summary>The town map the role stands in (a new role in the first) and where it went there last.</summary>
         public int MapId = 1;
+        public PBVector3 CityPosition = new PBVector3();
         /// <summary>The NPC talks counted for quests: npc id, then dialog id, then the count.</summary>
         public readonly Dictionary<int, Dictionary<int, int>> Talks = new Dictionary<int, Dictionary<int, int>>();
         /// <summary>The reward card a PvP fight earned, not yet drawn (null: none).</summary>
@@ -40,6 +41,7 @@ namespace GameServer
             attr.occupation = Attr.occupation;
             attr.prestige = Attr.prestige;
             attr.battleAttr = Battle;
+            attr.cityPosition = CityPosition;
             return attr;
         }
     }

@@ -227,6 +227,11 @@ namespace GameServer
         /// <summary>C2SBroadcast: message_id is the s2c opcode, data its body.</summary>
         private void OnBroadcast(Session session, C2SBroadcast msg)
         {
+            // A town walk's stop point is where the others see the role when they come.
+            if (msg.message_id == NetOpcodes_S2CEnum.S2C_CITY_MOVE_NOTIFY && session.Role != null)
+            {
+                session.Role.CityPosition = ProtoBuf.Serializer.Deserialize<S2CCityMoveNotify>(new MemoryStream(msg.data)).position;
+            }
             foreach (Session other in Neighbours(session))
             {
                 other.SendFrame(msg.message_id, msg.data);

@@ -35,6 +35,100 @@ namespace PlayerStart
             Kit.Add<UITexture>("Portrait", guide);
             Kit.Label("Label", guide);
             guide.AddComponent<QuestGuide>().m_GuideViewController = hud.Guide;
+
+            hud.Opens(Bar.BottomHorizontal, "Quest", QuestScreen(hud, prefabs));
+            // The activity button opens with the guide (ButtonOpen "Activity"); its ring shows while activities run.
+            GameObject activity = hud.Opens(Bar.BottomHorizontal, "Activity", ActivityScreen(hud), true);
+            activity.AddComponent<ActivityCircleEffect>().mActivity = Kit.Hidden("Running", activity);
+        }
+
+        /// <summary>The quest screen: accepted, acceptable and daily tabs over one list of quest or daily cells.</summary>
+        static GameObject QuestScreen(Hud hud, GameObject prefabs)
+        {
+            GameObject screen = hud.Screen("QuestUI");
+            QuestUI quest = screen.AddComponent<QuestUI>();
+            quest.m_GuideViewController = hud.Guide;
+            GameObject tabs = Kit.Node("Tabs", screen);
+            quest.m_AcceptedLabel = Tab("Accepted", tabs, screen, "OnAcceptedActive");
+            Tab("Acceptable", tabs, screen, "OnAcceptableActive");
+            quest.m_DailyLabel = Tab("Daily", tabs, screen, "OnDailyActive");
+            GameObject frame = Kit.Node("List", screen);
+            UIPanel clip = frame.AddComponent<UIPanel>();
+            clip.clipping = UIDrawCall.Clipping.SoftClip;
+            clip.clipRange = new Vector4(0, 0, 800, 400);
+            quest.questTableView = Kit.Add<QuestTableView>("Table", frame);
+            quest.questTableView.clipPanel = clip;
+            quest.questTableView.tableType = LKUITableView.TableType.Advance;
+            quest.questTableView.cachedCellCount = 4;
+
+            // A quest cell: tapped it opens or closes; its button goes to the quest's NPC or fight.
+            GameObject item = Kit.Node("QuestItem", prefabs);
+            item.AddComponent<BoxCollider>();
+            item.AddComponent<LKUITableViewCell>().cachedCellName = "QuestItem";
+            QuestItem q = item.AddComponent<QuestItem>();
+            q.m_Back = Kit.Add<UISlicedSprite>("m_Back", item);
+            q.m_Button = Kit.Label("Label", Kit.Tap("Go", item, item, "OnButtonClick"));
+            JobScenes.Wire(q);
+            quest.m_QuestItemPreb = item;
+
+            // A daily cell: its accept, refresh, full-star, paid-finish and abandon buttons.
+            GameObject daily = Kit.Node("DailyItem", prefabs);
+            daily.AddComponent<LKUITableViewCell>().cachedCellName = "DailyItem";
+            QuestDailyItem d = daily.AddComponent<QuestDailyItem>();
+            d.m_Back = Kit.Add<UISlicedSprite>("m_Back", daily);
+            d.m_BackGround = Kit.Add<UISlicedSprite>("m_BackGround", daily);
+            d.m_AcceptBtn = Kit.Tap("Accept", daily, daily, "OnAcceptBtnClick");
+            // The refresh button finishes a finishable quest; its label says which.
+            d.m_RefreshBtn = Kit.Tap("Refresh", daily, daily, "OnRefreshBtnClick");
+            d.m_Button = Kit.Label("Label", d.m_RefreshBtn);
+            d.m_FullBtn = Kit.Tap("Full", daily, daily, "OnFullBtnClick");
+            d.m_DiamondBtn = Kit.Tap("Diamond", daily, daily, "OnDiamondBtnClick");
+            d.m_AbandonBtn = Kit.Tap("Abandon", daily, daily, "OnAbandonBtnClick");
+            d.m_QuestUI = screen;
+            JobScenes.Wire(d);
+            quest.m_DailyQuestCountPreb = daily;
+            Kit.Switch("Close", screen, new GameObject[0], new GameObject[] { screen });
+            return screen;
+        }
+
+        /// <summary>A tab of a screen: checked, it sends its message to the screen.</summary>
+        static GameObject Tab(string name, GameObject parent, GameObject screen, string message)
+        {
+            UIRadioButton tab = Kit.Add<UIRadioButton>(name, parent);
+            tab.user_data_recvs = new GameObject[] { screen };
+            tab.user_data_send_name = message;
+            return tab.gameObject;
+        }
+
+        /// <summary>The activity list: pages of four activities; a tapped one shows its time, text and award.</summary>
+        static GameObject ActivityScreen(Hud hud)
+        {
+            GameObject screen = hud.Screen("ActivityUI");
+            ActivityUI ui = screen.AddComponent<ActivityUI>();
+            ui.pageContoler = Kit.Add<UIPageController>("Pages", screen);
+            ui.pageContoler.pageSize = 800;
+            ui.pageContoler.pages = new GameObject[2];
+            ui.itemCells = new ActivityItemCell[8];
+            for (int p = 0; p < ui.pageContoler.pages.Length; p++)
+            {
+                GameObject page = Kit.Node("Page" + p, ui.pageContoler.gameObject);
+                page.AddComponent<ActivityPageControl>().page = p;
+                for (int i = 0; i < 4; i++)
+                {
+                    ActivityItemCell cell = Kit.Add<ActivityItemCell>("Item" + i, page);
+                    cell.m_Name = Kit.Label("Name", cell.gameObject);
+                    cell.m_Icon = Kit.Add<UISprite>("Icon", cell.gameObject);
+                    cell.m_Select = Kit.Node("Select", cell.gameObject);
+                    ui.itemCells[p * 4 + i] = cell;
+                }
+                ui.pageContoler.pages[p] = page;
+            }
+            ui.EnterBtn = Kit.Tap("Enter", screen, screen, "OnEnter");
+            ui.LeftBtn = Kit.Tap("Left", screen, screen, "OnArrowLeft");
+            ui.RightBtn = Kit.Tap("Right", screen, screen, "OnArrowRight");
+            JobScenes.Wire(ui);
+            Kit.Switch("Close", screen, new GameObject[0], new GameObject[] { screen });
+            return screen;
         }
 
         /// <summary>The NPC dialog: name, line, portrait and three boxes (a quest, a shop or the next line each).</summary>
@@ -84,6 +178,14 @@ namespace PlayerStart
 
         static partial void TownPrefab(string path, ref GameObject prefab)
         {
+            switch (path)
+            {
+                // A star of a daily quest's level: full or empty.
+                case "prefab/UI/QuestStar":
+                    prefab = Kit.Node("QuestStar", null);
+                    JobScenes.Wire(prefab.AddComponent<QuestStarDisplay>());
+                    break;
+            }
         }
     }
 }

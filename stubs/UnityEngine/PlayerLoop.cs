@@ -34,12 +34,18 @@ namespace UnityEngine
         {
             Time.Advance(deltaTime);
             List<MonoBehaviour> live = LiveBehaviours();
-            foreach (MonoBehaviour mb in live)
+            // Scripts made during a Start are started in the same frame too, before any Update.
+            for (bool starting = true; starting; )
             {
-                if (mb.started || !Alive(mb)) continue;
-                mb.started = true;
-                IEnumerator e = Invoke(mb, "Start", null, false) as IEnumerator;
-                if (e != null) StartRoutine(mb, e, "Start");
+                starting = false;
+                foreach (MonoBehaviour mb in live)
+                {
+                    if (mb.started || !Alive(mb)) continue;
+                    mb.started = starting = true;
+                    IEnumerator e = Invoke(mb, "Start", null, false) as IEnumerator;
+                    if (e != null) StartRoutine(mb, e, "Start");
+                }
+                if (starting) live = LiveBehaviours();
             }
             foreach (MonoBehaviour mb in live) if (mb.started && Alive(mb)) Call(mb, "Update");
             TickRoutines();

@@ -8,33 +8,6 @@ public class PlayJobTests
     static Client Game { get { return Singleton<Client>.Instance; } }
 
     [Fact]
-    public void J16_DailyQuestsAreListedAcceptedRaisedAndFinished()
-    {
-        Harness.EnterWorld();
-        bool got = false;
-        Game.GetDailyQuest += () => got = true;
-        Client.QuestMgr.GetDailyQuestData();
-        Assert.True(Harness.Pump(() => got));
-        Client.QuestMgr.AcceptedDailyQuest(2);
-        Assert.True(Harness.Pump(() => Client.QuestMgr.GetQuest(2).State == QuestState.QS_Accepted));
-        Client.QuestMgr.RefreshFullStarDailyQuest(2);
-        Assert.True(Harness.Pump(() => Client.QuestMgr.GetQuest(2).Level == 5));
-        Client.QuestMgr.FinishedDailyQuest(2);
-        Assert.True(Harness.Pump(() => Client.QuestMgr.GetQuest(2).State == QuestState.QS_Finished));
-    }
-
-    [Fact]
-    public void J18_J27_TheRunningSiegeIsListedAndItsStageEntered()
-    {
-        Harness.EnterWorld();
-        Assert.True(Harness.Pump(() => Client.ActivityMgr.HasRunActivity(6)));
-        Assert.True(CClientSendMessage.SendActivityEnterScene(6, 1002));
-        Assert.True(Harness.Pump(() => Game.CurrentState == EClientState.E_CS_Activity));
-        Assert.Equal(1002, Client.CurrentScene.ID);
-        Assert.Equal("PVPScene", Client.NextScene);
-    }
-
-    [Fact]
     public void TheStarChestIsRefusedUntilEveryStageOfItsBattleHasThreeStarsAndPaysOnce()
     {
         Harness.EnterWorld();

@@ -80,4 +80,122 @@ public class TownJobTests
             Assert.Equal(QuestState.QS_Acceptable, Client.QuestMgr.GetQuest(4).State);
         });
     }
+
+    [Fact]
+    public void J12_TwoPlayersInOneTownSeeEachOtherComeAndMove()
+    {
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            InTown(delegate
+            {
+                // The other's town starts (its show of the others): it gets the list with this role and this one sees it come.
+                other.Send(NetOpcodes_C2SEnum.C2S_CITY_HIDDEN, new PBInt { int_value = 0 });
+                S2CCityEnter town = other.Wait<S2CCityEnter>(NetOpcodes_S2CEnum.S2C_CITY_ENTER);
+                Assert.Equal(1, town.map_id);
+                Assert.Contains(town.player_attrs, p => p.role_id == Client.ClientRole.role_id);
+                ModelGameObject seen = null;
+                Assert.True(Harness.Pump(() => (seen = CityControl.mSelf.GetGameObject(other.RoleId)) != null));
+                // The other walks: its figure here walks to the point.
+                other.Send(NetOpcodes_C2SEnum.C2S_BROADCAST, new C2SBroadcast { broadcast_type = 5, message_id = NetOpcodes_S2CEnum.S2C_CITY_MOVE_NOTIFY,
+                    data = Bytes(new S2CCityMoveNotify { role_id = other.RoleId, position = new PBVector3 { x = 700, y = 200 } }) });
+                Assert.True(Harness.Pump(() => Mathf.Approximately(seen.GObject.transform.localPosition.x, 700)));
+                // This one walks (the quest guide to the elder): the other sees the move; a stage's walk stop sent in the town
+                // reaches it as the town's stop.
+                Tap("MainUIPanel/QuestGuide");
+                Assert.Equal(Client.ClientRole.role_id, other.Wait<S2CCityMoveNotify>(NetOpcodes_S2CEnum.S2C_CITY_MOVE_NOTIFY).role_id);
+                CityControl.mSelf.LocalPlayer.CMove.StopMove();
+                Assert.Equal(Client.ClientRole.role_id, other.Wait<S2CWalkStopNotify>(NetOpcodes_S2CEnum.S2C_WALK_STOP_NOTIFY).session);
+            });
+        }
+    }
+
+    static byte[] Bytes<T>(T message)
+    {
+        System.IO.MemoryStream stream = new System.IO.MemoryStream();
+        ProtoBuf.Serializer.Serialize(stream, message);
+        return stream.ToArray();
+    }
+
+    [Fact]
+    public void J13_TheWayToAnNpcOnAnotherMapWalksThroughTheTriggerThere()
+    {
+        InTown(delegate
+        {
+            // What the quest guide does for a quest of the guard at Hill Camp (map 2).
+            CityControl.mSelf.GoToNpc(3);
+            Assert.True(Harness.Pump(() => Client.CurrentMapID == 2, 20f));
+            Assert.True(Harness.Pump(() => CityControl.mSelf != null && CityControl.mSelf.IsAwake, 20f));
+            Assert.Equal("Guard", OpenedDialog().npcNameLabel.text);
+        });
+    }
+
+    [Fact]
+    public void J16_TheQuestScreensDailyTabListsDailiesAndTakesOneAtATime()
+    {
+        InTown(delegate
+        {
+            Tap("MainUIPanel/BottomHorizontal/Quest");
+            Tap("QuestUI/Tabs/Daily");
+            Assert.True(Harness.Pump(() => Client.QuestMgr.DailyQuests.Count == 2 && Array.Exists(UnityEngine.Object.FindObjectsOfType<QuestDailyItem>(), d => d.m_AcceptBtn.activeInHierarchy)));
+            Tap("DailyItem(Clone)/Accept");
+            Assert.True(Harness.Pump(() => Client.QuestMgr.DailyQuests.Exists(id => Client.QuestMgr.GetQuest(id).State == QuestState.QS_Accepted)));
+            // Another daily while one is in progress is refused.
+            Tap("DailyItem(Clone)/Accept");
+            Assert.Equal("Finish the daily quest in progress first.", PlayerStart.Commands.Find("MainUIPanel/Tips/Text").GetComponent<UILabel>().text);
+            Assert.Single(Client.QuestMgr.DailyQuests.FindAll(id => Client.QuestMgr.GetQuest(id).State == QuestState.QS_Accepted));
+        });
+    }
+
+    [Fact]
+    public void J18_TheActivityListShowsTheTableAndTheClockRunsTheDuelInItsTime()
+    {
+        Func<DateTime> clock = GameServer.GameService.Clock;
+        GameServer.GameService.Clock = () => DateTime.Today.AddHours(20.5);
+        try
+        {
+            InTown(delegate
+            {
+                Assert.True(Client.ActivityMgr.HasRunActivity((int)ActivityType.PvpZSZZ));
+                Assert.True(PlayerStart.Commands.Find("BottomHorizontal/Activity/Running").activeSelf);
+                Tap("MainUIPanel/BottomHorizontal/Activity");
+                Tap("ActivityUI/Pages/Page0/Item1");
+                Assert.Equal("Duel", PlayerStart.Commands.Find("ActivityUI/Pages/Page0/Item1/Name").GetComponent<UILabel>().text);
+                Assert.Equal("20:00-21:00", PlayerStart.Commands.Find("ActivityUI/lbl_time").GetComponent<UILabel>().text);
+            });
+        }
+        finally
+        {
+            GameServer.GameService.Clock = clock;
+        }
+    }
+
+    [Fact]
+    public void J27_ASiegeMonsterTakesTheRoleToItsStageWhosePassCreditsTheGoldAndAStrongOneAsksForLevel()
+    {
+        InTown(delegate
+        {
+            CityMonster ogre = null, goblin = null;
+            Assert.True(Harness.Pump(delegate
+            {
+                foreach (CityMonster m in UnityEngine.Object.FindObjectsOfType<CityMonster>())
+                {
+                    if (m.mMonsterInfo == null) continue;
+                    if (m.mMonsterInfo.Name == "Ogre chief") ogre = m;
+                    else goblin = m;
+                }
+                return ogre != null && goblin != null;
+            }));
+            ogre.gameObject.SendMessage("OnClick");
+            Tap("MessageBox/OK");
+            Assert.Equal("Your level is too low.", PlayerStart.Commands.Find("MainUIPanel/Tips/Text").GetComponent<UILabel>().text);
+            goblin.gameObject.SendMessage("OnClick");
+            Tap("MessageBox/OK");
+            Assert.True(Harness.Pump(() => Game.CurrentState == EClientState.E_CS_Activity));
+            Assert.Equal(1002, Client.CurrentScene.ID);
+            // What the siege stage sends when it is won.
+            int gold = Client.ClientRole.money;
+            Assert.True(CClientSendMessage.SendActivityQuitScene(1002, 1));
+            Assert.True(Harness.Pump(() => Client.ClientRole.money == gold + 10020));
+        });
+    }
 }
