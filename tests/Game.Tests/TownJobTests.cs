@@ -186,10 +186,10 @@ public class TownJobTests
                 return ogre != null && goblin != null;
             }));
             ogre.gameObject.SendMessage("OnClick");
-            Tap("MessageBox/OK");
+            Tap("MainUIPanel/MessageBox/OK");
             Assert.Equal("Your level is too low.", PlayerStart.Commands.Find("MainUIPanel/Tips/Text").GetComponent<UILabel>().text);
             goblin.gameObject.SendMessage("OnClick");
-            Tap("MessageBox/OK");
+            Tap("MainUIPanel/MessageBox/OK");
             Assert.True(Harness.Pump(() => Game.CurrentState == EClientState.E_CS_Activity));
             Assert.Equal(1002, Client.CurrentScene.ID);
             // What the siege stage sends when it is won.
