@@ -356,7 +356,28 @@ namespace GameServer
             }
             else
             {
+                PayQuest(session, questId);
                 OpenNextQuests(session, questId);
+            }
+        }
+
+        /// <summary>A finished quest pays its gold awards (type 2, money: Param1).</summary>
+        private void PayQuest(Session session, int questId)
+        {
+            foreach (string[] row in TableRows("Quest.txt", "ID", "Award1Type", "Award1Param1", "Award2Type", "Award2Param1", "Award3Type", "Award3Param1"))
+            {
+                if (row[0] != questId.ToString())
+                {
+                    continue;
+                }
+                for (int c = 1; c < row.Length; c += 2)
+                {
+                    if (row[c] == "2")
+                    {
+                        session.Role.Attr.money += int.Parse(row[c + 1]);
+                    }
+                }
+                SendRoleAttr(session);
             }
         }
 

@@ -36,6 +36,18 @@ namespace PlayerStart
             Kit.Label("Label", guide);
             guide.AddComponent<QuestGuide>().m_GuideViewController = hud.Guide;
 
+            // The guide's dialog (a tap shows its next line) and its pointer: a box over the pointed
+            // button that passes a tap on to it, with the arrow and its text.
+            JobScenes.Wire(hud.Guide.guideDialog);
+            hud.Guide.guideDialog.gameObject.AddComponent<BoxCollider>();
+            hud.Guide.guideClick.gameObject.AddComponent<BoxCollider>();
+            GuideIcon icon = hud.Guide.guideClick.m_GuideIcon;
+            icon.m_Trans = icon.transform;
+            icon.m_RightObj = Kit.Hidden("Right", icon.gameObject);
+            icon.m_RightLabel = Kit.Label("Label", icon.m_RightObj);
+            icon.m_DownObj = Kit.Hidden("Down", icon.gameObject);
+            icon.m_DownLabel = Kit.Label("Label", icon.m_DownObj);
+
             hud.Opens(Bar.BottomHorizontal, "Quest", QuestScreen(hud, prefabs));
             // The activity button opens with the guide (ButtonOpen "Activity"); its ring shows while activities run.
             GameObject activity = hud.Opens(Bar.BottomHorizontal, "Activity", ActivityScreen(hud), true);
@@ -184,6 +196,14 @@ namespace PlayerStart
                 case "prefab/UI/QuestStar":
                     prefab = Kit.Node("QuestStar", null);
                     JobScenes.Wire(prefab.AddComponent<QuestStarDisplay>());
+                    break;
+                // The guide's hint (a level-up's advice): title, text, icon; its button opens the linked screens.
+                case "Prefab/UI/GuideHintBox":
+                    prefab = Kit.Node("GuideHintBox", null);
+                    prefab.tag = "GuideHintBox";
+                    prefab.AddComponent<UIFade>();
+                    JobScenes.Wire(prefab.AddComponent<UIGuideHintBox>());
+                    Kit.Tap("Go", prefab, prefab, "OnLinkButtonClick");
                     break;
             }
         }

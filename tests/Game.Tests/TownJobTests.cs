@@ -65,18 +65,24 @@ public class TownJobTests
             // Finishing before the talk is refused by the server.
             Client.QuestMgr.FinishQuest(1);
             Assert.False(Harness.Pump(() => Client.QuestMgr.GetQuest(1).State == QuestState.QS_Finished, 0.5f));
-            // The guide opens the herbalist's talk; heard to its end, it makes the quest finishable.
-            Tap("MainUIPanel/QuestGuide");
+            // The guide's dialog, then its pointer on the quest panel, which opens the herbalist's talk; heard to its
+            // end, the talk makes the quest finishable.
+            Assert.Equal("Elder", PlayerStart.Commands.Find("GuideDialog/m_LabelName").GetComponent<UILabel>().text);
+            Tap("GuideDialog");
+            Tap("GuideDialog");
+            Assert.Equal("Tap here", PlayerStart.Commands.Find("GuideIcon/Down/Label").GetComponent<UILabel>().text);
+            Tap("GuideClick");
             OpenedDialog("DiscussCentre");
             Tap("DiscussCentre/Box0");
             Assert.True(Harness.Pump(() => Client.QuestMgr.FinishableQuests.Contains(1)));
-            // Back at the elder the quest is finished, which opens the guide's button.
+            // Back at the elder the quest is finished: it pays its gold and opens the guide's button.
+            int gold = Client.ClientRole.money;
             Tap("MainUIPanel/QuestGuide");
             OpenedDialog();
             Tap("NpcDlg/NpcDialog/Box0");
             Tap("NpcDlg/NpcDialog/Box0");
             Assert.True(Harness.Pump(() => Client.QuestMgr.FinishedQuests.Contains(1)));
-            Assert.True(Harness.Pump(() => button.activeSelf));
+            Assert.True(Harness.Pump(() => button.activeSelf && Client.ClientRole.money == gold + 100));
             Assert.Equal(QuestState.QS_Acceptable, Client.QuestMgr.GetQuest(4).State);
         });
     }
