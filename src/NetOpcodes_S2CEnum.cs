@@ -101,6 +101,8 @@ public class NetOpcodes_S2CEnum {
 	public static readonly int S2C_PVE_ENTER_ROOM_SEAT = 200283; 
 	public static readonly int S2C_PVE_OPERATE_ROOM_SEAT = 200284; 
 	public static readonly int S2C_PVE_ROOM_START = 200285; 
+	public static readonly int S2C_PVE_GAME_START = 200286; 
+	public static readonly int S2C_PVE_GAME_END = 200287; 
 
 	public static readonly int S2C_ROOOM_LIST = 200300; 
 	public static readonly int S2C_ROOOM_CREATE = 200301; 

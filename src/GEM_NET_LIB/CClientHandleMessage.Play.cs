@@ -294,6 +294,8 @@ namespace GEM_NET_LIB
             On<S2CPveEnterRoomSeat>(NetOpcodes_S2CEnum.S2C_PVE_ENTER_ROOM_SEAT, delegate(S2CPveEnterRoomSeat m) { WithPveMore(delegate(PVEMoreControl c) { c.EnterRoomSeat(m); }); });
             On<S2CPveOperateRoomSeat>(NetOpcodes_S2CEnum.S2C_PVE_OPERATE_ROOM_SEAT, delegate(S2CPveOperateRoomSeat m) { WithPveMore(delegate(PVEMoreControl c) { c.OperateRoomSeat(m); }); });
             On<S2CPveRoomStart>(NetOpcodes_S2CEnum.S2C_PVE_ROOM_START, delegate(S2CPveRoomStart m) { WithPveMore(delegate(PVEMoreControl c) { c.RoomStart(m); }); });
+            On<PBInt>(NetOpcodes_S2CEnum.S2C_PVE_GAME_START, OnPveGameStart);
+            On<S2CActivityOutScene>(NetOpcodes_S2CEnum.S2C_PVE_GAME_END, delegate(S2CActivityOutScene m) { Client.CurrentScene.Award = m.awards; });
 
             On<S2CRoooms>(NetOpcodes_S2CEnum.S2C_ROOOM_LIST, delegate(S2CRoooms m) { WithTowerRoom(delegate(RoomSceneController c) { c.AddRoomList(m); }); });
             On<PBRooom>(NetOpcodes_S2CEnum.S2C_ROOOM_CREATE, delegate(PBRooom m) { WithTowerRoom(delegate(RoomSceneController c) { c.CreateRoom(m); }); });
@@ -329,12 +331,27 @@ namespace GEM_NET_LIB
             Client.CurrentScene.EnterPveTower(msg.scene_id);
         }
 
+        /// <summary>
+        /// Every member of the room has loaded the fight: the value says whether this client brings the
+        /// monsters (the room's master), and the fight starts as its start flash allows.
+        /// </summary>
+        private void OnPveGameStart(PBInt msg)
+        {
+            Client.CurrentScene.IsPveMoreServer = msg.int_value == 1;
+            WithScene(delegate(SceneControl s) { s.StartPveMore(); });
+        }
+
+        /// <summary>The tower floor's rewards of the team, in the fight's award window (opened for them).</summary>
         private void OnTowerAward(S2CRooomSceneAward msg)
         {
             TowerAward award = UnityEngine.Object.FindObjectOfType<TowerAward>();
             if (award != null)
             {
                 award.SetAward(msg);
+            }
+            else
+            {
+                WithScene(delegate(SceneControl s) { s.ShowDialog("Prefab/UI/Tower/TowerAward", delegate(GameObject window) { window.GetComponent<TowerAward>().SetAward(msg); }); });
             }
         }
 
@@ -353,8 +370,9 @@ namespace GEM_NET_LIB
             On<PBRoomPlayer>(NetOpcodes_S2CEnum.S2C_ROOM_MOVE_SEAT, delegate(PBRoomPlayer m) { Client.Pvp.DoSeatMoved(m.player.role_id, m.seat); });
             On<PBRoomPlayer>(NetOpcodes_S2CEnum.S2C_ROOM_PLAYER_READY, delegate(PBRoomPlayer m) { Client.Pvp.DoPlayerReadyed(m.isReday != 0, m.player.role_id); });
             On<PBLong>(NetOpcodes_S2CEnum.S2C_ROOM_KICK_ROLE, OnRoomKick);
-            OnEmpty(NetOpcodes_S2CEnum.S2C_ROOM_PVP_ENTER_MATCH, delegate() { Client.Pvp.DoPvpEnterZSZZ(); });
-            OnEmpty(NetOpcodes_S2CEnum.S2C_ROOM_PVP_QUIT_MATCH, delegate() { Client.Pvp.DoPvpQuitZSZZ(); });
+            // While the role waits for a duel it takes part in the duel (the duel's button stays on for it).
+            OnEmpty(NetOpcodes_S2CEnum.S2C_ROOM_PVP_ENTER_MATCH, delegate() { Client.ActivityMgr.PvpZSZZBeDoing = true; Client.Pvp.DoPvpEnterZSZZ(); });
+            OnEmpty(NetOpcodes_S2CEnum.S2C_ROOM_PVP_QUIT_MATCH, delegate() { Client.ActivityMgr.PvpZSZZBeDoing = false; Client.Pvp.DoPvpQuitZSZZ(); });
             On<S2CRoomPvpMatchSuccess>(NetOpcodes_S2CEnum.S2C_ROOM_PVP_MATCH_SUCCESS, delegate(S2CRoomPvpMatchSuccess m) { Client.Pvp.DoPvpSuccessZSZZ(m); });
             On<S2CRoomPlayers>(NetOpcodes_S2CEnum.S2C_ROOM_START_GAME, OnPvpStart);
             On<PBInt>(NetOpcodes_S2CEnum.S2C_ROOM_GAME_LOAD, delegate(PBInt m) { WithScene(delegate(SceneControl s) { s.PlayPvp(m.int_value); }); });

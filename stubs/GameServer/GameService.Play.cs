@@ -76,6 +76,8 @@ namespace GameServer
             public readonly bool[] Ready;
             public readonly bool[] Dead;
             public readonly bool[] Loaded;
+            /// <summary>The wave (order) each member has walked up to in a boss or tower fight.</summary>
+            public readonly int[] Order;
             public bool Started;
 
             public Room(int size)
@@ -85,6 +87,7 @@ namespace GameServer
                 Ready = new bool[size];
                 Dead = new bool[size];
                 Loaded = new bool[size];
+                Order = new int[size];
             }
 
             public int Count
@@ -946,6 +949,12 @@ namespace GameServer
             OnEmpty(NetOpcodes_C2SEnum.C2S_ROOOM_START_GAME, OnTowerStart);
             On<PBInt>(NetOpcodes_C2SEnum.C2S_ROOOM_SCENE_PASSED, OnTowerPassed);
             OnEmpty(NetOpcodes_C2SEnum.C2S_ROOOM_QUIT_GAME, OnTowerQuit);
+            // the boss and tower fights
+            On<C2SPveGameSceneLoaded>(NetOpcodes_C2SEnum.C2S_PVE_GAME_SCENE_LOADED, delegate(Session s, C2SPveGameSceneLoaded m) { OnFightLoaded(s, FindRoom(KindPve, m.room_id)); });
+            OnEmpty(NetOpcodes_C2SEnum.C2S_ROOOM_SCENE_LOADED, delegate(Session s) { OnFightLoaded(s, RoomOf(s, KindTower)); });
+            On<C2SPveNextOrder>(NetOpcodes_C2SEnum.C2S_PVE_GAME_NEXT_ORDER, OnFightNextOrder);
+            On<C2SPvePlayerDeadOrRelive>(NetOpcodes_C2SEnum.C2S_PVE_PLAYER_DEAD_RELIVE, OnFightDeadOrRelive);
+            On<C2SPveGameEnd>(NetOpcodes_C2SEnum.C2S_PVE_GAME_END, OnFightEnd);
         }
 
         private static PBPveRoom PveRoomInfo(Room room)
@@ -1133,7 +1142,7 @@ namespace GameServer
             room.Started = true;
             S2CPveRoomStart start = new S2CPveRoomStart();
             start.room_id = room.Id;
-            start.scene_id = room.Scene;
+            start.scene_id = room.Kind == KindTower ? TowerFloor(room.Scene) : room.Scene;
             foreach (Session member in room.Members())
             {
                 start.player_attrs.Add(member.Role.ToPlayerAttr());
@@ -1293,20 +1302,129 @@ namespace GameServer
             StartRoom(room, NetOpcodes_S2CEnum.S2C_ROOOM_START_GAME);
         }
 
-        /// <summary>A passed floor pays each member gold by the floor id.</summary>
+        /// <summary>A tower's first floor: the first stage of the stage table whose BattleType is the tower's id.</summary>
+        private static int TowerFloor(int tower)
+        {
+            foreach (string[] row in TableRows("GameScene.txt", "Id", "BattleType"))
+            {
+                if (row[1] == tower.ToString()) return int.Parse(row[0]);
+            }
+            return tower;
+        }
+
+        /// <summary>
+        /// A floor passed (the room's master, which runs its monsters, tells it): every member is paid the
+        /// floor's gold, credited, and sees the team's rewards; the fight is over.
+        /// </summary>
         private void OnTowerPassed(Session session, PBInt msg)
         {
             Room room = RoomOf(session, KindTower);
+            if (room == null || room.Master != session)
+            {
+                return;
+            }
             S2CRooomSceneAward award = new S2CRooomSceneAward();
-            List<Session> members = room != null ? room.Members() : new List<Session> { session };
-            foreach (Session member in members)
+            foreach (Session member in room.Members())
             {
                 S2CRooomPlayerAward one = new S2CRooomPlayerAward();
                 one.player = member.Role.ToPlayerAttr();
-                one.awards.Add(PlayAward(2, 50 * Math.Max(1, msg.int_value), 0));
+                one.awards.Add(PlayAward(2, TowerFloorGold, 0));
+                member.Role.Attr.money += TowerFloorGold;
+                SendRoleAttr(member);
                 award.room_award.Add(one);
             }
-            Send(session, NetOpcodes_S2CEnum.S2C_ROOOM_SCENE_AWARD, award);
+            SendRoom(room, NetOpcodes_S2CEnum.S2C_ROOOM_SCENE_AWARD, award);
+            EndFight(room);
+        }
+
+        private const int TowerFloorGold = 150, BossRoomGold = 300;
+
+        /// <summary>The boss or tower room the session fights in.</summary>
+        private Room FightRoom(Session session)
+        {
+            Room room = RoomOf(session, KindPve);
+            return room != null ? room : RoomOf(session, KindTower);
+        }
+
+        /// <summary>
+        /// When every member has loaded the fight, it starts: the room's master brings the monsters (and
+        /// tells the others of them), the others follow.
+        /// </summary>
+        private void OnFightLoaded(Session session, Room room)
+        {
+            if (room == null || !room.Started || room.SeatOf(session) < 0)
+            {
+                return;
+            }
+            room.Loaded[room.SeatOf(session)] = true;
+            for (int i = 0; i < room.Size; ++i)
+            {
+                if (room.Seats[i] != null && !room.Loaded[i]) return;
+            }
+            foreach (Session member in room.Members())
+            {
+                SendPlayInt(member, NetOpcodes_S2CEnum.S2C_PVE_GAME_START, member == room.Master ? 1 : 0);
+            }
+        }
+
+        /// <summary>A member walked into the next wave: when every living member has, the wave begins for all (the room broadcast that starts an order).</summary>
+        private void OnFightNextOrder(Session session, C2SPveNextOrder msg)
+        {
+            Room room = FightRoom(session);
+            if (room == null)
+            {
+                return;
+            }
+            room.Order[room.SeatOf(session)] = msg.order_id;
+            for (int i = 0; i < room.Size; ++i)
+            {
+                if (room.Seats[i] != null && !room.Dead[i] && room.Order[i] < msg.order_id) return;
+            }
+            UsPveGameInitScene begin = new UsPveGameInitScene();
+            begin.order_id = msg.order_id;
+            byte[] raw = UsStructTo.StructToBytes(begin);
+            foreach (Session member in room.Members())
+            {
+                member.SendFrame(NetOpcodes_S2CEnum.S2C_PVE_GAME_INIT_SCENE, raw);
+            }
+        }
+
+        private void OnFightDeadOrRelive(Session session, C2SPvePlayerDeadOrRelive msg)
+        {
+            Room room = FightRoom(session);
+            if (room != null)
+            {
+                room.Dead[room.SeatOf(session)] = msg.result == 0;
+            }
+        }
+
+        /// <summary>A member's end of a boss fight: a win pays the boss room's gold and the gold it picked up, credited; the rewards go back for its summary.</summary>
+        private void OnFightEnd(Session session, C2SPveGameEnd msg)
+        {
+            S2CActivityOutScene reply = new S2CActivityOutScene();
+            int gold = msg.result == 1 ? BossRoomGold + Math.Max(0, msg.money) : 0;
+            if (gold > 0)
+            {
+                reply.awards.Add(PlayAward(2, gold, 0));
+                session.Role.Attr.money += gold;
+                SendRoleAttr(session);
+            }
+            Send(session, NetOpcodes_S2CEnum.S2C_PVE_GAME_END, reply);
+            Room room = FightRoom(session);
+            if (room != null)
+            {
+                Unseat(room, session);
+            }
+        }
+
+        /// <summary>The fight is over: its members leave the room, which closes.</summary>
+        private void EndFight(Room room)
+        {
+            foreach (Session member in room.Members())
+            {
+                Unseat(room, member);
+            }
+            m_Rooms.Remove(room);
         }
 
         #endregion
@@ -1526,10 +1644,11 @@ namespace GameServer
                 SendError(session, ERR_NO_ENTRIES_LEFT);
                 return;
             }
-            StartPvp(room);
+            StartPvp(room, NetOpcodes_S2CEnum.S2C_ROOM_START_GAME);
         }
 
-        private void StartPvp(Room room)
+        /// <summary>The room's fight starts: each fighter spends an entry; the fighters in seat order go to the room (start_game: the room's start, else a duel's match).</summary>
+        private S2CRoomPlayers StartPvp(Room room, int s2c)
         {
             room.Started = true;
             S2CRoomPlayers players = new S2CRoomPlayers();
@@ -1538,7 +1657,11 @@ namespace GameServer
             {
                 member.Role.PvpCount = Math.Max(0, member.Role.PvpCount - 1);
             }
-            SendRoom(room, NetOpcodes_S2CEnum.S2C_ROOM_START_GAME, players);
+            if (s2c != 0)
+            {
+                SendRoom(room, s2c, players);
+            }
+            return players;
         }
 
         /// <summary>When every fighter of the room has loaded the fight, it begins for all: its time limit in seconds.</summary>
@@ -1715,7 +1838,7 @@ namespace GameServer
             }
         }
 
-        /// <summary>Two roles waiting for a duel are put in a room of two and start at once.</summary>
+        /// <summary>Two roles waiting for a duel are put in a room of two and start at once (its fight begins when both have loaded it).</summary>
         private void OnEnterMatch(Session session)
         {
             if (!m_MatchQueue.Contains(session))
@@ -1730,13 +1853,17 @@ namespace GameServer
             }
             Session first = m_MatchQueue[0], second = m_MatchQueue[1];
             m_MatchQueue.RemoveRange(0, 2);
-            Room room = OpenRoom(first, KindPvp, 2, first.Role.Attr.name, 0, first.Role.Attr.level);
+            Room room = OpenRoom(first, KindPvp, 2, first.Role.Attr.name, DuelScene, first.Role.Attr.level);
             Seat(room, second, 1);
+            // The match's news carries both fighters; the duel's screen loads the fight with them.
             S2CRoomPvpMatchSuccess success = new S2CRoomPvpMatchSuccess();
             success.scene = room.Scene;
+            success.room_players = StartPvp(room, 0);
             SendRoom(room, NetOpcodes_S2CEnum.S2C_ROOM_PVP_MATCH_SUCCESS, success);
-            StartPvp(room);
         }
+
+        /// <summary>The scene duels are fought on (the one the client's PvP rooms open with).</summary>
+        private const int DuelScene = 1001;
 
         private void OnQuitMatch(Session session)
         {

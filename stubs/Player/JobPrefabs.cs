@@ -61,6 +61,7 @@ namespace PlayerStart
                 case "Prefab/Scene/ReliveAddUI": return ReliveAddUI();
                 case "Prefab/Scene/ReliveSmall": return ReliveSmall();
                 case "Prefab/UI/Tower/Tower": return TowerButton();
+                case "Prefab/UI/Tower/TowerAward": return TowerAwardWindow();
                 case "Prefab/Player/Fighter": return Fighter(false);
                 case "Prefab/Monster/Monster": return Fighter(true);
                 case "Prefab/Effects/Effects": return Sprite("Effects").AddComponent<EffectControl>().gameObject;
@@ -173,10 +174,10 @@ namespace PlayerStart
 
         static GameObject NameTag()
         {
-            GameObject root = Kit.Node("Name", null);
-            root.AddComponent<DisplayName>();
-            Kit.Label("Label", root);
-            return root;
+            // The name tag is its own label (DisplayName takes the label on its object).
+            UILabel label = Kit.Label("Name", null);
+            label.gameObject.AddComponent<DisplayName>();
+            return label.gameObject;
         }
 
         static GameObject Number()
@@ -200,7 +201,8 @@ namespace PlayerStart
         static GameObject StageItem()
         {
             GameObject root = Kit.Node("SceneItem", null);
-            JobScenes.Wire(root.AddComponent<SceneItemControl>());
+            // The icon's material is made from the item's shared material (a blank one).
+            JobScenes.Wire(root.AddComponent<SceneItemControl>()).PublicMaterial = new Material(Shader.Find("Unlit/Transparent Colored"));
             root.AddComponent<UIDragObject>();
             return root;
         }
@@ -380,6 +382,17 @@ namespace PlayerStart
         {
             GameObject root = Kit.Node("ReliveSmall", null);
             JobScenes.Wire(root.AddComponent<UISmallRelive>());
+            return root;
+        }
+
+        /// <summary>A tower floor's award window: each of the two first fighters' name, experience and gold, and the exit.</summary>
+        static GameObject TowerAwardWindow()
+        {
+            GameObject root = Kit.Node("TowerAward", null);
+            TowerAward a = root.AddComponent<TowerAward>();
+            foreach (string field in new string[] { "Player1Name", "Player1AwardExp", "Player1AwardLable", "Player2Name", "Player2AwardExp", "Player2AwardLable" })
+                typeof(TowerAward).GetField(field).SetValue(a, Kit.Label(field, root).gameObject);
+            a.exitButton = Kit.Node("Exit", root);
             return root;
         }
 

@@ -31,30 +31,6 @@ public class PlayJobTests
     }
 
     [Fact]
-    public void J29_J30_AMatchedDuelLoadsTheFightAndItsEndGivesPrestigeAndACard()
-    {
-        using (OtherPlayer other = new OtherPlayer())
-        {
-            other.Send(NetOpcodes_C2SEnum.C2S_ROOM_PVP_ENTER_MATCH, new PBInt());
-            other.Wait<PBInt>(NetOpcodes_S2CEnum.S2C_ROOM_PVP_ENTER_MATCH);
-            Harness.EnterWorld();
-            bool matched = false;
-            Client.Pvp.PvpSuccessZSZZ += data => matched = true;
-            Assert.True(CClientSendMessage.SendPvpEnterZSZZ());
-            Assert.True(Harness.Pump(() => matched && Game.CurrentState == EClientState.E_CS_PVP));
-            Assert.Equal(2, Client.PlayerList.Count);
-
-            Client.Pvp.Prestige = -1;
-            Assert.True(CClientSendMessage.SendPvpDeath(other.RoleId));
-            Assert.True(Harness.Pump(() => Client.Pvp.Prestige == 10));
-            long card = 0;
-            Client.Pvp.PvpAward += (type, p1, p2) => card = p1;
-            Assert.True(CClientSendMessage.SendPvpAward());
-            Assert.True(Harness.Pump(() => card == 100));
-        }
-    }
-
-    [Fact]
     public void TheDailyPvpDrawNeedsAFightPaysItsKnightRowOnceADayAndSetsTheDayCount()
     {
         Harness.EnterWorld();

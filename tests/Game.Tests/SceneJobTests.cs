@@ -239,63 +239,79 @@ public class SceneJobTests
         });
     }
 
+    /// <summary>
+    /// Waits for the room's fight to start with this client bringing the monsters (both members have
+    /// loaded it), then kills its one monster as the hero's hits would (the Player has no stick to fight with).
+    /// </summary>
+    static SceneControl FightTheRoomsMonster(OtherPlayer other, int loaded, object loadedBody)
+    {
+        SceneControl scene = Loaded<SceneControl>();
+        if (loadedBody == null) other.SendEmpty(loaded); else other.Send(loaded, (C2SPveGameSceneLoaded)loadedBody);
+        Assert.True(Harness.Pump(() => Client.CurrentScene.IsPveMoreServer && scene.m_bBegin && scene.EnemyGamObjs.Count > 0, 15f));
+        Assert.Equal(GameType.TYPE_PVEMORE, scene.SceneType);
+        foreach (ModelGameObject monster in new System.Collections.Generic.List<ModelGameObject>(scene.EnemyGamObjs.Values))
+            monster.CUnderAttack.UnderAttack(Client.ClientRole.role_id, 1, false, 100000, 1, 100000, 1, 0, 0, 801, false, null);
+        return scene;
+    }
+
     [Fact]
-    public void J25_ABossRoomOpenedByAnotherIsListedInTheHallAndEntered()
+    public void J25_ABossRoomFromTheHudIsOpenedJoinedAndFoughtToItsPaidSummary()
     {
         using (OtherPlayer other = new OtherPlayer())
         {
-            InScenes(delegate
+            InTown(delegate
             {
-                Harness.EnterWorld();
-                Loaded<CityControl>();
-                Game.AsyncLoadLevel("PVEMore", EClientState.E_CS_PVEMulity);
+                Tap("MainUIPanel/BottomVertical/BossRooms");
                 PVEMoreControl pve = Loaded<PVEMoreControl>();
-                // The hall asks for the rooms of its battle (500); another opens a room on its stage 5001.
-                Assert.Equal(500, pve.BattalId);
-                other.Send(NetOpcodes_C2SEnum.C2S_PVE_CREATE_ROOM, new C2SPveCreateRoom { scene_id = 5001 });
-                int roomId = other.Wait<S2CPveCreateRoom>(NetOpcodes_S2CEnum.S2C_PVE_CREATE_ROOM).room_id;
-                RoomItemControl item = null;
-                Assert.True(Harness.Pump(delegate
-                {
-                    item = pve.hallControl.GetCRoomItem(roomId);
-                    return item != null;
-                }, 8f));
-                item.gameObject.SendMessage("OnClick");
-                Assert.True(Harness.Pump(() => pve.roomControl.CurrRoomId == roomId));
-                Assert.Equal(EPVEMoreUIStatus.E_ROOM, pve.Status);
-                Assert.False(pve.hallControl.Visible);
-                Assert.Equal(Client.ClientRole.role_id, other.Wait<S2CPveEnterRoomSeat>(NetOpcodes_S2CEnum.S2C_PVE_ENTER_ROOM_SEAT).room_seat.player.role_id);
+                Tap("PVEMove/CreateRoom");
+                Tap("Create/OK");
+                Assert.True(Harness.Pump(() => pve.roomControl.CurrRoomId > 0));
+                int roomId = pve.roomControl.CurrRoomId;
+                other.Send(NetOpcodes_C2SEnum.C2S_PVE_ENTER_ROOM, new C2SPveEnterRoom { room_id = roomId });
+                other.Wait<S2CPveEnterRoom>(NetOpcodes_S2CEnum.S2C_PVE_ENTER_ROOM);
+                Assert.True(Harness.Pump(() => pve.roomControl.CRoomSeats[1].RoleId == other.RoleId));
+                int gold = Client.ClientRole.money;
+                Tap("Room/Begin");
+                SceneControl scene = FightTheRoomsMonster(other, NetOpcodes_C2SEnum.C2S_PVE_GAME_SCENE_LOADED, new C2SPveGameSceneLoaded { room_id = roomId });
+                // The master's win tells the room (the others' summary) and the server, which pays the boss room's gold.
+                Assert.True(Harness.Pump(() => scene.SummaryResultUI != null && scene.SummaryResultUI.m_BootyButton.activeSelf, 20f));
+                Assert.Equal(gold + 300, Client.ClientRole.money);
+                Tap("SummaryUI/Exit");
+                Loaded<PVEMoreControl>();
             });
         }
     }
 
     [Fact]
-    public void J26_ATowerTeamRoomIsOpenedJoinedAndStartsTheFloor()
+    public void J26_ATowerTeamRoomFromTheTowerScreenFightsItsFloorAndShowsTheTeamsAward()
     {
         using (OtherPlayer other = new OtherPlayer())
         {
-            InScenes(delegate
+            InTown(delegate
             {
-                Harness.EnterWorld();
-                Loaded<CityControl>();
-                // What a tower's button does on the tower screen once its message box is confirmed.
-                Client.TowerMgr.TowerEnterID = 1;
-                Game.AsyncLoadLevel("RoomScene", EClientState.E_CS_RoomScene);
+                Tap("MainUIPanel/BottomVertical/Tower");
+                Loaded<TowerUI>();
+                Tap("tower_101");
+                Tap("tower_101/MessageBox/OK");
                 RoomSceneController rooms = Loaded<RoomSceneController>();
-                rooms.transform.Find("CreateRoom").gameObject.SendMessage("OnClick");
+                Tap("Room/CreateRoom");
                 Assert.True(Harness.Pump(() => rooms.roomControl.CurrRoomId > 0));
                 int roomId = rooms.roomControl.CurrRoomId;
-
                 other.Send(NetOpcodes_C2SEnum.C2S_ROOOM_ENTER, new C2SRooomEnter { room_id = roomId });
                 Assert.Equal(roomId, other.Wait<S2CRooomPlayers>(NetOpcodes_S2CEnum.S2C_ROOOM_ENTER).room.id);
                 other.SendEmpty(NetOpcodes_C2SEnum.C2S_ROOOM_PLAYER_READY);
                 Assert.True(Harness.Pump(() => rooms.roomControl.CRoomSeats[1].UIReadyImg.gameObject.activeSelf));
-
-                rooms.roomControl.BeginButton.SendMessage("OnClick");
-                Assert.True(Harness.Pump(() => Game.CurrentState == EClientState.E_CS_Tower));
-                Assert.Equal("PVPScene", Client.NextScene);
-                Assert.True(Client.CurrentScene.IsTower);
-                Assert.Equal(2, Client.PlayerList.Count);
+                int gold = Client.ClientRole.money;
+                Tap("Seats/Begin");
+                // Tower 101's first floor (stage 6001).
+                Assert.True(Harness.Pump(() => Game.CurrentState == EClientState.E_CS_Tower && Client.CurrentScene.ID == 6001));
+                FightTheRoomsMonster(other, NetOpcodes_C2SEnum.C2S_ROOOM_SCENE_LOADED, null);
+                // The floor passed: both members see the team's award; its exit leads back to the rooms.
+                Assert.Equal(2, other.Wait<S2CRooomSceneAward>(NetOpcodes_S2CEnum.S2C_ROOOM_SCENE_AWARD).room_award.Count);
+                TowerAward award = Loaded<TowerAward>();
+                Assert.Equal(gold + 150, Client.ClientRole.money);
+                Tap("TowerAward/Exit");
+                Loaded<RoomSceneController>();
             });
         }
     }
@@ -336,6 +352,36 @@ public class SceneJobTests
                 Assert.True(Harness.Pump(() => Client.Pvp.Players[1].m_SpriteReady.gameObject.activeSelf));
                 Assert.Equal(1, other.Wait<PBRoomPlayer>(NetOpcodes_S2CEnum.S2C_ROOM_PLAYER_READY).isReday);
             });
+        }
+    }
+
+    [Fact]
+    public void J29_InItsHourTheDuelsButtonFindsTheWaitingRivalAndTheMatchedFightBegins()
+    {
+        // The duel (activity 2) runs from 20:00 to 21:00.
+        GameServer.GameService.Clock = () => DateTime.Today.AddHours(20.5);
+        try
+        {
+            using (OtherPlayer other = new OtherPlayer())
+            {
+                InTown(delegate
+                {
+                    PVPHall hall = PvpHall();
+                    Assert.True(hall.transform.Find("Duel/Normal").gameObject.activeSelf);
+                    other.SendEmpty(NetOpcodes_C2SEnum.C2S_ROOM_PVP_ENTER_MATCH);
+                    other.Wait<PBInt>(NetOpcodes_S2CEnum.S2C_ROOM_PVP_ENTER_MATCH);
+                    Tap("PVPHall/Duel");
+                    SceneControl scene = Loaded<SceneControl>();
+                    other.SendEmpty(NetOpcodes_C2SEnum.C2S_ROOM_GAME_LOAD);
+                    Assert.True(Harness.Pump(() => scene.m_bBegin, 15f));
+                    Assert.Equal(GameType.TYPE_PVP, scene.SceneType);
+                    Assert.NotNull(scene.GetGameObject(other.RoleId));
+                });
+            }
+        }
+        finally
+        {
+            GameServer.GameService.Clock = () => DateTime.Now;
         }
     }
 
