@@ -5,7 +5,8 @@ using net_protocol;
 /// The hall's chat panel. Channel tabs (pages) choose which lines of Client.Chats are listed, one
 /// ChatCellController each; "OnSend" sends the input on the chosen channel (world, gang, or
 /// private to the player chosen through Client.PrivateChatPlayer), at most once per ChatSpeed
-/// limit. Lines that arrive while the panel is closed light the new-message mark.
+/// limit. Lines that arrive while the panel is closed light the new-message mark. While open it
+/// shows the GM notices in its ticker (closed, they show as the centre notice).
 /// </summary>
 public class ChatMain : MonoBehaviour
 {
@@ -17,6 +18,8 @@ public class ChatMain : MonoBehaviour
     public GameObject friendPrefab;
     public UILabel privateTarget;
     public GameObject messageEffect;
+    /// <summary>The GM ticker's message (ChatGMTween scrolls it while it has text).</summary>
+    public UILabel gmMessage;
 
     private static ChatMain mSelf = null;
     private static bool mNewMessage = false;
@@ -62,6 +65,21 @@ public class ChatMain : MonoBehaviour
         }
         ClearMessageEffect();
         Refresh();
+        // The latest GM notice, kept by the client for a screen opened later; new ones while open.
+        if (gmMessage != null)
+            gmMessage.text = Client.ChatGMMessage;
+        Singleton<Client>.Instance.GMNotification += OnGMNotification;
+    }
+
+    void OnDisable()
+    {
+        Singleton<Client>.Instance.GMNotification -= OnGMNotification;
+    }
+
+    void OnGMNotification(string text)
+    {
+        if (gmMessage != null)
+            gmMessage.text = text;
     }
 
     void OnChooseChannel(object channel)

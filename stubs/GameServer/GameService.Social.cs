@@ -31,6 +31,7 @@ namespace GameServer
         public int TreasureBought;
         public readonly List<int> GangShopBought = new List<int>();
         public readonly List<int> TerritoryAwards = new List<int>();
+        public readonly List<long> ChargeAwardsTaken = new List<long>();
         public readonly List<int> SupportAwards = new List<int>();
 
         public const int HuntLifeFull = 5;
@@ -103,13 +104,13 @@ namespace GameServer
         public const int SLOT_PRICE = 10;
         public const int PRAY_CONTRIBUTION = 40;
         public const int PRAY_FUNDS = 10;
+        public const int GANG_NOTICE_TEXT = 10520;
         // The one achievement condition the stand-in knows: the role's level.
         private const int ACHI_LEVEL = 1;
         public const int SLOT_GOLD = 5000;
         public const int HUNT_ROOMS = 30;
         public const int HUNT_LIFE_PRICE = 10;
         public const int TREASURE_PRICE = 10;
-        public const int GIFT_PRICE = 10;
         public const int CODE_ITEM = 10001;
 
         // Gangs, and the territories of the territory war, shared by all roles.
@@ -189,8 +190,8 @@ namespace GameServer
             On<PBInt>(NetOpcodes_C2SEnum.C2S_AWARD_FRANCHISE_GAIN, OnAwardFranchiseGain);
             OnEmpty(NetOpcodes_C2SEnum.C2S_AWARD_PANEL_COMPENSATION_QUERY, OnCompensationQuery);
             On<PBUserItemMinus>(NetOpcodes_C2SEnum.C2S_AWARD_PANEL_COMPENSATION_GAIN, OnCompensationGain);
-            OnEmpty(NetOpcodes_C2SEnum.C2S_AWARD_PANEL_CHARGE_AWARD_QUERY, delegate(Session s) { Send(s, NetOpcodes_S2CEnum.S2C_AWARD_PANEL_CHARGE_AWARD_QUERY, new S2CActivityItemQueryResults()); });
-            On<PBUserItemMinus>(NetOpcodes_C2SEnum.C2S_AWARD_PANEL_CHARGE_AWARD_GAIN, delegate(Session s, PBUserItemMinus m) { SendItemResult(s, NetOpcodes_S2CEnum.S2C_AWARD_PANEL_CHARGE_AWARD_GAIN, m); });
+            OnEmpty(NetOpcodes_C2SEnum.C2S_AWARD_PANEL_CHARGE_AWARD_QUERY, OnChargeAwardQuery);
+            On<PBUserItemMinus>(NetOpcodes_C2SEnum.C2S_AWARD_PANEL_CHARGE_AWARD_GAIN, OnChargeAwardGain);
             OnEmpty(NetOpcodes_C2SEnum.C2S_BANK_BALANCE, OnBankBalance);
             On<PBInt>(NetOpcodes_C2SEnum.C2S_BANK_DRAW, OnBankDraw);
             On<PBString>(NetOpcodes_C2SEnum.C2S_AWARD_PANEL_SERIALCODE_AWARD_GAIN, OnSerialCode);
@@ -569,6 +570,20 @@ namespace GameServer
             session.Role.GangId = gang.Info.gang_id;
             Log(session, "created gang " + name);
             Send(session, NetOpcodes_S2CEnum.S2C_GANG_GET, gang.Info);
+            // The GM ticker announces a new gang to everyone online (text 10520).
+            string[] notice = TableRows("Texts.txt", "ID", "Text").Find(delegate(string[] r) { return r[0] == GANG_NOTICE_TEXT.ToString(); });
+            if (notice != null)
+            {
+                S2CSystemChatMessage system = new S2CSystemChatMessage();
+                system.message = string.Format(notice[1], session.Role.Attr.name, name);
+                foreach (Session other in Sessions)
+                {
+                    if (other.Role != null)
+                    {
+                        Send(other, NetOpcodes_S2CEnum.S2C_SYSTEM_CHAT_MESSAGE, system);
+                    }
+                }
+            }
         }
 
         private void OnGangList(Session session, PBInt msg)
@@ -1030,7 +1045,7 @@ namespace GameServer
             Send(session, NetOpcodes_S2CEnum.S2C_GANG_BUILD_UPGRADE_SKILL, skill);
         }
 
-        /// <summary>The gang shop's goods: the Shop_HG rows at positions 1 on, a good the role bought shows sold (chargeTime 1).</summary>
+        /// <summary>The gang shop's goods (GemBusinessUI): the Shop rows of type 4 at positions 1 on, a good the role bought shows sold (chargeTime 1).</summary>
         private void OnGangShopData(Session session)
         {
             if (GangOf(session) == null)
@@ -1039,13 +1054,13 @@ namespace GameServer
                 return;
             }
             S2CGangShopData data = new S2CGangShopData();
-            List<string[]> goods = TableRows("Shop_HG.txt", "ItemID", "StackSum");
+            List<string[]> goods = GangGoods();
             for (int i = 0; i < goods.Count; i++)
             {
                 PBGangShopItem item = new PBGangShopItem();
                 item.shop_pos = i + 1;
                 item.item_id = int.Parse(goods[i][0]);
-                item.amount = int.Parse(goods[i][1]);
+                item.amount = 1;
                 item.chargeTime = session.Role.GangShopBought.Contains(item.shop_pos) ? 1 : 0;
                 data.items.Add(item);
             }
@@ -1062,6 +1077,20 @@ namespace GameServer
             OnGangShopData(session);
         }
 
+        /// <summary>The gang shop's goods: ItemID and Expend (contribution) of the Shop rows of type 4.</summary>
+        private static List<string[]> GangGoods()
+        {
+            List<string[]> goods = new List<string[]>();
+            foreach (string[] r in TableRows("Shop.txt", "ItemID", "Expend", "shopType"))
+            {
+                if (r[2] == "4")
+                {
+                    goods.Add(r);
+                }
+            }
+            return goods;
+        }
+
         /// <summary>A good of the gang shop is paid with the role's gang contribution (its Expend) and goes to the bag, once until a refresh.</summary>
         private void OnGangShopCharge(Session session, PBInt msg)
         {
@@ -1071,7 +1100,7 @@ namespace GameServer
                 SendError(session, ERR_NO_SUCH_GANG);
                 return;
             }
-            List<string[]> goods = TableRows("Shop_HG.txt", "ItemID", "StackSum", "Expend");
+            List<string[]> goods = GangGoods();
             Role role = session.Role;
             if (msg.int_value < 1 || msg.int_value > goods.Count || role.GangShopBought.Contains(msg.int_value))
             {
@@ -1079,7 +1108,7 @@ namespace GameServer
                 return;
             }
             string[] good = goods[msg.int_value - 1];
-            int price = int.Parse(good[2]);
+            int price = int.Parse(good[1]);
             if (role.GangContribution < price)
             {
                 SendError(session, ERR_NOT_ENOUGH_CONTRIBUTION);
@@ -1089,7 +1118,7 @@ namespace GameServer
             role.GangShopBought.Add(msg.int_value);
             int index = int.Parse(good[0]);
             string[] item = TableRows("item.txt", "ID", "Function").Find(delegate(string[] r) { return r[0] == good[0]; });
-            GiveItem(session, BagOf(item == null ? 0 : int.Parse(item[1])), index, int.Parse(good[1]), string.Empty);
+            GiveItem(session, BagOf(item == null ? 0 : int.Parse(item[1])), index, 1, string.Empty);
             SendFunds(gang, role);
             SendInt(session, NetOpcodes_S2CEnum.S2C_GANG_SHOP_CHARGE, msg.int_value);
         }
@@ -1632,24 +1661,35 @@ namespace GameServer
             }
         }
 
-        /// <summary>A present is paid in diamonds; the friend, when online, is told at once.</summary>
+        /// <summary>A present to a friend is paid in diamonds from the present shop's table.</summary>
         private void OnGiftBuy(Session session, C2SGiftShopBuyItem msg)
         {
             Role friend = FindRoleAnywhere(msg.role_id);
-            if (session.Role == null || friend == null || msg.count <= 0)
+            if (session.Role == null || friend == null || msg.count <= 0 || !session.Role.Friends.Contains(friend.Attr.role_id))
             {
                 SendError(session, ERR_NO_SUCH_PLAYER);
                 return;
             }
-            if (!Pay(session, GIFT_PRICE * msg.count, 0))
+            // The present shop's row (Shop_HG, keyed by the item): its Expend in diamonds a piece.
+            string[] row = TableRows("Shop_HG.txt", "ID", "Expend").Find(delegate(string[] r) { return r[0] == msg.item_id.ToString(); });
+            string[] item = TableRows("item.txt", "ID", "Function").Find(delegate(string[] r) { return r[0] == msg.item_id.ToString(); });
+            if (row == null || item == null)
+            {
+                SendError(session, ERR_NOT_IN_SHOP);
+                return;
+            }
+            if (!Pay(session, int.Parse(row[1]) * msg.count, 0))
             {
                 return;
             }
             SendRoleAttr(session);
             SendEmpty(session, NetOpcodes_S2CEnum.S2C_GIFTSHOP_BUY_ITEM);
+            // The present goes to the friend's bag; the friend, when online, is told at once.
+            PBItem present = NewItem(friend, BagOf(int.Parse(item[1])), msg.item_id, msg.count, string.Empty);
             Session to = SessionOf(friend);
             if (to != null)
             {
+                Send(to, NetOpcodes_S2CEnum.S2C_ITEM_CREATED, present);
                 S2CGiftGet gift = new S2CGiftGet();
                 gift.roleName = session.Role.Attr.name;
                 gift.itemId = msg.item_id;
@@ -1706,8 +1746,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The NPC shop: the item's price (the item table's Price, in diamonds or gold by its
-        /// CostType) is taken from the stored role and the item goes to the stored bag of its kind.
+        /// The NPC shop: an item of the Shop table's NPC shops (types 1-3); its price (the item table's Price, in diamonds or
+        /// gold by its CostType) is taken from the stored role and the item goes to the stored bag of its kind.
         /// </summary>
         private void OnShopBuy(Session session, C2SShopBuyItem msg)
         {
@@ -1717,7 +1757,8 @@ namespace GameServer
             }
             string[] item = TableRows("item.txt", "ID", "Function", "CostType", "Price").Find(delegate(string[] r) { return r[0] == msg.item_id.ToString(); });
             int function, costType, price;
-            if (msg.count <= 0 || item == null || !int.TryParse(item[1], out function) || !int.TryParse(item[2], out costType) || !int.TryParse(item[3], out price))
+            bool sold = TableRows("Shop.txt", "ID", "shopType").Exists(delegate(string[] r) { return r[0] == msg.item_id.ToString() && int.Parse(r[1]) <= (int)ShopTypes.ST_Map; });
+            if (msg.count <= 0 || item == null || !sold || !int.TryParse(item[1], out function) || !int.TryParse(item[2], out costType) || !int.TryParse(item[3], out price))
             {
                 SendError(session, ERR_NOT_IN_SHOP);
                 return;
@@ -1967,6 +2008,59 @@ namespace GameServer
             Send(session, s2c, result);
         }
 
+        /// <summary>An award's id on the reward panels: digits 3-4 are its compensate row (as GiftItemCell reads them).</summary>
+        private static long AwardId(int order, int n)
+        {
+            return 10000000L + order * 10000L + n;
+        }
+
+        /// <summary>The recharge rewards of the compensate table (rows with an award) that the role's recharges reach and it has not taken.</summary>
+        private List<S2CActivityItemQueryResult> ChargeAwards(Role role)
+        {
+            List<S2CActivityItemQueryResult> list = new List<S2CActivityItemQueryResult>();
+            foreach (string[] row in TableRows("compensate.txt", "activity_id", "award", "num", "charge"))
+            {
+                int charge;
+                long id = AwardId(int.Parse(row[0]), 1);
+                if (row[1].Length > 0 && int.TryParse(row[3], out charge) && charge <= role.TotalCharge && !role.ChargeAwardsTaken.Contains(id))
+                {
+                    S2CActivityItemQueryResult award = new S2CActivityItemQueryResult();
+                    award.activity_id = id;
+                    award.item_code = row[1];
+                    award.item_num = int.Parse(row[2]);
+                    list.Add(award);
+                }
+            }
+            return list;
+        }
+
+        private void OnChargeAwardQuery(Session session)
+        {
+            if (session.Role == null)
+            {
+                return;
+            }
+            S2CActivityItemQueryResults results = new S2CActivityItemQueryResults();
+            results.results.AddRange(ChargeAwards(session.Role));
+            Send(session, NetOpcodes_S2CEnum.S2C_AWARD_PANEL_CHARGE_AWARD_QUERY, results);
+        }
+
+        /// <summary>A listed recharge reward (its id and code as listed) is paid once: "index-type-item" with the listed count.</summary>
+        private void OnChargeAwardGain(Session session, PBUserItemMinus msg)
+        {
+            S2CActivityItemQueryResult award = session.Role == null ? null
+                : ChargeAwards(session.Role).Find(delegate(S2CActivityItemQueryResult a) { return a.activity_id == msg.activity_id && a.item_code == msg.item_code; });
+            if (award == null)
+            {
+                SendError(session, ERR_ALREADY_TAKEN);
+                return;
+            }
+            session.Role.ChargeAwardsTaken.Add(award.activity_id);
+            string[] code = award.item_code.Split('-');
+            PayAwards(session, new string[] { code[1], code[1] == ((int)AwardType.AT_Item).ToString() ? code[2] + "," + award.item_num : award.item_num.ToString(), string.Empty }, 0);
+            SendItemResult(session, NetOpcodes_S2CEnum.S2C_AWARD_PANEL_CHARGE_AWARD_GAIN, new PBUserItemMinus { activity_id = award.activity_id, item_code = award.item_code, item_num = award.item_num });
+        }
+
         private void OnBankBalance(Session session)
         {
             if (session.Role != null)
@@ -2013,7 +2107,8 @@ namespace GameServer
                 SiteCode taken = new SiteCode();
                 taken.User = user;
                 taken.Code = code;
-                taken.Award = s_SiteCodes.Count + 1;
+                // Digits 3-4 of the award's id name its compensate row (1, the gift code).
+                taken.Award = AwardId(1, s_SiteCodes.Count + 1);
                 s_SiteCodes.Add(taken);
                 return "1";
             }

@@ -14,6 +14,10 @@ namespace PlayerStart
             RoleInfo(hud);
             Vip(hud, shown);
             Gang(hud);
+            Shop(hud, shown);
+            Friends(hud, shown);
+            Chat(hud, shown);
+            Awards(hud);
             nodes.m_DisableNodes = shown.ToArray();
         }
 
@@ -31,6 +35,30 @@ namespace PlayerStart
                     prefab = Kit.Node("AuctionRanking", null);
                     JobScenes.Wire(prefab.AddComponent<AuctionRanking>());
                     prefab.AddComponent<UIDragObject>();
+                    break;
+                // The reward screen's cells: a VIP level's gift row, a waiting award, the gift code.
+                case "Prefab/UI/Award/VipItem":
+                    prefab = Kit.Node("VipItem", null);
+                    prefab.AddComponent<UIDragObject>();
+                    VipAwardCell vip = prefab.AddComponent<VipAwardCell>();
+                    vip.m_Vip01 = Kit.Add<UISprite>("Vip01", prefab);
+                    vip.m_Vip02 = Kit.Add<UISprite>("Vip02", prefab);
+                    vip.m_ObtainGiftBtn = Kit.ImageTap("ObtainGift", prefab, prefab, "OnObtainVipGift").gameObject.AddComponent<UIButtonText>();
+                    vip.m_ObtainGiftBtn.lable = Kit.Label("Label", vip.m_ObtainGiftBtn.gameObject);
+                    vip.m_RightPrefab = GiftIcon(Kit.Hidden("VipItemGift", prefab));
+                    break;
+                case "Prefab/UI/Award/GiftItem":
+                    prefab = Kit.Node("GiftItem", null);
+                    prefab.AddComponent<UIDragObject>();
+                    GiftItemCell gift = JobScenes.Wire(prefab.AddComponent<GiftItemCell>());
+                    gift.m_ObtainBtn = Kit.ImageTap("Obtain", prefab, prefab, "OnObtainBtn");
+                    break;
+                case "Prefab/UI/Award/GiftCodeItem":
+                    prefab = Kit.Node("GiftCodeItem", null);
+                    prefab.AddComponent<UIDragObject>();
+                    GiftCodeItemCell code = JobScenes.Wire(prefab.AddComponent<GiftCodeItemCell>());
+                    code.m_InputText = Kit.Label("Code", prefab);
+                    code.m_ObtainBtn = Kit.ImageTap("Obtain", prefab, prefab, "OnObtainBtn");
                     break;
                 case "Prefab/UI/GangCity/GangSupport":
                     prefab = Kit.Node("GangSupport", null);
@@ -317,6 +345,175 @@ namespace PlayerStart
             c.pageController.pages = System.Array.ConvertAll(c.pages, p => p.gameObject);
             c.pageController.pageBtns = tabs;
             BackHome(screen, main);
+        }
+    
+
+        // ---- NPC shop (ShopUI): opened by a shop NPC's dialog box (Client.DoUINodeShow "ShopUI"), pages of nine cells whose tap opens the item tool tip with the buy order ----
+        static void Shop(Hud hud, System.Collections.Generic.List<GameObject> shown)
+        {
+            GameObject ui = hud.Screen("ShopUI");
+            ShopUI shop = ui.AddComponent<ShopUI>();
+            shop.m_UIPageController = Kit.Add<UIPageController>("Pages", ui);
+            shop.m_ShopPagePrefab = Template("ShopPage");
+            shop.m_ShopPagePrefab.AddComponent<UIDragXPage>();
+            shop.m_ShopCellPrefab = Cell<ShopItemCell>("ShopItem", s_Templates).gameObject;
+            JobScenes.Wire(shop.m_ShopCellPrefab.GetComponent<ShopItemCell>());
+            shop.m_PreButton = Kit.ImageTap("Pre", ui, ui, "OnPrePage").gameObject;
+            shop.m_NextButton = Kit.ImageTap("Next", ui, ui, "OnNextPage").gameObject;
+            shop.m_ShopLabel = Kit.Label("ShopLabel", ui);
+            shop.m_TitleLabel = Kit.Label("Title", ui);
+            Close(ui);
+            shown.Add(ui);
+        }
+    
+
+        /// <summary>A gift's icon with its count (VipGiftCell shows its content in the tool tip when tapped).</summary>
+        static GameObject GiftIcon(GameObject g)
+        {
+            g.AddComponent<VipGiftCell>();
+            Kit.Add<UITexture>("Icon", g);
+            Kit.Label("Count", g);
+            return g;
+        }
+
+        /// <summary>The menu over a player's name (in the friends list or a chat line): add or remove, details, private chat.</summary>
+        static GameObject PlayerMenu(GameObject parent)
+        {
+            GameObject g = Kit.Node("SmallMenu", parent);
+            SmallMenuControler m = g.AddComponent<SmallMenuControler>();
+            g.AddComponent<CloseExpectTouchThis>();
+            GameObject add = Kit.Tap("AddOrDel", g, g, "AddOrDelFriend");
+            add.AddComponent<BoxCollider>();
+            m.m_AddAndDel = Kit.Label("Label", add);
+            GameObject detail = Kit.Tap("Detail", g, g, "ShowFriendDetail");
+            detail.AddComponent<BoxCollider>();
+            m.m_ShowDetial = Kit.Label("Label", detail);
+            Kit.Tap("Chat", g, g, "OnChat");
+            return g;
+        }
+
+        // ---- J64 friends: the list (a row's tap opens the player menu), a player's details (Client.DoUINodeShow "Playerdetial") ----
+        static void Friends(Hud hud, System.Collections.Generic.List<GameObject> shown)
+        {
+            GameObject ui = hud.Screen("FriendUI");
+            FrinedsUIController c = ui.AddComponent<FrinedsUIController>();
+            c.ItemHeight = 40;
+            c.chatNodeParent = Kit.Node("Friends", ui);
+            // The choice frame is the list's first child (the list clears the rows after it).
+            c.chooseFrame = Kit.Node("Chosen", c.chatNodeParent);
+            c.m_FriendInfoPrefab = Template("FriendRow");
+            JobScenes.Wire(c.m_FriendInfoPrefab.AddComponent<FriendInfoController>());
+            Kit.Add<UIDragObject>("Drag", c.m_FriendInfoPrefab);
+            c.SmallMenuWhenClick = Kit.Node("Menu", ui);
+            PlayerMenu(c.SmallMenuWhenClick);
+            c.InputNameBox = Kit.Node("InputName", ui);
+            Close(ui);
+            hud.Opens(Bar.BottomVertical, "Friends", ui);
+
+            GameObject detail = hud.Screen("Playerdetial");
+            JobScenes.Wire(detail.AddComponent<OnePlayerDetailController>());
+            Close(detail);
+            shown.Add(detail);
+        }
+
+        // ---- J65 chat (ChatMain, "ChatRoomUI"): channel tabs, the lines, the input and send; the GM ticker over it ----
+        static void Chat(Hud hud, System.Collections.Generic.List<GameObject> shown)
+        {
+            GameObject ui = hud.Screen("ChatRoomUI");
+            ChatMain chat = ui.AddComponent<ChatMain>();
+            chat.input = Kit.Node("Input", ui).AddComponent<UIInput>();
+            Kit.Label("Label", chat.input.gameObject);
+            Kit.Tap("Send", ui, ui, "OnSend");
+            chat.cellRoot = Kit.Node("Lines", ui).transform;
+            chat.cellPrefab = Template("ChatLine");
+            chat.cellPrefab.AddComponent<BoxCollider>();
+            JobScenes.Wire(chat.cellPrefab.AddComponent<ChatCellController>());
+            chat.friendPrefab = PlayerMenu(Template("ChatMenu"));
+            chat.privateTarget = Kit.Label("PrivateTarget", ui);
+            EChannel[] channels = { EChannel.E_CT_World, EChannel.E_CT_Kinght, EChannel.E_CT_Personal };
+            chat.pages = new ChatPageRadioData[channels.Length];
+            for (int i = 0; i < channels.Length; i++)
+            {
+                GameObject tab = Kit.Node(channels[i].ToString().Substring(5), ui);
+                chat.pages[i] = new ChatPageRadioData();
+                chat.pages[i].pageEnum = channels[i];
+                chat.pages[i].labelButton = tab.AddComponent<UIRadioLableButton>();
+                chat.pages[i].labelButton.lable = Kit.Label("Label", tab);
+            }
+            // The GM ticker: the title and the scrolling message.
+            GameObject ticker = Kit.Node("GMTicker", ui);
+            ChatGMTween gm = ticker.AddComponent<ChatGMTween>();
+            gm.m_Title = Kit.Label("Title", ticker);
+            gm.m_Message = Kit.Label("Message", ticker);
+            chat.gmMessage = gm.m_Message;
+            Close(ui);
+            GameObject button = hud.Opens(Bar.BottomVertical, "Chat", ui);
+            // New lines while the chat is closed light the mark on its button.
+            chat.messageEffect = Kit.Hidden("NewMessage", button);
+            shown.Add(ui);
+        }
+
+        // ---- J66, J72-J75 the reward screen (AwardUI): daily login, PvP, VIP gifts, first recharge, recharge rewards, waiting awards and the gift code, presents ----
+        static void Awards(Hud hud)
+        {
+            GameObject ui = hud.Screen("AwardUI");
+            AwardUI award = ui.AddComponent<AwardUI>();
+            award.m_UIPageController = Kit.Add<UIPageController>("AwardPageTurnController", ui);
+            GameObject pages = award.m_UIPageController.gameObject;
+            award.m_PreButton = Kit.ImageTap("Pre", ui, ui, "OnPrePage").gameObject;
+            award.m_NextButton = Kit.ImageTap("Next", ui, ui, "OnNextPage").gameObject;
+            award.m_LoginLabel = Kit.Node("LoginLabel", ui);
+
+            // Daily login: a button a day of the week, the last one the VIP daily reward.
+            GameObject login = AwardPage("LoginPage", pages);
+            LoginAwardUI l = login.AddComponent<LoginAwardUI>();
+            l.m_ObtainBtns = new GameObject[8];
+            for (int i = 0; i < l.m_ObtainBtns.Length; i++)
+            {
+                GameObject day = Kit.Node(i < 7 ? "Day" + (i + 1) : "VipDay", login);
+                if (i < 7) day.AddComponent<LoginAwardCell>().m_BtnIndex = i;
+                Kit.Label("Label", Kit.ImageTap("Obtain", day, login, i < 7 ? "OnObtainAward" : "OnVipAward").gameObject);
+                l.m_ObtainBtns[i] = day;
+            }
+            GameObject vip = AwardPage("VipPage", pages);
+            VipAwardUI v = vip.AddComponent<VipAwardUI>();
+            v.m_ItemList = Kit.Node("Items", vip);
+            v.m_upBtn = Kit.ImageTap("Up", vip, vip, "OnScrollUp");
+            GameObject recharge = AwardPage("RechargePage", pages);
+            GiftAwardUI r = recharge.AddComponent<GiftAwardUI>();
+            r.m_type = GiftType.CRASH;
+            r.m_ItemList = Kit.Node("Items", recharge);
+            GameObject gifts = AwardPage("GiftPage", pages);
+            GiftAwardUI g = gifts.AddComponent<GiftAwardUI>();
+            g.m_type = GiftType.GIFT;
+            g.m_ItemList = Kit.Node("Items", gifts);
+            GameObject present = AwardPage("PresentPage", pages);
+            PresentAwardUI p = present.AddComponent<PresentAwardUI>();
+            p.friendGrid = Kit.Add<UIGrid>("Friends", present).gameObject;
+            p.presentGrid = Kit.Add<UIGrid>("Presents", present).gameObject;
+            p.friendItemPrefab = Template("PresentFriend");
+            p.friendItemPrefab.AddComponent<UIDragObject>();
+            JobScenes.Wire(p.friendItemPrefab.AddComponent<FriendItemController>());
+            p.presentItemPrefab = Template("Present");
+            p.presentItemPrefab.AddComponent<UIDragObject>();
+            JobScenes.Wire(p.presentItemPrefab.AddComponent<PresentItemController>());
+            present.AddComponent<PresentAwardSwitch>().presentAwardUI = p;
+            // Pages in the order AwardUI's tabs turn to (0 login ... 5 gift code), the presents after.
+            award.m_UIPageController.pages = new GameObject[] { login, AwardPage("PvPPage", pages), vip, AwardPage("FirstPage", pages), recharge, gifts, present };
+            string[] tabs = { "OnLoginBtnActive", "OnPvPBtnActive", "OnVipBtnActive", "OnFirstBtnActive", "OnGiftBtnActive", "OnPresentBtnActive" };
+            System.Collections.Generic.List<GameObject> buttons = new System.Collections.Generic.List<GameObject>();
+            foreach (string tab in tabs) buttons.Add(Kit.Tap(tab.Substring(2, tab.Length - 11) + "Tab", ui, ui, tab));
+            buttons.Add(Kit.Switch("PresentBtn", ui, new GameObject[] { present }, new GameObject[0]));
+            award.m_UIPageController.pageBtns = buttons.ToArray();
+            Close(ui);
+            hud.Opens(Bar.TopRight, "Award", ui);
+        }
+
+        static GameObject AwardPage(string name, GameObject parent)
+        {
+            GameObject page = Kit.Node(name, parent);
+            page.AddComponent<UIDragXPage>();
+            return page;
         }
     }
 }

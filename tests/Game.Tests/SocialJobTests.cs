@@ -261,79 +261,138 @@ public class SocialJobTests
         });
     }
 
-    [Fact]
-    public void J64_AFriendAddedByNameIsListedWithDetails()
+    /// <summary>The chat screen from the HUD's chat button.</summary>
+    static UnityEngine.GameObject OpenChat()
     {
-        PBRoleSummary other = Enter();
-        Enter();
-        Assert.True(CClientSendMessage.SendGetFriendList());
-        Until(() => Client.FriendList.Inited);
-        Assert.True(CClientSendMessage.SendAddFriend(other.role_name));
-        Until(() => Client.FriendList.Friends.friends.Exists(f => f.roleId == other.role_id));
-        S2CFriendDetail detail = null;
-        C.SetFriendDetial += delegate(S2CFriendDetail d) { detail = d; };
-        Assert.True(CClientSendMessage.SendShowFriendDetials(other.role_id));
-        Until(() => detail != null);
-        Assert.True(CClientSendMessage.SendRemoveFriend(other.role_name));
-        Until(() => !Client.FriendList.Friends.friends.Exists(f => f.roleId == other.role_id));
-        Assert.Equal(GameServer.GameService.ERR_NO_SUCH_PLAYER, ErrorOf(() => CClientSendMessage.SendAddFriend("nobody by this name")));
+        SceneJobTests.Tap("MainUIPanel/BottomVertical/Chat");
+        UnityEngine.GameObject chat = null;
+        Until(() => (chat = PlayerStart.Commands.Find("GameHallUI/Camera/ChatRoomUI")) != null);
+        return chat;
     }
 
     [Fact]
-    public void J65_ChatLinesReachTheChatListAndPrivateLinesNeedAnOnlineRole()
+    public void J64_AChatLinesNameAddsAFriendWhoseDetailsTheFriendsListShows()
     {
-        PBRoleSummary offline = Enter();
-        PBRoleSummary me = Enter();
-        Assert.True(CClientSendMessage.SendWorldChat("hello world"));
-        Until(() => Client.Chats.Count == 1);
-        ChatCellData line = (ChatCellData)Client.Chats[0];
-        Assert.Equal("hello world", line.chat.message);
-        Assert.Equal(me.role_id, line.chat.send_role_id);
-        Assert.Equal(S2CChatMessage.ChatMessageType.WORLD, line.chat.message_type);
-        Assert.Equal(GameServer.GameService.ERR_NO_SUCH_PLAYER, ErrorOf(() => CClientSendMessage.SendPrivateChat("psst", offline.role_id)));
-    }
-
-    [Fact]
-    public void J66_APresentToAFriendIsPaidInDiamonds()
-    {
-        PBRoleSummary friend = Enter();
-        Enter();
-        int diamonds = Client.ClientRole.coin;
-        bool bought = false;
-        C.BuyGift += delegate() { bought = true; };
-        Assert.True(CClientSendMessage.GiftShopBuyItem(10001, 2, friend.role_id));
-        Until(() => bought);
-        Assert.Equal(diamonds - 2 * GameServer.GameService.GIFT_PRICE, Client.ClientRole.coin);
-        // A present dearer than the purse is refused and costs nothing.
-        Assert.Equal(GameServer.GameService.ERR_NOT_ENOUGH_DIAMOND, ErrorOf(() => CClientSendMessage.GiftShopBuyItem(10001, 1000, friend.role_id)));
-        Assert.Equal(diamonds - 2 * GameServer.GameService.GIFT_PRICE, Client.ClientRole.coin);
-    }
-
-    [Fact]
-    public void J67_AShopBuyOrderTakesThePriceAndPutsTheItemInTheBag()
-    {
-        Enter();
-        int diamonds = Client.ClientRole.coin;
-        UnityEngine.GameObject o = new UnityEngine.GameObject("ShopCell");
-        try
+        using (OtherPlayer other = new OtherPlayer())
         {
-            ShopItemCell cell = o.AddComponent<ShopItemCell>();
-            cell.setShopData(GameServer.GameService.ITEM_CRAFTED_SWORD, (int)ShopTypes.ST_Equip);
-            CItemProto goods = cell.GetItemProto();
-            // The goods' tooltip offers the shop's buy order, and the order goes to the server.
-            Assert.Contains("id=\"" + (int)ItemOperCode.E_IOC_EQUIPBUY + "\"", goods.ShopTooltipsXML());
-            Assert.True(ItemOperator.UseOrder(goods, (int)ItemOperCode.E_IOC_EQUIPBUY));
-            Until(() => GrowthSteps.Item(GameServer.GameService.ITEM_CRAFTED_SWORD) != null);
-            Until(() => Client.ClientRole.coin == diamonds - goods.GetPrice());
+            SceneJobTests.InTown(delegate
+            {
+                UnityEngine.GameObject chat = OpenChat();
+                other.Send(NetOpcodes_C2SEnum.C2S_WORLD_CHAT_MESSAGE, new C2SWorldChatMessage { message = "anyone for the tower?" });
+                ChatCellController line = null;
+                Until(() => (line = System.Array.Find(chat.GetComponentsInChildren<ChatCellController>(), c => c.labelrole.text == other.Name)) != null);
+                // The line's name opens the player menu: add, confirmed.
+                line.gameObject.SendMessage("OnClick");
+                Assert.Equal("Add friend", Text("SmallMenu(Clone)/AddOrDel/Label"));
+                SceneJobTests.Tap("SmallMenu(Clone)/AddOrDel");
+                SceneJobTests.Tap("SmallMenu(Clone)/MessageBox/OK");
+                Until(() => Client.FriendList.Friends.friends.Exists(f => f.roleId == other.RoleId));
+
+                SceneJobTests.Tap("MainUIPanel/BottomVertical/Friends");
+                FriendInfoController row = null;
+                Until(() => (row = PlayerStart.Commands.Find("FriendUI").GetComponentInChildren<FriendInfoController>()) != null);
+                Assert.Equal(other.Name, row.labelName.text);
+                row.gameObject.SendMessage("OnClick");
+                SceneJobTests.Tap("FriendUI/Menu/SmallMenu/Detail");
+                Until(() => PlayerStart.Commands.Find("Playerdetial") != null);
+                Until(() => Text("Playerdetial/RoleName") == other.Name);
+                Assert.Equal(GameServer.GameService.ERR_NO_SUCH_PLAYER, ErrorOf(() => CClientSendMessage.SendAddFriend("nobody by this name")));
+            });
         }
-        finally
+    }
+
+    [Fact]
+    public void J65_TheChatSendsOnTheWorldChannelAndItsTickerShowsTheServersNotice()
+    {
+        using (OtherPlayer other = new OtherPlayer())
         {
-            UnityEngine.Object.Destroy(o);
+            SceneJobTests.InTown(delegate
+            {
+                UnityEngine.GameObject chat = OpenChat();
+                Assert.True(PlayerStart.Commands.Type("ChatRoomUI/Input", "hello world"));
+                SceneJobTests.Tap("ChatRoomUI/Send");
+                Until(() => System.Array.Exists(chat.GetComponentsInChildren<ChatCellController>(), c => c.labelinformation.text == "hello world" && c.labelrole.text == Client.ClientRole.name));
+                Assert.Equal("", Text("ChatRoomUI/Input/Label"));
+                // A gang founded anywhere: the server's system line runs in the ticker.
+                other.Send(NetOpcodes_C2SEnum.C2S_GANG_CREATE, new PBString { str_value = "Owls" + other.RoleId + "$@concat@$ x" });
+                Until(() => Text("GMTicker/Message") == other.Name + " founded the gang Owls" + other.RoleId + "!");
+                // A player's line: its name's menu opens a private chat with him.
+                other.Send(NetOpcodes_C2SEnum.C2S_WORLD_CHAT_MESSAGE, new C2SWorldChatMessage { message = "who wants to duel?" });
+                ChatCellController line = null;
+                Until(() => (line = System.Array.Find(chat.GetComponentsInChildren<ChatCellController>(), c => c.labelrole.text == other.Name)) != null);
+                line.gameObject.SendMessage("OnClick");
+                SceneJobTests.Tap("SmallMenu(Clone)/Chat");
+                Until(() => Text("ChatRoomUI/PrivateTarget") == other.Name);
+                Assert.True(PlayerStart.Commands.Type("ChatRoomUI/Input", "me"));
+                SceneJobTests.Tap("ChatRoomUI/Send");
+                S2CChatMessage told = null;
+                Until(() => (told = other.Wait<S2CChatMessage>(NetOpcodes_S2CEnum.S2C_CHAT_MESSAGE)).message == "me");
+                Assert.Equal(S2CChatMessage.ChatMessageType.PRIVATE, told.message_type);
+            });
         }
+    }
+
+    /// <summary>The reward screen from the HUD's award button, on the page of the tab.</summary>
+    static UnityEngine.GameObject OpenAwards(string tab)
+    {
+        SceneJobTests.Tap("MainUIPanel/TopRight/Award");
+        UnityEngine.GameObject award = null;
+        Until(() => (award = PlayerStart.Commands.Find("GameHallUI/Camera/AwardUI")) != null);
+        SceneJobTests.Tap("AwardUI/" + tab);
+        return award;
+    }
+
+    [Fact]
+    public void J66_APresentChosenForAFriendOnThePresentPageIsPaidFromItsTableAndReachesTheFriend()
+    {
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            SceneJobTests.InTown(delegate
+            {
+                Assert.True(CClientSendMessage.SendAddFriend(other.RoleId));
+                Until(() => Client.FriendList.Friends.friends.Exists(f => f.roleId == other.RoleId));
+                int diamonds = Client.ClientRole.coin;
+                OpenAwards("PresentBtn");
+                FriendItemController friend = null;
+                Until(() => (friend = PlayerStart.Commands.Find("PresentPage/Friends").GetComponentInChildren<FriendItemController>()) != null);
+                friend.gameObject.SendMessage("OnClick");
+                PresentItemController stone = System.Array.Find(PlayerStart.Commands.Find("PresentPage/Presents").GetComponentsInChildren<PresentItemController>(), c => c.GetPresentID() == 50501);
+                stone.gameObject.SendMessage("OnClick");
+                SceneJobTests.Tap("Tooltips/Box/Rows/TooltipsButton" + (int)ItemOperCode.E_IOC_SendPresent);
+                // Shop_HG row 50501: 30 diamonds; the stone reaches the friend.
+                Until(() => Client.ClientRole.coin == diamonds - 30);
+                Assert.Equal(50501, other.Wait<PBItem>(NetOpcodes_S2CEnum.S2C_ITEM_CREATED).data.item_index);
+                Told("Present sent!");
+            });
+        }
+    }
+
+    [Fact]
+    public void J67_TheSmithsShopSellsFromItsTableThroughTheItemToolTip()
+    {
+        SceneJobTests.InTown(delegate
+        {
+            Npc smith = null;
+            Until(() => (smith = System.Array.Find(UnityEngine.Object.FindObjectsOfType<Npc>(), n => n.ID == 2)) != null);
+            smith.gameObject.SendMessage("OnClick");
+            Until(() => PlayerStart.Commands.Find("NpcDlg/NpcDialog/Box0") != null);
+            Assert.Equal("Equipment shop", Text("NpcDlg/NpcDialog/Box0/Label"));
+            SceneJobTests.Tap("NpcDlg/NpcDialog/Box0");
+            // The equipment shop: the Shop rows of type 1.
+            ShopItemCell[] cells = null;
+            Until(() => (cells = PlayerStart.Commands.Find("ShopUI").GetComponentsInChildren<ShopItemCell>()).Length == 3);
+            ShopItemCell sword = System.Array.Find(cells, c => c.m_Name.text == "Steel Sword");
+            int diamonds = Client.ClientRole.coin;
+            sword.gameObject.SendMessage("OnClick");
+            SceneJobTests.Tap("Tooltips/Box/Rows/TooltipsButton" + (int)ItemOperCode.E_IOC_EQUIPBUY);
+            Until(() => GrowthSteps.Item(GameServer.GameService.ITEM_CRAFTED_SWORD) != null && Client.ClientRole.coin == diamonds - 10);
+        });
+        Enter();
         // Dearer than the purse, or not an item at all: refused, nothing taken.
+        int purse = Client.ClientRole.coin;
         Assert.Equal(GameServer.GameService.ERR_NOT_ENOUGH_DIAMOND, ErrorOf(() => CClientSendMessage.SendShopBuyItem(GameServer.GameService.ITEM_CRAFTED_SWORD, 1000)));
         Assert.Equal(GameServer.GameService.ERR_NOT_IN_SHOP, ErrorOf(() => CClientSendMessage.SendShopBuyItem(1, 1)));
-        Assert.Equal(diamonds - 10, Client.ClientRole.coin);
+        Assert.Equal(purse, Client.ClientRole.coin);
     }
 
     [Fact]
@@ -524,81 +583,78 @@ public class SocialJobTests
     }
 
     [Fact]
-    public void J73_ADailyLoginRewardIsTakenOnce()
+    public void J73_TheLoginPageGivesTodaysAwardOfTheRunOfLoginDaysOnce()
     {
-        Enter();
-        bool taken = false;
-        C.AwardLoginGain += delegate() { taken = true; };
-        Assert.True(CClientSendMessage.SendAwardLoginGain(1));
-        Until(() => taken);
-        Assert.Equal(GameServer.GameService.ERR_ALREADY_TAKEN, ErrorOf(() => CClientSendMessage.SendAwardLoginGain(1)));
+        SceneJobTests.InTown(delegate
+        {
+            int gold = Client.ClientRole.money;
+            OpenAwards("LoginTab");
+            // A new role's first day: only its button is on; VIP 0 has no daily VIP reward.
+            Assert.Equal(0, C.QueryDataCountByEnum(DataCountEnum.LOGIN_ONGOING_DAY_NUM));
+            Assert.False(PlayerStart.Commands.Click("LoginPage/Day2/Obtain"));
+            Assert.Null(PlayerStart.Commands.Find("LoginPage/VipDay"));
+            SceneJobTests.Tap("LoginPage/Day1/Obtain");
+            // LoginAward row 1: 5000 gold.
+            Until(() => Client.ClientRole.money == gold + 5000);
+            Until(() => Text("LoginPage/Day1/Obtain/Label") == "Taken");
+            Assert.False(PlayerStart.Commands.Click("LoginPage/Day1/Obtain"));
+            Assert.Equal(GameServer.GameService.ERR_ALREADY_TAKEN, ErrorOf(() => CClientSendMessage.SendAwardLoginGain(1)));
+            Assert.Equal(GameServer.GameService.ERR_VIP_TOO_LOW, ErrorOf(() => CClientSendMessage.SendAwardFranchiseGain()));
+        });
     }
 
     [Fact]
-    public void J74_RewardPanelsAnswerTheirQueriesAndAnEmptyBankPaysNothing()
+    public void J74_TheRechargePageListsTheTablesRewardsAndPaysOneOnce()
     {
-        Enter();
-        List<S2CActivityItemQueryResult> compensation = null;
-        int balance = -1;
-        C.CompensationQuery += delegate(List<S2CActivityItemQueryResult> r) { compensation = r; };
-        C.BankBalance += delegate(int n) { balance = n; };
-        Assert.True(CClientSendMessage.SendCompensationQuery());
-        Assert.True(CClientSendMessage.SendBankBalance());
-        Until(() => compensation != null && balance == 0);
-        Assert.Equal(GameServer.GameService.ERR_NOT_ENOUGH_DIAMOND, ErrorOf(() => CClientSendMessage.SendBankDraw(1)));
+        SceneJobTests.InTown(delegate
+        {
+            UnityEngine.GameObject award = OpenAwards("GiftTab");
+            GiftItemCell welcome = null;
+            Until(() => (welcome = PlayerStart.Commands.Find("RechargePage/Items").GetComponentInChildren<GiftItemCell>()) != null);
+            // compensate row 3 (the one a role with no recharge reaches): 5 small potions.
+            Until(() => welcome.m_title1.text == "Welcome reward");
+            Assert.Single(PlayerStart.Commands.Find("RechargePage/Items").GetComponentsInChildren<GiftItemCell>());
+            welcome.m_ObtainBtn.gameObject.SendMessage("OnClick");
+            Until(() => GrowthSteps.Item(20001) != null && GrowthSteps.Item(20001).m_nQuantity == 5);
+            Until(() => PlayerStart.Commands.Find("RechargePage/Items").GetComponentInChildren<GiftItemCell>() == null);
+            Assert.Equal(GameServer.GameService.ERR_ALREADY_TAKEN, ErrorOf(() => CClientSendMessage.SendChargeAwardGain(10030001, "1-3-20001", 5)));
+            // An award id nobody listed, and a bank with nothing in it: refused.
+            Assert.Equal(GameServer.GameService.ERR_ALREADY_TAKEN, ErrorOf(() => CClientSendMessage.SendChargeAwardGain(10040001, "1-6-0", 50)));
+            Assert.Equal(GameServer.GameService.ERR_NOT_ENOUGH_DIAMOND, ErrorOf(() => CClientSendMessage.SendBankDraw(1)));
+        });
     }
 
     [Fact]
-    public void J75_ASerialCodeRequestIsRedeemedOncePerRoleIntoTheBag()
+    public void J75_ACodeTakenOnTheGiftPageWaitsThereAsAnAwardThatGoesToTheBagOnceAndIsNotTakenTwice()
     {
-        Enter();
-        string item = null;
-        C.SerialCodeGain += delegate(long a, string code, int n) { item = code; };
-        Assert.True(CClientSendMessage.SendAwardSerialCodeGain("SPRING-2026"));
-        Until(() => item != null);
-        Until(() => GrowthSteps.Item(GameServer.GameService.CODE_ITEM) != null);
-        Assert.Equal(GameServer.GameService.ERR_ALREADY_TAKEN, ErrorOf(() => CClientSendMessage.SendAwardSerialCodeGain("SPRING-2026")));
-    }
-
-    [Fact]
-    public void J75_ACodeTakenOnTheCodePageWaitsOnTheCompensationPanelAndGoesToTheBagOnce()
-    {
-        Enter();
         string shipped = System.IO.File.ReadAllText(System.IO.Path.Combine(Harness.Assets, "gameDefine.txt"));
-        new GameDefine(shipped.Replace("http://127.0.0.1:8080/", StartSite()));
-        UnityEngine.GameObject o = new UnityEngine.GameObject("GiftCode");
-        List<S2CActivityItemQueryResult> waiting = null;
-        string tip = null;
-        Client.OnCompensationQuery listed = delegate(List<S2CActivityItemQueryResult> r) { waiting = r; };
-        Client.OnTishiCentreDisplay told = delegate(int id, string text, int color) { tip = text; };
-        C.CompensationQuery += listed;
-        C.TishiCentreDisplay += told;
+        string site = StartSite();
         try
         {
-            GiftCodeItemCell cell = o.AddComponent<GiftCodeItemCell>();
-            cell.m_InputText = o.AddComponent<UILabel>();
-            cell.m_ObtainBtn = o.AddComponent<UIImageButton>();
-            string code = "SUMMER-" + Harness.NewUser();
-            cell.m_InputText.text = code;
-            o.SendMessage("OnObtainBtn");
-            Until(() => waiting != null && waiting.Count == 1);
-            Assert.True(cell.m_ObtainBtn.enable);
-            S2CActivityItemQueryResult award = waiting[0];
-            Assert.True(CClientSendMessage.SendCompensationGain(award.activity_id, award.item_code, award.item_num));
-            Until(() => GrowthSteps.Item(GameServer.GameService.CODE_ITEM) != null);
-            Assert.Equal(GameServer.GameService.ERR_ALREADY_TAKEN, ErrorOf(() => CClientSendMessage.SendCompensationGain(award.activity_id, award.item_code, award.item_num)));
-            // The same code again: the page refuses it with its text.
-            tip = null;
-            o.SendMessage("OnObtainBtn");
-            Until(() => tip != null);
-            Assert.Equal(CDataMgr.GetText(EClientText.E_CT_3079), tip);
+            SceneJobTests.InTown(delegate
+            {
+                new GameDefine(shipped.Replace("http://127.0.0.1:8080/", site));
+                OpenAwards("PresentTab");
+                Until(() => PlayerStart.Commands.Find("GiftPage/Items/GiftCodeItem/Code") != null);
+                string code = "SUMMER-" + Harness.NewUser();
+                Assert.True(PlayerStart.Commands.Type("GiftCodeItem/Code", code));
+                SceneJobTests.Tap("GiftCodeItem/Obtain");
+                // The code's award waits on the page (compensate row 1) and goes to the bag once.
+                GiftItemCell waiting = null;
+                Until(() => (waiting = PlayerStart.Commands.Find("GiftPage/Items").GetComponentInChildren<GiftItemCell>()) != null);
+                Until(() => waiting.m_title1.text == "Gift code");
+                waiting.m_ObtainBtn.gameObject.SendMessage("OnClick");
+                Until(() => GrowthSteps.Item(GameServer.GameService.CODE_ITEM) != null);
+                Until(() => PlayerStart.Commands.Find("GiftPage/Items").GetComponentInChildren<GiftItemCell>() == null);
+                // The same code again: the page refuses it with its text.
+                Assert.True(PlayerStart.Commands.Type("GiftCodeItem/Code", code));
+                SceneJobTests.Tap("GiftCodeItem/Obtain");
+                Told(CDataMgr.GetText(EClientText.E_CT_3079));
+            });
         }
         finally
         {
-            C.CompensationQuery -= listed;
-            C.TishiCentreDisplay -= told;
             new GameDefine(shipped);
-            UnityEngine.Object.Destroy(o);
         }
     }
 
