@@ -50,8 +50,8 @@ namespace GameServer
 
         private const int BAG_MAIN = 0, BAG_GEM = 2, BAG_RUNE = 3, BAG_POWER = 4, BAG_GHOST = 5, BAG_EQUIP = 8;
         public const int ITEM_CRAFTED_SWORD = 10005;
-        // The equipment part (its place in the equipment bag) of each equipment item.
-        private static readonly Dictionary<int, int> EquipParts = new Dictionary<int, int> { { ITEM_SWORD, 0 }, { ITEM_CRAFTED_SWORD, 0 } };
+        public const int ITEM_PLAN = 70001;
+        public const int ITEM_INGOT = 20003;
 
         private long m_NextItemId = 5000001;
 
@@ -128,7 +128,7 @@ namespace GameServer
 
         #region enter
         /// <summary>
-        /// A role's first enter gives it god power chips, a sword, a gem, a rune, two ghosts
+        /// A role's first enter gives it god power chips, a sword with the plan and steel of its craft, a gem, a rune, two ghosts
         /// and a tame stone, its profession's first skill, a companion, the angels and the stars.
         /// </summary>
         private void InitGrowth(Role role)
@@ -146,6 +146,8 @@ namespace GameServer
             role.BagSizes[BAG_GHOST] = 24;
             NewItem(role, BAG_MAIN, ITEM_SWORD, 1, "sl=0");
             NewItem(role, BAG_MAIN, ITEM_TAME, 5, string.Empty);
+            NewItem(role, BAG_MAIN, ITEM_PLAN, 1, string.Empty);
+            NewItem(role, BAG_MAIN, ITEM_INGOT, 2, string.Empty);
             NewItem(role, BAG_GEM, ITEM_GEM, 2, string.Empty);
             NewItem(role, BAG_RUNE, ITEM_RUNE, 1, string.Empty);
             NewItem(role, BAG_GHOST, ITEM_GHOST, 1, "exp=0#lvl=1#q=10");
@@ -328,9 +330,17 @@ namespace GameServer
             Send(session, NetOpcodes_S2CEnum.S2C_PLAYER_BATTLE_ATTR, msg);
         }
 
+        /// <summary>The part (its place in the equipment bag) of an equipment item: the Equip table's PartID, -1 for any other item.</summary>
+        private static int EquipPart(int index)
+        {
+            string[] row = TableRows("Equip.txt", "ID", "PartID").Find(delegate(string[] r) { return r[0] == index.ToString(); });
+            int part;
+            return row != null && int.TryParse(row[1], out part) ? part : -1;
+        }
+
         /// <summary>
         /// Equipment goes to its part's place in the equipment bag (what was there goes to the freed
-        /// slot); anything else is used up by one.
+        /// slot); a craft plan makes its craft of the target equipment; anything else is used up by one.
         /// </summary>
         private void OnUseItem(Session session, C2SUseItem msg)
         {
@@ -340,8 +350,8 @@ namespace GameServer
                 SendUseResult(session, ERR_NO_ITEM);
                 return;
             }
-            int part;
-            if (EquipParts.TryGetValue(item.data.item_index, out part))
+            int part = EquipPart(item.data.item_index);
+            if (part >= 0)
             {
                 int from = item.slot;
                 PBItem worn = ItemAt(session, (BAG_EQUIP << 12) | part);
@@ -350,6 +360,11 @@ namespace GameServer
                 {
                     PutItem(session, worn, from);
                 }
+            }
+            else if (CraftRow(item.data.item_index) != null)
+            {
+                Craft(session, item, msg.target_id, true);
+                return;
             }
             else
             {
@@ -594,19 +609,85 @@ namespace GameServer
             AddCooldown(session, 0);
         }
 
-        /// <summary>The equipment is made into the craft's product, which has the craft's id as its item index.</summary>
-        private void OnCraft(Session session, C2SEquipCraftDirect msg)
+        // The EquipCraft table's columns: the plan item, the equipment it takes, its gold, the product and four materials with their counts.
+        private static readonly string[] CraftColumns = { "ID", "EquipItem", "Money", "Success", "Material1", "Count1", "Material2", "Count2", "Material3", "Count3", "Material4", "Count4" };
+
+        private static int[] CraftRow(int plan)
         {
-            PBItem item = FindBagItem(session, msg.equip_id);
-            if (item == null)
+            string[] row = TableRows("EquipCraft.txt", CraftColumns).Find(delegate(string[] r) { return r[0] == plan.ToString(); });
+            return row == null ? null : Array.ConvertAll(row, delegate(string c) { int v; int.TryParse(c, out v); return v; });
+        }
+
+        /// <summary>How many of the item the bags hold.</summary>
+        private static int CountInBags(Role role, int index)
+        {
+            int count = 0;
+            foreach (PBItem it in role.BagItems)
+            {
+                if (it.data.item_index == index)
+                {
+                    count += it.data.quantity;
+                }
+            }
+            return count;
+        }
+
+        /// <summary>
+        /// The craft of a plan (the EquipCraft row of the plan item): the plan, the equipment it takes,
+        /// its gold and (unless direct) its materials go, and the product takes the equipment's place
+        /// with its data, its strengthen level lowered by the EquipCraftStrDown setting as the craft page shows.
+        /// </summary>
+        private void Craft(Session session, PBItem plan, long equipId, bool materials)
+        {
+            int[] row = CraftRow(plan.data.item_index);
+            PBItem equip = FindBagItem(session, equipId);
+            if (equip == null || equip.data.item_index != row[1])
             {
                 SendUseResult(session, ERR_NO_ITEM);
                 return;
             }
-            int bag = item.slot >> 12;
-            DropItem(session, item);
-            GiveItem(session, bag, (int)msg.craft_id, 1, item.data.data);
+            for (int m = 4; materials && m < row.Length; m += 2)
+            {
+                if (row[m] > 0 && CountInBags(session.Role, row[m]) < row[m + 1])
+                {
+                    SendUseResult(session, ERR_NO_ITEM);
+                    return;
+                }
+            }
+            if (!PayGold(session, row[2]))
+            {
+                return;
+            }
+            for (int m = 4; materials && m < row.Length; m += 2)
+            {
+                for (int left = row[m + 1]; row[m] > 0 && left > 0; )
+                {
+                    PBItem stack = session.Role.BagItems.Find(delegate(PBItem it) { return it.data.item_index == row[m]; });
+                    int take = Math.Min(left, stack.data.quantity);
+                    TakeFromItem(session, stack, take);
+                    left -= take;
+                }
+            }
+            TakeFromItem(session, plan, 1);
+            int slot = equip.slot;
+            DropItem(session, equip);
+            string data = SetDataValue(equip.data.data, "sl", Math.Max(0, IntValue(equip.data.data, "sl", 0) - PlayerSetting("EquipCraftStrDown")).ToString());
+            PBItem product = NewItem(session.Role, slot >> 12, row[3], 1, data);
+            product.slot = slot;
+            Send(session, NetOpcodes_S2CEnum.S2C_ITEM_CREATED, product);
             SendUseResult(session, 0);
+        }
+
+        /// <summary>A VIP's direct craft: the craft without its materials.</summary>
+        private void OnCraft(Session session, C2SEquipCraftDirect msg)
+        {
+            PBItem plan = FindBagItem(session, msg.craft_id);
+            if (plan == null || CraftRow(plan.data.item_index) == null)
+            {
+                SendUseResult(session, ERR_NO_ITEM);
+                return;
+            }
+            Craft(session, plan, msg.equip_id, false);
         }
 
         /// <summary>

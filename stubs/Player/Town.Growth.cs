@@ -11,6 +11,7 @@ namespace PlayerStart
         const string RolePage = "Scene/Town/RolePage";
         const string StrPage = "Scene/Town/StrEquipPage";
         const string TurnLabel = "Scene/Town/TurnLabel";
+        const string CraftMaterial = "Scene/Town/CraftMaterial";
 
         static partial void GrowthScreens(Hud hud)
         {
@@ -21,6 +22,7 @@ namespace PlayerStart
             hud.Opens(Bar.BottomHorizontal, "Bag", role.GetComponent<RoleUIMainController>().bagUI);
             SystemCDTipsUI cdTips = CooldownTips(hud);
             CooldownButton(hud, "Strengthen", SystemCD2.equip_str, StrEquipScreen(hud), cdTips);
+            hud.Indirect("EquipCraft", EquipCraftScreen(hud));
         }
 
         static partial void GrowthPrefab(string path, ref GameObject prefab)
@@ -31,6 +33,7 @@ namespace PlayerStart
                 case RolePage: prefab = RolePagePrefab(); break;
                 case StrPage: prefab = StrEquipPagePrefab(); break;
                 case TurnLabel: prefab = TurnLabelButton(); break;
+                case CraftMaterial: prefab = CraftMaterialRow(); break;
                 case "Prefab/UI/CompseLabel": prefab = Kit.Label("Label", Kit.Node("CompseLabel", null)).transform.parent.gameObject; break;
             }
         }
@@ -108,7 +111,7 @@ namespace PlayerStart
             for (int i = 0; i < EquipSlot.MAX; i++)
             {
                 Cell<ItemCell>("Equip" + i, page);
-                c.craftCells[i] = Kit.Add<EquipDeCraftCellController>("Craft" + i, page);
+                c.craftCells[i] = Kit.Hidden("Craft" + i, page).AddComponent<EquipDeCraftCellController>();
             }
             c.OpenDetail = Kit.Node("Details", page).AddComponent<OpenUICommon>();
             c.OpenBag = Kit.Node("OpenBag", page).AddComponent<OpenUICommon>();
@@ -206,6 +209,34 @@ namespace PlayerStart
                 main.list.Items[i] = slot;
             }
             return page;
+        }
+
+        // ---- J38 crafting (DoOpenUI "EquipCraft": the hero page's craft button beside a part whose plan is in the bag) ----
+        static GameObject EquipCraftScreen(Hud hud)
+        {
+            GameObject ui = hud.Screen("EquipCraftUI");
+            EquipCraftUIController c = ui.AddComponent<EquipCraftUIController>();
+            c.result_item_icon = Cell<ItemCellProto>("Result", ui);
+            c.result_item_desc = Kit.Label("ResultDesc", ui);
+            c.m_materialList = Kit.Node("Materials", ui).transform;
+            c.m_MaterialPrefab = (GameObject)Resources.Load(CraftMaterial, typeof(GameObject));
+            c.m_MaterialCellY = 60;
+            c.m_MaterialSpaceY = 10;
+            c.CraftBtn = Kit.Tap("Craft", ui, ui, "DoCraftBtn");
+            c.MakeBtn = Kit.Tap("Make", ui, ui, "DoVipMakeBtn");
+            Kit.Tap("Close", ui, ui, "CloseSelf");
+            return ui;
+        }
+
+        /// <summary>A row of the craft page: the equipment or a material, its name and how many of the needed the bags hold.</summary>
+        static GameObject CraftMaterialRow()
+        {
+            GameObject row = Kit.Node("Material", null);
+            EquipCraftMaterialCellController c = row.AddComponent<EquipCraftMaterialCellController>();
+            c.m_Icon = Cell<ItemCellProto>("Icon", row);
+            c.m_Name = Kit.Label("Name", row);
+            c.m_Count = Kit.Label("Count", row);
+            return row;
         }
     }
 }

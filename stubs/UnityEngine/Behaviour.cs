@@ -14,6 +14,8 @@ namespace UnityEngine
                 enabledValue = value;
                 MonoBehaviour mb = this as MonoBehaviour;
                 if (mb == null || !mb.awoken || destroyed || gameObject == null || !gameObject.activeInHierarchy) return;
+                if (mb.enableSent == value) return;
+                mb.enableSent = value;
                 PlayerLoop.Call(this, value ? "OnEnable" : "OnDisable");
             }
         }

@@ -7,6 +7,8 @@ namespace UnityEngine
     {
         internal bool awoken;
         internal bool started;
+        // OnEnable was sent and no OnDisable since: a script made active again inside its parent's activation is not enabled twice.
+        internal bool enableSent;
 
         public static void print(object message) { Debug.Log(message); }
 

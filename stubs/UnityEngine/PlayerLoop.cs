@@ -209,7 +209,7 @@ namespace UnityEngine
                 {
                     MonoBehaviour mb = c as MonoBehaviour;
                     if (mb == null || mb.destroyed) continue;
-                    if (mb.awoken && mb.enabledValue) Call(mb, "OnDisable");
+                    if (mb.awoken && mb.enabledValue && mb.enableSent) { mb.enableSent = false; Call(mb, "OnDisable"); }
                     StopRoutines(mb, null);
                 }
             }
@@ -224,7 +224,7 @@ namespace UnityEngine
                 mb.awoken = true;
                 Call(mb, "Awake");
             }
-            if (mb.enabledValue && !mb.destroyed && mb.gameObject.activeInHierarchy) Call(mb, "OnEnable");
+            if (mb.enabledValue && !mb.destroyed && mb.gameObject.activeInHierarchy && !mb.enableSent) { mb.enableSent = true; Call(mb, "OnEnable"); }
         }
 
         // ---- destruction ----
@@ -264,7 +264,7 @@ namespace UnityEngine
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb != null)
             {
-                if (wasActive && mb.awoken && mb.enabledValue) Call(mb, "OnDisable");
+                if (wasActive && mb.awoken && mb.enabledValue && mb.enableSent) { mb.enableSent = false; Call(mb, "OnDisable"); }
                 if (mb.awoken) Call(mb, "OnDestroy");
                 StopRoutines(mb, null);
                 CancelTimers(mb, null);

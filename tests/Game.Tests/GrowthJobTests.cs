@@ -94,14 +94,22 @@ public class GrowthJobTests
     }
 
     [Fact]
-    public void J38_CraftingTurnsTheSwordIntoTheProduct()
+    public void J38_TheHeroPagesCraftButtonMakesTheWornSwordIntoItsPlansProductForTheMaterialsAndGold()
     {
-        Harness.EnterWorld();
-        CItem sword = GrowthSteps.Item(S.ITEM_SWORD);
-        Assert.True(CClientSendMessage.SendEquipCraftDirect(S.ITEM_CRAFTED_SWORD, sword.m_lItemID));
-        Assert.True(Harness.Pump(() => GrowthSteps.Item(S.ITEM_CRAFTED_SWORD) != null));
-        Assert.False(GrowthSteps.Known(sword.m_lItemID));
-        Assert.NotNull(GrowthSteps.Item(S.ITEM_CRAFTED_SWORD).Mutable);
+        SceneJobTests.InTown(delegate
+        {
+            CItem sword = GrowthSteps.EquipSword();
+            int money = Client.ClientRole.money;
+            SceneJobTests.Tap("MainUIPanel/BottomHorizontal/Role");
+            SceneJobTests.Tap("RolePage/Craft0");
+            SceneJobTests.Tap("EquipCraftUI/Craft");
+            Assert.True(Harness.Pump(() => GrowthSteps.Item(S.ITEM_CRAFTED_SWORD) != null));
+            Assert.Same(GrowthSteps.Item(S.ITEM_CRAFTED_SWORD), Client.Inventory.GetEquipBag().LookItem(0));
+            Assert.False(GrowthSteps.Known(sword.m_lItemID));
+            Assert.Null(GrowthSteps.Item(S.ITEM_PLAN));
+            Assert.Equal(1, GrowthSteps.Item(S.ITEM_INGOT).m_nQuantity);
+            Assert.Equal(money - CDataMgr.EquipCraft.GetData<int>(S.ITEM_PLAN, CEquipCraftTableField.Money), Client.ClientRole.money);
+        });
     }
 
     [Fact]

@@ -65,6 +65,8 @@ public static class Harness
                 Singleton<Client>.Instance.InitData();
                 Singleton<CDataMgr>.Instance.InitText();
                 Singleton<CClientConfig>.Instance.Init();
+                // And the texts that ClientInitController loads before the tables (InnerText.txt).
+                Singleton<InnerLocalization>.Instance.ChangedLanguage(File.ReadAllBytes(Path.Combine(Assets, "InnerText.txt")));
                 s_Port = port;
             }
             return s_Port;
