@@ -1,14 +1,16 @@
 using UnityEngine;
 
 /// <summary>
-/// The pages of the main bag; slot n of the bag is cell n % perPageSize of page n / perPageSize
-/// (the cells are named ItemCell00, ItemCell01 ...). A cell past the bag's size stays locked, so a
-/// tap on it offers to buy a slot; the page is drawn again whenever the main bag changes.
+/// The pages of the main bag (or of the bag set, the gem bag's page); slot n of the bag is cell
+/// n % perPageSize of page n / perPageSize (the cells are named ItemCell00, ItemCell01 ...). A
+/// cell past the bag's size stays locked, so a tap on it offers to buy a slot; the page is drawn
+/// again whenever its bag changes.
 /// </summary>
 public class BagPageController : MonoBehaviour
 {
     public static readonly int perPageSize = 16;//单页的显示数目
     public int page;
+    public int bag = (int)EBagSection.E_BS_INVENTORY;
     private ItemCell[] m_Items;
 
     void OnEnable()
@@ -20,6 +22,7 @@ public class BagPageController : MonoBehaviour
         Singleton<Client>.Instance.ItemQuantityChanged += OnItemQuantityChanged;
         Singleton<Client>.Instance.EnterResp += RefreshItem;
         Singleton<Client>.Instance.BagSizeChanged += RefreshItem;
+        Singleton<Client>.Instance.GemBagSizeChanged += RefreshItem;
     }
 
     void OnDisable()
@@ -30,16 +33,17 @@ public class BagPageController : MonoBehaviour
         Singleton<Client>.Instance.ItemQuantityChanged -= OnItemQuantityChanged;
         Singleton<Client>.Instance.EnterResp -= RefreshItem;
         Singleton<Client>.Instance.BagSizeChanged -= RefreshItem;
+        Singleton<Client>.Instance.GemBagSizeChanged -= RefreshItem;
     }
 
-    static bool InMainBag(int slot)
+    bool InBag(int slot)
     {
-        return slot != CContainer.INVAILD_SLOT && InventoryFormula.GetBag(slot) == 0;
+        return slot != CContainer.INVAILD_SLOT && InventoryFormula.GetBag(slot) == bag;
     }
 
     void OnItemSet(CItem item, int src_slot)
     {
-        if (InMainBag(src_slot) || InMainBag(item.m_nSlot))
+        if (InBag(src_slot) || InBag(item.m_nSlot))
         {
             RefreshItem();
         }
@@ -66,13 +70,13 @@ public class BagPageController : MonoBehaviour
         {
             m_Items = GetComponentsInChildren<ItemCell>();
         }
-        CContainer bag = Client.Inventory.GetMainBag();
+        CContainer container = Client.Inventory.GetContainerEx(bag);
         for (int i = 0; i < m_Items.Length; i++)
         {
             int slot = page * perPageSize + i;
-            if (slot < bag.GetCapability())
+            if (slot < container.GetCapability())
             {
-                m_Items[i].SetItem(bag.LookItem(slot));
+                m_Items[i].SetItem(container.LookItem(slot));
             }
             else
             {

@@ -30,6 +30,7 @@ namespace GameServer
         // Item indexes of the stand-in's items (rows of the item table and of the table of their kind).
         public const int ITEM_SWORD = 10004;
         public const int ITEM_GEM = 30001;
+        public const int ITEM_GREAT_GEM = 30002;
         public const int ITEM_RUNE = 40001;
         public const int ITEM_POWER = 60001;
         public const int ITEM_GHOST = 80001;
@@ -464,16 +465,18 @@ namespace GameServer
             Send(session, NetOpcodes_S2CEnum.S2C_BAG_SIZE, msg);
         }
 
-        /// <summary>The bag's items close up to its first slots, in their order.</summary>
+        /// <summary>The bag's items close up to its first slots, in the order of their item indexes (as CInventory.NeedRearrange expects); each move is told.</summary>
         private void OnRearrange(Session session, PBInt msg)
         {
             List<PBItem> items = session.Role.BagItems.FindAll(delegate(PBItem it) { return it.slot >> 12 == msg.int_value; });
-            items.Sort(delegate(PBItem a, PBItem b) { return a.slot.CompareTo(b.slot); });
+            items.Sort(delegate(PBItem a, PBItem b) { return a.data.item_index != b.data.item_index ? a.data.item_index.CompareTo(b.data.item_index) : a.slot.CompareTo(b.slot); });
             for (int i = 0; i < items.Count; i++)
             {
-                items[i].slot = (msg.int_value << 12) | i;
+                if (items[i].slot != ((msg.int_value << 12) | i))
+                {
+                    PutItem(session, items[i], (msg.int_value << 12) | i);
+                }
             }
-            Send(session, NetOpcodes_S2CEnum.S2C_INVENTORY, Inventory(session.Role));
         }
         #endregion
 
@@ -730,6 +733,7 @@ namespace GameServer
             equip.data.data = SetDataValue(equip.data.data, "stn", string.Join(";", sockets));
         }
 
+        /// <summary>A socket opens for what the socket's cell quotes: diamonds, more for the third.</summary>
         private void OnGemMakeSlot(Session session, C2SGemMakeSlot msg)
         {
             PBItem equip = FindBagItem(session, msg.item_id);
@@ -739,6 +743,11 @@ namespace GameServer
                 return;
             }
             string[] sockets = Sockets(equip);
+            int open = Array.FindAll(sockets, delegate(string x) { return x.Split(',')[1] == "1"; }).Length;
+            if (!PayDiamonds(session, open == 2 ? ClientValueConfig.GemMakeHole_Second : ClientValueConfig.GemMakeHole_First))
+            {
+                return;
+            }
             sockets[msg.gem_slot] = msg.gem_slot + ",1,0";
             SetSockets(equip, sockets);
             SetItemData(session, equip, equip.data.data);
@@ -785,7 +794,10 @@ namespace GameServer
             Send(session, NetOpcodes_S2CEnum.S2C_GEM_UNLOAD, msg);
         }
 
-        /// <summary>Two gems of the named items become one of the first's kind.</summary>
+        /// <summary>
+        /// Two gems of one kind (the two named items, or two of one stack) become one of the next
+        /// level: the gem whose LvID is their kind.
+        /// </summary>
         private void OnGemMerge(Session session, C2SGemMerge msg)
         {
             List<PBItem> gems = new List<PBItem>();
@@ -799,12 +811,18 @@ namespace GameServer
                 }
                 gems.Add(gem);
             }
-            int index = gems[0].data.item_index;
+            int index = gems.Count == 2 ? gems[0].data.item_index : 0;
+            string[] next = TableRows("gem.txt", "ID", "LvID").Find(delegate(string[] r) { return r[1] == index.ToString(); });
+            if (next == null || gems[1].data.item_index != index || gems[0] == gems[1] && gems[0].data.quantity < 2)
+            {
+                SendUseResult(session, ERR_NO_ITEM);
+                return;
+            }
             foreach (PBItem gem in gems)
             {
                 TakeFromItem(session, gem, 1);
             }
-            GiveItem(session, BAG_GEM, index, 1, string.Empty);
+            GiveItem(session, BAG_GEM, int.Parse(next[0]), 1, string.Empty);
             SendEmpty(session, NetOpcodes_S2CEnum.S2C_GEM_MERGE);
         }
         #endregion

@@ -23,6 +23,7 @@ namespace PlayerStart
             SystemCDTipsUI cdTips = CooldownTips(hud);
             CooldownButton(hud, "Strengthen", SystemCD2.equip_str, StrEquipScreen(hud), cdTips);
             hud.Indirect("EquipCraft", EquipCraftScreen(hud));
+            hud.Opens(Bar.BottomHorizontal, "Gem", GemScreen(hud));
         }
 
         static partial void GrowthPrefab(string path, ref GameObject prefab)
@@ -34,6 +35,7 @@ namespace PlayerStart
                 case StrPage: prefab = StrEquipPagePrefab(); break;
                 case TurnLabel: prefab = TurnLabelButton(); break;
                 case CraftMaterial: prefab = CraftMaterialRow(); break;
+                case "Prefab/UI/GemSpritePage": prefab = GemEquipPage("GemSpritePage", null).gameObject.AddComponent<GemSpritePageControl>().gameObject; break;
                 case "Prefab/UI/CompseLabel": prefab = Kit.Label("Label", Kit.Node("CompseLabel", null)).transform.parent.gameObject; break;
             }
         }
@@ -237,6 +239,70 @@ namespace PlayerStart
             c.m_Name = Kit.Label("Name", row);
             c.m_Count = Kit.Label("Count", row);
             return row;
+        }
+
+        // ---- J39 gems (GemStoneUI, found by name): the socket page (gear pages, the chosen gear's sockets, remove all) and the merge page, and the gem bag with its sort button ----
+        static GameObject GemScreen(Hud hud)
+        {
+            GameObject ui = hud.Screen("GemStoneUI");
+            GemStoneUI gem = ui.AddComponent<GemStoneUI>();
+            gem.LayInPageController = Kit.Add<UIPageController>("Pages", ui);
+            GameObject pages = gem.LayInPageController.gameObject;
+
+            gem.LP = Kit.Add<LayInPageControl>("LayIn", pages);
+            GameObject layIn = gem.LP.gameObject;
+            gem.LP.WeaponPageControler = Kit.Add<UIPageController>("Gear", layIn);
+            GameObject role = GemEquipPage("Role", gem.LP.WeaponPageControler.gameObject);
+            role.AddComponent<GemRolePageControl>();
+            gem.LP.WeaponPageControler.pages = new GameObject[] { role };
+            gem.LP.WeaponItemCell = Cell<ItemCell>("Chosen", layIn);
+            gem.LP.GemItemCells = new LayInItemCell[3];
+            for (int i = 0; i < gem.LP.GemItemCells.Length; i++)
+            {
+                gem.LP.GemItemCells[i] = Cell<LayInItemCell>("Socket" + i, layIn);
+                gem.LP.GemItemCells[i].index = i;
+            }
+            RemoveAllGemFromEquip remove = Kit.Add<RemoveAllGemFromEquip>("RemoveAll", layIn);
+            remove.cells = gem.LP.GemItemCells;
+            remove.WeaponItemCell = gem.LP.WeaponItemCell;
+            gem.LP.DeleteBtn = remove.gameObject;
+
+            gem.CP = Kit.Add<ComposePageControl>("Merge", pages);
+            GameObject merge = gem.CP.gameObject;
+            gem.CP.ItemCell1 = Cell<GemItemCell>("Gem1", merge);
+            gem.CP.ItemCell2 = Cell<GemItemCell>("Gem2", merge);
+            gem.CP.ComposeItemCell = Cell<GemItemCell>("Result", merge);
+            gem.CP.lbl_Name = Kit.Label("Name", merge);
+            gem.CP.lbl_attr = Kit.Label("Attributes", merge);
+            Kit.Tap("OK", merge, merge, "OnCompose");
+            gem.LayInPageController.pages = new GameObject[] { layIn, merge };
+            gem.LayInPageController.pageSize = 600;
+            string[] tabs = { "LayInTab", "MergeTab" };
+            for (int i = 0; i < tabs.Length; i++)
+            {
+                UIRadioButton tab = Kit.Add<UIRadioButton>(tabs[i], ui);
+                tab.user_data = i;
+                tab.user_data_recvs = new GameObject[] { pages };
+                tab.user_data_send_name = "OnTurnToPage";
+            }
+
+            // The gem bag: one page of its 24 slots.
+            GameObject bag = Kit.Node("GemBag", ui);
+            bag.AddComponent<BagPageController>().bag = GemBagUIController.UIBagEnum;
+            for (int i = 0; i < 24; i++)
+                Cell<ItemCell>(string.Format("ItemCell{0:D2}", i), bag);
+            Kit.Node("Sort", bag).AddComponent<GemBagRearrangeBtn>();
+            Kit.Switch("Close", ui, new GameObject[0], new GameObject[] { ui });
+            return ui;
+        }
+
+        /// <summary>A gear page of the socket page: a cell a part (LayInEquipItemCell), a tap chooses the part's gear.</summary>
+        static GameObject GemEquipPage(string name, GameObject parent)
+        {
+            GameObject page = Kit.Node(name, parent);
+            for (int i = 0; i < EquipSlot.MAX; i++)
+                Cell<LayInEquipItemCell>("Equip" + i, page);
+            return page;
         }
     }
 }

@@ -112,34 +112,43 @@ public class GrowthJobTests
         });
     }
 
-    [Fact]
-    public void J39_AGemGoesIntoAnOpenedSocketAndComesOutAgain()
+    static void TipButton(ItemOperCode order)
     {
-        Harness.EnterWorld();
-        CItem sword = GrowthSteps.Item(S.ITEM_SWORD);
-        CItem gem = GrowthSteps.Item(S.ITEM_GEM);
-        int slot = -1;
-        Client.OnGemMakeSlot made = delegate(long id, int s) { slot = s; };
-        Assert.True(GrowthSteps.Raised("GemMakeSlot", made, () => CClientSendMessage.SendGemMakeSlot(sword.m_lItemID, 0), () => slot == 0));
-        Assert.True(sword.Mutable.Slots[0].Open);
-        Assert.True(CClientSendMessage.SendGemEmbed(sword.m_lItemID, gem.m_lItemID, 0));
-        Assert.True(Harness.Pump(() => sword.Mutable.Slots[0].ItemID == S.ITEM_GEM));
-        Assert.Equal(1, gem.m_nQuantity);
-        Assert.True(CClientSendMessage.SendGemUnLoad(sword.m_lItemID, 0));
-        Assert.True(Harness.Pump(() => sword.Mutable.Slots[0].ItemID == 0));
+        SceneJobTests.Tap("Tooltips/Box/Rows/TooltipsButton" + (int)order);
     }
 
     [Fact]
-    public void J39_EmbeddingIntoAClosedSocketIsRefusedAndMergingMakesOneGem()
+    public void J39_AGemGoesIntoASocketOpenedForItsQuoteComesOutAgainAndTwoMergeIntoTheNextLevel()
     {
-        Harness.EnterWorld();
-        CItem sword = GrowthSteps.Item(S.ITEM_SWORD);
-        CItem gem = GrowthSteps.Item(S.ITEM_GEM);
-        Assert.True(CClientSendMessage.SendGemEmbed(sword.m_lItemID, gem.m_lItemID, 1));
-        Assert.True(CClientSendMessage.SendGemMerge(gem.m_lItemID, gem.m_lItemID));
-        Assert.True(Harness.Pump(() => !GrowthSteps.Known(gem.m_lItemID) && GrowthSteps.Item(S.ITEM_GEM) != null));
-        Assert.True(sword.Mutable.Slots[1].ItemID <= 0);
-        Assert.Equal(1, GrowthSteps.Item(S.ITEM_GEM).m_nQuantity);
+        SceneJobTests.InTown(delegate
+        {
+            CItem sword = GrowthSteps.EquipSword();
+            SceneJobTests.Tap("MainUIPanel/BottomHorizontal/Gem");
+            SceneJobTests.Tap("GemStoneUI/Pages/LayIn/Gear/Role/Equip0");
+            // No socket of the chosen sword is open yet.
+            SceneJobTests.Tap("GemBag/ItemCell00");
+            TipButton(ItemOperCode.E_IOC_GemLayIn);
+            Assert.Equal(CDataMgr.GetText(EClientText.E_CT_8004), GameObject.Find("GameHallUI/Camera/MainUIPanel/Tips/Text").GetComponent<UILabel>().text);
+            int coin = Client.ClientRole.coin;
+            SceneJobTests.Tap("LayIn/Socket0");
+            SceneJobTests.Tap("Socket0/MessageBox/OK");
+            Assert.True(Harness.Pump(() => sword.Mutable.Slots[0].Open));
+            Assert.Equal(coin - ClientValueConfig.GemMakeHole_First, Client.ClientRole.coin);
+            SceneJobTests.Tap("GemBag/ItemCell00");
+            TipButton(ItemOperCode.E_IOC_GemLayIn);
+            Assert.True(Harness.Pump(() => sword.Mutable.Slots[0].ItemID == S.ITEM_GEM));
+            SceneJobTests.Tap("LayIn/Socket0");
+            TipButton(ItemOperCode.E_IOC_GemUnLoad);
+            Assert.True(Harness.Pump(() => sword.Mutable.Slots[0].ItemID == 0));
+            // The two rubies, now two stacks, merge on the merge page into the next level's gem.
+            SceneJobTests.Tap("GemBag/ItemCell00");
+            TipButton(ItemOperCode.E_IOC_GemCompose);
+            SceneJobTests.Tap("GemBag/ItemCell01");
+            TipButton(ItemOperCode.E_IOC_GemCompose);
+            SceneJobTests.Tap("Merge/OK");
+            Assert.True(Harness.Pump(() => GrowthSteps.Item(S.ITEM_GREAT_GEM) != null));
+            Assert.Null(GrowthSteps.Item(S.ITEM_GEM));
+        });
     }
 
     [Fact]
