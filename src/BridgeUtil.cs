@@ -31,4 +31,8 @@ public static class BridgeUtil  {
 	public static readonly string Unity2SdkGetBBSURL = "unity2SdkGetBBSURL";
 	
 	public static readonly string Unity2SdkEnterBBS = "unity2SdkEnterBBS";
+	
+	public static readonly string Unity2SdkUserCenter = "unity2SdkUserCenter";
+	
+	public static readonly string Unity2SdkRegister = "unity2SdkRegister";
 }

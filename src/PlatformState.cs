@@ -77,4 +77,12 @@ public class PlatformState {
 	public void EnterBBS(){
 		SendMessageToSdk(BridgeUtil.Unity2SdkEnterBBS);
 	}
+	
+	public void U3dUserCenter(){
+		SendMessageToSdk(BridgeUtil.Unity2SdkUserCenter);
+	}
+	
+	public void U3dRegister(string account, string password){
+		SendMessageToSdk(BridgeUtil.Unity2SdkRegister,account,password);
+	}
 }

@@ -56,6 +56,19 @@ public class JavaUnityAndroidBridge
         Answer("onLoginFinish", mUser + "=" + Guid.NewGuid().ToString("N") + "=" + SdkVersion);
     }
 
+    /// <summary>The SDK's user center, where the player signs in to an SDK account: here this phone's account signs in again.</summary>
+    public void unity2SdkUserCenter(string[] values)
+    {
+        unity2SdkLogin(values);
+    }
+
+    /// <summary>Registers the SDK account named by the player (name, password) and signs it in. The SDK's own account server is not here.</summary>
+    public void unity2SdkRegister(string[] values)
+    {
+        mUser = values[0];
+        Answer("onLoginFinish", mUser + "=" + Guid.NewGuid().ToString("N") + "=" + SdkVersion);
+    }
+
     /// <summary>The server the player chose, the role created and the world entered: reported to the SDK's platform, which is not here.</summary>
     public void unity2SdkInitServer(string[] values)
     {
