@@ -3,13 +3,41 @@ using UnityEngine;
 /// <summary>
 /// The achievements screen: opening one first-level type folds the others; choosing a
 /// second-level type ("OnChoosedButton" with its AchiType) lists that type's achievements, one
-/// AchiOneController each, under m_List.
+/// AchiOneController each, under m_List. The second-level types come from the achievement table.
 /// </summary>
 public class AchiUIController : MonoBehaviour
 {
     public GameObject m_AchiPrefab;
     public Transform m_List;
     public float m_Space = -80f;
+    /// <summary>The first-level types' folding lists, type 1 first.</summary>
+    public AchiType1Controller[] m_Types;
+
+    /// <summary>Types of each level that the screen looks for in the achievement table.</summary>
+    const int MaxType = 9;
+
+    /// <summary>
+    /// Each first-level type lists the second-level types that the achievement table has under it
+    /// (LastAdd), named "type1-type2".
+    /// </summary>
+    void Start()
+    {
+        if (m_Types == null || Client.AchiMgr == null)
+            return;
+        for (int i = 0; i < m_Types.Length; i++)
+        {
+            System.Collections.Generic.List<CAchiType2UIData> types = new System.Collections.Generic.List<CAchiType2UIData>();
+            for (int type2 = 1; type2 <= MaxType; type2++)
+            {
+                if (Client.AchiMgr.GetAchiDataClient(i + 1, type2) == null)
+                    continue;
+                CAchiType2UIData data = new CAchiType2UIData();
+                data.SetData(i + 1, type2, (i + 1) + "-" + type2);
+                types.Add(data);
+            }
+            m_Types[i].LastAdd(types.ToArray());
+        }
+    }
 
     public void ChooseType1(AchiType1Controller type1, bool opened, bool immediately)
     {

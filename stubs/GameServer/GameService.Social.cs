@@ -29,6 +29,9 @@ namespace GameServer
         public int HuntPos;
         public int HuntLife = HuntLifeFull;
         public int TreasureBought;
+        public bool SlotRunning;
+        public readonly List<int> SlotReels = new List<int>();
+        public int SlotAdds;
         public readonly List<int> GangShopBought = new List<int>();
         public readonly List<int> TerritoryAwards = new List<int>();
         public readonly List<long> ChargeAwardsTaken = new List<long>();
@@ -101,16 +104,13 @@ namespace GameServer
         public const int PURSE_DIAMOND = 1000;
         public const int PURSE_GOLD = 100000;
         public const int STAMINA_AMOUNT = 50;
-        public const int SLOT_PRICE = 10;
+        public const int SLOT_FREE_PLAYS = 3;
         public const int PRAY_CONTRIBUTION = 40;
         public const int PRAY_FUNDS = 10;
         public const int GANG_NOTICE_TEXT = 10520;
         // The one achievement condition the stand-in knows: the role's level.
         private const int ACHI_LEVEL = 1;
-        public const int SLOT_GOLD = 5000;
-        public const int HUNT_ROOMS = 30;
         public const int HUNT_LIFE_PRICE = 10;
-        public const int TREASURE_PRICE = 10;
         public const int CODE_ITEM = 10001;
 
         // Gangs, and the territories of the territory war, shared by all roles.
@@ -227,6 +227,8 @@ namespace GameServer
                     role.Attr.coin = PURSE_DIAMOND;
                     role.Attr.money = PURSE_GOLD;
                 }
+                // The slot machine's free plays of the day.
+                role.DayCounts.Find(delegate(PBDayCount c) { return c.type == (int)DayCountEnum.DC_SLOT_MACHINE; }).count = SLOT_FREE_PLAYS;
             }
             long today = DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400;
             if (role.LastLoginDay >= 0 && today != role.LastLoginDay)
@@ -254,6 +256,11 @@ namespace GameServer
             SendInt(session, NetOpcodes_S2CEnum.S2C_VIP_LEVEL, role.VipLevel);
             SendInt(session, NetOpcodes_S2CEnum.S2C_TOTAL_CHARGE, role.TotalCharge);
             SendDiamonds(session);
+            // The limited-time market's button shows while it has goods (MarketBtnController, code 0).
+            if (LimitedGoods().Count > 0)
+            {
+                SendInt(session, NetOpcodes_S2CEnum.S2C_MARKET_BTN_OPEN, 0);
+            }
             SendAchievements(session);
             S2CDayCount days = new S2CDayCount();
             days.day_count.AddRange(role.DayCounts);
@@ -1700,7 +1707,7 @@ namespace GameServer
         #endregion
 
         #region markets, stamina, alchemy
-        /// <summary>"refresh time#item,count,exist;..." over the goods of the item table; bought goods show exist 0.</summary>
+        /// <summary>"refresh time#item,count,exist;..." over the treasure market's goods (the Trade20 rows); bought goods show exist 0.</summary>
         private void OnTreasureList(Session session)
         {
             if (session.Role == null)
@@ -1709,39 +1716,59 @@ namespace GameServer
             }
             long refresh = DateTimeOffset.UtcNow.AddHours(1).ToUnixTimeMilliseconds();
             string list = refresh + "#";
-            int[] items = { 10001, 10002 };
-            for (int i = 0; i < items.Length; i++)
+            List<string[]> goods = TableRows("Trade20.txt", "ID", "Count");
+            for (int i = 0; i < goods.Count; i++)
             {
-                list += items[i] + ",1," + ((session.Role.TreasureBought >> i & 1) == 0 ? 1 : 0) + ";";
+                list += goods[i][0] + "," + goods[i][1] + "," + ((session.Role.TreasureBought >> i & 1) == 0 ? 1 : 0) + ";";
             }
             PBString reply = new PBString();
             reply.str_value = list;
             Send(session, NetOpcodes_S2CEnum.S2C_GET_TREASURE_MARKET_LIST, reply);
         }
 
+        /// <summary>A good of the treasure market, once: its Trade20 Price in diamonds, its Count of the item into the bag.</summary>
         private void OnTreasureBuy(Session session, PBInt msg)
         {
-            if (session.Role == null || msg.int_value < 0 || msg.int_value > 1 || (session.Role.TreasureBought >> msg.int_value & 1) != 0)
+            List<string[]> goods = TableRows("Trade20.txt", "ID", "Count", "Price");
+            if (session.Role == null || msg.int_value < 0 || msg.int_value >= goods.Count || (session.Role.TreasureBought >> msg.int_value & 1) != 0)
             {
                 SendError(session, ERR_ALREADY_TAKEN);
                 return;
             }
-            if (!Pay(session, TREASURE_PRICE, 0))
+            string[] good = goods[msg.int_value];
+            string[] item = TableRows("item.txt", "ID", "Function").Find(delegate(string[] r) { return r[0] == good[0]; });
+            if (item == null || !Pay(session, int.Parse(good[2]), 0))
             {
                 return;
             }
             session.Role.TreasureBought |= 1 << msg.int_value;
             SendRoleAttr(session);
+            GiveItem(session, BagOf(int.Parse(item[1])), int.Parse(good[0]), int.Parse(good[1]), string.Empty);
             OnTreasureList(session);
         }
 
+        /// <summary>The limited-time market's goods: the Shop rows of type 5 (CItem's limited-market goods).</summary>
+        private static List<string[]> LimitedGoods()
+        {
+            return TableRows("Shop.txt", "ItemID", "Expend", "shopType").FindAll(delegate(string[] r) { return r[2] == "5"; });
+        }
+
+        /// <summary>A limited-market good (its tool tip sends the item): its Expend in diamonds, the item into the bag.</summary>
         private void OnOffshopBuy(Session session, PBInt msg)
         {
-            if (session.Role == null || !Pay(session, TREASURE_PRICE, 0))
+            string[] good = session.Role == null ? null : LimitedGoods().Find(delegate(string[] r) { return r[0] == msg.int_value.ToString(); });
+            string[] item = good == null ? null : TableRows("item.txt", "ID", "Function").Find(delegate(string[] r) { return r[0] == good[0]; });
+            if (item == null)
+            {
+                SendError(session, ERR_NOT_IN_SHOP);
+                return;
+            }
+            if (!Pay(session, int.Parse(good[1]), 0))
             {
                 return;
             }
             SendRoleAttr(session);
+            GiveItem(session, BagOf(int.Parse(item[1])), msg.int_value, 1, string.Empty);
             SendInt(session, NetOpcodes_S2CEnum.S2C_OFFSHOP_BUY, msg.int_value);
         }
 
@@ -2249,71 +2276,133 @@ namespace GameServer
         #endregion
 
         #region slot machine, storehouse hunt
+        /// <summary>The machine as the role left it: running with the reels stopped so far and the doublings bought.</summary>
         private void OnSlotStatus(Session session)
-        {
-            S2CSlotMachineStatus status = new S2CSlotMachineStatus();
-            status.status = 0;
-            status.slot.AddRange(new int[] { 0, 0, 0 });
-            Send(session, NetOpcodes_S2CEnum.S2C_SLOT_MACHINE_STATUS, status);
-        }
-
-        private void AddSlotAward(Role role, int gold)
-        {
-            role.Attr.money += gold;
-            S2CSlotAward award = new S2CSlotAward();
-            award.awardType = 1;
-            award.award = gold;
-            role.SlotLog.Insert(0, award);
-        }
-
-        /// <summary>One paid spin: a fixed gold award.</summary>
-        private void OnSlotSingle(Session session)
-        {
-            if (session.Role == null || !Pay(session, SLOT_PRICE, 0))
-            {
-                return;
-            }
-            AddSlotAward(session.Role, SLOT_GOLD);
-            SendRoleAttr(session);
-            S2CSlotSingleOper reply = new S2CSlotSingleOper();
-            reply.award_type = 1;
-            reply.award_count = SLOT_GOLD;
-            reply.is_continue = false;
-            Send(session, NetOpcodes_S2CEnum.S2C_SLOT_SINGLE_OPER, reply);
-        }
-
-        // The slot machine's operations as the client sends them.
-        private const int SLOT_BEGIN = 10024, SLOT_GET_FOURTH = 10028;
-
-        /// <summary>
-        /// The operation comes back (the begin is paid; each stop lands its reel on slot 1; a
-        /// doubling is echoed); the fourth stop pays the award.
-        /// </summary>
-        private void OnSlotNew(Session session, C2SSlotMachineNew msg)
         {
             if (session.Role == null)
             {
                 return;
             }
-            if (msg.op_code == SLOT_BEGIN && !Pay(session, SLOT_PRICE, 0))
+            Role role = session.Role;
+            S2CSlotMachineStatus status = new S2CSlotMachineStatus();
+            status.status = role.SlotRunning ? 1 : 0;
+            status.slot.AddRange(role.SlotReels);
+            status.first_add = role.SlotAdds > 0 ? 1 : 0;
+            status.second_add = role.SlotAdds > 1 ? 1 : 0;
+            status.third_add = role.SlotAdds > 2 ? 1 : 0;
+            Send(session, NetOpcodes_S2CEnum.S2C_SLOT_MACHINE_STATUS, status);
+        }
+
+        /// <summary>
+        /// The award of a reel's cell (Lucky_item row by position): cells 0-2 star stones, 3-5 gold,
+        /// 6-8 diamonds, 9-11 honour (as the reels draw them), its Count doubled for each doubling.
+        /// </summary>
+        private S2CSlotAward SlotAward(Session session, int cell, int adds)
+        {
+            List<string[]> rows = TableRows("Lucky_item.txt", "Count");
+            S2CSlotAward award = new S2CSlotAward();
+            award.awardType = cell / 3;
+            award.award = (cell < rows.Count ? int.Parse(rows[cell][0]) : 0) << adds;
+            RoleAttr attr = session.Role.Attr;
+            switch (award.awardType)
+            {
+                case 0: attr.star_stone += (int)award.award; break;
+                case 1: attr.money += (int)award.award; break;
+                case 2: attr.coin += (int)award.award; break;
+                default: attr.honor += (int)award.award; break;
+            }
+            session.Role.SlotLog.Insert(0, award);
+            SendRoleAttr(session);
+            return award;
+        }
+
+        /// <summary>
+        /// The VIP quick spin (a VIP level with Gambling plays): all four reels at once with every
+        /// doubling, paid in diamonds (TigerMachine_Coefficient a spin).
+        /// </summary>
+        private void OnSlotSingle(Session session)
+        {
+            if (session.Role == null)
+            {
+                return;
+            }
+            if (VipValue(session.Role, "Gambling") <= 0)
+            {
+                SendError(session, ERR_VIP_TOO_LOW);
+                return;
+            }
+            if (!Pay(session, ClientValueConfig.TigerMachine_Coefficient, 0))
+            {
+                return;
+            }
+            S2CSlotAward award = SlotAward(session, m_Random.Next(12), 3);
+            S2CSlotSingleOper reply = new S2CSlotSingleOper();
+            reply.award_type = award.awardType;
+            reply.award_count = award.award;
+            reply.is_continue = false;
+            Send(session, NetOpcodes_S2CEnum.S2C_SLOT_SINGLE_OPER, reply);
+        }
+
+        // The slot machine's operations as the client sends them.
+        private const int SLOT_BEGIN = 10024, SLOT_GET_FIRST = 10025, SLOT_GET_FOURTH = 10028, SLOT_ADD_INPUT = 10029;
+
+        /// <summary>
+        /// A spin: the begin takes one of the day's free plays (DC_SLOT_MACHINE, then diamonds);
+        /// each stop lands its reel on a cell; a doubling (up to three) costs diamonds; the fourth
+        /// stop pays the award of the last reel's cell.
+        /// </summary>
+        private void OnSlotNew(Session session, C2SSlotMachineNew msg)
+        {
+            Role role = session.Role;
+            if (role == null)
             {
                 return;
             }
             S2CSlotMachineNew reel = new S2CSlotMachineNew();
-            reel.slot = 1;
             reel.op_code = msg.op_code;
-            Send(session, NetOpcodes_S2CEnum.S2C_SLOTMACHINE_NEW, reel);
             if (msg.op_code == SLOT_BEGIN)
             {
+                int free = role.DayCount(DayCountEnum.DC_SLOT_MACHINE);
+                if (role.SlotRunning || (free <= 0 && !Pay(session, ClientValueConfig.TigerMachine_AddTime, 0)))
+                {
+                    return;
+                }
+                if (free > 0)
+                {
+                    SetDayCount(session, DayCountEnum.DC_SLOT_MACHINE, free - 1);
+                }
+                role.SlotRunning = true;
+                role.SlotReels.Clear();
+                role.SlotAdds = 0;
                 SendRoleAttr(session);
             }
+            else if (msg.op_code == SLOT_ADD_INPUT)
+            {
+                if (!role.SlotRunning || role.SlotAdds >= 3 || !Pay(session, ClientValueConfig.TigerMachine_Double, 0))
+                {
+                    return;
+                }
+                role.SlotAdds++;
+                SendRoleAttr(session);
+            }
+            else if (msg.op_code >= SLOT_GET_FIRST && msg.op_code <= SLOT_GET_FOURTH)
+            {
+                if (!role.SlotRunning || msg.op_code - SLOT_GET_FIRST != role.SlotReels.Count)
+                {
+                    return;
+                }
+                reel.slot = m_Random.Next(12);
+                role.SlotReels.Add(reel.slot);
+            }
+            Send(session, NetOpcodes_S2CEnum.S2C_SLOTMACHINE_NEW, reel);
             if (msg.op_code == SLOT_GET_FOURTH)
             {
-                AddSlotAward(session.Role, SLOT_GOLD);
-                SendRoleAttr(session);
+                role.SlotRunning = false;
+                S2CSlotAward won = SlotAward(session, reel.slot, role.SlotAdds);
                 S2CSlotMachineNewAward award = new S2CSlotMachineNewAward();
-                award.award_type = 1;
-                award.award_value = SLOT_GOLD;
+                award.award_type = won.awardType;
+                award.award_value = won.award;
+                award.add_count = role.SlotAdds;
                 Send(session, NetOpcodes_S2CEnum.S2C_SLOTMACHINE_NEW_AWARD, award);
             }
         }
@@ -2329,7 +2418,10 @@ namespace GameServer
             Send(session, NetOpcodes_S2CEnum.S2C_SLOT_AWARD_LIST, list);
         }
 
-        /// <summary>The boat rolls one to six rooms on, costs a life and picks up one of the first item; at the end it starts over.</summary>
+        /// <summary>
+        /// The boat rolls one to six rooms on (rooms 1 to the treasure_arthur rows, round again),
+        /// costs a life and picks up its room's award (Type 2 gold, 6 diamonds, 3 the item Value).
+        /// </summary>
         private void OnHuntMove(Session session)
         {
             Role role = session.Role;
@@ -2342,18 +2434,25 @@ namespace GameServer
                 SendError(session, ERR_NO_ENTRIES_LEFT);
                 return;
             }
+            List<string[]> rooms = TableRows("treasure_arthur.txt", "ID", "Type", "Value");
             int roll = m_Random.Next(1, 7);
             role.HuntLife--;
-            role.HuntPos = (role.HuntPos + roll) % HUNT_ROOMS;
+            role.HuntPos = (Math.Max(role.HuntPos, 1) - 1 + roll) % rooms.Count + 1;
+            string[] room = rooms[role.HuntPos - 1];
+            int type = int.Parse(room[1]), value = int.Parse(room[2]);
+            // The log names the award's kind (net_protocol.AwardType) and its amount.
             S2CAuthurMapAward award = new S2CAuthurMapAward();
-            award.item_id = 10001;
-            award.item_count = 1;
+            award.item_id = type == (int)AwardType.AT_Money ? (int)net_protocol.AwardType.A_MONEY
+                : type == (int)AwardType.AT_Diamond ? (int)net_protocol.AwardType.A_BLUE_DIAMOND : (int)net_protocol.AwardType.A_ITEM;
+            award.item_count = type == (int)AwardType.AT_Item ? 1 : value;
             role.HuntLog.Insert(0, award);
+            PayAwards(session, new string[] { room[1], type == (int)AwardType.AT_Item ? value + ",1" : room[2], string.Empty }, 0);
             S2CAuthurMapMove move = new S2CAuthurMapMove();
             move.pos = role.HuntPos;
             move.boult_num = roll;
-            move.award_value = 1;
-            move.hp = role.HuntLife;
+            move.award_value = type == (int)AwardType.AT_Item ? 0 : value;
+            // The lives the roll cost (the client takes them off its count).
+            move.hp = 1;
             Send(session, NetOpcodes_S2CEnum.S2C_AUTHUR_MAP, move);
         }
 

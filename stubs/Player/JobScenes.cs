@@ -368,12 +368,47 @@ namespace PlayerStart
             return new GameObject[] { root };
         }
 
-        // ---- StoreHouse: the storehouse boat treasure hunt ----
+        /// <summary>The boat's lives (StoreHouseUI counts five).</summary>
+        const int GameServerLives = 5;
+
+        // ---- StoreHouse: the storehouse boat treasure hunt (entered from the activity list): a room a treasure_arthur row, the dice, lives, logs ----
         static GameObject[] StoreHouse()
         {
             GameObject camera;
             GameObject root = UI(out camera);
             StoreHouseUI s = WireAll(Kit.Add<StoreHouseUI>("StoreHouse", camera), 1, 20);
+            GameObject house = s.gameObject;
+            // The boat's five lives, shown as the server counts them.
+            foreach (GameObject life in s.m_HpSprite) UnityEngine.Object.DestroyImmediate(life);
+            s.m_HpSprite = new GameObject[GameServerLives];
+            for (int i = 0; i < s.m_HpSprite.Length; i++) s.m_HpSprite[i] = Kit.Hidden("Life" + i, house);
+            // The dice and the big boat roll (their colliders are off while the boat sails).
+            s.m_boult.gameObject.AddComponent<UISprite>();
+            s.m_boult.gameObject.AddComponent<BoxCollider>();
+            s.m_boult.gameObject.AddComponent<SceneButton>().target = house;
+            s.m_boult.GetComponent<SceneButton>().message = "OnPlayBoult";
+            s.m_bigBoat.AddComponent<BoxCollider>();
+            s.m_bigBoat.AddComponent<SceneButton>().target = house;
+            s.m_bigBoat.GetComponent<SceneButton>().message = "OnPlayBoult";
+            Kit.Add<UISprite>("Sprite", s.m_boat);
+            Kit.Tap("BuyHp", house, house, "OnBuyHp");
+            Kit.Tap("Rules", house, house, "OnViewRules");
+            Kit.Tap("Log", house, house, "OnViewLog");
+            Kit.Tap("SumLog", house, house, "OnViewSumLog");
+            // The award log (AwardLog) and the auto rides (on, off; ten).
+            AwardLog log = s.m_LogUI.AddComponent<AwardLog>();
+            log.m_CellList = Kit.Node("Lines", s.m_LogUI);
+            Kit.Tap("CloseLog", s.m_LogUI, s.m_LogUI, "OnCloseLog");
+            AutoRideClick auto = Wire(Kit.Add<AutoRideClick>("AutoRide", house));
+            auto.m_AutoRideBtn = Kit.ImageTap("On", auto.gameObject, auto.gameObject, "OnClick");
+            auto.m_AutoRideTenBtn = Kit.ImageTap("Ten", house, house, "OnAutoRideTen");
+            auto.target = house;
+            auto.functionName1 = "OnStartAutoRide";
+            auto.functionName2 = "OnEndAutoRide";
+            OpenLevel exit = Kit.Node("Exit", house).AddComponent<OpenLevel>();
+            exit.async = true;
+            exit.levelName = "GameHall";
+            exit.state = EClientState.E_CS_Hall;
             return new GameObject[] { root };
         }
 

@@ -14,10 +14,13 @@ namespace PlayerStart
             RoleInfo(hud);
             Vip(hud, shown);
             Gang(hud);
-            Shop(hud, shown);
+            GameObject shop = Shop(hud, shown);
+            Markets(hud, shop);
             Friends(hud, shown);
             Chat(hud, shown);
             Awards(hud);
+            SlotMachine(hud, shown);
+            Achievements(hud);
             nodes.m_DisableNodes = shown.ToArray();
         }
 
@@ -59,6 +62,18 @@ namespace PlayerStart
                     GiftCodeItemCell code = JobScenes.Wire(prefab.AddComponent<GiftCodeItemCell>());
                     code.m_InputText = Kit.Label("Code", prefab);
                     code.m_ObtainBtn = Kit.ImageTap("Obtain", prefab, prefab, "OnObtainBtn");
+                    break;
+                // A line of the slot machine's and the storehouse's award logs.
+                case "Prefab/UI/AwardLogCell":
+                    prefab = Kit.Node("AwardLogCell", null);
+                    prefab.AddComponent<UIDragObject>();
+                    JobScenes.Wire(prefab.AddComponent<AwardLogCell>());
+                    break;
+                // The storehouse's award box: the room's award and the lives' line, OK goes on.
+                case "Prefab/UI/StoreHouseBox":
+                    prefab = Kit.Node("StoreHouseBox", null);
+                    JobScenes.Wire(prefab.AddComponent<StoreHouseBoxController>());
+                    Kit.Tap("OK", prefab, prefab, "OnOKClicked");
                     break;
                 case "Prefab/UI/GangCity/GangSupport":
                     prefab = Kit.Node("GangSupport", null);
@@ -349,7 +364,7 @@ namespace PlayerStart
     
 
         // ---- NPC shop (ShopUI): opened by a shop NPC's dialog box (Client.DoUINodeShow "ShopUI"), pages of nine cells whose tap opens the item tool tip with the buy order ----
-        static void Shop(Hud hud, System.Collections.Generic.List<GameObject> shown)
+        static GameObject Shop(Hud hud, System.Collections.Generic.List<GameObject> shown)
         {
             GameObject ui = hud.Screen("ShopUI");
             ShopUI shop = ui.AddComponent<ShopUI>();
@@ -364,6 +379,7 @@ namespace PlayerStart
             shop.m_TitleLabel = Kit.Label("Title", ui);
             Close(ui);
             shown.Add(ui);
+            return ui;
         }
     
 
@@ -514,6 +530,135 @@ namespace PlayerStart
             GameObject page = Kit.Node(name, parent);
             page.AddComponent<UIDragXPage>();
             return page;
+        }
+    
+
+        /// <summary>A sprite animation (BoultAnimation) on its sprite.</summary>
+        static BoultAnimation Animation(string name, GameObject parent)
+        {
+            GameObject g = Kit.Node(name, parent);
+            g.AddComponent<UISprite>();
+            return g.AddComponent<BoultAnimation>();
+        }
+
+        // ---- J76 slot machine ("HappyTigerUI", opened by the activity list): four reels stopped by the handle, three doublings, the VIP quick spin and the award log ----
+        static void SlotMachine(Hud hud, System.Collections.Generic.List<GameObject> shown)
+        {
+            GameObject ui = hud.Screen("HappyTigerUI");
+            TigerMachine m = ui.AddComponent<TigerMachine>();
+            m.Times = Kit.Node("Times", ui);
+            Kit.Label("Label", m.Times);
+            m.Award = Kit.Label("Award", ui);
+            m.CossBlueDiamondy = Kit.Node("CostDiamonds", ui);
+            m.TigerTips = Kit.Add<UIPanel>("Tips", ui);
+            // The reels: three cells each, drawn from the Lucky_item rows.
+            m.Groups = new GroupMoving[4];
+            for (int i = 0; i < m.Groups.Length; i++)
+            {
+                GameObject reel = Kit.Node("Reel" + i, ui);
+                GroupMoving g = reel.AddComponent<GroupMoving>();
+                // Its speed up and down a frame, and the slowest it rolls into its last cell.
+                g.ASpeed = 50;
+                g.DesSpeed = 50;
+                g.LimitEnd = 100;
+                for (int k = 0; k < g.mImages.Length; k++)
+                {
+                    g.mImages[k] = Kit.Node("Cell" + k, reel);
+                    JobScenes.Wire(g.mImages[k].AddComponent<TigerSpriteController>());
+                }
+                m.Groups[i] = g;
+            }
+            m.mTriangle = Kit.Add<SpeedTriangle>("Lights", ui);
+            m.mTriangle.left = new UISprite[4];
+            m.mTriangle.right = new UISprite[4];
+            for (int i = 0; i < 4; i++)
+            {
+                m.mTriangle.left[i] = Kit.Add<UISprite>("Left" + i, m.mTriangle.gameObject);
+                m.mTriangle.right[i] = Kit.Add<UISprite>("Right" + i, m.mTriangle.gameObject);
+            }
+            // The handle stops the rolling reel; it takes taps only while a reel rolls.
+            m.Trigger = Kit.Tap("Handle", ui, ui, "OnStopGroupMove").AddComponent<BoxCollider>();
+            m.StartBtnController = JobScenes.Wire(Kit.Add<TigerStartBtnController>("Start", ui));
+            m.StartBtnController.Target = ui;
+            m.StartBtnController.SpriteAnimation = Animation("Animation", m.StartBtnController.gameObject);
+            // The three doublings, one after each of the first three reels.
+            m.Check = new TigerMachineButtonClick[3];
+            for (int i = 0; i < m.Check.Length; i++)
+            {
+                TigerMachineButtonClick c = JobScenes.Wire(Kit.Add<TigerMachineButtonClick>("Double" + i, ui));
+                c.transform.localPosition = new Vector3(100 * i, 0, 0);
+                c.SpriteAnimation = Animation("Animation", c.gameObject);
+                c.eventReceiver = ui;
+                m.Check[i] = c;
+            }
+            TigerVipStart vip = Kit.Add<TigerVipStart>("VipStart", ui);
+            vip.gameObject.AddComponent<UIImageButton>();
+            Kit.Label("Label", vip.gameObject);
+            vip.Target = m;
+            vip.m_Block = Kit.Node("Block", ui).AddComponent<BoxCollider>();
+            m.StartBtnController.VipBtn = vip.GetComponent<UIImageButton>();
+            TigerAwardLog log = Kit.Add<TigerAwardLog>("Log", ui);
+            log.m_CellList = Kit.Node("Lines", log.gameObject);
+            Kit.Tap("CloseLog", log.gameObject, log.gameObject, "OnCloseLog");
+            Kit.Node("ShowLog", ui).AddComponent<LogClickBtn>().m_Logs = log.gameObject;
+            Close(ui);
+            shown.Add(ui);
+        }
+    
+
+        // ---- J78 achievements (AchiUIController): the first-level types fold out their second-level types, one of which lists its achievements ----
+        static void Achievements(Hud hud)
+        {
+            GameObject ui = hud.Screen("AchiUI");
+            AchiUIController c = ui.AddComponent<AchiUIController>();
+            c.m_List = Kit.Node("List", ui).transform;
+            c.m_AchiPrefab = Template("Achi");
+            JobScenes.Wire(c.m_AchiPrefab.AddComponent<AchiOneController>());
+            // A second-level type's button: it sends its type to the screen when chosen.
+            GameObject type2 = Template("AchiType2");
+            type2.AddComponent<UIDragObject>();
+            Kit.Add<UISprite>("Background", type2);
+            type2.AddComponent<UIRadioLableButton>().lable = Kit.Label("Label", type2);
+            c.m_Types = new AchiType1Controller[2];
+            for (int i = 0; i < c.m_Types.Length; i++)
+            {
+                GameObject g = Kit.Node("Type" + (i + 1), ui);
+                AchiType1Controller t = g.AddComponent<AchiType1Controller>();
+                t.main = c;
+                t.bg = Kit.Add<UISprite>("Background", g);
+                t.type_collect = Kit.Node("Types", g);
+                t.movePanleObject = t.type_collect.transform;
+                t.panel = g.AddComponent<UIPanel>();
+                t.type2_prefeb = type2;
+                t.type2_choosed_data_recv = ui;
+                t.type1_space = -60;
+                t.type2_start_postion = -40;
+                t.type2_space = -40;
+                c.m_Types[i] = t;
+            }
+            Close(ui);
+            hud.Opens(Bar.TopRight, "Achievements", ui);
+        }
+    
+
+        // ---- J68 the market buttons (MarketBtnController): the treasure market's always, the limited-time and lottery markets' when the server opens them ----
+        static void Markets(Hud hud, GameObject shop)
+        {
+            GameObject bar = Kit.Node("Markets", hud.Panel);
+            MarketBtnController c = bar.AddComponent<MarketBtnController>();
+            // The limited-time market is the shop's goods of type 5: its button opens the shop with that type.
+            GameObject opener = Kit.Node("LimitedOpener", bar);
+            OpenMultiUI open = opener.AddComponent<OpenMultiUI>();
+            open.m_Reverses = new GameObject[0];
+            open.m_Actives = new GameObject[] { shop };
+            open.m_UnActives = new GameObject[0];
+            open.m_strMethodName = "RefreshUI";
+            UIRadioLableButton limited = Kit.Add<UIRadioLableButton>("Limited", bar);
+            limited.lable = Kit.Label("Label", limited.gameObject);
+            limited.userData = 5;
+            limited.userDataRecv_Order = new GameObject[] { opener };
+            limited.sendName = "OnClickWithData";
+            c.Btns = new GameObject[] { Kit.Node("Treasure", bar), limited.gameObject, Kit.Node("Lottery", bar) };
         }
     }
 }

@@ -193,10 +193,10 @@ public class SocialJobTests
         });
     }
 
-    /// <summary>The territory war's screen, entered as the activity list's territory entry does it.</summary>
+    /// <summary>The territory war's screen from the HUD's activity list.</summary>
     internal static GangCityUI EnterTerritories()
     {
-        Client.NetWork.SendNetEmptyMessage(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_TERRITORY_ENTER);
+        EnterActivity(ENUM_ACTIVITY.ENUM_ACTIVITY_JTZ);
         return SceneJobTests.Loaded<GangCityUI>();
     }
 
@@ -396,13 +396,31 @@ public class SocialJobTests
     }
 
     [Fact]
-    public void J68_TreasureMarketListsGoodsAndABoughtOneIsGone()
+    public void J68_TheLimitedMarketsButtonOpensItsGoodsWhoseToolTipBuysThemAndTheTreasureMarketSellsItsTable()
     {
+        SceneJobTests.InTown(delegate
+        {
+            // The server opened the limited-time market (MarketBtnController's second button).
+            Until(() => PlayerStart.Commands.Find("Markets/Limited") != null);
+            Assert.Null(PlayerStart.Commands.Find("Markets/Lottery"));
+            SceneJobTests.Tap("Markets/Limited");
+            ShopItemCell ghost = null;
+            Until(() => (ghost = System.Array.Find(PlayerStart.Commands.Find("ShopUI").GetComponentsInChildren<ShopItemCell>(), c => c.m_Name.text == "Ghost")) != null);
+            int diamonds = Client.ClientRole.coin;
+            ghost.gameObject.SendMessage("OnClick");
+            SceneJobTests.Tap("Tooltips/Box/Rows/TooltipsButton" + (int)ItemOperCode.E_IOC_LimitMarket);
+            // Shop row 80001 (type 5): 40 diamonds for the ghost.
+            Until(() => GrowthSteps.Item(80001) != null && Client.ClientRole.coin == diamonds - 40);
+        });
+        // The treasure market's goods are its Trade20 rows; one bought goes to the bag once.
         Enter();
+        int purse = Client.ClientRole.coin;
         Assert.True(CClientSendMessage.SendGetTreasureMarketList());
-        Until(() => Client.Treasure.ItemList.Count == 2);
+        Until(() => Client.Treasure.ItemList.Count == 3);
         Assert.True(CClientSendMessage.SendBuyTreasureMarketItem(0));
-        Until(() => Client.Treasure.ItemList.Count == 2 && ((TreasureItem)Client.Treasure.ItemList[0]).exist == 0);
+        Until(() => ((TreasureItem)Client.Treasure.ItemList[0]).exist == 0 && GrowthSteps.Item(20001) != null);
+        Assert.Equal(5, GrowthSteps.Item(20001).m_nQuantity);
+        Assert.Equal(purse - 20, Client.ClientRole.coin);
         Assert.Equal(GameServer.GameService.ERR_ALREADY_TAKEN, ErrorOf(() => CClientSendMessage.SendBuyTreasureMarketItem(0)));
     }
 
@@ -659,53 +677,92 @@ public class SocialJobTests
     }
 
     [Fact]
-    public void J76_ASlotMachineSpinPaysGoldAndIsLogged()
+    public void J76_AFreeSpinStopsItsFourReelsByTheHandleAndPaysTheLastReelsCellWhichTheLogLists()
     {
-        Enter();
-        long won = -1;
-        List<S2CSlotAward> log = null;
-        C.VipSingleStart += delegate(int type, long count, bool more) { won = count; };
-        C.TigerLog += delegate(List<S2CSlotAward> awards) { log = awards; };
-        int gold = Client.ClientRole.money;
-        Assert.True(CClientSendMessage.SendVipSingleStart());
-        Until(() => won == GameServer.GameService.SLOT_GOLD);
-        Until(() => Client.ClientRole.money == gold + GameServer.GameService.SLOT_GOLD);
-        Assert.True(CClientSendMessage.SendGetTigerLog());
-        Until(() => log != null && log.Count == 1);
+        SceneJobTests.InTown(delegate
+        {
+            EnterActivity(ENUM_ACTIVITY.ENUM_ACTIVITY_HAPPYTRIGER);
+            UnityEngine.GameObject slot = PlayerStart.Commands.Find("GameHallUI/Camera/HappyTigerUI");
+            Assert.Equal(GameServer.GameService.SLOT_FREE_PLAYS, Client.QueryDayCountByType(DayCountEnum.DC_SLOT_MACHINE));
+            long won = -1;
+            int type = -1;
+            C.SlotMachineNewAward += (t, v, n) => { type = t; won = v; };
+            RoleAttr before = Client.ClientRole;
+            SceneJobTests.Tap("HappyTigerUI/Start");
+            for (int reel = 0; reel < 4; reel++)
+            {
+                // The handle takes a tap once the reel rolls at full speed.
+                Assert.True(Harness.Pump(() => slot.GetComponent<TigerMachine>().Groups[reel].RollState == GroupMoving.State.Loop && PlayerStart.Commands.Click("HappyTigerUI/Handle")), "reel " + reel + " " + slot.GetComponent<TigerMachine>().Groups[reel].RollState);
+            }
+            Until(() => won > 0);
+            Assert.Equal(GameServer.GameService.SLOT_FREE_PLAYS - 1, Client.QueryDayCountByType(DayCountEnum.DC_SLOT_MACHINE));
+            // The last reel's cell (Lucky_item row): star stones, gold, diamonds or honour, credited.
+            Func<RoleAttr, long> kind = r => type == 0 ? r.star_stone : type == 1 ? r.money : type == 2 ? r.coin : r.honor;
+            Until(() => kind(Client.ClientRole) == kind(before) + won);
+            SceneJobTests.Tap("HappyTigerUI/ShowLog");
+            Until(() => PlayerStart.Commands.Find("HappyTigerUI/Log/Lines/AwardLogCell") != null);
+            Assert.Equal(won.ToString(), Text("AwardLogCell/m_count"));
+        });
+    }
+
+    /// <summary>Enters the activity of this id from the HUD's activity list.</summary>
+    internal static void EnterActivity(ENUM_ACTIVITY id)
+    {
+        SceneJobTests.Tap("MainUIPanel/BottomHorizontal/Activity");
+        ActivityItemCell cell = null;
+        Until(() => (cell = System.Array.Find(PlayerStart.Commands.Find("ActivityUI").GetComponentsInChildren<ActivityItemCell>(), c => c.AC != null && c.AC.ID == (int)id)) != null);
+        cell.gameObject.SendMessage("OnClick");
+        SceneJobTests.Tap("ActivityUI/Enter");
     }
 
     [Fact]
-    public void J77_TheBoatSpendsALifeEachRollAndDiamondsFillThemAgain()
+    public void J77_TheBoatsDiceSailsItToARoomWhoseAwardTheTablePaysForALife()
     {
-        Enter();
-        int life = -1, hp = -1, refilled = -1;
-        C.EnterStoreHouse += delegate(bool buff, int l, int room, int recovery) { life = l; };
-        C.MoveBoat += delegate(int pos, int roll, int award, int h, int buff, int buffAward, int end) { hp = h; };
-        C.SetHp += delegate(int h) { refilled = h; };
-        Assert.True(CClientSendMessage.SendStoreHouseRecovery());
-        Until(() => life == GameServer.Role.HuntLifeFull);
-        Assert.True(CClientSendMessage.SendPlayBoult());
-        Until(() => hp == life - 1);
-        Assert.True(CClientSendMessage.SendBuyBoatHp());
-        Until(() => refilled == GameServer.Role.HuntLifeFull);
+        SceneJobTests.InTown(delegate
+        {
+            EnterActivity(ENUM_ACTIVITY.ENUM_ACTIVITY_YSWBZ);
+            StoreHouseUI house = SceneJobTests.Loaded<StoreHouseUI>();
+            Until(() => house.m_HpSprite[GameServer.Role.HuntLifeFull - 1].activeSelf);
+            RoleAttr before = Client.ClientRole;
+            int room = -1;
+            C.MoveBoat += (pos, roll, award, hp, buff, buffAward, end) => room = pos;
+            SceneJobTests.Tap("StoreHouse/m_boult");
+            Until(() => room > 0);
+            // The boat sails room by room to the rolled one; its award box waits for OK.
+            Until(() => PlayerStart.Commands.Find("StoreHouse/StoreHouseBox/OK") != null, 20);
+            string[] row = System.Array.Find(System.IO.File.ReadAllLines(System.IO.Path.Combine(Harness.Assets, "Data", "treasure_arthur.txt")), l => l.StartsWith(room + "\t")).Split('\t');
+            Assert.Equal(string.Format(row[6], row[11]), Text("StoreHouseBox/boxContent"));
+            if (row[10] == "2") Assert.Equal(before.money + int.Parse(row[11]), Client.ClientRole.money);
+            if (row[10] == "6") Assert.Equal(before.coin + int.Parse(row[11]), Client.ClientRole.coin);
+            if (row[10] == "3") Assert.NotNull(GrowthSteps.Item(int.Parse(row[11])));
+            SceneJobTests.Tap("StoreHouseBox/OK");
+            Assert.False(house.m_HpSprite[GameServer.Role.HuntLifeFull - 1].activeSelf);
+            Assert.True(house.m_HpSprite[GameServer.Role.HuntLifeFull - 2].activeSelf);
+        });
     }
 
     [Fact]
-    public void J78_AchievementsTheRoleReachedArriveFinishedOnceAfterEnter()
+    public void J78_TheAchievementsScreenListsATypesAchievementsWithThoseTheRoleReachedDone()
     {
-        PBRoleSummary role = Enter();
-        // As the start does after loading the tables: the achievements of the table, none finished.
-        C.InitData();
-        Assert.Equal(3, Client.AchiMgr.TotalCount);
-        Assert.Equal(0, Client.AchiMgr.CompleteCount);
-        List<int> changed = new List<int>();
-        C.AchiChanged += delegate(AchiDataClient a) { changed.Add((int)a.GetData(WDB_Achi.ID)); };
-        LogInAgain(role);
-        // Achievements 1 and 2 ask for level 1, achievement 3 for level 99.
-        Until(() => Client.AchiMgr.CompleteCount == 2);
-        Assert.Equal(new[] { 1, 2 }, changed);
-        Assert.True(Client.AchiMgr.m_Data[2].finished);
-        Assert.False(Client.AchiMgr.m_Data[3].finished);
+        SceneJobTests.InTown(delegate
+        {
+            // Achievements 1 and 2 ask for level 1 (done on enter), achievement 3 for level 99.
+            Until(() => Client.AchiMgr.CompleteCount == 2);
+            Assert.Equal(3, Client.AchiMgr.TotalCount);
+            SceneJobTests.Tap("MainUIPanel/TopRight/Achievements");
+            // Type 1 folds out its second-level types (1-1 and 1-2); type 2 holds the level-99 one.
+            SceneJobTests.Tap("AchiUI/Type2");
+            Until(() => PlayerStart.Commands.Find("AchiUI/Type2/Types/AchiType2(Clone)") != null);
+            SceneJobTests.Tap("AchiUI/Type2/Types/AchiType2(Clone)");
+            Until(() => PlayerStart.Commands.Find("AchiUI/List/Achi") != null);
+            Assert.Equal("Hero", Text("AchiUI/List/Achi/achi_name"));
+            Assert.Equal("Not yet", Text("AchiUI/List/Achi/achi_finished"));
+            SceneJobTests.Tap("AchiUI/Type1");
+            Until(() => PlayerStart.Commands.Find("AchiUI/Type1/Types/AchiType2(Clone)") != null);
+            SceneJobTests.Tap("AchiUI/Type1/Types/AchiType2(Clone)");
+            Until(() => Text("AchiUI/List/Achi/achi_name") == "First steps");
+            Assert.Equal("Done", Text("AchiUI/List/Achi/achi_finished"));
+        });
         // Asking again lists the same ones; nothing is counted twice.
         Assert.True(CClientSendMessage.SendLoadAchi());
         Harness.Pump(() => false, 0.3f);

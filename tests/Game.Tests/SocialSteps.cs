@@ -80,9 +80,9 @@ public static class SocialSteps
         Until(() => PlayerStart.Commands.Find("MainUIPanel/Tips/Text") != null && Text("MainUIPanel/Tips/Text") == text);
     }
 
-    public static void Until(Func<bool> done)
+    public static void Until(Func<bool> done, float seconds = 5f)
     {
-        Assert.True(Harness.Pump(done));
+        Assert.True(Harness.Pump(done, seconds));
     }
 
     /// <summary>Runs send() and returns the error code that the server answers with (0: none within a second).</summary>
