@@ -6,9 +6,9 @@ using System.Threading;
 namespace GameServer
 {
     /// <summary>
-    /// GameServer [--tcp 9000] [--http 8080] [--assets path/to/assets]. Runs until killed; it never
-    /// reads standard input, so it can run in the background beside the Player. A second game
-    /// server (its own accounts and roles) listens on the next TCP port; the server list names both.
+    /// GameServer [--tcp 9000] [--http 8080] [--assets path/to/assets] [--servers 2]. Runs until killed;
+    /// it never reads standard input, so it can run in the background beside the Player. Each further
+    /// game server (its own accounts and roles) listens on the next TCP port; the server list names them all.
     /// </summary>
     public static class Program
     {
@@ -17,6 +17,7 @@ namespace GameServer
             int tcpPort = 9000;
             int httpPort = 8080;
             string assets = null;
+            int servers = 2;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 switch (args[i])
@@ -24,8 +25,9 @@ namespace GameServer
                     case "--tcp": tcpPort = int.Parse(args[i + 1]); break;
                     case "--http": httpPort = int.Parse(args[i + 1]); break;
                     case "--assets": assets = args[i + 1]; break;
+                    case "--servers": servers = int.Parse(args[i + 1]); break;
                     default:
-                        Console.Error.WriteLine("usage: GameServer [--tcp port] [--http port] [--assets dir]");
+                        Console.Error.WriteLine("usage: GameServer [--tcp port] [--http port] [--assets dir] [--servers n]");
                         return 2;
                 }
             }
@@ -40,19 +42,21 @@ namespace GameServer
             }
 
             GameService.DataDir = Path.Combine(assets, "Data");
+            int[] ports = new int[servers];
+            for (int i = 0; i < servers; i++) ports[i] = tcpPort + i;
+            string tcp = "TCP " + tcpPort + (servers > 1 ? "-" + (tcpPort + servers - 1) : string.Empty);
             try
             {
-                new GameService().Start(tcpPort);
-                new GameService().Start(tcpPort + 1);
-                new UpdateSite(assets, httpPort, tcpPort, tcpPort + 1).Start();
+                foreach (int port in ports) new GameService().Start(port);
+                new UpdateSite(assets, httpPort, ports).Start();
             }
             catch (Exception e) when (e is System.Net.Sockets.SocketException || e is System.Net.HttpListenerException)
             {
                 // A port that another program holds: say which ports and stop.
-                Console.WriteLine("GameServer: cannot listen on 127.0.0.1 TCP " + tcpPort + ", " + (tcpPort + 1) + " and HTTP " + httpPort + ": " + e.Message);
+                Console.WriteLine("GameServer: cannot listen on 127.0.0.1 " + tcp + " and HTTP " + httpPort + ": " + e.Message);
                 return 1;
             }
-            Console.WriteLine("GameServer: game on 127.0.0.1:" + tcpPort + " and :" + (tcpPort + 1) + ", http on 127.0.0.1:" + httpPort + ", assets " + Path.GetFullPath(assets));
+            Console.WriteLine("GameServer: game on 127.0.0.1 " + tcp + ", http on 127.0.0.1:" + httpPort + ", assets " + Path.GetFullPath(assets));
 
             Thread.Sleep(Timeout.Infinite);
             return 0;
