@@ -30,9 +30,10 @@ public class SceneJobTests
                 int http = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
                 probe.Stop();
                 new GameServer.UpdateSite(Harness.Assets, http, Harness.Port).Start();
-                string shipped = System.IO.File.ReadAllText(System.IO.Path.Combine(Harness.Assets, "gameDefine.txt"));
+                // The settings name this site (the town then asks it for the product list, not port 8080).
+                string settings = System.IO.File.ReadAllText(System.IO.Path.Combine(Harness.Assets, "gameDefine.txt")).Replace("http://127.0.0.1:8080/", "http://127.0.0.1:" + http + "/");
                 string cache = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "scenes-cache-" + Guid.NewGuid().ToString("N")) + "/";
-                new GameDefine(shipped.Replace("http://127.0.0.1:8080/", "http://127.0.0.1:" + http + "/").Replace("android_cache_path = cache/", "android_cache_path = " + cache));
+                new GameDefine(settings.Replace("android_cache_path = cache/", "android_cache_path = " + cache));
                 GameObject obj = new GameObject("BundleManagerObj");
                 UnityEngine.Object.DontDestroyOnLoad(obj);
                 s_Bundles = obj.AddComponent<BundleManager>();
@@ -41,7 +42,7 @@ public class SceneJobTests
                 bool checkedVersion = false;
                 s_Bundles.VerSionCheckAndUpdate(null, delegate() { checkedVersion = true; });
                 Assert.True(Harness.Pump(() => checkedVersion));
-                new GameDefine(shipped);
+                new GameDefine(settings);
             }
             Game.BundleManager = s_Bundles;
             body();
