@@ -202,8 +202,6 @@ namespace PlayerStart
             v.TipsCentre = Kit.Tips("Tips", panel);
             v.TipsCentre.gameObject.SetActive(false);
             panel.AddComponent<GoLoginForUI>();
-            // The system menu's log-out button (a message box asks first).
-            Kit.Tap("Logout", panel, panel, "GoLogin");
             // The HUD: the guide with its button bars and the screens they open.
             Town.Build(hall, camera, panel, v);
             Kit.Node("NPC", hall);
