@@ -42,6 +42,9 @@ namespace GameServer
         public const int ERR_STR_LEVEL = -100302;
         // The action waits for its cooldown.
         public const int ERR_COOLDOWN = -100303;
+        // The role's level or honour is too low.
+        public const int ERR_LEVEL = -100304;
+        public const int ERR_NO_HONOR = -100305;
 
         // A strengthen or skill level adds to its cooldown; past the limit the action waits for it to run out.
         public const int STR_CD = 50;
@@ -53,6 +56,7 @@ namespace GameServer
         public const int ITEM_CRAFTED_SWORD = 10005;
         public const int ITEM_PLAN = 70001;
         public const int ITEM_INGOT = 20003;
+        public const int ITEM_SKILL_BOOK = 50301;
 
         private long m_NextItemId = 5000001;
 
@@ -129,7 +133,7 @@ namespace GameServer
 
         #region enter
         /// <summary>
-        /// A role's first enter gives it god power chips, a sword with the plan and steel of its craft, a gem, a rune, two ghosts
+        /// A role's first enter gives it god power chips, a sword with the plan and steel of its craft, a skill book, a gem, a rune, two ghosts
         /// and a tame stone, its profession's first skill, a companion, the angels and the stars.
         /// </summary>
         private void InitGrowth(Role role)
@@ -154,6 +158,13 @@ namespace GameServer
             NewItem(role, BAG_GHOST, ITEM_GHOST, 1, "exp=0#lvl=1#q=10");
             NewItem(role, BAG_GHOST, ITEM_GHOST, 1, "exp=0#lvl=1#q=10");
             role.Skills = new List<Skill>();
+            // The profession's first active skill (the Skills table's first Skill_Type 1 row of its profession), learnt.
+            string[] first = TableRows("Skills.txt", "Id", "Skill_Type", "UseProfession").Find(delegate(string[] r) { int p; return r[1] == "1" && int.TryParse(r[2], out p) && (p & (1 << role.Attr.occupation)) != 0; });
+            if (first != null)
+            {
+                FindSkill(role, int.Parse(first[0])).level = 1;
+            }
+            NewItem(role, BAG_MAIN, ITEM_SKILL_BOOK, 1, string.Empty);
             role.Sprites = new List<PBSprite>();
             PBSprite sprite = new PBSprite();
             sprite.sprite_id = 1;
@@ -341,7 +352,8 @@ namespace GameServer
 
         /// <summary>
         /// Equipment goes to its part's place in the equipment bag (what was there goes to the freed
-        /// slot); a craft plan makes its craft of the target equipment; anything else is used up by one.
+        /// slot); a craft plan makes its craft of the target equipment; a skill book teaches its skill;
+        /// anything else is used up by one.
         /// </summary>
         private void OnUseItem(Session session, C2SUseItem msg)
         {
@@ -366,6 +378,10 @@ namespace GameServer
             {
                 Craft(session, item, msg.target_id, true);
                 return;
+            }
+            else if (ItemInt(item.data.item_index, "Function") == (int)Games.ItemPart.ItemFunction.LearnSkill)
+            {
+                LearnFromBook(session, item);
             }
             else
             {
@@ -828,6 +844,7 @@ namespace GameServer
         #endregion
 
         #region skills
+        /// <summary>The role's skill, made (not learnt: level 0, no position) on first ask.</summary>
         private Skill FindSkill(Role role, int id)
         {
             Skill skill = role.Skills.Find(delegate(Skill s) { return s.skill_id == id; });
@@ -835,6 +852,7 @@ namespace GameServer
             {
                 skill = new Skill();
                 skill.skill_id = id;
+                skill.pos = -1;
                 role.Skills.Add(skill);
             }
             return skill;
@@ -847,28 +865,64 @@ namespace GameServer
             Send(session, NetOpcodes_S2CEnum.S2C_SKILL_GET, msg);
         }
 
+        // The Skills table's columns that the skill page reads for the next level.
+        private static readonly string[] SkillColumns = { "Id", "Money", "Honor", "Skill_V", "Level_V", "UnLock" };
+
         /// <summary>
-        /// One level for the price the skill page shows (the Cost table's Money_&lt;the skill's Money&gt;
-        /// of the next level); the level-up cooldown grows.
+        /// One level of a skill (from 0 an active skill is learnt), as the skill page allows it: below its cap (Skill_V), with the
+        /// role at the level it needs (Level_V 1: the next level; else UnLock plus Level_V a level),
+        /// for the Cost table's Money_&lt;Money&gt; and Honor_&lt;Honor&gt; of the next level; the
+        /// level-up cooldown grows.
         /// </summary>
         private void OnSkillUpdate(Session session, PBInt msg)
         {
-            string[] row = TableRows("Skills.txt", "Id", "Money").Find(delegate(string[] r) { return r[0] == msg.int_value.ToString(); });
+            string[] row = TableRows("Skills.txt", SkillColumns).Find(delegate(string[] r) { return r[0] == msg.int_value.ToString(); });
             Skill skill = FindSkill(session.Role, msg.int_value);
-            if (row == null || !CooldownFree(session, 1) || !PayGold(session, CostOf(skill.level + 1, "Money_" + row[1])))
+            int[] v = row == null ? null : Array.ConvertAll(row, delegate(string c) { int n; int.TryParse(c, out n); return n; });
+            if (v == null || skill.level >= v[3])
+            {
+                SendUseResult(session, ERR_NO_ITEM);
+                return;
+            }
+            if (session.Role.Attr.level < (v[4] == 1 ? skill.level + 1 : v[5] + v[4] * skill.level))
+            {
+                SendUseResult(session, ERR_LEVEL);
+                return;
+            }
+            int honor = CostOf(skill.level + 1, "Honor_" + v[2]);
+            if (session.Role.Attr.honor < honor)
+            {
+                SendUseResult(session, ERR_NO_HONOR);
+                return;
+            }
+            if (!CooldownFree(session, 1) || !PayGold(session, CostOf(skill.level + 1, "Money_" + v[1])))
             {
                 return;
             }
+            session.Role.Attr.honor -= honor;
             skill.level++;
             Send(session, NetOpcodes_S2CEnum.S2C_SKILL_UPDATE, skill);
+            SendGrowthAttr(session);
             AddCooldown(session, 1);
         }
 
-        /// <summary>A skill takes the first free position (1 to 4).</summary>
+        /// <summary>A skill book (LearnSkill items: Para1 names the skill) teaches its skill at level 1.</summary>
+        private void LearnFromBook(Session session, PBItem book)
+        {
+            Skill skill = FindSkill(session.Role, ItemInt(book.data.item_index, "Para1"));
+            if (skill.level == 0)
+            {
+                skill.level = 1;
+            }
+            TakeFromItem(session, book, 1);
+            Send(session, NetOpcodes_S2CEnum.S2C_SKILL_UPDATE, skill);
+        }
+
+        /// <summary>A learnt skill takes the first free of the four positions (0 to 3; -1 is none).</summary>
         private void OnSkillEquip(Session session, PBInt msg)
         {
             Skill skill = FindSkill(session.Role, msg.int_value);
-            for (int pos = 1; skill.pos == 0 && pos <= 4; pos++)
+            for (int pos = 0; skill.level > 0 && skill.pos == -1 && pos < 4; pos++)
             {
                 if (session.Role.Skills.Find(delegate(Skill s) { return s.pos == pos; }) == null)
                 {
@@ -886,7 +940,7 @@ namespace GameServer
             {
                 return;
             }
-            skill.pos = 0;
+            skill.pos = -1;
             Send(session, NetOpcodes_S2CEnum.S2C_SKILL_UPDATE, skill);
             PBInt id = new PBInt();
             id.int_value = skill.skill_id;

@@ -24,6 +24,9 @@ namespace PlayerStart
             CooldownButton(hud, "Strengthen", SystemCD2.equip_str, StrEquipScreen(hud), cdTips);
             hud.Indirect("EquipCraft", EquipCraftScreen(hud));
             hud.Opens(Bar.BottomHorizontal, "Gem", GemScreen(hud));
+            GameObject skills = SkillScreen(hud);
+            CooldownButton(hud, "Skill", SystemCD2.skill_lv_up, skills, cdTips);
+            hud.Indirect("SkillPassive", skills);
         }
 
         static partial void GrowthPrefab(string path, ref GameObject prefab)
@@ -303,6 +306,67 @@ namespace PlayerStart
             for (int i = 0; i < EquipSlot.MAX; i++)
                 Cell<LayInEquipItemCell>("Equip" + i, page);
             return page;
+        }
+
+        // ---- J40 skills: the active page (the profession's skills, the four equipped positions) and the passive page, each with its detail panel; DoOpenUI "SkillPassive" turns to the passive page ----
+        static GameObject SkillScreen(Hud hud)
+        {
+            GameObject ui = hud.Screen("SkillUI");
+            GameObject active = Kit.Node("Active", ui);
+            SkillPageController page = active.AddComponent<SkillPageController>();
+            SkillUpResultController result = SkillResult(active, true);
+            page.skills = SkillIcons("Skill", SkillList.MAX_SKILL_COUNT, active, result);
+            page.skillPassives = new SkillIconController[0];
+            page.equipSkills = SkillIcons("Equipped", 4, active, result);
+            foreach (SkillIconController icon in page.equipSkills)
+                icon.gameObject.AddComponent<BoxCollider>();
+
+            GameObject passive = Kit.Hidden("Passive", ui);
+            SkillPassivePageController passives = passive.AddComponent<SkillPassivePageController>();
+            SkillUpResultController passiveResult = SkillResult(passive, false);
+            passives.skills = new SkillPassiveCollectGroup[SkillList.MAX_SKILLPASSIVES_GROUPS];
+            for (int g = 0; g < passives.skills.Length; g++)
+            {
+                passives.skills[g] = new SkillPassiveCollectGroup();
+                passives.skills[g].skill_line = new OneSkillCollect[SkillList.MAX_SKILLPASSIVES_PERCOUNT];
+                SkillIconController[] line = SkillIcons("Passive" + g + "_", SkillList.MAX_SKILLPASSIVES_PERCOUNT, passive, passiveResult);
+                for (int i = 0; i < line.Length; i++)
+                {
+                    passives.skills[g].skill_line[i] = new OneSkillCollect();
+                    passives.skills[g].skill_line[i].icon = line[i];
+                    passives.skills[g].skill_line[i].arrow = Kit.Add<UISprite>("Arrow", line[i].gameObject);
+                }
+            }
+            Kit.Switch("ActiveTab", ui, new GameObject[] { active }, new GameObject[] { passive });
+            ui.AddComponent<SkillController>().mSkillPassive = Kit.Switch("PassiveTab", ui, new GameObject[] { passive }, new GameObject[] { active });
+            Kit.Switch("Close", ui, new GameObject[0], new GameObject[] { ui });
+            return ui;
+        }
+
+        /// <summary>A skill's detail panel: its texts, what the next level needs, the cooldown and the level (or learn) button, the equip button on the active page.</summary>
+        static SkillUpResultController SkillResult(GameObject page, bool equip)
+        {
+            GameObject panel = Kit.Node("Result", page);
+            SkillUpResultController r = panel.AddComponent<SkillUpResultController>();
+            r.upgrade_btn = Kit.ImageTap("Upgrade", panel, panel, "OnSkillUpBtnPress").gameObject.AddComponent<UIButtonText>();
+            r.upgrade_btn.lable = Kit.Label("Label", r.upgrade_btn.gameObject);
+            if (equip)
+            {
+                r.updown_btn = Kit.ImageTap("Equip", panel, panel, "OnSkillEquipBtnPress").gameObject.AddComponent<UIButtonText>();
+                r.updown_btn.lable = Kit.Label("Label", r.updown_btn.gameObject);
+            }
+            return JobScenes.Wire(r);
+        }
+
+        static SkillIconController[] SkillIcons(string name, int count, GameObject parent, SkillUpResultController result)
+        {
+            SkillIconController[] icons = new SkillIconController[count];
+            for (int i = 0; i < count; i++)
+            {
+                icons[i] = JobScenes.Wire(Kit.Add<SkillIconController>(name + i, parent));
+                icons[i].result = result;
+            }
+            return icons;
         }
     }
 }

@@ -108,6 +108,8 @@ public class FacilityTests
     public void F5_CooldownsCountDownWithFrames()
     {
         Harness.EnterWorld();
+        // The first skill's next level needs role level 2.
+        GrowthSteps.SetLevel(2);
         Assert.True(CClientSendMessage.SendSkillUpdate(201));
         Assert.True(Harness.Pump(() => Client.SysCDGroup.GetWaterCup(SystemCD2.skill_lv_up).NowML > 0));
         TimeWaterCup cup = Client.SysCDGroup.GetWaterCup(SystemCD2.skill_lv_up);

@@ -152,17 +152,36 @@ public class GrowthJobTests
     }
 
     [Fact]
-    public void J40_ASkillLevelsUpAndTakesAPosition()
+    public void J40_TheSkillPagesLevelASkillForItsPriceAtTheLevelItNeedsEquipItAndLearnAPassiveFromItsBook()
     {
-        Harness.EnterWorld();
-        // The skill list that follows the enter reply rebuilds the skills, so each look is fresh.
-        System.Func<RoleSkillData> skill = () => Client.RoleSkills.GetSkillData(Client.RoleSkills.GetSkill(201));
-        Assert.True(CClientSendMessage.SendSkillUpdate(201));
-        Assert.True(Harness.Pump(() => skill().skill_level == 1));
-        Assert.True(CClientSendMessage.SendSkillEquip(201));
-        Assert.True(Harness.Pump(() => skill().skillPos == 1));
-        Assert.True(CClientSendMessage.SendSkillUnload(1));
-        Assert.True(Harness.Pump(() => skill().skillPos == 0));
+        SceneJobTests.InTown(delegate
+        {
+            System.Func<int, RoleSkillData> skill = id => Client.RoleSkills.GetSkillData(Client.RoleSkills.GetSkill(id));
+            SceneJobTests.Tap("MainUIPanel/BottomHorizontal/Skill");
+            // The page opens on the profession's first skill, learnt; its next level needs role level 2.
+            SceneJobTests.Tap("Active/Result/Upgrade");
+            Assert.Equal(CDataMgr.GetText(EClientText.E_CT_1100), GameObject.Find("GameHallUI/Camera/MainUIPanel/Tips/Text").GetComponent<UILabel>().text);
+            GrowthSteps.SetLevel(5);
+            int money = Client.ClientRole.money;
+            SceneJobTests.Tap("Active/Result/Upgrade");
+            Assert.True(Harness.Pump(() => skill(201).skill_level == 2));
+            Assert.Equal(money - CDataMgr.Cost.GetData<int>(2, WDB_CostTableField.MoneyField(1)), Client.ClientRole.money);
+            SceneJobTests.Tap("Active/Result/Equip");
+            Assert.True(Harness.Pump(() => skill(201).skillPos == 0));
+            // A skill at level 0 is learnt by its first level; a passive one only from its book in the bag.
+            SceneJobTests.Tap("Active/Skill1");
+            SceneJobTests.Tap("Active/Result/Upgrade");
+            Assert.True(Harness.Pump(() => skill(202).skill_level == 1));
+            SceneJobTests.Tap("SkillUI/PassiveTab");
+            SceneJobTests.Tap("Passive/Passive0_0");
+            SceneJobTests.Tap("Passive/Result/Upgrade");
+            Assert.True(Harness.Pump(() => Client.RoleSkills.GetSkillPassiveData(0, 0).skill_level == 1 && GrowthSteps.Item(S.ITEM_SKILL_BOOK) == null));
+            SceneJobTests.Tap("SkillUI/ActiveTab");
+            // The equipped position's icon chooses its skill, whose button takes it off.
+            SceneJobTests.Tap("Active/Equipped0");
+            SceneJobTests.Tap("Active/Result/Equip");
+            Assert.True(Harness.Pump(() => skill(201).skillPos == -1));
+        });
     }
 
     [Fact]
