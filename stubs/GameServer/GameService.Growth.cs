@@ -424,14 +424,15 @@ namespace GameServer
             return row != null && int.TryParse(row[0], out value) ? value : 0;
         }
 
-        /// <summary>A sold stack pays its item's price (the item table's Price) a unit.</summary>
+        /// <summary>A sold stack pays the price its tool tip shows a unit (the item table's Price; a rune's Price_1).</summary>
         private void OnSellItem(Session session, C2SItemSell msg)
         {
             PBItem item = FindBagItem(session, msg.item_id);
             DropItem(session, item);
             if (item != null)
             {
-                session.Role.Attr.money += ItemInt(item.data.item_index, "Price") * item.data.quantity;
+                bool rune = ItemInt(item.data.item_index, "Function") == (int)Games.ItemPart.ItemFunction.ITEM_USE_RUNE;
+                session.Role.Attr.money += ItemInt(item.data.item_index, rune ? "Price_1" : "Price") * item.data.quantity;
                 SendGrowthAttr(session);
             }
         }

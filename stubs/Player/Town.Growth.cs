@@ -27,6 +27,7 @@ namespace PlayerStart
             GameObject skills = SkillScreen(hud);
             CooldownButton(hud, "Skill", SystemCD2.skill_lv_up, skills, cdTips);
             hud.Indirect("SkillPassive", skills);
+            hud.Opens(Bar.BottomHorizontal2, "Rune", RuneScreen(hud));
         }
 
         static partial void GrowthPrefab(string path, ref GameObject prefab)
@@ -367,6 +368,32 @@ namespace PlayerStart
                 icons[i].result = result;
             }
             return icons;
+        }
+
+        // ---- J42 the rune bag: pages of nine RuneItemCell (a locked one buys a slot) and their turn buttons ----
+        static GameObject RuneScreen(Hud hud)
+        {
+            GameObject ui = hud.Screen("RuneBagUI");
+            ui.AddComponent<RuneBagUIController>();
+            UIPageController pages = Kit.Add<UIPageController>("Pages", ui);
+            pages.pageSize = 400;
+            const int count = 2;
+            pages.pages = new GameObject[count];
+            for (int p = 0; p < count; p++)
+            {
+                RuneBagPageController page = Kit.Add<RuneBagPageController>("Page" + p, pages.gameObject);
+                page.page = p;
+                page.pageMain = pages;
+                for (int i = 0; i < page.perPageSize; i++)
+                    Cell<RuneItemCell>("Cell" + i, page.gameObject);
+                pages.pages[p] = page.gameObject;
+                UIRadioButton turn = Kit.Add<UIRadioButton>("TurnPage" + p, ui);
+                turn.user_data = p;
+                turn.user_data_recvs = new GameObject[] { pages.gameObject };
+                turn.user_data_send_name = "OnTurnToPage";
+            }
+            Kit.Switch("Close", ui, new GameObject[0], new GameObject[] { ui });
+            return ui;
         }
     }
 }

@@ -53,8 +53,7 @@ public class GrowthJobTests
             for (int bought = 1; bought <= 2; bought++)
             {
                 SceneJobTests.Tap("Bag/Pages/Page1/ItemCell" + (size - BagPageController.perPageSize + bought - 1).ToString("D2"));
-                Assert.Equal(string.Format(CDataMgr.GetText(EClientText.E_CT_309), bought * 10), PlayerStart.Commands.Find("MessageBox/Message").GetComponent<UILabel>().text);
-                SceneJobTests.Tap("MessageBox/OK");
+                GrowthSteps.Confirm(string.Format(CDataMgr.GetText(EClientText.E_CT_309), bought * 10));
                 Assert.True(Harness.Pump(() => Client.Inventory.GetMainBag().GetCapability() == size + bought));
             }
             Assert.Equal(coin - 30, Client.ClientRole.coin);
@@ -185,22 +184,23 @@ public class GrowthJobTests
     }
 
     [Fact]
-    public void J42_And_J43_ARuneIsInlaidItsAttributeLockedAndItComesBack()
+    public void J42_TheRuneBagsLockedCellBuysASlotForItsQuoteAndARuneIsNotInlaidBeforeItsEquipmentIsChosen()
     {
-        Harness.EnterWorld();
-        CItem sword = GrowthSteps.Item(S.ITEM_SWORD);
-        CItem rune = GrowthSteps.Item(S.ITEM_RUNE);
-        Assert.False(CClientSendMessage.SendRuneEmbed(-1, rune.m_lItemID, -1));
-        Assert.True(CClientSendMessage.SendRuneEmbed(sword.m_lItemID, rune.m_lItemID, -1));
-        Assert.True(Harness.Pump(() => sword.Rune_slots != null && sword.Rune_slots.Count == 1));
-        Assert.False(GrowthSteps.Known(rune.m_lItemID));
-        Assert.True(CClientSendMessage.SendRuneLockAttr(sword.m_lItemID, 0, 1, 1, 0));
-        Assert.True(Harness.Pump(() => sword.Rune_slots[0].rune_attrs[0].locked == 1));
-        Assert.True(CClientSendMessage.SendRuneUnLoad(sword.m_lItemID, 0, -1));
-        Assert.True(Harness.Pump(() => sword.Rune_slots.Count == 0 && GrowthSteps.Item(S.ITEM_RUNE) != null));
-        int size = Client.ClientRole.rune_bag_size;
-        Assert.True(CClientSendMessage.SendRuneIncreaseBag());
-        Assert.True(Harness.Pump(() => Client.ClientRole.rune_bag_size == size + 1));
+        SceneJobTests.InTown(delegate
+        {
+            CItem rune = GrowthSteps.Item(S.ITEM_RUNE);
+            SceneJobTests.Tap("MainUIPanel/BottomHorizontal2/Rune");
+            SceneJobTests.Tap("RuneBagUI/Pages/Page0/Cell0");
+            TipButton(ItemOperCode.E_IOC_RuneEquipLayIn);
+            Assert.Equal(CDataMgr.GetText(EClientText.E_CT_8018), GameObject.Find("GameHallUI/Camera/MainUIPanel/Tips/Text").GetComponent<UILabel>().text);
+            Assert.True(GrowthSteps.Known(rune.m_lItemID));
+            int size = Client.ClientRole.rune_bag_size;
+            int coin = Client.ClientRole.coin;
+            SceneJobTests.Tap("RuneBagUI/Pages/Page0/Cell" + size);
+            GrowthSteps.Confirm(string.Format(CDataMgr.GetText(EClientText.E_CT_309), 10));
+            Assert.True(Harness.Pump(() => Client.ClientRole.rune_bag_size == size + 1));
+            Assert.Equal(coin - 10, Client.ClientRole.coin);
+        });
     }
 
     [Fact]

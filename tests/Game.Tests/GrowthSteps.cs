@@ -72,4 +72,13 @@ public static class GrowthSteps
         Assert.True(Harness.Pump(() => InventoryFormula.GetBag(sword.m_nSlot) == 8));
         return sword;
     }
+
+    /// <summary>The message box that asks the text (others, such as the town's product-list retry, may be open too) is confirmed by its OK button.</summary>
+    public static void Confirm(string text)
+    {
+        UIMessageBoxController box = System.Array.Find(UnityEngine.Object.FindObjectsOfType<UIMessageBoxController>(), b => b.m_LabelMessage.text == text);
+        Assert.True(box != null, "no message box asks " + text);
+        box.m_OkBtn.gameObject.SendMessage("OnClick");
+        Harness.Pump(() => false, 0.05f);
+    }
 }
