@@ -45,6 +45,9 @@ namespace GameServer
         // The role's level or honour is too low.
         public const int ERR_LEVEL = -100304;
         public const int ERR_NO_HONOR = -100305;
+        public const int ERR_NO_STONES = -100306;
+        // The star page opens star upgrades from this role level (StarSystemManager.OpenUpgradeLv).
+        public const int STAR_UPGRADE_LEVEL = 40;
 
         // A strengthen or skill level adds to its cooldown; past the limit the action waits for it to run out.
         public const int STR_CD = 50;
@@ -133,7 +136,7 @@ namespace GameServer
 
         #region enter
         /// <summary>
-        /// A role's first enter gives it god power chips, a sword with the plan and steel of its craft, a skill book, a gem, a rune, two ghosts
+        /// A role's first enter gives it god power chips, star stones, a sword with the plan and steel of its craft, a skill book, a gem, a rune, two ghosts
         /// and a tame stone, its profession's first skill, a companion, the angels and the stars.
         /// </summary>
         private void InitGrowth(Role role)
@@ -141,6 +144,7 @@ namespace GameServer
             // Gold and diamonds come with the social part's starting purse.
             role.Attr.godpower_piece += 100;
             role.Attr.rune_bag_size = 8;
+            role.Attr.star_stone = 160;
             role.Attr.godpower_bag_size = 8;
             role.BagItems = new List<PBItem>();
             role.BagSizes = new Dictionary<int, int>();
@@ -1070,33 +1074,80 @@ namespace GameServer
             return msg;
         }
 
-        /// <summary>A star is opened for star stones (one a star); the opened stars are stored by type 1.</summary>
+        // What the star page's open button asks for: star stones, and the star's Unlock level.
+        public const int STAR_OPEN_STONES = 50;
+        // The Stars table's columns the server reads: number, its constellation, its level to open, its upgrade level cap and upgrade stones.
+        private static readonly string[] StarColumns = { "Number", "Type", "Unlock", "StarLevel", "StarCord" };
+
+        private static List<int[]> StarRows()
+        {
+            return TableRows("Stars.txt", StarColumns).ConvertAll(delegate(string[] r) { return Array.ConvertAll(r, delegate(string c) { int v; int.TryParse(c, out v); return v; }); });
+        }
+
+        /// <summary>
+        /// The next star of the constellation (the request names the constellation, the reply the star)
+        /// opens for the stones the open button asks, when the role has the star's level.
+        /// </summary>
         private void OnOpenStar(Session session, PBInt msg)
         {
             Role role = session.Role;
-            if (role.Constellation.Count == 0)
+            PBConstellation c = role.Constellation.Find(delegate(PBConstellation x) { return x.type == msg.int_value; });
+            int[] next = StarRows().Find(delegate(int[] r) { return r[1] == msg.int_value && (c == null || !c.open_star.Contains(r[0])); });
+            if (next == null || role.Attr.level < next[2])
             {
-                PBConstellation c = new PBConstellation();
-                c.type = 1;
+                SendUseResult(session, next == null ? ERR_NO_ITEM : ERR_LEVEL);
+                return;
+            }
+            if (role.Attr.star_stone < STAR_OPEN_STONES)
+            {
+                SendUseResult(session, ERR_NO_STONES);
+                return;
+            }
+            if (c == null)
+            {
+                c = new PBConstellation();
+                c.type = msg.int_value;
                 role.Constellation.Add(c);
             }
-            if (!role.Constellation[0].open_star.Contains(msg.int_value))
-            {
-                role.Constellation[0].open_star.Add(msg.int_value);
-            }
-            Send(session, NetOpcodes_S2CEnum.S2C_CONSTELLATION_OPEN_STAR, msg);
+            role.Attr.star_stone -= STAR_OPEN_STONES;
+            c.open_star.Add(next[0]);
+            SendGrowthAttr(session);
+            PBInt reply = new PBInt();
+            reply.int_value = next[0];
+            Send(session, NetOpcodes_S2CEnum.S2C_CONSTELLATION_OPEN_STAR, reply);
         }
 
+        /// <summary>
+        /// An open star rises a level for its StarCord stones, from the level the star page opens its
+        /// upgrades (40) up to its StarLevel; a full star answers with its level unchanged.
+        /// </summary>
         private void OnStarLevelUp(Session session, PBInt msg)
         {
-            PBStar star = session.Role.Stars.Find(delegate(PBStar s) { return s.star_id == msg.int_value; });
+            Role role = session.Role;
+            int[] row = StarRows().Find(delegate(int[] r) { return r[0] == msg.int_value; });
+            if (row == null || !role.Constellation.Exists(delegate(PBConstellation c) { return c.open_star.Contains(row[0]); }) || role.Attr.level < STAR_UPGRADE_LEVEL)
+            {
+                SendUseResult(session, row == null ? ERR_NO_ITEM : ERR_LEVEL);
+                return;
+            }
+            PBStar star = role.Stars.Find(delegate(PBStar s) { return s.star_id == msg.int_value; });
             if (star == null)
             {
                 star = new PBStar();
                 star.star_id = msg.int_value;
-                session.Role.Stars.Add(star);
+                role.Stars.Add(star);
             }
-            star.level++;
+            if (star.level < row[3])
+            {
+                if (role.Attr.star_stone < row[4])
+                {
+                    SendUseResult(session, ERR_NO_STONES);
+                    return;
+                }
+                role.Attr.star_stone -= row[4];
+                star.level++;
+                SendGrowthAttr(session);
+            }
             Send(session, NetOpcodes_S2CEnum.S2C_CONSTELLATION_STAR_LEVELUP, star);
         }
         #endregion

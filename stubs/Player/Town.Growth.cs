@@ -12,6 +12,9 @@ namespace PlayerStart
         const string StrPage = "Scene/Town/StrEquipPage";
         const string TurnLabel = "Scene/Town/TurnLabel";
         const string CraftMaterial = "Scene/Town/CraftMaterial";
+        const string SmallStar = "Scene/Town/SmallStar";
+        const string BigStar = "Scene/Town/BigStar";
+        const string StarLine = "Scene/Town/StarLine";
 
         static partial void GrowthScreens(Hud hud)
         {
@@ -28,6 +31,7 @@ namespace PlayerStart
             CooldownButton(hud, "Skill", SystemCD2.skill_lv_up, skills, cdTips);
             hud.Indirect("SkillPassive", skills);
             hud.Opens(Bar.BottomHorizontal2, "Rune", RuneScreen(hud));
+            hud.Opens(Bar.BottomHorizontal2, "Star", StarScreen(hud));
         }
 
         static partial void GrowthPrefab(string path, ref GameObject prefab)
@@ -39,6 +43,9 @@ namespace PlayerStart
                 case StrPage: prefab = StrEquipPagePrefab(); break;
                 case TurnLabel: prefab = TurnLabelButton(); break;
                 case CraftMaterial: prefab = CraftMaterialRow(); break;
+                case SmallStar: prefab = StarPointPrefab("SmallStar"); break;
+                case BigStar: prefab = StarPointPrefab("BigStar"); break;
+                case StarLine: prefab = Kit.Add<UISprite>("StarLine", null).gameObject; break;
                 case "Prefab/UI/GemSpritePage": prefab = GemEquipPage("GemSpritePage", null).gameObject.AddComponent<GemSpritePageControl>().gameObject; break;
                 case "Prefab/UI/CompseLabel": prefab = Kit.Label("Label", Kit.Node("CompseLabel", null)).transform.parent.gameObject; break;
             }
@@ -394,6 +401,57 @@ namespace PlayerStart
             }
             Kit.Switch("Close", ui, new GameObject[0], new GameObject[] { ui });
             return ui;
+        }
+
+        // ---- J44 stars: a constellation page of star points and lines on the wheel, the open button and the upgrade panel ----
+        static GameObject StarScreen(Hud hud)
+        {
+            GameObject ui = hud.Screen("StarUI");
+            StarUI star = ui.AddComponent<StarUI>();
+            star.pageController = Kit.Add<UIPageController>("Pages", ui);
+            GameObject page = Kit.Node("Page0", star.pageController.gameObject);
+            UIDragXPage drag = page.AddComponent<UIDragXPage>();
+            drag.pageSize = 600;
+            drag.pageCount = 1;
+            star.pageController.pages = new GameObject[] { page };
+            star.PagePanel = Kit.Add<UIPanel>("View", ui);
+            star.PagePanel.clipRange = new Vector4(0, 0, 600, 400);
+            star.Panel_pan = Kit.Node("Wheel", ui);
+            star.PrefabSmaller = (GameObject)Resources.Load(SmallStar, typeof(GameObject));
+            star.PrefabBigStar = (GameObject)Resources.Load(BigStar, typeof(GameObject));
+            star.PrefabLine = (GameObject)Resources.Load(StarLine, typeof(GameObject));
+            // The open button shows while the page has a star left to open.
+            star.StarBtn = Kit.Node("StarBtn", ui);
+            star.StarBtn.AddComponent<StarActiveBtn>().starUI = star;
+            StarUpgradeUIController up = Kit.Add<StarUpgradeUIController>("Upgrade", ui);
+            up.UI = star;
+            up.UpZTishiLbl = Kit.Label("Hint", up.gameObject);
+            up.UpgradeBtn = Kit.ImageTap("UpgradeBtn", up.gameObject, up.gameObject, "OnStarUpgradeBtn");
+            up.UpNextBtn = Kit.ImageTap("NextBtn", up.gameObject, up.gameObject, "OnStarNextBtn");
+            up.normalLbl = new UILabel[16];
+            up.UpgradeLbl = new UILabel[16];
+            for (int i = 0; i < 16; i++)
+            {
+                up.normalLbl[i] = Kit.Label("Normal" + i, up.gameObject);
+                up.UpgradeLbl[i] = Kit.Label("Group" + i, up.gameObject);
+            }
+            star.mUpContro = up;
+            JobScenes.Wire(star);
+            Kit.Switch("Close", ui, new GameObject[0], new GameObject[] { ui });
+            return ui;
+        }
+
+        /// <summary>A star point: its sprite and its lit effect (an animation), a tap chooses it once its page is lit; dragging it turns the pages.</summary>
+        static GameObject StarPointPrefab(string name)
+        {
+            GameObject g = Kit.Node(name, null);
+            Kit.Add<UISprite>("Sprite", g);
+            UISprite effect = Kit.Add<UISprite>("Effect", g);
+            effect.gameObject.AddComponent<BoultAnimation>();
+            g.AddComponent<StarPointClickController>().AnimGo = effect.gameObject;
+            g.AddComponent<BoxCollider>();
+            g.AddComponent<UIDragXPage>();
+            return g;
         }
     }
 }

@@ -204,19 +204,31 @@ public class GrowthJobTests
     }
 
     [Fact]
-    public void J44_AStarOpensAndLevelsUp()
+    public void J44_TheStarPagesButtonOpensItsStarsForStonesAtTheirLevelAndALitPagesPointRisesALevel()
     {
-        Harness.EnterWorld();
-        int opened = 0;
-        Client.OnConstellationOpenStar open = delegate(int id) { opened = id; };
-        Assert.True(GrowthSteps.Raised("ConstellationOpenStar", open, () => CClientSendMessage.SendConstellationOpenStar(2), () => opened == 2));
-        PBStar star = null;
-        Client.OnStarUpgrade up = delegate(PBStar s) { star = s; };
-        PBInt id = new PBInt();
-        id.int_value = 2;
-        Assert.True(GrowthSteps.Raised("StarUpgrade", up, () => Client.NetWork.SendNetMessage<PBInt>(NetOpcodes_C2SEnum.C2S_CONSTELLATION_STAR_LEVELUP, id), () => star != null));
-        Assert.Equal(2, star.star_id);
-        Assert.Equal(1, star.level);
+        SceneJobTests.InTown(delegate
+        {
+            System.Func<int, Star> star = n => Client.StarMgr.GetStar(n);
+            long stones = Client.StarMgr.GetStone();
+            SceneJobTests.Tap("MainUIPanel/BottomHorizontal2/Star");
+            SceneJobTests.Tap("StarUI/StarBtn");
+            SceneJobTests.Tap("StarUI/StarBtn");
+            Assert.True(Harness.Pump(() => star(2).IsActive()));
+            Assert.Equal(stones - 2 * S.STAR_OPEN_STONES, Client.StarMgr.GetStone());
+            // The third star opens at level 5.
+            SceneJobTests.Tap("StarUI/StarBtn");
+            Assert.Equal(string.Format(CDataMgr.GetText(EClientText.E_CT_8001), 5), GameObject.Find("GameHallUI/Camera/MainUIPanel/Tips/Text").GetComponent<UILabel>().text);
+            GrowthSteps.SetLevel(S.STAR_UPGRADE_LEVEL);
+            SceneJobTests.Tap("StarUI/StarBtn");
+            Assert.True(Harness.Pump(() => star(3).IsActive()));
+            // Opened again, the lit page's points take taps; the chosen point rises a level for its stones.
+            SceneJobTests.Tap("StarUI/Close");
+            SceneJobTests.Tap("MainUIPanel/BottomHorizontal2/Star");
+            SceneJobTests.Tap("StarUI/Pages/Page0/BigStar(Clone)");
+            SceneJobTests.Tap("StarUI/Upgrade/UpgradeBtn");
+            Assert.True(Harness.Pump(() => star(3).StarLevel == 1));
+            Assert.Equal(stones - 3 * S.STAR_OPEN_STONES - CDataMgr.Star.GetData<int>(3, CStarTableField.StarCord), Client.StarMgr.GetStone());
+        });
     }
 
     [Fact]
