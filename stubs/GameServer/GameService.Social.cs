@@ -1753,17 +1753,19 @@ namespace GameServer
             return TableRows("Shop.txt", "ItemID", "Expend", "shopType").FindAll(delegate(string[] r) { return r[2] == "5"; });
         }
 
-        /// <summary>A limited-market good (its tool tip sends the item): its Expend in diamonds, the item into the bag.</summary>
+        /// <summary>A limited-market good (its tool tip sends the item): the price its cell shows (the item table's, in diamonds or gold by CostType), the item into the bag.</summary>
         private void OnOffshopBuy(Session session, PBInt msg)
         {
             string[] good = session.Role == null ? null : LimitedGoods().Find(delegate(string[] r) { return r[0] == msg.int_value.ToString(); });
-            string[] item = good == null ? null : TableRows("item.txt", "ID", "Function").Find(delegate(string[] r) { return r[0] == good[0]; });
+            string[] item = good == null ? null : TableRows("item.txt", "ID", "Function", "CostType", "Price").Find(delegate(string[] r) { return r[0] == good[0]; });
             if (item == null)
             {
                 SendError(session, ERR_NOT_IN_SHOP);
                 return;
             }
-            if (!Pay(session, int.Parse(good[1]), 0))
+            int price = int.Parse(item[3]);
+            bool diamonds = item[2] == ((int)EItemCostType.E_ICT_IB).ToString();
+            if (!Pay(session, diamonds ? price : 0, diamonds ? 0 : price))
             {
                 return;
             }

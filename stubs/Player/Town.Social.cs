@@ -48,7 +48,8 @@ namespace PlayerStart
                     vip.m_Vip02 = Kit.Add<UISprite>("Vip02", prefab);
                     vip.m_ObtainGiftBtn = Kit.ImageTap("ObtainGift", prefab, prefab, "OnObtainVipGift").gameObject.AddComponent<UIButtonText>();
                     vip.m_ObtainGiftBtn.lable = Kit.Label("Label", vip.m_ObtainGiftBtn.gameObject);
-                    vip.m_RightPrefab = GiftIcon(Kit.Hidden("VipItemGift", prefab));
+                    // The gift cell's template waits under a hidden holder of the row.
+                    vip.m_RightPrefab = GiftIcon(Kit.Node("VipGift", Kit.Hidden("Templates", prefab)));
                     break;
                 case "Prefab/UI/Award/GiftItem":
                     prefab = Kit.Node("GiftItem", null);
@@ -59,9 +60,10 @@ namespace PlayerStart
                 case "Prefab/UI/Award/GiftCodeItem":
                     prefab = Kit.Node("GiftCodeItem", null);
                     prefab.AddComponent<UIDragObject>();
-                    GiftCodeItemCell code = JobScenes.Wire(prefab.AddComponent<GiftCodeItemCell>());
+                    GiftCodeItemCell code = prefab.AddComponent<GiftCodeItemCell>();
                     code.m_InputText = Kit.Label("Code", prefab);
                     code.m_ObtainBtn = Kit.ImageTap("Obtain", prefab, prefab, "OnObtainBtn");
+                    JobScenes.Wire(code);
                     break;
                 // A line of the slot machine's and the storehouse's award logs.
                 case "Prefab/UI/AwardLogCell":
@@ -443,8 +445,10 @@ namespace PlayerStart
             chat.cellRoot = Kit.Node("Lines", ui).transform;
             chat.cellPrefab = Template("ChatLine");
             chat.cellPrefab.AddComponent<BoxCollider>();
-            JobScenes.Wire(chat.cellPrefab.AddComponent<ChatCellController>());
             chat.friendPrefab = PlayerMenu(Template("ChatMenu"));
+            ChatCellController line = chat.cellPrefab.AddComponent<ChatCellController>();
+            line.friendPrefab = chat.friendPrefab;
+            JobScenes.Wire(line);
             chat.privateTarget = Kit.Label("PrivateTarget", ui);
             EChannel[] channels = { EChannel.E_CT_World, EChannel.E_CT_Kinght, EChannel.E_CT_Personal };
             chat.pages = new ChatPageRadioData[channels.Length];
@@ -578,18 +582,19 @@ namespace PlayerStart
             }
             // The handle stops the rolling reel; it takes taps only while a reel rolls.
             m.Trigger = Kit.Tap("Handle", ui, ui, "OnStopGroupMove").AddComponent<BoxCollider>();
-            m.StartBtnController = JobScenes.Wire(Kit.Add<TigerStartBtnController>("Start", ui));
+            m.StartBtnController = Kit.Add<TigerStartBtnController>("Start", ui);
             m.StartBtnController.Target = ui;
             m.StartBtnController.SpriteAnimation = Animation("Animation", m.StartBtnController.gameObject);
+            JobScenes.Wire(m.StartBtnController);
             // The three doublings, one after each of the first three reels.
             m.Check = new TigerMachineButtonClick[3];
             for (int i = 0; i < m.Check.Length; i++)
             {
-                TigerMachineButtonClick c = JobScenes.Wire(Kit.Add<TigerMachineButtonClick>("Double" + i, ui));
+                TigerMachineButtonClick c = Kit.Add<TigerMachineButtonClick>("Double" + i, ui);
                 c.transform.localPosition = new Vector3(100 * i, 0, 0);
                 c.SpriteAnimation = Animation("Animation", c.gameObject);
                 c.eventReceiver = ui;
-                m.Check[i] = c;
+                m.Check[i] = JobScenes.Wire(c);
             }
             TigerVipStart vip = Kit.Add<TigerVipStart>("VipStart", ui);
             vip.gameObject.AddComponent<UIImageButton>();

@@ -409,8 +409,9 @@ public class SocialJobTests
             int diamonds = Client.ClientRole.coin;
             ghost.gameObject.SendMessage("OnClick");
             SceneJobTests.Tap("Tooltips/Box/Rows/TooltipsButton" + (int)ItemOperCode.E_IOC_LimitMarket);
-            // Shop row 80001 (type 5): 40 diamonds for the ghost.
-            Until(() => GrowthSteps.Item(80001) != null && Client.ClientRole.coin == diamonds - 40);
+            // Shop row 80001 (type 5): the ghost for the 10 diamonds its cell shows.
+            Assert.Equal("10", ghost.m_Price.text);
+            Until(() => GrowthSteps.Item(80001) != null && Client.ClientRole.coin == diamonds - 10);
         });
         // The treasure market's goods are its Trade20 rows; one bought goes to the bag once.
         Enter();
