@@ -397,8 +397,8 @@ namespace GEM_NET_LIB
 
         #region skills and runes
         /// <summary>
-        /// The role's whole skill list: the skill tables of its profession are rebuilt, then each
-        /// learnt skill takes its level and position.
+        /// The role's whole skill list: the skill tables of its profession and of the companion are
+        /// rebuilt, then each learnt skill takes its level and position.
         /// </summary>
         private void OnSkillGet(S2CSkills msg)
         {
@@ -408,6 +408,7 @@ namespace GEM_NET_LIB
                 return;
             }
             Client.RoleSkills.Init(Client.ClientRole.occupation);
+            Client.RoleSkills.InitFiarySkill();
             foreach (Skill skill in msg.skills)
             {
                 SetSkill(skill);

@@ -46,6 +46,8 @@ namespace GameServer
         public const int ERR_LEVEL = -100304;
         public const int ERR_NO_HONOR = -100305;
         public const int ERR_NO_STONES = -100306;
+        // The companion has not eaten the food its next form needs.
+        public const int ERR_HUNGRY = -100307;
         // The star page opens star upgrades from this role level (StarSystemManager.OpenUpgradeLv).
         public const int STAR_UPGRADE_LEVEL = 40;
 
@@ -106,7 +108,7 @@ namespace GameServer
             On<C2SSpriteStirps>(NetOpcodes_C2SEnum.C2S_SPRITE_STIRPS, OnSpriteStirps);
             On<C2SSpriteFeed>(NetOpcodes_C2SEnum.C2S_SPRITE_FEED, OnSpriteFeed);
             On<PBInt>(NetOpcodes_C2SEnum.C2S_SPRITE_ADVANCE, OnSpriteAdvance);
-            On<PBInt>(NetOpcodes_C2SEnum.C2S_SPRITE_ADVANCE_PROBABILITY, delegate(Session s, PBInt m) { PBSprite sp = FindSprite(s, m.int_value); if (sp != null) Send(s, NetOpcodes_S2CEnum.S2C_SPRITE_ADVANCE_PRO, sp); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_SPRITE_ADVANCE_PROBABILITY, OnSpriteAdvancePro);
 
             On<PBInt>(NetOpcodes_C2SEnum.C2S_POWER_GENERATE, OnPowerGenerate);
             OnEmpty(NetOpcodes_C2SEnum.C2S_POWER_ENABLE_NPC, OnPowerEnableNpc);
@@ -171,8 +173,9 @@ namespace GameServer
             NewItem(role, BAG_MAIN, ITEM_SKILL_BOOK, 1, string.Empty);
             role.Sprites = new List<PBSprite>();
             PBSprite sprite = new PBSprite();
-            sprite.sprite_id = 1;
-            sprite.bag = 0;
+            sprite.sprite_id = CFairy.MinLevelID;
+            // A companion's gear is its sprite bag (16 for the first).
+            sprite.bag = 16;
             sprite.level = 1;
             sprite.selected = 1;
             sprite.trainingValue = new PBSpriteTrainingValue();
@@ -1209,48 +1212,118 @@ namespace GameServer
             Send(session, NetOpcodes_S2CEnum.S2C_SPRITE_UPDATE, sprite);
         }
 
-        /// <summary>The companion changes its race: it becomes the named one.</summary>
+        // The Numen table's columns the server reads: the form, its race, the next form, the food it needs for that and its level for it.
+        private static readonly string[] NumenColumns = { "ID", "stirps", "Next", "experience", "Level" };
+
+        private static int[] NumenRow(int id)
+        {
+            string[] row = TableRows("Numen.txt", NumenColumns).Find(delegate(string[] r) { return r[0] == id.ToString(); });
+            return row == null ? null : Array.ConvertAll(row, delegate(string c) { int v; int.TryParse(c, out v); return v; });
+        }
+
+        /// <summary>
+        /// Whether the companion may leave its form as the evolve page allows it: at the form's Level
+        /// (the Numen table's) with the food it needs (experience) eaten.
+        /// </summary>
+        private bool MayEvolve(Session session, PBSprite sprite, int[] form)
+        {
+            if (form == null || sprite.level < form[4])
+            {
+                SendUseResult(session, ERR_LEVEL);
+                return false;
+            }
+            if (sprite.experience < form[3])
+            {
+                SendUseResult(session, ERR_HUNGRY);
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>The first form (CFairy.MinLevelID) takes a race: it becomes that race's first form (the lowest Numen row of its stirps).</summary>
         private void OnSpriteStirps(Session session, C2SSpriteStirps msg)
         {
             PBSprite sprite = FindSprite(session, msg.sprite_id);
-            if (sprite == null)
+            if (sprite == null || !MayEvolve(session, sprite, NumenRow(sprite.sprite_id)))
             {
                 return;
             }
-            sprite.sprite_id = msg.stirps;
+            string[] race = TableRows("Numen.txt", "ID", "stirps").Find(delegate(string[] r) { return r[1] == msg.stirps.ToString(); });
+            if (sprite.sprite_id != CFairy.MinLevelID || race == null)
+            {
+                SendUseResult(session, ERR_NO_ITEM);
+                return;
+            }
+            sprite.sprite_id = int.Parse(race[0]);
+            sprite.experience = 0;
             Send(session, NetOpcodes_S2CEnum.S2C_SPRITE_STIRPS, sprite);
             Send(session, NetOpcodes_S2CEnum.S2C_SPRITE_UPDATE, sprite);
         }
 
-        /// <summary>One of the item is eaten for ten experience a unit.</summary>
+        /// <summary>
+        /// Food (what the evolve page offers: items of the SPRITE_FEED function) is eaten one at a time
+        /// for ten food and ten experience; the experience raises the level by the Exp table. The
+        /// first form eats nothing (the feed order refuses it too).
+        /// </summary>
         private void OnSpriteFeed(Session session, C2SSpriteFeed msg)
         {
             PBSprite sprite = FindSprite(session, msg.sprite_id);
             PBItem item = FindBagItem(session, msg.item_id);
-            if (sprite == null || item == null)
+            if (sprite == null || item == null || sprite.sprite_id == CFairy.MinLevelID || ItemInt(item.data.item_index, "Function") != (int)ItemTableConst.Function.SPRITE_FEED)
             {
                 SendUseResult(session, ERR_NO_ITEM);
                 return;
             }
             TakeFromItem(session, item, 1);
+            sprite.experience += 10;
             sprite.exp += 10;
+            for (int need = ExpOfLevel(sprite.level); need > 0 && sprite.exp >= need; need = ExpOfLevel(sprite.level))
+            {
+                sprite.exp -= need;
+                sprite.level++;
+            }
             Send(session, NetOpcodes_S2CEnum.S2C_SPRITE_FEED, sprite);
             Send(session, NetOpcodes_S2CEnum.S2C_SPRITE_UPDATE, sprite);
         }
 
-        /// <summary>The companion becomes the next one (its id plus one) with its experience spent.</summary>
+        private static int ExpOfLevel(int level)
+        {
+            string[] row = TableRows("Exp.txt", "Grade", "Experience").Find(delegate(string[] r) { return r[0] == level.ToString(); });
+            int value;
+            return row != null && int.TryParse(row[1], out value) ? value : 0;
+        }
+
+        /// <summary>The companion evolves into its next form (the Numen row's Next) when it may; its food starts again.</summary>
         private void OnSpriteAdvance(Session session, PBInt msg)
         {
             PBSprite sprite = FindSprite(session, msg.int_value);
-            if (sprite == null)
+            int[] form = sprite == null ? null : NumenRow(sprite.sprite_id);
+            if (sprite == null || !MayEvolve(session, sprite, form))
             {
                 return;
             }
-            sprite.sprite_id++;
-            sprite.exp = 0;
-            sprite.level++;
+            if (form[2] <= 0)
+            {
+                SendUseResult(session, ERR_NO_ITEM);
+                return;
+            }
+            sprite.sprite_id = form[2];
+            sprite.experience = 0;
+            sprite.advance_probability = 0;
             Send(session, NetOpcodes_S2CEnum.S2C_SPRITE_ADVANCE, sprite);
             Send(session, NetOpcodes_S2CEnum.S2C_SPRITE_UPDATE, sprite);
+        }
+
+        /// <summary>The wish (the evolve page's button) raises the success chance by a tenth for the SpriteAdvanceProCost diamonds it quotes.</summary>
+        private void OnSpriteAdvancePro(Session session, PBInt msg)
+        {
+            PBSprite sprite = FindSprite(session, msg.int_value);
+            if (sprite == null || !PayDiamonds(session, PlayerSetting("SpriteAdvanceProCost")))
+            {
+                return;
+            }
+            sprite.advance_probability += 1000;
+            Send(session, NetOpcodes_S2CEnum.S2C_SPRITE_ADVANCE_PRO, sprite);
         }
         #endregion
 

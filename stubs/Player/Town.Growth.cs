@@ -32,6 +32,9 @@ namespace PlayerStart
             hud.Indirect("SkillPassive", skills);
             hud.Opens(Bar.BottomHorizontal2, "Rune", RuneScreen(hud));
             hud.Opens(Bar.BottomHorizontal2, "Star", StarScreen(hud));
+            GameObject fairy = FairyScreen(hud, role.GetComponent<RoleUIMainController>().bagUI);
+            hud.Opens(Bar.BottomHorizontal2, "Fairy", fairy);
+            hud.Indirect("FairyUI", fairy);
         }
 
         static partial void GrowthPrefab(string path, ref GameObject prefab)
@@ -46,6 +49,8 @@ namespace PlayerStart
                 case SmallStar: prefab = StarPointPrefab("SmallStar"); break;
                 case BigStar: prefab = StarPointPrefab("BigStar"); break;
                 case StarLine: prefab = Kit.Add<UISprite>("StarLine", null).gameObject; break;
+                case "Prefab/UI/SpriteFoodCell": prefab = Cell<ItemCell>("SpriteFoodCell", null).gameObject; prefab.AddComponent<UIDragObject>(); break;
+                case "Prefab/UI/FairyQualityCell": prefab = JobScenes.Wire(Kit.Add<FairyQualityCell>("FairyQualityCell", null)).gameObject; prefab.AddComponent<UIDragObject>(); break;
                 case "Prefab/UI/GemSpritePage": prefab = GemEquipPage("GemSpritePage", null).gameObject.AddComponent<GemSpritePageControl>().gameObject; break;
                 case "Prefab/UI/CompseLabel": prefab = Kit.Label("Label", Kit.Node("CompseLabel", null)).transform.parent.gameObject; break;
             }
@@ -452,6 +457,160 @@ namespace PlayerStart
             g.AddComponent<BoxCollider>();
             g.AddComponent<UIDragXPage>();
             return g;
+        }
+
+        // ---- J45-J49 the companion (FairyUI): its pages (gear and attributes, training, feeding and
+        // breakthrough, evolving, active and passive skills), the race chooser and the quality rules ----
+        static GameObject FairyScreen(Hud hud, GameObject bag)
+        {
+            GameObject ui = hud.Screen("FairyUI");
+            FairyMainUIController main = ui.AddComponent<FairyMainUIController>();
+            FairyUIOpenotherpage open = ui.AddComponent<FairyUIOpenotherpage>();
+            open.BagUI = bag;
+            // The companion's picture, found by name.
+            GameObject avatar = Kit.Node("SpriteAvatar", ui);
+            avatar.AddComponent<EasyMotion2D.SpriteAnimation>();
+            avatar.AddComponent<EasyMotion2D.SpriteRenderer>();
+            open.sprite_avatar = avatar;
+            main.sprite_avatar = avatar;
+            main.QualityContro = Kit.Hidden("QualityRules", ui).AddComponent<FairyQualityRuleController>();
+            main.QualityContro.ParentGo = Kit.Node("Rows", main.QualityContro.gameObject);
+            Kit.Tap("Close", main.QualityContro.gameObject, main.QualityContro.gameObject, "OnCloseRule");
+            main.pageControl = Kit.Add<UIPageController>("Pages", ui);
+            GameObject pages = main.pageControl.gameObject;
+
+            SpriteEquipController gear = Kit.Add<SpriteEquipController>("FairyPage", pages);
+            gear.sprite_avatar = avatar;
+            JobScenes.Wire(gear);
+            gear.expBar = Kit.Slider("Exp", "Bar", gear.gameObject);
+            gear.m_Items = new ItemCell[EquipSlot.MAX];
+            gear.craftCells = new EquipDeCraftCellController[EquipSlot.MAX];
+            for (int i = 0; i < EquipSlot.MAX; i++)
+            {
+                gear.m_Items[i] = Cell<ItemCell>("Equip" + i, gear.gameObject);
+                gear.craftCells[i] = Kit.Hidden("Craft" + i, gear.gameObject).AddComponent<EquipDeCraftCellController>();
+            }
+            gear.OpenBag = Kit.Node("OpenBag", gear.gameObject).AddComponent<OpenUICommon>();
+            main.m_FairyPage = gear.gameObject;
+
+            GameObject cultivate = CultivatePage(pages, main.QualityContro);
+            gear.OpenCultivateSprite = Kit.Node("Train", gear.gameObject).AddComponent<OpenUICommon>();
+            gear.OpenCultivateSprite.m_UI = cultivate;
+            open.FairyEnvolve = RaceChooser(ui);
+            GameObject evolve = EvolvePage(pages, open.FairyEnvolve, avatar);
+            GameObject heart = HeartPage(pages);
+            GameObject active = FairySkillPage<FairyActiveSkillUI, FairyActiveSkillBtn, FairyActiveSkillGradeBtn>("ActiveSkills", pages, 5);
+            GameObject passive = FairySkillPage<FairyPassiveUI, FairyPassiveSkillBtn, FairyPassiveUpGradeBtn>("PassiveSkills", pages, 8);
+            hud.Indirect("FairyPassive", passive);
+            main.pageControl.pages = new GameObject[] { gear.gameObject, cultivate, evolve, heart, active, passive };
+            main.pageControl.pageSize = 600;
+            for (int i = 0; i < main.pageControl.pages.Length; i++)
+            {
+                UIRadioButton tab = Kit.Add<UIRadioButton>(main.pageControl.pages[i].name + "Tab", ui);
+                tab.user_data = i;
+                tab.user_data_recvs = new GameObject[] { pages };
+                tab.user_data_send_name = "OnTurnToPage";
+            }
+            Kit.Switch("Close", ui, new GameObject[0], new GameObject[] { ui });
+            return ui;
+        }
+
+        /// <summary>Training: the kept and offered attributes, the tiers (the first for gold, the others for diamonds at their VIP level), train, save, cancel and the quality rules.</summary>
+        static GameObject CultivatePage(GameObject pages, FairyQualityRuleController rules)
+        {
+            CultivateFairyUI c = Kit.Add<CultivateFairyUI>("CultivateUI", pages);
+            GameObject page = c.gameObject;
+            c.CultivateBtn = Kit.Node("Train", page);
+            CultivateBtnControl train = c.CultivateBtn.AddComponent<CultivateBtnControl>();
+            c.SaveBtn = Kit.Node("Save", page);
+            c.SaveBtn.AddComponent<SaveBtnControl>();
+            c.CancelBtn = Kit.Tap("Cancel", page, page, "OnChangeToCultimate");
+            c.RuleBtn = Kit.Tap("Rules", page, page, "OnRuleBtn");
+            c.QualityContro = rules;
+            for (int option = 1; option <= 4; option++)
+            {
+                GameObject o = Kit.Node("Option" + option, page);
+                o.AddComponent<UIRadioButton>();
+                FairyOptionControl choose = o.AddComponent<FairyOptionControl>();
+                choose.CultivateBtn = train;
+                choose.OptionID = option;
+                if (option > 1)
+                    o.AddComponent<FairyOptionForVip>().m_number = option;
+                if (option == 1)
+                    c.Option1Btn = o;
+            }
+            return JobScenes.Wire(c).gameObject;
+        }
+
+        /// <summary>Feeding and breakthrough (the page FairyUIOpenotherpage finds by its name's end, SpriteEvolveUI): the food strip, the hunger bar, the wish and the evolve buttons.</summary>
+        static GameObject EvolvePage(GameObject pages, GameObject chooser, GameObject avatar)
+        {
+            SpriteEvolveController c = Kit.Add<SpriteEvolveController>("SpriteEvolveUI", pages);
+            GameObject page = c.gameObject;
+            c.m_EvolveChooseGO = chooser;
+            c.sprite_avatar = avatar;
+            c.m_DragTarget = Kit.Node("Food", page);
+            c.m_EvolveBtnGO = Kit.Tap("Evolve", page, page, "OnEvolveClick");
+            Kit.Label("Label", c.m_EvolveBtnGO);
+            Kit.Tap("Wish", page, page, "OnUseWish");
+            c.hungerBar = Kit.Slider("Hunger", "Bar", page);
+            c.m_FoodCellWidth = 80;
+            c.m_FoodCellSpace = 10;
+            return JobScenes.Wire(c).gameObject;
+        }
+
+        /// <summary>The race chooser of the first breakthrough: the three races, OK and Cancel.</summary>
+        static GameObject RaceChooser(GameObject ui)
+        {
+            GameObject g = Kit.Hidden("RaceChooser", ui);
+            SpriteEvolveChooseController c = g.AddComponent<SpriteEvolveChooseController>();
+            string[] races = { "Fire", "Lake", "Dark" };
+            c.m_FairyList = new UIRadioButton[races.Length];
+            for (int i = 0; i < races.Length; i++)
+            {
+                c.m_FairyList[i] = Kit.Add<UIRadioButton>(races[i], g);
+                c.m_FairyList[i].user_data_recvs = new GameObject[] { g };
+                c.m_FairyList[i].user_data_send_name = "OnChoosedButton";
+            }
+            Kit.Tap("OK", g, g, "OnOKClick");
+            Kit.Tap("Cancel", g, g, "OnCancelClick");
+            return g;
+        }
+
+        /// <summary>Evolving: the next form's gains, the level it needs, its material cells and the evolve button.</summary>
+        static GameObject HeartPage(GameObject pages)
+        {
+            FairyHeartUI c = Kit.Add<FairyHeartUI>("FairyHeartUI", pages);
+            c.ItemCells = new FairyMaterialItemCellController[4];
+            for (int i = 0; i < c.ItemCells.Length; i++)
+                c.ItemCells[i] = JobScenes.Wire(Kit.Add<FairyMaterialItemCellController>("Material" + i, c.gameObject));
+            Kit.Node("Evolve", c.gameObject).AddComponent<FairyHeartComposeBtn>();
+            return JobScenes.Wire(c).gameObject;
+        }
+
+        /// <summary>A companion skill page: its skill buttons (a tap chooses one), the chosen skill's texts and the level-up button.</summary>
+        static GameObject FairySkillPage<TPage, TButton, TUp>(string name, GameObject pages, int count) where TPage : MonoBehaviour where TButton : MonoBehaviour where TUp : MonoBehaviour
+        {
+            TPage page = JobScenes.Wire(Kit.Add<TPage>(name, pages));
+            MonoBehaviour[] buttons = (MonoBehaviour[])Array.CreateInstance(typeof(TButton), count);
+            for (int i = 0; i < count; i++)
+            {
+                TButton b = JobScenes.Wire(Kit.Add<TButton>("Skill" + i, page.gameObject));
+                UIRadioButton choose = b.gameObject.AddComponent<UIRadioButton>();
+                choose.user_data = b.gameObject;
+                choose.user_data_recvs = new GameObject[] { page.gameObject };
+                choose.user_data_send_name = "OnSelectSkill";
+                buttons[i] = b;
+            }
+            typeof(TPage).GetField("SkillBtn").SetValue(page, buttons);
+            GameObject up = (GameObject)typeof(TPage).GetField("UpGradBtn").GetValue(page);
+            TUp upgrade = up.AddComponent<TUp>();
+            UIButtonText text = up.AddComponent<UIButtonText>();
+            text.lable = Kit.Label("Label", up);
+            typeof(TUp).GetField("upgrade_btn").SetValue(upgrade, text);
+            foreach (System.Reflection.FieldInfo f in typeof(TUp).GetFields())
+                if (f.FieldType == typeof(TPage)) f.SetValue(upgrade, page);
+            return page.gameObject;
         }
     }
 }

@@ -231,54 +231,103 @@ public class GrowthJobTests
         });
     }
 
-    [Fact]
-    public void J45_TheCompanionArrivesAfterEntering()
+    static CFairy Fairy { get { return Client.FairyMgr.GetFairy(); } }
+
+    static void OpenFairyPage(string page)
     {
-        Harness.EnterWorld();
-        Assert.True(Harness.Pump(() => Client.FairyMgr.GetFairyCount() == 1));
-        Assert.Equal(1, Client.FairyMgr.GetFairy().ID);
+        SceneJobTests.Tap("MainUIPanel/BottomHorizontal2/Fairy");
+        SceneJobTests.Tap("FairyUI/" + page + "Tab");
     }
 
     [Fact]
-    public void J46_TrainingOffersValuesThatSavingKeeps()
+    public void J45_TheCompanionScreenShowsTheCompanionsFormLevelAndGearAndOpensTheBag()
     {
-        Harness.EnterWorld();
-        Assert.True(Harness.Pump(() => Client.FairyMgr.GetFairy() != null));
-        Assert.True(CClientSendMessage.SendRequestSpriteTraining(1, 1));
-        Assert.True(Harness.Pump(() => Client.FairyMgr.GetFairy().CultivateTrainingAttr.Grow > 0));
-        Assert.True(CClientSendMessage.SendRequestSpriteSave(1));
-        Assert.True(Harness.Pump(() => Client.FairyMgr.GetFairy().TrainingAttr.Grow > 0));
+        SceneJobTests.InTown(delegate
+        {
+            SceneJobTests.Tap("MainUIPanel/BottomHorizontal2/Fairy");
+            Assert.Equal(Fairy.Type, GameObject.Find("GameHallUI/Camera/FairyUI/Pages/FairyPage/quality").GetComponent<UILabel>().text);
+            Assert.Equal("1", GameObject.Find("GameHallUI/Camera/FairyUI/Pages/FairyPage/level").GetComponent<UILabel>().text);
+            Assert.Equal(16, Fairy.BagID);
+            SceneJobTests.Tap("FairyPage/OpenBag");
+            Assert.NotNull(GameObject.Find("GameHallUI/Camera/Bag"));
+        });
     }
 
     [Fact]
-    public void J47_FeedingEatsAnItemAndTheRaceChanges()
+    public void J46_TrainingForTheFirstTiersGoldOffersValuesThatSavingKeepsAndTheVipTiersAreHidden()
     {
-        Harness.EnterWorld();
-        Assert.True(Harness.Pump(() => Client.FairyMgr.GetFairy() != null));
-        CItem stone = GrowthSteps.Item(S.ITEM_TAME);
-        Assert.True(CClientSendMessage.SendSpriteFeed(1, stone.m_lItemID));
-        Assert.True(Harness.Pump(() => stone.m_nQuantity == 4));
-        bool changed = false;
-        Client.OnSpriteStirpsResp race = delegate() { changed = true; };
-        Assert.True(GrowthSteps.Raised("SpriteStirpsResp", race, () => CClientSendMessage.SendSpriteStirp(1, 2), () => changed && Client.FairyMgr.GetFairy().ID == 2));
+        SceneJobTests.InTown(delegate
+        {
+            int money = Client.ClientRole.money;
+            OpenFairyPage("CultivateUI");
+            Assert.False(PlayerStart.Commands.Click("CultivateUI/Option2"));
+            SceneJobTests.Tap("CultivateUI/Train");
+            Assert.True(Harness.Pump(() => Fairy.CultivateTrainingAttr.Grow > 0));
+            Assert.Equal(money - ClientValueConfig.Cultivate_GoldCost, Client.ClientRole.money);
+            SceneJobTests.Tap("CultivateUI/Save");
+            Assert.True(Harness.Pump(() => Fairy.TrainingAttr.Grow > 0));
+        });
+    }
+
+    /// <summary>The egg takes the lake race from the evolve page's chooser.</summary>
+    static void ChooseLakeRace()
+    {
+        OpenFairyPage("SpriteEvolveUI");
+        SceneJobTests.Tap("SpriteEvolveUI/Evolve");
+        SceneJobTests.Tap("RaceChooser/Lake");
+        SceneJobTests.Tap("RaceChooser/OK");
+        Assert.True(Harness.Pump(() => Fairy.ID == 3));
     }
 
     [Fact]
-    public void J48_EvolvingMakesTheNextCompanion()
+    public void J47_TheEggTakesARaceEatsOnlyWhatTheStripOffersAsFoodAndBreaksThroughOnceFed()
     {
-        Harness.EnterWorld();
-        Assert.True(Harness.Pump(() => Client.FairyMgr.GetFairy() != null));
-        Assert.True(CClientSendMessage.SendRequstSprite_advance(1));
-        Assert.True(Harness.Pump(() => Client.FairyMgr.GetFairy().ID == 2));
+        SceneJobTests.InTown(delegate
+        {
+            ChooseLakeRace();
+            // The food strip offers the tame stones (the feed function); the sword is no food.
+            CItem stone = GrowthSteps.Item(S.ITEM_TAME);
+            CItem sword = GrowthSteps.Item(S.ITEM_SWORD);
+            Assert.True(CClientSendMessage.SendSpriteFeed(Fairy.ID, sword.m_lItemID));
+            SceneJobTests.Tap("SpriteEvolveUI/Food/SpriteFoodCell");
+            TipButton(ItemOperCode.E_IOC_FairyFeed);
+            Assert.True(Harness.Pump(() => stone.m_nQuantity == 4 && Fairy.HungerDegree == 10));
+            Assert.True(GrowthSteps.Known(sword.m_lItemID));
+            SceneJobTests.Tap("SpriteEvolveUI/Evolve");
+            Assert.True(Harness.Pump(() => Fairy.ID == 6));
+        });
     }
 
     [Fact]
-    public void J49_ACompanionSkillIsLearnt()
+    public void J48_TheHeartPagesButtonEvolvesTheCompanionOnlyOnceItHasEatenWhatItsNextFormNeeds()
     {
-        Harness.EnterWorld();
-        int updated = 0;
-        Client.OnSkillDataUpdate learnt = delegate(int id) { updated = id; };
-        Assert.True(GrowthSteps.Raised("SkillDataUpdate", learnt, () => CClientSendMessage.SendGenSpriteSkill(202), () => updated == 202));
+        SceneJobTests.InTown(delegate
+        {
+            ChooseLakeRace();
+            SceneJobTests.Tap("FairyUI/FairyHeartUITab");
+            SceneJobTests.Tap("FairyHeartUI/Evolve");
+            Assert.True(Harness.Pump(() => GameObject.Find("GameHallUI/Camera/MainUIPanel/Tips/Text").GetComponent<UILabel>().text == CDataMgr.GetText(S.ERR_HUNGRY)));
+            SceneJobTests.Tap("FairyUI/SpriteEvolveUITab");
+            SceneJobTests.Tap("SpriteEvolveUI/Food/SpriteFoodCell");
+            TipButton(ItemOperCode.E_IOC_FairyFeed);
+            Assert.True(Harness.Pump(() => Fairy.HungerDegree == 10));
+            SceneJobTests.Tap("FairyUI/FairyHeartUITab");
+            SceneJobTests.Tap("FairyHeartUI/Evolve");
+            Assert.True(Harness.Pump(() => Fairy.ID == 6));
+        });
+    }
+
+    [Fact]
+    public void J49_TheCompanionsFirstPassiveSkillIsLearntFromItsPagesButtonForItsPrice()
+    {
+        SceneJobTests.InTown(delegate
+        {
+            int money = Client.ClientRole.money;
+            OpenFairyPage("PassiveSkills");
+            SceneJobTests.Tap("PassiveSkills/UpGradBtn");
+            Assert.True(Harness.Pump(() => Client.RoleSkills.GetFairyPassiveSkillData(20004).skill_level == 1));
+            Assert.Equal(money - CDataMgr.Cost.GetData<int>(1, WDB_CostTableField.MoneyField(1)), Client.ClientRole.money);
+        });
     }
 
     [Fact]
