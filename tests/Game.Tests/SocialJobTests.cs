@@ -598,6 +598,14 @@ public class SocialJobTests
             Until(() => Client.VipMgr.VipAwardStates == 1);
             Assert.Equal("Taken", vip.transform.Find("Pages").GetChild(0).Find("ObtainGift/Label").GetComponent<UILabel>().text);
             Assert.Equal(GameServer.GameService.ERR_ALREADY_TAKEN, ErrorOf(() => CClientSendMessage.SendAwardVipGain(1)));
+            // A VIP's daily reward on the login page: franchise row 1, 5000 gold, once a day.
+            SceneJobTests.Tap("VipUI/Close");
+            gold = Client.ClientRole.money;
+            OpenAwards("LoginTab");
+            SceneJobTests.Tap("LoginPage/VipDay/Obtain");
+            Until(() => Client.ClientRole.money == gold + 5000);
+            Until(() => Text("LoginPage/VipDay/Obtain/Label") == "Taken");
+            Assert.Equal(GameServer.GameService.ERR_ALREADY_TAKEN, ErrorOf(() => CClientSendMessage.SendAwardFranchiseGain()));
         });
     }
 

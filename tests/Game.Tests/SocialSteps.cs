@@ -4,7 +4,8 @@ using Xunit;
 
 /// <summary>
 /// The shared steps of the gang, social and economy tests: a fresh role in the world, logging an
-/// earlier role in again, a gang of one's own, waiting for a reply or a server error.
+/// earlier role in again, a gang of one's own from the gang screen, labels, notices, waiting for a
+/// reply or a server error.
 /// </summary>
 public static class SocialSteps
 {
@@ -14,21 +15,14 @@ public static class SocialSteps
         GameServer.GameService.DataDir = System.IO.Path.Combine(Harness.Assets, "Data");
     }
 
-    /// <summary>A new account and role in the world, with the client's role state reset as on a role switch.</summary>
+    /// <summary>A new account and role in the world, with the client's role state made afresh as a new log-in's update check does.</summary>
     public static PBRoleSummary Enter()
     {
-        Singleton<Client>.Instance.ClearLogicData();
+        Singleton<Client>.Instance.InitData();
         return Harness.EnterWorld();
     }
 
     /// <summary>Logs the account of an earlier role in again (its name is "R" + the account) and enters with it.</summary>
-    public static void EnterAgain(PBRoleSummary role)
-    {
-        Singleton<Client>.Instance.ClearLogicData();
-        LogInAgain(role);
-    }
-
-    /// <summary>EnterAgain with the client's role state as it is (e.g. just loaded by the start).</summary>
     public static void LogInAgain(PBRoleSummary role)
     {
         Harness.Connect();
@@ -38,19 +32,6 @@ public static class SocialSteps
         Client.ClientRole = null;
         Assert.True(CClientSendMessage.SendEnter(role.role_id));
         Until(() => Client.ClientRole != null && Client.ClientRole.role_id == role.role_id);
-    }
-
-    /// <summary>Creates a gang with a fresh name and loads its members; returns the gang id.</summary>
-    public static long CreateGang()
-    {
-        string name = "G" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        Assert.True(CClientSendMessage.SendCreateGang(name));
-        Until(() => Client.gangManager.CurGang != null);
-        Assert.Equal(name, Client.gangManager.CurGang.gang_name);
-        long id = Client.gangManager.CurGang.gang_id;
-        Assert.True(CClientSendMessage.SendGetGangMemberList(id));
-        Until(() => Client.gangManager.Me != null);
-        return id;
     }
 
     /// <summary>In the town: the HUD's gang button, then a gang of a fresh name created on the gang screen; returns its home screen.</summary>
