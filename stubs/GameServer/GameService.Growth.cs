@@ -161,7 +161,8 @@ namespace GameServer
             NewItem(role, BAG_MAIN, ITEM_INGOT, 2, string.Empty);
             NewItem(role, BAG_GEM, ITEM_GEM, 2, string.Empty);
             NewItem(role, BAG_RUNE, ITEM_RUNE, 1, string.Empty);
-            NewItem(role, BAG_GHOST, ITEM_GHOST, 1, "exp=0#lvl=1#q=10");
+            // The first ghost is worn (nothing in the game equips one: the ghost window's equip button is not there).
+            role.EquipSoul = NewItem(role, BAG_GHOST, ITEM_GHOST, 1, "exp=0#lvl=1#q=10").item_id;
             NewItem(role, BAG_GHOST, ITEM_GHOST, 1, "exp=0#lvl=1#q=10");
             role.Skills = new List<Skill>();
             // The profession's first active skill (the Skills table's first Skill_Type 1 row of its profession), learnt.
@@ -1571,30 +1572,55 @@ namespace GameServer
             DropItem(session, FindBagItem(session, msg.long_value));
         }
 
-        /// <summary>The first ghost eats the others and takes their experience.</summary>
+        /// <summary>A column of the Soul_Level row of a ghost kind (its Soul row's AbilityID) at a level, 0 if absent.</summary>
+        private static int GhostLevelValue(PBItem ghost, int level, string column)
+        {
+            string[] soul = TableRows("Soul.txt", "ID", "AbilityID").Find(delegate(string[] r) { return r[0] == ghost.data.item_index.ToString(); });
+            string[] row = soul == null ? null : TableRows("Soul_Level.txt", "GroupID", "Level", column).Find(delegate(string[] r) { return r[0] == soul[1] && r[1] == level.ToString(); });
+            int value;
+            return row != null && int.TryParse(row[2], out value) ? value : 0;
+        }
+
+        /// <summary>
+        /// The worn ghost eats the chosen ghosts (the merge window's list: other ghosts of the ghost bag,
+        /// each once) for their merge experience (Expfusion of their level) and the gold the window
+        /// shows (GodCord of the worn ghost's level a ghost); the experience raises its level (Explvlup).
+        /// </summary>
         private void OnSoulMerge(Session session, C2SSoulMerge msg)
         {
+            PBItem worn = FindBagItem(session, session.Role.EquipSoul);
             List<PBItem> ghosts = new List<PBItem>();
             foreach (long id in msg.merge_souls)
             {
                 PBItem ghost = FindBagItem(session, id);
-                if (ghost != null)
+                if (ghost == null || ghost == worn || ghosts.Contains(ghost) || ghost.slot >> 12 != BAG_GHOST)
                 {
-                    ghosts.Add(ghost);
+                    SendUseResult(session, ERR_NO_ITEM);
+                    return;
                 }
+                ghosts.Add(ghost);
             }
-            if (ghosts.Count < 2)
+            int level = IntValue(worn == null ? string.Empty : worn.data.data, "lvl", 1);
+            if (worn == null || ghosts.Count == 0 || !PayGold(session, GhostLevelValue(worn, level, "GodCord") * ghosts.Count))
             {
-                SendUseResult(session, ERR_NO_ITEM);
+                if (worn == null || ghosts.Count == 0)
+                {
+                    SendUseResult(session, ERR_NO_ITEM);
+                }
                 return;
             }
-            int exp = 0;
-            for (int i = 1; i < ghosts.Count; i++)
+            long exp = IntValue(worn.data.data, "exp", 0);
+            foreach (PBItem ghost in ghosts)
             {
-                exp += IntValue(ghosts[i].data.data, "exp", 0) + 10;
-                DropItem(session, ghosts[i]);
+                exp += GhostLevelValue(ghost, IntValue(ghost.data.data, "lvl", 1), "Expfusion");
+                DropItem(session, ghost);
             }
-            SetItemData(session, ghosts[0], SetDataValue(ghosts[0].data.data, "exp", (IntValue(ghosts[0].data.data, "exp", 0) + exp).ToString()));
+            for (int need = GhostLevelValue(worn, level, "Explvlup"); need > 0 && exp >= need; need = GhostLevelValue(worn, level, "Explvlup"))
+            {
+                exp -= need;
+                level++;
+            }
+            SetItemData(session, worn, SetDataValue(SetDataValue(worn.data.data, "exp", exp.ToString()), "lvl", level.ToString()));
             SendEmpty(session, NetOpcodes_S2CEnum.S2C_SOUL_MERGE);
         }
 

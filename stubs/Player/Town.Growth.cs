@@ -14,6 +14,9 @@ namespace PlayerStart
         const string CraftMaterial = "Scene/Town/CraftMaterial";
         const string SmallStar = "Scene/Town/SmallStar";
         const string BigStar = "Scene/Town/BigStar";
+        const string GhostAvatarPrefab = "Scene/Town/GhostAvatar";
+        const string GhostMergeRow = "Scene/Town/GhostMergeCell";
+        const string GhostSelectRow = "Scene/Town/GhostSelectCell";
         const string StarLine = "Scene/Town/StarLine";
 
         static partial void GrowthScreens(Hud hud)
@@ -35,6 +38,7 @@ namespace PlayerStart
             GameObject fairy = FairyScreen(hud, role.GetComponent<RoleUIMainController>().bagUI);
             hud.Opens(Bar.BottomHorizontal2, "Fairy", fairy);
             hud.Indirect("FairyUI", fairy);
+            hud.Opens(Bar.BottomHorizontal2, "Ghost", GhostScreen(hud));
         }
 
         static partial void GrowthPrefab(string path, ref GameObject prefab)
@@ -50,6 +54,13 @@ namespace PlayerStart
                 case BigStar: prefab = StarPointPrefab("BigStar"); break;
                 case StarLine: prefab = Kit.Add<UISprite>("StarLine", null).gameObject; break;
                 case "Prefab/UI/SpriteFoodCell": prefab = Cell<ItemCell>("SpriteFoodCell", null).gameObject; prefab.AddComponent<UIDragObject>(); break;
+                case GhostAvatarPrefab: prefab = Kit.Node("GhostAvatar", null); Kit.Add<EasyMotion2D.SpriteAnimation>("Animation", prefab); prefab.AddComponent<GhostAvatar>(); break;
+                case GhostMergeRow: prefab = JobScenes.Wire(Kit.Add<GhostMergeCell>("GhostMergeCell", null)).gameObject; prefab.AddComponent<UIDragObject>(); break;
+                case GhostSelectRow: prefab = JobScenes.Wire(Kit.Add<GhostSelectCell>("GhostSelectCell", null)).gameObject; prefab.AddComponent<UIDragObject>(); break;
+                case "Prefab/UI/Ghost/GhostMergeUI": prefab = GhostMergeWindow(); break;
+                case "Prefab/UI/Ghost/GhostTameUI": prefab = GhostTameWindow(); break;
+                case "Prefab/UI/Ghost/GhostAccretaUI": prefab = Kit.Add<GhostAccretaUIController>("GhostAccretaUI", null).gameObject; break;
+                case "Prefab/UI/Ghost/GhostTameRuleCell": prefab = JobScenes.Wire(Kit.Add<GhostTameRuleCell>("GhostTameRuleCell", null)).gameObject; prefab.AddComponent<UIDragObject>(); break;
                 case "Prefab/UI/FairyQualityCell": prefab = JobScenes.Wire(Kit.Add<FairyQualityCell>("FairyQualityCell", null)).gameObject; prefab.AddComponent<UIDragObject>(); break;
                 case "Prefab/UI/GemSpritePage": prefab = GemEquipPage("GemSpritePage", null).gameObject.AddComponent<GemSpritePageControl>().gameObject; break;
                 case "Prefab/UI/CompseLabel": prefab = Kit.Label("Label", Kit.Node("CompseLabel", null)).transform.parent.gameObject; break;
@@ -611,6 +622,59 @@ namespace PlayerStart
             foreach (System.Reflection.FieldInfo f in typeof(TUp).GetFields())
                 if (f.FieldType == typeof(TPage)) f.SetValue(upgrade, page);
             return page.gameObject;
+        }
+
+        // ---- J53 ghosts (GhostUI): the worn ghost, the window (GhostInfoUI) that holds the detail,
+        // merge, tame and accreta windows, the ghost picker, the accreta award and the way to the angel realm ----
+        static GameObject GhostScreen(Hud hud)
+        {
+            GameObject ui = hud.Screen("GhostUI");
+            GhostUI g = ui.AddComponent<GhostUI>();
+            g.m_AvatarPrefab = (GameObject)Resources.Load(GhostAvatarPrefab, typeof(GameObject));
+            g.info = Kit.Hidden("Info", ui);
+            GhostInfoUI info = Kit.Add<GhostInfoUI>("GhostInfo", g.info);
+            info.m_AvatarPrefab = g.m_AvatarPrefab;
+            info.RedBtn = Kit.ImageTap("Red", info.gameObject, info.gameObject, "OnRedBtnClick");
+            info.BlueBtn = Kit.ImageTap("Blue", info.gameObject, info.gameObject, "OnBlueBtnClick");
+            Kit.Tap("Close", info.gameObject, info.gameObject, "CloseGhostInfo");
+            JobScenes.Wire(info);
+            g.AccretAwardUI = Kit.Hidden("AccretaAward", ui);
+            g.AccretAwardUI.AddComponent<GhostAccretaAwardUIController>();
+            Kit.Tap("Close", g.AccretAwardUI, g.AccretAwardUI, "OnClose");
+            JobScenes.Wire(g);
+            foreach (string open in new string[] { "OpenGhostDetailUI", "OpenGhostMergeUI", "OpenGhostTameUI", "OpenGhostAccretaUI", "OnViewGod" })
+                Kit.Tap(open.Replace("Open", string.Empty).Replace("UI", string.Empty).Replace("On", string.Empty), ui, ui, open);
+            // The picker of the ghosts a merge eats (Client.DoUINodeShow "GhostSelectUI").
+            GameObject select = Kit.Hidden("GhostSelectUI", ui);
+            GhostSelectUI picker = select.AddComponent<GhostSelectUI>();
+            picker.m_OKBtn = Kit.ImageTap("OK", select, select, "OnOkBtnPress");
+            picker.m_CancelBtn = Kit.ImageTap("Cancel", select, select, "OnCancelBtnPress");
+            picker.m_GhostList = Kit.Node("List", select);
+            picker.m_CellPrefab = (GameObject)Resources.Load(GhostSelectRow, typeof(GameObject));
+            ui.AddComponent<UINodeShow>().m_DisableNodes = new GameObject[] { select };
+            Kit.Switch("Close", ui, new GameObject[0], new GameObject[] { ui });
+            return ui;
+        }
+
+        /// <summary>The merge window: the chosen ghosts' rows, their gold and experience and the worn ghost's experience bar.</summary>
+        static GameObject GhostMergeWindow()
+        {
+            GhostMergeUI m = Kit.Add<GhostMergeUI>("GhostMergeUI", null);
+            m.m_Slider = Kit.Slider("Exp", "Bar", m.gameObject);
+            m.m_Slider.gameObject.AddComponent<UISliderExt>();
+            m.m_CellPrefab = (GameObject)Resources.Load(GhostMergeRow, typeof(GameObject));
+            return JobScenes.Wire(m).gameObject;
+        }
+
+        /// <summary>The tame window: the tame stones of the worn ghost's quality, the chances and the rules list.</summary>
+        static GameObject GhostTameWindow()
+        {
+            GhostTameUIController t = Kit.Add<GhostTameUIController>("GhostTameUI", null);
+            t.TameCell = Cell<ItemCell>("TameCell", t.gameObject);
+            t.RuleContro = Kit.Add<GhostTameRuleController>("Rules", t.gameObject);
+            t.RuleContro.ParentGo = Kit.Node("Rows", t.RuleContro.gameObject);
+            t.RuleContro.panel = t.RuleContro.gameObject.AddComponent<UIPanel>();
+            return JobScenes.Wire(t).gameObject;
         }
     }
 }

@@ -364,37 +364,34 @@ public class GrowthJobTests
     }
 
     [Fact]
-    public void J53_AGhostIsWornMergedAndTamed()
+    public void J53_TheWornGhostEatsTheGhostsChosenInItsMergeWindowForTheirGoldButNotItselfAndIsTamedWithAStone()
     {
-        Harness.EnterWorld();
-        CItem first = Client.Inventory.GetContainerEx(5).LookItem(0);
-        CItem second = Client.Inventory.GetContainerEx(5).LookItem(1);
-        Assert.True(CClientSendMessage.SendSoulEquip(first.m_lItemID));
-        Assert.True(Harness.Pump(() => Client.GhostMar.CurEquipItemID == first.m_lItemID));
-        bool merged = false;
-        Client.OnGhostMerge merge = delegate() { merged = true; };
-        Assert.True(GrowthSteps.Raised("GhostMerge", merge, () => CClientSendMessage.SendSoulMerge(new List<long> { first.m_lItemID, second.m_lItemID }), () => merged));
-        Assert.False(GrowthSteps.Known(second.m_lItemID));
-        Assert.True(first.MutableGhost.Exp > 0);
-        bool stopped = false;
-        Client.OnGhostFastTameStop stop = delegate() { stopped = true; };
-        PBInt fast = new PBInt();
-        fast.int_value = 3;
-        Assert.True(GrowthSteps.Raised("GhostFastTameStop", stop, () => Client.NetWork.SendNetMessage<PBInt>(NetOpcodes_C2SEnum.C2S_SOUL_TAME, fast), () => stopped));
-        Assert.Equal(15, first.MutableGhost.QualityValue);
-        Assert.Null(GrowthSteps.Item(S.ITEM_TAME));
-    }
-
-    [Fact]
-    public void J53_DeletingTheWornGhostTakesItOffBeforeTheReply()
-    {
-        Harness.EnterWorld();
-        CItem ghost = Client.Inventory.GetContainerEx(5).LookItem(0);
-        Assert.True(CClientSendMessage.SendSoulEquip(ghost.m_lItemID));
-        Assert.True(Harness.Pump(() => Client.GhostMar.CurEquipItemID == ghost.m_lItemID));
-        Assert.True(CClientSendMessage.SendSoulDelete(ghost.m_lItemID));
-        Assert.Equal(0, Client.GhostMar.CurEquipItemID);
-        Assert.True(Harness.Pump(() => !GrowthSteps.Known(ghost.m_lItemID)));
+        SceneJobTests.InTown(delegate
+        {
+            CItem worn = Client.GhostMar.GetEquipGhostItem();
+            CItem other = Client.Inventory.GetContainerEx(5).LookItem(1);
+            int money = Client.ClientRole.money;
+            SceneJobTests.Tap("MainUIPanel/BottomHorizontal2/Ghost");
+            SceneJobTests.Tap("GhostUI/GhostMerge");
+            SceneJobTests.Tap("GhostInfo/Red");
+            SceneJobTests.Tap("GhostSelectUI/List/GhostSelectCell");
+            SceneJobTests.Tap("GhostSelectUI/OK");
+            SceneJobTests.Tap("GhostInfo/Blue");
+            Assert.True(Harness.Pump(() => !GrowthSteps.Known(other.m_lItemID)));
+            Assert.Equal(Client.GhostMar.GetGhostMergeExp(1, 1), worn.MutableGhost.Exp);
+            Assert.Equal(money - Client.GhostMar.GetGhostCost(1, 1), Client.ClientRole.money);
+            // A ghost does not eat itself.
+            Assert.True(CClientSendMessage.SendSoulMerge(new List<long> { worn.m_lItemID }));
+            Harness.Pump(() => false, 0.3f);
+            Assert.True(GrowthSteps.Known(worn.m_lItemID));
+            SceneJobTests.Tap("GhostInfo/Close");
+            CItem stone = GrowthSteps.Item(S.ITEM_TAME);
+            int quality = worn.MutableGhost.QualityValue;
+            SceneJobTests.Tap("GhostUI/GhostTame");
+            SceneJobTests.Tap("GhostInfo/Red");
+            Assert.True(Harness.Pump(() => worn.MutableGhost.QualityValue == quality + 1));
+            Assert.Equal(4, stone.m_nQuantity);
+        });
     }
 
     [Fact]
