@@ -33,6 +33,7 @@ namespace GameServer
         public const int ITEM_GREAT_GEM = 30002;
         public const int ITEM_RUNE = 40001;
         public const int ITEM_POWER = 60001;
+        public const int ITEM_BRIGHT_POWER = 60002;
         public const int ITEM_GHOST = 80001;
         public const int ITEM_TAME = 50501;
 
@@ -48,14 +49,13 @@ namespace GameServer
         public const int ERR_NO_STONES = -100306;
         // The companion has not eaten the food its next form needs.
         public const int ERR_HUNGRY = -100307;
+        public const int ERR_NO_CHIPS = -100308;
         // The star page opens star upgrades from this role level (StarSystemManager.OpenUpgradeLv).
         public const int STAR_UPGRADE_LEVEL = 40;
 
         // A strengthen or skill level adds to its cooldown; past the limit the action waits for it to run out.
         public const int STR_CD = 50;
         public const int CD_LIMIT = 120;
-        public const int POWER_PRICE = 10;
-        public const int CHIP_PRICE = 10;
 
         private const int BAG_MAIN = 0, BAG_GEM = 2, BAG_RUNE = 3, BAG_POWER = 4, BAG_GHOST = 5, BAG_EQUIP = 8;
         public const int ITEM_CRAFTED_SWORD = 10005;
@@ -182,9 +182,11 @@ namespace GameServer
             sprite.trainingValue = new PBSpriteTrainingValue();
             role.Sprites.Add(sprite);
             role.Powers = new S2CPowers();
-            role.Powers.npc.Add(1);
-            role.Powers.npc.Add(0);
-            role.Powers.npc.Add(0);
+            // An angel a row of the Angel table; the first is awake.
+            foreach (int[] angel in AngelRows())
+            {
+                role.Powers.npc.Add(role.Powers.npc.Count == 0 ? 1 : 0);
+            }
             role.PowerEquips = new List<PBGodPowerEquip>();
             PBGodPowerEquip equip = new PBGodPowerEquip();
             equip.group = 0;
@@ -1337,25 +1339,42 @@ namespace GameServer
             Send(session, s2c, resp);
         }
 
-        /// <summary>An active angel (its place in the angel list), for its price, leaves a god power on the field; the next angel wakes.</summary>
-        private void OnPowerGenerate(Session session, PBInt msg)
+        /// <summary>The Angel table's rows (their order is the angels' places): the price an angel's button shows and the god power it leaves.</summary>
+        private static List<int[]> AngelRows()
         {
-            S2CPowers powers = session.Role.Powers;
-            int npc = msg.int_value;
-            if (npc < 0 || npc >= powers.npc.Count || powers.npc[npc] == 0 || !PayGold(session, POWER_PRICE))
-            {
-                return;
-            }
-            powers.power.Add(ITEM_POWER);
+            return TableRows("Angel.txt", "Money", "Power").ConvertAll(delegate(string[] r) { return Array.ConvertAll(r, delegate(string c) { int v; int.TryParse(c, out v); return v; }); });
+        }
+
+        /// <summary>An awake angel leaves its god power on the field; the next angel wakes.</summary>
+        private void Summon(S2CPowers powers, int npc)
+        {
+            powers.power.Add(AngelRows()[npc][1]);
             if (npc + 1 < powers.npc.Count)
             {
                 powers.npc[npc + 1] = 1;
             }
+        }
+
+        /// <summary>An awake angel (its place in the angel list) is summoned for the price its button shows.</summary>
+        private void OnPowerGenerate(Session session, PBInt msg)
+        {
+            S2CPowers powers = session.Role.Powers;
+            int npc = msg.int_value;
+            if (npc < 0 || npc >= powers.npc.Count || powers.npc[npc] == 0 || !PayGold(session, AngelRows()[npc][0]))
+            {
+                return;
+            }
+            Summon(powers, npc);
             SendPowers(session, NetOpcodes_S2CEnum.S2C_POWER_GENERATE, new List<int> { powers.power.Count - 1 });
         }
 
+        /// <summary>The call-up wakes every angel for the diamonds its button asks (ClientValueConfig.Angel_Cost).</summary>
         private void OnPowerEnableNpc(Session session)
         {
+            if (!PayDiamonds(session, ClientValueConfig.Angel_Cost))
+            {
+                return;
+            }
             S2CPowers powers = session.Role.Powers;
             for (int i = 0; i < powers.npc.Count; i++)
             {
@@ -1364,21 +1383,31 @@ namespace GameServer
             SendPowers(session, NetOpcodes_S2CEnum.S2C_POWER_GENERATE, new List<int>());
         }
 
+        /// <summary>Summon all: each awake angel, in order, for the sum of their prices.</summary>
         private void OnPowerBatch(Session session)
         {
             S2CPowers powers = session.Role.Powers;
             S2CPowerGenerateBatchResp resp = new S2CPowerGenerateBatchResp();
-            int count = powers.npc.FindAll(delegate(int n) { return n != 0; }).Count;
-            if (session.Role.Attr.money < POWER_PRICE * count)
+            List<int> awake = new List<int>();
+            int price = 0;
+            for (int i = 0; i < powers.npc.Count; i++)
+            {
+                if (powers.npc[i] != 0)
+                {
+                    awake.Add(i);
+                    price += AngelRows()[i][0];
+                }
+            }
+            if (session.Role.Attr.money < price)
             {
                 resp.result = ERR_NOT_ENOUGH_GOLD;
             }
             else
             {
-                PayGold(session, POWER_PRICE * count);
-                for (int i = 0; i < count; i++)
+                PayGold(session, price);
+                foreach (int npc in awake)
                 {
-                    powers.power.Add(ITEM_POWER);
+                    Summon(powers, npc);
                 }
             }
             resp.powers = powers;
@@ -1396,30 +1425,55 @@ namespace GameServer
             return true;
         }
 
+        /// <summary>The field's positions a request names: one, or all of them for -1 (the sell-all and pick-up-all buttons), last first.</summary>
+        private static List<int> FieldPositions(S2CPowers powers, int pos)
+        {
+            List<int> list = new List<int>();
+            for (int i = powers.power.Count - 1; i >= 0; i--)
+            {
+                if (pos == -1 || pos == i)
+                {
+                    list.Add(i);
+                }
+            }
+            return list;
+        }
+
+        /// <summary>A god power on the field (or all, -1) is sold for its item price.</summary>
         private void OnPowerSell(Session session, PBInt msg)
         {
             List<int> power = session.Role.Powers.power;
-            int index = msg.int_value >= 0 && msg.int_value < power.Count ? power[msg.int_value] : 0;
-            if (TakePower(session, msg.int_value))
+            List<int> sold = FieldPositions(session.Role.Powers, msg.int_value);
+            if (sold.Count == 0)
             {
-                session.Role.Attr.money += ItemInt(index, "Price");
-                SendGrowthAttr(session);
-                SendPowers(session, NetOpcodes_S2CEnum.S2C_POWER_SELL, new List<int> { msg.int_value });
+                SendUseResult(session, ERR_NO_ITEM);
+                return;
             }
+            foreach (int pos in sold)
+            {
+                session.Role.Attr.money += ItemInt(power[pos], "Price");
+                TakePower(session, pos);
+            }
+            SendGrowthAttr(session);
+            SendPowers(session, NetOpcodes_S2CEnum.S2C_POWER_SELL, sold);
         }
 
-        /// <summary>The god power on the field goes into the god power bag.</summary>
+        /// <summary>A god power on the field (or all, -1) goes into the god power bag.</summary>
         private void OnPowerCollect(Session session, PBInt msg)
         {
             List<int> power = session.Role.Powers.power;
-            if (msg.int_value < 0 || msg.int_value >= power.Count)
+            List<int> taken = FieldPositions(session.Role.Powers, msg.int_value);
+            if (taken.Count == 0)
             {
+                SendUseResult(session, ERR_NO_ITEM);
                 return;
             }
-            int index = power[msg.int_value];
-            TakePower(session, msg.int_value);
-            GiveItem(session, BAG_POWER, index, 1, "exp=0#lvl=1#lck=0");
-            SendPowers(session, NetOpcodes_S2CEnum.S2C_POWER_COLLECT, new List<int> { msg.int_value });
+            foreach (int pos in taken)
+            {
+                GiveItem(session, BAG_POWER, power[pos], 1, "exp=0#lvl=1#lck=0");
+                TakePower(session, pos);
+            }
+            SendPowers(session, NetOpcodes_S2CEnum.S2C_POWER_COLLECT, taken);
         }
 
         private void OnPowerSellInBag(Session session, PBInt msg)
@@ -1537,17 +1591,24 @@ namespace GameServer
             Send(session, NetOpcodes_S2CEnum.S2C_POWER_MERGE, merge);
         }
 
-        /// <summary>God power chips buy the named god power into the bag.</summary>
+        /// <summary>An exchange of the GogExchange table (the row the chip window's button names) buys its god power for its chips.</summary>
         private void OnPowerExchange(Session session, PBInt msg)
         {
             Role role = session.Role;
-            if (role.Attr.godpower_piece < CHIP_PRICE)
+            string[] row = TableRows("GogExchange.txt", "ID", "Cost", "Power").Find(delegate(string[] r) { return r[0] == msg.int_value.ToString(); });
+            if (row == null)
             {
-                SendUseResult(session, ERR_NOT_ENOUGH_GOLD);
+                SendUseResult(session, ERR_NO_ITEM);
                 return;
             }
-            role.Attr.godpower_piece -= CHIP_PRICE;
-            GiveItem(session, BAG_POWER, msg.int_value, 1, "exp=0#lvl=1#lck=0");
+            int cost = int.Parse(row[1]);
+            if (role.Attr.godpower_piece < cost)
+            {
+                SendUseResult(session, ERR_NO_CHIPS);
+                return;
+            }
+            role.Attr.godpower_piece -= cost;
+            GiveItem(session, BAG_POWER, int.Parse(row[2]), 1, "exp=0#lvl=1#lck=0");
             SendGrowthAttr(session);
         }
         #endregion

@@ -15,6 +15,10 @@ namespace PlayerStart
         public const string SceneItem = "Scene/PVEMore/SceneItem";
         public const string TowerRoomItem = "Scene/RoomScene/RoomItem";
         public const string SoulLine = "Scene/Soul/SoulLine";
+        public const string AngelPowerSprite = "Scene/Angel/PowerSprite";
+        public const string AngelPowerLabel = "Scene/Angel/PowerLabel";
+        public const string AngelChips = "Scene/Angel/Chips";
+        public const string AngelChipItem = "Scene/Angel/ChipItem";
         public const string PvpRoomItem = "Scene/PVPUI/RoomItem";
         public const string PvpRoomPlayer = "Scene/PVPUI/RoomPlayer";
 
@@ -44,6 +48,10 @@ namespace PlayerStart
                 case SceneItem: return StageItem();
                 case TowerRoomItem: return TowerRoom();
                 case SoulLine: return SoulLineRow();
+                case AngelPowerSprite: return Kit.Add<AngelMainShenLiSpr>("PowerSprite", null).gameObject.AddComponent<UISpriteAnimation_Ex>().gameObject;
+                case AngelPowerLabel: return Kit.Label("PowerLabel", null).gameObject.AddComponent<AngelmainShenLiLbL>().gameObject;
+                case AngelChips: return AngelChipWindow();
+                case AngelChipItem: return AngelChipRow();
                 case PvpRoomItem: return PvpRoom();
                 case PvpRoomPlayer: return PvpSeat();
                 case "Prefab/UI/PVPSummarys": return PvpSummary();
@@ -284,6 +292,26 @@ namespace PlayerStart
             JobScenes.Wire(root.AddComponent<SoulLine>());
             root.AddComponent<UIDragObject>();
             return root;
+        }
+
+        /// <summary>The chip exchange window: a row an exchange of the GogExchange table, the chips held and its close button.</summary>
+        static GameObject AngelChipWindow()
+        {
+            AngelChipControl c = Kit.Add<AngelChipControl>("AngelChips", null);
+            c.Grid = Kit.Add<UIGrid>("Grid", c.gameObject).gameObject;
+            c.Count = Kit.Label("Count", c.gameObject);
+            c.ChipItemPrefab = (GameObject)Resources.Load(AngelChipItem, typeof(GameObject));
+            Kit.Tap("Close", c.gameObject, c.gameObject, "OnClose");
+            return c.gameObject;
+        }
+
+        /// <summary>An exchange row: its name, explanation and chip price, and the exchange button (asked first).</summary>
+        static GameObject AngelChipRow()
+        {
+            AngelChipCashItem row = Kit.Add<AngelChipCashItem>("ChipItem", null);
+            row.CashButton = Kit.ImageTap("Cash", row.gameObject, row.gameObject, "OnCash");
+            row.gameObject.AddComponent<UIDragObject>();
+            return JobScenes.Wire(row).gameObject;
         }
 
         /// <summary>A message line shown over the battle.</summary>

@@ -412,18 +412,36 @@ namespace PlayerStart
             return new GameObject[] { root };
         }
 
-        // ---- Angel: the angel summons and god powers (opened from the ghost screen) ----
+        // ---- Angel: the angel summons and god powers (opened from the ghost screen's ViewGod): the angels,
+        // the field of god powers with pick-up-all and sell-all, summon all, the chip exchange and the way back ----
         static GameObject[] Angel()
         {
             GameObject camera;
             GameObject root = UI(out camera);
-            AngelMainUI a = WireAll(Kit.Add<AngelMainUI>("AngelMain", camera), 2, 4);
+            // The scene's own driver of the client (the town's GameHall is not here).
+            root.AddComponent<AngelUIControl>();
+            AngelMainUI a = Kit.Add<AngelMainUI>("AngelMain", camera);
+            // A picked-up power flies off as its animation, a sold one as the gold it made.
+            a.PrefabSprSheni = Template(JobPrefabs.AngelPowerSprite);
+            a.PrefabLblSheni = Template(JobPrefabs.AngelPowerLabel);
+            WireAll(a, 2, 4);
             // A god power slot shows its animation and its name.
             foreach (AngelMainShenLiBtn b in a.ShenLiBtn)
             {
                 Kit.Add<UISpriteAnimation_Ex>("Animation", b.gameObject);
                 Kit.Label("Name", b.gameObject);
             }
+            a.btnCallUp.AddComponent<AngelMainCallupBtn>();
+            Kit.Node("PickUp", a.gameObject).AddComponent<AngelmainPickupBtn>();
+            Kit.Node("Sell", a.gameObject).AddComponent<AngelMainSellBtn>();
+            Kit.Node("SummonAll", a.gameObject).AddComponent<AngelMainLowbierBtn>();
+            AngelMainChipCash cash = Kit.Node("ChipCash", a.gameObject).AddComponent<AngelMainChipCash>();
+            cash.AngelUI = camera;
+            cash.AngelChipPrefab = Template(JobPrefabs.AngelChips);
+            OpenLevel back = Kit.Node("Back", a.gameObject).AddComponent<OpenLevel>();
+            back.async = true;
+            back.levelName = "GameHall";
+            back.state = EClientState.E_CS_Hall;
             return new GameObject[] { root };
         }
 

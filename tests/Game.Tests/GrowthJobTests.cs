@@ -330,37 +330,54 @@ public class GrowthJobTests
         });
     }
 
-    [Fact]
-    public void J50_AnAngelLeavesAGodPowerThatIsPickedUp()
+    /// <summary>The angel realm, as the ghost screen's button opens it.</summary>
+    static AngelMainUI EnterAngelRealm()
     {
-        Harness.EnterWorld();
-        Assert.True(CClientSendMessage.SendRequestPowerCreate(0));
-        Assert.True(Harness.Pump(() => Client.AngelMgr.GetItem(0) != null));
-        Assert.Equal(1, Client.AngelMgr.GetAngel(1).Active);
-        Assert.True(CClientSendMessage.SendRequestPowerCollect(0));
-        Assert.True(Harness.Pump(() => GrowthSteps.Item(S.ITEM_POWER) != null && Client.AngelMgr.GetItem(0) == null));
-        Assert.Equal(4, InventoryFormula.GetBag(GrowthSteps.Item(S.ITEM_POWER).m_nSlot));
+        SceneJobTests.Tap("MainUIPanel/BottomHorizontal2/Ghost");
+        SceneJobTests.Tap("GhostUI/ViewGod");
+        return SceneJobTests.Loaded<AngelMainUI>();
     }
 
     [Fact]
-    public void J51_And_J52_ChipsBuyGodPowersThatAreWornTakenOffAndMerged()
+    public void J50_AngelsAreSummonedForTheirPricesAndTheFieldIsSoldAllAtOnceAndPickedUpAllAtOnce()
     {
-        Harness.EnterWorld();
-        int chips = Client.ClientRole.godpower_piece;
-        Assert.True(CClientSendMessage.SendPowerExchange(S.ITEM_POWER));
-        Assert.True(CClientSendMessage.SendPowerExchange(S.ITEM_POWER));
-        Assert.True(Harness.Pump(() => Client.ClientRole.godpower_piece == chips - 2 * S.CHIP_PRICE));
-        CItem power = GrowthSteps.Item(S.ITEM_POWER);
-        Assert.True(CClientSendMessage.SendRequestPowerEquip(0, power.m_nSlot));
-        Assert.True(Harness.Pump(() => ((GodPowerEquip)Client.AngelMgr.GetGodPowerList()[0]).m_ItemList.Count == 1));
-        Assert.False(GrowthSteps.Known(power.m_lItemID));
-        Assert.True(CClientSendMessage.SendRequestOffLoad(0, 0));
-        Assert.True(Harness.Pump(() => ((GodPowerEquip)Client.AngelMgr.GetGodPowerList()[0]).m_ItemList.Count == 0));
-        S2CGodPowerMergeMessage merged = null;
-        Client.OnGodPowerMerge merge = delegate(S2CGodPowerMergeMessage m) { merged = m; };
-        Assert.True(GrowthSteps.Raised("GodPowerMerge", merge, () => CClientSendMessage.SendRequestPowerMerge(0, 1, 0, 0, 0), () => merged != null));
-        Assert.Null(Client.Inventory.GetContainerEx(4).LookItem(0));
-        Assert.NotNull(Client.Inventory.GetContainerEx(4).LookItem(1));
+        SceneJobTests.InTown(delegate
+        {
+            EnterAngelRealm();
+            int money = Client.ClientRole.money;
+            SceneJobTests.Tap("AngelMain/Btns0");
+            SceneJobTests.Tap("AngelMain/Btns1");
+            Assert.True(Harness.Pump(() => Client.AngelMgr.GetItem(1) != null));
+            money -= CDataMgr.Angel.GetData<int>(1, CAngelTableField.Money) + CDataMgr.Angel.GetData<int>(2, CAngelTableField.Money);
+            Assert.Equal(money, Client.ClientRole.money);
+            // Selling the whole field pays each power's price; the sale's gold rises from its slot.
+            int price = Client.AngelMgr.GetItem(0).GetPrice() + Client.AngelMgr.GetItem(1).GetPrice();
+            SceneJobTests.Tap("AngelMain/Sell");
+            Assert.True(Harness.Pump(() => Client.AngelMgr.GetItem(0) == null && Client.ClientRole.money == money + price));
+            Assert.NotNull(Object.FindObjectOfType<AngelmainShenLiLbL>());
+            SceneJobTests.Tap("AngelMain/Btns0");
+            SceneJobTests.Tap("AngelMain/Btns1");
+            Assert.True(Harness.Pump(() => Client.AngelMgr.GetItem(1) != null));
+            SceneJobTests.Tap("AngelMain/PickUp");
+            Assert.True(Harness.Pump(() => Client.AngelMgr.GetItem(0) == null && GrowthSteps.Item(S.ITEM_BRIGHT_POWER) != null));
+            Assert.NotNull(GrowthSteps.Item(S.ITEM_POWER));
+        });
+    }
+
+    [Fact]
+    public void J52_TheChipWindowExchangesChipsForItsRowsGodPowerAfterAskingAndDisablesWhatTheChipsCannotPay()
+    {
+        SceneJobTests.InTown(delegate
+        {
+            EnterAngelRealm();
+            int chips = Client.ClientRole.godpower_piece;
+            SceneJobTests.Tap("AngelMain/ChipCash");
+            int cost = CDataMgr.GodExChange.GetData<int>(2, 4);
+            SceneJobTests.Tap("AngelChips/Grid/ChipItem/Cash#2");
+            GrowthSteps.Confirm(string.Format(CDataMgr.GetText(10012), cost, CItemProto.QuanlityColorString[2], "Bright Power"));
+            Assert.True(Harness.Pump(() => GrowthSteps.Item(S.ITEM_BRIGHT_POWER) != null));
+            Assert.Equal(chips - cost, Client.ClientRole.godpower_piece);
+        });
     }
 
     [Fact]
