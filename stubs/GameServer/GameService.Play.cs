@@ -123,6 +123,9 @@ namespace GameServer
         private readonly List<Session> m_MatchQueue = new List<Session>();
         private int m_NextRoomId = 1;
         private int m_NextArenaOrder = 1;
+        /// <summary>The running activities at the activity timer's last look, and the timer.</summary>
+        private List<int> m_Running;
+        private System.Threading.Timer m_ActivityTimer;
 
         partial void RegisterPlay()
         {
@@ -145,6 +148,8 @@ namespace GameServer
             // activities
             On<C2SActivityEnterScene>(NetOpcodes_C2SEnum.C2S_ACTIVITY_ENTER_SCENE, OnActivityEnter);
             On<C2SActivityOutScene>(NetOpcodes_C2SEnum.C2S_ACTIVITY_OUT_SCENE, OnActivityOut);
+            m_Running = RunningActivities();
+            m_ActivityTimer = new System.Threading.Timer(delegate { lock (m_Lock) { TellActivities(); } }, null, 1000, 1000);
             // stages
             On<PBInt>(NetOpcodes_C2SEnum.C2S_SCENE_ENTER_SCENE, OnSceneEnter);
             On<C2SOutScene>(NetOpcodes_C2SEnum.C2S_SCENE_OUT_SCENE, OnSceneOut);
@@ -187,6 +192,11 @@ namespace GameServer
         }
 
         partial void AfterEnterPlay(Session session)
+        {
+            SendActivityList(session);
+        }
+
+        private void SendActivityList(Session session)
         {
             S2CActivity list = new S2CActivity();
             foreach (int id in RunningActivities())
@@ -559,6 +569,24 @@ namespace GameServer
                 SendRoleAttr(session);
             }
             Send(session, NetOpcodes_S2CEnum.S2C_ACTIVITY_OUT_SCENE, reply);
+        }
+
+        /// <summary>
+        /// Each second: when the clock opens or closes an activity's window, every role in the world is
+        /// told, an opened one with the new running list (the client's start handler adds none) and its start.
+        /// </summary>
+        private void TellActivities()
+        {
+            List<int> running = RunningActivities();
+            List<int> started = running.FindAll(delegate(int id) { return !m_Running.Contains(id); });
+            List<int> ended = m_Running.FindAll(delegate(int id) { return !running.Contains(id); });
+            m_Running = running;
+            foreach (Session session in m_Sessions.FindAll(delegate(Session s) { return s.Role != null; }))
+            {
+                if (started.Count > 0) SendActivityList(session);
+                foreach (int id in started) Send(session, NetOpcodes_S2CEnum.S2C_ACTIVITY_START, new PBActivity { activity_id = id });
+                foreach (int id in ended) Send(session, NetOpcodes_S2CEnum.S2C_ACTIVITY_END, new PBActivity { activity_id = id });
+            }
         }
 
         /// <summary>The activities of the activity table whose time ("HH:mm-HH:mm") holds the server clock.</summary>

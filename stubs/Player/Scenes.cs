@@ -166,6 +166,15 @@ namespace PlayerStart
         // ---- GameHall: the town ----
         static GameObject[] GameHall()
         {
+            // The UI root and its panel come first, so their scripts start before the hall's (the
+            // scene's script order): UIViewController subscribes to the notices that CityControl's Start rolls.
+            GameObject ui = Root("GameHallUI");
+            ui.AddComponent<UIRoot>();
+            GameObject camera = Kit.Node("Camera", ui);
+            camera.AddComponent<Camera>();
+            camera.AddComponent<UICamera>();
+            GameObject panel = Kit.Node("MainUIPanel", camera);
+
             GameObject hall = Root("GameHall");
             hall.AddComponent<ChatWindow>();
             hall.AddComponent<ScreenEffect>();
@@ -176,13 +185,6 @@ namespace PlayerStart
             camera2D.AddComponent<Camera>();
             camera2D.AddComponent<EasyMotion2D.Camera2D>();
             camera2D.AddComponent<ScreenShake>();
-
-            GameObject ui = Root("GameHallUI");
-            ui.AddComponent<UIRoot>();
-            GameObject camera = Kit.Node("Camera", ui);
-            camera.AddComponent<Camera>();
-            camera.AddComponent<UICamera>();
-            GameObject panel = Kit.Node("MainUIPanel", camera);
             // The town's names over the heads (rank, VIP and "Lvl. n name") sit in the lower-left panel.
             CityControl city = hall.GetComponent<CityControl>();
             city.mCamera2D = camera2D.GetComponent<Camera>();
