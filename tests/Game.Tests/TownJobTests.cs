@@ -42,10 +42,32 @@ public class TownJobTests
     {
         InTown(delegate
         {
+            // The elder's Forest Road, accepted as the world map's stage takes it, is listed after the first quest.
+            Client.QuestMgr.AcceptQuest(5);
+            Assert.True(Harness.Pump(() => Client.QuestMgr.AcceptedQuests.Contains(5)));
             Tap("GameHall/NPC/NPC(Clone)");
             NpcDialog dialog = OpenedDialog();
             Assert.Equal("Elder", dialog.npcNameLabel.text);
             Assert.Contains("First steps", dialog.dialogBoxes[0].label.text);
+            // Its box talks in its own dialog: the lines of a quest not yet done.
+            Tap("NpcDlg/NpcDialog/Box1");
+            Assert.Equal("The Forest Road is not clear yet.", dialog.npcDialogLabel.text);
+        });
+    }
+
+    [Fact]
+    public void J17_ALostStageBringsTheGuidesHintToTheTownWhoseButtonOpensTheHeroPage()
+    {
+        InTown(delegate
+        {
+            SceneJobTests.EnterForestRoad().CUnderAttack.Life = 1;
+            Assert.True(Harness.Pump(() => SceneControl.mSelf.CenterObj.GetComponentInChildren<UIRelive>() != null, 30f));
+            Tap("Relive(Clone)/Exit");
+            // Back in the town the guide's hint advises growing stronger; its button opens the hero page and closes the hint.
+            Assert.True(Harness.Pump(() => PlayerStart.Commands.Find("GameHallUI/GuideHintBox") != null, 20f));
+            Assert.Equal("Grow stronger", PlayerStart.Commands.Find("GuideHintBox/m_labelTitle").GetComponent<UILabel>().text);
+            Tap("GameHallUI/GuideHintBox/Go");
+            Assert.True(Harness.Pump(() => UnityEngine.Object.FindObjectOfType<RoleUIMainController>() != null && PlayerStart.Commands.Find("GuideHintBox") == null));
         });
     }
 
