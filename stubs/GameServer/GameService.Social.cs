@@ -1435,7 +1435,9 @@ namespace GameServer
             {
                 SendLong(other, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_QUIT_NOTIFY, session.Role.Attr.role_id);
             }
-            session.Scene = "city:1";
+            // Its own notice takes its client to its town, whose start (C2S_CITY_HIDDEN 0) brings it in as any entry does.
+            SendLong(session, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_QUIT_NOTIFY, session.Role.Attr.role_id);
+            session.Scene = null;
         }
 
         private void OnGangBattlePlayerList(Session session)
@@ -1501,7 +1503,7 @@ namespace GameServer
                 SendLong(other, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_KICKOFF_PLAYER, msg.long_value);
                 if (other.Role.Attr.role_id == msg.long_value)
                 {
-                    other.Scene = "city:1";
+                    other.Scene = null;
                 }
             }
         }

@@ -530,6 +530,12 @@ public class SceneJobTests
                     Assert.True(Harness.Pump(() => battle.RemindLbl.text == "20:10"));
                     Assert.True(battle.RemindLbl.transform.parent.gameObject.activeSelf);
                     Assert.False(battle.RemindLblTitle.gameObject.activeSelf);
+                    // The other leaves for its town; the hero's exit takes it to the town too, where the other sees it come.
+                    other.SendEmpty(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_QUIT);
+                    other.Send(NetOpcodes_C2SEnum.C2S_CITY_HIDDEN, new PBInt { int_value = 0 });
+                    other.Wait<S2CCityEnter>(NetOpcodes_S2CEnum.S2C_CITY_ENTER);
+                    Tap("MainUIPanel/Exit");
+                    Assert.Equal(Client.ClientRole.role_id, other.Wait<PlayerAttr>(NetOpcodes_S2CEnum.S2C_CITY_ENTER_NOTIFY).role_id);
                 });
             });
         }
