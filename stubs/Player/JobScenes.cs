@@ -161,6 +161,15 @@ namespace PlayerStart
             c.NamePrefab = Template(JobPrefabs.Name);
             c.MonsterNamePrefab = c.NamePrefab;
 
+            // The "go on" arrow shown when a wave is cleared: a bitmap text with its one-second animation.
+            GameObject go = Kit.Hidden("Go", camera2D);
+            go.AddComponent<EasyMotion2D.BitmapFontTextRenderer>();
+            Animation arrow = go.AddComponent<Animation>();
+            arrow.clip = new AnimationClip();
+            arrow.clip.name = "go";
+            arrow.clip.length = 1f;
+            c.GoEffect = go.AddComponent<GoEffect>();
+
             // The numbers that fly off a hit, drawn in the 2D camera.
             GameObject effects = Kit.Node("Effects", camera2D);
             c.DamageEffect = effects.AddComponent<DamageEffect>();

@@ -84,7 +84,8 @@ namespace PlayerStart
             m.m_BattleUIPrefab = (GameObject)Resources.Load(BattlePagePath, typeof(GameObject));
             m.m_PreButton = Kit.Tap("Pre", map, map, "PreMap");
             m.m_NextButton = Kit.Tap("Next", map, map, "NextMap");
-            Kit.Switch("Close", map, new GameObject[0], new GameObject[] { map });
+            // The map's exit (a quest's button closes the map through it, by this name).
+            Kit.Switch("BattleMapExit", map, new GameObject[0], new GameObject[] { map });
             m.m_SceneUI = StageWindow(hud);
 
             // The portal: a hidden switch that shows the map (tapped by code only).

@@ -89,14 +89,26 @@ public class SceneJobTests
         return page;
     }
 
+    /// <summary>The first quest done (accepted, the herbalist's talk, finished), main quest 5 to the Forest Road is accepted.</summary>
+    internal static void ForestRoadQuest()
+    {
+        Client.QuestMgr.AcceptQuest(1);
+        Assert.True(Harness.Pump(() => Client.QuestMgr.AcceptedQuests.Contains(1)));
+        Assert.True(CClientSendMessage.SendQuestNpcDialog(4, 5));
+        Assert.True(Harness.Pump(() => Client.QuestMgr.FinishableQuests.Contains(1)));
+        Client.QuestMgr.FinishQuest(1);
+        Assert.True(Harness.Pump(() => Client.QuestMgr.AcceptableQuests.Contains(5)));
+        Client.QuestMgr.AcceptQuest(5);
+        Assert.True(Harness.Pump(() => Client.QuestMgr.AcceptedQuests.Contains(5)));
+    }
+
     [Fact]
     public void J19_TheWorldMapsFlagOpensAStageWhoseEnterLoadsItAndALockedStageIsRefusedByItsLevel()
     {
         InTown(delegate
         {
             // Main quest 5 leads to the Forest Road's stages: the map shows its first open one.
-            Client.QuestMgr.AcceptQuest(5);
-            Assert.True(Harness.Pump(() => Client.QuestMgr.AcceptedQuests.Contains(5)));
+            ForestRoadQuest();
             // Stage 1001 passed opens 1002 (its Connect), which needs level 3.
             Assert.True(CClientSendMessage.SendScenePassed(1001, 0, 1, 30, 5, 1, null, 0, 0));
             Assert.True(Harness.Pump(() => Client.BattleMgr.ContainsOpenedScene(1002)));
@@ -120,8 +132,7 @@ public class SceneJobTests
     /// <summary>With main quest 5 (to the Forest Road) accepted, enters stage 1001 from its flag on the world map; the stage's hero.</summary>
     internal static ModelGameObject EnterForestRoad()
     {
-        Client.QuestMgr.AcceptQuest(5);
-        Assert.True(Harness.Pump(() => Client.QuestMgr.AcceptedQuests.Contains(5)));
+        ForestRoadQuest();
         WorldMap();
         Tap("Flags/Flag1001");
         Tap("SceneUI/Enter");
@@ -216,8 +227,7 @@ public class SceneJobTests
         {
             Assert.True(CClientSendMessage.SendScenePassed(1001, 0, 1, 30, 5, 1, null, 0, 0));
             Assert.True(Harness.Pump(() => Client.BattleMgr.ContainsOpenedScene(1002)));
-            Client.QuestMgr.AcceptQuest(5);
-            Assert.True(Harness.Pump(() => Client.QuestMgr.AcceptedQuests.Contains(5)));
+            ForestRoadQuest();
             WorldMap();
             // Stage 1002 is open but not passed: its sweep button is off.
             Tap("Flags/Flag1002");
