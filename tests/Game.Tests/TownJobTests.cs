@@ -42,15 +42,14 @@ public class TownJobTests
     {
         InTown(delegate
         {
-            // The elder's Forest Road, accepted as the world map's stage takes it, is listed after the first quest.
-            Client.QuestMgr.AcceptQuest(5);
-            Assert.True(Harness.Pump(() => Client.QuestMgr.AcceptedQuests.Contains(5)));
+            // The elder's Forest Road (it follows the first quest) accepted, the elder lists it.
+            SceneJobTests.ForestRoadQuest();
             Tap("GameHall/NPC/NPC(Clone)");
             NpcDialog dialog = OpenedDialog();
             Assert.Equal("Elder", dialog.npcNameLabel.text);
-            Assert.Contains("First steps", dialog.dialogBoxes[0].label.text);
+            Assert.Contains("Forest Road", dialog.dialogBoxes[0].label.text);
             // Its box talks in its own dialog: the lines of a quest not yet done.
-            Tap("NpcDlg/NpcDialog/Box1");
+            Tap("NpcDlg/NpcDialog/Box0");
             Assert.Equal("The Forest Road is not clear yet.", dialog.npcDialogLabel.text);
         });
     }
