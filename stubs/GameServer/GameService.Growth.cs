@@ -50,6 +50,9 @@ namespace GameServer
         // The companion has not eaten the food its next form needs.
         public const int ERR_HUNGRY = -100307;
         public const int ERR_NO_CHIPS = -100308;
+        // A locked god power is not eaten by a merge; a group wears no more than its open positions.
+        public const int ERR_POWER_LOCKED = -100309;
+        public const int ERR_NO_POWER_SLOT = -100310;
         // The star page opens star upgrades from this role level (StarSystemManager.OpenUpgradeLv).
         public const int STAR_UPGRADE_LEVEL = 40;
 
@@ -187,11 +190,15 @@ namespace GameServer
             {
                 role.Powers.npc.Add(role.Powers.npc.Count == 0 ? 1 : 0);
             }
+            // The god powers worn by the hero (group 0), the ghost (1) and the companion (its bag).
             role.PowerEquips = new List<PBGodPowerEquip>();
-            PBGodPowerEquip equip = new PBGodPowerEquip();
-            equip.group = 0;
-            equip.open_size = 4;
-            role.PowerEquips.Add(equip);
+            foreach (int group in new int[] { 0, 1, sprite.bag })
+            {
+                PBGodPowerEquip equip = new PBGodPowerEquip();
+                equip.group = group;
+                equip.open_size = 4;
+                role.PowerEquips.Add(equip);
+            }
             role.Constellation = new List<PBConstellation>();
             role.Stars = new List<PBStar>();
             role.Soul = new S2CSoulContract();
@@ -1504,9 +1511,14 @@ namespace GameServer
         {
             PBItem item = ItemAt(session, msg.slot);
             PBGodPowerEquip group = PowerGroup(session, msg.group);
-            if (item == null || group == null || group.godPowerAttr.Count >= group.open_size)
+            if (item == null || group == null)
             {
                 SendUseResult(session, ERR_NO_ITEM);
+                return;
+            }
+            if (group.godPowerAttr.Count >= group.open_size)
+            {
+                SendUseResult(session, ERR_NO_POWER_SLOT);
                 return;
             }
             PBGodPowerAttribute attr = new PBGodPowerAttribute();
@@ -1547,48 +1559,196 @@ namespace GameServer
             SetItemData(session, item, SetDataValue(item.data.data, "lck", locked.ToString()));
         }
 
-        /// <summary>A god power moves between two bag slots (from, to: bag slots of bag 4); what was at the target swaps.</summary>
-        private void OnPowerMove(Session session, PBGodPowerMove msg)
+        /// <summary>A god power's place that a move names: worn (side 1: the group's position id) or in the bag (side 0: its bag slot id), and what is there.</summary>
+        private class PowerPlace
         {
-            PBItem item = ItemAt(session, (BAG_POWER << 12) | msg.from);
-            if (item == null)
+            public PBGodPowerEquip Group;
+            public int Id;
+            public PBGodPowerAttribute Worn;
+            public PBItem Item;
+
+            public bool Empty { get { return Worn == null && Item == null; } }
+            public int Kind { get { return Worn != null ? Worn.powerId : Item.data.item_index; } }
+            public int Exp { get { return Worn != null ? Worn.exp : IntValue(Item.data.data, "exp", 0); } }
+            public int Level { get { return Worn != null ? Worn.level : IntValue(Item.data.data, "lvl", 1); } }
+        }
+
+        /// <summary>The place, or null for a position the group has not opened or a slot outside the god power bag.</summary>
+        private PowerPlace Place(Session session, int side, int id, int group)
+        {
+            PowerPlace place = new PowerPlace();
+            place.Id = id;
+            if (side == 1)
             {
-                SendUseResult(session, ERR_NO_ITEM);
+                place.Group = PowerGroup(session, group);
+                if (place.Group == null || id < 0 || id >= place.Group.open_size)
+                {
+                    return null;
+                }
+                place.Worn = place.Group.godPowerAttr.Find(delegate(PBGodPowerAttribute a) { return a.pos == id; });
+                return place;
+            }
+            if (id >> 12 != BAG_POWER || (id & 0xFFF) >= session.Role.BagSizes[BAG_POWER])
+            {
+                return null;
+            }
+            place.Item = ItemAt(session, id);
+            return place;
+        }
+
+        /// <summary>A god power of the kind goes to the empty place.</summary>
+        private void PutPower(Session session, PowerPlace place, int kind, int exp, int level)
+        {
+            if (place.Group == null)
+            {
+                PBItem item = NewItem(session.Role, BAG_POWER, kind, 1, "exp=" + exp + "#lvl=" + level + "#lck=0");
+                item.slot = place.Id;
+                Send(session, NetOpcodes_S2CEnum.S2C_ITEM_CREATED, item);
                 return;
             }
-            PBItem other = ItemAt(session, (BAG_POWER << 12) | msg.to);
-            PutItem(session, item, (BAG_POWER << 12) | msg.to);
-            if (other != null)
+            PBGodPowerAttribute attr = new PBGodPowerAttribute();
+            attr.powerId = kind;
+            attr.exp = exp;
+            attr.level = level;
+            attr.group = place.Group.group;
+            attr.pos = place.Id;
+            place.Group.godPowerAttr.Add(attr);
+        }
+
+        private void RemovePower(Session session, PowerPlace place)
+        {
+            if (place.Worn != null)
             {
-                PutItem(session, other, (BAG_POWER << 12) | msg.from);
+                place.Group.godPowerAttr.Remove(place.Worn);
+            }
+            else
+            {
+                DropItem(session, place.Item);
             }
         }
 
-        /// <summary>The god power at from is eaten by the one at to, which takes its experience.</summary>
-        private void OnPowerMerge(Session session, C2SMerge msg)
+        /// <summary>
+        /// A god power's experience raises its level (up to 10) each time it reaches what the level
+        /// needs: its kind's Exp (GodPower table), doubled a level past the first, as its tool tip shows.
+        /// </summary>
+        private static void GrowPower(int kind, ref int exp, ref int level)
         {
-            PBItem small = ItemAt(session, (BAG_POWER << 12) | msg.from);
-            PBItem big = ItemAt(session, (BAG_POWER << 12) | msg.to);
-            if (small == null || big == null || small == big)
+            string[] row = TableRows("GodPower.txt", "ID", "Exp").Find(delegate(string[] r) { return r[0] == kind.ToString(); });
+            long need = row == null ? 0 : long.Parse(row[1]) << (level - 1);
+            while (need > 0 && level < 10 && exp >= need)
+            {
+                exp -= (int)need;
+                level++;
+                need *= 2;
+            }
+        }
+
+        /// <summary>What the eaten god power gives: its experience and its kind's Exp.</summary>
+        private static int PowerWorth(PowerPlace eaten)
+        {
+            string[] row = TableRows("GodPower.txt", "ID", "Exp").Find(delegate(string[] r) { return r[0] == eaten.Kind.ToString(); });
+            return eaten.Exp + (row == null ? 0 : int.Parse(row[1]));
+        }
+
+        /// <summary>The god power at big eats the one at small (not a locked one); big gets its worth and the levels that brings.</summary>
+        private bool EatPower(Session session, PowerPlace big, PowerPlace small)
+        {
+            if (small.Item != null && IntValue(small.Item.data.data, "lck", 0) == 1)
+            {
+                SendUseResult(session, ERR_POWER_LOCKED);
+                return false;
+            }
+            int exp = big.Exp + PowerWorth(small), level = big.Level;
+            GrowPower(big.Kind, ref exp, ref level);
+            RemovePower(session, small);
+            if (big.Worn != null)
+            {
+                big.Worn.exp = exp;
+                big.Worn.level = level;
+            }
+            else
+            {
+                SetItemData(session, big.Item, SetDataValue(SetDataValue(big.Item.data.data, "exp", exp.ToString()), "lvl", level.ToString()));
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// A dragged god power (from, to: 1 worn in the group, 0 in the bag; src_id, dest_id: the
+        /// position or bag slot) goes to an empty place; dropped on another god power, the answer asks
+        /// whether that one should eat it (what it would gain and the level it would reach).
+        /// </summary>
+        private void OnPowerMove(Session session, PBGodPowerMove msg)
+        {
+            PowerPlace src = Place(session, msg.from, msg.src_id, msg.group);
+            PowerPlace dest = Place(session, msg.to, msg.dest_id, msg.group);
+            if (src == null || dest == null || src.Empty)
             {
                 SendUseResult(session, ERR_NO_ITEM);
                 return;
             }
-            int exp = IntValue(big.data.data, "exp", 0) + IntValue(small.data.data, "exp", 0) + 1;
-            DropItem(session, small);
-            SetItemData(session, big, SetDataValue(big.data.data, "exp", exp.ToString()));
-            S2CGodPowerMergeMessage merge = new S2CGodPowerMergeMessage();
-            merge.move_param = new PBGodPowerMove();
-            merge.move_param.from = msg.from;
-            merge.move_param.to = msg.to;
-            merge.move_param.src_id = msg.src_id;
-            merge.move_param.dest_id = msg.dest_id;
-            merge.move_param.group = msg.group;
-            merge.big_godpower = big.data.item_index;
-            merge.small_godpower = small.data.item_index;
-            merge.exp = exp;
-            merge.level = IntValue(big.data.data, "lvl", 1);
-            Send(session, NetOpcodes_S2CEnum.S2C_POWER_MERGE, merge);
+            if (src.Worn == dest.Worn && src.Item == dest.Item)
+            {
+                return;
+            }
+            if (!dest.Empty)
+            {
+                int exp = dest.Exp + PowerWorth(src), level = dest.Level;
+                GrowPower(dest.Kind, ref exp, ref level);
+                S2CGodPowerMergeMessage ask = new S2CGodPowerMergeMessage();
+                ask.move_param = msg;
+                ask.big_godpower = dest.Kind;
+                ask.small_godpower = src.Kind;
+                ask.exp = PowerWorth(src);
+                ask.level = level > dest.Level ? level : 0;
+                Send(session, NetOpcodes_S2CEnum.S2C_POWER_MERGE, ask);
+                return;
+            }
+            if (src.Item != null && dest.Group == null)
+            {
+                PutItem(session, src.Item, dest.Id);
+                return;
+            }
+            RemovePower(session, src);
+            PutPower(session, dest, src.Kind, src.Exp, src.Level);
+            SendPowerEquips(session);
+        }
+
+        /// <summary>
+        /// The merge a move asked about (the god power at dest eats the one at src); with -1 for all
+        /// (the merge button), the bag's best unlocked god power (quality, level, experience) eats the
+        /// other unlocked ones.
+        /// </summary>
+        private void OnPowerMerge(Session session, C2SMerge msg)
+        {
+            if (msg.from == -1)
+            {
+                List<PowerPlace> bag = session.Role.BagItems.FindAll(delegate(PBItem it) { return it.slot >> 12 == BAG_POWER && IntValue(it.data.data, "lck", 0) == 0; })
+                    .ConvertAll(delegate(PBItem it) { return Place(session, 0, it.slot, -1); });
+                Func<PowerPlace, long> rank = delegate(PowerPlace p) { return ((long)ItemInt(p.Kind, "Quality") * 100 + p.Level) * int.MaxValue + p.Exp; };
+                bag.Sort(delegate(PowerPlace a, PowerPlace b) { return rank(b).CompareTo(rank(a)); });
+                if (bag.Count < 2)
+                {
+                    SendUseResult(session, ERR_NO_ITEM);
+                    return;
+                }
+                for (int i = 1; i < bag.Count; i++)
+                {
+                    EatPower(session, bag[0], bag[i]);
+                }
+                return;
+            }
+            PowerPlace src = Place(session, msg.from, msg.src_id, msg.group);
+            PowerPlace dest = Place(session, msg.to, msg.dest_id, msg.group);
+            if (src == null || dest == null || src.Empty || dest.Empty || src.Worn == dest.Worn && src.Item == dest.Item)
+            {
+                SendUseResult(session, ERR_NO_ITEM);
+                return;
+            }
+            if (EatPower(session, dest, src) && (src.Group != null || dest.Group != null))
+            {
+                SendPowerEquips(session);
+            }
         }
 
         /// <summary>An exchange of the GogExchange table (the row the chip window's button names) buys its god power for its chips.</summary>

@@ -88,7 +88,7 @@ namespace GameServer
         /// <summary>
         /// The art bundles that the tables name, as the client asks for them: the maps of the town,
         /// gang battle and soul city tables ("Assets/Resources/&lt;BackGround&gt;.prefab") and the sprite
-        /// clips of the town's NPCs, triggers and companions ("Assets/Resources/&lt;clip&gt;.asset"). The
+        /// clips of the town's NPCs, triggers, companions and their forms ("Assets/Resources/&lt;clip&gt;.asset"). The
         /// site serves each as a blank placeholder (no contents): the art is not here.
         /// </summary>
         private static string[] ArtBundles(string dataDir)
@@ -102,6 +102,7 @@ namespace GameServer
                 new string[] { ".asset", "NPC.txt", "Aim_1", "Aim_2" },
                 new string[] { ".asset", "CityTrigger.txt", "Effect" },
                 new string[] { ".asset", "Fairys.txt", "Stand", "Run" },
+                new string[] { ".asset", "Numen.txt", "Prefab" },
                 new string[] { ".asset", "Equip.txt", "Model" },
                 new string[] { ".asset", "Actor.txt", "Stand", "Run", "Win", "Swim", "Enter", "Interim", "Ready", "Intermission", "Walk", "Flash", "Fast", "Dead", "Fly", "Wound", "Attack_01", "Attack_02", "Attack_03", "Attack_04", "Cast_01", "Cast_02", "Cast_03", "Cast_04", "Cast_05", "Cast_06", "Cast_07", "Cast_08", "Cast_09" },
             };

@@ -1,4 +1,4 @@
-// Stand-in for the phone's touch screen and display: the typed commands click, type, wait, show and quit.
+// Stand-in for the phone's touch screen and display: the typed commands click, drag, type, wait, show and quit.
 using System;
 using System.Globalization;
 using System.Text;
@@ -30,12 +30,16 @@ namespace PlayerStart
                     if (parts.Length < 2) { Console.WriteLine("usage: click <object path>"); return true; }
                     Click(text.Substring(6).Trim());
                     return true;
+                case "drag":
+                    if (parts.Length < 3) { Console.WriteLine("usage: drag <object path> <object path>"); return true; }
+                    Drag(parts[1], parts[2]);
+                    return true;
                 case "type":
                     if (parts.Length < 2) { Console.WriteLine("usage: type <object path> <text>"); return true; }
                     Type(parts[1], parts.Length > 2 ? parts[2] : string.Empty);
                     return true;
                 default:
-                    Console.WriteLine("commands: click <path> | type <path> <text> | wait <seconds> | show | quit");
+                    Console.WriteLine("commands: click <path> | drag <path> <path> | type <path> <text> | wait <seconds> | show | quit");
                     return true;
             }
         }
@@ -88,6 +92,18 @@ namespace PlayerStart
                 return false;
             }
             g.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            return true;
+        }
+
+        /// <summary>What NGUI does on a drag from one object to another: OnPress, OnDrag to the first, OnDrop (of the first) to the second, the release.</summary>
+        public static bool Drag(string from, string to)
+        {
+            GameObject src = Find(from), dest = Find(to);
+            if (src == null || dest == null) return false;
+            src.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+            src.SendMessage("OnDrag", Vector2.zero, SendMessageOptions.DontRequireReceiver);
+            dest.SendMessage("OnDrop", src, SendMessageOptions.DontRequireReceiver);
+            src.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
             return true;
         }
 

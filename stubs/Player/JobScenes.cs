@@ -100,6 +100,19 @@ namespace PlayerStart
             return root;
         }
 
+        /// <summary>A scene's view controller (the town's, or a scene's own where the town's is not there), with its centre notice of the server's answers.</summary>
+        internal static UIViewController View(GameObject at)
+        {
+            UIViewController v = at.AddComponent<UIViewController>();
+            v.indirects = new IndirectUIOpen[0];
+            v.coexists = new CoexistUIConfig[0];
+            v.mutexs = new MutexUIOpen[0];
+            v.mutexs2UI = new Mutex2UIOpen[0];
+            v.TipsCentre = Kit.Tips("Tips", at);
+            v.TipsCentre.gameObject.SetActive(false);
+            return v;
+        }
+
         /// <summary>A list that makes its rows from a data source, clipped by its panel.</summary>
         internal static T Table<T>(string name, GameObject parent) where T : LKUITableView
         {
@@ -451,7 +464,78 @@ namespace PlayerStart
             back.async = true;
             back.levelName = "GameHall";
             back.state = EClientState.E_CS_Hall;
+            AngelMainBlessBtn bless = Kit.Node("Bless", a.gameObject).AddComponent<AngelMainBlessBtn>();
+            bless.MainUI = a;
+            bless.BlessUI = AngelBless(camera, a);
+            // The god power under the pointer while it is dragged.
+            UICursor cursor = Kit.Add<UICursor>("Cursor", camera);
+            cursor.m_Anim = Kit.Add<UISpriteAnimation_Ex>("Animation", cursor.gameObject);
+            // A god power's tool tip (its equip, unload and sale buttons) is the town's.
+            View(camera).ToolTips = Town.ToolTips(camera);
             return new GameObject[] { root };
+        }
+
+        /// <summary>
+        /// The bless page (AngelBlessUI, shown by the main page's Bless button, or at once on the ghost's
+        /// page when the ghost screen opened the realm): a page of worn god powers for the hero, the
+        /// companion and the ghost, the god power bag, the lock switch, merge all and the way back.
+        /// </summary>
+        static GameObject AngelBless(GameObject camera, AngelMainUI main)
+        {
+            GameObject g = Kit.Hidden("AngelBless", camera);
+            AngelBlessUI b = g.AddComponent<AngelBlessUI>();
+            b.Avatar = Kit.Add<RoleAvatar>("Avatar", g);
+            b.Avatar.target_animation = b.Avatar.gameObject.AddComponent<EasyMotion2D.SpriteAnimation>();
+            b.ghostAvatar = Kit.Add<GhostAvatar>("GhostAvatar", g);
+            b.ghostAvatar.target_animation = b.ghostAvatar.gameObject.AddComponent<EasyMotion2D.SpriteAnimation>();
+            b.AngelSpriteAnimObj = Kit.Node("Companion", g);
+            b.AngelSpriteAnimObj.AddComponent<EasyMotion2D.SpriteAnimation>();
+            b.PageControl = Kit.Add<UIPageController>("Pages", g);
+            b.PageControl.eventReceiver = g;
+            b.PageControl.pageSize = 600;
+            string[] pages = { "Role", "Companion", "Ghost" };
+            AngelBlessItemCell[][] worn = new AngelBlessItemCell[pages.Length][];
+            b.PageControl.pages = new GameObject[pages.Length];
+            for (int p = 0; p < pages.Length; p++)
+            {
+                b.PageControl.pages[p] = Kit.Node(pages[p], b.PageControl.gameObject);
+                // A cell a position, each opening at its level (AngelBlessItemCell counts ten).
+                worn[p] = new AngelBlessItemCell[10];
+                for (int i = 0; i < worn[p].Length; i++) worn[p][i] = BlessCell(b.PageControl.pages[p], b, true, i);
+                UIRadioButton tab = Kit.Add<UIRadioButton>(pages[p] + "Tab", g);
+                tab.user_data = p;
+                tab.user_data_recvs = new GameObject[] { b.PageControl.gameObject };
+                tab.user_data_send_name = "OnTurnToPage";
+            }
+            b.RoleItemCells = worn[0];
+            b.FairyItemCells = worn[1];
+            b.GhostItemCells = worn[2];
+            // The bag: one page of its cells (their slots are given as it fills them).
+            GameObject bag = Kit.Node("Bag", g);
+            bag.AddComponent<AngelBlessBagControl>();
+            for (int i = 0; i < AngelBlessBagControl.perPageSize; i++) BlessCell(bag, b, false, -1);
+            // While the lock switch is on, a tap on a bagged god power locks or unlocks it.
+            b.ChecBox = Kit.Add<UICheckBox_Ex>("Lock", g);
+            b.ChecBox.normalSprite = Kit.Add<UISprite>("Normal", b.ChecBox.gameObject);
+            b.ChecBox.checkSprite = Kit.Add<UISprite>("Check", b.ChecBox.gameObject);
+            Kit.Node("Merge", g).AddComponent<AngelBlessMergeBtn>();
+            AngelBlessColse close = Kit.Add<AngelBlessColse>("Close", g);
+            close.BlessUI = b;
+            close.MainUI = main;
+            // A god power dropped beside the cells goes nowhere.
+            Kit.Add<AngelDargDrop>("Background", g).BlessUI = b;
+            return Wire(b).gameObject;
+        }
+
+        static AngelBlessItemCell BlessCell(GameObject parent, AngelBlessUI ui, bool left, int index)
+        {
+            AngelBlessItemCell c = Wire(Kit.Add<AngelBlessItemCell>("Cell" + parent.transform.childCount, parent));
+            c.m_SpriteAnim = Kit.Add<UISpriteAnimation_Ex>("Animation", c.gameObject);
+            c.mSpriteLock = Kit.Add<AngelBlessLockSprite>("Locked", c.gameObject);
+            c.BlessUI = ui;
+            c.Left = left;
+            c.Index = index;
+            return c;
         }
 
         // ---- SelfUpdate: the download of a new package ----
@@ -548,13 +632,7 @@ namespace PlayerStart
             c.normalSprite = Kit.Add<UISprite>("Normal", support);
             c.checkSprite = Kit.Add<UISprite>("Check", support);
             // The centre notice of the awards and refusals.
-            UIViewController v = map.AddComponent<UIViewController>();
-            v.indirects = new IndirectUIOpen[0];
-            v.coexists = new CoexistUIConfig[0];
-            v.mutexs = new MutexUIOpen[0];
-            v.mutexs2UI = new Mutex2UIOpen[0];
-            v.TipsCentre = Kit.Tips("Tips", map);
-            v.TipsCentre.gameObject.SetActive(false);
+            View(map);
             OpenLevel exit = Kit.Node("Exit", map).AddComponent<OpenLevel>();
             exit.async = true;
             exit.levelName = "GameHall";

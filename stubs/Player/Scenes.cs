@@ -196,13 +196,7 @@ namespace PlayerStart
             mouse.AddComponent<EasyMotion2D.SpriteRenderer>();
             mouse.AddComponent<EasyMotion2D.SpriteAnimation>();
             city.MouseEffect = mouse.AddComponent<CityObject>();
-            UIViewController v = panel.AddComponent<UIViewController>();
-            v.indirects = new IndirectUIOpen[0];
-            v.coexists = new CoexistUIConfig[0];
-            v.mutexs = new MutexUIOpen[0];
-            v.mutexs2UI = new Mutex2UIOpen[0];
-            v.TipsCentre = Kit.Tips("Tips", panel);
-            v.TipsCentre.gameObject.SetActive(false);
+            UIViewController v = JobScenes.View(panel);
             panel.AddComponent<GoLoginForUI>();
             // The HUD: the guide with its button bars and the screens they open.
             Town.Build(hall, camera, panel, v);

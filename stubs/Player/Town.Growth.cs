@@ -21,7 +21,7 @@ namespace PlayerStart
 
         static partial void GrowthScreens(Hud hud)
         {
-            hud.View.ToolTips = ToolTips(hud);
+            hud.View.ToolTips = ToolTips(hud.Camera);
             GameObject role = RoleScreen(hud);
             hud.Opens(Bar.BottomHorizontal, "Role", role);
             hud.Indirect("Role", role);
@@ -77,15 +77,15 @@ namespace PlayerStart
             return g.AddComponent<T>();
         }
 
-        // ---- the item tool tip (UIViewController.ToolTips): rows and buttons built from the item's tool tip text ----
-        static GameObject ToolTips(Hud hud)
+        // ---- the item tool tip (UIViewController.ToolTips, the town's and the angel realm's): rows and buttons built from the item's tool tip text ----
+        internal static GameObject ToolTips(GameObject camera)
         {
-            GameObject tips = hud.Screen("Tooltips");
+            GameObject tips = Kit.Hidden("Tooltips", camera);
             ToolTipsCtrl c = tips.AddComponent<ToolTipsCtrl>();
             // A tap outside the tool tip closes it.
             tips.AddComponent<CloseExpectTouchThis>();
-            c.ui_camera = hud.Camera.GetComponent<Camera>();
-            c.root = hud.Camera.transform.parent;
+            c.ui_camera = camera.GetComponent<Camera>();
+            c.root = camera.transform.parent;
             c.moveObj = Kit.Node("Box", tips);
             c.moveObj.AddComponent<BoxCollider>();
             c.backgroud = Kit.Add<UISprite>("Background", c.moveObj).gameObject;

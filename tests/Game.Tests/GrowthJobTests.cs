@@ -330,12 +330,37 @@ public class GrowthJobTests
         });
     }
 
-    /// <summary>The angel realm, as the ghost screen's button opens it.</summary>
-    static AngelMainUI EnterAngelRealm()
+    /// <summary>The angel realm, as the ghost screen's button opens it (on the bless page's ghost page), back on its main page.</summary>
+    static void EnterAngelRealm()
     {
         SceneJobTests.Tap("MainUIPanel/BottomHorizontal2/Ghost");
         SceneJobTests.Tap("GhostUI/ViewGod");
-        return SceneJobTests.Loaded<AngelMainUI>();
+        Assert.Equal(2, SceneJobTests.Loaded<AngelBlessUI>().PageControl.GetLastPage());
+        SceneJobTests.Tap("AngelBless/Close");
+    }
+
+    /// <summary>The first two angels' god powers (bright, then plain) picked up into the bag cells 0 and 1, on the bless page's ghost page.</summary>
+    static void BlessWithPowers()
+    {
+        EnterAngelRealm();
+        SceneJobTests.Tap("AngelMain/Btns0");
+        SceneJobTests.Tap("AngelMain/Btns1");
+        Assert.True(Harness.Pump(() => Client.AngelMgr.GetItem(1) != null));
+        SceneJobTests.Tap("AngelMain/PickUp");
+        Assert.True(Harness.Pump(() => GrowthSteps.Item(S.ITEM_POWER) != null));
+        SceneJobTests.Tap("AngelMain/Bless");
+    }
+
+    static System.Collections.ArrayList GhostsPowers()
+    {
+        foreach (GodPowerEquip e in Client.AngelMgr.GetGodPowerList())
+            if (e.Group == 1) return e.m_ItemList;
+        return null;
+    }
+
+    static CItem BagPower(int cell)
+    {
+        return Client.Inventory.GetAngleBag().LookItem(cell);
     }
 
     [Fact]
@@ -361,6 +386,63 @@ public class GrowthJobTests
             SceneJobTests.Tap("AngelMain/PickUp");
             Assert.True(Harness.Pump(() => Client.AngelMgr.GetItem(0) == null && GrowthSteps.Item(S.ITEM_BRIGHT_POWER) != null));
             Assert.NotNull(GrowthSteps.Item(S.ITEM_POWER));
+        });
+    }
+
+    [Fact]
+    public void J51_AGodPowerIsWornFromItsToolTipMovedByDragEatsOneDroppedOnItAfterAskingAndIsUnloaded()
+    {
+        SceneJobTests.InTown(delegate
+        {
+            BlessWithPowers();
+            Assert.Equal(S.ITEM_BRIGHT_POWER, BagPower(0).GetID());
+            SceneJobTests.Tap("AngelBless/Bag/Cell0");
+            TipButton(ItemOperCode.E_IOC_PowerEquip);
+            GrowthSteps.Confirm(string.Format(Client.GetText(3107), BagPower(0).GetColorName()));
+            Assert.True(Harness.Pump(() => GhostsPowers().Count == 1 && BagPower(0) == null));
+            Assert.Equal("Bright Power", PlayerStart.Commands.Find("AngelBless/Pages/Ghost/Cell0/mLblName").GetComponent<UILabel>().text);
+            PlayerStart.Commands.Drag("AngelBless/Bag/Cell1", "AngelBless/Bag/Cell5");
+            Assert.True(Harness.Pump(() => BagPower(5) != null && BagPower(1) == null));
+            // Dropped on the worn one, the plain power (worth its kind's Exp, 1) is eaten once asked: the level's need (1) is reached.
+            PlayerStart.Commands.Drag("AngelBless/Bag/Cell5", "AngelBless/Pages/Ghost/Cell0");
+            GrowthSteps.Confirm(string.Format(Client.GetText(5423), 1) + "\r\n\r\n[ffcc00]" + string.Format(Client.GetText(5318), 2) + "[-]");
+            Assert.True(Harness.Pump(() => BagPower(5) == null && ((CItem)GhostsPowers()[0]).GodGold_Mutable.Level == 2));
+            SceneJobTests.Tap("AngelBless/Pages/Ghost/Cell0");
+            TipButton(ItemOperCode.E_IOC_PowerUnLoad);
+            Assert.True(Harness.Pump(() => GhostsPowers().Count == 0 && BagPower(0) != null));
+            Assert.Equal(2, BagPower(0).GodGold_Mutable.Level);
+        });
+    }
+
+    [Fact]
+    public void J51_TheMergeButtonLetsTheBestGodPowerEatTheOthersButALockedOneIsNeverEaten()
+    {
+        SceneJobTests.InTown(delegate
+        {
+            BlessWithPowers();
+            SceneJobTests.Tap("AngelBless/Close");
+            SceneJobTests.Tap("AngelMain/Btns0");
+            SceneJobTests.Tap("AngelMain/Btns1");
+            Assert.True(Harness.Pump(() => Client.AngelMgr.GetItem(1) != null));
+            SceneJobTests.Tap("AngelMain/PickUp");
+            SceneJobTests.Tap("AngelMain/Bless");
+            Assert.True(Harness.Pump(() => BagPower(3) != null));
+            // The lock switch, then a tap on a bagged power, locks it; the switch turns off.
+            SceneJobTests.Tap("AngelBless/Lock");
+            SceneJobTests.Tap("AngelBless/Bag/Cell1");
+            Assert.True(Harness.Pump(() => BagPower(1).GodGold_Mutable.Lock == 1));
+            Assert.True(PlayerStart.Commands.Find("AngelBless/Bag/Cell1/Locked").activeSelf);
+            Assert.False(Object.FindObjectOfType<UICheckBox_Ex>().isChecked);
+            // One bright power eats the other and the unlocked plain one (1 + 1: level 2 and 1 past it).
+            SceneJobTests.Tap("AngelBless/Merge");
+            Assert.True(Harness.Pump(() => BagPower(2) == null && BagPower(3) == null));
+            Assert.Equal(S.ITEM_POWER, BagPower(1).GetID());
+            Assert.Equal(2, BagPower(0).GodGold_Mutable.Level);
+            Assert.Equal(1, BagPower(0).GodGold_Mutable.Exp);
+            PlayerStart.Commands.Drag("AngelBless/Bag/Cell1", "AngelBless/Bag/Cell0");
+            GrowthSteps.Confirm(string.Format(Client.GetText(5423), 1));
+            Assert.True(Harness.Pump(() => PlayerStart.Commands.Find("Camera/Tips/Text").GetComponent<UILabel>().text == CDataMgr.GetText(S.ERR_POWER_LOCKED)));
+            Assert.NotNull(BagPower(1));
         });
     }
 

@@ -73,11 +73,11 @@ public static class GrowthSteps
         return sword;
     }
 
-    /// <summary>The message box that asks the text (others, such as the town's product-list retry, may be open too) is confirmed by its OK button.</summary>
+    /// <summary>The message box whose question holds the text (others, such as the town's product-list retry, may be open too) is confirmed by its OK button.</summary>
     public static void Confirm(string text)
     {
-        UIMessageBoxController box = System.Array.Find(UnityEngine.Object.FindObjectsOfType<UIMessageBoxController>(), b => b.m_LabelMessage.text == text);
-        Assert.True(box != null, "no message box asks " + text);
+        UIMessageBoxController box = null;
+        Assert.True(Harness.Pump(() => (box = System.Array.Find(UnityEngine.Object.FindObjectsOfType<UIMessageBoxController>(), b => b.m_LabelMessage.text.Contains(text))) != null), "no message box asks " + text);
         box.m_OkBtn.gameObject.SendMessage("OnClick");
         Harness.Pump(() => false, 0.05f);
     }
