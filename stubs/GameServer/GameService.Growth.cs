@@ -205,6 +205,7 @@ namespace GameServer
             role.Soul.optional_souls.Add(1);
             role.Soul.optional_souls.Add(2);
             role.Soul.optional_souls.Add(3);
+            role.Soul.challenge_soul = 1;
             role.CooldownEnd = new DateTime[] { DateTime.UtcNow, DateTime.UtcNow };
             role.CooldownForbid = new bool[2];
             foreach (DataCountEnum bought in new DataCountEnum[] { DataCountEnum.OPEN_INVENTORY_BAG, DataCountEnum.OPEN_GODPOWER_BAG, DataCountEnum.OPEN_RUNE_BAG })
@@ -1874,7 +1875,14 @@ namespace GameServer
             {
                 soul.optional_souls.Add(last % 3 + i > 3 ? last % 3 + i - 3 : last % 3 + i);
             }
+            ChooseSoul(soul);
             Send(session, NetOpcodes_S2CEnum.S2C_SOUL_REFRESH, soul);
+        }
+
+        /// <summary>The soul chosen for the next challenge: the first offered.</summary>
+        private static void ChooseSoul(S2CSoulContract soul)
+        {
+            soul.challenge_soul = soul.optional_souls.Count > 0 ? soul.optional_souls[0] : 0;
         }
 
         private void OnSoulEject(Session session, PBInt msg)
@@ -1885,18 +1893,18 @@ namespace GameServer
                 return;
             }
             soul.optional_souls.RemoveAt(msg.int_value);
+            ChooseSoul(soul);
             Send(session, NetOpcodes_S2CEnum.S2C_SOUL_EJECT, msg);
         }
 
-        /// <summary>The first monster offered becomes the one challenged.</summary>
+        /// <summary>The contract's chosen soul is challenged.</summary>
         private void OnSoulChallenge(Session session)
         {
             S2CSoulContract soul = session.Role.Soul;
-            if (soul.optional_souls.Count == 0)
+            if (!soul.optional_souls.Contains(soul.challenge_soul))
             {
                 return;
             }
-            soul.challenge_soul = soul.optional_souls[0];
             PBInt reply = new PBInt();
             reply.int_value = soul.challenge_soul;
             Send(session, NetOpcodes_S2CEnum.S2C_SOUL_CHALLENGE_BEGIN, reply);
@@ -1915,7 +1923,7 @@ namespace GameServer
                 soul.optional_souls.Remove(soul.challenge_soul);
                 GiveItem(session, BAG_GHOST, ITEM_GHOST, 1, "exp=0#lvl=1#q=10");
             }
-            soul.challenge_soul = 0;
+            ChooseSoul(soul);
             Send(session, NetOpcodes_S2CEnum.S2C_SOUL_CHALLENGE_END, end);
             Send(session, NetOpcodes_S2CEnum.S2C_SOUL_GET_CONTRACT, soul);
         }

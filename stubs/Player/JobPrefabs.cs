@@ -10,6 +10,7 @@ namespace PlayerStart
         public const string BigInfo = "Scene/Battle/BigInfo";
         public const string SmallInfo = "Scene/Battle/SmallInfo";
         public const string Name = "Scene/Battle/Name";
+        public const string MonsterName = "Scene/Battle/MonsterName";
         public const string DamageNumber = "Scene/Battle/DamageNumber";
         public const string BossRoomItem = "Scene/PVEMore/RoomItem";
         public const string SceneItem = "Scene/PVEMore/SceneItem";
@@ -43,11 +44,15 @@ namespace PlayerStart
                 case BigInfo: return InfoBox("BigInfo", null).gameObject;
                 case SmallInfo: return InfoBox("SmallInfo", null).gameObject;
                 case Name: return NameTag();
+                // The name over a soul battle's soul (NpcName, the label on its object).
+                case MonsterName: { UILabel l = Kit.Label("MonsterName", null); l.gameObject.AddComponent<NpcName>().UIName = l; return l.gameObject; }
                 case DamageNumber: return Number();
                 case BossRoomItem: return BossRoom();
                 case SceneItem: return StageItem();
                 case TowerRoomItem: return TowerRoom();
                 case SoulLine: return SoulLineRow();
+                case "Prefab/Player/SoulNpc": return CityFigure<SoulNpc>("SoulNpc");
+                case "Prefab/Player/SoulMonster": return CityFigure<SoulMonster>("SoulMonster");
                 case AngelPowerSprite: return Kit.Add<AngelMainShenLiSpr>("PowerSprite", null).gameObject.AddComponent<UISpriteAnimation_Ex>().gameObject;
                 case AngelPowerLabel: return Kit.Label("PowerLabel", null).gameObject.AddComponent<AngelmainShenLiLbL>().gameObject;
                 case AngelChips: return AngelChipWindow();
@@ -286,6 +291,16 @@ namespace PlayerStart
         }
 
         /// <summary>A soul of the soul list: its name and quality, dragged with the list.</summary>
+        /// <summary>A figure of the soul area (its NPC, a soul monster): sprite, animation and its script, which a tap reaches.</summary>
+        static GameObject CityFigure<T>(string name) where T : Component
+        {
+            GameObject root = Kit.Node(name, null);
+            root.AddComponent<EasyMotion2D.SpriteRenderer>();
+            root.AddComponent<EasyMotion2D.SpriteAnimation>();
+            root.AddComponent<T>();
+            return root;
+        }
+
         static GameObject SoulLineRow()
         {
             GameObject root = Kit.Node("SoulLine", null);

@@ -172,7 +172,7 @@ namespace PlayerStart
                 panel.SmallPrefab = Template(JobPrefabs.SmallInfo);
             }
             c.NamePrefab = Template(JobPrefabs.Name);
-            c.MonsterNamePrefab = c.NamePrefab;
+            c.MonsterNamePrefab = Template(JobPrefabs.MonsterName);
 
             // The "go on" arrow shown when a wave is cleared: a bitmap text with its one-second animation.
             GameObject go = Kit.Hidden("Go", camera2D);
@@ -640,19 +640,49 @@ namespace PlayerStart
             return new GameObject[] { root };
         }
 
-        // ---- Soul: the soul city's contract screen (collected souls listed by their best quality, the soul dialog) ----
+        // ---- Soul: the soul area, a town map of the Soul_City table whose controller is SoulControl: the soul NPC
+        // (its tap opens the soul dialog), a soul monster a soul position (a tap on the chosen one offers its
+        // challenge), the collected souls listed by their best quality, the way back to the town ----
         static GameObject[] Soul()
         {
+            GameObject hall = Kit.Hidden("Soul", null);
+            // The hall ticks the client as the town's does.
+            hall.AddComponent<ChatWindow>();
+            hall.AddComponent<ScreenEffect>();
+            hall.AddComponent<GameHall>();
+            SoulControl c = hall.AddComponent<SoulControl>();
+            GameObject camera2D = Kit.Hidden("Camera2D", null);
+            camera2D.AddComponent<Camera>();
+            camera2D.AddComponent<EasyMotion2D.Camera2D>();
+            c.mCamera2D = camera2D.GetComponent<Camera>();
             GameObject camera;
-            GameObject root = UI(out camera);
+            GameObject ui = UI(out camera);
+            c.mUICamera = camera.GetComponent<Camera>();
+            c.LeftBottom = Kit.Node("LeftBottom", camera);
+            c.RankVipPrefab = Template(Prefabs.RankVip);
+            // The names over the soul monsters.
+            UILabel name = Kit.Label("NpcName", Kit.Hidden("Templates", hall));
+            name.gameObject.AddComponent<NpcName>().UIName = name;
+            c.NpcNamePrefab = name.gameObject;
+            GameObject mouse = Kit.Node("MouseEffect", hall);
+            mouse.AddComponent<EasyMotion2D.SpriteRenderer>();
+            mouse.AddComponent<EasyMotion2D.SpriteAnimation>();
+            c.MouseEffect = mouse.AddComponent<CityObject>();
+            Kit.Node("NPC", hall);
+            Kit.Node("Monster", hall);
+            Kit.Node("Trigger", hall);
+            // The soul monsters' questions show on the panel (SoulMonster finds it by name).
             GameObject panel = Kit.Node("MainUIPanel", camera);
-            SoulControl c = panel.AddComponent<SoulControl>();
             c.SoulDialog = Kit.Hidden("SoulDialog", panel);
             c.SoulDialog.AddComponent<SoulDialog>();
             SoulUI list = Kit.Add<SoulUI>("Souls", panel);
             list.TranParent = Kit.Node("Lines", list.gameObject).transform;
             list.SoulLinePrefab = Template(JobPrefabs.SoulLine);
-            return new GameObject[] { root };
+            OpenLevel back = Kit.Node("Back", panel).AddComponent<OpenLevel>();
+            back.async = true;
+            back.levelName = "GameHall";
+            back.state = EClientState.E_CS_Hall;
+            return new GameObject[] { hall, camera2D, ui };
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the town's growth screens made in the editor: the item tool tip, the hero and bag, strengthening, crafting, gems, skills, cooldown tips, runes, stars, the companion, the angel realm and the ghosts, each opened as the game's code opens it.
+// Stand-in for the town's growth screens made in the editor: the item tool tip, the hero and bag, strengthening, crafting, gems, skills, cooldown tips, runes, stars, the companion, the angel realm, the ghosts and the soul area's button, each opened as the game's code opens it.
 using System;
 using UnityEngine;
 
@@ -39,6 +39,11 @@ namespace PlayerStart
             hud.Opens(Bar.BottomHorizontal2, "Fairy", fairy);
             hud.Indirect("FairyUI", fairy);
             hud.Opens(Bar.BottomHorizontal2, "Ghost", GhostScreen(hud));
+            // The soul area is a scene of its own, loaded by a scene button (OpenLevel) as the editor makes one.
+            OpenLevel soul = hud.Button(Bar.BottomHorizontal2, "Soul").AddComponent<OpenLevel>();
+            soul.async = true;
+            soul.levelName = "Soul";
+            soul.state = EClientState.E_CS_Soul;
         }
 
         static partial void GrowthPrefab(string path, ref GameObject prefab)

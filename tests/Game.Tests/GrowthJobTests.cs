@@ -494,18 +494,23 @@ public class GrowthJobTests
     }
 
     [Fact]
-    public void J54_ASoulMonsterIsChallengedAndWonIntoTheCollection()
+    public void J54_TheSoulButtonOpensTheSoulAreaWhoseChosenSoulIsChallengedInItsBattle()
     {
-        Harness.EnterWorld();
-        Assert.True(Harness.Pump(() => Client.SoulManager.SoulContract != null && Client.SoulManager.SoulContract.optional_souls.Count == 3));
-        int challenged = 0;
-        Client.OnSoulChallenge begin = delegate(int m) { challenged = m; };
-        Assert.True(GrowthSteps.Raised("SoulChallenge", begin, () => CClientSendMessage.SendSoulChallenge(), () => challenged == 1));
-        int won = -1;
-        Client.OnSoulChallengeWin end = delegate(int w, int m) { won = w; };
-        Assert.True(GrowthSteps.Raised("SoulChallengeWin", end, () => CClientSendMessage.SendSoulChallengeEnd(1), () => won == 1 && Client.SoulManager.SoulContract.collections.Contains(1)));
-        int deleted = -1;
-        Client.OnSoulDelete eject = delegate(int p) { deleted = p; };
-        Assert.True(GrowthSteps.Raised("SoulDelete", eject, () => CClientSendMessage.SendSoulEject(0), () => deleted == 0));
+        SceneJobTests.InTown(delegate
+        {
+            SceneJobTests.Tap("MainUIPanel/BottomHorizontal2/Soul");
+            SoulControl area = SceneJobTests.Loaded<SoulControl>();
+            Assert.True(Harness.Pump(() => Object.FindObjectsOfType<SoulMonster>().Length == 3));
+            SceneJobTests.Tap("Soul/NPC/SoulNpc(Clone)");
+            Assert.True(area.SoulDialog.activeSelf);
+            // Only the contract's chosen soul (the first offered) asks for its challenge.
+            SceneJobTests.Tap("Soul/Monster/SoulMonster(Clone)#2");
+            Assert.Empty(Object.FindObjectsOfType<UIMessageBoxController>());
+            SceneJobTests.Tap("Soul/Monster/SoulMonster(Clone)");
+            GrowthSteps.Confirm(CDataMgr.GetText(EClientText.E_CT_10301));
+            SceneControl battle = SceneJobTests.Loaded<SceneControl>();
+            Assert.True(Harness.Pump(() => battle.SceneType == GameType.TYPE_PVESOLE && battle.m_dEnemyAllGamObjs.ContainsKey(1)));
+            Assert.Equal(1, Client.SoulManager.SoulID);
+        });
     }
 }
