@@ -1784,14 +1784,16 @@ namespace GameServer
             Send(session, NetOpcodes_S2CEnum.S2C_SOUL_EQUIP, reply);
         }
 
-        /// <summary>A deleted ghost that was worn leaves no worn ghost.</summary>
+        /// <summary>A deleted ghost that was worn leaves no worn ghost (its client is told).</summary>
         private void OnSoulDelete(Session session, PBLong msg)
         {
+            DropItem(session, FindBagItem(session, msg.long_value));
             if (session.Role.EquipSoul == msg.long_value)
             {
                 session.Role.EquipSoul = 0;
+                PBLong none = new PBLong();
+                Send(session, NetOpcodes_S2CEnum.S2C_SOUL_EQUIP, none);
             }
-            DropItem(session, FindBagItem(session, msg.long_value));
         }
 
         /// <summary>A column of the Soul_Level row of a ghost kind (its Soul row's AbilityID) at a level, 0 if absent.</summary>

@@ -64,6 +64,7 @@ namespace PlayerStart
                 case GhostSelectRow: prefab = JobScenes.Wire(Kit.Add<GhostSelectCell>("GhostSelectCell", null)).gameObject; prefab.AddComponent<UIDragObject>(); break;
                 case "Prefab/UI/Ghost/GhostMergeUI": prefab = GhostMergeWindow(); break;
                 case "Prefab/UI/Ghost/GhostTameUI": prefab = GhostTameWindow(); break;
+                case "Prefab/UI/Ghost/GhostDetailUI": prefab = Kit.Add<GhostDetailUIController>("GhostDetailUI", null).gameObject; break;
                 case "Prefab/UI/Ghost/GhostAccretaUI": prefab = Kit.Add<GhostAccretaUIController>("GhostAccretaUI", null).gameObject; break;
                 case "Prefab/UI/Ghost/GhostTameRuleCell": prefab = JobScenes.Wire(Kit.Add<GhostTameRuleCell>("GhostTameRuleCell", null)).gameObject; prefab.AddComponent<UIDragObject>(); break;
                 case "Prefab/UI/FairyQualityCell": prefab = JobScenes.Wire(Kit.Add<FairyQualityCell>("FairyQualityCell", null)).gameObject; prefab.AddComponent<UIDragObject>(); break;
@@ -647,8 +648,10 @@ namespace PlayerStart
             g.AccretAwardUI.AddComponent<GhostAccretaAwardUIController>();
             Kit.Tap("Close", g.AccretAwardUI, g.AccretAwardUI, "OnClose");
             JobScenes.Wire(g);
-            foreach (string open in new string[] { "OpenGhostDetailUI", "OpenGhostMergeUI", "OpenGhostTameUI", "OpenGhostAccretaUI", "OnViewGod" })
+            foreach (string open in new string[] { "OpenGhostMergeUI", "OpenGhostTameUI", "OpenGhostAccretaUI", "OnViewGod" })
                 Kit.Tap(open.Replace("Open", string.Empty).Replace("UI", string.Empty).Replace("On", string.Empty), ui, ui, open);
+            // A tap on the worn ghost opens its detail (ClickEquipGhost names it as the ghost viewed).
+            Kit.Node("GhostDetail", ui).AddComponent<ClickEquipGhost>().m_GhostUI = ui;
             // The picker of the ghosts a merge eats (Client.DoUINodeShow "GhostSelectUI").
             GameObject select = Kit.Hidden("GhostSelectUI", ui);
             GhostSelectUI picker = select.AddComponent<GhostSelectUI>();
@@ -666,7 +669,8 @@ namespace PlayerStart
         {
             GhostMergeUI m = Kit.Add<GhostMergeUI>("GhostMergeUI", null);
             m.m_Slider = Kit.Slider("Exp", "Bar", m.gameObject);
-            m.m_Slider.gameObject.AddComponent<UISliderExt>();
+            // The gain shows as the bar's middle ground.
+            m.m_Slider.gameObject.AddComponent<UISliderExt>().m_middleGround = Kit.Add<UISlicedSprite>("Middle", m.m_Slider.gameObject).gameObject;
             m.m_CellPrefab = (GameObject)Resources.Load(GhostMergeRow, typeof(GameObject));
             return JobScenes.Wire(m).gameObject;
         }

@@ -494,6 +494,20 @@ public class GrowthJobTests
     }
 
     [Fact]
+    public void J53_TheWornGhostsDetailWindowReleasesIt()
+    {
+        SceneJobTests.InTown(delegate
+        {
+            CItem worn = Client.GhostMar.GetEquipGhostItem();
+            SceneJobTests.Tap("MainUIPanel/BottomHorizontal2/Ghost");
+            SceneJobTests.Tap("GhostUI/GhostDetail");
+            Assert.Equal(CDataMgr.GetText(7106), PlayerStart.Commands.Find("GhostInfo/Lbl_Blue").GetComponent<UILabel>().text);
+            SceneJobTests.Tap("GhostInfo/Blue");
+            Assert.True(Harness.Pump(() => !GrowthSteps.Known(worn.m_lItemID) && Client.GhostMar.CurEquipItemID == 0));
+        });
+    }
+
+    [Fact]
     public void J54_TheSoulButtonOpensTheSoulAreaWhoseChosenSoulIsChallengedInItsBattle()
     {
         SceneJobTests.InTown(delegate
