@@ -411,7 +411,7 @@ namespace GEM_NET_LIB
             Client.Pvp.DoKickRole(msg.long_value);
         }
 
-        /// <summary>The room's fight begins: the fighters in seat order, then the fight scene (a PvP scene).</summary>
+        /// <summary>The room's fight begins: the fighters in seat order, then the fight scene (a PvP scene on the room's stage).</summary>
         private void OnPvpStart(S2CRoomPlayers msg)
         {
             List<PlayerAttr> players = new List<PlayerAttr>();
@@ -420,6 +420,7 @@ namespace GEM_NET_LIB
                 players.Add(player.player);
             }
             Client.PlayerList = players;
+            Client.CurrentScene.ID = msg.scene;
             Client.CurrentScene.Type = (int)ESceneType.E_PVP;
             Client.DoEnterPVP();
             Singleton<Client>.Instance.AsyncLoadLevel("PVPScene", EClientState.E_CS_PVP);

@@ -12,6 +12,14 @@ namespace net_protocol {
     {
       get { return _players; }
     }
+    private int _scene = default(int);
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name="scene", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue(default(int))]
+    public int scene
+    {
+      get { return _scene; }
+      set { _scene = value; }
+    }
   
     private ProtoBuf.IExtension extensionObject;
     ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)

@@ -1681,6 +1681,7 @@ namespace GameServer
             room.Started = true;
             S2CRoomPlayers players = new S2CRoomPlayers();
             players.players.AddRange(PvpPlayers(room));
+            players.scene = room.Scene;
             foreach (Session member in room.Members())
             {
                 member.Role.PvpCount = Math.Max(0, member.Role.PvpCount - 1);

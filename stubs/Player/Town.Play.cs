@@ -23,6 +23,25 @@ namespace PlayerStart
         }
 
         /// <summary>
+        /// The reward screen's PvP page: the daily peerage reward of the role's knight rank (PvPAwardUI) and
+        /// the daily arena rank reward (PvaiAwardUI), each with its claim button and its reward's tip cell.
+        /// </summary>
+        static GameObject PvpAwardPage(GameObject page)
+        {
+            GameObject peerage = Kit.Node("Peerage", page);
+            PvPAwardUI p = peerage.AddComponent<PvPAwardUI>();
+            p.m_ObtainBtn = Kit.ImageTap("Obtain", peerage, peerage, "OnObtainPvPAward").gameObject;
+            Kit.Label("Label", p.m_ObtainBtn);
+            Kit.Add<PvPAwardCell>("Reward", peerage);
+            GameObject arena = Kit.Node("Arena", page);
+            PvaiAwardUI a = arena.AddComponent<PvaiAwardUI>();
+            a.m_ObtainBtn = Kit.ImageTap("Obtain", arena, arena, "OnObtainPvaiAward").gameObject;
+            Kit.Label("Label", a.m_ObtainBtn);
+            Kit.Add<PvaiAwardCell>("Reward", arena);
+            return page;
+        }
+
+        /// <summary>
         /// The leaderboards (OpenPveRankUI shows and hides them): a board a category (level, prestige,
         /// attack, recovery, life, companion) from its radio button, ten rows, the role's own place, the
         /// button to the rows around it, and the switches that show or hide the role's title.

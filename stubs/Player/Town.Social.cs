@@ -519,7 +519,7 @@ namespace PlayerStart
             JobScenes.Wire(p.presentItemPrefab.AddComponent<PresentItemController>());
             present.AddComponent<PresentAwardSwitch>().presentAwardUI = p;
             // Pages in the order AwardUI's tabs turn to (0 login ... 5 gift code), the presents after.
-            award.m_UIPageController.pages = new GameObject[] { login, AwardPage("PvPPage", pages), vip, AwardPage("FirstPage", pages), recharge, gifts, present };
+            award.m_UIPageController.pages = new GameObject[] { login, PvpAwardPage(AwardPage("PvPPage", pages)), vip, AwardPage("FirstPage", pages), recharge, gifts, present };
             string[] tabs = { "OnLoginBtnActive", "OnPvPBtnActive", "OnVipBtnActive", "OnFirstBtnActive", "OnGiftBtnActive", "OnPresentBtnActive" };
             System.Collections.Generic.List<GameObject> buttons = new System.Collections.Generic.List<GameObject>();
             foreach (string tab in tabs) buttons.Add(Kit.Tap(tab.Substring(2, tab.Length - 11) + "Tab", ui, ui, tab));

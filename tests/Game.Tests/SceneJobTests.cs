@@ -489,6 +489,25 @@ public class SceneJobTests
     }
 
     [Fact]
+    public void J33_TheRewardScreensPvpPageDrawsTheKnightsDailyRewardOnceAfterAFight()
+    {
+        InTown(delegate
+        {
+            // A role that has fought once (as the server and the client count PvP fights).
+            Harness.Server.Sessions.Find(x => x.Role != null && x.Role.Attr.role_id == Client.ClientRole.role_id).Role.DataCounts.Find(c => c.id == (int)DataCountEnum.PVP_COUNT).count = 1;
+            Client.Instance.DoUpdateDataCount(new PBCount { id = (int)DataCountEnum.PVP_COUNT, count = 1 });
+            int gold = Client.ClientRole.money;
+            Tap("TopRight/Award");
+            Tap("AwardUI/PvPTab");
+            Tap("Peerage/Obtain");
+            // A commoner's row (knight 0): 200 gold; the day's draw is kept and the button stays off.
+            Assert.True(Harness.Pump(() => Client.ClientRole.money == gold + 200 && Client.QueryDayCountByType(DayCountEnum.DC_PEERAGE_AWARD) == 1));
+            Assert.Equal("Taken", PlayerStart.Commands.Find("Peerage/Obtain/Label").GetComponent<UILabel>().text);
+            Assert.False(PlayerStart.Commands.Click("Peerage/Obtain"));
+        });
+    }
+
+    [Fact]
     public void J34_TheLeaderboardsFromTheHudListTheRoleAndItsTitleIsShownAndHidden()
     {
         InTown(delegate
