@@ -1943,7 +1943,7 @@ namespace GameServer
             return null;
         }
 
-        /// <summary>The challengers offered: the (up to) five roles placed just before this one, or after when it leads.</summary>
+        /// <summary>The challengers offered: the (up to) five roles placed just before this one, or after when it leads; and the asker's own place.</summary>
         private void OnArenaOpen(Session session)
         {
             int order = ArenaOrder(session.Role);
@@ -1951,15 +1951,22 @@ namespace GameServer
             int mine = roles.IndexOf(session.Role);
             int from = Math.Max(0, mine - 5);
             S2CArenaPlayers reply = new S2CArenaPlayers();
-            for (int i = from; i < roles.Count && reply.players.Count < 5; ++i)
+            int rivals = 0;
+            for (int i = from; i < roles.Count && rivals < 5; ++i)
             {
-                if (roles[i] != session.Role)
-                {
-                    PBArenaPlayer player = new PBArenaPlayer();
-                    player.order = roles[i].ArenaOrder;
-                    player.player = roles[i].ToPlayerAttr();
-                    reply.players.Add(player);
-                }
+                if (roles[i] != session.Role) rivals++;
+                PBArenaPlayer player = new PBArenaPlayer();
+                player.order = roles[i].ArenaOrder;
+                player.player = roles[i].ToPlayerAttr();
+                reply.players.Add(player);
+            }
+            // The asker's own place comes with the list (its screen shows it and leaves it out of the challengers).
+            if (!reply.players.Exists(delegate(PBArenaPlayer p) { return p.player.role_id == session.Role.Attr.role_id; }))
+            {
+                PBArenaPlayer me = new PBArenaPlayer();
+                me.order = order;
+                me.player = session.Role.ToPlayerAttr();
+                reply.players.Add(me);
             }
             Send(session, NetOpcodes_S2CEnum.S2C_ARENA_OPEN, reply);
         }
