@@ -3,6 +3,6 @@
 /// </summary>
 public enum ActivityType
 {
-    AT_Battle = 1,
-    PvpZSZZ = 2,
+    AT_Battle = (int)ENUM_ACTIVITY.ENUM_ACTIVITY_GWGC,
+    PvpZSZZ = (int)ENUM_ACTIVITY.ENUM_ACTIVITY_ZSZZ,
 }

@@ -369,7 +369,7 @@ public class SceneJobTests
     [Fact]
     public void J29_InItsHourTheDuelsButtonFindsTheWaitingRivalAndTheMatchedFightBegins()
     {
-        // The duel (activity 2) runs from 20:00 to 21:00.
+        // The duel (activity 9) runs from 20:00 to 21:00.
         GameServer.GameService.Clock = () => DateTime.Today.AddHours(20.5);
         try
         {
