@@ -219,6 +219,8 @@ public class TownJobTests
                 }
                 return ogre != null && goblin != null;
             }));
+            // Each walks in its row's area: Walk_X wide, Walk_Y high.
+            Assert.Equal(100, ogre.mMonsterInfo.Walk_Y);
             ogre.gameObject.SendMessage("OnClick");
             Tap("MainUIPanel/MessageBox/OK");
             Assert.Equal("Your level is too low.", PlayerStart.Commands.Find("MainUIPanel/Tips/Text").GetComponent<UILabel>().text);
