@@ -248,9 +248,10 @@ namespace PlayerStart
 
         /// <summary>
         /// The end of a PvP fight: the result (prestige and honour won; a tap or five seconds go on)
-        /// and, under it, the reward cards whose chosen card is paid. The summary is the root: the game
+        /// and the reward cards whose chosen card is paid. The summary is the root: the game
         /// shows it by activating the summary alone (in the Unity the game was made for, an object
-        /// showed without its parent, which this engine stand-in does not do).
+        /// showed without its parent, which this engine stand-in does not do); so the cards, which it
+        /// shows as it hides itself, move beside it when it first shows (CardsBeside).
         /// </summary>
         static GameObject PvpSummary()
         {
@@ -287,7 +288,15 @@ namespace PlayerStart
             back.state = EClientState.E_CS_PVPUI;
             e.m_Button = back.gameObject;
             e.m_kakaoStoryBtn = Kit.Node("KakaoStory", e.gameObject);
+            root.AddComponent<CardsBeside>().Cards = e.transform;
             return root;
+        }
+
+        /// <summary>The PvP summary's cards, moved beside the summary (in its parent) when it first shows.</summary>
+        public class CardsBeside : MonoBehaviour
+        {
+            public Transform Cards;
+            void Start() { Cards.parent = transform.parent; }
         }
 
         /// <summary>A soul of the soul list: its name and quality, dragged with the list.</summary>

@@ -425,8 +425,7 @@ public class SceneJobTests
                 Assert.True(Harness.Pump(() => scene.PVPSummaryUI != null && scene.PVPSummaryUI.m_Victory.activeSelf, 15f));
                 Assert.Equal(2, other.Wait<S2CRoomPvpEnd>(NetOpcodes_S2CEnum.S2C_ROOM_PVP_END).win_type);
                 Tap("PVPSummarys");
-                // The cards are under the summary, which the engine stand-in keeps hidden (see the prefab): the card's own tap.
-                scene.PVPSummaryUI.m_PVPEncouragement.transform.Find("Card1").gameObject.SendMessage("OnClick");
+                Tap("Cards/Card1");
                 Assert.True(Harness.Pump(() => Client.ClientRole.money == gold + 100));
                 Assert.Equal(1, Client.Instance.QueryDataCountByEnum(DataCountEnum.PVP_COUNT));
                 // A second draw pays nothing.
@@ -539,8 +538,11 @@ public class SceneJobTests
                 other.Send(NetOpcodes_C2SEnum.C2S_GANG_CREATE, new PBString { str_value = "G" + Guid.NewGuid().ToString("N").Substring(0, 8) + "$@concat@$ x" });
                 long otherGang = other.Wait<PBGang>(NetOpcodes_S2CEnum.S2C_GANG_GET).gang_id;
                 other.Send(NetOpcodes_C2SEnum.C2S_GANG_DONATE, new PBGangDonate { amount = 50000, type = 1 });
-                SocialJobTests.At(12, () => other.Send(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_BID, new PBGangBattleTerritoryBid { territory_id = 1, bidding_price = 1200, gang_id = otherGang }));
-                other.Wait<PBGangBattleTerritoryBid>(NetOpcodes_S2CEnum.S2C_GANG_BATTLE_BID);
+                SocialJobTests.At(12, delegate
+                {
+                    other.Send(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_BID, new PBGangBattleTerritoryBid { territory_id = 1, bidding_price = 1200, gang_id = otherGang });
+                    other.Wait<PBGangBattleTerritoryBid>(NetOpcodes_S2CEnum.S2C_GANG_BATTLE_BID);
+                });
                 SocialJobTests.At(20.25, delegate
                 {
                     other.Send(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_ENTER, new PBInt { int_value = 1 });
