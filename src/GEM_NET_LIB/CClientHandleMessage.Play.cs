@@ -446,6 +446,8 @@ namespace GEM_NET_LIB
         {
             Client.PlayerList = msg.player_attrs;
             Client.CurrentScene.Type = (int)ESceneType.E_PVPAsync;
+            // The arena is fought on a stage of the stage table (an arena scene, SceneType 3, else 1001): the fight loads its map.
+            Client.CurrentScene.ID = Singleton<Client>.Instance.GetPVPAsyncScene();
             Client.DoEnterPVPAsync();
             Singleton<Client>.Instance.AsyncLoadLevel("PVPScene", EClientState.E_CS_PVPAsync);
         }

@@ -475,6 +475,8 @@ public class SceneJobTests
                 ModelGameObject hero = null;
                 Assert.True(Harness.Pump(() => (hero = scene.GetGameObject(Client.ClientRole.role_id)) != null && scene.m_bBegin, 15f));
                 Assert.Equal(GameType.TYPE_PVPASYNC, scene.SceneType);
+                // On its stage's map, whose layers the camera scrolls.
+                Assert.NotNull(UnityEngine.GameObject.Find("Scene/Middle"));
                 // The rival fights by itself; the hero, left with one life, falls: the arena's lost summary and a record.
                 hero.CUnderAttack.Life = 1;
                 Assert.True(Harness.Pump(() => scene.PVPSummaryUI != null && scene.PVPSummaryUI.m_Failed.activeSelf, 30f));
