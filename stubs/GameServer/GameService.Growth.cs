@@ -601,12 +601,10 @@ namespace GameServer
 
         private bool PayDiamonds(Session session, int coin)
         {
-            if (session.Role.Attr.coin < coin)
+            if (!Pay(session, coin, 0))
             {
-                SendError(session, ERR_NOT_ENOUGH_DIAMOND);
                 return false;
             }
-            session.Role.Attr.coin -= coin;
             SendGrowthAttr(session);
             return true;
         }

@@ -324,7 +324,7 @@ namespace PlayerStart
             ok.m_Limit = Kit.Label("Limit", create);
             foreach (string m in new string[] { "OnPVP1V1", "OnPVP2V2", "OnPVPModeMelee", "OnPVPModeArena", "OnLimitLeft", "OnLimitRight" })
                 Kit.Tap(m.Substring(2), create, ok.gameObject, m);
-            Kit.Switch("Close", create, new GameObject[0], new GameObject[] { create });
+            Kit.Close(create);
             Kit.Switch("Create", c.m_PvpHall, new GameObject[] { create }, new GameObject[0]);
 
             // One room: its seats (from the seat template), name, ready/start and the friends' button.

@@ -81,6 +81,12 @@ namespace PlayerStart
         }
 
         /// <summary>A button that shows some panels and hides others (the game's OpenMultiUI).</summary>
+        /// <summary>A button that hides its screen (the editor's close button).</summary>
+        public static GameObject Close(GameObject screen)
+        {
+            return Switch("Close", screen, new GameObject[0], new GameObject[] { screen });
+        }
+
         public static GameObject Switch(string name, GameObject parent, GameObject[] show, GameObject[] hide)
         {
             GameObject g = Node(name, parent);

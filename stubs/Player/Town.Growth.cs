@@ -129,9 +129,9 @@ namespace PlayerStart
             c.role_avatar.gameObject.AddComponent<EasyMotion2D.SpriteRenderer>();
             // The details and the bag are screens of their own beside it (the page's buttons show and hide them).
             c.detailUI = JobScenes.Wire(hud.Screen("RoleDetail").AddComponent<RoleDetailUIController>()).gameObject;
-            Kit.Switch("Close", c.detailUI, new GameObject[0], new GameObject[] { c.detailUI });
+            Kit.Close(c.detailUI);
             c.bagUI = Bag(hud);
-            Kit.Switch("Close", ui, new GameObject[0], new GameObject[] { ui });
+            Kit.Close(ui);
             return ui;
         }
 
@@ -175,7 +175,7 @@ namespace PlayerStart
                 turn.user_data_send_name = "OnTurnToPage";
                 pages.pageBtns[p] = turn.gameObject;
             }
-            Kit.Switch("Close", bag, new GameObject[0], new GameObject[] { bag });
+            Kit.Close(bag);
             return bag;
         }
 
@@ -221,7 +221,7 @@ namespace PlayerStart
             c.pageSize = 600;
             c.turnButtonSpace = 80;
             c.mFariyTips = Kit.Label("FairyTips", ui);
-            Kit.Switch("Close", ui, new GameObject[0], new GameObject[] { ui });
+            Kit.Close(ui);
             return ui;
         }
 
@@ -325,7 +325,7 @@ namespace PlayerStart
             for (int i = 0; i < 24; i++)
                 Cell<ItemCell>(string.Format("ItemCell{0:D2}", i), bag);
             Kit.Node("Sort", bag).AddComponent<GemBagRearrangeBtn>();
-            Kit.Switch("Close", ui, new GameObject[0], new GameObject[] { ui });
+            Kit.Close(ui);
             return ui;
         }
 
@@ -369,7 +369,7 @@ namespace PlayerStart
             }
             Kit.Switch("ActiveTab", ui, new GameObject[] { active }, new GameObject[] { passive });
             ui.AddComponent<SkillController>().mSkillPassive = Kit.Switch("PassiveTab", ui, new GameObject[] { passive }, new GameObject[] { active });
-            Kit.Switch("Close", ui, new GameObject[0], new GameObject[] { ui });
+            Kit.Close(ui);
             return ui;
         }
 
@@ -421,7 +421,7 @@ namespace PlayerStart
                 turn.user_data_recvs = new GameObject[] { pages.gameObject };
                 turn.user_data_send_name = "OnTurnToPage";
             }
-            Kit.Switch("Close", ui, new GameObject[0], new GameObject[] { ui });
+            Kit.Close(ui);
             return ui;
         }
 
@@ -459,7 +459,7 @@ namespace PlayerStart
             }
             star.mUpContro = up;
             JobScenes.Wire(star);
-            Kit.Switch("Close", ui, new GameObject[0], new GameObject[] { ui });
+            Kit.Close(ui);
             return ui;
         }
 
@@ -528,7 +528,7 @@ namespace PlayerStart
                 tab.user_data_recvs = new GameObject[] { pages };
                 tab.user_data_send_name = "OnTurnToPage";
             }
-            Kit.Switch("Close", ui, new GameObject[0], new GameObject[] { ui });
+            Kit.Close(ui);
             return ui;
         }
 
@@ -660,7 +660,7 @@ namespace PlayerStart
             picker.m_GhostList = Kit.Node("List", select);
             picker.m_CellPrefab = (GameObject)Resources.Load(GhostSelectRow, typeof(GameObject));
             ui.AddComponent<UINodeShow>().m_DisableNodes = new GameObject[] { select };
-            Kit.Switch("Close", ui, new GameObject[0], new GameObject[] { ui });
+            Kit.Close(ui);
             return ui;
         }
 

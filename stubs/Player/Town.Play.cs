@@ -146,7 +146,7 @@ namespace PlayerStart
                 s.m_RaidoBtnList[i] = b;
             }
             JobScenes.Wire(s);
-            Kit.Switch("Close", ui, new GameObject[0], new GameObject[] { ui });
+            Kit.Close(ui);
             // The sweep window opens by name (Client.DoUINodeShow "AutoFight").
             Kit.Node("PlayNodes", hud.Camera).AddComponent<UINodeShow>().m_DisableNodes = new GameObject[] { SweepWindow(hud) };
             return ui;
@@ -246,7 +246,7 @@ namespace PlayerStart
             BattleStarAwardContorller c = root.AddComponent<BattleStarAwardContorller>();
             c.AwardLable = Kit.Label("Awards", root);
             Kit.Tap("Get", root, root, "OnGetAwardBtn");
-            Kit.Switch("Close", root, new GameObject[0], new GameObject[] { root });
+            Kit.Close(root);
             return root;
         }
 

@@ -112,12 +112,6 @@ namespace PlayerStart
             return page;
         }
 
-        /// <summary>A button that hides its screen (the editor's close button).</summary>
-        static GameObject Close(GameObject screen)
-        {
-            return Kit.Switch("Close", screen, new GameObject[0], new GameObject[] { screen });
-        }
-
         /// <summary>A gold or diamond figure (Gold) with its label.</summary>
         static Gold Figure(string name, GameObject parent)
         {
@@ -148,7 +142,7 @@ namespace PlayerStart
             d.m_Dymond = Figure("Diamond", alchemy);
             d.m_Moneny = Figure("Gold", alchemy);
             Kit.Tap("OK", alchemy, alchemy, "OnClickOK");
-            Close(alchemy);
+            Kit.Close(alchemy);
             Kit.Node("AddGold", bar).AddComponent<OpenUICommon>().m_UI = alchemy;
         }
 
@@ -187,7 +181,7 @@ namespace PlayerStart
             vipUI.m_ExpLabel = Kit.Label("ExpLabel", vip);
             vipUI.m_VipLevel = Kit.Label("VipLevel", vip);
             Kit.Tap("Cash", vip, vip, "OnCashBtn");
-            Close(vip);
+            Kit.Close(vip);
             hud.Opens(Bar.TopRight, "Vip", vip);
             // The pay page that an SDK platform's recharge order opens (Client.DoUINodeShow "PayUI"): the
             // product cells (amount and price labels) and the tips.
@@ -211,7 +205,7 @@ namespace PlayerStart
             GameObject main = Kit.Node("GangMain", ui);
             scene.GangUIs = new GameObject[] { enter, main, Kit.Node("GangFight", ui), Kit.Node("GangContribute", ui),
                 Kit.Node("GangPray", ui), Kit.Node("GangShop", ui), Kit.Node("GangBuilding", ui) };
-            Close(ui);
+            Kit.Close(ui);
             hud.Opens(Bar.BottomHorizontal, "Gang", ui);
 
             // Without a gang: create one (the name typed into CreateGang/Name) or join one from the list.
@@ -289,7 +283,7 @@ namespace PlayerStart
             m.RadioApply = Tab("ApplyTab", manage, m.ApplyUI, m.GroupUI, m.GiveUpUI);
             m.RadioGroup = Tab("GroupTab", manage, m.GroupUI, m.ApplyUI, m.GiveUpUI);
             m.RadioGiveup = Tab("GiveUpTab", manage, m.GiveUpUI, m.ApplyUI, m.GroupUI);
-            Close(manage);
+            Kit.Close(manage);
         }
 
         /// <summary>A tab (radio button) that shows its page and hides the others.</summary>
@@ -325,7 +319,7 @@ namespace PlayerStart
             JobScenes.Wire(shop.m_ShopCellPrefab.AddComponent<GangShopItemCell>());
             shop.m_RefreshBtn = Kit.Tap("Refresh", screen, screen, "OnRefreshBtn");
             JobScenes.Wire(shop);
-            Close(screen);
+            Kit.Close(screen);
         }
 
         /// <summary>The four buildings a page, each with its skills and the result panel of the chosen one.</summary>
@@ -379,7 +373,7 @@ namespace PlayerStart
             shop.m_NextButton = Kit.ImageTap("Next", ui, ui, "OnNextPage").gameObject;
             shop.m_ShopLabel = Kit.Label("ShopLabel", ui);
             shop.m_TitleLabel = Kit.Label("Title", ui);
-            Close(ui);
+            Kit.Close(ui);
             shown.Add(ui);
             return ui;
         }
@@ -425,12 +419,12 @@ namespace PlayerStart
             c.SmallMenuWhenClick = Kit.Node("Menu", ui);
             PlayerMenu(c.SmallMenuWhenClick);
             c.InputNameBox = Kit.Node("InputName", ui);
-            Close(ui);
+            Kit.Close(ui);
             hud.Opens(Bar.BottomVertical, "Friends", ui);
 
             GameObject detail = hud.Screen("Playerdetial");
             JobScenes.Wire(detail.AddComponent<OnePlayerDetailController>());
-            Close(detail);
+            Kit.Close(detail);
             shown.Add(detail);
         }
 
@@ -466,7 +460,7 @@ namespace PlayerStart
             gm.m_Title = Kit.Label("Title", ticker);
             gm.m_Message = Kit.Label("Message", ticker);
             chat.gmMessage = gm.m_Message;
-            Close(ui);
+            Kit.Close(ui);
             GameObject button = hud.Opens(Bar.BottomVertical, "Chat", ui);
             // New lines while the chat is closed light the mark on its button.
             chat.messageEffect = Kit.Hidden("NewMessage", button);
@@ -525,7 +519,7 @@ namespace PlayerStart
             foreach (string tab in tabs) buttons.Add(Kit.Tap(tab.Substring(2, tab.Length - 11) + "Tab", ui, ui, tab));
             buttons.Add(Kit.Switch("PresentBtn", ui, new GameObject[] { present }, new GameObject[0]));
             award.m_UIPageController.pageBtns = buttons.ToArray();
-            Close(ui);
+            Kit.Close(ui);
             hud.Opens(Bar.TopRight, "Award", ui);
         }
 
@@ -606,7 +600,7 @@ namespace PlayerStart
             log.m_CellList = Kit.Node("Lines", log.gameObject);
             Kit.Tap("CloseLog", log.gameObject, log.gameObject, "OnCloseLog");
             Kit.Node("ShowLog", ui).AddComponent<LogClickBtn>().m_Logs = log.gameObject;
-            Close(ui);
+            Kit.Close(ui);
             shown.Add(ui);
         }
     
@@ -641,7 +635,7 @@ namespace PlayerStart
                 t.type2_space = -40;
                 c.m_Types[i] = t;
             }
-            Close(ui);
+            Kit.Close(ui);
             hud.Opens(Bar.TopRight, "Achievements", ui);
         }
     

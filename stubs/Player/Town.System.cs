@@ -18,7 +18,7 @@ namespace PlayerStart
             TextAsset english = new TextAsset();
             english.name = "English";
             languages.languages = new TextAsset[] { english };
-            Kit.Switch("Close", options, new GameObject[0], new GameObject[] { options });
+            Kit.Close(options);
 
             // The main form: the platform buttons (shown by platform), log out, switch role, quit, GM and forum.
             GameObject main = Kit.Node("Main", options);

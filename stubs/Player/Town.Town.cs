@@ -99,7 +99,7 @@ namespace PlayerStart
             d.m_QuestUI = screen;
             JobScenes.Wire(d);
             quest.m_DailyQuestCountPreb = daily;
-            Kit.Switch("Close", screen, new GameObject[0], new GameObject[] { screen });
+            Kit.Close(screen);
             return screen;
         }
 
@@ -139,7 +139,7 @@ namespace PlayerStart
             ui.LeftBtn = Kit.Tap("Left", screen, screen, "OnArrowLeft");
             ui.RightBtn = Kit.Tap("Right", screen, screen, "OnArrowRight");
             JobScenes.Wire(ui);
-            Kit.Switch("Close", screen, new GameObject[0], new GameObject[] { screen });
+            Kit.Close(screen);
             return screen;
         }
 
@@ -160,7 +160,7 @@ namespace PlayerStart
                 d.dialogBoxes[i].label = Kit.Label("Label", box);
                 d.dialogBoxes[i].dialog = d;
             }
-            Kit.Switch("Close", g, new GameObject[0], new GameObject[] { g });
+            Kit.Close(g);
             return d;
         }
 
