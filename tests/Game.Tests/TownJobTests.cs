@@ -178,6 +178,8 @@ public class TownJobTests
     {
         Func<DateTime> clock = GameServer.GameService.Clock;
         GameServer.GameService.Clock = () => DateTime.Today.AddHours(19.5);
+        // The server's activity timer (each second) sees the clock moved back before the duel's hour.
+        Harness.Pump(() => false, 1.1f);
         try
         {
             InTown(delegate
