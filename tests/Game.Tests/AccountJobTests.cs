@@ -137,10 +137,10 @@ public class AccountJobTests
                 SceneJobTests.Loaded<LoginUIController>();
                 Assert.True(Harness.Pump(() => CIpConfig.Port == Harness.Port && Client.NetWork.IsConnected()));
                 SceneJobTests.Tap("LoginUI/MoreServer");
-                SceneJobTests.Tap("ServerViewUI/Pages/ServerPage/Servers/Server#2");
+                SceneJobTests.Tap("ServerViewUI(Clone)/Pages/ServerPage(Clone)/Servers/Server(Clone)#2");
                 Assert.True(Harness.Pump(() => CIpConfig.Port == second && Client.NetWork.IsConnected()));
                 Assert.Equal(2, PlayerPrefs.GetInt("lastServerID"));
-                Assert.Null(GameObject.Find("ServerViewUI"));
+                Assert.Null(GameObject.Find("ServerViewUI(Clone)"));
             }
             finally
             {
@@ -278,7 +278,7 @@ public class AccountJobTests
             SceneJobTests.Loaded<LoginUIController>();
             // The list chooses the last role; deleting it asks first.
             SceneJobTests.Tap("LoginUI/DeleteRole");
-            SceneJobTests.Tap("LoginUI/MessageBox/OK");
+            SceneJobTests.Tap("LoginUI/MessageBox(Clone)/OK");
             Assert.True(Harness.Pump(() => Client.RoleList.Count == 1));
             Assert.Equal(kept.role_name, Text("Roles/Role0/Name"));
             SceneJobTests.Tap("Roles/Role0");
@@ -303,7 +303,7 @@ public class AccountJobTests
             With(x => Singleton<Client>.Instance.Logout += x, x => Singleton<Client>.Instance.Logout -= x, h, delegate
             {
                 Options("Logout");
-                SceneJobTests.Tap("MainUIPanel/MessageBox/OK");
+                SceneJobTests.Tap("MainUIPanel/MessageBox(Clone)/OK");
                 Assert.True(Harness.Pump(() => loggedOut));
             });
             SceneJobTests.Loaded<LoginUIController>();
@@ -361,7 +361,7 @@ public class AccountJobTests
                 {
                     SceneJobTests.Tap("MainUIPanel/TopRight/Options");
                     SceneJobTests.Tap("Options/Main/GmInfo/DeleteAccount");
-                    SceneJobTests.Tap("GmInfo/MessageBox/OK");
+                    SceneJobTests.Tap("GmInfo/MessageBox(Clone)/OK");
                     Assert.True(Harness.Pump(() => cleared));
                 });
                 // Back on the login screen, whose role list waits for the next login.

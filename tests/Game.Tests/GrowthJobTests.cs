@@ -29,7 +29,7 @@ public class GrowthJobTests
             SceneJobTests.Tap("Tooltips/Box/Rows/TooltipsButton" + (int)ItemOperCode.E_IOC_Equip);
             Assert.True(Harness.Pump(() => sword.m_nSlot == Slot(8, 0)));
             SceneJobTests.Tap("MainUIPanel/BottomHorizontal/Role");
-            SceneJobTests.Tap("RolePage/Equip0");
+            SceneJobTests.Tap("RolePage(Clone)/Equip0");
             SceneJobTests.Tap("Tooltips/Box/Rows/TooltipsButton" + (int)ItemOperCode.E_IOC_UnEquip);
             Assert.True(Harness.Pump(() => InventoryFormula.GetBag(sword.m_nSlot) == 0));
         });
@@ -68,13 +68,13 @@ public class GrowthJobTests
             CItem sword = GrowthSteps.EquipSword();
             SceneJobTests.Tap("MainUIPanel/BottomHorizontal/Strengthen");
             // A level-1 role's gear is as strong as its level allows.
-            SceneJobTests.Tap("StrEquipPage/Result/Strengthen");
+            SceneJobTests.Tap("StrEquipPage(Clone)/Result/Strengthen");
             Assert.Equal(CDataMgr.GetText(EClientText.E_CT_305), GameObject.Find("GameHallUI/Camera/MainUIPanel/Tips/Text").GetComponent<UILabel>().text);
             GrowthSteps.SetLevel(5);
             int money = Client.ClientRole.money;
             for (int level = 1; level <= 3; level++)
             {
-                SceneJobTests.Tap("StrEquipPage/Result/Strengthen");
+                SceneJobTests.Tap("StrEquipPage(Clone)/Result/Strengthen");
                 Assert.True(Harness.Pump(() => sword.Mutable.StrLevel == level));
                 money -= CDataMgr.Cost.GetData<int>(level, WDB_CostTableField.MoneyField(3));
                 Assert.Equal(money, Client.ClientRole.money);
@@ -85,9 +85,9 @@ public class GrowthJobTests
             SceneJobTests.Tap("MainUIPanel/BottomHorizontal/Strengthen");
             Assert.NotNull(Object.FindObjectOfType<SystemCDTipsUI>());
             int coin = Client.ClientRole.coin;
-            SceneJobTests.Tap("StrEquipPage/Result/Strengthen");
-            Assert.Equal(string.Format(CDataMgr.GetText(EClientText.E_CT_310), 9), PlayerStart.Commands.Find("Result/MessageBox/Message").GetComponent<UILabel>().text);
-            SceneJobTests.Tap("Result/MessageBox/OK");
+            SceneJobTests.Tap("StrEquipPage(Clone)/Result/Strengthen");
+            Assert.Equal(string.Format(CDataMgr.GetText(EClientText.E_CT_310), 9), PlayerStart.Commands.Find("Result/MessageBox(Clone)/Message").GetComponent<UILabel>().text);
+            SceneJobTests.Tap("Result/MessageBox(Clone)/OK");
             Assert.True(Harness.Pump(() => Client.ClientRole.coin == coin - 9 && !Client.SysCDGroup.GetWaterCup(SystemCD2.equip_str).Forbid));
         });
     }
@@ -100,7 +100,7 @@ public class GrowthJobTests
             CItem sword = GrowthSteps.EquipSword();
             int money = Client.ClientRole.money;
             SceneJobTests.Tap("MainUIPanel/BottomHorizontal/Role");
-            SceneJobTests.Tap("RolePage/Craft0");
+            SceneJobTests.Tap("RolePage(Clone)/Craft0");
             SceneJobTests.Tap("EquipCraftUI/Craft");
             Assert.True(Harness.Pump(() => GrowthSteps.Item(S.ITEM_CRAFTED_SWORD) != null));
             Assert.Same(GrowthSteps.Item(S.ITEM_CRAFTED_SWORD), Client.Inventory.GetEquipBag().LookItem(0));
@@ -130,7 +130,7 @@ public class GrowthJobTests
             Assert.Equal(CDataMgr.GetText(EClientText.E_CT_8004), GameObject.Find("GameHallUI/Camera/MainUIPanel/Tips/Text").GetComponent<UILabel>().text);
             int coin = Client.ClientRole.coin;
             SceneJobTests.Tap("LayIn/Socket0");
-            SceneJobTests.Tap("Socket0/MessageBox/OK");
+            SceneJobTests.Tap("Socket0/MessageBox(Clone)/OK");
             Assert.True(Harness.Pump(() => sword.Mutable.Slots[0].Open));
             Assert.Equal(coin - ClientValueConfig.GemMakeHole_First, Client.ClientRole.coin);
             SceneJobTests.Tap("GemBag/ItemCell00");
@@ -289,7 +289,7 @@ public class GrowthJobTests
             CItem stone = GrowthSteps.Item(S.ITEM_TAME);
             CItem sword = GrowthSteps.Item(S.ITEM_SWORD);
             Assert.True(CClientSendMessage.SendSpriteFeed(Fairy.ID, sword.m_lItemID));
-            SceneJobTests.Tap("SpriteEvolveUI/Food/SpriteFoodCell");
+            SceneJobTests.Tap("SpriteEvolveUI/Food/SpriteFoodCell(Clone)");
             TipButton(ItemOperCode.E_IOC_FairyFeed);
             Assert.True(Harness.Pump(() => stone.m_nQuantity == 4 && Fairy.HungerDegree == 10));
             Assert.True(GrowthSteps.Known(sword.m_lItemID));
@@ -308,7 +308,7 @@ public class GrowthJobTests
             SceneJobTests.Tap("FairyHeartUI/Evolve");
             Assert.True(Harness.Pump(() => GameObject.Find("GameHallUI/Camera/MainUIPanel/Tips/Text").GetComponent<UILabel>().text == CDataMgr.GetText(S.ERR_HUNGRY)));
             SceneJobTests.Tap("FairyUI/SpriteEvolveUITab");
-            SceneJobTests.Tap("SpriteEvolveUI/Food/SpriteFoodCell");
+            SceneJobTests.Tap("SpriteEvolveUI/Food/SpriteFoodCell(Clone)");
             TipButton(ItemOperCode.E_IOC_FairyFeed);
             Assert.True(Harness.Pump(() => Fairy.HungerDegree == 10));
             SceneJobTests.Tap("FairyUI/FairyHeartUITab");
@@ -455,7 +455,7 @@ public class GrowthJobTests
             int chips = Client.ClientRole.godpower_piece;
             SceneJobTests.Tap("AngelMain/ChipCash");
             int cost = CDataMgr.GodExChange.GetData<int>(2, 4);
-            SceneJobTests.Tap("AngelChips/Grid/ChipItem/Cash#2");
+            SceneJobTests.Tap("AngelChips(Clone)/Grid/ChipItem(Clone)/Cash#2");
             GrowthSteps.Confirm(string.Format(CDataMgr.GetText(10012), cost, CItemProto.QuanlityColorString[2], "Bright Power"));
             Assert.True(Harness.Pump(() => GrowthSteps.Item(S.ITEM_BRIGHT_POWER) != null));
             Assert.Equal(chips - cost, Client.ClientRole.godpower_piece);
@@ -473,7 +473,7 @@ public class GrowthJobTests
             SceneJobTests.Tap("MainUIPanel/BottomHorizontal2/Ghost");
             SceneJobTests.Tap("GhostUI/GhostMerge");
             SceneJobTests.Tap("GhostInfo/Red");
-            SceneJobTests.Tap("GhostSelectUI/List/GhostSelectCell");
+            SceneJobTests.Tap("GhostSelectUI/List/GhostSelectCell(Clone)");
             SceneJobTests.Tap("GhostSelectUI/OK");
             SceneJobTests.Tap("GhostInfo/Blue");
             Assert.True(Harness.Pump(() => !GrowthSteps.Known(other.m_lItemID)));

@@ -160,7 +160,7 @@ public class SceneJobTests
             Assert.True(Client.BattleMgr.ContainsPassedScene(1001));
             // The rewards follow the grade, then the exit back to the town, which shows the world map again.
             Assert.True(Harness.Pump(() => scene.SummaryResultUI.m_BootyButton.activeSelf, 10f));
-            Tap("SummaryUI/Exit");
+            Tap("SummaryUI(Clone)/Exit");
             Loaded<CityControl>();
             Assert.True(Harness.Pump(() => UnityEngine.Object.FindObjectOfType<GameBattleMap>() != null));
         });
@@ -209,12 +209,12 @@ public class SceneJobTests
             int gold = Client.ClientRole.money;
             BattleUI page = WorldMap();
             Assert.Equal("9/9", page.m_BattleAwardCtr.StarNumLable.text);
-            Tap("BattlePage/StarBox");
-            Tap("BattleStarAward/Get");
+            Tap("BattlePage(Clone)/StarBox");
+            Tap("BattleStarAward(Clone)/Get");
             // The chest's gold (battle award row 1), credited and told to the client; the box shows it taken.
             Assert.True(Harness.Pump(() => Client.ClientRole.money == gold + 500 && Client.ClientRole.battle_award == ",1"));
             Assert.True(Harness.Pump(() => page.StarAwardBox.spriteName == "goodbox_no"));
-            Tap("BattlePage/StarBox");
+            Tap("BattlePage(Clone)/StarBox");
             Assert.Equal("This chest was already claimed.", PlayerStart.Commands.Find("MainUIPanel/Tips/Text").GetComponent<UILabel>().text);
             Assert.Null(UnityEngine.Object.FindObjectOfType<BattleStarAwardContorller>());
         });
@@ -244,7 +244,7 @@ public class SceneJobTests
             Tap("AutoFight/Start");
             Assert.True(Harness.Pump(() => begun == 1));
             Tap("AutoFight/Start");
-            Tap("AutoFight/MessageBox/OK");
+            Tap("AutoFight/MessageBox(Clone)/OK");
             Assert.True(Harness.Pump(() => done == 1 && Client.ClientRole.money == gold + 10));
             Assert.Equal(diamonds - 3, Client.ClientRole.coin);
         });
@@ -287,7 +287,7 @@ public class SceneJobTests
                 // The master's win tells the room (the others' summary) and the server, which pays the boss room's gold.
                 Assert.True(Harness.Pump(() => scene.SummaryResultUI != null && scene.SummaryResultUI.m_BootyButton.activeSelf, 20f));
                 Assert.Equal(gold + 300, Client.ClientRole.money);
-                Tap("SummaryUI/Exit");
+                Tap("SummaryUI(Clone)/Exit");
                 Loaded<PVEMoreControl>();
             });
         }
@@ -303,7 +303,7 @@ public class SceneJobTests
                 Tap("MainUIPanel/BottomVertical/Tower");
                 Loaded<TowerUI>();
                 Tap("tower_101");
-                Tap("tower_101/MessageBox/OK");
+                Tap("tower_101/MessageBox(Clone)/OK");
                 RoomSceneController rooms = Loaded<RoomSceneController>();
                 Tap("Room/CreateRoom");
                 Assert.True(Harness.Pump(() => rooms.roomControl.CurrRoomId > 0));
@@ -321,7 +321,7 @@ public class SceneJobTests
                 Assert.Equal(2, other.Wait<S2CRooomSceneAward>(NetOpcodes_S2CEnum.S2C_ROOOM_SCENE_AWARD).room_award.Count);
                 TowerAward award = Loaded<TowerAward>();
                 Assert.Equal(gold + 150, Client.ClientRole.money);
-                Tap("TowerAward/Exit");
+                Tap("TowerAward(Clone)/Exit");
                 Loaded<RoomSceneController>();
             });
         }
@@ -424,7 +424,7 @@ public class SceneJobTests
                 // At the time's end the master's side, with no less life, wins: the summary; a tap shows the cards, one is drawn.
                 Assert.True(Harness.Pump(() => scene.PVPSummaryUI != null && scene.PVPSummaryUI.m_Victory.activeSelf, 15f));
                 Assert.Equal(2, other.Wait<S2CRoomPvpEnd>(NetOpcodes_S2CEnum.S2C_ROOM_PVP_END).win_type);
-                Tap("PVPSummarys");
+                Tap("PVPSummarys(Clone)");
                 Tap("Cards/Card1");
                 Assert.True(Harness.Pump(() => Client.ClientRole.money == gold + 100));
                 Assert.Equal(1, Client.Instance.QueryDataCountByEnum(DataCountEnum.PVP_COUNT));
@@ -445,12 +445,12 @@ public class SceneJobTests
             PVPHall hall = PvpHall();
             int entries = Client.Pvp.PvpCount, diamonds = Client.ClientRole.coin;
             Tap("PVPHall/AddCount");
-            Tap("PVPHall/MessageBox/OK");
+            Tap("PVPHall/MessageBox(Clone)/OK");
             Assert.True(Harness.Pump(() => Client.Pvp.PvpCount == entries + 1 && Client.ClientRole.coin == diamonds - 15));
             Assert.Equal("Entries left today: " + (entries + 1), hall.m_RolePKCount.text);
             // VIP 0 buys one a day: the hall offers no second.
             Tap("PVPHall/AddCount");
-            Assert.Null(PlayerStart.Commands.Find("PVPHall/MessageBox/OK"));
+            Assert.Null(PlayerStart.Commands.Find("PVPHall/MessageBox(Clone)/OK"));
         });
     }
 

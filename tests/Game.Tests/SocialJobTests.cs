@@ -48,14 +48,14 @@ public class SocialJobTests
             GangInTown();
             // The leader's notice, typed into its field and confirmed.
             Assert.True(PlayerStart.Commands.Type("GangMain/Notice", "we meet at dusk"));
-            SceneJobTests.Tap("GameHallUI/Camera/MessageBox/OK");
+            SceneJobTests.Tap("GameHallUI/Camera/MessageBox(Clone)/OK");
             Until(() => Client.gangManager.CurGang.intro == "we meet at dusk");
             SceneJobTests.Tap("GangMain/More");
             Until(() => PlayerStart.Commands.Find("GangMain/Quit") != null);
             Assert.Equal("Disband", Text("GangMain/Quit/Label"));
             SceneJobTests.Tap("GangMain/Quit");
-            SceneJobTests.Tap("GangMain/MessageBox/OK");
-            SceneJobTests.Tap("GangMain/MessageBox/OK");
+            SceneJobTests.Tap("GangMain/MessageBox(Clone)/OK");
+            SceneJobTests.Tap("GangMain/MessageBox(Clone)/OK");
             Until(() => Client.gangManager.CurGang == null && PlayerStart.Commands.Find("GangEnter/BtnCreate") != null);
         });
     }
@@ -185,7 +185,7 @@ public class SocialJobTests
             GangShopItemCell ruby = null;
             Until(() => (ruby = System.Array.Find(PlayerStart.Commands.Find("GangShop").GetComponentsInChildren<GangShopItemCell>(), c => c.m_Name.text == "Ruby")) != null);
             ruby.gameObject.SendMessage("OnClick");
-            SceneJobTests.Tap("GangShopItem/MessageBox/OK");
+            SceneJobTests.Tap("GangShopItem(Clone)/MessageBox(Clone)/OK");
             // Shop_HG row 3: a ruby for 500 contribution.
             Until(() => GrowthSteps.Item(30001) != null && Client.gangManager.Me.gang_contribution == 10000 - 500);
             Until(() => ruby.m_SoldOut.activeSelf);
@@ -227,7 +227,7 @@ public class SocialJobTests
             Until(() => PlayerStart.Commands.Find("Auction/inputNumber") != null);
             Assert.Equal("1000", Text("Auction/inputNumber"));
             SceneJobTests.Tap("Auction/Bid");
-            SceneJobTests.Tap("Auction/MessageBox/OK");
+            SceneJobTests.Tap("Auction/MessageBox(Clone)/OK");
             Until(() => PlayerStart.Commands.Find("Auction/ParentTrans/AuctionRanking-1") != null);
             Assert.Equal("1000", Text("AuctionRanking-1/auction"));
             SceneJobTests.Tap("GangCityUI/Exit");
@@ -285,7 +285,7 @@ public class SocialJobTests
                 line.gameObject.SendMessage("OnClick");
                 Assert.Equal("Add friend", Text("SmallMenu(Clone)/AddOrDel/Label"));
                 SceneJobTests.Tap("SmallMenu(Clone)/AddOrDel");
-                SceneJobTests.Tap("SmallMenu(Clone)/MessageBox/OK");
+                SceneJobTests.Tap("SmallMenu(Clone)/MessageBox(Clone)/OK");
                 Until(() => Client.FriendList.Friends.friends.Exists(f => f.roleId == other.RoleId));
 
                 SceneJobTests.Tap("MainUIPanel/BottomVertical/Friends");
@@ -375,9 +375,9 @@ public class SocialJobTests
             Npc smith = null;
             Until(() => (smith = System.Array.Find(UnityEngine.Object.FindObjectsOfType<Npc>(), n => n.ID == 2)) != null);
             smith.gameObject.SendMessage("OnClick");
-            Until(() => PlayerStart.Commands.Find("NpcDlg/NpcDialog/Box0") != null);
-            Assert.Equal("Equipment shop", Text("NpcDlg/NpcDialog/Box0/Label"));
-            SceneJobTests.Tap("NpcDlg/NpcDialog/Box0");
+            Until(() => PlayerStart.Commands.Find("NpcDlg/NpcDialog(Clone)/Box0") != null);
+            Assert.Equal("Equipment shop", Text("NpcDlg/NpcDialog(Clone)/Box0/Label"));
+            SceneJobTests.Tap("NpcDlg/NpcDialog(Clone)/Box0");
             // The equipment shop: the Shop rows of type 1.
             ShopItemCell[] cells = null;
             Until(() => (cells = PlayerStart.Commands.Find("ShopUI").GetComponentsInChildren<ShopItemCell>()).Length == 3);
@@ -433,8 +433,8 @@ public class SocialJobTests
             int diamonds = Client.ClientRole.coin, stamina = Client.ClientRole.stamina;
             SceneJobTests.Tap("RoleInfo/BuyStamina");
             // The dialog names the first tier's price; OK buys.
-            Assert.Contains(ClientValueConfig.BuyStamina_1to4.ToString(), PlayerStart.Commands.Find("RoleInfo/MessageBox/Message").GetComponent<UILabel>().text);
-            SceneJobTests.Tap("RoleInfo/MessageBox/OK");
+            Assert.Contains(ClientValueConfig.BuyStamina_1to4.ToString(), PlayerStart.Commands.Find("RoleInfo/MessageBox(Clone)/Message").GetComponent<UILabel>().text);
+            SceneJobTests.Tap("RoleInfo/MessageBox(Clone)/OK");
             Until(() => Client.ClientRole.stamina == stamina + GameServer.GameService.STAMINA_AMOUNT);
             Until(() => Client.ClientRole.coin == diamonds - ClientValueConfig.BuyStamina_1to4);
             Assert.Equal("50/200", PlayerStart.Commands.Find("RoleInfo/Stamina").GetComponent<UILabel>().text);
@@ -463,7 +463,7 @@ public class SocialJobTests
             Until(() => Client.QueryDayCountByType(DayCountEnum.DC_ALCHEMY) == 3);
             // The fourth of the day is past VIP 0's limit: the screen says so and sends nothing.
             SceneJobTests.Tap("AlchemyUI/OK");
-            Assert.NotNull(PlayerStart.Commands.Find("AlchemyUI/MessageBox"));
+            Assert.NotNull(PlayerStart.Commands.Find("AlchemyUI/MessageBox(Clone)"));
             Harness.Pump(() => false, 0.3f);
             Assert.Equal(gold + 30000, Client.ClientRole.money);
         });
@@ -581,7 +581,7 @@ public class SocialJobTests
             // VIP 0: each level's gift button is off and the server refuses a claim all the same.
             UnityEngine.GameObject vip = OpenVipScreen();
             Assert.Equal("Recharge 100 diamonds in total to reach VIP 1.", vip.transform.Find("Pages").GetChild(0).Find("Cost").GetComponent<UILabel>().text);
-            Assert.False(PlayerStart.Commands.Click("VipUI/Pages/VipPage/ObtainGift"));
+            Assert.False(PlayerStart.Commands.Click("VipUI/Pages/VipPage(Clone)/ObtainGift"));
             Assert.Equal(GameServer.GameService.ERR_VIP_TOO_LOW, ErrorOf(() => CClientSendMessage.SendAwardVipGain(1)));
 
             // Only a recharge raises the level, and the stand-in credits none: the test sets the stored level.
@@ -592,7 +592,7 @@ public class SocialJobTests
             Until(() => Client.VipMgr.Vip.Level == 1);
             int gold = Client.ClientRole.money, diamonds = Client.ClientRole.coin;
             vip = OpenVipScreen();
-            SceneJobTests.Tap("VipUI/Pages/VipPage/ObtainGift");
+            SceneJobTests.Tap("VipUI/Pages/VipPage(Clone)/ObtainGift");
             // VipAward row 1: 10000 gold and 20 diamonds.
             Until(() => Client.ClientRole.money == gold + 10000 && Client.ClientRole.coin == diamonds + 20);
             Until(() => Client.VipMgr.VipAwardStates == 1);
@@ -662,10 +662,10 @@ public class SocialJobTests
             {
                 new GameDefine(shipped.Replace("http://127.0.0.1:8080/", site));
                 OpenAwards("PresentTab");
-                Until(() => PlayerStart.Commands.Find("GiftPage/Items/GiftCodeItem/Code") != null);
+                Until(() => PlayerStart.Commands.Find("GiftPage/Items/GiftCodeItem(Clone)/Code") != null);
                 string code = "SUMMER-" + Harness.NewUser();
-                Assert.True(PlayerStart.Commands.Type("GiftCodeItem/Code", code));
-                SceneJobTests.Tap("GiftCodeItem/Obtain");
+                Assert.True(PlayerStart.Commands.Type("GiftCodeItem(Clone)/Code", code));
+                SceneJobTests.Tap("GiftCodeItem(Clone)/Obtain");
                 // The code's award waits on the page (compensate row 1) and goes to the bag once.
                 GiftItemCell waiting = null;
                 Until(() => (waiting = PlayerStart.Commands.Find("GiftPage/Items").GetComponentInChildren<GiftItemCell>()) != null);
@@ -674,8 +674,8 @@ public class SocialJobTests
                 Until(() => GrowthSteps.Item(GameServer.GameService.CODE_ITEM) != null);
                 Until(() => PlayerStart.Commands.Find("GiftPage/Items").GetComponentInChildren<GiftItemCell>() == null);
                 // The same code again: the page refuses it with its text.
-                Assert.True(PlayerStart.Commands.Type("GiftCodeItem/Code", code));
-                SceneJobTests.Tap("GiftCodeItem/Obtain");
+                Assert.True(PlayerStart.Commands.Type("GiftCodeItem(Clone)/Code", code));
+                SceneJobTests.Tap("GiftCodeItem(Clone)/Obtain");
                 Told(CDataMgr.GetText(EClientText.E_CT_3079));
             });
         }
@@ -709,8 +709,8 @@ public class SocialJobTests
             Func<RoleAttr, long> kind = r => type == 0 ? r.star_stone : type == 1 ? r.money : type == 2 ? r.coin : r.honor;
             Until(() => kind(Client.ClientRole) == kind(before) + won);
             SceneJobTests.Tap("HappyTigerUI/ShowLog");
-            Until(() => PlayerStart.Commands.Find("HappyTigerUI/Log/Lines/AwardLogCell") != null);
-            Assert.Equal(won.ToString(), Text("AwardLogCell/m_count"));
+            Until(() => PlayerStart.Commands.Find("HappyTigerUI/Log/Lines/AwardLogCell(Clone)") != null);
+            Assert.Equal(won.ToString(), Text("AwardLogCell(Clone)/m_count"));
         });
     }
 
@@ -738,13 +738,13 @@ public class SocialJobTests
             SceneJobTests.Tap("StoreHouse/m_boult");
             Until(() => room > 0);
             // The boat sails room by room to the rolled one; its award box waits for OK.
-            Until(() => PlayerStart.Commands.Find("StoreHouse/StoreHouseBox/OK") != null, 20);
+            Until(() => PlayerStart.Commands.Find("StoreHouse/StoreHouseBox(Clone)/OK") != null, 20);
             string[] row = System.Array.Find(System.IO.File.ReadAllLines(System.IO.Path.Combine(Harness.Assets, "Data", "treasure_arthur.txt")), l => l.StartsWith(room + "\t")).Split('\t');
-            Assert.Equal(string.Format(row[6], row[11]), Text("StoreHouseBox/boxContent"));
+            Assert.Equal(string.Format(row[6], row[11]), Text("StoreHouseBox(Clone)/boxContent"));
             if (row[10] == "2") Assert.Equal(before.money + int.Parse(row[11]), Client.ClientRole.money);
             if (row[10] == "6") Assert.Equal(before.coin + int.Parse(row[11]), Client.ClientRole.coin);
             if (row[10] == "3") Assert.NotNull(GrowthSteps.Item(int.Parse(row[11])));
-            SceneJobTests.Tap("StoreHouseBox/OK");
+            SceneJobTests.Tap("StoreHouseBox(Clone)/OK");
             Assert.False(house.m_HpSprite[GameServer.Role.HuntLifeFull - 1].activeSelf);
             Assert.True(house.m_HpSprite[GameServer.Role.HuntLifeFull - 2].activeSelf);
         });
@@ -763,14 +763,14 @@ public class SocialJobTests
             SceneJobTests.Tap("AchiUI/Type2");
             Until(() => PlayerStart.Commands.Find("AchiUI/Type2/Types/AchiType2(Clone)") != null);
             SceneJobTests.Tap("AchiUI/Type2/Types/AchiType2(Clone)");
-            Until(() => PlayerStart.Commands.Find("AchiUI/List/Achi") != null);
-            Assert.Equal("Hero", Text("AchiUI/List/Achi/achi_name"));
-            Assert.Equal("Not yet", Text("AchiUI/List/Achi/achi_finished"));
+            Until(() => PlayerStart.Commands.Find("AchiUI/List/Achi(Clone)") != null);
+            Assert.Equal("Hero", Text("AchiUI/List/Achi(Clone)/achi_name"));
+            Assert.Equal("Not yet", Text("AchiUI/List/Achi(Clone)/achi_finished"));
             SceneJobTests.Tap("AchiUI/Type1");
             Until(() => PlayerStart.Commands.Find("AchiUI/Type1/Types/AchiType2(Clone)") != null);
             SceneJobTests.Tap("AchiUI/Type1/Types/AchiType2(Clone)");
-            Until(() => Text("AchiUI/List/Achi/achi_name") == "First steps");
-            Assert.Equal("Done", Text("AchiUI/List/Achi/achi_finished"));
+            Until(() => Text("AchiUI/List/Achi(Clone)/achi_name") == "First steps");
+            Assert.Equal("Done", Text("AchiUI/List/Achi(Clone)/achi_finished"));
         });
         // Asking again lists the same ones; nothing is counted twice.
         Assert.True(CClientSendMessage.SendLoadAchi());

@@ -49,7 +49,7 @@ public class TownJobTests
             Assert.Equal("Elder", dialog.npcNameLabel.text);
             Assert.Contains("Forest Road", dialog.dialogBoxes[0].label.text);
             // Its box talks in its own dialog: the lines of a quest not yet done.
-            Tap("NpcDlg/NpcDialog/Box0");
+            Tap("NpcDlg/NpcDialog(Clone)/Box0");
             Assert.Equal("The Forest Road is not clear yet.", dialog.npcDialogLabel.text);
         });
     }
@@ -63,10 +63,10 @@ public class TownJobTests
             Assert.True(Harness.Pump(() => SceneControl.mSelf.CenterObj.GetComponentInChildren<UIRelive>() != null, 30f));
             Tap("Relive(Clone)/Exit");
             // Back in the town the guide's hint advises growing stronger; its button opens the hero page and closes the hint.
-            Assert.True(Harness.Pump(() => PlayerStart.Commands.Find("GameHallUI/GuideHintBox") != null, 20f));
-            Assert.Equal("Grow stronger", PlayerStart.Commands.Find("GuideHintBox/m_labelTitle").GetComponent<UILabel>().text);
-            Tap("GameHallUI/GuideHintBox/Go");
-            Assert.True(Harness.Pump(() => UnityEngine.Object.FindObjectOfType<RoleUIMainController>() != null && PlayerStart.Commands.Find("GuideHintBox") == null));
+            Assert.True(Harness.Pump(() => PlayerStart.Commands.Find("GameHallUI/GuideHintBox(Clone)") != null, 20f));
+            Assert.Equal("Grow stronger", PlayerStart.Commands.Find("GuideHintBox(Clone)/m_labelTitle").GetComponent<UILabel>().text);
+            Tap("GameHallUI/GuideHintBox(Clone)/Go");
+            Assert.True(Harness.Pump(() => UnityEngine.Object.FindObjectOfType<RoleUIMainController>() != null && PlayerStart.Commands.Find("GuideHintBox(Clone)") == null));
         });
     }
 
@@ -80,8 +80,8 @@ public class TownJobTests
             // The guide walks to the elder, whose dialog offers the quest.
             Tap("MainUIPanel/QuestGuide");
             OpenedDialog();
-            Tap("NpcDlg/NpcDialog/Box0");
-            Tap("NpcDlg/NpcDialog/Box0");
+            Tap("NpcDlg/NpcDialog(Clone)/Box0");
+            Tap("NpcDlg/NpcDialog(Clone)/Box0");
             Assert.True(Harness.Pump(() => Client.QuestMgr.GetQuest(1).State == QuestState.QS_Accepted));
             // Finishing before the talk is refused by the server.
             Client.QuestMgr.FinishQuest(1);
@@ -100,8 +100,8 @@ public class TownJobTests
             int gold = Client.ClientRole.money;
             Tap("MainUIPanel/QuestGuide");
             OpenedDialog();
-            Tap("NpcDlg/NpcDialog/Box0");
-            Tap("NpcDlg/NpcDialog/Box0");
+            Tap("NpcDlg/NpcDialog(Clone)/Box0");
+            Tap("NpcDlg/NpcDialog(Clone)/Box0");
             Assert.True(Harness.Pump(() => Client.QuestMgr.FinishedQuests.Contains(1)));
             Assert.True(Harness.Pump(() => button.activeSelf && Client.ClientRole.money == gold + 100));
             Assert.Equal(QuestState.QS_Acceptable, Client.QuestMgr.GetQuest(4).State);
@@ -224,10 +224,10 @@ public class TownJobTests
             // Each walks in its row's area: Walk_X wide, Walk_Y high.
             Assert.Equal(100, ogre.mMonsterInfo.Walk_Y);
             ogre.gameObject.SendMessage("OnClick");
-            Tap("MainUIPanel/MessageBox/OK");
+            Tap("MainUIPanel/MessageBox(Clone)/OK");
             Assert.Equal("Your level is too low.", PlayerStart.Commands.Find("MainUIPanel/Tips/Text").GetComponent<UILabel>().text);
             goblin.gameObject.SendMessage("OnClick");
-            Tap("MainUIPanel/MessageBox/OK");
+            Tap("MainUIPanel/MessageBox(Clone)/OK");
             Assert.True(Harness.Pump(() => Game.CurrentState == EClientState.E_CS_Activity));
             Assert.Equal(1002, Client.CurrentScene.ID);
             // What the siege stage sends when it is won.

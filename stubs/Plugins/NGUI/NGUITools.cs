@@ -10,7 +10,6 @@ public static class NGUITools
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
 		GameObject go = prefab != null ? (GameObject)Object.Instantiate(prefab) : new GameObject();
-		if (prefab != null) go.name = prefab.name;
 		if (parent != null)
 		{
 			Transform t = go.transform;
