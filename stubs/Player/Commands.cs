@@ -1,4 +1,4 @@
-// Stand-in for the phone's touch screen and display: the typed commands click, drag, type, wait, show and quit.
+// Stand-in for the phone's touch screen, back key and display: the typed commands click, drag, type, touch, back, wait, show and quit.
 using System;
 using System.Globalization;
 using System.Text;
@@ -34,12 +34,18 @@ namespace PlayerStart
                     if (parts.Length < 3) { Console.WriteLine("usage: drag <object path> <object path>"); return true; }
                     Drag(parts[1], parts[2]);
                     return true;
+                case "touch":
+                    if (!Touch(text.Substring(5).Trim(), out wait)) Console.WriteLine("usage: touch x,y [x,y ...] [seconds]");
+                    return true;
+                case "back":
+                    PlayerLoop.PressKey(KeyCode.Escape);
+                    return true;
                 case "type":
                     if (parts.Length < 2) { Console.WriteLine("usage: type <object path> <text>"); return true; }
                     Type(parts[1], parts.Length > 2 ? parts[2] : string.Empty);
                     return true;
                 default:
-                    Console.WriteLine("commands: click <path> | drag <path> <path> | type <path> <text> | wait <seconds> | show | quit");
+                    Console.WriteLine("commands: click <path> | drag <path> <path> | type <path> <text> | touch x,y [x,y ...] [seconds] | back | wait <seconds> | show | quit");
                     return true;
             }
         }
@@ -91,7 +97,32 @@ namespace PlayerStart
                 Console.WriteLine(path + " is disabled");
                 return false;
             }
+            // The widget takes the press (UICamera.TouchPressObject), so the scene behind it does not.
+            UICamera.TouchPressObject = g;
             g.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            UICamera.TouchPressObject = null;
+            return true;
+        }
+
+        /// <summary>
+        /// Fingers on the screen where no widget takes them: one at each "x,y" (pixels from the lower
+        /// left), held for the seconds given last (none: a tap of one frame), then lifted; wait is the hold.
+        /// </summary>
+        public static bool Touch(string args, out double wait)
+        {
+            wait = 0;
+            System.Collections.Generic.List<Vector2> points = new System.Collections.Generic.List<Vector2>();
+            foreach (string part in args.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] xy = part.Split(',');
+                float x, y;
+                if (xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x) && float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+                    points.Add(new Vector2(x, y));
+                else if (xy.Length != 1 || points.Count == 0 || !double.TryParse(part, NumberStyles.Float, CultureInfo.InvariantCulture, out wait))
+                    return false;
+            }
+            if (points.Count == 0) return false;
+            PlayerLoop.Touch(points.ToArray(), (float)wait);
             return true;
         }
 
@@ -100,10 +131,12 @@ namespace PlayerStart
         {
             GameObject src = Find(from), dest = Find(to);
             if (src == null || dest == null) return false;
+            UICamera.TouchPressObject = src;
             src.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
             src.SendMessage("OnDrag", Vector2.zero, SendMessageOptions.DontRequireReceiver);
             dest.SendMessage("OnDrop", src, SendMessageOptions.DontRequireReceiver);
             src.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+            UICamera.TouchPressObject = null;
             return true;
         }
 
@@ -130,23 +163,30 @@ namespace PlayerStart
             return false;
         }
 
-        /// <summary>Prints every active object, indented by depth, with the text of its label.</summary>
+        /// <summary>Prints every active object, indented by depth, with the text of its label; a sprite of the 2D world with the screen point where it stands (@x,y).</summary>
         static void Show()
         {
             StringBuilder sb = new StringBuilder();
+            GameObject camera2D = GameObject.Find("Camera2D");
+            Camera camera = camera2D != null ? camera2D.GetComponent<Camera>() : null;
             foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-                if (t.parent == null) Print(t, 0, sb);
+                if (t.parent == null) Print(t, 0, sb, camera);
             Console.Write(sb.ToString());
         }
 
-        static void Print(Transform t, int depth, StringBuilder sb)
+        static void Print(Transform t, int depth, StringBuilder sb, Camera camera)
         {
             if (!t.gameObject.activeInHierarchy) return;
             sb.Append(' ', depth * 2).Append(t.name);
+            if (camera != null && t.GetComponent<EasyMotion2D.SpriteRenderer>() != null)
+            {
+                Vector3 p = camera.WorldToScreenPoint(t.position);
+                sb.Append(" @").Append(Mathf.RoundToInt(p.x)).Append(',').Append(Mathf.RoundToInt(p.y));
+            }
             UILabel label = t.GetComponent<UILabel>();
             if (label != null && label.text.Length > 0) sb.Append(": ").Append(label.text.Replace("\n", " "));
             sb.Append('\n');
-            foreach (Transform c in t) Print(c, depth + 1, sb);
+            foreach (Transform c in t) Print(c, depth + 1, sb, camera);
         }
     }
 }

@@ -157,11 +157,16 @@ namespace PlayerStart
             c.LeftBottom = Kit.Node("LeftBottom", camera);
             Kit.Node("LeftInfo", camera);
             Kit.Node("MainUI", camera);
-            // The sticks draw through the stick painter, which lays them out in the 2D camera's screen.
+            // The sticks draw through the stick painter, which lays them out in the 2D camera's screen;
+            // each stick's place on the screen (AlignMode) is where the painter draws it: the stick at the
+            // lower left, the attack button at the lower right with the four skill buttons around it.
+            camera2D.AddComponent<CameraSetting>();
             DrawStick draw = camera2D.AddComponent<DrawStick>();
-            Kit.Node("joystick", camera).AddComponent<Joystick>().GLDrawStick = draw;
-            Kit.Node("Attackstick", camera).AddComponent<Attackstick>().GLDrawStick = draw;
-            for (int i = 0; i < 4; i++) Kit.Node("AttackSkill" + i, camera).AddComponent<Attackstick>().GLDrawStick = draw;
+            Stick(Kit.Node("joystick", camera), LayoutType.Layout_bottom_left, 35, 25, 194, 194).AddComponent<Joystick>().GLDrawStick = draw;
+            Button(Stick(Kit.Node("Attackstick", camera), LayoutType.Layout_bottom_right, 5, 6, 142, 142), draw);
+            int[,] skills = { { 5, 157 }, { 120, 124 }, { 162, 6 }, { 284, 6 } };
+            for (int i = 0; i < 4; i++)
+                Button(Stick(Kit.Node("AttackSkill" + i, camera), LayoutType.Layout_bottom_right, skills[i, 0], skills[i, 1], 118, 116), draw);
             c.uiExitButton = Kit.Node("Exit", camera);
             c.UIRoleInfo = JobPrefabs.InfoBox("RoleInfo", camera);
             c.UILPlayerPanel = Kit.Add<UIPlayerPanel>("LeftPlayers", camera);
@@ -194,6 +199,27 @@ namespace PlayerStart
 
             GameObject players = Kit.Hidden("Players", null);
             return new GameObject[] { main, camera2D, ui, players };
+        }
+
+        /// <summary>A stick's place: its edge offsets and size in points of the 960x640 layout (AlignMode).</summary>
+        static GameObject Stick(GameObject g, LayoutType type, int x, int y, int w, int h)
+        {
+            AlignMode a = g.AddComponent<AlignMode>();
+            a.m_Type = type;
+            a.LayoutOffsetX = x;
+            a.LayoutOffsetY = y;
+            a.CustomWidth = w;
+            a.CustomHeight = h;
+            return g;
+        }
+
+        /// <summary>A button of the fight: its round background (blank art of the button's size) is what a finger hits.</summary>
+        static void Button(GameObject g, DrawStick draw)
+        {
+            Attackstick a = g.AddComponent<Attackstick>();
+            a.GLDrawStick = draw;
+            AlignMode at = g.GetComponent<AlignMode>();
+            a.BackTexture = new Texture2D(at.CustomWidth, at.CustomHeight);
         }
 
         // ---- PVEMore: the multi-player boss rooms (hall of rooms, room creation, one room's seats) ----

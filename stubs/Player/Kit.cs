@@ -80,12 +80,15 @@ namespace PlayerStart
             return g.AddComponent<UIImageButton>();
         }
 
-        /// <summary>A button that shows some panels and hides others (the game's OpenMultiUI).</summary>
-        /// <summary>A button that hides its screen (the editor's close button).</summary>
+        /// <summary>A button that hides its screen (the editor's close button); while the screen shows, the phone's back key taps it (RegistCloseButton).</summary>
         public static GameObject Close(GameObject screen)
         {
-            return Switch("Close", screen, new GameObject[0], new GameObject[] { screen });
+            GameObject close = Switch("Close", screen, new GameObject[0], new GameObject[] { screen });
+            close.AddComponent<RegistCloseButton>();
+            return close;
         }
+
+        /// <summary>A button that shows some panels and hides others (the game's OpenMultiUI).</summary>
 
         public static GameObject Switch(string name, GameObject parent, GameObject[] show, GameObject[] hide)
         {

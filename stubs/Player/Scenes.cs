@@ -170,6 +170,8 @@ namespace PlayerStart
             // scene's script order): UIViewController subscribes to the notices that CityControl's Start rolls.
             GameObject ui = Root("GameHallUI");
             ui.AddComponent<UIRoot>();
+            // The phone's back key taps the close button of the screen shown last.
+            ui.AddComponent<PhoneButtonEvent>();
             GameObject camera = Kit.Node("Camera", ui);
             camera.AddComponent<Camera>();
             camera.AddComponent<UICamera>();

@@ -1,10 +1,13 @@
-// Stand-in for the Unity engine's Camera: maps points between the world and the screen as an orthographic view one world unit high from centre to top (nothing renders).
+// Stand-in for the Unity engine's Camera: maps points between the world and the screen as an orthographic view orthographicSize world units high from centre to top (nothing renders).
 namespace UnityEngine
 {
     public class Camera : Behaviour
     {
+        /// <summary>Half the view's height in world units (1 for the UI cameras; a 2D camera sets its own).</summary>
+        public float orthographicSize = 1f;
+
         // World units per screen pixel.
-        static float Unit { get { return Screen.height == 0 ? 0f : 2f / Screen.height; } }
+        float Unit { get { return Screen.height == 0 ? 0f : 2f * orthographicSize / Screen.height; } }
 
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {

@@ -14,6 +14,12 @@ namespace UnityEngine
         /// <summary>Where the last tap touched the screen (pixels from the lower left); the start's click sets it.</summary>
         public static Vector3 TapPosition;
 
+        /// <summary>Puts one finger on each screen point (pixels from the lower left) at the next frame and lifts them once seconds have passed (0: after one frame).</summary>
+        public static void Touch(Vector2[] points, float seconds) { Input.Touch(points, seconds); }
+
+        /// <summary>Presses the key (the phone's back key is Escape) for the next frame.</summary>
+        public static void PressKey(KeyCode key) { Input.PressKey(key); }
+
         class Timer { public MonoBehaviour target; public string method; public float time; public float repeat; }
 
         static readonly List<GameObject> objects = new List<GameObject>();
@@ -33,6 +39,7 @@ namespace UnityEngine
         public static void RunFrame(float deltaTime)
         {
             Time.Advance(deltaTime);
+            Input.NextFrame();
             List<MonoBehaviour> live = LiveBehaviours();
             // Scripts made during a Start are started in the same frame too, before any Update.
             for (bool starting = true; starting; )

@@ -293,6 +293,11 @@ public class AccountJobTests
     {
         SceneJobTests.InTown(delegate
         {
+            // The phone's back key closes the screen shown last and asks whether to quit; Cancel stays.
+            SceneJobTests.Tap("MainUIPanel/BottomHorizontal/Quest");
+            Assert.True(PlayerStart.Commands.Execute("back", out double none));
+            Assert.True(Harness.Pump(() => GameObject.Find("GameHallUI/MessageBox(Clone)") != null && GameObject.Find("QuestUI") == null));
+            SceneJobTests.Tap("GameHallUI/MessageBox(Clone)/Cancel");
             Options("ChangeRole");
             SceneJobTests.Loaded<LoginUIController>();
             Assert.True(Harness.Pump(() => GameObject.Find("EnterGame") != null));

@@ -166,6 +166,41 @@ public class SceneJobTests
         });
     }
 
+    /// <summary>Fingers on the screen as the start's typed "touch" puts them, held for their time.</summary>
+    internal static void Touch(string points)
+    {
+        double hold;
+        Assert.True(PlayerStart.Commands.Touch(points, out hold));
+        Harness.Pump(() => false, (float)hold + 0.1f);
+    }
+
+    [Fact]
+    public void J20_HoldingTheSticksPointWalksTheHeroAndHoldingTheAttackButtonStrikesTheWaveMonster()
+    {
+        InTown(delegate
+        {
+            ModelGameObject hero = EnterForestRoad();
+            SceneControl scene = SceneControl.mSelf;
+            hero.CUnderAttack.Life = 1000000;
+            // The stick (lower left, centre 132,122) held to its right walks the hero right.
+            float x = hero.GObject.transform.position.x;
+            Touch("200,122 1");
+            Assert.True(hero.GObject.transform.position.x > x + 50);
+            // The stick held toward the wave's monster and the attack button (lower right, 884,77) held with it:
+            // the hero's blows lower the monster's life.
+            Assert.True(Harness.Pump(() => scene.EnemyGamObjs.Count > 0, 10f));
+            ModelGameObject monster = null;
+            foreach (ModelGameObject m in scene.EnemyGamObjs.Values) monster = m;
+            int life = monster.CUnderAttack.Life;
+            for (int i = 0; i < 20 && monster.CUnderAttack.Life == life; i++)
+            {
+                Vector3 to = monster.GObject.transform.position - hero.GObject.transform.position;
+                Touch((int)(132 + Mathf.Clamp(to.x, -60, 60)) + "," + (int)(122 + Mathf.Clamp(to.y, -60, 60)) + " 884,77 0.5");
+            }
+            Assert.True(monster.CUnderAttack.Life < life);
+        });
+    }
+
     /// <summary>Lets the stage's monsters kill the hero (left with one life) and waits for the revive window.</summary>
     static UIRelive Killed(ModelGameObject hero)
     {

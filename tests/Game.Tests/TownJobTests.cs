@@ -44,7 +44,9 @@ public class TownJobTests
         {
             // The elder's Forest Road (it follows the first quest) accepted, the elder lists it.
             SceneJobTests.ForestRoadQuest();
-            Tap("GameHall/NPC/NPC(Clone)");
+            // A touch on the elder, where the town's camera shows it, walks the hero there and opens its dialog.
+            Vector3 at = CityControl.mSelf.mCamera2D.WorldToScreenPoint(PlayerStart.Commands.Find("GameHall/NPC/NPC(Clone)").transform.position);
+            SceneJobTests.Touch((int)at.x + "," + ((int)at.y + 20));
             NpcDialog dialog = OpenedDialog();
             Assert.Equal("Elder", dialog.npcNameLabel.text);
             Assert.Contains("Forest Road", dialog.dialogBoxes[0].label.text);
@@ -126,10 +128,13 @@ public class TownJobTests
                 other.Send(NetOpcodes_C2SEnum.C2S_BROADCAST, new C2SBroadcast { broadcast_type = 5, message_id = NetOpcodes_S2CEnum.S2C_CITY_MOVE_NOTIFY,
                     data = Bytes(new S2CCityMoveNotify { role_id = other.RoleId, position = new PBVector3 { x = 700, y = 200 } }) });
                 Assert.True(Harness.Pump(() => Mathf.Approximately(seen.GObject.transform.localPosition.x, 700)));
-                // This one walks (the quest guide to the elder): the other sees the move; a stage's walk stop sent in the town
-                // reaches it as the town's stop.
-                Tap("MainUIPanel/QuestGuide");
+                // This one walks to a touched point of the ground: the other sees the move; a stage's walk stop sent in the
+                // town reaches it as the town's stop.
+                Transform hero = CityControl.mSelf.LocalPlayer.GObject.transform;
+                Vector3 to = CityControl.mSelf.mCamera2D.ScreenToWorldPoint(new Vector3(300, 200, 0));
+                SceneJobTests.Touch("300,200");
                 Assert.Equal(Client.ClientRole.role_id, other.Wait<S2CCityMoveNotify>(NetOpcodes_S2CEnum.S2C_CITY_MOVE_NOTIFY).role_id);
+                Assert.True(Harness.Pump(() => Vector3.Distance(new Vector3(hero.position.x, hero.position.y, 0), new Vector3(to.x, to.y, 0)) < 1, 10f));
                 CityControl.mSelf.LocalPlayer.CMove.StopMove();
                 Assert.Equal(Client.ClientRole.role_id, other.Wait<S2CWalkStopNotify>(NetOpcodes_S2CEnum.S2C_WALK_STOP_NOTIFY).session);
             });

@@ -1,4 +1,4 @@
-// Stand-in for the EasyMotion2D sprite kit's Camera2D: the 2D camera's visible world size; nothing renders here.
+// Stand-in for the EasyMotion2D sprite kit's Camera2D: the 2D camera's visible world size (one world unit a point of its screen); nothing renders here.
 using UnityEngine;
 
 namespace EasyMotion2D
@@ -9,9 +9,16 @@ namespace EasyMotion2D
         public float screenHeight = 640f;
         public bool clipping;
 
-        /// <summary>Takes the size settings into use; with nothing to draw there is no more to do.</summary>
+        void Awake()
+        {
+            Apply();
+        }
+
+        /// <summary>Takes the size settings into use: the camera shows screenHeight world units from bottom to top.</summary>
         public void Apply()
         {
+            Camera camera = GetComponent<Camera>();
+            if (camera != null) camera.orthographicSize = screenHeight / 2f;
         }
     }
 }
