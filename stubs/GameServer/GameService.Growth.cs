@@ -164,6 +164,7 @@ namespace GameServer
             NewItem(role, BAG_MAIN, ITEM_INGOT, 2, string.Empty);
             NewItem(role, BAG_GEM, ITEM_GEM, 2, string.Empty);
             NewItem(role, BAG_RUNE, ITEM_RUNE, 1, string.Empty);
+            NewItem(role, BAG_RUNE, ITEM_RUNE, 1, string.Empty);
             // The first ghost is worn (nothing in the game equips one: the ghost window's equip button is not there).
             role.EquipSoul = NewItem(role, BAG_GHOST, ITEM_GHOST, 1, "exp=0#lvl=1#q=10").item_id;
             NewItem(role, BAG_GHOST, ITEM_GHOST, 1, "exp=0#lvl=1#q=10");
@@ -253,6 +254,10 @@ namespace GameServer
             item.data.item_index = index;
             item.data.quantity = quantity;
             item.data.data = data;
+            if (bag == BAG_RUNE)
+            {
+                item.data.rune_slots.Add(NewRuneSlot(index));
+            }
             role.BagItems.Add(item);
             return item;
         }
@@ -994,7 +999,23 @@ namespace GameServer
             return equip.data.rune_slots.Find(delegate(PBRuneSlot r) { return r.slot == slot; });
         }
 
-        /// <summary>The rune leaves the rune bag for the first free (or the named) rune slot of the equipment.</summary>
+        /// <summary>A rune's own slot (a bagged rune's first): six attributes, the first refining opens (locked 0: closed).</summary>
+        private static PBRuneSlot NewRuneSlot(int index)
+        {
+            PBRuneSlot slot = new PBRuneSlot();
+            slot.rune_id = index;
+            for (int i = 0; i < 6; i++)
+            {
+                PBRuneAttr attr = new PBRuneAttr();
+                attr.attrId = i;
+                attr.effect = 1;
+                attr.value = 1;
+                slot.rune_attrs.Add(attr);
+            }
+            return slot;
+        }
+
+        /// <summary>The rune leaves the rune bag with its attributes for the first free (or the named) rune slot of the equipment.</summary>
         private void OnRuneEmbed(Session session, C2SRuneEmbed msg)
         {
             PBItem equip = FindBagItem(session, msg.equip_item_id);
@@ -1004,18 +1025,12 @@ namespace GameServer
                 SendUseResult(session, ERR_NO_ITEM);
                 return;
             }
-            PBRuneSlot slot = new PBRuneSlot();
+            PBRuneSlot slot = rune.data.rune_slots[0];
             slot.slot = msg.rune_slot;
             while (slot.slot < 0 || RuneSlot(equip, slot.slot) != null)
             {
                 slot.slot = slot.slot < 0 ? 0 : slot.slot + 1;
             }
-            slot.rune_id = rune.data.item_index;
-            PBRuneAttr attr = new PBRuneAttr();
-            attr.attrId = 1;
-            attr.effect = 1;
-            attr.value = 1;
-            slot.rune_attrs.Add(attr);
             equip.data.rune_slots.Add(slot);
             TakeFromItem(session, rune, 1);
             SendItemChange(session, equip);
@@ -1039,7 +1054,10 @@ namespace GameServer
                 return;
             }
             equip.data.rune_slots.Remove(slot);
-            GiveItem(session, BAG_RUNE, slot.rune_id, 1, string.Empty);
+            PBItem back = NewItem(session.Role, BAG_RUNE, slot.rune_id, 1, string.Empty);
+            slot.slot = 0;
+            back.data.rune_slots[0] = slot;
+            Send(session, NetOpcodes_S2CEnum.S2C_ITEM_CREATED, back);
             SendItemChange(session, equip);
             SendRuneUpdate(session, msg.rune_slot);
         }
@@ -1059,7 +1077,7 @@ namespace GameServer
             SendRuneUpdate(session, msg.rune_slot);
         }
 
-        /// <summary>The named item's rune slot (its first) passes its attributes to the equipment's slot; the item is used up.</summary>
+        /// <summary>The named item's rune slot (its first) passes its attributes to the equipment's slot for the 100 diamonds that the heritage button quotes; the item is used up.</summary>
         private void OnRuneInherit(Session session, C2SRuneInherit msg)
         {
             PBItem equip = FindBagItem(session, msg.equip_item_id);
@@ -1068,6 +1086,10 @@ namespace GameServer
             if (slot == null || from == null || from.data.rune_slots.Count == 0)
             {
                 SendUseResult(session, ERR_NO_ITEM);
+                return;
+            }
+            if (!PayDiamonds(session, 100))
+            {
                 return;
             }
             slot.rune_attrs.Clear();

@@ -399,11 +399,38 @@ namespace PlayerStart
             return icons;
         }
 
-        // ---- J42 the rune bag: pages of nine RuneItemCell (a locked one buys a slot) and their turn buttons ----
+        // ---- J42 the rune bag: pages of nine RuneItemCell (a locked one buys a slot) and their turn buttons; the hero's
+        // equipment to choose and its runes; J43 the refining and heritage pages ----
         static GameObject RuneScreen(Hud hud)
         {
             GameObject ui = hud.Screen("RuneBagUI");
             ui.AddComponent<RuneBagUIController>();
+            RuneBagPages(ui, true);
+            RuneUIController rune = ui.AddComponent<RuneUIController>();
+            rune.EquipCells = new ItemCellData[EquipSlot.MAX];
+            for (int i = 0; i < EquipSlot.MAX; i++)
+            {
+                rune.EquipCells[i] = Cell<ItemCellData>("Equip" + i, ui);
+                UIRadioButton choose = rune.EquipCells[i].gameObject.AddComponent<UIRadioButton>();
+                choose.user_data = i;
+                choose.user_data_recvs = new GameObject[] { ui };
+                choose.user_data_send_name = "OnChooseEquip";
+            }
+            rune.RuneCells = new ItemCellData[6];
+            for (int i = 0; i < rune.RuneCells.Length; i++)
+                rune.RuneCells[i] = Cell<RuneLayInItemCell>("Rune" + i, ui);
+            rune.XiLian = XiLianPage(hud);
+            rune.HeritagePage = hud.Screen("HeritageUI");
+            RuneBagPages(rune.HeritagePage, false);
+            Kit.Node("OK", rune.HeritagePage).AddComponent<HeritageBtn>();
+            Kit.Close(rune.HeritagePage);
+            Kit.Close(ui);
+            return ui;
+        }
+
+        /// <summary>The rune bag's pages; on the heritage page a tap on a rune chooses it (RuneItemCellActive) and shows no tool tip.</summary>
+        static void RuneBagPages(GameObject ui, bool toolTip)
+        {
             UIPageController pages = Kit.Add<UIPageController>("Pages", ui);
             pages.pageSize = 400;
             const int count = 2;
@@ -414,15 +441,42 @@ namespace PlayerStart
                 page.page = p;
                 page.pageMain = pages;
                 for (int i = 0; i < page.perPageSize; i++)
-                    Cell<RuneItemCell>("Cell" + i, page.gameObject);
+                {
+                    RuneItemCell cell = Cell<RuneItemCell>("Cell" + i, page.gameObject);
+                    cell.bToolTip = toolTip;
+                    if (!toolTip) cell.gameObject.AddComponent<RuneItemCellActive>();
+                }
                 pages.pages[p] = page.gameObject;
                 UIRadioButton turn = Kit.Add<UIRadioButton>("TurnPage" + p, ui);
                 turn.user_data = p;
                 turn.user_data_recvs = new GameObject[] { pages.gameObject };
                 turn.user_data_send_name = "OnTurnToPage";
             }
-            Kit.Close(ui);
-            return ui;
+        }
+
+        /// <summary>The refining page: the rune, its name, six attribute rows (the first closed one's button opens it: XiLianUnLockBtn), the hint, the three suit bonuses.</summary>
+        static XiLianUI XiLianPage(Hud hud)
+        {
+            XiLianUI x = hud.Screen("XiLianUI").AddComponent<XiLianUI>();
+            x.XiLianCell = Cell<RuneLayInItemCell>("Rune", x.gameObject);
+            x.lbl_name = Kit.Label("Name", x.gameObject);
+            x.lbl_Remind = Kit.Label("Remind", x.gameObject);
+            x.mXiLianBtn = Kit.Label("Refine", x.gameObject);
+            x.Attribs = new XiLianAttrib[6];
+            for (int i = 0; i < x.Attribs.Length; i++)
+            {
+                XiLianAttrib a = x.Attribs[i] = Kit.Add<XiLianAttrib>("Attr" + i, x.gameObject);
+                a.Index = i;
+                a.m_Label = Kit.Label("Value", a.gameObject);
+                a.m_ActiveBtn = Kit.Node("Active", a.gameObject);
+                a.m_ActiveBtn.AddComponent<XiLianUnLockBtn>().Attr = a;
+                a.m_LockBtn = Kit.Node("Lock", a.gameObject);
+            }
+            x.RuneEffects = new GameObject[3];
+            for (int i = 0; i < x.RuneEffects.Length; i++)
+                x.RuneEffects[i] = Kit.Label("Label", Kit.Node("Suit" + (2 * i + 2), x.gameObject)).transform.parent.gameObject;
+            Kit.Close(x.gameObject);
+            return x;
         }
 
         // ---- J44 stars: a constellation page of star points and lines on the wheel, the open button and the upgrade panel ----

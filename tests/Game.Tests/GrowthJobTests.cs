@@ -184,22 +184,66 @@ public class GrowthJobTests
     }
 
     [Fact]
-    public void J42_TheRuneBagsLockedCellBuysASlotForItsQuoteAndARuneIsNotInlaidBeforeItsEquipmentIsChosen()
+    public void J42_TheRuneBagsLockedCellBuysASlotForItsQuoteAndARuneGoesIntoTheChosenEquipmentAndComesOutAgain()
     {
         SceneJobTests.InTown(delegate
         {
             CItem rune = GrowthSteps.Item(S.ITEM_RUNE);
+            CItem sword = GrowthSteps.EquipSword();
             SceneJobTests.Tap("MainUIPanel/BottomHorizontal2/Rune");
             SceneJobTests.Tap("RuneBagUI/Pages/Page0/Cell0");
             TipButton(ItemOperCode.E_IOC_RuneEquipLayIn);
             Assert.Equal(CDataMgr.GetText(EClientText.E_CT_8018), GameObject.Find("GameHallUI/Camera/MainUIPanel/Tips/Text").GetComponent<UILabel>().text);
             Assert.True(GrowthSteps.Known(rune.m_lItemID));
+            SceneJobTests.Tap("RuneBagUI/Equip0");
+            SceneJobTests.Tap("RuneBagUI/Pages/Page0/Cell0");
+            TipButton(ItemOperCode.E_IOC_RuneEquipLayIn);
+            Assert.True(Harness.Pump(() => sword.Rune_slots.Count == 1 && !GrowthSteps.Known(rune.m_lItemID)));
+            SceneJobTests.Tap("RuneBagUI/Rune0");
+            TipButton(ItemOperCode.E_IOC_RuneUnLoad);
+            Assert.True(Harness.Pump(() => sword.Rune_slots.Count == 0 && Client.Inventory.GetRuneBag().LookItem(0) != null));
             int size = Client.ClientRole.rune_bag_size;
             int coin = Client.ClientRole.coin;
             SceneJobTests.Tap("RuneBagUI/Pages/Page0/Cell" + size);
             GrowthSteps.Confirm(string.Format(CDataMgr.GetText(EClientText.E_CT_309), 10));
             Assert.True(Harness.Pump(() => Client.ClientRole.rune_bag_size == size + 1));
             Assert.Equal(coin - 10, Client.ClientRole.coin);
+        });
+    }
+
+    [Fact]
+    public void J43_AWornRunesAttributeOpensOnItsRefiningPageAndABaggedRuneWithAsManyOpenPassesThemOnForTheQuote()
+    {
+        SceneJobTests.InTown(delegate
+        {
+            CItem sword = GrowthSteps.EquipSword();
+            SceneJobTests.Tap("MainUIPanel/BottomHorizontal2/Rune");
+            SceneJobTests.Tap("RuneBagUI/Equip0");
+            SceneJobTests.Tap("RuneBagUI/Pages/Page0/Cell0");
+            TipButton(ItemOperCode.E_IOC_RuneEquipLayIn);
+            Assert.True(Harness.Pump(() => sword.Rune_slots.Count == 1));
+            // The worn rune's refining page: its first closed attribute opens.
+            SceneJobTests.Tap("RuneBagUI/Rune0");
+            TipButton(ItemOperCode.E_IOC_RuneXilian_Eqip);
+            Assert.Equal("Rune of Might", GameObject.Find("GameHallUI/Camera/XiLianUI/Name").GetComponent<UILabel>().text);
+            SceneJobTests.Tap("XiLianUI/Attr0/Active");
+            Assert.True(Harness.Pump(() => sword.Rune_slots[0].rune_attrs[0].locked == 1));
+            SceneJobTests.Tap("XiLianUI/Close");
+            // The other rune, refined in the bag, opens one too; then the worn one's heritage takes it for 100 diamonds.
+            CItem bagged = Client.Inventory.GetRuneBag().LookItem(1);
+            SceneJobTests.Tap("RuneBagUI/Pages/Page0/Cell1");
+            TipButton(ItemOperCode.E_IOC_RuneXilian_Bag);
+            SceneJobTests.Tap("XiLianUI/Attr0/Active");
+            Assert.True(Harness.Pump(() => bagged.Rune_slots[0].rune_attrs[0].locked == 1));
+            SceneJobTests.Tap("XiLianUI/Close");
+            int coin = Client.ClientRole.coin;
+            SceneJobTests.Tap("RuneBagUI/Rune0");
+            TipButton(ItemOperCode.E_IOC_RuneHeritage);
+            SceneJobTests.Tap("HeritageUI/Pages/Page0/Cell1");
+            SceneJobTests.Tap("HeritageUI/OK");
+            GrowthSteps.Confirm(string.Format(Client.GetText(8010), 100));
+            Assert.True(Harness.Pump(() => !GrowthSteps.Known(bagged.m_lItemID)));
+            Assert.Equal(coin - 100, Client.ClientRole.coin);
         });
     }
 
