@@ -15,8 +15,8 @@ public class GangManager
 
     private Gang_Client mCurGang = new Gang_Client();
     /// <summary>
-    /// Each Init flag is set by its matching Set/Init call and only the guild-list flag is ever
-    /// reset, by ClearGangList.
+    /// Each Init flag is set by its matching Set/Init call; the guild-list flag is reset by
+    /// ClearGangList, the current guild's list flags by ClearCurGang.
     /// </summary>
     private bool mGangListInit = false;
     private bool mDonateListInit = false;
@@ -243,9 +243,9 @@ public class GangManager
 
     public void ClearCurGang()
     {
-        // Replaces the whole cache with an empty Gang_Client; the Init flags keep their previous
-        // values.
+        // Replaces the whole cache with an empty Gang_Client; the flags of its lists go with it.
         this.mCurGang = new Gang_Client();
+        mDonateListInit = mPrayLiatInit = mBuildingListInit = false;
     }
 
     public void SetCurGangMember(S2CGangMemberList members)

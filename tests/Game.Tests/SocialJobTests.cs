@@ -114,6 +114,29 @@ public class SocialJobTests
     }
 
     [Fact]
+    public void J58_AGangCreatedAfterTheLastWasDisbandedListsItsOwnDonations()
+    {
+        SceneJobTests.InTown(delegate
+        {
+            GangInTown();
+            SceneJobTests.Tap("GangMain/Contribute");
+            SceneJobTests.Tap("GangContribute/Back");
+            SceneJobTests.Tap("GangMain/More");
+            Until(() => PlayerStart.Commands.Find("GangMain/Quit") != null);
+            SceneJobTests.Tap("GangMain/Quit");
+            SceneJobTests.Tap("GangMain/MessageBox(Clone)/OK");
+            SceneJobTests.Tap("GangMain/MessageBox(Clone)/OK");
+            Until(() => Client.gangManager.CurGang == null && PlayerStart.Commands.Find("GangEnter/BtnCreate") != null);
+            SceneJobTests.Tap("MainUIPanel/BottomHorizontal/Gang");
+            GangInTown();
+            SceneJobTests.Tap("GangMain/Contribute");
+            Assert.True(PlayerStart.Commands.Type("GangContribute/lblMoney", "1"));
+            SceneJobTests.Tap("GangContribute/BtnMoneyCon");
+            Until(() => Text("Donation0/name") == Client.ClientRole.name + " donated 10000");
+        });
+    }
+
+    [Fact]
     public void J59_APrayerPaysWhatThePrayScreenSaysOnceADay()
     {
         SceneJobTests.InTown(delegate
