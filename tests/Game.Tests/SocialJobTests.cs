@@ -390,20 +390,26 @@ public class SocialJobTests
         }
     }
 
+    /// <summary>The smith's dialog box opens the equipment shop: the Shop rows of type 1.</summary>
+    static ShopItemCell[] SmithsShop()
+    {
+        Npc smith = null;
+        Until(() => (smith = System.Array.Find(UnityEngine.Object.FindObjectsOfType<Npc>(), n => n.ID == 2)) != null);
+        smith.gameObject.SendMessage("OnClick");
+        Until(() => PlayerStart.Commands.Find("NpcDlg/NpcDialog(Clone)/Box0") != null);
+        Assert.Equal("Equipment shop", Text("NpcDlg/NpcDialog(Clone)/Box0/Label"));
+        SceneJobTests.Tap("NpcDlg/NpcDialog(Clone)/Box0");
+        ShopItemCell[] cells = null;
+        Until(() => (cells = PlayerStart.Commands.Find("ShopUI").GetComponentsInChildren<ShopItemCell>()).Length == 3);
+        return cells;
+    }
+
     [Fact]
     public void J67_TheSmithsShopSellsFromItsTableThroughTheItemToolTip()
     {
         SceneJobTests.InTown(delegate
         {
-            Npc smith = null;
-            Until(() => (smith = System.Array.Find(UnityEngine.Object.FindObjectsOfType<Npc>(), n => n.ID == 2)) != null);
-            smith.gameObject.SendMessage("OnClick");
-            Until(() => PlayerStart.Commands.Find("NpcDlg/NpcDialog(Clone)/Box0") != null);
-            Assert.Equal("Equipment shop", Text("NpcDlg/NpcDialog(Clone)/Box0/Label"));
-            SceneJobTests.Tap("NpcDlg/NpcDialog(Clone)/Box0");
-            // The equipment shop: the Shop rows of type 1.
-            ShopItemCell[] cells = null;
-            Until(() => (cells = PlayerStart.Commands.Find("ShopUI").GetComponentsInChildren<ShopItemCell>()).Length == 3);
+            ShopItemCell[] cells = SmithsShop();
             ShopItemCell sword = System.Array.Find(cells, c => c.m_Name.text == "Steel Sword");
             int diamonds = Client.ClientRole.coin;
             sword.gameObject.SendMessage("OnClick");
@@ -426,6 +432,9 @@ public class SocialJobTests
             // The server opened the limited-time market (MarketBtnController's second button).
             Until(() => PlayerStart.Commands.Find("Markets/Limited") != null);
             Assert.Null(PlayerStart.Commands.Find("Markets/Lottery"));
+            // Each opening starts from a fresh shop screen: the smith's goods do not stay on it.
+            SmithsShop();
+            SceneJobTests.Tap("ShopUI/Close");
             SceneJobTests.Tap("Markets/Limited");
             ShopItemCell ghost = null;
             Until(() => (ghost = System.Array.Find(PlayerStart.Commands.Find("ShopUI").GetComponentsInChildren<ShopItemCell>(), c => c.m_Name.text == "Ghost")) != null);
