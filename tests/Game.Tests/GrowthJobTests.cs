@@ -89,6 +89,8 @@ public class GrowthJobTests
             Assert.Equal(string.Format(CDataMgr.GetText(EClientText.E_CT_310), 9), PlayerStart.Commands.Find("Result/MessageBox(Clone)/Message").GetComponent<UILabel>().text);
             SceneJobTests.Tap("Result/MessageBox(Clone)/OK");
             Assert.True(Harness.Pump(() => Client.ClientRole.coin == coin - 9 && !Client.SysCDGroup.GetWaterCup(SystemCD2.equip_str).Forbid));
+            // The cleared cooldown closes the tip.
+            Assert.True(Harness.Pump(() => Object.FindObjectOfType<SystemCDTipsUI>() == null));
         });
     }
 
