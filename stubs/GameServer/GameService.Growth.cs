@@ -713,9 +713,10 @@ namespace GameServer
             int slot = equip.slot;
             DropItem(session, equip);
             string data = SetDataValue(equip.data.data, "sl", Math.Max(0, IntValue(equip.data.data, "sl", 0) - PlayerSetting("EquipCraftStrDown")).ToString());
-            PBItem product = NewItem(session.Role, slot >> 12, row[3], 1, data);
-            product.slot = slot;
+            // The product is made in the main bag (the craft page asks for a free slot there) and takes the crafted item's place.
+            PBItem product = NewItem(session.Role, BAG_MAIN, row[3], 1, data);
             Send(session, NetOpcodes_S2CEnum.S2C_ITEM_CREATED, product);
+            PutItem(session, product, slot);
             SendUseResult(session, 0);
         }
 

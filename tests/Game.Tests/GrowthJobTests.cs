@@ -106,6 +106,8 @@ public class GrowthJobTests
             SceneJobTests.Tap("EquipCraftUI/Craft");
             Assert.True(Harness.Pump(() => GrowthSteps.Item(S.ITEM_CRAFTED_SWORD) != null));
             Assert.Same(GrowthSteps.Item(S.ITEM_CRAFTED_SWORD), Client.Inventory.GetEquipBag().LookItem(0));
+            // The hero's page shows the product in the sword's place.
+            Assert.True(Harness.Pump(() => PlayerStart.Commands.Find("RolePage(Clone)/Equip0").GetComponent<ItemCell>().GetItemData() == GrowthSteps.Item(S.ITEM_CRAFTED_SWORD)));
             Assert.False(GrowthSteps.Known(sword.m_lItemID));
             Assert.Null(GrowthSteps.Item(S.ITEM_PLAN));
             Assert.Equal(1, GrowthSteps.Item(S.ITEM_INGOT).m_nQuantity);
