@@ -179,6 +179,8 @@ public class XiLianUI : MonoBehaviour {
         // the owned instance.
         CItem data = new CItem();
         data.Init(itemid, 0, 0, string.Empty);
+        // The base rune has no refined slots (its tool tip reads them).
+        data.Rune_slots = new List<PBRuneSlot>();
         data.MutableRune.TooltipType = EnumRune_ToolTip.EnmRune_ToolTip_None;
         XiLianCell.SetItemData(data);
         lbl_name.text = data.GetName();
