@@ -286,8 +286,10 @@ namespace PlayerStart
             GameObject camera;
             GameObject root = UI(out camera);
             Kit.Node("Towers", camera).AddComponent<TowerUI>();
-            GameObject hallUI = Kit.Node("Back", camera);
-            hallUI.AddComponent<OpenLevel>();
+            OpenLevel back = Kit.Node("Back", camera).AddComponent<OpenLevel>();
+            back.async = true;
+            back.levelName = "GameHall";
+            back.state = EClientState.E_CS_Hall;
             return new GameObject[] { root };
         }
     
