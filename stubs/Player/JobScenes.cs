@@ -301,6 +301,8 @@ namespace PlayerStart
             GameObject node = Kit.Node("PVP", camera);
             PVPController c = node.AddComponent<PVPController>();
             c.m_Effect = node.AddComponent<ScreenEffect>();
+            // The centre notice of the room's refusals (PVPReady, PVPCreate).
+            View(node);
             c.m_PvpBack = Kit.Hidden("PVPBack", node);
             c.m_PvpRoleInfo = Kit.Hidden("PVPRoleInfo", node);
             c.m_PvpMain = Kit.Hidden("PVPMain", node);
