@@ -62,7 +62,8 @@ namespace PlayerStart
                 radio.BtnSendMessage = "On" + board + "Btn";
                 if (c.FirstChooseBtn == null) c.FirstChooseBtn = radio.gameObject;
             }
-            string[] checks = { "OnCheckBtnOff", "OnCheckBtnOn" };
+            // Check[0] is the "show" switch: SetCheckBoxState checks it (SetEnable(false)) while the title shows.
+            string[] checks = { "OnCheckBtnOn", "OnCheckBtnOff" };
             for (int i = 0; i < checks.Length; i++)
             {
                 PveRankCheckBox check = Kit.Add<PveRankCheckBox>(checks[i].Substring(2), ui);

@@ -522,7 +522,7 @@ public class SceneJobTests
             Tap("Boards/Credit");
             Assert.True(Harness.Pump(() => boards.RankTopNUmLabel.text == "Prestige" && boards.RankBottomRoleIdxLabel.text == "My place: 1"));
             Tap("PveRank/CheckBtnOn");
-            Assert.True(Harness.Pump(() => Client.Instance.m_PveRankState == 2));
+            Assert.True(Harness.Pump(() => Client.Instance.m_PveRankState == 2 && PlayerStart.Commands.Find("CheckBtnOn/Check") != null));
             Tap("PveRank/CheckBtnOff");
             Assert.True(Harness.Pump(() => Client.Instance.m_PveRankState == 0));
         });
