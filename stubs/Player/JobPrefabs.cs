@@ -335,7 +335,10 @@ namespace PlayerStart
             AngelChipCashItem row = Kit.Add<AngelChipCashItem>("ChipItem", null);
             row.CashButton = Kit.ImageTap("Cash", row.gameObject, row.gameObject, "OnCash");
             row.gameObject.AddComponent<UIDragObject>();
-            return JobScenes.Wire(row).gameObject;
+            JobScenes.Wire(row);
+            // Its labels are the templates that Init and CostChip format the row's values into.
+            row.Name.text = row.Explain.text = row.Value.text = "{0}";
+            return row.gameObject;
         }
 
         /// <summary>A message line shown over the battle.</summary>

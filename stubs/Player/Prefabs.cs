@@ -228,10 +228,11 @@ namespace PlayerStart
             GameObject root = Kit.Node("MessageBox", null);
             UIMessageBoxController c = root.AddComponent<UIMessageBoxController>();
             c.m_LabelMessage = Kit.Label("Message", root);
+            // The buttons' own labels show unless the caller gives its texts (MessageBox.SetImageBtnLabel).
             c.m_OkBtn = Kit.ImageTap("OK", root, root, "OnClickOK");
-            Kit.Label("Label", c.m_OkBtn.gameObject);
+            Kit.Label("Label", c.m_OkBtn.gameObject).text = "OK";
             c.m_CancelBtn = Kit.ImageTap("Cancel", root, root, "OnClickCancel");
-            Kit.Label("Label", c.m_CancelBtn.gameObject);
+            Kit.Label("Label", c.m_CancelBtn.gameObject).text = "Cancel";
             return root;
         }
 
