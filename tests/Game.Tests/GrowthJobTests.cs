@@ -525,6 +525,11 @@ public class GrowthJobTests
             SceneControl battle = SceneJobTests.Loaded<SceneControl>();
             Assert.True(Harness.Pump(() => battle.SceneType == GameType.TYPE_PVESOLE && battle.m_dEnemyAllGamObjs.ContainsKey(1)));
             Assert.Equal(1, Client.SoulManager.SoulID);
+            // Won on auto-fight: the summary names the soul collected.
+            battle.UIRoleInfo.AutoFightButton.SendMessage("OnClick");
+            PVPSummary summary = null;
+            Assert.True(Harness.Pump(() => (summary = Object.FindObjectOfType<PVPSummary>()) != null && summary.m_Sole.activeSelf, 60f));
+            Assert.Equal("[ffffff]Ghost 1[-] joins your soul collection.", summary.m_SoulRemind.text);
         });
     }
 }
