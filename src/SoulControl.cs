@@ -12,6 +12,7 @@ public class SoulControl : CityControl
 	public GameObject SoulDialog;
 	private static SoulControl mSoulSelf = null;
 	private List<ModelGameObject> m_Souls = new List<ModelGameObject>();
+	private int mTownMapID;
 
 	public static SoulControl GetSoulControl()
 	{
@@ -22,6 +23,10 @@ public class SoulControl : CityControl
 	{
 		mSoulSelf = this;
 		mSelf = this;
+		// The soul area is on none of the town's maps (the City table), so the town's map-bound
+		// parts (CityControl's siege monsters) stay out; the town's map is back when it closes.
+		mTownMapID = Client.CurrentMapID;
+		Client.CurrentMapID = 0;
 		Singleton<Client>.Instance.SoulGetContract += OnSoulContract;
 		Singleton<Client>.Instance.SoulRefresh += OnSoulContract;
 		Singleton<Client>.Instance.SoulDelete += OnSoulDelete;
@@ -37,6 +42,9 @@ public class SoulControl : CityControl
 		Singleton<Client>.Instance.SoulSelect -= OnSoulSelect;
 		Singleton<Client>.Instance.SoulChallenge -= OnSoulChallenge;
 		DestroyAllPlayer();
+		// The town's map, and its siege monsters spawned anew as CityControl's OnDestroy (hidden here) lets them.
+		Client.CurrentMapID = mTownMapID;
+		Client.ActivityMgr.AttackCity.m_bInitActivityNpc = false;
 		if (mSoulSelf == this)
 			mSoulSelf = null;
 	}

@@ -515,6 +515,8 @@ public class GrowthJobTests
             SceneJobTests.Tap("MainUIPanel/BottomHorizontal2/Soul");
             SoulControl area = SceneJobTests.Loaded<SoulControl>();
             Assert.True(Harness.Pump(() => Object.FindObjectsOfType<SoulMonster>().Length == 3));
+            // The town's siege monsters stay on the town's map.
+            Assert.False(Harness.Pump(() => Object.FindObjectsOfType<CityMonster>().Length > 0, 1f));
             SceneJobTests.Tap("Soul/NPC/SoulNpc(Clone)");
             Assert.True(area.SoulDialog.activeSelf);
             // Only the contract's chosen soul (the first offered) asks for its challenge.
