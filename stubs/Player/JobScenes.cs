@@ -312,8 +312,10 @@ namespace PlayerStart
             GameObject camera;
             GameObject root = UI(out camera);
             Kit.Node("Towers", camera).AddComponent<TowerUI>();
-            GameObject hallUI = Kit.Node("Back", camera);
-            hallUI.AddComponent<OpenLevel>();
+            OpenLevel back = Kit.Node("Back", camera).AddComponent<OpenLevel>();
+            back.async = true;
+            back.levelName = "GameHall";
+            back.state = EClientState.E_CS_Hall;
             return new GameObject[] { root };
         }
     
@@ -325,6 +327,8 @@ namespace PlayerStart
             GameObject node = Kit.Node("PVP", camera);
             PVPController c = node.AddComponent<PVPController>();
             c.m_Effect = node.AddComponent<ScreenEffect>();
+            // The centre notice of the room's refusals (PVPReady, PVPCreate).
+            View(node);
             c.m_PvpBack = Kit.Hidden("PVPBack", node);
             c.m_PvpRoleInfo = Kit.Hidden("PVPRoleInfo", node);
             c.m_PvpMain = Kit.Hidden("PVPMain", node);

@@ -563,6 +563,8 @@ public class GrowthJobTests
             SceneJobTests.Tap("MainUIPanel/BottomHorizontal2/Soul");
             SoulControl area = SceneJobTests.Loaded<SoulControl>();
             Assert.True(Harness.Pump(() => Object.FindObjectsOfType<SoulMonster>().Length == 3));
+            // The town's siege monsters stay on the town's map.
+            Assert.False(Harness.Pump(() => Object.FindObjectsOfType<CityMonster>().Length > 0, 1f));
             SceneJobTests.Tap("Soul/NPC/SoulNpc(Clone)");
             Assert.True(area.SoulDialog.activeSelf);
             // Only the contract's chosen soul (the first offered) asks for its challenge.
@@ -573,6 +575,11 @@ public class GrowthJobTests
             SceneControl battle = SceneJobTests.Loaded<SceneControl>();
             Assert.True(Harness.Pump(() => battle.SceneType == GameType.TYPE_PVESOLE && battle.m_dEnemyAllGamObjs.ContainsKey(1)));
             Assert.Equal(1, Client.SoulManager.SoulID);
+            // Won on auto-fight: the summary names the soul collected.
+            battle.UIRoleInfo.AutoFightButton.SendMessage("OnClick");
+            PVPSummary summary = null;
+            Assert.True(Harness.Pump(() => (summary = Object.FindObjectOfType<PVPSummary>()) != null && summary.m_Sole.activeSelf, 60f));
+            Assert.Equal("[ffffff]Ghost 1[-] joins your soul collection.", summary.m_SoulRemind.text);
         });
     }
 }
