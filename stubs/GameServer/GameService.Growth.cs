@@ -1302,6 +1302,17 @@ namespace GameServer
             return row != null && int.TryParse(row[1], out value) ? value : 0;
         }
 
+        /// <summary>Experience raises the role's level (its battle attributes' too) by the Exp table as the companion's (the highest level's row needs -1).</summary>
+        private static void GainExp(Role role, int exp)
+        {
+            role.Attr.exp += exp;
+            for (int need = ExpOfLevel(role.Attr.level); need > 0 && role.Attr.exp >= need; need = ExpOfLevel(role.Attr.level))
+            {
+                role.Attr.exp -= need;
+                role.Battle.level = ++role.Attr.level;
+            }
+        }
+
         /// <summary>The companion evolves into its next form (the Numen row's Next) when it may; its food starts again.</summary>
         private void OnSpriteAdvance(Session session, PBInt msg)
         {

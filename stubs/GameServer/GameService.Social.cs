@@ -1836,7 +1836,7 @@ namespace GameServer
                 {
                     case AwardType.AT_Money: attr.money += amount; break;
                     case AwardType.AT_Diamond: attr.coin += amount; break;
-                    case AwardType.AT_EXP: attr.exp += amount; break;
+                    case AwardType.AT_EXP: GainExp(session.Role, amount); break;
                     case AwardType.AT_Tili: attr.stamina += amount; break;
                     case AwardType.AT_Item:
                         foreach (string pair in cells[i + 1].Split(';'))

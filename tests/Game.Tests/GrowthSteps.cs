@@ -46,8 +46,8 @@ public static class GrowthSteps
     }
 
     /// <summary>
-    /// The stored role reaches the level and its client is told (no job of the game hands out
-    /// experience yet, and strengthening and skills wait for levels).
+    /// The stored role reaches the level and its client is told (levels come from stage wins,
+    /// which these tests do not fight; strengthening and skills wait for levels).
     /// </summary>
     public static void SetLevel(int level)
     {

@@ -158,8 +158,11 @@ public class SceneJobTests
             Assert.True(Harness.Pump(() => scene.SummaryResultUI != null && scene.SummaryResultUI.m_WinBack.activeSelf, 90f));
             Assert.Equal(6, scene.m_iDeathMonster);
             Assert.True(Client.BattleMgr.ContainsPassedScene(1001));
-            // The rewards follow the grade, then the exit back to the town, which shows the world map again.
+            // The rewards follow the grade: the stage's experience (its table's win award of type 1), which raises the
+            // new role a level by the Exp table; then the exit back to the town, which shows the world map again.
             Assert.True(Harness.Pump(() => scene.SummaryResultUI.m_BootyButton.activeSelf, 10f));
+            Assert.Equal("Experience +100", scene.SummaryResultUI.m_RoleExp.text);
+            Assert.Equal(2, Client.ClientRole.level);
             Tap("SummaryUI(Clone)/Exit");
             Loaded<CityControl>();
             Assert.True(Harness.Pump(() => UnityEngine.Object.FindObjectOfType<GameBattleMap>() != null));
