@@ -53,6 +53,8 @@ namespace GameServer
         // A locked god power is not eaten by a merge; a group wears no more than its open positions.
         public const int ERR_POWER_LOCKED = -100309;
         public const int ERR_NO_POWER_SLOT = -100310;
+        // No cooldown runs to be cleared.
+        public const int ERR_NO_COOLDOWN = -100311;
         // The star page opens star upgrades from this role level (StarSystemManager.OpenUpgradeLv).
         public const int STAR_UPGRADE_LEVEL = 40;
 
@@ -605,7 +607,7 @@ namespace GameServer
             {
                 return false;
             }
-            SendGrowthAttr(session);
+            SendRoleAttr(session);
             return true;
         }
 
@@ -727,7 +729,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Clearing a cooldown costs what the strengthen and skill pages quote: the started minutes
+        /// Clearing a running cooldown costs what the strengthen and skill pages quote: the started minutes
         /// plus one, times the reset coefficient of its kind, in diamonds.
         /// </summary>
         private void OnUnfreeze(Session session, C2SUnfreezeSysCD msg)
@@ -735,6 +737,11 @@ namespace GameServer
             Role role = session.Role;
             if (msg.type < 0 || msg.type >= role.CooldownEnd.Length)
             {
+                return;
+            }
+            if (CooldownLeft(role, msg.type) == 0)
+            {
+                SendUseResult(session, ERR_NO_COOLDOWN);
                 return;
             }
             int coefficient = msg.type == 0 ? ClientValueConfig.ResetEquipmentCDCoefficient : ClientValueConfig.ResetSkillCDCoefficient;

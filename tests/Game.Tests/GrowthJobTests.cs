@@ -87,8 +87,11 @@ public class GrowthJobTests
             int coin = Client.ClientRole.coin;
             SceneJobTests.Tap("StrEquipPage(Clone)/Result/Strengthen");
             Assert.Equal(string.Format(CDataMgr.GetText(EClientText.E_CT_310), 9), PlayerStart.Commands.Find("Result/MessageBox(Clone)/Message").GetComponent<UILabel>().text);
-            SceneJobTests.Tap("Result/MessageBox(Clone)/OK");
+            // The tip's own clear, tapped at once too, finds no cooldown running: it is refused and costs nothing; the HUD's diamonds show the one payment.
+            Assert.True(PlayerStart.Commands.Click("Result/MessageBox(Clone)/OK") && PlayerStart.Commands.Click("SystemCDTips/Box/Unfreeze"));
             Assert.True(Harness.Pump(() => Client.ClientRole.coin == coin - 9 && !Client.SysCDGroup.GetWaterCup(SystemCD2.equip_str).Forbid));
+            Assert.True(Harness.Pump(() => GameObject.Find("GameHallUI/Camera/MainUIPanel/Tips/Text").GetComponent<UILabel>().text == CDataMgr.GetText(S.ERR_NO_COOLDOWN)));
+            Assert.Equal(coin - 9, Client.BlueDiamond);
         });
     }
 
