@@ -889,8 +889,8 @@ namespace GameServer
             Send(session, NetOpcodes_S2CEnum.S2C_SKILL_GET, msg);
         }
 
-        // The Skills table's columns that the skill page reads for the next level.
-        private static readonly string[] SkillColumns = { "Id", "Money", "Honor", "Skill_V", "Level_V", "UnLock" };
+        // The Skills table's columns that the skill page reads for the next level, and the skill's type.
+        private static readonly string[] SkillColumns = { "Id", "Money", "Honor", "Skill_V", "Level_V", "UnLock", "Skill_Type" };
 
         /// <summary>
         /// One level of a skill (from 0 an active skill is learnt), as the skill page allows it: below its cap (Skill_V), with the
@@ -925,6 +925,15 @@ namespace GameServer
             }
             session.Role.Attr.honor -= honor;
             skill.level++;
+            // A companion's active skill (type 4) learnt takes the first place free among the companion's (the client keeps none without one).
+            List<string> actives = TableRows("Skills.txt", "Id", "Skill_Type").FindAll(delegate(string[] r) { return r[1] == "4"; }).ConvertAll(delegate(string[] r) { return r[0]; });
+            for (int pos = 0; v[6] == 4 && skill.pos == -1; pos++)
+            {
+                if (!session.Role.Skills.Exists(delegate(Skill s) { return s.pos == pos && actives.Contains(s.skill_id.ToString()); }))
+                {
+                    skill.pos = pos;
+                }
+            }
             Send(session, NetOpcodes_S2CEnum.S2C_SKILL_UPDATE, skill);
             SendGrowthAttr(session);
             AddCooldown(session, 1);

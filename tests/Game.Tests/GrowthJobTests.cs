@@ -321,7 +321,7 @@ public class GrowthJobTests
     }
 
     [Fact]
-    public void J49_TheCompanionsFirstPassiveSkillIsLearntFromItsPagesButtonForItsPrice()
+    public void J49_TheCompanionsFirstPassiveSkillIsLearntFromItsPagesButtonForItsPriceAndAnActiveOneRisesALevel()
     {
         SceneJobTests.InTown(delegate
         {
@@ -330,6 +330,10 @@ public class GrowthJobTests
             SceneJobTests.Tap("PassiveSkills/UpGradBtn");
             Assert.True(Harness.Pump(() => Client.RoleSkills.GetFairyPassiveSkillData(20004).skill_level == 1));
             Assert.Equal(money - CDataMgr.Cost.GetData<int>(1, WDB_CostTableField.MoneyField(1)), Client.ClientRole.money);
+            // The active skills page's button levels its first skill, which the page then shows.
+            SceneJobTests.Tap("FairyUI/ActiveSkillsTab");
+            SceneJobTests.Tap("ActiveSkills/UpGradBtn");
+            Assert.True(Harness.Pump(() => PlayerStart.Commands.Find("ActiveSkills/SkillLevelLabel").GetComponent<UILabel>().text == "Lvl. 1"));
         });
     }
 
