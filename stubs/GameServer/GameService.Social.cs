@@ -100,7 +100,7 @@ namespace GameServer
         public const int POS_MEMBER = 0;
 
         // Fixed prices and amounts of the stand-in (no game rules): a new role's purse, stamina,
-        // alchemy, a gang, the slot machine and the storehouse boat.
+        // alchemy, a gang and the slot machine.
         public const int PURSE_DIAMOND = 1000;
         public const int PURSE_GOLD = 100000;
         public const int STAMINA_AMOUNT = 50;
@@ -110,7 +110,6 @@ namespace GameServer
         public const int GANG_NOTICE_TEXT = 10520;
         // The one achievement condition the stand-in knows: the role's level.
         private const int ACHI_LEVEL = 1;
-        public const int HUNT_LIFE_PRICE = 10;
         public const int CODE_ITEM = 10001;
 
         // Gangs, and the territories of the territory war, shared by all roles.
@@ -1028,10 +1027,14 @@ namespace GameServer
             S2CGangBuilding building = row == null ? null : gang.Buildings.Find(delegate(S2CGangBuilding b) { return b.building_category == int.Parse(row[1]) - 10; });
             string[] cost = row == null ? null : TableRows("Cost.txt", "Level", "Contribution_" + row[4]).Find(delegate(string[] r) { return r[0] == (level + 1).ToString(); });
             int price;
-            if (building == null || level >= building.building_level * 3 || cost == null || !int.TryParse(cost[1], out price)
-                || session.Role.Attr.level < int.Parse(row[2]) + level * int.Parse(row[3]))
+            if (building == null || level >= building.building_level * 3 || cost == null || !int.TryParse(cost[1], out price))
             {
                 SendError(session, ERR_NOT_IN_SHOP);
+                return;
+            }
+            if (session.Role.Attr.level < int.Parse(row[2]) + level * int.Parse(row[3]))
+            {
+                SendError(session, ERR_LEVEL);
                 return;
             }
             if (session.Role.GangContribution < price)
@@ -1074,11 +1077,16 @@ namespace GameServer
             Send(session, NetOpcodes_S2CEnum.S2C_GANG_SHOP_DATA_GET, data);
         }
 
-        /// <summary>The refresh puts every good on sale again for the role.</summary>
+        /// <summary>The refresh, for the diamonds its box quotes (the GemBusinessRefresh setting), puts every good on sale again for the role.</summary>
         private void OnGangShopFlush(Session session)
         {
-            if (session.Role != null)
+            if (GangOf(session) != null)
             {
+                if (!Pay(session, PlayerSetting("GemBusinessRefresh"), 0))
+                {
+                    return;
+                }
+                SendRoleAttr(session);
                 session.Role.GangShopBought.Clear();
             }
             OnGangShopData(session);
@@ -2460,11 +2468,11 @@ namespace GameServer
             Send(session, NetOpcodes_S2CEnum.S2C_AUTHUR_MAP, move);
         }
 
-        /// <summary>Diamonds fill the boat's lives again.</summary>
+        /// <summary>Diamonds, as many as the buy box quotes (the DiamondForBuyBoatHp setting), fill the boat's lives again.</summary>
         private void OnHuntPay(Session session)
         {
             Role role = session.Role;
-            if (role == null || role.HuntLife >= Role.HuntLifeFull || !Pay(session, HUNT_LIFE_PRICE, 0))
+            if (role == null || role.HuntLife >= Role.HuntLifeFull || !Pay(session, PlayerSetting("DiamondForBuyBoatHp"), 0))
             {
                 return;
             }

@@ -170,6 +170,10 @@ public class SocialJobTests
             SceneJobTests.Tap("Building2/Result/Upgrade");
             Until(() => Client.gangManager.BuildingList.skills.Exists(k => k.skill_id == 5101 && k.level == 1));
             Until(() => Client.gangManager.Me.gang_contribution == 10000 - 100);
+            // Its next level needs the role level the screen shows (UnLock 1 + Level_V 1): the refusal says so.
+            Assert.Equal("2", Text("Building2/Result/requestLevel"));
+            SceneJobTests.Tap("Building2/Result/Upgrade");
+            Until(() => Text("MainUIPanel/Tips/Text") == CDataMgr.GetText(GameServer.GameService.ERR_LEVEL));
         });
     }
 
@@ -190,6 +194,11 @@ public class SocialJobTests
             Until(() => GrowthSteps.Item(30001) != null && Client.gangManager.Me.gang_contribution == 10000 - 500);
             Until(() => ruby.m_SoldOut.activeSelf);
             Assert.Equal(GameServer.GameService.ERR_ALREADY_TAKEN, ErrorOf(() => CClientSendMessage.SendGangShopChange(3)));
+            // The refresh, for the diamonds its box quotes, puts the ruby on sale again.
+            int coin = Client.BlueDiamond;
+            SceneJobTests.Tap("GangShop/Refresh");
+            GrowthSteps.Confirm(string.Format(CDataMgr.GetText(EClientText.E_CT_3052), CPlayerConfig.GemBusinessRefreshNum));
+            Until(() => Client.GangShopList.TrueForAll(g => g.chargeTime == 0) && Client.BlueDiamond == coin - CPlayerConfig.GemBusinessRefreshNum);
         });
     }
 
@@ -747,6 +756,11 @@ public class SocialJobTests
             SceneJobTests.Tap("StoreHouseBox(Clone)/OK");
             Assert.False(house.m_HpSprite[GameServer.Role.HuntLifeFull - 1].activeSelf);
             Assert.True(house.m_HpSprite[GameServer.Role.HuntLifeFull - 2].activeSelf);
+            // The lives are bought back for the diamonds the box quotes.
+            int coin = Client.BlueDiamond;
+            SceneJobTests.Tap("StoreHouse/BuyHp");
+            GrowthSteps.Confirm(string.Format(CDataMgr.GetText(EClientText.E_CT_3055), CPlayerConfig.DiamondForBuyBoatHp));
+            Until(() => house.m_HpSprite[GameServer.Role.HuntLifeFull - 1].activeSelf && Client.BlueDiamond == coin - CPlayerConfig.DiamondForBuyBoatHp);
         });
     }
 
