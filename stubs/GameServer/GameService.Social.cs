@@ -2125,8 +2125,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The update site's gift code page (GiftCodeItemCell): a code is taken once an account
-        /// ("1"; "-105" when the account took it already, "-100" without a user or code); its award
+        /// The update site's gift code page (GiftCodeItemCell): a code the site gave out is taken once an account
+        /// ("1"; "-105" when the account took it already, "-106" for a code it did not give out, "-100" without a user or code); its award
         /// then waits on the compensation panel of the account's roles. The site runs on its own
         /// thread, hence the lock.
         /// </summary>
@@ -2136,6 +2136,10 @@ namespace GameServer
             if (string.IsNullOrEmpty(user) || code.Length == 0)
             {
                 return "-100";
+            }
+            if (Array.IndexOf(GiftCodes, code) < 0)
+            {
+                return "-106";
             }
             lock (s_SiteCodes)
             {
@@ -2162,6 +2166,8 @@ namespace GameServer
         }
 
         private static readonly List<SiteCode> s_SiteCodes = new List<SiteCode>();
+        /// <summary>The gift codes the site gives out (its update notes announce them).</summary>
+        public static readonly string[] GiftCodes = { "WELCOME-HERO" };
         private static readonly string CODE_AWARD = "1-" + (int)AwardType.AT_Item + "-" + CODE_ITEM;
 
         /// <summary>The awards of the account's redeemed gift codes that no role has claimed yet.</summary>

@@ -167,8 +167,8 @@ namespace GameServer
             }
             if (path == "/updateinfo.txt")
             {
-                // The update notes of the site's version (the options screen's update notes show them).
-                return Encoding.UTF8.GetBytes("Version " + Version + ": " + m_GamePorts.Length + " servers, " + m_Art.Length + " art bundles and the data tables.\n");
+                // The update notes of the site's version (the options screen's update notes show them) and the gift codes it gives out.
+                return Encoding.UTF8.GetBytes("Version " + Version + ": " + m_GamePorts.Length + " servers, " + m_Art.Length + " art bundles and the data tables. Gift code: " + string.Join(", ", GameService.GiftCodes) + "\n");
             }
             if (path == "/urllist.txt")
             {

@@ -672,7 +672,11 @@ public class SocialJobTests
                 new GameDefine(shipped.Replace("http://127.0.0.1:8080/", site));
                 OpenAwards("PresentTab");
                 Until(() => PlayerStart.Commands.Find("GiftPage/Items/GiftCodeItem(Clone)/Code") != null);
-                string code = "SUMMER-" + Harness.NewUser();
+                // A code the site did not give out is refused with the page's text.
+                Assert.True(PlayerStart.Commands.Type("GiftCodeItem(Clone)/Code", "ZZZ-NOT-A-CODE"));
+                SceneJobTests.Tap("GiftCodeItem(Clone)/Obtain");
+                Told(CDataMgr.GetText(EClientText.E_CT_3080));
+                string code = GameServer.GameService.GiftCodes[0];
                 Assert.True(PlayerStart.Commands.Type("GiftCodeItem(Clone)/Code", code));
                 SceneJobTests.Tap("GiftCodeItem(Clone)/Obtain");
                 // The code's award waits on the page (compensate row 1) and goes to the bag once.
