@@ -1287,7 +1287,7 @@ namespace GameServer
 
         /// <summary>
         /// Food (what the evolve page offers: items of the SPRITE_FEED function) is eaten one at a time
-        /// for ten food and ten experience; the experience raises the level by the Exp table. The
+        /// for its worth (its item row's Para1) in food and experience; the experience raises the level by the Exp table. The
         /// first form eats nothing (the feed order refuses it too).
         /// </summary>
         private void OnSpriteFeed(Session session, C2SSpriteFeed msg)
@@ -1300,8 +1300,8 @@ namespace GameServer
                 return;
             }
             TakeFromItem(session, item, 1);
-            sprite.experience += 10;
-            sprite.exp += 10;
+            sprite.experience += ItemInt(item.data.item_index, "Para1");
+            sprite.exp += ItemInt(item.data.item_index, "Para1");
             for (int need = ExpOfLevel(sprite.level); need > 0 && sprite.exp >= need; need = ExpOfLevel(sprite.level))
             {
                 sprite.exp -= need;
