@@ -53,6 +53,8 @@ namespace GameServer
         // A locked god power is not eaten by a merge; a group wears no more than its open positions.
         public const int ERR_POWER_LOCKED = -100309;
         public const int ERR_NO_POWER_SLOT = -100310;
+        // No cooldown runs to be cleared.
+        public const int ERR_NO_COOLDOWN = -100311;
         // The star page opens star upgrades from this role level (StarSystemManager.OpenUpgradeLv).
         public const int STAR_UPGRADE_LEVEL = 40;
 
@@ -610,7 +612,7 @@ namespace GameServer
             {
                 return false;
             }
-            SendGrowthAttr(session);
+            SendRoleAttr(session);
             return true;
         }
 
@@ -733,7 +735,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Clearing a cooldown costs what the strengthen and skill pages quote: the started minutes
+        /// Clearing a running cooldown costs what the strengthen and skill pages quote: the started minutes
         /// plus one, times the reset coefficient of its kind, in diamonds.
         /// </summary>
         private void OnUnfreeze(Session session, C2SUnfreezeSysCD msg)
@@ -741,6 +743,11 @@ namespace GameServer
             Role role = session.Role;
             if (msg.type < 0 || msg.type >= role.CooldownEnd.Length)
             {
+                return;
+            }
+            if (CooldownLeft(role, msg.type) == 0)
+            {
+                SendUseResult(session, ERR_NO_COOLDOWN);
                 return;
             }
             int coefficient = msg.type == 0 ? ClientValueConfig.ResetEquipmentCDCoefficient : ClientValueConfig.ResetSkillCDCoefficient;
@@ -888,8 +895,8 @@ namespace GameServer
             Send(session, NetOpcodes_S2CEnum.S2C_SKILL_GET, msg);
         }
 
-        // The Skills table's columns that the skill page reads for the next level.
-        private static readonly string[] SkillColumns = { "Id", "Money", "Honor", "Skill_V", "Level_V", "UnLock" };
+        // The Skills table's columns that the skill page reads for the next level, and the skill's type.
+        private static readonly string[] SkillColumns = { "Id", "Money", "Honor", "Skill_V", "Level_V", "UnLock", "Skill_Type" };
 
         /// <summary>
         /// One level of a skill (from 0 an active skill is learnt), as the skill page allows it: below its cap (Skill_V), with the
@@ -924,6 +931,15 @@ namespace GameServer
             }
             session.Role.Attr.honor -= honor;
             skill.level++;
+            // A companion's active skill (type 4) learnt takes the first place free among the companion's (the client keeps none without one).
+            List<string> actives = TableRows("Skills.txt", "Id", "Skill_Type").FindAll(delegate(string[] r) { return r[1] == "4"; }).ConvertAll(delegate(string[] r) { return r[0]; });
+            for (int pos = 0; v[6] == 4 && skill.pos == -1; pos++)
+            {
+                if (!session.Role.Skills.Exists(delegate(Skill s) { return s.pos == pos && actives.Contains(s.skill_id.ToString()); }))
+                {
+                    skill.pos = pos;
+                }
+            }
             Send(session, NetOpcodes_S2CEnum.S2C_SKILL_UPDATE, skill);
             SendGrowthAttr(session);
             AddCooldown(session, 1);
@@ -1294,7 +1310,7 @@ namespace GameServer
 
         /// <summary>
         /// Food (what the evolve page offers: items of the SPRITE_FEED function) is eaten one at a time
-        /// for ten food and ten experience; the experience raises the level by the Exp table. The
+        /// for its worth (its item row's Para1) in food and experience; the experience raises the level by the Exp table. The
         /// first form eats nothing (the feed order refuses it too).
         /// </summary>
         private void OnSpriteFeed(Session session, C2SSpriteFeed msg)
@@ -1307,8 +1323,8 @@ namespace GameServer
                 return;
             }
             TakeFromItem(session, item, 1);
-            sprite.experience += 10;
-            sprite.exp += 10;
+            sprite.experience += ItemInt(item.data.item_index, "Para1");
+            sprite.exp += ItemInt(item.data.item_index, "Para1");
             for (int need = ExpOfLevel(sprite.level); need > 0 && sprite.exp >= need; need = ExpOfLevel(sprite.level))
             {
                 sprite.exp -= need;
@@ -1323,6 +1339,17 @@ namespace GameServer
             string[] row = TableRows("Exp.txt", "Grade", "Experience").Find(delegate(string[] r) { return r[0] == level.ToString(); });
             int value;
             return row != null && int.TryParse(row[1], out value) ? value : 0;
+        }
+
+        /// <summary>Experience raises the role's level (its battle attributes' too) by the Exp table as the companion's (the highest level's row needs -1).</summary>
+        private static void GainExp(Role role, int exp)
+        {
+            role.Attr.exp += exp;
+            for (int need = ExpOfLevel(role.Attr.level); need > 0 && role.Attr.exp >= need; need = ExpOfLevel(role.Attr.level))
+            {
+                role.Attr.exp -= need;
+                role.Battle.level = ++role.Attr.level;
+            }
         }
 
         /// <summary>The companion evolves into its next form (the Numen row's Next) when it may; its food starts again.</summary>

@@ -87,8 +87,11 @@ public class GrowthJobTests
             int coin = Client.ClientRole.coin;
             SceneJobTests.Tap("StrEquipPage(Clone)/Result/Strengthen");
             Assert.Equal(string.Format(CDataMgr.GetText(EClientText.E_CT_310), 9), PlayerStart.Commands.Find("Result/MessageBox(Clone)/Message").GetComponent<UILabel>().text);
-            SceneJobTests.Tap("Result/MessageBox(Clone)/OK");
+            // The tip's own clear, tapped at once too, finds no cooldown running: it is refused and costs nothing; the HUD's diamonds show the one payment.
+            Assert.True(PlayerStart.Commands.Click("Result/MessageBox(Clone)/OK") && PlayerStart.Commands.Click("SystemCDTips/Box/Unfreeze"));
             Assert.True(Harness.Pump(() => Client.ClientRole.coin == coin - 9 && !Client.SysCDGroup.GetWaterCup(SystemCD2.equip_str).Forbid));
+            Assert.True(Harness.Pump(() => GameObject.Find("GameHallUI/Camera/MainUIPanel/Tips/Text").GetComponent<UILabel>().text == CDataMgr.GetText(S.ERR_NO_COOLDOWN)));
+            Assert.Equal(coin - 9, Client.BlueDiamond);
             // The cleared cooldown closes the tip.
             Assert.True(Harness.Pump(() => Object.FindObjectOfType<SystemCDTipsUI>() == null));
         });
@@ -366,7 +369,7 @@ public class GrowthJobTests
     }
 
     [Fact]
-    public void J49_TheCompanionsFirstPassiveSkillIsLearntFromItsPagesButtonForItsPrice()
+    public void J49_TheCompanionsFirstPassiveSkillIsLearntFromItsPagesButtonForItsPriceAndAnActiveOneRisesALevel()
     {
         SceneJobTests.InTown(delegate
         {
@@ -375,6 +378,10 @@ public class GrowthJobTests
             SceneJobTests.Tap("PassiveSkills/UpGradBtn");
             Assert.True(Harness.Pump(() => Client.RoleSkills.GetFairyPassiveSkillData(20004).skill_level == 1));
             Assert.Equal(money - CDataMgr.Cost.GetData<int>(1, WDB_CostTableField.MoneyField(1)), Client.ClientRole.money);
+            // The active skills page's button levels its first skill, which the page then shows.
+            SceneJobTests.Tap("FairyUI/ActiveSkillsTab");
+            SceneJobTests.Tap("ActiveSkills/UpGradBtn");
+            Assert.True(Harness.Pump(() => PlayerStart.Commands.Find("ActiveSkills/SkillLevelLabel").GetComponent<UILabel>().text == "Lvl. 1"));
         });
     }
 

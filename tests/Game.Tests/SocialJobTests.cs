@@ -193,6 +193,10 @@ public class SocialJobTests
             SceneJobTests.Tap("Building2/Result/Upgrade");
             Until(() => Client.gangManager.BuildingList.skills.Exists(k => k.skill_id == 5101 && k.level == 1));
             Until(() => Client.gangManager.Me.gang_contribution == 10000 - 100);
+            // Its next level needs the role level the screen shows (UnLock 1 + Level_V 1): the refusal says so.
+            Assert.Equal("2", Text("Building2/Result/requestLevel"));
+            SceneJobTests.Tap("Building2/Result/Upgrade");
+            Until(() => Text("MainUIPanel/Tips/Text") == CDataMgr.GetText(GameServer.GameService.ERR_LEVEL));
         });
     }
 
@@ -213,6 +217,11 @@ public class SocialJobTests
             Until(() => GrowthSteps.Item(30001) != null && Client.gangManager.Me.gang_contribution == 10000 - 500);
             Until(() => ruby.m_SoldOut.activeSelf);
             Assert.Equal(GameServer.GameService.ERR_ALREADY_TAKEN, ErrorOf(() => CClientSendMessage.SendGangShopChange(3)));
+            // The refresh, for the diamonds its box quotes, puts the ruby on sale again.
+            int coin = Client.BlueDiamond;
+            SceneJobTests.Tap("GangShop/Refresh");
+            GrowthSteps.Confirm(string.Format(CDataMgr.GetText(EClientText.E_CT_3052), CPlayerConfig.GemBusinessRefreshNum));
+            Until(() => Client.GangShopList.TrueForAll(g => g.chargeTime == 0) && Client.BlueDiamond == coin - CPlayerConfig.GemBusinessRefreshNum);
         });
     }
 
@@ -695,7 +704,11 @@ public class SocialJobTests
                 new GameDefine(shipped.Replace("http://127.0.0.1:8080/", site));
                 OpenAwards("PresentTab");
                 Until(() => PlayerStart.Commands.Find("GiftPage/Items/GiftCodeItem(Clone)/Code") != null);
-                string code = "SUMMER-" + Harness.NewUser();
+                // A code the site did not give out is refused with the page's text.
+                Assert.True(PlayerStart.Commands.Type("GiftCodeItem(Clone)/Code", "ZZZ-NOT-A-CODE"));
+                SceneJobTests.Tap("GiftCodeItem(Clone)/Obtain");
+                Told(CDataMgr.GetText(EClientText.E_CT_3080));
+                string code = GameServer.GameService.GiftCodes[0];
                 Assert.True(PlayerStart.Commands.Type("GiftCodeItem(Clone)/Code", code));
                 SceneJobTests.Tap("GiftCodeItem(Clone)/Obtain");
                 // The code's award waits on the page (compensate row 1) and goes to the bag once.
@@ -779,6 +792,11 @@ public class SocialJobTests
             SceneJobTests.Tap("StoreHouseBox(Clone)/OK");
             Assert.False(house.m_HpSprite[GameServer.Role.HuntLifeFull - 1].activeSelf);
             Assert.True(house.m_HpSprite[GameServer.Role.HuntLifeFull - 2].activeSelf);
+            // The lives are bought back for the diamonds the box quotes.
+            int coin = Client.BlueDiamond;
+            SceneJobTests.Tap("StoreHouse/BuyHp");
+            GrowthSteps.Confirm(string.Format(CDataMgr.GetText(EClientText.E_CT_3055), CPlayerConfig.DiamondForBuyBoatHp));
+            Until(() => house.m_HpSprite[GameServer.Role.HuntLifeFull - 1].activeSelf && Client.BlueDiamond == coin - CPlayerConfig.DiamondForBuyBoatHp);
         });
     }
 
