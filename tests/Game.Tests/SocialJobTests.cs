@@ -494,7 +494,8 @@ public class SocialJobTests
             Assert.Equal("5", PlayerStart.Commands.Find("AlchemyUI/Diamond/Label").GetComponent<UILabel>().text);
             SceneJobTests.Tap("AlchemyUI/OK");
             Until(() => Client.ClientRole.money == gold + 10000 && Client.ClientRole.coin == diamonds - 5);
-            Assert.Equal("10", PlayerStart.Commands.Find("AlchemyUI/Diamond/Label").GetComponent<UILabel>().text);
+            // The next price shows once the day's count has come too.
+            Until(() => PlayerStart.Commands.Find("AlchemyUI/Diamond/Label").GetComponent<UILabel>().text == "10");
             TextTip tip = null;
             Until(() => (tip = PlayerStart.Commands.Find("AlchemyUI").GetComponentInChildren<TextTip>()) != null);
             Assert.Equal("Alchemy: gold +10000", tip.GetComponent<UILabel>().text);
