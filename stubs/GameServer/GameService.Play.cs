@@ -1189,7 +1189,8 @@ namespace GameServer
             info.state = room.Started ? 1 : 0;
             for (int i = 0; i < room.Size; ++i)
             {
-                info.seat_state.Add(room.Seats[i] == null ? 0 : (room.Ready[i] ? 2 : 1));
+                // The room screen reads a seat_state of 1 as a closed seat; this stand-in closes none.
+                info.seat_state.Add(room.Ready[i] ? (int)RoomSeatStatusEnum.ROOM_SEAT_STATE_READY : (int)RoomSeatStatusEnum.ROOM_SEAT_STATE_EMPTY);
             }
             return info;
         }

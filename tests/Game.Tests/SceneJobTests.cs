@@ -312,6 +312,7 @@ public class SceneJobTests
                 Assert.Equal(roomId, other.Wait<S2CRooomPlayers>(NetOpcodes_S2CEnum.S2C_ROOOM_ENTER).room.id);
                 other.SendEmpty(NetOpcodes_C2SEnum.C2S_ROOOM_PLAYER_READY);
                 Assert.True(Harness.Pump(() => rooms.roomControl.CRoomSeats[1].UIReadyImg.gameObject.activeSelf));
+                Assert.False(rooms.roomControl.CRoomSeats[0].UIClose.gameObject.activeSelf);
                 int gold = Client.ClientRole.money;
                 Tap("Seats/Begin");
                 // Tower 101's first floor (stage 6001).
