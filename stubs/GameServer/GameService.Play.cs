@@ -1006,7 +1006,7 @@ namespace GameServer
             {
                 info.player = member.Role.ToPlayerAttr();
                 info.isMaster = member == room.Master ? 1 : 0;
-                info.status = room.Ready[seat] ? (int)RoomSeatStatusEnum.ROOM_SEAT_STATE_READY : 0;
+                info.status = room.Ready[seat] ? ERoomSeatStatus.E_READY : ERoomSeatStatus.E_UNREADY;
             }
             return info;
         }
@@ -1133,21 +1133,29 @@ namespace GameServer
             SendRoom(room, NetOpcodes_S2CEnum.S2C_PVE_OPERATE_ROOM_SEAT, notify);
         }
 
-        /// <summary>The master opens or closes a seat; a member in a closed seat is put out.</summary>
+        /// <summary>
+        /// A member sets its own seat ready (1) or not (0); the master empties (4) or closes (5) another
+        /// seat (ERoomSeatStatus), which puts its member out. The room sees the seat's new state.
+        /// </summary>
         private void OnPveOperateSeat(Session session, C2SPveOperateRoomSeat msg)
         {
             Room room = FindRoom(KindPve, msg.room_id);
-            if (room == null || room.Master != session || msg.seat_id < 0 || msg.seat_id >= room.Size)
+            bool own = room != null && room.Master != session && msg.seat_id == room.SeatOf(session);
+            if (room == null || room.Master != session && !own || msg.seat_id < 0 || msg.seat_id >= room.Size)
             {
                 SendError(session, ERR_NO_SUCH_ROOM);
                 return;
+            }
+            if (own)
+            {
+                room.Ready[msg.seat_id] = msg.state == ERoomSeatStatus.E_READY;
             }
             S2CPveOperateRoomSeat notify = new S2CPveOperateRoomSeat();
             notify.seat_id = msg.seat_id;
             notify.state = msg.state;
             SendRoom(room, NetOpcodes_S2CEnum.S2C_PVE_OPERATE_ROOM_SEAT, notify);
             Session sitter = room.Seats[msg.seat_id];
-            if (sitter != null && sitter != session && msg.state == (int)OperateRoomSeatEnum.P_OPERATE_ROOM_SEAT_CLOSE)
+            if (sitter != null && !own && sitter != session)
             {
                 Unseat(room, sitter);
             }

@@ -294,6 +294,30 @@ public class SceneJobTests
     }
 
     [Fact]
+    public void J25_AMemberOfABossRoomTapsBeginToBeReadyAndTheMasterSeesIt()
+    {
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            InTown(delegate
+            {
+                other.Send(NetOpcodes_C2SEnum.C2S_PVE_CREATE_ROOM, new C2SPveCreateRoom { scene_id = 5001 });
+                int roomId = other.Wait<S2CPveCreateRoom>(NetOpcodes_S2CEnum.S2C_PVE_CREATE_ROOM).room_id;
+                Tap("MainUIPanel/BottomVertical/BossRooms");
+                PVEMoreControl pve = Loaded<PVEMoreControl>();
+                RoomItemControl item = null;
+                Assert.True(Harness.Pump(() => (item = Array.Find(pve.hallControl.GetComponentsInChildren<RoomItemControl>(), r => r.UIID.text == roomId.ToString())) != null));
+                item.gameObject.name = "Room" + roomId;
+                Tap("Room" + roomId);
+                Assert.True(Harness.Pump(() => pve.roomControl.CurrRoomId == roomId));
+                Tap("Room/Begin");
+                S2CPveOperateRoomSeat ready = other.Wait<S2CPveOperateRoomSeat>(NetOpcodes_S2CEnum.S2C_PVE_OPERATE_ROOM_SEAT);
+                Assert.Equal(1, ready.seat_id);
+                Assert.Equal(ERoomSeatStatus.E_READY, ready.state);
+            });
+        }
+    }
+
+    [Fact]
     public void J26_ATowerTeamRoomFromTheTowerScreenFightsItsFloorAndShowsTheTeamsAward()
     {
         using (OtherPlayer other = new OtherPlayer())
