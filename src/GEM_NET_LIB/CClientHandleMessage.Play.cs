@@ -426,9 +426,11 @@ namespace GEM_NET_LIB
             Singleton<Client>.Instance.AsyncLoadLevel("PVPScene", EClientState.E_CS_PVP);
         }
 
+        /// <summary>The fight's result: its prestige for the summary, and the role's wins or losses (win_type 1 a win, 2 a loss) that the hall shows.</summary>
         private void OnPvpEnd(S2CRoomPvpEnd msg)
         {
             Client.Pvp.Prestige = (int)msg.prestige;
+            if (msg.win_type == 1) Client.Pvp.PvpWinCount++; else Client.Pvp.PvpLostCount++;
             if (SceneControl.mSelf != null)
             {
                 SceneControl.mSelf.PvpGameEnd(msg.win_type, msg.prestige, msg.honour);

@@ -40,6 +40,8 @@ namespace GameServer
             attr.level = Attr.level;
             attr.occupation = Attr.occupation;
             attr.prestige = Attr.prestige;
+            attr.pvp_win = PvpWins;
+            attr.pvp_lose = PvpLosses;
             attr.battleAttr = Battle;
             attr.cityPosition = CityPosition;
             return attr;
@@ -1694,6 +1696,8 @@ namespace GameServer
             foreach (Session member in room.Members())
             {
                 member.Role.PvpCount = Math.Max(0, member.Role.PvpCount - 1);
+                // The client changes its entries only on the count message (Client.Pvp.DoPvpCountChanged).
+                SendPlayInt(member, NetOpcodes_S2CEnum.S2C_PVP_ADD_DAYCOUNT, member.Role.PvpCount);
             }
             if (s2c != 0)
             {
@@ -2001,6 +2005,7 @@ namespace GameServer
                 return;
             }
             session.Role.ArenaCount--;
+            SendPlayInt(session, NetOpcodes_S2CEnum.S2C_ARENA_ADD_DAYCOUNT, session.Role.ArenaCount);
             session.Role.ArenaOpponent = other.Attr.role_id;
             LeaveScene(session);
             // The fight's other side: the rival (the client sets up its own hero).

@@ -430,6 +430,7 @@ public class SceneJobTests
             {
                 GameServer.GameService.PvpFightSeconds = 3;
                 PvpHall();
+                int entries = Client.Pvp.PvpCount, wins = Client.Pvp.PvpWinCount;
                 Tap("PVPHall/Create");
                 Tap("PVPCreate/PVP1V1");
                 Tap("PVPCreate/OK");
@@ -449,6 +450,9 @@ public class SceneJobTests
                 // At the time's end the master's side, with no less life, wins: the summary; a tap shows the cards, one is drawn.
                 Assert.True(Harness.Pump(() => scene.PVPSummaryUI != null && scene.PVPSummaryUI.m_Victory.activeSelf, 15f));
                 Assert.Equal(2, other.Wait<S2CRoomPvpEnd>(NetOpcodes_S2CEnum.S2C_ROOM_PVP_END).win_type);
+                // The fight spent an entry and counts as a win (the hall shows both).
+                Assert.Equal(entries - 1, Client.Pvp.PvpCount);
+                Assert.Equal(wins + 1, Client.Pvp.PvpWinCount);
                 Tap("PVPSummarys(Clone)");
                 Tap("Cards/Card1");
                 Assert.True(Harness.Pump(() => Client.ClientRole.money == gold + 100));
@@ -492,6 +496,7 @@ public class SceneJobTests
                 Loaded<PVPController>();
                 Tap("PVP/PVPMain @240,480");
                 PVPAsync arena = Loaded<PVPAsync>();
+                int entries = Client.Pvp.ArenaCount;
                 PVPAsyncRoleInfo rival = null;
                 Assert.True(Harness.Pump(() => (rival = Array.Find(arena.roles, r => r.gameObject.activeInHierarchy && r.m_NameLabel.text == other.Name)) != null));
                 rival.gameObject.name = "Rival";
@@ -500,6 +505,7 @@ public class SceneJobTests
                 ModelGameObject hero = null;
                 Assert.True(Harness.Pump(() => (hero = scene.GetGameObject(Client.ClientRole.role_id)) != null && scene.m_bBegin, 15f));
                 Assert.Equal(GameType.TYPE_PVPASYNC, scene.SceneType);
+                Assert.Equal(entries - 1, Client.Pvp.ArenaCount);
                 // On its stage's map, whose layers the camera scrolls.
                 Assert.NotNull(UnityEngine.GameObject.Find("Scene/Middle"));
                 // The rival fights by itself; the hero, left with one life, falls: the arena's lost summary and a record.
