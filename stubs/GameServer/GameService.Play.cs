@@ -560,15 +560,13 @@ namespace GameServer
             Send(session, NetOpcodes_S2CEnum.S2C_ACTIVITY_ENTER_SCENE, msg);
         }
 
-        /// <summary>A won siege stage pays a sum of gold set by the stage id (award type 2, money), credited to the role.</summary>
+        /// <summary>A won siege stage pays its stage's win awards (PayStageWin), credited to the role.</summary>
         private void OnActivityOut(Session session, C2SActivityOutScene msg)
         {
             S2CActivityOutScene reply = new S2CActivityOutScene();
             if (msg.is_pass != 0)
             {
-                reply.awards.Add(PlayAward(2, msg.scene_id * 10, 0));
-                session.Role.Attr.money += msg.scene_id * 10;
-                SendRoleAttr(session);
+                reply.awards.AddRange(PayStageWin(session, msg.scene_id));
             }
             Send(session, NetOpcodes_S2CEnum.S2C_ACTIVITY_OUT_SCENE, reply);
         }
@@ -624,6 +622,30 @@ namespace GameServer
             award.param1 = param1;
             award.param2 = param2;
             return award;
+        }
+
+        /// <summary>
+        /// A won stage's awards as the boss room's window quotes them (CreateControl.GetWin): of the
+        /// Win slots of its GameScene row, the first of each type; paid to the role (PayAwards).
+        /// </summary>
+        private List<PBAward> PayStageWin(Session session, int scene)
+        {
+            List<PBAward> awards = new List<PBAward>();
+            List<string> cells = new List<string>();
+            foreach (string[] row in TableRows("GameScene.txt", "Id", "WinType_1", "Win_1_1", "Win_1_2", "WinType_2", "Win_2_1", "Win_2_2", "WinType_3", "Win_3_1", "Win_3_2"))
+            {
+                for (int i = 1; row[0] == scene.ToString() && i + 2 < row.Length; i += 3)
+                {
+                    int type, amount;
+                    if (int.TryParse(row[i], out type) && int.TryParse(row[i + 1], out amount) && amount > 0 && !awards.Exists(delegate(PBAward a) { return a.type == type; }))
+                    {
+                        awards.Add(PlayAward(type, amount, 0));
+                        cells.AddRange(new string[] { row[i], row[i + 1], row[i + 2] });
+                    }
+                }
+            }
+            PayAwards(session, cells.ToArray(), 0);
+            return awards;
         }
 
         private void OnSceneEnter(Session session, PBInt msg)
@@ -799,7 +821,6 @@ namespace GameServer
         }
 
         private const int HangInterval = 10;
-        private const int HangGold = 10;
 
         /// <summary>A sweep takes only a stage the role has passed.</summary>
         private void OnHangBegin(Session session, C2SHangBegin msg)
@@ -831,8 +852,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Finishing a sweep at once costs what the sweep window quotes: a diamond price of 3 (the
-        /// client's AutoFightCoefficient) for each started minute left.
+        /// Finishing a sweep at once costs what the sweep window quotes: a diamond price of the
+        /// client's AutoFightCoefficient for each started minute left.
         /// </summary>
         private void OnHangAccelerate(Session session, PBInt msg)
         {
@@ -842,16 +863,21 @@ namespace GameServer
                 SendError(session, ERR_NO_SWEEP);
                 return;
             }
-            if (!Pay(session, (hang.left_time / 60 + 1) * 3, 0))
+            if (!Pay(session, (hang.left_time / 60 + 1) * ClientValueConfig.AutoFightCoefficient, 0))
             {
                 return;
             }
             SendRoleAttr(session);
-            HangStep(session, int.MaxValue, NetOpcodes_S2CEnum.S2C_HANG_ACCELERATE);
+            // The sweep window's speed-up handler does nothing: the runs reach its list as runs do.
+            Send(session, NetOpcodes_S2CEnum.S2C_HANG_ACCELERATE, HangStep(session, int.MaxValue, NetOpcodes_S2CEnum.S2C_HANG_ACTION));
         }
 
-        /// <summary>Advances the sweep by steps runs (0: cancels it); each run pays gold, credited.</summary>
-        private void HangStep(Session session, int steps, int s2c)
+        /// <summary>
+        /// Advances the sweep by steps runs (0: cancels it); each run pays its stage's win awards
+        /// (PayStageWin). The reply lists only this step's runs (the window adds each run it gets); a
+        /// sweep whose last run is done is over, which its window learns from a cancel.
+        /// </summary>
+        private S2CHang HangStep(Session session, int steps, int s2c)
         {
             S2CHang hang = session.Role.Hang;
             if (hang == null)
@@ -859,26 +885,27 @@ namespace GameServer
                 hang = new S2CHang();
             }
             int end = steps == int.MaxValue ? hang.total_count : Math.Min(hang.total_count, hang.action_count + steps);
-            bool paid = false;
+            int before = hang.awards.Count;
             while (hang.action_count < end)
             {
                 PBHangAward award = new PBHangAward();
                 award.action_id = ++hang.action_count;
-                award.awards.Add(PlayAward(2, HangGold, 0));
+                award.awards.AddRange(PayStageWin(session, hang.scene_id));
                 hang.awards.Add(award);
-                session.Role.Attr.money += HangGold;
-                paid = true;
-            }
-            if (paid)
-            {
-                SendRoleAttr(session);
             }
             hang.left_time = (hang.total_count - hang.action_count) * HangInterval;
             if (steps == 0 || hang.action_count >= hang.total_count)
             {
                 session.Role.Hang = null;
             }
-            Send(session, s2c, hang);
+            S2CHang reply = ProtoBuf.Serializer.DeepClone(hang);
+            reply.awards.RemoveRange(0, before);
+            Send(session, s2c, reply);
+            if (steps != 0 && session.Role.Hang == null && hang.total_count > 0)
+            {
+                Send(session, NetOpcodes_S2CEnum.S2C_HANG_CANCEL, reply);
+            }
+            return reply;
         }
 
         private void OnHangOffline(Session session, C2SHangOffline msg)
@@ -1353,7 +1380,7 @@ namespace GameServer
 
         /// <summary>
         /// A floor passed (the room's master, which runs its monsters, tells it): every member is paid the
-        /// floor's gold, credited, and sees the team's rewards; the fight is over.
+        /// floor stage's win awards (PayStageWin) and sees the team's rewards; the fight is over.
         /// </summary>
         private void OnTowerPassed(Session session, PBInt msg)
         {
@@ -1367,16 +1394,12 @@ namespace GameServer
             {
                 S2CRooomPlayerAward one = new S2CRooomPlayerAward();
                 one.player = member.Role.ToPlayerAttr();
-                one.awards.Add(PlayAward(2, TowerFloorGold, 0));
-                member.Role.Attr.money += TowerFloorGold;
-                SendRoleAttr(member);
+                one.awards.AddRange(PayStageWin(member, TowerFloor(room.Scene)));
                 award.room_award.Add(one);
             }
             SendRoom(room, NetOpcodes_S2CEnum.S2C_ROOOM_SCENE_AWARD, award);
             EndFight(room);
         }
-
-        private const int TowerFloorGold = 150, BossRoomGold = 300;
 
         /// <summary>The boss or tower room the session fights in.</summary>
         private Room FightRoom(Session session)
@@ -1437,19 +1460,22 @@ namespace GameServer
             }
         }
 
-        /// <summary>A member's end of a boss fight: a win pays the boss room's gold and the gold it picked up, credited; the rewards go back for its summary.</summary>
+        /// <summary>A member's end of a boss fight: a win pays the room stage's win awards (PayStageWin) and the gold it picked up, credited; the rewards go back for its summary.</summary>
         private void OnFightEnd(Session session, C2SPveGameEnd msg)
         {
             S2CActivityOutScene reply = new S2CActivityOutScene();
-            int gold = msg.result == 1 ? BossRoomGold + Math.Max(0, msg.money) : 0;
-            if (gold > 0)
+            Room room = FightRoom(session);
+            if (msg.result == 1 && room != null)
             {
-                reply.awards.Add(PlayAward(2, gold, 0));
-                session.Role.Attr.money += gold;
+                reply.awards.AddRange(PayStageWin(session, room.Scene));
+            }
+            if (msg.result == 1 && msg.money > 0)
+            {
+                reply.awards.Add(PlayAward(2, msg.money, 0));
+                session.Role.Attr.money += msg.money;
                 SendRoleAttr(session);
             }
             Send(session, NetOpcodes_S2CEnum.S2C_PVE_GAME_END, reply);
-            Room room = FightRoom(session);
             if (room != null)
             {
                 Unseat(room, session);
@@ -1850,7 +1876,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// An extra entry costs what the buy dialog quotes: 15 diamonds (the client's PVP_AddArenaCount)
+        /// An extra entry costs what the buy dialog quotes: the client's PVP_AddArenaCount in diamonds
         /// more for every three bought today, at most 200; the day's purchases are counted, up to the
         /// VIP level's number.
         /// </summary>
@@ -1863,7 +1889,7 @@ namespace GameServer
                 SendError(session, ERR_VIP_TOO_LOW);
                 return false;
             }
-            if (!Pay(session, Math.Min(200, (count / 3 + 1) * 15), 0))
+            if (!Pay(session, Math.Min(200, (count / 3 + 1) * ClientValueConfig.PVP_AddArenaCount), 0))
             {
                 return false;
             }

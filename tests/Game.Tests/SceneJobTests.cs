@@ -237,7 +237,7 @@ public class SceneJobTests
             Tap("SceneUI/Normal");
             Tap("SceneUI/AutoPlay");
             AutoFightControl sweep = Loaded<AutoFightControl>();
-            int begun = -1, done = -1, gold = Client.ClientRole.money, diamonds = Client.ClientRole.coin;
+            int begun = -1, done = -1, diamonds = Client.ClientRole.coin;
             Game.HangBegin += (sc, total, count, i, left, a, m) => begun = total;
             Game.HangAccelerate += (sc, total, count, i, left, a, m) => done = count;
             // The first choice sweeps the stage as often as it may be fought a day (once).
@@ -245,8 +245,14 @@ public class SceneJobTests
             Assert.True(Harness.Pump(() => begun == 1));
             Tap("AutoFight/Start");
             Tap("AutoFight/MessageBox(Clone)/OK");
-            Assert.True(Harness.Pump(() => done == 1 && Client.ClientRole.money == gold + 10));
+            // The run reaches the list once, with its stage's win (1001: experience 100).
+            Assert.True(Harness.Pump(() => done == 1 && sweep.GetComponentsInChildren<FightInfoCellController>().Length == 1));
+            Assert.Equal("Exp +100", sweep.GetComponentsInChildren<FightInfoCellController>()[0].m_LabelExp.text);
             Assert.Equal(diamonds - 3, Client.ClientRole.coin);
+            // The sweep is over: Start begins a new one.
+            begun = -1;
+            Tap("AutoFight/Start");
+            Assert.True(Harness.Pump(() => begun == 1));
         });
     }
 
@@ -281,12 +287,11 @@ public class SceneJobTests
                 other.Send(NetOpcodes_C2SEnum.C2S_PVE_ENTER_ROOM, new C2SPveEnterRoom { room_id = roomId });
                 other.Wait<S2CPveEnterRoom>(NetOpcodes_S2CEnum.S2C_PVE_ENTER_ROOM);
                 Assert.True(Harness.Pump(() => pve.roomControl.CRoomSeats[1].RoleId == other.RoleId));
-                int gold = Client.ClientRole.money;
                 Tap("Room/Begin");
                 SceneControl scene = FightTheRoomsMonster(other, NetOpcodes_C2SEnum.C2S_PVE_GAME_SCENE_LOADED, new C2SPveGameSceneLoaded { room_id = roomId });
-                // The master's win tells the room (the others' summary) and the server, which pays the boss room's gold.
+                // The master's win tells the room (the others' summary) and the server, which pays the stage's win (5001: experience 100).
                 Assert.True(Harness.Pump(() => scene.SummaryResultUI != null && scene.SummaryResultUI.m_BootyButton.activeSelf, 20f));
-                Assert.Equal(gold + 300, Client.ClientRole.money);
+                Assert.Equal("Experience +100", scene.SummaryResultUI.m_RoleExp.text);
                 Tap("SummaryUI(Clone)/Exit");
                 Loaded<PVEMoreControl>();
             });
@@ -337,7 +342,6 @@ public class SceneJobTests
                 other.SendEmpty(NetOpcodes_C2SEnum.C2S_ROOOM_PLAYER_READY);
                 Assert.True(Harness.Pump(() => rooms.roomControl.CRoomSeats[1].UIReadyImg.gameObject.activeSelf));
                 Assert.False(rooms.roomControl.CRoomSeats[0].UIClose.gameObject.activeSelf);
-                int gold = Client.ClientRole.money;
                 Tap("Seats/Begin");
                 // Tower 101's first floor (stage 6001).
                 Assert.True(Harness.Pump(() => Game.CurrentState == EClientState.E_CS_Tower && Client.CurrentScene.ID == 6001));
@@ -345,7 +349,7 @@ public class SceneJobTests
                 // The floor passed: both members see the team's award; its exit leads back to the rooms.
                 Assert.Equal(2, other.Wait<S2CRooomSceneAward>(NetOpcodes_S2CEnum.S2C_ROOOM_SCENE_AWARD).room_award.Count);
                 TowerAward award = Loaded<TowerAward>();
-                Assert.Equal(gold + 150, Client.ClientRole.money);
+                Assert.Contains("+100", award.Player1AwardExp.GetComponent<UILabel>().text);
                 Tap("TowerAward(Clone)/Exit");
                 Loaded<RoomSceneController>();
             });

@@ -206,7 +206,7 @@ public class TownJobTests
     }
 
     [Fact]
-    public void J27_ASiegeMonsterTakesTheRoleToItsStageWhosePassCreditsTheGoldAndAStrongOneAsksForLevel()
+    public void J27_ASiegeMonsterTakesTheRoleToItsStageWhosePassPaysItsWinAndAStrongOneAsksForLevel()
     {
         InTown(delegate
         {
@@ -230,10 +230,10 @@ public class TownJobTests
             Tap("MainUIPanel/MessageBox(Clone)/OK");
             Assert.True(Harness.Pump(() => Game.CurrentState == EClientState.E_CS_Activity));
             Assert.Equal(1002, Client.CurrentScene.ID);
-            // What the siege stage sends when it is won.
-            int gold = Client.ClientRole.money;
+            // What the siege stage sends when it is won: stage 1002's win, experience 100.
+            long exp = Client.ClientRole.exp;
             Assert.True(CClientSendMessage.SendActivityQuitScene(1002, 1));
-            Assert.True(Harness.Pump(() => Client.ClientRole.money == gold + 10020));
+            Assert.True(Harness.Pump(() => Client.ClientRole.exp == exp + 100));
         });
     }
 }
