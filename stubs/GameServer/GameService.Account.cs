@@ -127,9 +127,9 @@ namespace GameServer
                 {
                     Log(other, "account " + account.Name + " logged in elsewhere");
                     SendEmpty(other, NetOpcodes_S2CEnum.S2C_LOGIN_IN_OTHER_PLACE);
+                    LeaveScene(other);
                     other.Account = null;
                     other.Role = null;
-                    other.Scene = null;
                 }
             }
             session.Account = account;
@@ -436,8 +436,8 @@ namespace GameServer
             {
                 Log(session, "role " + session.Role.Attr.name + " logged out");
             }
+            LeaveScene(session);
             session.Role = null;
-            session.Scene = null;
             SendEmpty(session, NetOpcodes_S2CEnum.S2C_PLAYER_LOGOUT);
         }
 

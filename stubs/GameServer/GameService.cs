@@ -197,6 +197,8 @@ namespace GameServer
             }
             lock (m_Lock)
             {
+                // The others of its place see a role that went away leave.
+                LeaveScene(session);
                 m_Sessions.Remove(session);
             }
             session.Client.Close();

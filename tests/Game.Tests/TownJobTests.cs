@@ -109,7 +109,7 @@ public class TownJobTests
     }
 
     [Fact]
-    public void J12_TwoPlayersInOneTownSeeEachOtherComeAndMove()
+    public void J12_TwoPlayersInOneTownSeeEachOtherComeMoveAndGo()
     {
         using (OtherPlayer other = new OtherPlayer())
         {
@@ -132,6 +132,9 @@ public class TownJobTests
                 Assert.Equal(Client.ClientRole.role_id, other.Wait<S2CCityMoveNotify>(NetOpcodes_S2CEnum.S2C_CITY_MOVE_NOTIFY).role_id);
                 CityControl.mSelf.LocalPlayer.CMove.StopMove();
                 Assert.Equal(Client.ClientRole.role_id, other.Wait<S2CWalkStopNotify>(NetOpcodes_S2CEnum.S2C_WALK_STOP_NOTIFY).session);
+                // The other quits (its connection ends): it leaves this town.
+                other.Dispose();
+                Assert.True(Harness.Pump(() => CityControl.mSelf.GetGameObject(other.RoleId) == null));
             });
         }
     }
