@@ -60,8 +60,11 @@ namespace GameServer
         /// <summary>A new role's first quest (the first row of the quest table) is acceptable; the prologue before it is done.</summary>
         public const int FirstQuest = 1;
         public const int Prologue = 100;
-        /// <summary>The daily quests offered to every role.</summary>
-        private static readonly int[] DailyQuestIds = { 2, 3 };
+        /// <summary>The daily quests offered to every role: the quests of type 3 in the quest table.</summary>
+        private static List<int> DailyQuestIds()
+        {
+            return TableRows("Quest.txt", "ID", "Type").FindAll(delegate(string[] r) { return r[1] == "3"; }).ConvertAll(delegate(string[] r) { return int.Parse(r[0]); });
+        }
         /// <summary>The server's clock, which decides the running activities (a test may set another).</summary>
         public static Func<DateTime> Clock = delegate { return DateTime.Now; };
 
@@ -191,6 +194,8 @@ namespace GameServer
             data.arena_count = role.ArenaCount;
             data.pvp_info.win_count = role.PvpWins;
             data.pvp_info.lose_count = role.PvpLosses;
+            // The daily list's 'today: done/all' (DC_DAILY_QUEST of DC_DAILY_QUEST_COUNT), sent with the day counts.
+            role.DayCounts.Find(delegate(PBDayCount c) { return c.type == (int)DayCountEnum.DC_DAILY_QUEST_COUNT; }).count = DailyQuestIds().Count;
         }
 
         partial void AfterEnterPlay(Session session)
@@ -504,7 +509,7 @@ namespace GameServer
         private void OnDailyQuests(Session session)
         {
             Role role = session.Role;
-            foreach (int id in DailyQuestIds)
+            foreach (int id in DailyQuestIds())
             {
                 if (!role.DailyQuests.ContainsKey(id))
                 {
@@ -539,6 +544,10 @@ namespace GameServer
             if (session.Role.DailyQuests.TryGetValue(questId, out quest))
             {
                 quest.state = state;
+            }
+            if (state == 4)
+            {
+                SetDayCount(session, DayCountEnum.DC_DAILY_QUEST, session.Role.DayCount(DayCountEnum.DC_DAILY_QUEST) + 1);
             }
             PBInt reply = new PBInt();
             reply.int_value = questId;

@@ -167,6 +167,8 @@ public class TownJobTests
             Tap("MainUIPanel/BottomHorizontal/Quest");
             Tap("QuestUI/Tabs/Daily");
             Assert.True(Harness.Pump(() => Client.QuestMgr.DailyQuests.Count == 2 && Array.Exists(UnityEngine.Object.FindObjectsOfType<QuestDailyItem>(), d => d.m_AcceptBtn.activeInHierarchy)));
+            // The quest table's two dailies (type 3), none done today.
+            Assert.Equal("Daily quests today: 0/2", Array.Find(UnityEngine.Object.FindObjectsOfType<QuestDailyItem>(), d => d.m_TodayCount.gameObject.activeInHierarchy).m_TodayCount.text);
             Tap("DailyItem(Clone)/Accept");
             Assert.True(Harness.Pump(() => Client.QuestMgr.DailyQuests.Exists(id => Client.QuestMgr.GetQuest(id).State == QuestState.QS_Accepted)));
             // Another daily while one is in progress is refused.
