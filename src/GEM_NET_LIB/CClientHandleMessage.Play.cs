@@ -220,12 +220,17 @@ namespace GEM_NET_LIB
             Client.CurrentScene.EnterMonsterAttack(msg.scene_id);
         }
 
+        /// <summary>A left siege stage's rewards: the award window (TowerAward, whose exit goes back to the town), opened in the stage as the tower's.</summary>
         private void OnActivityOutScene(S2CActivityOutScene msg)
         {
             TowerAward award = UnityEngine.Object.FindObjectOfType<TowerAward>();
             if (award != null)
             {
                 award.SetAward(msg);
+            }
+            else
+            {
+                WithScene(delegate(SceneControl s) { s.ShowDialog("Prefab/UI/Tower/TowerAward", delegate(GameObject window) { window.GetComponent<TowerAward>().SetAward(msg); }); });
             }
         }
 

@@ -211,7 +211,7 @@ public class TownJobTests
     }
 
     [Fact]
-    public void J27_ASiegeMonsterTakesTheRoleToItsStageWhosePassPaysItsWinAndAStrongOneAsksForLevel()
+    public void J27_ASiegeMonsterTakesTheRoleToItsStageWhoseWavesWonShowItsWinAndAStrongOneAsksForLevel()
     {
         InTown(delegate
         {
@@ -235,10 +235,19 @@ public class TownJobTests
             Tap("MainUIPanel/MessageBox(Clone)/OK");
             Assert.True(Harness.Pump(() => Game.CurrentState == EClientState.E_CS_Activity));
             Assert.Equal(1002, Client.CurrentScene.ID);
-            // What the siege stage sends when it is won: stage 1002's win, experience 100.
+            // A hero that kills with a hit, on auto-fight, clears the stage's waves: its win (stage 1002's, experience 100) shows.
+            SceneControl scene = SceneJobTests.Loaded<SceneControl>();
+            ModelGameObject hero = null;
+            Assert.True(Harness.Pump(() => (hero = scene.GetGameObject(Client.ClientRole.role_id)) != null && hero.GObject != null && scene.m_bBegin, 10f));
+            hero.GObject.GetComponent<AttackControl>().Data.Physics_Attack = 100000;
+            hero.CUnderAttack.Life = 1000000;
             long exp = Client.ClientRole.exp;
-            Assert.True(CClientSendMessage.SendActivityQuitScene(1002, 1));
-            Assert.True(Harness.Pump(() => Client.ClientRole.exp == exp + 100));
+            scene.UIRoleInfo.AutoFightButton.SendMessage("OnClick");
+            TowerAward award = null;
+            Assert.True(Harness.Pump(() => (award = UnityEngine.Object.FindObjectOfType<TowerAward>()) != null, 90f));
+            Assert.Equal(6, scene.m_iDeathMonster);
+            Assert.StartsWith("Exp[FF0000]+100[-]", award.Player1Name.GetComponent<UILabel>().text);
+            Assert.Equal(exp + 100, Client.ClientRole.exp);
         });
     }
 }
