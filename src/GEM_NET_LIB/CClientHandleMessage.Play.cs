@@ -220,7 +220,7 @@ namespace GEM_NET_LIB
             Client.CurrentScene.EnterMonsterAttack(msg.scene_id);
         }
 
-        /// <summary>A left siege stage's rewards: the award window (TowerAward, whose exit goes back to the town), opened in the stage as the tower's.</summary>
+        /// <summary>A won siege stage's rewards: the award window (TowerAward, whose exit goes back to the town), opened in the stage as the tower's (a lost one goes to the town by itself).</summary>
         private void OnActivityOutScene(S2CActivityOutScene msg)
         {
             TowerAward award = UnityEngine.Object.FindObjectOfType<TowerAward>();
@@ -228,7 +228,7 @@ namespace GEM_NET_LIB
             {
                 award.SetAward(msg);
             }
-            else
+            else if (msg.awards.Count > 0)
             {
                 WithScene(delegate(SceneControl s) { s.ShowDialog("Prefab/UI/Tower/TowerAward", delegate(GameObject window) { window.GetComponent<TowerAward>().SetAward(msg); }); });
             }
