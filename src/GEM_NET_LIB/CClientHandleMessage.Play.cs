@@ -220,12 +220,17 @@ namespace GEM_NET_LIB
             Client.CurrentScene.EnterMonsterAttack(msg.scene_id);
         }
 
+        /// <summary>A won siege stage's rewards: the award window (TowerAward, whose exit goes back to the town), opened in the stage as the tower's (a lost one goes to the town by itself).</summary>
         private void OnActivityOutScene(S2CActivityOutScene msg)
         {
             TowerAward award = UnityEngine.Object.FindObjectOfType<TowerAward>();
             if (award != null)
             {
                 award.SetAward(msg);
+            }
+            else if (msg.awards.Count > 0)
+            {
+                WithScene(delegate(SceneControl s) { s.ShowDialog("Prefab/UI/Tower/TowerAward", delegate(GameObject window) { window.GetComponent<TowerAward>().SetAward(msg); }); });
             }
         }
 
@@ -426,9 +431,11 @@ namespace GEM_NET_LIB
             Singleton<Client>.Instance.AsyncLoadLevel("PVPScene", EClientState.E_CS_PVP);
         }
 
+        /// <summary>The fight's result: its prestige for the summary, and the role's wins or losses (win_type 1 a win, 2 a loss) that the hall shows.</summary>
         private void OnPvpEnd(S2CRoomPvpEnd msg)
         {
             Client.Pvp.Prestige = (int)msg.prestige;
+            if (msg.win_type == 1) Client.Pvp.PvpWinCount++; else Client.Pvp.PvpLostCount++;
             if (SceneControl.mSelf != null)
             {
                 SceneControl.mSelf.PvpGameEnd(msg.win_type, msg.prestige, msg.honour);

@@ -40,6 +40,8 @@ namespace GameServer
             attr.level = Attr.level;
             attr.occupation = Attr.occupation;
             attr.prestige = Attr.prestige;
+            attr.pvp_win = PvpWins;
+            attr.pvp_lose = PvpLosses;
             attr.battleAttr = Battle;
             attr.cityPosition = CityPosition;
             return attr;
@@ -58,8 +60,11 @@ namespace GameServer
         /// <summary>A new role's first quest (the first row of the quest table) is acceptable; the prologue before it is done.</summary>
         public const int FirstQuest = 1;
         public const int Prologue = 100;
-        /// <summary>The daily quests offered to every role.</summary>
-        private static readonly int[] DailyQuestIds = { 2, 3 };
+        /// <summary>The daily quests offered to every role: the quests of type 3 in the quest table.</summary>
+        private static List<int> DailyQuestIds()
+        {
+            return TableRows("Quest.txt", "ID", "Type").FindAll(delegate(string[] r) { return r[1] == "3"; }).ConvertAll(delegate(string[] r) { return int.Parse(r[0]); });
+        }
         /// <summary>The server's clock, which decides the running activities (a test may set another).</summary>
         public static Func<DateTime> Clock = delegate { return DateTime.Now; };
 
@@ -189,6 +194,8 @@ namespace GameServer
             data.arena_count = role.ArenaCount;
             data.pvp_info.win_count = role.PvpWins;
             data.pvp_info.lose_count = role.PvpLosses;
+            // The daily list's 'today: done/all' (DC_DAILY_QUEST of DC_DAILY_QUEST_COUNT), sent with the day counts.
+            role.DayCounts.Find(delegate(PBDayCount c) { return c.type == (int)DayCountEnum.DC_DAILY_QUEST_COUNT; }).count = DailyQuestIds().Count;
         }
 
         partial void AfterEnterPlay(Session session)
@@ -502,7 +509,7 @@ namespace GameServer
         private void OnDailyQuests(Session session)
         {
             Role role = session.Role;
-            foreach (int id in DailyQuestIds)
+            foreach (int id in DailyQuestIds())
             {
                 if (!role.DailyQuests.ContainsKey(id))
                 {
@@ -538,6 +545,10 @@ namespace GameServer
             {
                 quest.state = state;
             }
+            if (state == 4)
+            {
+                SetDayCount(session, DayCountEnum.DC_DAILY_QUEST, session.Role.DayCount(DayCountEnum.DC_DAILY_QUEST) + 1);
+            }
             PBInt reply = new PBInt();
             reply.int_value = questId;
             Send(session, s2c, reply);
@@ -558,15 +569,13 @@ namespace GameServer
             Send(session, NetOpcodes_S2CEnum.S2C_ACTIVITY_ENTER_SCENE, msg);
         }
 
-        /// <summary>A won siege stage pays a sum of gold set by the stage id (award type 2, money), credited to the role.</summary>
+        /// <summary>A won siege stage pays its stage's win awards (PayStageWin), credited to the role.</summary>
         private void OnActivityOut(Session session, C2SActivityOutScene msg)
         {
             S2CActivityOutScene reply = new S2CActivityOutScene();
             if (msg.is_pass != 0)
             {
-                reply.awards.Add(PlayAward(2, msg.scene_id * 10, 0));
-                session.Role.Attr.money += msg.scene_id * 10;
-                SendRoleAttr(session);
+                reply.awards.AddRange(PayStageWin(session, msg.scene_id));
             }
             Send(session, NetOpcodes_S2CEnum.S2C_ACTIVITY_OUT_SCENE, reply);
         }
@@ -622,6 +631,30 @@ namespace GameServer
             award.param1 = param1;
             award.param2 = param2;
             return award;
+        }
+
+        /// <summary>
+        /// A won stage's awards as the boss room's window quotes them (CreateControl.GetWin): of the
+        /// Win slots of its GameScene row, the first of each type; paid to the role (PayAwards).
+        /// </summary>
+        private List<PBAward> PayStageWin(Session session, int scene)
+        {
+            List<PBAward> awards = new List<PBAward>();
+            List<string> cells = new List<string>();
+            foreach (string[] row in TableRows("GameScene.txt", "Id", "WinType_1", "Win_1_1", "Win_1_2", "WinType_2", "Win_2_1", "Win_2_2", "WinType_3", "Win_3_1", "Win_3_2"))
+            {
+                for (int i = 1; row[0] == scene.ToString() && i + 2 < row.Length; i += 3)
+                {
+                    int type, amount;
+                    if (int.TryParse(row[i], out type) && int.TryParse(row[i + 1], out amount) && amount > 0 && !awards.Exists(delegate(PBAward a) { return a.type == type; }))
+                    {
+                        awards.Add(PlayAward(type, amount, 0));
+                        cells.AddRange(new string[] { row[i], row[i + 1], row[i + 2] });
+                    }
+                }
+            }
+            PayAwards(session, cells.ToArray(), 0);
+            return awards;
         }
 
         private void OnSceneEnter(Session session, PBInt msg)
@@ -810,7 +843,6 @@ namespace GameServer
         }
 
         private const int HangInterval = 10;
-        private const int HangGold = 10;
 
         /// <summary>A sweep takes only a stage the role has passed.</summary>
         private void OnHangBegin(Session session, C2SHangBegin msg)
@@ -842,8 +874,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Finishing a sweep at once costs what the sweep window quotes: a diamond price of 3 (the
-        /// client's AutoFightCoefficient) for each started minute left.
+        /// Finishing a sweep at once costs what the sweep window quotes: a diamond price of the
+        /// client's AutoFightCoefficient for each started minute left.
         /// </summary>
         private void OnHangAccelerate(Session session, PBInt msg)
         {
@@ -853,16 +885,21 @@ namespace GameServer
                 SendError(session, ERR_NO_SWEEP);
                 return;
             }
-            if (!Pay(session, (hang.left_time / 60 + 1) * 3, 0))
+            if (!Pay(session, (hang.left_time / 60 + 1) * ClientValueConfig.AutoFightCoefficient, 0))
             {
                 return;
             }
             SendRoleAttr(session);
-            HangStep(session, int.MaxValue, NetOpcodes_S2CEnum.S2C_HANG_ACCELERATE);
+            // The sweep window's speed-up handler does nothing: the runs reach its list as runs do.
+            Send(session, NetOpcodes_S2CEnum.S2C_HANG_ACCELERATE, HangStep(session, int.MaxValue, NetOpcodes_S2CEnum.S2C_HANG_ACTION));
         }
 
-        /// <summary>Advances the sweep by steps runs (0: cancels it); each run pays gold, credited.</summary>
-        private void HangStep(Session session, int steps, int s2c)
+        /// <summary>
+        /// Advances the sweep by steps runs (0: cancels it); each run pays its stage's win awards
+        /// (PayStageWin). The reply lists only this step's runs (the window adds each run it gets); a
+        /// sweep whose last run is done is over, which its window learns from a cancel.
+        /// </summary>
+        private S2CHang HangStep(Session session, int steps, int s2c)
         {
             S2CHang hang = session.Role.Hang;
             if (hang == null)
@@ -870,26 +907,27 @@ namespace GameServer
                 hang = new S2CHang();
             }
             int end = steps == int.MaxValue ? hang.total_count : Math.Min(hang.total_count, hang.action_count + steps);
-            bool paid = false;
+            int before = hang.awards.Count;
             while (hang.action_count < end)
             {
                 PBHangAward award = new PBHangAward();
                 award.action_id = ++hang.action_count;
-                award.awards.Add(PlayAward(2, HangGold, 0));
+                award.awards.AddRange(PayStageWin(session, hang.scene_id));
                 hang.awards.Add(award);
-                session.Role.Attr.money += HangGold;
-                paid = true;
-            }
-            if (paid)
-            {
-                SendRoleAttr(session);
             }
             hang.left_time = (hang.total_count - hang.action_count) * HangInterval;
             if (steps == 0 || hang.action_count >= hang.total_count)
             {
                 session.Role.Hang = null;
             }
-            Send(session, s2c, hang);
+            S2CHang reply = ProtoBuf.Serializer.DeepClone(hang);
+            reply.awards.RemoveRange(0, before);
+            Send(session, s2c, reply);
+            if (steps != 0 && session.Role.Hang == null && hang.total_count > 0)
+            {
+                Send(session, NetOpcodes_S2CEnum.S2C_HANG_CANCEL, reply);
+            }
+            return reply;
         }
 
         private void OnHangOffline(Session session, C2SHangOffline msg)
@@ -1019,7 +1057,7 @@ namespace GameServer
             {
                 info.player = member.Role.ToPlayerAttr();
                 info.isMaster = member == room.Master ? 1 : 0;
-                info.status = room.Ready[seat] ? (int)RoomSeatStatusEnum.ROOM_SEAT_STATE_READY : 0;
+                info.status = room.Ready[seat] ? ERoomSeatStatus.E_READY : ERoomSeatStatus.E_UNREADY;
             }
             return info;
         }
@@ -1146,21 +1184,29 @@ namespace GameServer
             SendRoom(room, NetOpcodes_S2CEnum.S2C_PVE_OPERATE_ROOM_SEAT, notify);
         }
 
-        /// <summary>The master opens or closes a seat; a member in a closed seat is put out.</summary>
+        /// <summary>
+        /// A member sets its own seat ready (1) or not (0); the master empties (4) or closes (5) another
+        /// seat (ERoomSeatStatus), which puts its member out. The room sees the seat's new state.
+        /// </summary>
         private void OnPveOperateSeat(Session session, C2SPveOperateRoomSeat msg)
         {
             Room room = FindRoom(KindPve, msg.room_id);
-            if (room == null || room.Master != session || msg.seat_id < 0 || msg.seat_id >= room.Size)
+            bool own = room != null && room.Master != session && msg.seat_id == room.SeatOf(session);
+            if (room == null || room.Master != session && !own || msg.seat_id < 0 || msg.seat_id >= room.Size)
             {
                 SendError(session, ERR_NO_SUCH_ROOM);
                 return;
+            }
+            if (own)
+            {
+                room.Ready[msg.seat_id] = msg.state == ERoomSeatStatus.E_READY;
             }
             S2CPveOperateRoomSeat notify = new S2CPveOperateRoomSeat();
             notify.seat_id = msg.seat_id;
             notify.state = msg.state;
             SendRoom(room, NetOpcodes_S2CEnum.S2C_PVE_OPERATE_ROOM_SEAT, notify);
             Session sitter = room.Seats[msg.seat_id];
-            if (sitter != null && sitter != session && msg.state == (int)OperateRoomSeatEnum.P_OPERATE_ROOM_SEAT_CLOSE)
+            if (sitter != null && !own && sitter != session)
             {
                 Unseat(room, sitter);
             }
@@ -1202,7 +1248,8 @@ namespace GameServer
             info.state = room.Started ? 1 : 0;
             for (int i = 0; i < room.Size; ++i)
             {
-                info.seat_state.Add(room.Seats[i] == null ? 0 : (room.Ready[i] ? 2 : 1));
+                // The room screen reads a seat_state of 1 as a closed seat; this stand-in closes none.
+                info.seat_state.Add(room.Ready[i] ? (int)RoomSeatStatusEnum.ROOM_SEAT_STATE_READY : (int)RoomSeatStatusEnum.ROOM_SEAT_STATE_EMPTY);
             }
             return info;
         }
@@ -1355,7 +1402,7 @@ namespace GameServer
 
         /// <summary>
         /// A floor passed (the room's master, which runs its monsters, tells it): every member is paid the
-        /// floor's gold, credited, and sees the team's rewards; the fight is over.
+        /// floor stage's win awards (PayStageWin) and sees the team's rewards; the fight is over.
         /// </summary>
         private void OnTowerPassed(Session session, PBInt msg)
         {
@@ -1369,16 +1416,12 @@ namespace GameServer
             {
                 S2CRooomPlayerAward one = new S2CRooomPlayerAward();
                 one.player = member.Role.ToPlayerAttr();
-                one.awards.Add(PlayAward(2, TowerFloorGold, 0));
-                member.Role.Attr.money += TowerFloorGold;
-                SendRoleAttr(member);
+                one.awards.AddRange(PayStageWin(member, TowerFloor(room.Scene)));
                 award.room_award.Add(one);
             }
             SendRoom(room, NetOpcodes_S2CEnum.S2C_ROOOM_SCENE_AWARD, award);
             EndFight(room);
         }
-
-        private const int TowerFloorGold = 150, BossRoomGold = 300;
 
         /// <summary>The boss or tower room the session fights in.</summary>
         private Room FightRoom(Session session)
@@ -1439,19 +1482,22 @@ namespace GameServer
             }
         }
 
-        /// <summary>A member's end of a boss fight: a win pays the boss room's gold and the gold it picked up, credited; the rewards go back for its summary.</summary>
+        /// <summary>A member's end of a boss fight: a win pays the room stage's win awards (PayStageWin) and the gold it picked up, credited; the rewards go back for its summary.</summary>
         private void OnFightEnd(Session session, C2SPveGameEnd msg)
         {
             S2CActivityOutScene reply = new S2CActivityOutScene();
-            int gold = msg.result == 1 ? BossRoomGold + Math.Max(0, msg.money) : 0;
-            if (gold > 0)
+            Room room = FightRoom(session);
+            if (msg.result == 1 && room != null)
             {
-                reply.awards.Add(PlayAward(2, gold, 0));
-                session.Role.Attr.money += gold;
+                reply.awards.AddRange(PayStageWin(session, room.Scene));
+            }
+            if (msg.result == 1 && msg.money > 0)
+            {
+                reply.awards.Add(PlayAward(2, msg.money, 0));
+                session.Role.Attr.money += msg.money;
                 SendRoleAttr(session);
             }
             Send(session, NetOpcodes_S2CEnum.S2C_PVE_GAME_END, reply);
-            Room room = FightRoom(session);
             if (room != null)
             {
                 Unseat(room, session);
@@ -1698,6 +1744,8 @@ namespace GameServer
             foreach (Session member in room.Members())
             {
                 member.Role.PvpCount = Math.Max(0, member.Role.PvpCount - 1);
+                // The client changes its entries only on the count message (Client.Pvp.DoPvpCountChanged).
+                SendPlayInt(member, NetOpcodes_S2CEnum.S2C_PVP_ADD_DAYCOUNT, member.Role.PvpCount);
             }
             if (s2c != 0)
             {
@@ -1850,7 +1898,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// An extra entry costs what the buy dialog quotes: 15 diamonds (the client's PVP_AddArenaCount)
+        /// An extra entry costs what the buy dialog quotes: the client's PVP_AddArenaCount in diamonds
         /// more for every three bought today, at most 200; the day's purchases are counted, up to the
         /// VIP level's number.
         /// </summary>
@@ -1863,7 +1911,7 @@ namespace GameServer
                 SendError(session, ERR_VIP_TOO_LOW);
                 return false;
             }
-            if (!Pay(session, Math.Min(200, (count / 3 + 1) * 15), 0))
+            if (!Pay(session, Math.Min(200, (count / 3 + 1) * ClientValueConfig.PVP_AddArenaCount), 0))
             {
                 return false;
             }
@@ -2005,6 +2053,7 @@ namespace GameServer
                 return;
             }
             session.Role.ArenaCount--;
+            SendPlayInt(session, NetOpcodes_S2CEnum.S2C_ARENA_ADD_DAYCOUNT, session.Role.ArenaCount);
             session.Role.ArenaOpponent = other.Attr.role_id;
             LeaveScene(session);
             // The fight's other side: the rival (the client sets up its own hero).

@@ -275,7 +275,7 @@ public class SceneJobTests
             Tap("SceneUI/Normal");
             Tap("SceneUI/AutoPlay");
             AutoFightControl sweep = Loaded<AutoFightControl>();
-            int begun = -1, done = -1, gold = Client.ClientRole.money, diamonds = Client.ClientRole.coin;
+            int begun = -1, done = -1, diamonds = Client.ClientRole.coin;
             Game.HangBegin += (sc, total, count, i, left, a, m) => begun = total;
             Game.HangAccelerate += (sc, total, count, i, left, a, m) => done = count;
             // The first choice sweeps the stage as often as it may be fought a day (once).
@@ -283,8 +283,14 @@ public class SceneJobTests
             Assert.True(Harness.Pump(() => begun == 1));
             Tap("AutoFight/Start");
             Tap("AutoFight/MessageBox(Clone)/OK");
-            Assert.True(Harness.Pump(() => done == 1 && Client.ClientRole.money == gold + 10));
+            // The run reaches the list once, with its stage's win (1001: experience 100).
+            Assert.True(Harness.Pump(() => done == 1 && sweep.GetComponentsInChildren<FightInfoCellController>().Length == 1));
+            Assert.Equal("Exp +100", sweep.GetComponentsInChildren<FightInfoCellController>()[0].m_LabelExp.text);
             Assert.Equal(diamonds - 3, Client.ClientRole.coin);
+            // The sweep is over: Start begins a new one.
+            begun = -1;
+            Tap("AutoFight/Start");
+            Assert.True(Harness.Pump(() => begun == 1));
         });
     }
 
@@ -319,14 +325,37 @@ public class SceneJobTests
                 other.Send(NetOpcodes_C2SEnum.C2S_PVE_ENTER_ROOM, new C2SPveEnterRoom { room_id = roomId });
                 other.Wait<S2CPveEnterRoom>(NetOpcodes_S2CEnum.S2C_PVE_ENTER_ROOM);
                 Assert.True(Harness.Pump(() => pve.roomControl.CRoomSeats[1].RoleId == other.RoleId));
-                int gold = Client.ClientRole.money;
                 Tap("Room/Begin");
                 SceneControl scene = FightTheRoomsMonster(other, NetOpcodes_C2SEnum.C2S_PVE_GAME_SCENE_LOADED, new C2SPveGameSceneLoaded { room_id = roomId });
-                // The master's win tells the room (the others' summary) and the server, which pays the boss room's gold.
+                // The master's win tells the room (the others' summary) and the server, which pays the stage's win (5001: experience 100).
                 Assert.True(Harness.Pump(() => scene.SummaryResultUI != null && scene.SummaryResultUI.m_BootyButton.activeSelf, 20f));
-                Assert.Equal(gold + 300, Client.ClientRole.money);
+                Assert.Equal("Experience +100", scene.SummaryResultUI.m_RoleExp.text);
                 Tap("SummaryUI(Clone)/Exit");
                 Loaded<PVEMoreControl>();
+            });
+        }
+    }
+
+    [Fact]
+    public void J25_AMemberOfABossRoomTapsBeginToBeReadyAndTheMasterSeesIt()
+    {
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            InTown(delegate
+            {
+                other.Send(NetOpcodes_C2SEnum.C2S_PVE_CREATE_ROOM, new C2SPveCreateRoom { scene_id = 5001 });
+                int roomId = other.Wait<S2CPveCreateRoom>(NetOpcodes_S2CEnum.S2C_PVE_CREATE_ROOM).room_id;
+                Tap("MainUIPanel/BottomVertical/BossRooms");
+                PVEMoreControl pve = Loaded<PVEMoreControl>();
+                RoomItemControl item = null;
+                Assert.True(Harness.Pump(() => (item = Array.Find(pve.hallControl.GetComponentsInChildren<RoomItemControl>(), r => r.UIID.text == roomId.ToString())) != null));
+                item.gameObject.name = "Room" + roomId;
+                Tap("Room" + roomId);
+                Assert.True(Harness.Pump(() => pve.roomControl.CurrRoomId == roomId));
+                Tap("Room/Begin");
+                S2CPveOperateRoomSeat ready = other.Wait<S2CPveOperateRoomSeat>(NetOpcodes_S2CEnum.S2C_PVE_OPERATE_ROOM_SEAT);
+                Assert.Equal(1, ready.seat_id);
+                Assert.Equal(ERoomSeatStatus.E_READY, ready.state);
             });
         }
     }
@@ -350,7 +379,7 @@ public class SceneJobTests
                 Assert.Equal(roomId, other.Wait<S2CRooomPlayers>(NetOpcodes_S2CEnum.S2C_ROOOM_ENTER).room.id);
                 other.SendEmpty(NetOpcodes_C2SEnum.C2S_ROOOM_PLAYER_READY);
                 Assert.True(Harness.Pump(() => rooms.roomControl.CRoomSeats[1].UIReadyImg.gameObject.activeSelf));
-                int gold = Client.ClientRole.money;
+                Assert.False(rooms.roomControl.CRoomSeats[0].UIClose.gameObject.activeSelf);
                 Tap("Seats/Begin");
                 // Tower 101's first floor (stage 6001).
                 Assert.True(Harness.Pump(() => Game.CurrentState == EClientState.E_CS_Tower && Client.CurrentScene.ID == 6001));
@@ -358,7 +387,7 @@ public class SceneJobTests
                 // The floor passed: both members see the team's award; its exit leads back to the rooms.
                 Assert.Equal(2, other.Wait<S2CRooomSceneAward>(NetOpcodes_S2CEnum.S2C_ROOOM_SCENE_AWARD).room_award.Count);
                 TowerAward award = Loaded<TowerAward>();
-                Assert.Equal(gold + 150, Client.ClientRole.money);
+                Assert.Contains("+100", award.Player1AwardExp.GetComponent<UILabel>().text);
                 Tap("TowerAward(Clone)/Exit");
                 Loaded<RoomSceneController>();
             });
@@ -443,6 +472,7 @@ public class SceneJobTests
             {
                 GameServer.GameService.PvpFightSeconds = 3;
                 PvpHall();
+                int entries = Client.Pvp.PvpCount, wins = Client.Pvp.PvpWinCount;
                 Tap("PVPHall/Create");
                 Tap("PVPCreate/PVP1V1");
                 Tap("PVPCreate/OK");
@@ -462,6 +492,9 @@ public class SceneJobTests
                 // At the time's end the master's side, with no less life, wins: the summary; a tap shows the cards, one is drawn.
                 Assert.True(Harness.Pump(() => scene.PVPSummaryUI != null && scene.PVPSummaryUI.m_Victory.activeSelf, 15f));
                 Assert.Equal(2, other.Wait<S2CRoomPvpEnd>(NetOpcodes_S2CEnum.S2C_ROOM_PVP_END).win_type);
+                // The fight spent an entry and counts as a win (the hall shows both).
+                Assert.Equal(entries - 1, Client.Pvp.PvpCount);
+                Assert.Equal(wins + 1, Client.Pvp.PvpWinCount);
                 Tap("PVPSummarys(Clone)");
                 Tap("Cards/Card1");
                 Assert.True(Harness.Pump(() => Client.ClientRole.money == gold + 100));
@@ -505,6 +538,7 @@ public class SceneJobTests
                 Loaded<PVPController>();
                 Tap("PVP/PVPMain @240,480");
                 PVPAsync arena = Loaded<PVPAsync>();
+                int entries = Client.Pvp.ArenaCount;
                 PVPAsyncRoleInfo rival = null;
                 Assert.True(Harness.Pump(() => (rival = Array.Find(arena.roles, r => r.gameObject.activeInHierarchy && r.m_NameLabel.text == other.Name)) != null));
                 rival.gameObject.name = "Rival";
@@ -513,6 +547,7 @@ public class SceneJobTests
                 ModelGameObject hero = null;
                 Assert.True(Harness.Pump(() => (hero = scene.GetGameObject(Client.ClientRole.role_id)) != null && scene.m_bBegin, 15f));
                 Assert.Equal(GameType.TYPE_PVPASYNC, scene.SceneType);
+                Assert.Equal(entries - 1, Client.Pvp.ArenaCount);
                 // On its stage's map, whose layers the camera scrolls.
                 Assert.NotNull(UnityEngine.GameObject.Find("Scene/Middle"));
                 // The rival fights by itself; the hero, left with one life, falls: the arena's lost summary and a record.

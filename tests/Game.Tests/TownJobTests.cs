@@ -111,7 +111,7 @@ public class TownJobTests
     }
 
     [Fact]
-    public void J12_TwoPlayersInOneTownSeeEachOtherComeAndMove()
+    public void J12_TwoPlayersInOneTownSeeEachOtherComeMoveAndGo()
     {
         using (OtherPlayer other = new OtherPlayer())
         {
@@ -137,6 +137,9 @@ public class TownJobTests
                 Assert.True(Harness.Pump(() => Vector3.Distance(new Vector3(hero.position.x, hero.position.y, 0), new Vector3(to.x, to.y, 0)) < 1, 10f));
                 CityControl.mSelf.LocalPlayer.CMove.StopMove();
                 Assert.Equal(Client.ClientRole.role_id, other.Wait<S2CWalkStopNotify>(NetOpcodes_S2CEnum.S2C_WALK_STOP_NOTIFY).session);
+                // The other quits (its connection ends): it leaves this town.
+                other.Dispose();
+                Assert.True(Harness.Pump(() => CityControl.mSelf.GetGameObject(other.RoleId) == null));
             });
         }
     }
@@ -169,6 +172,8 @@ public class TownJobTests
             Tap("MainUIPanel/BottomHorizontal/Quest");
             Tap("QuestUI/Tabs/Daily");
             Assert.True(Harness.Pump(() => Client.QuestMgr.DailyQuests.Count == 2 && Array.Exists(UnityEngine.Object.FindObjectsOfType<QuestDailyItem>(), d => d.m_AcceptBtn.activeInHierarchy)));
+            // The quest table's two dailies (type 3), none done today.
+            Assert.Equal("Daily quests today: 0/2", Array.Find(UnityEngine.Object.FindObjectsOfType<QuestDailyItem>(), d => d.m_TodayCount.gameObject.activeInHierarchy).m_TodayCount.text);
             Tap("DailyItem(Clone)/Accept");
             Assert.True(Harness.Pump(() => Client.QuestMgr.DailyQuests.Exists(id => Client.QuestMgr.GetQuest(id).State == QuestState.QS_Accepted)));
             // Another daily while one is in progress is refused.
@@ -211,7 +216,7 @@ public class TownJobTests
     }
 
     [Fact]
-    public void J27_ASiegeMonsterTakesTheRoleToItsStageWhosePassCreditsTheGoldAndAStrongOneAsksForLevel()
+    public void J27_ASiegeMonsterTakesTheRoleToItsStageWhoseWavesWonShowItsWinAndAStrongOneAsksForLevel()
     {
         InTown(delegate
         {
@@ -235,10 +240,19 @@ public class TownJobTests
             Tap("MainUIPanel/MessageBox(Clone)/OK");
             Assert.True(Harness.Pump(() => Game.CurrentState == EClientState.E_CS_Activity));
             Assert.Equal(1002, Client.CurrentScene.ID);
-            // What the siege stage sends when it is won.
-            int gold = Client.ClientRole.money;
-            Assert.True(CClientSendMessage.SendActivityQuitScene(1002, 1));
-            Assert.True(Harness.Pump(() => Client.ClientRole.money == gold + 10020));
+            // A hero that kills with a hit, on auto-fight, clears the stage's waves: its win (stage 1002's, experience 100) shows.
+            SceneControl scene = SceneJobTests.Loaded<SceneControl>();
+            ModelGameObject hero = null;
+            Assert.True(Harness.Pump(() => (hero = scene.GetGameObject(Client.ClientRole.role_id)) != null && hero.GObject != null && scene.m_bBegin, 10f));
+            hero.GObject.GetComponent<AttackControl>().Data.Physics_Attack = 100000;
+            hero.CUnderAttack.Life = 1000000;
+            long exp = Client.ClientRole.exp;
+            scene.UIRoleInfo.AutoFightButton.SendMessage("OnClick");
+            TowerAward award = null;
+            Assert.True(Harness.Pump(() => (award = UnityEngine.Object.FindObjectOfType<TowerAward>()) != null, 90f));
+            Assert.Equal(6, scene.m_iDeathMonster);
+            Assert.StartsWith("Exp[FF0000]+100[-]", award.Player1Name.GetComponent<UILabel>().text);
+            Assert.Equal(exp + 100, Client.ClientRole.exp);
         });
     }
 }
