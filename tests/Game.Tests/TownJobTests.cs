@@ -246,13 +246,13 @@ public class TownJobTests
             Assert.True(Harness.Pump(() => (hero = scene.GetGameObject(Client.ClientRole.role_id)) != null && hero.GObject != null && scene.m_bBegin, 10f));
             hero.GObject.GetComponent<AttackControl>().Data.Physics_Attack = 100000;
             hero.CUnderAttack.Life = 1000000;
-            long exp = Client.ClientRole.exp;
             scene.UIRoleInfo.AutoFightButton.SendMessage("OnClick");
             TowerAward award = null;
             Assert.True(Harness.Pump(() => (award = UnityEngine.Object.FindObjectOfType<TowerAward>()) != null, 90f));
             Assert.Equal(6, scene.m_iDeathMonster);
             Assert.StartsWith("Exp[FF0000]+100[-]", award.Player1Name.GetComponent<UILabel>().text);
-            Assert.Equal(exp + 100, Client.ClientRole.exp);
+            // A new role's 100 experience: level 1's 50 (the Exp table) makes it level 2 with 50 left.
+            Assert.True(Harness.Pump(() => Client.ClientRole.level == 2 && Client.ClientRole.exp == 50));
         });
     }
 }
