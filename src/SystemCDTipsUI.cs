@@ -34,13 +34,9 @@ public class SystemCDTipsUI : MonoBehaviour {
     }
 
     /// <summary>
-    /// The tip closes itself once the cooldown runs out. Each server update makes the cooldowns
-    /// anew (SystemCD2.Init), so the tip reads its kind's cooldown each frame.
+    /// The tip closes itself once the cooldown runs out.
     /// </summary>
     void Update() {
-        if (group_type != -1) {
-            cdData = Client.SysCDGroup.GetWaterCup(group_type);
-        }
         if (cdData != null) {
             if (cdData.NowML > 0) {
                 int second = (int)(Math.Ceiling(cdData.NowML));

@@ -372,9 +372,19 @@ namespace GEM_NET_LIB
             Client.DoBattleAttrChanged();
         }
 
+        /// <summary>
+        /// The cooldowns as they run now. SystemCD2.Init, the entry's, makes new cups; an update fills
+        /// each cup in place, so a screen that shows a cup (the cooldown tip) sees its new time.
+        /// </summary>
         private void OnSystemCD(PBString msg)
         {
-            Client.SysCDGroup.Init(msg.str_value);
+            SystemCD2 now = new SystemCD2();
+            now.Init(msg.str_value);
+            for (int type = 0; type < SystemCD2.type_max; type++)
+            {
+                TimeWaterCup cup = now.GetWaterCup(type);
+                Client.SysCDGroup.GetWaterCup(type).InitWater((long)cup.NowML, cup.Forbid ? 1 : 0, (long)cup.GetFullML());
+            }
         }
         #endregion
 
