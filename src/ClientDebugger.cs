@@ -67,7 +67,7 @@ public class ClientDebugger : MonoBehaviour
     private void ReceiveBroadCast()
     {
         Socket _BroadCastRec = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-        IPEndPoint ep = new IPEndPoint(IPAddress.Loopback, BroadCastPort);
+        IPEndPoint ep = new IPEndPoint(IPAddress.Any, BroadCastPort);
         _BroadCastRec.Bind(ep);
         EndPoint Point = ep;
 

@@ -206,12 +206,12 @@ public class FacilityTests
     }
 
     /// <summary>
-    /// F6: the remote debugger listens for its tool's announcement on 127.0.0.1 only, connects to
+    /// F6: the remote debugger takes its tool's announcement (sent here to 127.0.0.1), connects to
     /// the announced tool on this machine and answers the tool's requests in its own frames
     /// (length, action, BinaryFormatter body): a bundle dump is asked for and comes back.
     /// </summary>
     [Fact]
-    public void F6_RemoteDebuggerAnswersItsToolOnLoopback()
+    public void F6_RemoteDebuggerAnswersTheToolThatAnnouncesItself()
     {
         TcpListener tool = new TcpListener(IPAddress.Loopback, 12345);
         tool.Start();
