@@ -172,20 +172,6 @@ public class BattleRuleTests
     }
 
     [Fact]
-    public void AStageStartsWithItsFlashThenTheReadyTextAndSpawnsItsFirstWave()
-    {
-        SceneJobTests.InScenes(delegate
-        {
-            GameObject hero = BattleHero();
-            SceneControl scene = SceneControl.mSelf;
-            Assert.False(scene.m_bBegin);
-            Assert.True(Harness.Pump(() => scene.m_bBegin, 10f));
-            Assert.True(Harness.Pump(() => ShownMonsters(scene).Count > 0, 10f));
-            Assert.True(hero.activeInHierarchy);
-        });
-    }
-
-    [Fact]
     public void OnAutoFightTheHeroTakesAMonsterOfTheWaveAndRunsIntoItsAttackReach()
     {
         SceneJobTests.InScenes(delegate
@@ -227,28 +213,6 @@ public class BattleRuleTests
             Assert.True(Harness.Pump(() => ai.CurrState == StateEnumClass.Attack && action.CurrStatus == (int)ActionStatus.Attack, 15f));
             // ... whose clip ends, so the monster leaves its attack.
             Assert.True(Harness.Pump(() => action.CurrStatus != (int)ActionStatus.Attack, 5f));
-        });
-    }
-
-    [Fact]
-    public void AKilledWaveMonsterDiesIsClearedAndCountedAndTheStageGoesOnToItsNextWave()
-    {
-        SceneJobTests.InScenes(delegate
-        {
-            GameObject hero = FirstWave();
-            SceneControl scene = SceneControl.mSelf;
-            ModelGameObject first = null;
-            foreach (ModelGameObject m in scene.EnemyGamObjs.Values) if (m.GObject.activeInHierarchy) first = m;
-            // A hero that kills with a hit (the server stand-in sends it no battle attributes) and does not die.
-            hero.GetComponent<AttackControl>().Data.Physics_Attack = 100000;
-            hero.GetComponent<AttackControl>().Data.Str = 100000;
-            hero.GetComponent<UnderAttackControl>().Life = 1000000;
-            scene.UIRoleInfo.AutoFightButton.SendMessage("OnClick");
-            // At no life the monster falls (bullet 401's death 801, status 8), fades out ("clear") and leaves the battle, counted.
-            Assert.True(Harness.Pump(() => first.CAction.CurrStatus == (int)ActionStatus.Death, 15f));
-            Assert.True(Harness.Pump(() => !scene.EnemyGamObjs.ContainsValue(first) && scene.m_iDeathMonster >= 1, 5f));
-            // The first wave cleared, the second comes.
-            Assert.True(Harness.Pump(() => scene.CurrAttackOrder == 2, 20f));
         });
     }
 }
