@@ -2,6 +2,7 @@ using System;
 using net_protocol;
 using UnityEngine;
 using Xunit;
+using static SceneJobTests;
 
 /// <summary>
 /// Start-up and account jobs, each from the screen's own buttons as the start builds them: the login
@@ -38,14 +39,6 @@ public class AccountJobTests
     static string Tip()
     {
         return UnityEngine.Object.FindObjectOfType<UIViewController>().TipsCentre.tips.text;
-    }
-
-    /// <summary>The text of the label at the path (as the typed "show" prints it).</summary>
-    static string Text(string path)
-    {
-        GameObject g = PlayerStart.Commands.Find(path);
-        Assert.True(g != null, "no object " + path);
-        return g.GetComponent<UILabel>().text;
     }
 
     static void Type(string path, string text)
@@ -122,8 +115,9 @@ public class AccountJobTests
     {
         int second = Harness.FreePort();
         new GameServer.GameService().Start(second);
-        string site = Site(Harness.Port, second);
+        string site = Harness.Site(Harness.Port, second);
         string shipped = System.IO.File.ReadAllText(System.IO.Path.Combine(Harness.Assets, "gameDefine.txt"));
+        int last = PlayerPrefs.GetInt("lastServerID");
         SceneJobTests.InScenes(delegate
         {
             // Back on the login screen after the start-up: its server list and bundle manager are there.

@@ -69,7 +69,7 @@ public class GrowthJobTests
             SceneJobTests.Tap("MainUIPanel/BottomHorizontal/Strengthen");
             // A level-1 role's gear is as strong as its level allows.
             SceneJobTests.Tap("StrEquipPage(Clone)/Result/Strengthen");
-            Assert.Equal(CDataMgr.GetText(EClientText.E_CT_305), GameObject.Find("GameHallUI/Camera/MainUIPanel/Tips/Text").GetComponent<UILabel>().text);
+            Assert.Equal(CDataMgr.GetText(EClientText.E_CT_305), SceneJobTests.Text("MainUIPanel/Tips/Text"));
             GrowthSteps.SetLevel(5);
             int money = Client.ClientRole.money;
             for (int level = 1; level <= 3; level++)
@@ -86,11 +86,11 @@ public class GrowthJobTests
             Assert.NotNull(Object.FindObjectOfType<SystemCDTipsUI>());
             int coin = Client.ClientRole.coin;
             SceneJobTests.Tap("StrEquipPage(Clone)/Result/Strengthen");
-            Assert.Equal(string.Format(CDataMgr.GetText(EClientText.E_CT_310), 9), PlayerStart.Commands.Find("Result/MessageBox(Clone)/Message").GetComponent<UILabel>().text);
+            Assert.Equal(string.Format(CDataMgr.GetText(EClientText.E_CT_310), 9), SceneJobTests.Text("Result/MessageBox(Clone)/Message"));
             // The tip's own clear, tapped at once too, finds no cooldown running: it is refused and costs nothing; the HUD's diamonds show the one payment.
             Assert.True(PlayerStart.Commands.Click("Result/MessageBox(Clone)/OK") && PlayerStart.Commands.Click("SystemCDTips/Box/Unfreeze"));
             Assert.True(Harness.Pump(() => Client.ClientRole.coin == coin - 9 && !Client.SysCDGroup.GetWaterCup(SystemCD2.equip_str).Forbid));
-            Assert.True(Harness.Pump(() => GameObject.Find("GameHallUI/Camera/MainUIPanel/Tips/Text").GetComponent<UILabel>().text == CDataMgr.GetText(S.ERR_NO_COOLDOWN)));
+            Assert.True(Harness.Pump(() => SceneJobTests.Text("MainUIPanel/Tips/Text") == CDataMgr.GetText(S.ERR_NO_COOLDOWN)));
             Assert.Equal(coin - 9, Client.BlueDiamond);
             // The cleared cooldown closes the tip.
             Assert.True(Harness.Pump(() => Object.FindObjectOfType<SystemCDTipsUI>() == null));
@@ -134,7 +134,7 @@ public class GrowthJobTests
             // No socket of the chosen sword is open yet.
             SceneJobTests.Tap("GemBag/ItemCell00");
             TipButton(ItemOperCode.E_IOC_GemLayIn);
-            Assert.Equal(CDataMgr.GetText(EClientText.E_CT_8004), GameObject.Find("GameHallUI/Camera/MainUIPanel/Tips/Text").GetComponent<UILabel>().text);
+            Assert.Equal(CDataMgr.GetText(EClientText.E_CT_8004), SceneJobTests.Text("MainUIPanel/Tips/Text"));
             int coin = Client.ClientRole.coin;
             SceneJobTests.Tap("LayIn/Socket0");
             SceneJobTests.Tap("Socket0/MessageBox(Clone)/OK");
@@ -166,7 +166,7 @@ public class GrowthJobTests
             SceneJobTests.Tap("MainUIPanel/BottomHorizontal/Skill");
             // The page opens on the profession's first skill, learnt; its next level needs role level 2.
             SceneJobTests.Tap("Active/Result/Upgrade");
-            Assert.Equal(CDataMgr.GetText(EClientText.E_CT_1100), GameObject.Find("GameHallUI/Camera/MainUIPanel/Tips/Text").GetComponent<UILabel>().text);
+            Assert.Equal(CDataMgr.GetText(EClientText.E_CT_1100), SceneJobTests.Text("MainUIPanel/Tips/Text"));
             GrowthSteps.SetLevel(5);
             int money = Client.ClientRole.money;
             SceneJobTests.Tap("Active/Result/Upgrade");
@@ -200,7 +200,7 @@ public class GrowthJobTests
             SceneJobTests.Tap("MainUIPanel/BottomHorizontal2/Rune");
             SceneJobTests.Tap("RuneBagUI/Pages/Page0/Cell0");
             TipButton(ItemOperCode.E_IOC_RuneEquipLayIn);
-            Assert.Equal(CDataMgr.GetText(EClientText.E_CT_8018), GameObject.Find("GameHallUI/Camera/MainUIPanel/Tips/Text").GetComponent<UILabel>().text);
+            Assert.Equal(CDataMgr.GetText(EClientText.E_CT_8018), SceneJobTests.Text("MainUIPanel/Tips/Text"));
             Assert.True(GrowthSteps.Known(rune.m_lItemID));
             SceneJobTests.Tap("RuneBagUI/Equip0");
             SceneJobTests.Tap("RuneBagUI/Pages/Page0/Cell0");
@@ -232,7 +232,7 @@ public class GrowthJobTests
             // The worn rune's refining page: its first closed attribute opens.
             SceneJobTests.Tap("RuneBagUI/Rune0");
             TipButton(ItemOperCode.E_IOC_RuneXilian_Eqip);
-            Assert.Equal("Rune of Might", GameObject.Find("GameHallUI/Camera/XiLianUI/Name").GetComponent<UILabel>().text);
+            Assert.Equal("Rune of Might", SceneJobTests.Text("GameHallUI/Camera/XiLianUI/Name"));
             SceneJobTests.Tap("XiLianUI/Attr0/Active");
             Assert.True(Harness.Pump(() => sword.Rune_slots[0].rune_attrs[0].locked == 1));
             SceneJobTests.Tap("XiLianUI/Close");
@@ -268,7 +268,7 @@ public class GrowthJobTests
             Assert.Equal(stones - 2 * S.STAR_OPEN_STONES, Client.StarMgr.GetStone());
             // The third star opens at level 5.
             SceneJobTests.Tap("StarUI/StarBtn");
-            Assert.Equal(string.Format(CDataMgr.GetText(EClientText.E_CT_8001), 5), GameObject.Find("GameHallUI/Camera/MainUIPanel/Tips/Text").GetComponent<UILabel>().text);
+            Assert.Equal(string.Format(CDataMgr.GetText(EClientText.E_CT_8001), 5), SceneJobTests.Text("MainUIPanel/Tips/Text"));
             GrowthSteps.SetLevel(S.STAR_UPGRADE_LEVEL);
             SceneJobTests.Tap("StarUI/StarBtn");
             Assert.True(Harness.Pump(() => star(3).IsActive()));
@@ -296,8 +296,8 @@ public class GrowthJobTests
         SceneJobTests.InTown(delegate
         {
             SceneJobTests.Tap("MainUIPanel/BottomHorizontal2/Fairy");
-            Assert.Equal(Fairy.Type, GameObject.Find("GameHallUI/Camera/FairyUI/Pages/FairyPage/quality").GetComponent<UILabel>().text);
-            Assert.Equal("1", GameObject.Find("GameHallUI/Camera/FairyUI/Pages/FairyPage/level").GetComponent<UILabel>().text);
+            Assert.Equal(Fairy.Type, SceneJobTests.Text("GameHallUI/Camera/FairyUI/Pages/FairyPage/quality"));
+            Assert.Equal("1", SceneJobTests.Text("GameHallUI/Camera/FairyUI/Pages/FairyPage/level"));
             Assert.Equal(16, Fairy.BagID);
             SceneJobTests.Tap("FairyPage/OpenBag");
             Assert.NotNull(GameObject.Find("GameHallUI/Camera/Bag"));
@@ -357,7 +357,7 @@ public class GrowthJobTests
             ChooseLakeRace();
             SceneJobTests.Tap("FairyUI/FairyHeartUITab");
             SceneJobTests.Tap("FairyHeartUI/Evolve");
-            Assert.True(Harness.Pump(() => GameObject.Find("GameHallUI/Camera/MainUIPanel/Tips/Text").GetComponent<UILabel>().text == CDataMgr.GetText(S.ERR_HUNGRY)));
+            Assert.True(Harness.Pump(() => SceneJobTests.Text("MainUIPanel/Tips/Text") == CDataMgr.GetText(S.ERR_HUNGRY)));
             SceneJobTests.Tap("FairyUI/SpriteEvolveUITab");
             SceneJobTests.Tap("SpriteEvolveUI/Food/SpriteFoodCell(Clone)");
             TipButton(ItemOperCode.E_IOC_FairyFeed);
@@ -381,7 +381,7 @@ public class GrowthJobTests
             // The active skills page's button levels its first skill, which the page then shows.
             SceneJobTests.Tap("FairyUI/ActiveSkillsTab");
             SceneJobTests.Tap("ActiveSkills/UpGradBtn");
-            Assert.True(Harness.Pump(() => PlayerStart.Commands.Find("ActiveSkills/SkillLevelLabel").GetComponent<UILabel>().text == "Lvl. 1"));
+            Assert.True(Harness.Pump(() => SceneJobTests.Text("ActiveSkills/SkillLevelLabel") == "Lvl. 1"));
         });
     }
 
@@ -455,7 +455,7 @@ public class GrowthJobTests
             TipButton(ItemOperCode.E_IOC_PowerEquip);
             GrowthSteps.Confirm(string.Format(Client.GetText(3107), BagPower(0).GetColorName()));
             Assert.True(Harness.Pump(() => GhostsPowers().Count == 1 && BagPower(0) == null));
-            Assert.Equal("Bright Power", PlayerStart.Commands.Find("AngelBless/Pages/Ghost/Cell0/mLblName").GetComponent<UILabel>().text);
+            Assert.Equal("Bright Power", SceneJobTests.Text("AngelBless/Pages/Ghost/Cell0/mLblName"));
             PlayerStart.Commands.Drag("AngelBless/Bag/Cell1", "AngelBless/Bag/Cell5");
             Assert.True(Harness.Pump(() => BagPower(5) != null && BagPower(1) == null));
             // Dropped on the worn one, the plain power (worth its kind's Exp, 1) is eaten once asked: the level's need (1) is reached.
@@ -496,7 +496,7 @@ public class GrowthJobTests
             Assert.Equal(1, BagPower(0).GodGold_Mutable.Exp);
             PlayerStart.Commands.Drag("AngelBless/Bag/Cell1", "AngelBless/Bag/Cell0");
             GrowthSteps.Confirm(string.Format(Client.GetText(5423), 1));
-            Assert.True(Harness.Pump(() => PlayerStart.Commands.Find("Camera/Tips/Text").GetComponent<UILabel>().text == CDataMgr.GetText(S.ERR_POWER_LOCKED)));
+            Assert.True(Harness.Pump(() => SceneJobTests.Text("Camera/Tips/Text") == CDataMgr.GetText(S.ERR_POWER_LOCKED)));
             Assert.NotNull(BagPower(1));
         });
     }

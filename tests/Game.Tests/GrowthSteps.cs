@@ -1,8 +1,7 @@
 using System;
-using System.Reflection;
 using Xunit;
 
-/// <summary>Shared steps of the growth tests: finding the role's items and watching a Client event.</summary>
+/// <summary>Shared steps of the growth tests: finding the role's items, its level, the sword worn, a question confirmed.</summary>
 public static class GrowthSteps
 {
     /// <summary>The first item of the given item index in any bag, or null.</summary>
@@ -29,36 +28,15 @@ public static class GrowthSteps
         return Client.ItemCollector.FindItem(itemId, out item);
     }
 
-    /// <summary>Subscribes handler to the Client event, sends, and runs frames until done holds.</summary>
-    public static bool Raised(string evt, Delegate handler, Func<bool> send, Func<bool> done)
-    {
-        EventInfo info = typeof(Client).GetEvent(evt);
-        info.AddEventHandler(Singleton<Client>.Instance, handler);
-        try
-        {
-            Assert.True(send());
-            return Harness.Pump(done);
-        }
-        finally
-        {
-            info.RemoveEventHandler(Singleton<Client>.Instance, handler);
-        }
-    }
-
     /// <summary>
     /// The stored role reaches the level and its client is told (levels come from stage wins,
     /// which these tests do not fight; strengthening and skills wait for levels).
     /// </summary>
     public static void SetLevel(int level)
     {
-        foreach (GameServer.Session s in Harness.Server.Sessions.ToArray())
-        {
-            if (s.Role != null && s.Role.Attr.role_id == Client.ClientRole.role_id)
-            {
-                s.Role.Attr.level = level;
-                Harness.Server.Send(s, NetOpcodes_S2CEnum.S2C_ROLE_ATTR, s.Role.Attr);
-            }
-        }
+        GameServer.Role role = Harness.Stored;
+        role.Attr.level = level;
+        Harness.Server.Send(Array.Find(Harness.Server.Sessions.ToArray(), s => s.Role == role), NetOpcodes_S2CEnum.S2C_ROLE_ATTR, role.Attr);
         Assert.True(Harness.Pump(() => Client.ClientRole.level == level));
     }
 

@@ -43,6 +43,22 @@ public static class Harness
         return port;
     }
 
+    /// <summary>An update site for the game servers on these ports; its address.</summary>
+    public static string Site(params int[] games)
+    {
+        int http = FreePort();
+        new GameServer.UpdateSite(Assets, http, games).Start();
+        return "http://127.0.0.1:" + http + "/";
+    }
+
+    static string s_Settings;
+
+    /// <summary>The package's settings (gameDefine.txt) with this process's update site in place of port 8080's.</summary>
+    public static string Settings { get { return Port > 0 ? s_Settings : null; } }
+
+    /// <summary>The stored role of the client's role (a test may set what no request changes).</summary>
+    public static GameServer.Role Stored { get { return Server.StoredRole(Client.ClientRole.role_id); } }
+
     /// <summary>
     /// The game port of the server stand-in. On first use it starts, with its update site, and the
     /// client reads the package's texts and loads data.pkg from the site into its tables as the
@@ -54,12 +70,13 @@ public static class Harness
         {
             if (s_Port == 0)
             {
-                int port = FreePort(), http = FreePort();
+                int port = FreePort();
                 Singleton<InnerLocalization>.Instance.ChangedLanguage(File.ReadAllBytes(Path.Combine(Assets, "InnerText.txt")));
                 Server = new GameServer.GameService();
                 Server.Start(port);
-                new GameServer.UpdateSite(Assets, http, port).Start();
-                WWW data = new WWW("http://127.0.0.1:" + http + GameServer.UpdateSite.BundleDir + "data.pkg");
+                string site = Site(port);
+                s_Settings = File.ReadAllText(Path.Combine(Assets, "gameDefine.txt")).Replace("http://127.0.0.1:8080/", site);
+                WWW data = new WWW(site + GameServer.UpdateSite.BundleDir.Substring(1) + "data.pkg");
                 Assert.True(Pump(() => data.isDone));
                 Singleton<DataLoader>.Instance.mWWWdata = data;
                 Singleton<Client>.Instance.InitData();

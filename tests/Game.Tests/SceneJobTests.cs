@@ -10,41 +10,33 @@ using Xunit;
 public class SceneJobTests
 {
     static Client Game { get { return Singleton<Client>.Instance; } }
-    static BundleManager s_Bundles;
+    static string s_Cache;
 
     /// <summary>Runs body with the start's scenes and prefabs, then clears the scene away for the other tests.</summary>
-    internal static void InScenes(Action body)
+    internal static void InScenes(Action body, bool started = true)
     {
         PlayerLoop.BuildScene = PlayerStart.Scenes.Build;
         PlayerLoop.ResourceProvider = PlayerStart.Prefabs.Load;
         try
         {
-            // The start's bundle manager (made by the start-up screen, kept across scenes), after the
-            // start-up's version check against an update site: the loading screens keep the listed bundles (maps, art).
-            if (s_Bundles == null)
+            // Unless the test runs the start-up itself: the start's bundle manager (made by the start-up screen, kept
+            // across scenes), after the start-up's version check: the loading screens keep the listed bundles (maps, art).
+            if (started)
             {
                 Harness.Connect();
                 GameServer.GameService.DataDir = System.IO.Path.Combine(Harness.Assets, "Data");
-                System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-                probe.Start();
-                int http = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
-                new GameServer.UpdateSite(Harness.Assets, http, Harness.Port).Start();
-                // The settings name this site (the town then asks it for the product list, not port 8080).
-                string settings = System.IO.File.ReadAllText(System.IO.Path.Combine(Harness.Assets, "gameDefine.txt")).Replace("http://127.0.0.1:8080/", "http://127.0.0.1:" + http + "/");
-                string cache = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "scenes-cache-" + Guid.NewGuid().ToString("N")) + "/";
-                new GameDefine(settings.Replace("android_cache_path = cache/", "android_cache_path = " + cache));
+                s_Cache = s_Cache ?? System.IO.Path.Combine(System.IO.Path.GetTempPath(), "scenes-cache-" + Guid.NewGuid().ToString("N")) + "/";
+                new GameDefine(Harness.Settings.Replace("android_cache_path = cache/", "android_cache_path = " + s_Cache));
                 GameObject obj = new GameObject("BundleManagerObj");
                 UnityEngine.Object.DontDestroyOnLoad(obj);
-                s_Bundles = obj.AddComponent<BundleManager>();
-                Game.BundleManager = s_Bundles;
-                Assert.True(Harness.Pump(() => s_Bundles.Inited));
+                BundleManager bundles = Game.BundleManager = obj.AddComponent<BundleManager>();
+                Assert.True(Harness.Pump(() => bundles.Inited));
                 bool checkedVersion = false;
-                s_Bundles.VerSionCheckAndUpdate(null, delegate() { checkedVersion = true; });
+                bundles.VerSionCheckAndUpdate(null, delegate() { checkedVersion = true; });
                 Assert.True(Harness.Pump(() => checkedVersion));
-                new GameDefine(settings);
+                // The settings name the site (the town asks it for the product list, not port 8080).
+                new GameDefine(Harness.Settings);
             }
-            Game.BundleManager = s_Bundles;
             body();
         }
         finally
@@ -71,6 +63,13 @@ public class SceneJobTests
     {
         Assert.True(PlayerStart.Commands.Click(path), "no tap on " + path);
         Harness.Pump(() => false, 0.05f);
+    }
+
+    /// <summary>The text of the label at the path (the start's typed "show" prints it), null while there is none.</summary>
+    internal static string Text(string path)
+    {
+        GameObject g = PlayerStart.Commands.Find(path);
+        return g != null ? g.GetComponent<UILabel>().text : null;
     }
 
     internal static T Loaded<T>() where T : UnityEngine.Object
@@ -115,9 +114,9 @@ public class SceneJobTests
             WorldMap();
             Tap("Flags/Flag1002");
             Assert.True(PlayerStart.Commands.Find("SceneUI").activeSelf);
-            Assert.Equal("Old Mine", PlayerStart.Commands.Find("SceneUI/m_Title").GetComponent<UILabel>().text);
+            Assert.Equal("Old Mine", Text("SceneUI/m_Title"));
             Tap("SceneUI/Enter");
-            Assert.Equal("Level 3 is needed to enter.", PlayerStart.Commands.Find("MainUIPanel/Tips/Text").GetComponent<UILabel>().text);
+            Assert.Equal("Level 3 is needed to enter.", Text("MainUIPanel/Tips/Text"));
             Harness.Pump(() => false, 0.5f);
             Assert.Equal(EClientState.E_CS_Hall, Game.CurrentState);
 
@@ -253,7 +252,7 @@ public class SceneJobTests
             Assert.True(Harness.Pump(() => Client.ClientRole.money == gold + 500 && Client.ClientRole.battle_award == ",1"));
             Assert.True(Harness.Pump(() => page.StarAwardBox.spriteName == "goodbox_no"));
             Tap("BattlePage(Clone)/StarBox");
-            Assert.Equal("This chest was already claimed.", PlayerStart.Commands.Find("MainUIPanel/Tips/Text").GetComponent<UILabel>().text);
+            Assert.Equal("This chest was already claimed.", Text("MainUIPanel/Tips/Text"));
             Assert.Null(UnityEngine.Object.FindObjectOfType<BattleStarAwardContorller>());
         });
     }
@@ -568,7 +567,7 @@ public class SceneJobTests
         InTown(delegate
         {
             // A role that has fought once (as the server and the client count PvP fights).
-            Harness.Server.Sessions.Find(x => x.Role != null && x.Role.Attr.role_id == Client.ClientRole.role_id).Role.DataCounts.Find(c => c.id == (int)DataCountEnum.PVP_COUNT).count = 1;
+            Harness.Stored.DataCounts.Find(c => c.id == (int)DataCountEnum.PVP_COUNT).count = 1;
             Client.Instance.DoUpdateDataCount(new PBCount { id = (int)DataCountEnum.PVP_COUNT, count = 1 });
             int gold = Client.ClientRole.money;
             Tap("TopRight/Award");
@@ -576,7 +575,7 @@ public class SceneJobTests
             Tap("Peerage/Obtain");
             // A commoner's row (knight 0): 200 gold; the day's draw is kept and the button stays off.
             Assert.True(Harness.Pump(() => Client.ClientRole.money == gold + 200 && Client.QueryDayCountByType(DayCountEnum.DC_PEERAGE_AWARD) == 1));
-            Assert.Equal("Taken", PlayerStart.Commands.Find("Peerage/Obtain/Label").GetComponent<UILabel>().text);
+            Assert.Equal("Taken", Text("Peerage/Obtain/Label"));
             Assert.False(PlayerStart.Commands.Click("Peerage/Obtain"));
         });
     }
@@ -587,7 +586,7 @@ public class SceneJobTests
         InTown(delegate
         {
             // The role leads the prestige board (other tests' roles share the server).
-            Harness.Server.Sessions.Find(x => x.Role != null && x.Role.Attr.role_id == Client.ClientRole.role_id).Role.Attr.prestige = 1000000;
+            Harness.Stored.Attr.prestige = 1000000;
             Tap("MainUIPanel/TopRight/Rank");
             PveRankController boards = Loaded<PveRankController>();
             Assert.True(Harness.Pump(() => boards.ItemParent.GetComponentsInChildren<PveRankItemInfo>().Length > 0));

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using net_protocol;
 using Xunit;
+using static SceneJobTests;
 using static SocialSteps;
 
 public class SocialJobTests
@@ -474,11 +475,11 @@ public class SocialJobTests
             int diamonds = Client.ClientRole.coin, stamina = Client.ClientRole.stamina;
             SceneJobTests.Tap("RoleInfo/BuyStamina");
             // The dialog names the first tier's price; OK buys.
-            Assert.Contains(ClientValueConfig.BuyStamina_1to4.ToString(), PlayerStart.Commands.Find("RoleInfo/MessageBox(Clone)/Message").GetComponent<UILabel>().text);
+            Assert.Contains(ClientValueConfig.BuyStamina_1to4.ToString(), Text("RoleInfo/MessageBox(Clone)/Message"));
             SceneJobTests.Tap("RoleInfo/MessageBox(Clone)/OK");
             Until(() => Client.ClientRole.stamina == stamina + GameServer.GameService.STAMINA_AMOUNT);
             Until(() => Client.ClientRole.coin == diamonds - ClientValueConfig.BuyStamina_1to4);
-            Assert.Equal("50/200", PlayerStart.Commands.Find("RoleInfo/Stamina").GetComponent<UILabel>().text);
+            Assert.Equal("50/200", Text("RoleInfo/Stamina"));
         });
     }
 
@@ -490,12 +491,12 @@ public class SocialJobTests
             int gold = Client.ClientRole.money, diamonds = Client.ClientRole.coin;
             SceneJobTests.Tap("RoleInfo/AddGold");
             // A level-1 role: Alchemy row 1's gold for 5 diamonds, the first of VIP 0's 3 a day.
-            Assert.Equal("10000", PlayerStart.Commands.Find("AlchemyUI/Gold/Label").GetComponent<UILabel>().text);
-            Assert.Equal("5", PlayerStart.Commands.Find("AlchemyUI/Diamond/Label").GetComponent<UILabel>().text);
+            Assert.Equal("10000", Text("AlchemyUI/Gold/Label"));
+            Assert.Equal("5", Text("AlchemyUI/Diamond/Label"));
             SceneJobTests.Tap("AlchemyUI/OK");
             Until(() => Client.ClientRole.money == gold + 10000 && Client.ClientRole.coin == diamonds - 5);
             // The next price shows once the day's count has come too.
-            Until(() => PlayerStart.Commands.Find("AlchemyUI/Diamond/Label").GetComponent<UILabel>().text == "10");
+            Until(() => Text("AlchemyUI/Diamond/Label") == "10");
             TextTip tip = null;
             Until(() => (tip = PlayerStart.Commands.Find("AlchemyUI").GetComponentInChildren<TextTip>()) != null);
             Assert.Equal("Alchemy: gold +10000", tip.GetComponent<UILabel>().text);
@@ -567,9 +568,9 @@ public class SocialJobTests
             PaymentAnswer answer = null;
             try
             {
-                // This test's setting: the SDK platform 15 with its product list on the update site.
+                // This test's setting: the SDK platform 15 with its product list on the settings' update site.
                 GameDefine.PingTaiType = 15;
-                GameDefine.m_PidURL = StartSite() + "pid.txt";
+                GameDefine.m_PidURL = GameDefine.BUNDLE_SERVER_URL + "pid.txt";
                 CustomPayDownload.gConfig = null;
                 Harness.EnterWorld();
                 SceneJobTests.Loaded<CityControl>();
@@ -627,7 +628,7 @@ public class SocialJobTests
             Assert.Equal(GameServer.GameService.ERR_VIP_TOO_LOW, ErrorOf(() => CClientSendMessage.SendAwardVipGain(1)));
 
             // Only a recharge raises the level, and the stand-in credits none: the test sets the stored level.
-            Harness.Server.StoredRole(Client.ClientRole.role_id).VipLevel = 1;
+            Harness.Stored.VipLevel = 1;
             PBRoleSummary role = new PBRoleSummary { role_id = Client.ClientRole.role_id, role_name = Client.ClientRole.name };
             LogInAgain(role);
             SceneJobTests.Loaded<CityControl>();
@@ -696,39 +697,29 @@ public class SocialJobTests
     [Fact]
     public void J75_ACodeTakenOnTheGiftPageWaitsThereAsAnAwardThatGoesToTheBagOnceAndIsNotTakenTwice()
     {
-        string shipped = System.IO.File.ReadAllText(System.IO.Path.Combine(Harness.Assets, "gameDefine.txt"));
-        string site = StartSite();
-        try
+        SceneJobTests.InTown(delegate
         {
-            SceneJobTests.InTown(delegate
-            {
-                new GameDefine(shipped.Replace("http://127.0.0.1:8080/", site));
-                OpenAwards("PresentTab");
-                Until(() => PlayerStart.Commands.Find("GiftPage/Items/GiftCodeItem(Clone)/Code") != null);
-                // A code the site did not give out is refused with the page's text.
-                Assert.True(PlayerStart.Commands.Type("GiftCodeItem(Clone)/Code", "ZZZ-NOT-A-CODE"));
-                SceneJobTests.Tap("GiftCodeItem(Clone)/Obtain");
-                Told(CDataMgr.GetText(EClientText.E_CT_3080));
-                string code = GameServer.GameService.GiftCodes[0];
-                Assert.True(PlayerStart.Commands.Type("GiftCodeItem(Clone)/Code", code));
-                SceneJobTests.Tap("GiftCodeItem(Clone)/Obtain");
-                // The code's award waits on the page (compensate row 1) and goes to the bag once.
-                GiftItemCell waiting = null;
-                Until(() => (waiting = PlayerStart.Commands.Find("GiftPage/Items").GetComponentInChildren<GiftItemCell>()) != null);
-                Until(() => waiting.m_title1.text == "Gift code");
-                waiting.m_ObtainBtn.gameObject.SendMessage("OnClick");
-                Until(() => GrowthSteps.Item(GameServer.GameService.CODE_ITEM) != null);
-                Until(() => PlayerStart.Commands.Find("GiftPage/Items").GetComponentInChildren<GiftItemCell>() == null);
-                // The same code again: the page refuses it with its text.
-                Assert.True(PlayerStart.Commands.Type("GiftCodeItem(Clone)/Code", code));
-                SceneJobTests.Tap("GiftCodeItem(Clone)/Obtain");
-                Told(CDataMgr.GetText(EClientText.E_CT_3079));
-            });
-        }
-        finally
-        {
-            new GameDefine(shipped);
-        }
+            OpenAwards("PresentTab");
+            Until(() => PlayerStart.Commands.Find("GiftPage/Items/GiftCodeItem(Clone)/Code") != null);
+            // A code the site did not give out is refused with the page's text.
+            Assert.True(PlayerStart.Commands.Type("GiftCodeItem(Clone)/Code", "ZZZ-NOT-A-CODE"));
+            SceneJobTests.Tap("GiftCodeItem(Clone)/Obtain");
+            Told(CDataMgr.GetText(EClientText.E_CT_3080));
+            string code = GameServer.GameService.GiftCodes[0];
+            Assert.True(PlayerStart.Commands.Type("GiftCodeItem(Clone)/Code", code));
+            SceneJobTests.Tap("GiftCodeItem(Clone)/Obtain");
+            // The code's award waits on the page (compensate row 1) and goes to the bag once.
+            GiftItemCell waiting = null;
+            Until(() => (waiting = PlayerStart.Commands.Find("GiftPage/Items").GetComponentInChildren<GiftItemCell>()) != null);
+            Until(() => waiting.m_title1.text == "Gift code");
+            waiting.m_ObtainBtn.gameObject.SendMessage("OnClick");
+            Until(() => GrowthSteps.Item(GameServer.GameService.CODE_ITEM) != null);
+            Until(() => PlayerStart.Commands.Find("GiftPage/Items").GetComponentInChildren<GiftItemCell>() == null);
+            // The same code again: the page refuses it with its text.
+            Assert.True(PlayerStart.Commands.Type("GiftCodeItem(Clone)/Code", code));
+            SceneJobTests.Tap("GiftCodeItem(Clone)/Obtain");
+            Told(CDataMgr.GetText(EClientText.E_CT_3079));
+        });
     }
 
     [Fact]

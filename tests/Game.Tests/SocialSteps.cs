@@ -4,7 +4,7 @@ using Xunit;
 
 /// <summary>
 /// The shared steps of the gang, social and economy tests: a fresh role in the world, logging an
-/// earlier role in again, a gang of one's own from the gang screen, labels, notices, waiting for a
+/// earlier role in again, a gang of one's own from the gang screen, notices, waiting for a
 /// reply or a server error.
 /// </summary>
 public static class SocialSteps
@@ -47,18 +47,10 @@ public static class SocialSteps
         return home;
     }
 
-    /// <summary>The text of the label at the path (the Player's "show" prints the same).</summary>
-    public static string Text(string path)
-    {
-        UnityEngine.GameObject g = PlayerStart.Commands.Find(path);
-        Assert.True(g != null, "no " + path);
-        return g.GetComponent<UILabel>().text;
-    }
-
     /// <summary>Waits for the centre notice to show the text.</summary>
     public static void Told(string text)
     {
-        Until(() => PlayerStart.Commands.Find("MainUIPanel/Tips/Text") != null && Text("MainUIPanel/Tips/Text") == text);
+        Until(() => SceneJobTests.Text("MainUIPanel/Tips/Text") == text);
     }
 
     public static void Until(Func<bool> done, float seconds = 5f)

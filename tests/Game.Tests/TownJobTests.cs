@@ -66,7 +66,7 @@ public class TownJobTests
             Tap("Relive(Clone)/Exit");
             // Back in the town the guide's hint advises growing stronger; its button opens the hero page and closes the hint.
             Assert.True(Harness.Pump(() => PlayerStart.Commands.Find("GameHallUI/GuideHintBox(Clone)") != null, 20f));
-            Assert.Equal("Grow stronger", PlayerStart.Commands.Find("GuideHintBox(Clone)/m_labelTitle").GetComponent<UILabel>().text);
+            Assert.Equal("Grow stronger", SceneJobTests.Text("GuideHintBox(Clone)/m_labelTitle"));
             Tap("GameHallUI/GuideHintBox(Clone)/Go");
             Assert.True(Harness.Pump(() => UnityEngine.Object.FindObjectOfType<RoleUIMainController>() != null && PlayerStart.Commands.Find("GuideHintBox(Clone)") == null));
         });
@@ -90,10 +90,10 @@ public class TownJobTests
             Assert.False(Harness.Pump(() => Client.QuestMgr.GetQuest(1).State == QuestState.QS_Finished, 0.5f));
             // The guide's dialog, then its pointer on the quest panel, which opens the herbalist's talk; heard to its
             // end, the talk makes the quest finishable.
-            Assert.Equal("Elder", PlayerStart.Commands.Find("GuideDialog/m_LabelName").GetComponent<UILabel>().text);
+            Assert.Equal("Elder", SceneJobTests.Text("GuideDialog/m_LabelName"));
             Tap("GuideDialog");
             Tap("GuideDialog");
-            Assert.Equal("Tap here", PlayerStart.Commands.Find("GuideIcon/Down/Label").GetComponent<UILabel>().text);
+            Assert.Equal("Tap here", SceneJobTests.Text("GuideIcon/Down/Label"));
             Tap("GuideClick");
             OpenedDialog("DiscussCentre");
             Tap("DiscussCentre/Box0");
@@ -126,7 +126,7 @@ public class TownJobTests
                 Assert.True(Harness.Pump(() => (seen = CityControl.mSelf.GetGameObject(other.RoleId)) != null));
                 // The other walks: its figure here walks to the point.
                 other.Send(NetOpcodes_C2SEnum.C2S_BROADCAST, new C2SBroadcast { broadcast_type = 5, message_id = NetOpcodes_S2CEnum.S2C_CITY_MOVE_NOTIFY,
-                    data = Bytes(new S2CCityMoveNotify { role_id = other.RoleId, position = new PBVector3 { x = 700, y = 200 } }) });
+                    data = CClientSendMessage.ToArray(new S2CCityMoveNotify { role_id = other.RoleId, position = new PBVector3 { x = 700, y = 200 } }) });
                 Assert.True(Harness.Pump(() => Mathf.Approximately(seen.GObject.transform.localPosition.x, 700)));
                 // This one walks to a touched point of the ground: the other sees the move; a stage's walk stop sent in the
                 // town reaches it as the town's stop.
@@ -178,7 +178,7 @@ public class TownJobTests
             Assert.True(Harness.Pump(() => Client.QuestMgr.DailyQuests.Exists(id => Client.QuestMgr.GetQuest(id).State == QuestState.QS_Accepted)));
             // Another daily while one is in progress is refused.
             Tap("DailyItem(Clone)/Accept");
-            Assert.Equal("Finish the daily quest in progress first.", PlayerStart.Commands.Find("MainUIPanel/Tips/Text").GetComponent<UILabel>().text);
+            Assert.Equal("Finish the daily quest in progress first.", SceneJobTests.Text("MainUIPanel/Tips/Text"));
             Assert.Single(Client.QuestMgr.DailyQuests.FindAll(id => Client.QuestMgr.GetQuest(id).State == QuestState.QS_Accepted));
         });
     }
@@ -235,7 +235,7 @@ public class TownJobTests
             Assert.Equal(100, ogre.mMonsterInfo.Walk_Y);
             ogre.gameObject.SendMessage("OnClick");
             Tap("MainUIPanel/MessageBox(Clone)/OK");
-            Assert.Equal("Your level is too low.", PlayerStart.Commands.Find("MainUIPanel/Tips/Text").GetComponent<UILabel>().text);
+            Assert.Equal("Your level is too low.", SceneJobTests.Text("MainUIPanel/Tips/Text"));
             goblin.gameObject.SendMessage("OnClick");
             Tap("MainUIPanel/MessageBox(Clone)/OK");
             Assert.True(Harness.Pump(() => Game.CurrentState == EClientState.E_CS_Activity));
