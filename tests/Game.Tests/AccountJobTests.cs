@@ -139,7 +139,8 @@ public class AccountJobTests
             finally
             {
                 ClientInitController.bundleManager = null;
-                new GameDefine(shipped);
+                new GameDefine(Harness.Settings);
+                PlayerPrefs.SetInt("lastServerID", last);
             }
         });
     }

@@ -275,21 +275,31 @@ public class SceneJobTests
             Tap("SceneUI/AutoPlay");
             AutoFightControl sweep = Loaded<AutoFightControl>();
             int begun = -1, done = -1, diamonds = Client.ClientRole.coin;
-            Game.HangBegin += (sc, total, count, i, left, a, m) => begun = total;
-            Game.HangAccelerate += (sc, total, count, i, left, a, m) => done = count;
-            // The first choice sweeps the stage as often as it may be fought a day (once).
-            Tap("AutoFight/Start");
-            Assert.True(Harness.Pump(() => begun == 1));
-            Tap("AutoFight/Start");
-            Tap("AutoFight/MessageBox(Clone)/OK");
-            // The run reaches the list once, with its stage's win (1001: experience 100).
-            Assert.True(Harness.Pump(() => done == 1 && sweep.GetComponentsInChildren<FightInfoCellController>().Length == 1));
-            Assert.Equal("Exp +100", sweep.GetComponentsInChildren<FightInfoCellController>()[0].m_LabelExp.text);
-            Assert.Equal(diamonds - 3, Client.ClientRole.coin);
-            // The sweep is over: Start begins a new one.
-            begun = -1;
-            Tap("AutoFight/Start");
-            Assert.True(Harness.Pump(() => begun == 1));
+            Client.OnHangBegin began = (sc, total, count, i, left, a, m) => begun = total;
+            Client.OnHangAccelerate sped = (sc, total, count, i, left, a, m) => done = count;
+            Game.HangBegin += began;
+            Game.HangAccelerate += sped;
+            try
+            {
+                // The first choice sweeps the stage as often as it may be fought a day (once).
+                Tap("AutoFight/Start");
+                Assert.True(Harness.Pump(() => begun == 1));
+                Tap("AutoFight/Start");
+                Tap("AutoFight/MessageBox(Clone)/OK");
+                // The run reaches the list once, with its stage's win (1001: experience 100).
+                Assert.True(Harness.Pump(() => done == 1 && sweep.GetComponentsInChildren<FightInfoCellController>().Length == 1));
+                Assert.Equal("Exp +100", sweep.GetComponentsInChildren<FightInfoCellController>()[0].m_LabelExp.text);
+                Assert.Equal(diamonds - 3, Client.ClientRole.coin);
+                // The sweep is over: Start begins a new one.
+                begun = -1;
+                Tap("AutoFight/Start");
+                Assert.True(Harness.Pump(() => begun == 1));
+            }
+            finally
+            {
+                Game.HangBegin -= began;
+                Game.HangAccelerate -= sped;
+            }
         });
     }
 
@@ -436,8 +446,7 @@ public class SceneJobTests
     public void J29_InItsHourTheDuelsButtonFindsTheWaitingRivalAndTheMatchedFightBegins()
     {
         // The duel (activity 9) runs from 20:00 to 21:00.
-        GameServer.GameService.Clock = () => DateTime.Today.AddHours(20.5);
-        try
+        SocialJobTests.At(20.5, delegate
         {
             using (OtherPlayer other = new OtherPlayer())
             {
@@ -455,55 +464,59 @@ public class SceneJobTests
                     Assert.NotNull(scene.GetGameObject(other.RoleId));
                 });
             }
-        }
-        finally
-        {
-            GameServer.GameService.Clock = () => DateTime.Now;
-        }
+        });
     }
 
     [Fact]
     public void J30_APvpRoomFoughtToItsTimeEndsInTheWinnersSummaryWhoseCardPaysTheFightsGoldOnce()
     {
-        using (OtherPlayer other = new OtherPlayer())
+        // A fight of three seconds (the server's is three minutes).
+        int seconds = GameServer.GameService.PvpFightSeconds;
+        GameServer.GameService.PvpFightSeconds = 3;
+        try
         {
-            InTown(delegate
+            using (OtherPlayer other = new OtherPlayer())
             {
-                GameServer.GameService.PvpFightSeconds = 3;
-                PvpHall();
-                int entries = Client.Pvp.PvpCount, wins = Client.Pvp.PvpWinCount;
-                Tap("PVPHall/Create");
-                Tap("PVPCreate/PVP1V1");
-                Tap("PVPCreate/OK");
-                Assert.True(Harness.Pump(() => Client.Pvp.IsMaster && Client.Pvp.Players.Count == 2));
-                // The other finds the room by its name (the master's) and comes in ready; the master starts.
-                other.Send(NetOpcodes_C2SEnum.C2S_ROOM_LIST, new PBInt());
-                PBPvpRoom room = other.Wait<S2CPvpRoomList>(NetOpcodes_S2CEnum.S2C_ROOM_LIST).rooms.Find(r => r.name == Client.ClientRole.name);
-                other.Send(NetOpcodes_C2SEnum.C2S_ROOM_ENTER_ROOM, new C2SEnterRoom { room_id = room.id });
-                other.SendEmpty(NetOpcodes_C2SEnum.C2S_ROOM_PLAYER_READY);
-                Assert.True(Harness.Pump(() => Client.Pvp.Players[1].m_bReady));
-                Tap("PVPRoom/Ready");
-                SceneControl scene = Loaded<SceneControl>();
-                other.SendEmpty(NetOpcodes_C2SEnum.C2S_ROOM_GAME_LOAD);
-                Assert.True(Harness.Pump(() => scene.m_bBegin, 15f));
-                Assert.Equal(GameType.TYPE_PVP, scene.SceneType);
-                int gold = Client.ClientRole.money;
-                // At the time's end the master's side, with no less life, wins: the summary; a tap shows the cards, one is drawn.
-                Assert.True(Harness.Pump(() => scene.PVPSummaryUI != null && scene.PVPSummaryUI.m_Victory.activeSelf, 15f));
-                Assert.Equal(2, other.Wait<S2CRoomPvpEnd>(NetOpcodes_S2CEnum.S2C_ROOM_PVP_END).win_type);
-                // The fight spent an entry and counts as a win (the hall shows both).
-                Assert.Equal(entries - 1, Client.Pvp.PvpCount);
-                Assert.Equal(wins + 1, Client.Pvp.PvpWinCount);
-                Tap("PVPSummarys(Clone)");
-                Tap("Cards/Card1");
-                Assert.True(Harness.Pump(() => Client.ClientRole.money == gold + 100));
-                Assert.Equal(1, Client.Instance.QueryDataCountByEnum(DataCountEnum.PVP_COUNT));
-                // A second draw pays nothing.
-                Assert.True(CClientSendMessage.SendPvpAward());
-                Harness.Pump(() => false, 0.3f);
-                Assert.Equal(gold + 100, Client.ClientRole.money);
-                GameServer.GameService.PvpFightSeconds = 180;
-            });
+                InTown(delegate
+                {
+                    PvpHall();
+                    int entries = Client.Pvp.PvpCount, wins = Client.Pvp.PvpWinCount;
+                    Tap("PVPHall/Create");
+                    Tap("PVPCreate/PVP1V1");
+                    Tap("PVPCreate/OK");
+                    Assert.True(Harness.Pump(() => Client.Pvp.IsMaster && Client.Pvp.Players.Count == 2));
+                    // The other finds the room by its name (the master's) and comes in ready; the master starts.
+                    other.Send(NetOpcodes_C2SEnum.C2S_ROOM_LIST, new PBInt());
+                    PBPvpRoom room = other.Wait<S2CPvpRoomList>(NetOpcodes_S2CEnum.S2C_ROOM_LIST).rooms.Find(r => r.name == Client.ClientRole.name);
+                    other.Send(NetOpcodes_C2SEnum.C2S_ROOM_ENTER_ROOM, new C2SEnterRoom { room_id = room.id });
+                    other.SendEmpty(NetOpcodes_C2SEnum.C2S_ROOM_PLAYER_READY);
+                    Assert.True(Harness.Pump(() => Client.Pvp.Players[1].m_bReady));
+                    Tap("PVPRoom/Ready");
+                    SceneControl scene = Loaded<SceneControl>();
+                    other.SendEmpty(NetOpcodes_C2SEnum.C2S_ROOM_GAME_LOAD);
+                    Assert.True(Harness.Pump(() => scene.m_bBegin, 15f));
+                    Assert.Equal(GameType.TYPE_PVP, scene.SceneType);
+                    int gold = Client.ClientRole.money;
+                    // At the time's end the master's side, with no less life, wins: the summary; a tap shows the cards, one is drawn.
+                    Assert.True(Harness.Pump(() => scene.PVPSummaryUI != null && scene.PVPSummaryUI.m_Victory.activeSelf, 15f));
+                    Assert.Equal(2, other.Wait<S2CRoomPvpEnd>(NetOpcodes_S2CEnum.S2C_ROOM_PVP_END).win_type);
+                    // The fight spent an entry and counts as a win (the hall shows both).
+                    Assert.Equal(entries - 1, Client.Pvp.PvpCount);
+                    Assert.Equal(wins + 1, Client.Pvp.PvpWinCount);
+                    Tap("PVPSummarys(Clone)");
+                    Tap("Cards/Card1");
+                    Assert.True(Harness.Pump(() => Client.ClientRole.money == gold + 100));
+                    Assert.Equal(1, Client.Instance.QueryDataCountByEnum(DataCountEnum.PVP_COUNT));
+                    // A second draw pays nothing.
+                    Assert.True(CClientSendMessage.SendPvpAward());
+                    Harness.Pump(() => false, 0.3f);
+                    Assert.Equal(gold + 100, Client.ClientRole.money);
+                });
+            }
+        }
+        finally
+        {
+            GameServer.GameService.PvpFightSeconds = seconds;
         }
     }
 

@@ -236,6 +236,7 @@ public class SocialJobTests
     /// <summary>Runs body with the server's clock at the time of day (the territory war follows it).</summary>
     internal static void At(double hours, Action body)
     {
+        Func<DateTime> clock = GameServer.GameService.Clock;
         GameServer.GameService.Clock = () => DateTime.Today.AddHours(hours);
         try
         {
@@ -243,7 +244,7 @@ public class SocialJobTests
         }
         finally
         {
-            GameServer.GameService.Clock = () => DateTime.Now;
+            GameServer.GameService.Clock = clock;
         }
     }
 
@@ -732,15 +733,23 @@ public class SocialJobTests
             Assert.Equal(GameServer.GameService.SLOT_FREE_PLAYS, Client.QueryDayCountByType(DayCountEnum.DC_SLOT_MACHINE));
             long won = -1;
             int type = -1;
-            C.SlotMachineNewAward += (t, v, n) => { type = t; won = v; };
+            Client.OnSlotMachineNewAward h = (t, v, n) => { type = t; won = v; };
+            C.SlotMachineNewAward += h;
             RoleAttr before = Client.ClientRole;
-            SceneJobTests.Tap("HappyTigerUI/Start");
-            for (int reel = 0; reel < 4; reel++)
+            try
             {
-                // The handle takes a tap once the reel rolls at full speed.
-                Assert.True(Harness.Pump(() => slot.GetComponent<TigerMachine>().Groups[reel].RollState == GroupMoving.State.Loop && PlayerStart.Commands.Click("HappyTigerUI/Handle")), "reel " + reel + " " + slot.GetComponent<TigerMachine>().Groups[reel].RollState);
+                SceneJobTests.Tap("HappyTigerUI/Start");
+                for (int reel = 0; reel < 4; reel++)
+                {
+                    // The handle takes a tap once the reel rolls at full speed.
+                    Assert.True(Harness.Pump(() => slot.GetComponent<TigerMachine>().Groups[reel].RollState == GroupMoving.State.Loop && PlayerStart.Commands.Click("HappyTigerUI/Handle")), "reel " + reel + " " + slot.GetComponent<TigerMachine>().Groups[reel].RollState);
+                }
+                Until(() => won > 0);
             }
-            Until(() => won > 0);
+            finally
+            {
+                C.SlotMachineNewAward -= h;
+            }
             Assert.Equal(GameServer.GameService.SLOT_FREE_PLAYS - 1, Client.QueryDayCountByType(DayCountEnum.DC_SLOT_MACHINE));
             // The last reel's cell (Lucky_item row): star stones, gold, diamonds or honour, credited.
             Func<RoleAttr, long> kind = r => type == 0 ? r.star_stone : type == 1 ? r.money : type == 2 ? r.coin : r.honor;
@@ -771,9 +780,17 @@ public class SocialJobTests
             Until(() => house.m_HpSprite[GameServer.Role.HuntLifeFull - 1].activeSelf);
             RoleAttr before = Client.ClientRole;
             int room = -1;
-            C.MoveBoat += (pos, roll, award, hp, buff, buffAward, end) => room = pos;
-            SceneJobTests.Tap("StoreHouse/m_boult");
-            Until(() => room > 0);
+            Client.OnMoveBoat h = (pos, roll, award, hp, buff, buffAward, end) => room = pos;
+            C.MoveBoat += h;
+            try
+            {
+                SceneJobTests.Tap("StoreHouse/m_boult");
+                Until(() => room > 0);
+            }
+            finally
+            {
+                C.MoveBoat -= h;
+            }
             // The boat sails room by room to the rolled one; its award box waits for OK.
             Until(() => PlayerStart.Commands.Find("StoreHouse/StoreHouseBox(Clone)/OK") != null, 20);
             string[] row = System.Array.Find(System.IO.File.ReadAllLines(System.IO.Path.Combine(Harness.Assets, "Data", "treasure_arthur.txt")), l => l.StartsWith(room + "\t")).Split('\t');

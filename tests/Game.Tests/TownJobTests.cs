@@ -186,33 +186,27 @@ public class TownJobTests
     [Fact]
     public void J18_TheActivityListShowsTheTableAndTheClockOpensAndClosesTheDuelForTheRolesInTheWorld()
     {
-        Func<DateTime> clock = GameServer.GameService.Clock;
-        GameServer.GameService.Clock = () => DateTime.Today.AddHours(19.5);
-        // The server's activity timer (each second) sees the clock moved back before the duel's hour.
-        Harness.Pump(() => false, 1.1f);
-        try
+        SocialJobTests.At(19.5, delegate
         {
+            // The server's activity timer (each second) sees the clock moved back before the duel's hour.
+            Harness.Pump(() => false, 1.1f);
             InTown(delegate
             {
                 // The entry rolls the notice of the running activities.
-                Assert.True(Harness.Pump(() => PlayerStart.Commands.Find("PrettyTips/LabelA").GetComponent<UILabel>().text == "PvP rooms has begun!"));
+                Assert.True(Harness.Pump(() => SceneJobTests.Text("PrettyTips/LabelA") == "PvP rooms has begun!"));
                 Assert.False(Client.ActivityMgr.HasRunActivity((int)ActivityType.PvpZSZZ));
                 Assert.True(PlayerStart.Commands.Find("BottomHorizontal/Activity/Running").activeSelf);
                 Tap("MainUIPanel/BottomHorizontal/Activity");
                 Tap("ActivityUI/Pages/Page0/Item1");
-                Assert.Equal("Duel", PlayerStart.Commands.Find("ActivityUI/Pages/Page0/Item1/Name").GetComponent<UILabel>().text);
-                Assert.Equal("20:00-21:00", PlayerStart.Commands.Find("ActivityUI/lbl_time").GetComponent<UILabel>().text);
+                Assert.Equal("Duel", SceneJobTests.Text("ActivityUI/Pages/Page0/Item1/Name"));
+                Assert.Equal("20:00-21:00", SceneJobTests.Text("ActivityUI/lbl_time"));
                 // The server's clock opens the duel's hour and closes it: the roles in the world are told.
                 GameServer.GameService.Clock = () => DateTime.Today.AddHours(20.5);
                 Assert.True(Harness.Pump(() => Client.ActivityMgr.HasRunActivity((int)ActivityType.PvpZSZZ)));
                 GameServer.GameService.Clock = () => DateTime.Today.AddHours(21.5);
                 Assert.True(Harness.Pump(() => !Client.ActivityMgr.HasRunActivity((int)ActivityType.PvpZSZZ)));
             });
-        }
-        finally
-        {
-            GameServer.GameService.Clock = clock;
-        }
+        });
     }
 
     [Fact]
