@@ -18,14 +18,6 @@ public class AccountJobTests
         finally { remove(handler); }
     }
 
-    /// <summary>An update site for the game servers on these ports; its address.</summary>
-    static string Site(params int[] games)
-    {
-        int http = Harness.FreePort();
-        new GameServer.UpdateSite(Harness.Assets, http, games).Start();
-        return "http://127.0.0.1:" + http + "/";
-    }
-
     static ServerlistAnalyse ServerList(string site)
     {
         WWW w = new WWW(site + "serverlist.xml");
@@ -91,23 +83,41 @@ public class AccountJobTests
     }
 
     [Fact]
-    public void J1_StartUpChecksThePackageAndTheUpdateSiteGivesTheGamesVersion()
+    public void J1_TheStartUpChecksTheVersionCachesTheTablesAndOpensTheLoginPageAndTheNextStartReadsTheCache()
     {
-        string dataPath = PlayerLoop.DataPath;
-        PlayerLoop.DataPath = System.IO.Path.GetDirectoryName(Harness.Assets);
+        // A fresh phone: the package (its settings name the process's update site and a new cache) and no stored account.
+        string package = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "package-" + Guid.NewGuid().ToString("N"));
+        string cache = package + "/cache/";
+        System.IO.Directory.CreateDirectory(package + "/assets");
+        System.IO.File.WriteAllText(package + "/assets/gameDefine.txt", Harness.Settings.Replace("android_cache_path = cache/", "android_cache_path = " + cache));
+        System.IO.File.Copy(System.IO.Path.Combine(Harness.Assets, "InnerText.txt"), package + "/assets/InnerText.txt");
+        string dataPath = PlayerLoop.DataPath, user = PlayerPrefs.GetString("arther_user");
+        PlayerLoop.DataPath = package;
+        PlayerPrefs.SetString("arther_user", "");
         try
         {
-            PluginTool plugin = new PluginTool();
-            Assert.True(plugin.Init());
-            // No packaged bundles: the start skips the copy and goes to the update check.
-            Assert.False(plugin.HasDataFile("assetbundles"));
-            Assert.True(plugin.HasFile("gameDefine.txt"));
+            SceneJobTests.InScenes(delegate
+            {
+                // The process's client set up first (the tests' frames run its Update, which the start-up runs after its Init).
+                Harness.Connect();
+                Application.LoadLevel("LoginUI");
+                // The version check against the site's list, its bundles fetched, then the login page opens by itself.
+                Assert.True(Harness.Pump(() => PlayerStart.Commands.Find("LoginPage/UserName") != null, 30f));
+                Assert.Equal("1.0.0", Text("ClientInit/Version"));
+                Assert.Equal("Log in", Text("ClientInit/OldLogin/Label"));
+                Assert.True(System.IO.File.Exists(cache + "data.pkg"));
+                // The next start-up (after a log-out) finds the cache current: the tables come from it.
+                Application.LoadLevel("LoginUI");
+                Assert.True(Harness.Pump(() => Singleton<DataLoader>.Instance.mWWWdata != null && Singleton<DataLoader>.Instance.mWWWdata.url.StartsWith("file://") && PlayerStart.Commands.Find("LoginPage/UserName") != null, 30f));
+            }, false);
         }
         finally
         {
             PlayerLoop.DataPath = dataPath;
+            PlayerPrefs.SetString("arther_user", user);
+            new GameDefine(Harness.Settings);
+            System.IO.Directory.Delete(package, true);
         }
-        Assert.True(ServerList(Site(Harness.Port)).gameversion == GameVersion.AnalyseVersion("1.0.0"));
     }
 
     [Fact]
@@ -312,35 +322,32 @@ public class AccountJobTests
     }
 
     [Fact]
-    public void J10_TheClientPingsByItselfAndASecondLoginTellsTheFirstClient()
+    public void J10_TheTownPingsByItselfAndASecondLoginShowsTheFirstTheNoticeWhoseOkGoesBackToTheLoginScreen()
     {
-        Harness.Connect();
-        string user = Harness.NewUser();
-        Assert.True(CClientSendMessage.SendCreateUser(user, "secret01", 0));
-        long serverTime = 0;
-        Client.OnPingTimeResp ping = delegate(long t, long s) { serverTime = s; };
-        With(x => Singleton<Client>.Instance.PingTimeResp += x, x => Singleton<Client>.Instance.PingTimeResp -= x, ping, delegate
+        SceneJobTests.InTown(delegate
         {
-            // Five idle seconds of frames, then the client's own ping.
-            Assert.True(Harness.Pump(() => serverTime != 0, 15f));
-        });
-        Assert.True(Math.Abs((Singleton<Client>.Instance.Info.ServerTime.GetServerTime() - DateTime.UtcNow).TotalMinutes) < 1);
-
-        bool elsewhere = false;
-        Client.OnLoginInOtherPlace other = delegate() { elsewhere = true; };
-        With(x => Singleton<Client>.Instance.LoginInOtherPlace += x, x => Singleton<Client>.Instance.LoginInOtherPlace -= x, other, delegate
-        {
-            // A second phone logs in to the same account.
+            long serverTime = 0;
+            Client.OnPingTimeResp ping = delegate(long t, long s) { serverTime = s; };
+            With(x => Singleton<Client>.Instance.PingTimeResp += x, x => Singleton<Client>.Instance.PingTimeResp -= x, ping, delegate
+            {
+                // The client's own ping, five seconds of frames after the last reply.
+                Assert.True(Harness.Pump(() => serverTime != 0, 15f));
+            });
+            Assert.True(Math.Abs((Singleton<Client>.Instance.Info.ServerTime.GetServerTime() - DateTime.UtcNow).TotalMinutes) < 1);
+            // A second phone logs in to the same account (the role's name is "R" and the account's).
             GEM_NET_LIB.CNetWorkGlobal second = new GEM_NET_LIB.CNetWorkGlobal();
-            Assert.True(second.Connect("127.0.0.1", (ushort)Harness.Port));
-            C2SAuth auth = new C2SAuth();
-            auth.user_name = user;
-            auth.password = "secret01";
-            Assert.True(second.SendNetMessage(NetOpcodes_C2SEnum.C2S_AUTH, auth));
-            Assert.True(Harness.Pump(() => elsewhere));
-            second.DisConnect();
+            try
+            {
+                Assert.True(second.Connect("127.0.0.1", (ushort)Harness.Port));
+                Assert.True(second.SendNetMessage(NetOpcodes_C2SEnum.C2S_AUTH, new C2SAuth { user_name = Client.ClientRole.name.Substring(1), password = "pw" }));
+                GrowthSteps.Confirm(CDataMgr.GetText(EClientText.E_CT_10011));
+                SceneJobTests.Loaded<LoginUIController>();
+            }
+            finally
+            {
+                second.DisConnect();
+            }
         });
-        Assert.Null(Client.RoleList);
     }
 
     [Fact]
@@ -382,18 +389,36 @@ public class AccountJobTests
     }
 
     [Fact]
-    public void J79_TheOptionsFillTheLanguageListChooseALanguageAndShowTheSitesUpdateNotes()
+    public void J79_TheOptionsKeepMuteAndVolumeForTheNextStartChooseALanguageAndShowTheSitesUpdateNotes()
     {
-        SceneJobTests.InTown(delegate
+        try
         {
-            Options("System");
-            SceneJobTests.Tap("SystemSetting/Language");
-            SceneJobTests.Tap("SystemSetting/Language/English");
-            Assert.Equal("English", Localization.instance.currentLanguage);
-            Assert.Equal("English", Text("SystemSetting/Language/Label"));
-            SceneJobTests.Tap("SystemSetting/Back");
-            SceneJobTests.Tap("Options/Main/UpdateInfo");
-            Assert.StartsWith("Version 1.0.0", Text("UpdateInfo/Info"));
-        });
+            SceneJobTests.InTown(delegate
+            {
+                Options("System");
+                SceneJobTests.Tap("SystemSetting/Mute");
+                Type("SystemSetting/Volume/Bar", "0");
+                SceneJobTests.Tap("SystemSetting/Language");
+                SceneJobTests.Tap("SystemSetting/Language/English");
+                Assert.Equal("English", Localization.instance.currentLanguage);
+                Assert.Equal("English", Text("SystemSetting/Language/Label"));
+                SceneJobTests.Tap("SystemSetting/Back");
+                SceneJobTests.Tap("Options/Main/UpdateInfo");
+                Assert.StartsWith("Version 1.0.0", Text("UpdateInfo/Info"));
+                // Closed, the options have saved the settings that the next start reads: a silenced volume is kept
+                // as nearly silent, since a stored 0 reads as "never set".
+                SceneJobTests.Tap("Options/Close");
+                SystemConfig next = new SystemConfig();
+                next.Init();
+                Assert.True(next.Mute);
+                Assert.Equal(0.001f, next.Volume);
+            });
+        }
+        finally
+        {
+            PlayerPrefs.SetInt("Mute", 0);
+            PlayerPrefs.SetFloat("Volume", 1f);
+            Singleton<Client>.Instance.systemConfig.Init();
+        }
     }
 }

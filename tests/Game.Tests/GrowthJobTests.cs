@@ -9,34 +9,23 @@ public class GrowthJobTests
     static int Slot(int bag, int i) { return InventoryFormula.MakeSlot(bag, i); }
 
     [Fact]
-    public void J35_BattleAttributesAskedForArriveInTheRoleBattle()
-    {
-        Harness.EnterWorld();
-        Client.RoleBattle.Battle = null;
-        Assert.True(CClientSendMessage.SendGetPlayerBattleAttr());
-        Assert.True(Harness.Pump(() => Client.RoleBattle.Battle != null));
-        Assert.Equal(1, Client.RoleBattle.Battle.level);
-    }
-
-    [Fact]
-    public void J36_TheSwordsToolTipEquipsItAndOnTheHerosPageUnequipsIt()
+    public void J35_TheHeroPageAndItsDetailsShowTheStoredRolesClassLevelAndBattleAttributes()
     {
         SceneJobTests.InTown(delegate
         {
-            CItem sword = GrowthSteps.Item(S.ITEM_SWORD);
-            SceneJobTests.Tap("MainUIPanel/BottomHorizontal/Bag");
-            SceneJobTests.Tap("Bag/Pages/Page0/ItemCell00");
-            SceneJobTests.Tap("Tooltips/Box/Rows/TooltipsButton" + (int)ItemOperCode.E_IOC_Equip);
-            Assert.True(Harness.Pump(() => sword.m_nSlot == Slot(8, 0)));
+            PlayerBattleAttr battle = Harness.Stored.Battle;
             SceneJobTests.Tap("MainUIPanel/BottomHorizontal/Role");
-            SceneJobTests.Tap("RolePage(Clone)/Equip0");
-            SceneJobTests.Tap("Tooltips/Box/Rows/TooltipsButton" + (int)ItemOperCode.E_IOC_UnEquip);
-            Assert.True(Harness.Pump(() => InventoryFormula.GetBag(sword.m_nSlot) == 0));
+            Assert.True(Harness.Pump(() => SceneJobTests.Text("RolePage(Clone)/lifeLable") == battle.life.ToString()));
+            Assert.Equal(CDataMgr.GetText(EClientText.E_CT_1006 + Client.ClientRole.occupation), SceneJobTests.Text("RolePage(Clone)/occupationLable"));
+            Assert.Equal(string.Format(CDataMgr.GetText(EClientText.E_CT_1005), 1), SceneJobTests.Text("RolePage(Clone)/levelLable"));
+            SceneJobTests.Tap("RolePage(Clone)/Details");
+            Assert.Equal(battle.physics_attack.ToString(), SceneJobTests.Text("RoleDetail/physics_attack"));
+            Assert.Equal(battle.physics_defence.ToString(), SceneJobTests.Text("RoleDetail/physics_defence"));
         });
     }
 
     [Fact]
-    public void J36_SellingPaysTheTablesPriceAndALockedCellSellsASlotForWhatItQuotes()
+    public void J36_TheSwordsToolTipEquipsItTheHerosPageUnequipsItSellingPaysTheTablesPriceAndALockedCellSellsASlotForWhatItQuotes()
     {
         SceneJobTests.InTown(delegate
         {
@@ -45,6 +34,14 @@ public class GrowthJobTests
             int coin = Client.ClientRole.coin;
             int size = Client.Inventory.GetMainBag().GetCapability();
             SceneJobTests.Tap("MainUIPanel/BottomHorizontal/Bag");
+            SceneJobTests.Tap("Bag/Pages/Page0/ItemCell00");
+            SceneJobTests.Tap("Tooltips/Box/Rows/TooltipsButton" + (int)ItemOperCode.E_IOC_Equip);
+            Assert.True(Harness.Pump(() => sword.m_nSlot == Slot(8, 0)));
+            SceneJobTests.Tap("MainUIPanel/BottomHorizontal/Role");
+            SceneJobTests.Tap("RolePage(Clone)/Equip0");
+            SceneJobTests.Tap("Tooltips/Box/Rows/TooltipsButton" + (int)ItemOperCode.E_IOC_UnEquip);
+            Assert.True(Harness.Pump(() => sword.m_nSlot == Slot(0, 0)));
+            // Back in the bag's first cell, sold.
             SceneJobTests.Tap("Bag/Pages/Page0/ItemCell00");
             SceneJobTests.Tap("Tooltips/Box/Rows/TooltipsButton" + (int)ItemOperCode.E_IOC_Sale);
             Assert.True(Harness.Pump(() => Client.ClientRole.money == money + sword.GetPrice()));
@@ -563,10 +560,12 @@ public class GrowthJobTests
     }
 
     [Fact]
-    public void J54_TheSoulButtonOpensTheSoulAreaWhoseChosenSoulIsChallengedInItsBattle()
+    public void J54_TheSoulButtonOpensTheSoulAreaWhoseChosenSoulIsChallengedInItsBattleAndListedOnceByCard()
     {
         SceneJobTests.InTown(delegate
         {
+            // Ghost 2 (of card 1, as ghost 1) collected before; the client hears of it with the contract the win sends.
+            Harness.Stored.Soul.collections.Add(2);
             SceneJobTests.Tap("MainUIPanel/BottomHorizontal2/Soul");
             SoulControl area = SceneJobTests.Loaded<SoulControl>();
             Assert.True(Harness.Pump(() => Object.FindObjectsOfType<SoulMonster>().Length == 3));
@@ -587,6 +586,11 @@ public class GrowthJobTests
             PVPSummary summary = null;
             Assert.True(Harness.Pump(() => (summary = Object.FindObjectOfType<PVPSummary>()) != null && summary.m_Sole.activeSelf, 60f));
             Assert.Equal("[ffffff]Ghost 1[-] joins your soul collection.", summary.m_SoulRemind.text);
+            // Back in the soul area, its list shows each collected card once.
+            SceneJobTests.Tap("PVPSummarys(Clone)");
+            SoulUI souls = SceneJobTests.Loaded<SoulUI>();
+            Assert.True(Harness.Pump(() => souls.TranParent.childCount > 0));
+            Assert.Equal(1, souls.TranParent.childCount);
         });
     }
 }

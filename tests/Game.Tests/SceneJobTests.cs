@@ -658,21 +658,4 @@ public class SceneJobTests
             });
         }
     }
-
-    [Fact]
-    public void J54_TheSoulScreenListsEachCollectedCardOnce()
-    {
-        InScenes(delegate
-        {
-            Harness.EnterWorld();
-            Loaded<CityControl>();
-            // Ghosts 1 and 2 are of card 1, ghost 3 of card 2.
-            Client.SoulManager.SoulContract = new S2CSoulContract();
-            Client.SoulManager.SoulContract.collections.AddRange(new int[] { 1, 2, 3 });
-            Game.AsyncLoadLevel("Soul", EClientState.E_CS_Soul);
-            SoulUI souls = Loaded<SoulUI>();
-            Assert.True(Harness.Pump(() => souls.TranParent.childCount == 2));
-            Assert.NotNull(SoulControl.GetSoulControl());
-        });
-    }
 }

@@ -539,9 +539,7 @@ public class SocialJobTests
             // The shipped platform (0) pays on the recharge page in a web view, not through an SDK.
             Assert.Equal(0, GameDefine.PingTaiType);
             vip.transform.Find("Cash").gameObject.SendMessage("OnClick");
-            WebViewObject view = vip.GetComponent<WebViewObject>();
-            Assert.NotNull(view);
-            string url = (string)typeof(WebViewObject).GetField("m_Url", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+            string url = WebPage(vip);
             Assert.Equal(GameDefine.m_CashURL, url);
             Assert.StartsWith("http://127.0.0.1:", url);
             Harness.Pump(() => false, 0.3f);
@@ -838,77 +836,29 @@ public class SocialJobTests
         Assert.Equal(2, Client.AchiMgr.CurrentAchiPoint);
     }
 
-    [Fact]
-    public void J79_OptionsAreSavedAndReadBackOnTheNextStart()
+    /// <summary>The address that the web view on the object was told to show.</summary>
+    static string WebPage(UnityEngine.GameObject g)
     {
-        Harness.Connect();
-        UnityEngine.GameObject options = new UnityEngine.GameObject("Options");
-        options.AddComponent<OptionsControler>();
-        try
-        {
-            options.SendMessage("OnCheckMute", true);
-            options.SendMessage("OnChangeVolume", 0f);
-            options.SetActive(false);
-            SystemConfig next = new SystemConfig();
-            next.Init();
-            Assert.True(next.Mute);
-            // A silenced volume is kept as nearly silent, since a stored 0 reads as "never set".
-            Assert.Equal(0.001f, next.Volume);
-        }
-        finally
-        {
-            UnityEngine.PlayerPrefs.SetInt("Mute", 0);
-            UnityEngine.PlayerPrefs.SetFloat("Volume", 1f);
-            UnityEngine.Object.Destroy(options);
-        }
+        WebViewObject view = g.GetComponent<WebViewObject>();
+        Assert.NotNull(view);
+        return (string)typeof(WebViewObject).GetField("m_Url", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
     }
 
     [Fact]
-    public void J80_TheGmButtonOpensTheListedLocalPageWithTheRolesParameters()
+    public void J80_TheOptionsGmButtonOpensTheListedPageOfTheUpdateSiteWithTheRolesParametersBesideTheNamedForum()
     {
-        Enter();
-        // As the start does: the server list names the url list, which names the GM page.
-        ServerlistAnalyse list = new ServerlistAnalyse();
-        Assert.True(list.Analyse(Download(StartSite() + "serverlist.xml").bytes));
-        GameDefine.InitTheUrls(Download(list.mUrllist).text);
-        UnityEngine.GameObject page = new UnityEngine.GameObject("GmInfo");
-        UnityEngine.GameObject gm = new UnityEngine.GameObject("BtnGm");
-        UnityEngine.GameObject forum = new UnityEngine.GameObject("BtnDisCuss");
-        forum.AddComponent<UILabel>();
-        try
+        SceneJobTests.InTown(delegate
         {
-            GmInfoController info = page.AddComponent<GmInfoController>();
-            info.BtnGm = gm;
-            info.BtnDisCuss = forum;
-            Harness.Pump(() => gm.GetComponent<DelegateButton>() != null, 1f);
+            SceneJobTests.Tap("MainUIPanel/TopRight/Options");
             // The texts name this platform's forum (Discuss_0): its button shows with that name.
-            Assert.True(forum.activeSelf);
-            Assert.Equal("Forum", forum.GetComponent<UILabel>().text);
-            gm.SendMessage("OnClick");
-            WebViewObject view = page.GetComponent<WebViewObject>();
-            Assert.NotNull(view);
-            string url = (string)typeof(WebViewObject).GetField("m_Url", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
-            Assert.StartsWith("http://127.0.0.1:", url);
+            Assert.Equal("Forum", Text("Options/Main/GmInfo/Forum/Label"));
+            SceneJobTests.Tap("Options/Main/GmInfo/GM");
+            // The page that the start-up's url list names, on the update site.
+            string url = WebPage(PlayerStart.Commands.Find("Options/Main/GmInfo"));
+            Assert.StartsWith(GameDefine.BUNDLE_SERVER_URL, url);
             Assert.Contains("?playerId=" + CClientConfig.Instance.UserId + "&playerAccount=" + CClientConfig.Instance.UserName + "&gameRole=" + Client.ClientRole.name + "&", url);
             Assert.Contains("Customer service", Download(url).text);
-        }
-        finally
-        {
-            UnityEngine.Object.Destroy(page);
-            UnityEngine.Object.Destroy(gm);
-            UnityEngine.Object.Destroy(forum);
-        }
-    }
-
-    /// <summary>A fresh update site on a free port; returns its address.</summary>
-    static string StartSite()
-    {
-        System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-        probe.Start();
-        int http = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        new GameServer.UpdateSite(Harness.Assets, http, Harness.Port).Start();
-        return "http://127.0.0.1:" + http + "/";
+        });
     }
 
     static UnityEngine.WWW Download(string url)

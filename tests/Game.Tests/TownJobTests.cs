@@ -144,24 +144,28 @@ public class TownJobTests
         }
     }
 
-    static byte[] Bytes<T>(T message)
-    {
-        System.IO.MemoryStream stream = new System.IO.MemoryStream();
-        ProtoBuf.Serializer.Serialize(stream, message);
-        return stream.ToArray();
-    }
-
     [Fact]
-    public void J13_TheWayToAnNpcOnAnotherMapWalksThroughTheTriggerThere()
+    public void J13_TheQuestGuideToAnNpcOnAnotherMapWalksThroughTheTriggerThereAndOpensItsDialog()
     {
-        InTown(delegate
+        try
         {
-            // What the quest guide does for a quest of the guard at Hill Camp (map 2).
-            CityControl.mSelf.GoToNpc(3);
-            Assert.True(Harness.Pump(() => Client.CurrentMapID == 2, 20f));
-            Assert.True(Harness.Pump(() => CityControl.mSelf != null && CityControl.mSelf.IsAwake, 20f));
-            Assert.Equal("Guard", OpenedDialog().npcNameLabel.text);
-        });
+            InTown(delegate
+            {
+                // The first quest done and the Forest Road taken, the guide leads to To Hill Camp's giver, the guard on map 2.
+                SceneJobTests.ForestRoadQuest();
+                Tap("MainUIPanel/QuestGuide");
+                Assert.True(Harness.Pump(() => Client.CurrentMapID == 2, 20f));
+                Assert.True(Harness.Pump(() => CityControl.mSelf != null && CityControl.mSelf.IsAwake, 20f));
+                NpcDialog dialog = OpenedDialog();
+                Assert.Equal("Guard", dialog.npcNameLabel.text);
+                Assert.Contains("To Hill Camp", dialog.dialogBoxes[0].label.text);
+            });
+        }
+        finally
+        {
+            // The next test's new role starts on map 1, as this one did.
+            Client.CurrentMapID = 1;
+        }
     }
 
     [Fact]
