@@ -515,7 +515,7 @@ public class GrowthJobTests
     }
 
     [Fact]
-    public void J53_TheWornGhostEatsTheGhostsChosenInItsMergeWindowForTheirGoldButNotItselfAndIsTamedWithAStone()
+    public void J53_TheWornGhostEatsTheGhostsChosenInItsMergeWindowForTheirGoldButNotItselfIsTamedWithAStoneAndReleased()
     {
         SceneJobTests.InTown(delegate
         {
@@ -542,18 +542,10 @@ public class GrowthJobTests
             SceneJobTests.Tap("GhostInfo/Red");
             Assert.True(Harness.Pump(() => worn.MutableGhost.QualityValue == quality + 1));
             Assert.Equal(4, stone.m_nQuantity);
-        });
-    }
-
-    [Fact]
-    public void J53_TheWornGhostsDetailWindowReleasesIt()
-    {
-        SceneJobTests.InTown(delegate
-        {
-            CItem worn = Client.GhostMar.GetEquipGhostItem();
-            SceneJobTests.Tap("MainUIPanel/BottomHorizontal2/Ghost");
+            // The detail window releases it.
+            SceneJobTests.Tap("GhostInfo/Close");
             SceneJobTests.Tap("GhostUI/GhostDetail");
-            Assert.Equal(CDataMgr.GetText(7106), PlayerStart.Commands.Find("GhostInfo/Lbl_Blue").GetComponent<UILabel>().text);
+            Assert.Equal(CDataMgr.GetText(7106), SceneJobTests.Text("GhostInfo/Lbl_Blue"));
             SceneJobTests.Tap("GhostInfo/Blue");
             Assert.True(Harness.Pump(() => !GrowthSteps.Known(worn.m_lItemID) && Client.GhostMar.CurEquipItemID == 0));
         });

@@ -136,36 +136,11 @@ public class SceneJobTests
         Tap("Flags/Flag1001");
         Tap("SceneUI/Enter");
         SceneControl scene = Loaded<SceneControl>();
+        // The stage's flash and ready text come first, then its fight begins.
+        Assert.False(scene.m_bBegin);
         ModelGameObject hero = null;
         Assert.True(Harness.Pump(() => (hero = scene.GetGameObject(Client.ClientRole.role_id)) != null && hero.GObject != null && scene.m_bBegin, 10f));
         return hero;
-    }
-
-    [Fact]
-    public void J20_AStageFoughtThroughItsThreeWavesEndsInThePassSummaryAndIsStored()
-    {
-        InTown(delegate
-        {
-            ModelGameObject hero = EnterForestRoad();
-            SceneControl scene = SceneControl.mSelf;
-            // A hero that kills with a hit and does not die (the stand-in's new role is weak), on auto-fight.
-            hero.GObject.GetComponent<AttackControl>().Data.Physics_Attack = 100000;
-            hero.GObject.GetComponent<AttackControl>().Data.Str = 100000;
-            hero.CUnderAttack.Life = 1000000;
-            scene.UIRoleInfo.AutoFightButton.SendMessage("OnClick");
-            // Six monsters in three waves; the third enters beside the screen; then the hero's win, the summary.
-            Assert.True(Harness.Pump(() => scene.SummaryResultUI != null && scene.SummaryResultUI.m_WinBack.activeSelf, 90f));
-            Assert.Equal(6, scene.m_iDeathMonster);
-            Assert.True(Client.BattleMgr.ContainsPassedScene(1001));
-            // The rewards follow the grade: the stage's experience (its table's win award of type 1), which raises the
-            // new role a level by the Exp table; then the exit back to the town, which shows the world map again.
-            Assert.True(Harness.Pump(() => scene.SummaryResultUI.m_BootyButton.activeSelf, 10f));
-            Assert.Equal("Experience +100", scene.SummaryResultUI.m_RoleExp.text);
-            Assert.Equal(2, Client.ClientRole.level);
-            Tap("SummaryUI(Clone)/Exit");
-            Loaded<CityControl>();
-            Assert.True(Harness.Pump(() => UnityEngine.Object.FindObjectOfType<GameBattleMap>() != null));
-        });
     }
 
     /// <summary>Fingers on the screen as the start's typed "touch" puts them, held for their time.</summary>
@@ -177,7 +152,7 @@ public class SceneJobTests
     }
 
     [Fact]
-    public void J20_HoldingTheSticksPointWalksTheHeroAndHoldingTheAttackButtonStrikesTheWaveMonster()
+    public void J20_J22_TheSticksWalkAndStrikeAndAutoPlayFightsTheThreeWavesToThePassSummaryWhichIsStored()
     {
         InTown(delegate
         {
@@ -200,6 +175,23 @@ public class SceneJobTests
                 Touch((int)(132 + Mathf.Clamp(to.x, -60, 60)) + "," + (int)(122 + Mathf.Clamp(to.y, -60, 60)) + " 884,77 0.5");
             }
             Assert.True(monster.CUnderAttack.Life < life);
+            // Then a hero that kills with a hit (the stand-in's new role is weak), on its auto-fight button.
+            hero.GObject.GetComponent<AttackControl>().Data.Physics_Attack = 100000;
+            hero.GObject.GetComponent<AttackControl>().Data.Str = 100000;
+            Tap("RoleInfo/AutoFightButton");
+            // Six monsters in three waves, each fallen and cleared; the third enters beside the screen; then the hero's win, the summary.
+            Assert.True(Harness.Pump(() => scene.SummaryResultUI != null && scene.SummaryResultUI.m_WinBack.activeSelf, 90f));
+            Assert.Equal(6, scene.m_iDeathMonster);
+            Assert.Empty(scene.EnemyGamObjs);
+            Assert.True(Client.BattleMgr.ContainsPassedScene(1001));
+            // The rewards follow the grade: the stage's experience (its table's win award of type 1), which raises the
+            // new role a level by the Exp table; then the exit back to the town, which shows the world map again.
+            Assert.True(Harness.Pump(() => scene.SummaryResultUI.m_BootyButton.activeSelf, 10f));
+            Assert.Equal("Experience +100", scene.SummaryResultUI.m_RoleExp.text);
+            Assert.Equal(2, Client.ClientRole.level);
+            Tap("SummaryUI(Clone)/Exit");
+            Loaded<CityControl>();
+            Assert.True(Harness.Pump(() => UnityEngine.Object.FindObjectOfType<GameBattleMap>() != null));
         });
     }
 

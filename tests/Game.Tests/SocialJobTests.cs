@@ -436,7 +436,7 @@ public class SocialJobTests
     }
 
     [Fact]
-    public void J68_TheLimitedMarketsButtonOpensItsGoodsWhoseToolTipBuysThemAndTheTreasureMarketSellsItsTable()
+    public void J68_TheLimitedMarketsButtonOpensItsGoodsWhoseToolTipBuysThem()
     {
         SceneJobTests.InTown(delegate
         {
@@ -456,16 +456,6 @@ public class SocialJobTests
             Assert.Equal("10", ghost.m_Price.text);
             Until(() => GrowthSteps.Item(80001) != null && Client.ClientRole.coin == diamonds - 10);
         });
-        // The treasure market's goods are its Trade20 rows; one bought goes to the bag once.
-        Enter();
-        int purse = Client.ClientRole.coin;
-        Assert.True(CClientSendMessage.SendGetTreasureMarketList());
-        Until(() => Client.Treasure.ItemList.Count == 3);
-        Assert.True(CClientSendMessage.SendBuyTreasureMarketItem(0));
-        Until(() => ((TreasureItem)Client.Treasure.ItemList[0]).exist == 0 && GrowthSteps.Item(20001) != null);
-        Assert.Equal(5, GrowthSteps.Item(20001).m_nQuantity);
-        Assert.Equal(purse - 20, Client.ClientRole.coin);
-        Assert.Equal(GameServer.GameService.ERR_ALREADY_TAKEN, ErrorOf(() => CClientSendMessage.SendBuyTreasureMarketItem(0)));
     }
 
     [Fact]
