@@ -89,7 +89,7 @@ public class SocialJobTests
     }
 
     [Fact]
-    public void J58_DonatedGoldFillsTheGangFundsThatPayItsLevelAndMoreThanOwnedIsRefused()
+    public void J58_DonatedGoldFillsTheGangFundsThatPayItsLevelMoreThanOwnedIsRefusedAndTheNextGangListsItsOwn()
     {
         SceneJobTests.InTown(delegate
         {
@@ -111,17 +111,7 @@ public class SocialJobTests
             Until(() => Text("GangMain/lblLevel") == "2");
             Assert.Equal("49000", Text("GangMain/lblContibutionNow"));
             Assert.Equal("40", Text("GangMain/lblPeopleMax"));
-        });
-    }
-
-    [Fact]
-    public void J58_AGangCreatedAfterTheLastWasDisbandedListsItsOwnDonations()
-    {
-        SceneJobTests.InTown(delegate
-        {
-            GangInTown();
-            SceneJobTests.Tap("GangMain/Contribute");
-            SceneJobTests.Tap("GangContribute/Back");
+            // Disbanded, a gang created after it lists its own donations.
             SceneJobTests.Tap("GangMain/More");
             Until(() => PlayerStart.Commands.Find("GangMain/Quit") != null);
             SceneJobTests.Tap("GangMain/Quit");

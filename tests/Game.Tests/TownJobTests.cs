@@ -73,7 +73,7 @@ public class TownJobTests
     }
 
     [Fact]
-    public void J15_J17_TheGuidedFirstQuestIsAcceptedTalkedAndFinishedAndOpensItsButton()
+    public void J15_TheGuidedFirstQuestIsAcceptedTalkedAndFinishedAndOpensItsButton()
     {
         InTown(delegate
         {
