@@ -69,11 +69,7 @@ public class BattleRuleTests
     {
         SceneJobTests.InScenes(delegate
         {
-            Harness.EnterWorld();
-            SceneJobTests.Loaded<CityControl>();
-            Client.CurrentScene.ID = 1001;
-            Assert.True(CClientSendMessage.SendEnterScene(1001));
-            SceneJobTests.Loaded<SceneControl>();
+            BattleHero();
             UnderAttackControl monster = null;
             Assert.True(Harness.Pump(delegate
             {
