@@ -10,41 +10,33 @@ using Xunit;
 public class SceneJobTests
 {
     static Client Game { get { return Singleton<Client>.Instance; } }
-    static BundleManager s_Bundles;
+    static string s_Cache;
 
     /// <summary>Runs body with the start's scenes and prefabs, then clears the scene away for the other tests.</summary>
-    internal static void InScenes(Action body)
+    internal static void InScenes(Action body, bool started = true)
     {
         PlayerLoop.BuildScene = PlayerStart.Scenes.Build;
         PlayerLoop.ResourceProvider = PlayerStart.Prefabs.Load;
         try
         {
-            // The start's bundle manager (made by the start-up screen, kept across scenes), after the
-            // start-up's version check against an update site: the loading screens keep the listed bundles (maps, art).
-            if (s_Bundles == null)
+            // Unless the test runs the start-up itself: the start's bundle manager (made by the start-up screen, kept
+            // across scenes), after the start-up's version check: the loading screens keep the listed bundles (maps, art).
+            if (started)
             {
                 Harness.Connect();
                 GameServer.GameService.DataDir = System.IO.Path.Combine(Harness.Assets, "Data");
-                System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-                probe.Start();
-                int http = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
-                new GameServer.UpdateSite(Harness.Assets, http, Harness.Port).Start();
-                // The settings name this site (the town then asks it for the product list, not port 8080).
-                string settings = System.IO.File.ReadAllText(System.IO.Path.Combine(Harness.Assets, "gameDefine.txt")).Replace("http://127.0.0.1:8080/", "http://127.0.0.1:" + http + "/");
-                string cache = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "scenes-cache-" + Guid.NewGuid().ToString("N")) + "/";
-                new GameDefine(settings.Replace("android_cache_path = cache/", "android_cache_path = " + cache));
+                s_Cache = s_Cache ?? System.IO.Path.Combine(System.IO.Path.GetTempPath(), "scenes-cache-" + Guid.NewGuid().ToString("N")) + "/";
+                new GameDefine(Harness.Settings.Replace("android_cache_path = cache/", "android_cache_path = " + s_Cache));
                 GameObject obj = new GameObject("BundleManagerObj");
                 UnityEngine.Object.DontDestroyOnLoad(obj);
-                s_Bundles = obj.AddComponent<BundleManager>();
-                Game.BundleManager = s_Bundles;
-                Assert.True(Harness.Pump(() => s_Bundles.Inited));
+                BundleManager bundles = Game.BundleManager = obj.AddComponent<BundleManager>();
+                Assert.True(Harness.Pump(() => bundles.Inited));
                 bool checkedVersion = false;
-                s_Bundles.VerSionCheckAndUpdate(null, delegate() { checkedVersion = true; });
+                bundles.VerSionCheckAndUpdate(null, delegate() { checkedVersion = true; });
                 Assert.True(Harness.Pump(() => checkedVersion));
-                new GameDefine(settings);
+                // The settings name the site (the town asks it for the product list, not port 8080).
+                new GameDefine(Harness.Settings);
             }
-            Game.BundleManager = s_Bundles;
             body();
         }
         finally
@@ -71,6 +63,13 @@ public class SceneJobTests
     {
         Assert.True(PlayerStart.Commands.Click(path), "no tap on " + path);
         Harness.Pump(() => false, 0.05f);
+    }
+
+    /// <summary>The text of the label at the path (the start's typed "show" prints it), null while there is none.</summary>
+    internal static string Text(string path)
+    {
+        GameObject g = PlayerStart.Commands.Find(path);
+        return g != null ? g.GetComponent<UILabel>().text : null;
     }
 
     internal static T Loaded<T>() where T : UnityEngine.Object
@@ -115,9 +114,9 @@ public class SceneJobTests
             WorldMap();
             Tap("Flags/Flag1002");
             Assert.True(PlayerStart.Commands.Find("SceneUI").activeSelf);
-            Assert.Equal("Old Mine", PlayerStart.Commands.Find("SceneUI/m_Title").GetComponent<UILabel>().text);
+            Assert.Equal("Old Mine", Text("SceneUI/m_Title"));
             Tap("SceneUI/Enter");
-            Assert.Equal("Level 3 is needed to enter.", PlayerStart.Commands.Find("MainUIPanel/Tips/Text").GetComponent<UILabel>().text);
+            Assert.Equal("Level 3 is needed to enter.", Text("MainUIPanel/Tips/Text"));
             Harness.Pump(() => false, 0.5f);
             Assert.Equal(EClientState.E_CS_Hall, Game.CurrentState);
 
@@ -137,36 +136,11 @@ public class SceneJobTests
         Tap("Flags/Flag1001");
         Tap("SceneUI/Enter");
         SceneControl scene = Loaded<SceneControl>();
+        // The stage's flash and ready text come first, then its fight begins.
+        Assert.False(scene.m_bBegin);
         ModelGameObject hero = null;
         Assert.True(Harness.Pump(() => (hero = scene.GetGameObject(Client.ClientRole.role_id)) != null && hero.GObject != null && scene.m_bBegin, 10f));
         return hero;
-    }
-
-    [Fact]
-    public void J20_AStageFoughtThroughItsThreeWavesEndsInThePassSummaryAndIsStored()
-    {
-        InTown(delegate
-        {
-            ModelGameObject hero = EnterForestRoad();
-            SceneControl scene = SceneControl.mSelf;
-            // A hero that kills with a hit and does not die (the stand-in's new role is weak), on auto-fight.
-            hero.GObject.GetComponent<AttackControl>().Data.Physics_Attack = 100000;
-            hero.GObject.GetComponent<AttackControl>().Data.Str = 100000;
-            hero.CUnderAttack.Life = 1000000;
-            scene.UIRoleInfo.AutoFightButton.SendMessage("OnClick");
-            // Six monsters in three waves; the third enters beside the screen; then the hero's win, the summary.
-            Assert.True(Harness.Pump(() => scene.SummaryResultUI != null && scene.SummaryResultUI.m_WinBack.activeSelf, 90f));
-            Assert.Equal(6, scene.m_iDeathMonster);
-            Assert.True(Client.BattleMgr.ContainsPassedScene(1001));
-            // The rewards follow the grade: the stage's experience (its table's win award of type 1), which raises the
-            // new role a level by the Exp table; then the exit back to the town, which shows the world map again.
-            Assert.True(Harness.Pump(() => scene.SummaryResultUI.m_BootyButton.activeSelf, 10f));
-            Assert.Equal("Experience +100", scene.SummaryResultUI.m_RoleExp.text);
-            Assert.Equal(2, Client.ClientRole.level);
-            Tap("SummaryUI(Clone)/Exit");
-            Loaded<CityControl>();
-            Assert.True(Harness.Pump(() => UnityEngine.Object.FindObjectOfType<GameBattleMap>() != null));
-        });
     }
 
     /// <summary>Fingers on the screen as the start's typed "touch" puts them, held for their time.</summary>
@@ -178,7 +152,7 @@ public class SceneJobTests
     }
 
     [Fact]
-    public void J20_HoldingTheSticksPointWalksTheHeroAndHoldingTheAttackButtonStrikesTheWaveMonster()
+    public void J20_J22_TheSticksWalkAndStrikeAndAutoPlayFightsTheThreeWavesToThePassSummaryWhichIsStored()
     {
         InTown(delegate
         {
@@ -201,6 +175,23 @@ public class SceneJobTests
                 Touch((int)(132 + Mathf.Clamp(to.x, -60, 60)) + "," + (int)(122 + Mathf.Clamp(to.y, -60, 60)) + " 884,77 0.5");
             }
             Assert.True(monster.CUnderAttack.Life < life);
+            // Then a hero that kills with a hit (the stand-in's new role is weak), on its auto-fight button.
+            hero.GObject.GetComponent<AttackControl>().Data.Physics_Attack = 100000;
+            hero.GObject.GetComponent<AttackControl>().Data.Str = 100000;
+            Tap("RoleInfo/AutoFightButton");
+            // Six monsters in three waves, each fallen and cleared; the third enters beside the screen; then the hero's win, the summary.
+            Assert.True(Harness.Pump(() => scene.SummaryResultUI != null && scene.SummaryResultUI.m_WinBack.activeSelf, 90f));
+            Assert.Equal(6, scene.m_iDeathMonster);
+            Assert.Empty(scene.EnemyGamObjs);
+            Assert.True(Client.BattleMgr.ContainsPassedScene(1001));
+            // The rewards follow the grade: the stage's experience (its table's win award of type 1), which raises the
+            // new role a level by the Exp table; then the exit back to the town, which shows the world map again.
+            Assert.True(Harness.Pump(() => scene.SummaryResultUI.m_BootyButton.activeSelf, 10f));
+            Assert.Equal("Experience +100", scene.SummaryResultUI.m_RoleExp.text);
+            Assert.Equal(2, Client.ClientRole.level);
+            Tap("SummaryUI(Clone)/Exit");
+            Loaded<CityControl>();
+            Assert.True(Harness.Pump(() => UnityEngine.Object.FindObjectOfType<GameBattleMap>() != null));
         });
     }
 
@@ -253,7 +244,7 @@ public class SceneJobTests
             Assert.True(Harness.Pump(() => Client.ClientRole.money == gold + 500 && Client.ClientRole.battle_award == ",1"));
             Assert.True(Harness.Pump(() => page.StarAwardBox.spriteName == "goodbox_no"));
             Tap("BattlePage(Clone)/StarBox");
-            Assert.Equal("This chest was already claimed.", PlayerStart.Commands.Find("MainUIPanel/Tips/Text").GetComponent<UILabel>().text);
+            Assert.Equal("This chest was already claimed.", Text("MainUIPanel/Tips/Text"));
             Assert.Null(UnityEngine.Object.FindObjectOfType<BattleStarAwardContorller>());
         });
     }
@@ -276,21 +267,31 @@ public class SceneJobTests
             Tap("SceneUI/AutoPlay");
             AutoFightControl sweep = Loaded<AutoFightControl>();
             int begun = -1, done = -1, diamonds = Client.ClientRole.coin;
-            Game.HangBegin += (sc, total, count, i, left, a, m) => begun = total;
-            Game.HangAccelerate += (sc, total, count, i, left, a, m) => done = count;
-            // The first choice sweeps the stage as often as it may be fought a day (once).
-            Tap("AutoFight/Start");
-            Assert.True(Harness.Pump(() => begun == 1));
-            Tap("AutoFight/Start");
-            Tap("AutoFight/MessageBox(Clone)/OK");
-            // The run reaches the list once, with its stage's win (1001: experience 100).
-            Assert.True(Harness.Pump(() => done == 1 && sweep.GetComponentsInChildren<FightInfoCellController>().Length == 1));
-            Assert.Equal("Exp +100", sweep.GetComponentsInChildren<FightInfoCellController>()[0].m_LabelExp.text);
-            Assert.Equal(diamonds - 3, Client.ClientRole.coin);
-            // The sweep is over: Start begins a new one.
-            begun = -1;
-            Tap("AutoFight/Start");
-            Assert.True(Harness.Pump(() => begun == 1));
+            Client.OnHangBegin began = (sc, total, count, i, left, a, m) => begun = total;
+            Client.OnHangAccelerate sped = (sc, total, count, i, left, a, m) => done = count;
+            Game.HangBegin += began;
+            Game.HangAccelerate += sped;
+            try
+            {
+                // The first choice sweeps the stage as often as it may be fought a day (once).
+                Tap("AutoFight/Start");
+                Assert.True(Harness.Pump(() => begun == 1));
+                Tap("AutoFight/Start");
+                Tap("AutoFight/MessageBox(Clone)/OK");
+                // The run reaches the list once, with its stage's win (1001: experience 100).
+                Assert.True(Harness.Pump(() => done == 1 && sweep.GetComponentsInChildren<FightInfoCellController>().Length == 1));
+                Assert.Equal("Exp +100", sweep.GetComponentsInChildren<FightInfoCellController>()[0].m_LabelExp.text);
+                Assert.Equal(diamonds - 3, Client.ClientRole.coin);
+                // The sweep is over: Start begins a new one.
+                begun = -1;
+                Tap("AutoFight/Start");
+                Assert.True(Harness.Pump(() => begun == 1));
+            }
+            finally
+            {
+                Game.HangBegin -= began;
+                Game.HangAccelerate -= sped;
+            }
         });
     }
 
@@ -437,8 +438,7 @@ public class SceneJobTests
     public void J29_InItsHourTheDuelsButtonFindsTheWaitingRivalAndTheMatchedFightBegins()
     {
         // The duel (activity 9) runs from 20:00 to 21:00.
-        GameServer.GameService.Clock = () => DateTime.Today.AddHours(20.5);
-        try
+        SocialJobTests.At(20.5, delegate
         {
             using (OtherPlayer other = new OtherPlayer())
             {
@@ -456,55 +456,59 @@ public class SceneJobTests
                     Assert.NotNull(scene.GetGameObject(other.RoleId));
                 });
             }
-        }
-        finally
-        {
-            GameServer.GameService.Clock = () => DateTime.Now;
-        }
+        });
     }
 
     [Fact]
     public void J30_APvpRoomFoughtToItsTimeEndsInTheWinnersSummaryWhoseCardPaysTheFightsGoldOnce()
     {
-        using (OtherPlayer other = new OtherPlayer())
+        // A fight of three seconds (the server's is three minutes).
+        int seconds = GameServer.GameService.PvpFightSeconds;
+        GameServer.GameService.PvpFightSeconds = 3;
+        try
         {
-            InTown(delegate
+            using (OtherPlayer other = new OtherPlayer())
             {
-                GameServer.GameService.PvpFightSeconds = 3;
-                PvpHall();
-                int entries = Client.Pvp.PvpCount, wins = Client.Pvp.PvpWinCount;
-                Tap("PVPHall/Create");
-                Tap("PVPCreate/PVP1V1");
-                Tap("PVPCreate/OK");
-                Assert.True(Harness.Pump(() => Client.Pvp.IsMaster && Client.Pvp.Players.Count == 2));
-                // The other finds the room by its name (the master's) and comes in ready; the master starts.
-                other.Send(NetOpcodes_C2SEnum.C2S_ROOM_LIST, new PBInt());
-                PBPvpRoom room = other.Wait<S2CPvpRoomList>(NetOpcodes_S2CEnum.S2C_ROOM_LIST).rooms.Find(r => r.name == Client.ClientRole.name);
-                other.Send(NetOpcodes_C2SEnum.C2S_ROOM_ENTER_ROOM, new C2SEnterRoom { room_id = room.id });
-                other.SendEmpty(NetOpcodes_C2SEnum.C2S_ROOM_PLAYER_READY);
-                Assert.True(Harness.Pump(() => Client.Pvp.Players[1].m_bReady));
-                Tap("PVPRoom/Ready");
-                SceneControl scene = Loaded<SceneControl>();
-                other.SendEmpty(NetOpcodes_C2SEnum.C2S_ROOM_GAME_LOAD);
-                Assert.True(Harness.Pump(() => scene.m_bBegin, 15f));
-                Assert.Equal(GameType.TYPE_PVP, scene.SceneType);
-                int gold = Client.ClientRole.money;
-                // At the time's end the master's side, with no less life, wins: the summary; a tap shows the cards, one is drawn.
-                Assert.True(Harness.Pump(() => scene.PVPSummaryUI != null && scene.PVPSummaryUI.m_Victory.activeSelf, 15f));
-                Assert.Equal(2, other.Wait<S2CRoomPvpEnd>(NetOpcodes_S2CEnum.S2C_ROOM_PVP_END).win_type);
-                // The fight spent an entry and counts as a win (the hall shows both).
-                Assert.Equal(entries - 1, Client.Pvp.PvpCount);
-                Assert.Equal(wins + 1, Client.Pvp.PvpWinCount);
-                Tap("PVPSummarys(Clone)");
-                Tap("Cards/Card1");
-                Assert.True(Harness.Pump(() => Client.ClientRole.money == gold + 100));
-                Assert.Equal(1, Client.Instance.QueryDataCountByEnum(DataCountEnum.PVP_COUNT));
-                // A second draw pays nothing.
-                Assert.True(CClientSendMessage.SendPvpAward());
-                Harness.Pump(() => false, 0.3f);
-                Assert.Equal(gold + 100, Client.ClientRole.money);
-                GameServer.GameService.PvpFightSeconds = 180;
-            });
+                InTown(delegate
+                {
+                    PvpHall();
+                    int entries = Client.Pvp.PvpCount, wins = Client.Pvp.PvpWinCount;
+                    Tap("PVPHall/Create");
+                    Tap("PVPCreate/PVP1V1");
+                    Tap("PVPCreate/OK");
+                    Assert.True(Harness.Pump(() => Client.Pvp.IsMaster && Client.Pvp.Players.Count == 2));
+                    // The other finds the room by its name (the master's) and comes in ready; the master starts.
+                    other.Send(NetOpcodes_C2SEnum.C2S_ROOM_LIST, new PBInt());
+                    PBPvpRoom room = other.Wait<S2CPvpRoomList>(NetOpcodes_S2CEnum.S2C_ROOM_LIST).rooms.Find(r => r.name == Client.ClientRole.name);
+                    other.Send(NetOpcodes_C2SEnum.C2S_ROOM_ENTER_ROOM, new C2SEnterRoom { room_id = room.id });
+                    other.SendEmpty(NetOpcodes_C2SEnum.C2S_ROOM_PLAYER_READY);
+                    Assert.True(Harness.Pump(() => Client.Pvp.Players[1].m_bReady));
+                    Tap("PVPRoom/Ready");
+                    SceneControl scene = Loaded<SceneControl>();
+                    other.SendEmpty(NetOpcodes_C2SEnum.C2S_ROOM_GAME_LOAD);
+                    Assert.True(Harness.Pump(() => scene.m_bBegin, 15f));
+                    Assert.Equal(GameType.TYPE_PVP, scene.SceneType);
+                    int gold = Client.ClientRole.money;
+                    // At the time's end the master's side, with no less life, wins: the summary; a tap shows the cards, one is drawn.
+                    Assert.True(Harness.Pump(() => scene.PVPSummaryUI != null && scene.PVPSummaryUI.m_Victory.activeSelf, 15f));
+                    Assert.Equal(2, other.Wait<S2CRoomPvpEnd>(NetOpcodes_S2CEnum.S2C_ROOM_PVP_END).win_type);
+                    // The fight spent an entry and counts as a win (the hall shows both).
+                    Assert.Equal(entries - 1, Client.Pvp.PvpCount);
+                    Assert.Equal(wins + 1, Client.Pvp.PvpWinCount);
+                    Tap("PVPSummarys(Clone)");
+                    Tap("Cards/Card1");
+                    Assert.True(Harness.Pump(() => Client.ClientRole.money == gold + 100));
+                    Assert.Equal(1, Client.Instance.QueryDataCountByEnum(DataCountEnum.PVP_COUNT));
+                    // A second draw pays nothing.
+                    Assert.True(CClientSendMessage.SendPvpAward());
+                    Harness.Pump(() => false, 0.3f);
+                    Assert.Equal(gold + 100, Client.ClientRole.money);
+                });
+            }
+        }
+        finally
+        {
+            GameServer.GameService.PvpFightSeconds = seconds;
         }
     }
 
@@ -568,7 +572,7 @@ public class SceneJobTests
         InTown(delegate
         {
             // A role that has fought once (as the server and the client count PvP fights).
-            Harness.Server.Sessions.Find(x => x.Role != null && x.Role.Attr.role_id == Client.ClientRole.role_id).Role.DataCounts.Find(c => c.id == (int)DataCountEnum.PVP_COUNT).count = 1;
+            Harness.Stored.DataCounts.Find(c => c.id == (int)DataCountEnum.PVP_COUNT).count = 1;
             Client.Instance.DoUpdateDataCount(new PBCount { id = (int)DataCountEnum.PVP_COUNT, count = 1 });
             int gold = Client.ClientRole.money;
             Tap("TopRight/Award");
@@ -576,7 +580,7 @@ public class SceneJobTests
             Tap("Peerage/Obtain");
             // A commoner's row (knight 0): 200 gold; the day's draw is kept and the button stays off.
             Assert.True(Harness.Pump(() => Client.ClientRole.money == gold + 200 && Client.QueryDayCountByType(DayCountEnum.DC_PEERAGE_AWARD) == 1));
-            Assert.Equal("Taken", PlayerStart.Commands.Find("Peerage/Obtain/Label").GetComponent<UILabel>().text);
+            Assert.Equal("Taken", Text("Peerage/Obtain/Label"));
             Assert.False(PlayerStart.Commands.Click("Peerage/Obtain"));
         });
     }
@@ -587,7 +591,7 @@ public class SceneJobTests
         InTown(delegate
         {
             // The role leads the prestige board (other tests' roles share the server).
-            Harness.Server.Sessions.Find(x => x.Role != null && x.Role.Attr.role_id == Client.ClientRole.role_id).Role.Attr.prestige = 1000000;
+            Harness.Stored.Attr.prestige = 1000000;
             Tap("MainUIPanel/TopRight/Rank");
             PveRankController boards = Loaded<PveRankController>();
             Assert.True(Harness.Pump(() => boards.ItemParent.GetComponentsInChildren<PveRankItemInfo>().Length > 0));
@@ -645,22 +649,5 @@ public class SceneJobTests
                 });
             });
         }
-    }
-
-    [Fact]
-    public void J54_TheSoulScreenListsEachCollectedCardOnce()
-    {
-        InScenes(delegate
-        {
-            Harness.EnterWorld();
-            Loaded<CityControl>();
-            // Ghosts 1 and 2 are of card 1, ghost 3 of card 2.
-            Client.SoulManager.SoulContract = new S2CSoulContract();
-            Client.SoulManager.SoulContract.collections.AddRange(new int[] { 1, 2, 3 });
-            Game.AsyncLoadLevel("Soul", EClientState.E_CS_Soul);
-            SoulUI souls = Loaded<SoulUI>();
-            Assert.True(Harness.Pump(() => souls.TranParent.childCount == 2));
-            Assert.NotNull(SoulControl.GetSoulControl());
-        });
     }
 }

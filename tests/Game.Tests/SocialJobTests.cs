@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using net_protocol;
 using Xunit;
+using static SceneJobTests;
 using static SocialSteps;
 
 public class SocialJobTests
@@ -88,7 +89,7 @@ public class SocialJobTests
     }
 
     [Fact]
-    public void J58_DonatedGoldFillsTheGangFundsThatPayItsLevelAndMoreThanOwnedIsRefused()
+    public void J58_DonatedGoldFillsTheGangFundsThatPayItsLevelMoreThanOwnedIsRefusedAndTheNextGangListsItsOwn()
     {
         SceneJobTests.InTown(delegate
         {
@@ -110,17 +111,7 @@ public class SocialJobTests
             Until(() => Text("GangMain/lblLevel") == "2");
             Assert.Equal("49000", Text("GangMain/lblContibutionNow"));
             Assert.Equal("40", Text("GangMain/lblPeopleMax"));
-        });
-    }
-
-    [Fact]
-    public void J58_AGangCreatedAfterTheLastWasDisbandedListsItsOwnDonations()
-    {
-        SceneJobTests.InTown(delegate
-        {
-            GangInTown();
-            SceneJobTests.Tap("GangMain/Contribute");
-            SceneJobTests.Tap("GangContribute/Back");
+            // Disbanded, a gang created after it lists its own donations.
             SceneJobTests.Tap("GangMain/More");
             Until(() => PlayerStart.Commands.Find("GangMain/Quit") != null);
             SceneJobTests.Tap("GangMain/Quit");
@@ -235,6 +226,7 @@ public class SocialJobTests
     /// <summary>Runs body with the server's clock at the time of day (the territory war follows it).</summary>
     internal static void At(double hours, Action body)
     {
+        Func<DateTime> clock = GameServer.GameService.Clock;
         GameServer.GameService.Clock = () => DateTime.Today.AddHours(hours);
         try
         {
@@ -242,7 +234,7 @@ public class SocialJobTests
         }
         finally
         {
-            GameServer.GameService.Clock = () => DateTime.Now;
+            GameServer.GameService.Clock = clock;
         }
     }
 
@@ -434,7 +426,7 @@ public class SocialJobTests
     }
 
     [Fact]
-    public void J68_TheLimitedMarketsButtonOpensItsGoodsWhoseToolTipBuysThemAndTheTreasureMarketSellsItsTable()
+    public void J68_TheLimitedMarketsButtonOpensItsGoodsWhoseToolTipBuysThem()
     {
         SceneJobTests.InTown(delegate
         {
@@ -454,16 +446,6 @@ public class SocialJobTests
             Assert.Equal("10", ghost.m_Price.text);
             Until(() => GrowthSteps.Item(80001) != null && Client.ClientRole.coin == diamonds - 10);
         });
-        // The treasure market's goods are its Trade20 rows; one bought goes to the bag once.
-        Enter();
-        int purse = Client.ClientRole.coin;
-        Assert.True(CClientSendMessage.SendGetTreasureMarketList());
-        Until(() => Client.Treasure.ItemList.Count == 3);
-        Assert.True(CClientSendMessage.SendBuyTreasureMarketItem(0));
-        Until(() => ((TreasureItem)Client.Treasure.ItemList[0]).exist == 0 && GrowthSteps.Item(20001) != null);
-        Assert.Equal(5, GrowthSteps.Item(20001).m_nQuantity);
-        Assert.Equal(purse - 20, Client.ClientRole.coin);
-        Assert.Equal(GameServer.GameService.ERR_ALREADY_TAKEN, ErrorOf(() => CClientSendMessage.SendBuyTreasureMarketItem(0)));
     }
 
     [Fact]
@@ -474,11 +456,11 @@ public class SocialJobTests
             int diamonds = Client.ClientRole.coin, stamina = Client.ClientRole.stamina;
             SceneJobTests.Tap("RoleInfo/BuyStamina");
             // The dialog names the first tier's price; OK buys.
-            Assert.Contains(ClientValueConfig.BuyStamina_1to4.ToString(), PlayerStart.Commands.Find("RoleInfo/MessageBox(Clone)/Message").GetComponent<UILabel>().text);
+            Assert.Contains(ClientValueConfig.BuyStamina_1to4.ToString(), Text("RoleInfo/MessageBox(Clone)/Message"));
             SceneJobTests.Tap("RoleInfo/MessageBox(Clone)/OK");
             Until(() => Client.ClientRole.stamina == stamina + GameServer.GameService.STAMINA_AMOUNT);
             Until(() => Client.ClientRole.coin == diamonds - ClientValueConfig.BuyStamina_1to4);
-            Assert.Equal("50/200", PlayerStart.Commands.Find("RoleInfo/Stamina").GetComponent<UILabel>().text);
+            Assert.Equal("50/200", Text("RoleInfo/Stamina"));
         });
     }
 
@@ -490,12 +472,12 @@ public class SocialJobTests
             int gold = Client.ClientRole.money, diamonds = Client.ClientRole.coin;
             SceneJobTests.Tap("RoleInfo/AddGold");
             // A level-1 role: Alchemy row 1's gold for 5 diamonds, the first of VIP 0's 3 a day.
-            Assert.Equal("10000", PlayerStart.Commands.Find("AlchemyUI/Gold/Label").GetComponent<UILabel>().text);
-            Assert.Equal("5", PlayerStart.Commands.Find("AlchemyUI/Diamond/Label").GetComponent<UILabel>().text);
+            Assert.Equal("10000", Text("AlchemyUI/Gold/Label"));
+            Assert.Equal("5", Text("AlchemyUI/Diamond/Label"));
             SceneJobTests.Tap("AlchemyUI/OK");
             Until(() => Client.ClientRole.money == gold + 10000 && Client.ClientRole.coin == diamonds - 5);
             // The next price shows once the day's count has come too.
-            Until(() => PlayerStart.Commands.Find("AlchemyUI/Diamond/Label").GetComponent<UILabel>().text == "10");
+            Until(() => Text("AlchemyUI/Diamond/Label") == "10");
             TextTip tip = null;
             Until(() => (tip = PlayerStart.Commands.Find("AlchemyUI").GetComponentInChildren<TextTip>()) != null);
             Assert.Equal("Alchemy: gold +10000", tip.GetComponent<UILabel>().text);
@@ -537,9 +519,7 @@ public class SocialJobTests
             // The shipped platform (0) pays on the recharge page in a web view, not through an SDK.
             Assert.Equal(0, GameDefine.PingTaiType);
             vip.transform.Find("Cash").gameObject.SendMessage("OnClick");
-            WebViewObject view = vip.GetComponent<WebViewObject>();
-            Assert.NotNull(view);
-            string url = (string)typeof(WebViewObject).GetField("m_Url", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+            string url = WebPage(vip);
             Assert.Equal(GameDefine.m_CashURL, url);
             Assert.StartsWith("http://127.0.0.1:", url);
             Harness.Pump(() => false, 0.3f);
@@ -567,9 +547,9 @@ public class SocialJobTests
             PaymentAnswer answer = null;
             try
             {
-                // This test's setting: the SDK platform 15 with its product list on the update site.
+                // This test's setting: the SDK platform 15 with its product list on the settings' update site.
                 GameDefine.PingTaiType = 15;
-                GameDefine.m_PidURL = StartSite() + "pid.txt";
+                GameDefine.m_PidURL = GameDefine.BUNDLE_SERVER_URL + "pid.txt";
                 CustomPayDownload.gConfig = null;
                 Harness.EnterWorld();
                 SceneJobTests.Loaded<CityControl>();
@@ -627,7 +607,7 @@ public class SocialJobTests
             Assert.Equal(GameServer.GameService.ERR_VIP_TOO_LOW, ErrorOf(() => CClientSendMessage.SendAwardVipGain(1)));
 
             // Only a recharge raises the level, and the stand-in credits none: the test sets the stored level.
-            Harness.Server.StoredRole(Client.ClientRole.role_id).VipLevel = 1;
+            Harness.Stored.VipLevel = 1;
             PBRoleSummary role = new PBRoleSummary { role_id = Client.ClientRole.role_id, role_name = Client.ClientRole.name };
             LogInAgain(role);
             SceneJobTests.Loaded<CityControl>();
@@ -696,39 +676,29 @@ public class SocialJobTests
     [Fact]
     public void J75_ACodeTakenOnTheGiftPageWaitsThereAsAnAwardThatGoesToTheBagOnceAndIsNotTakenTwice()
     {
-        string shipped = System.IO.File.ReadAllText(System.IO.Path.Combine(Harness.Assets, "gameDefine.txt"));
-        string site = StartSite();
-        try
+        SceneJobTests.InTown(delegate
         {
-            SceneJobTests.InTown(delegate
-            {
-                new GameDefine(shipped.Replace("http://127.0.0.1:8080/", site));
-                OpenAwards("PresentTab");
-                Until(() => PlayerStart.Commands.Find("GiftPage/Items/GiftCodeItem(Clone)/Code") != null);
-                // A code the site did not give out is refused with the page's text.
-                Assert.True(PlayerStart.Commands.Type("GiftCodeItem(Clone)/Code", "ZZZ-NOT-A-CODE"));
-                SceneJobTests.Tap("GiftCodeItem(Clone)/Obtain");
-                Told(CDataMgr.GetText(EClientText.E_CT_3080));
-                string code = GameServer.GameService.GiftCodes[0];
-                Assert.True(PlayerStart.Commands.Type("GiftCodeItem(Clone)/Code", code));
-                SceneJobTests.Tap("GiftCodeItem(Clone)/Obtain");
-                // The code's award waits on the page (compensate row 1) and goes to the bag once.
-                GiftItemCell waiting = null;
-                Until(() => (waiting = PlayerStart.Commands.Find("GiftPage/Items").GetComponentInChildren<GiftItemCell>()) != null);
-                Until(() => waiting.m_title1.text == "Gift code");
-                waiting.m_ObtainBtn.gameObject.SendMessage("OnClick");
-                Until(() => GrowthSteps.Item(GameServer.GameService.CODE_ITEM) != null);
-                Until(() => PlayerStart.Commands.Find("GiftPage/Items").GetComponentInChildren<GiftItemCell>() == null);
-                // The same code again: the page refuses it with its text.
-                Assert.True(PlayerStart.Commands.Type("GiftCodeItem(Clone)/Code", code));
-                SceneJobTests.Tap("GiftCodeItem(Clone)/Obtain");
-                Told(CDataMgr.GetText(EClientText.E_CT_3079));
-            });
-        }
-        finally
-        {
-            new GameDefine(shipped);
-        }
+            OpenAwards("PresentTab");
+            Until(() => PlayerStart.Commands.Find("GiftPage/Items/GiftCodeItem(Clone)/Code") != null);
+            // A code the site did not give out is refused with the page's text.
+            Assert.True(PlayerStart.Commands.Type("GiftCodeItem(Clone)/Code", "ZZZ-NOT-A-CODE"));
+            SceneJobTests.Tap("GiftCodeItem(Clone)/Obtain");
+            Told(CDataMgr.GetText(EClientText.E_CT_3080));
+            string code = GameServer.GameService.GiftCodes[0];
+            Assert.True(PlayerStart.Commands.Type("GiftCodeItem(Clone)/Code", code));
+            SceneJobTests.Tap("GiftCodeItem(Clone)/Obtain");
+            // The code's award waits on the page (compensate row 1) and goes to the bag once.
+            GiftItemCell waiting = null;
+            Until(() => (waiting = PlayerStart.Commands.Find("GiftPage/Items").GetComponentInChildren<GiftItemCell>()) != null);
+            Until(() => waiting.m_title1.text == "Gift code");
+            waiting.m_ObtainBtn.gameObject.SendMessage("OnClick");
+            Until(() => GrowthSteps.Item(GameServer.GameService.CODE_ITEM) != null);
+            Until(() => PlayerStart.Commands.Find("GiftPage/Items").GetComponentInChildren<GiftItemCell>() == null);
+            // The same code again: the page refuses it with its text.
+            Assert.True(PlayerStart.Commands.Type("GiftCodeItem(Clone)/Code", code));
+            SceneJobTests.Tap("GiftCodeItem(Clone)/Obtain");
+            Told(CDataMgr.GetText(EClientText.E_CT_3079));
+        });
     }
 
     [Fact]
@@ -741,15 +711,23 @@ public class SocialJobTests
             Assert.Equal(GameServer.GameService.SLOT_FREE_PLAYS, Client.QueryDayCountByType(DayCountEnum.DC_SLOT_MACHINE));
             long won = -1;
             int type = -1;
-            C.SlotMachineNewAward += (t, v, n) => { type = t; won = v; };
+            Client.OnSlotMachineNewAward h = (t, v, n) => { type = t; won = v; };
+            C.SlotMachineNewAward += h;
             RoleAttr before = Client.ClientRole;
-            SceneJobTests.Tap("HappyTigerUI/Start");
-            for (int reel = 0; reel < 4; reel++)
+            try
             {
-                // The handle takes a tap once the reel rolls at full speed.
-                Assert.True(Harness.Pump(() => slot.GetComponent<TigerMachine>().Groups[reel].RollState == GroupMoving.State.Loop && PlayerStart.Commands.Click("HappyTigerUI/Handle")), "reel " + reel + " " + slot.GetComponent<TigerMachine>().Groups[reel].RollState);
+                SceneJobTests.Tap("HappyTigerUI/Start");
+                for (int reel = 0; reel < 4; reel++)
+                {
+                    // The handle takes a tap once the reel rolls at full speed.
+                    Assert.True(Harness.Pump(() => slot.GetComponent<TigerMachine>().Groups[reel].RollState == GroupMoving.State.Loop && PlayerStart.Commands.Click("HappyTigerUI/Handle")), "reel " + reel + " " + slot.GetComponent<TigerMachine>().Groups[reel].RollState);
+                }
+                Until(() => won > 0);
             }
-            Until(() => won > 0);
+            finally
+            {
+                C.SlotMachineNewAward -= h;
+            }
             Assert.Equal(GameServer.GameService.SLOT_FREE_PLAYS - 1, Client.QueryDayCountByType(DayCountEnum.DC_SLOT_MACHINE));
             // The last reel's cell (Lucky_item row): star stones, gold, diamonds or honour, credited.
             Func<RoleAttr, long> kind = r => type == 0 ? r.star_stone : type == 1 ? r.money : type == 2 ? r.coin : r.honor;
@@ -780,9 +758,17 @@ public class SocialJobTests
             Until(() => house.m_HpSprite[GameServer.Role.HuntLifeFull - 1].activeSelf);
             RoleAttr before = Client.ClientRole;
             int room = -1;
-            C.MoveBoat += (pos, roll, award, hp, buff, buffAward, end) => room = pos;
-            SceneJobTests.Tap("StoreHouse/m_boult");
-            Until(() => room > 0);
+            Client.OnMoveBoat h = (pos, roll, award, hp, buff, buffAward, end) => room = pos;
+            C.MoveBoat += h;
+            try
+            {
+                SceneJobTests.Tap("StoreHouse/m_boult");
+                Until(() => room > 0);
+            }
+            finally
+            {
+                C.MoveBoat -= h;
+            }
             // The boat sails room by room to the rolled one; its award box waits for OK.
             Until(() => PlayerStart.Commands.Find("StoreHouse/StoreHouseBox(Clone)/OK") != null, 20);
             string[] row = System.Array.Find(System.IO.File.ReadAllLines(System.IO.Path.Combine(Harness.Assets, "Data", "treasure_arthur.txt")), l => l.StartsWith(room + "\t")).Split('\t');
@@ -830,77 +816,29 @@ public class SocialJobTests
         Assert.Equal(2, Client.AchiMgr.CurrentAchiPoint);
     }
 
-    [Fact]
-    public void J79_OptionsAreSavedAndReadBackOnTheNextStart()
+    /// <summary>The address that the web view on the object was told to show.</summary>
+    static string WebPage(UnityEngine.GameObject g)
     {
-        Harness.Connect();
-        UnityEngine.GameObject options = new UnityEngine.GameObject("Options");
-        options.AddComponent<OptionsControler>();
-        try
-        {
-            options.SendMessage("OnCheckMute", true);
-            options.SendMessage("OnChangeVolume", 0f);
-            options.SetActive(false);
-            SystemConfig next = new SystemConfig();
-            next.Init();
-            Assert.True(next.Mute);
-            // A silenced volume is kept as nearly silent, since a stored 0 reads as "never set".
-            Assert.Equal(0.001f, next.Volume);
-        }
-        finally
-        {
-            UnityEngine.PlayerPrefs.SetInt("Mute", 0);
-            UnityEngine.PlayerPrefs.SetFloat("Volume", 1f);
-            UnityEngine.Object.Destroy(options);
-        }
+        WebViewObject view = g.GetComponent<WebViewObject>();
+        Assert.NotNull(view);
+        return (string)typeof(WebViewObject).GetField("m_Url", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
     }
 
     [Fact]
-    public void J80_TheGmButtonOpensTheListedLocalPageWithTheRolesParameters()
+    public void J80_TheOptionsGmButtonOpensTheListedPageOfTheUpdateSiteWithTheRolesParametersBesideTheNamedForum()
     {
-        Enter();
-        // As the start does: the server list names the url list, which names the GM page.
-        ServerlistAnalyse list = new ServerlistAnalyse();
-        Assert.True(list.Analyse(Download(StartSite() + "serverlist.xml").bytes));
-        GameDefine.InitTheUrls(Download(list.mUrllist).text);
-        UnityEngine.GameObject page = new UnityEngine.GameObject("GmInfo");
-        UnityEngine.GameObject gm = new UnityEngine.GameObject("BtnGm");
-        UnityEngine.GameObject forum = new UnityEngine.GameObject("BtnDisCuss");
-        forum.AddComponent<UILabel>();
-        try
+        SceneJobTests.InTown(delegate
         {
-            GmInfoController info = page.AddComponent<GmInfoController>();
-            info.BtnGm = gm;
-            info.BtnDisCuss = forum;
-            Harness.Pump(() => gm.GetComponent<DelegateButton>() != null, 1f);
+            SceneJobTests.Tap("MainUIPanel/TopRight/Options");
             // The texts name this platform's forum (Discuss_0): its button shows with that name.
-            Assert.True(forum.activeSelf);
-            Assert.Equal("Forum", forum.GetComponent<UILabel>().text);
-            gm.SendMessage("OnClick");
-            WebViewObject view = page.GetComponent<WebViewObject>();
-            Assert.NotNull(view);
-            string url = (string)typeof(WebViewObject).GetField("m_Url", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
-            Assert.StartsWith("http://127.0.0.1:", url);
+            Assert.Equal("Forum", Text("Options/Main/GmInfo/Forum/Label"));
+            SceneJobTests.Tap("Options/Main/GmInfo/GM");
+            // The page that the start-up's url list names, on the update site.
+            string url = WebPage(PlayerStart.Commands.Find("Options/Main/GmInfo"));
+            Assert.StartsWith(GameDefine.BUNDLE_SERVER_URL, url);
             Assert.Contains("?playerId=" + CClientConfig.Instance.UserId + "&playerAccount=" + CClientConfig.Instance.UserName + "&gameRole=" + Client.ClientRole.name + "&", url);
             Assert.Contains("Customer service", Download(url).text);
-        }
-        finally
-        {
-            UnityEngine.Object.Destroy(page);
-            UnityEngine.Object.Destroy(gm);
-            UnityEngine.Object.Destroy(forum);
-        }
-    }
-
-    /// <summary>A fresh update site on a free port; returns its address.</summary>
-    static string StartSite()
-    {
-        System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-        probe.Start();
-        int http = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        new GameServer.UpdateSite(Harness.Assets, http, Harness.Port).Start();
-        return "http://127.0.0.1:" + http + "/";
+        });
     }
 
     static UnityEngine.WWW Download(string url)

@@ -66,14 +66,14 @@ public class TownJobTests
             Tap("Relive(Clone)/Exit");
             // Back in the town the guide's hint advises growing stronger; its button opens the hero page and closes the hint.
             Assert.True(Harness.Pump(() => PlayerStart.Commands.Find("GameHallUI/GuideHintBox(Clone)") != null, 20f));
-            Assert.Equal("Grow stronger", PlayerStart.Commands.Find("GuideHintBox(Clone)/m_labelTitle").GetComponent<UILabel>().text);
+            Assert.Equal("Grow stronger", SceneJobTests.Text("GuideHintBox(Clone)/m_labelTitle"));
             Tap("GameHallUI/GuideHintBox(Clone)/Go");
             Assert.True(Harness.Pump(() => UnityEngine.Object.FindObjectOfType<RoleUIMainController>() != null && PlayerStart.Commands.Find("GuideHintBox(Clone)") == null));
         });
     }
 
     [Fact]
-    public void J15_J17_TheGuidedFirstQuestIsAcceptedTalkedAndFinishedAndOpensItsButton()
+    public void J15_TheGuidedFirstQuestIsAcceptedTalkedAndFinishedAndOpensItsButton()
     {
         InTown(delegate
         {
@@ -90,10 +90,10 @@ public class TownJobTests
             Assert.False(Harness.Pump(() => Client.QuestMgr.GetQuest(1).State == QuestState.QS_Finished, 0.5f));
             // The guide's dialog, then its pointer on the quest panel, which opens the herbalist's talk; heard to its
             // end, the talk makes the quest finishable.
-            Assert.Equal("Elder", PlayerStart.Commands.Find("GuideDialog/m_LabelName").GetComponent<UILabel>().text);
+            Assert.Equal("Elder", SceneJobTests.Text("GuideDialog/m_LabelName"));
             Tap("GuideDialog");
             Tap("GuideDialog");
-            Assert.Equal("Tap here", PlayerStart.Commands.Find("GuideIcon/Down/Label").GetComponent<UILabel>().text);
+            Assert.Equal("Tap here", SceneJobTests.Text("GuideIcon/Down/Label"));
             Tap("GuideClick");
             OpenedDialog("DiscussCentre");
             Tap("DiscussCentre/Box0");
@@ -126,7 +126,7 @@ public class TownJobTests
                 Assert.True(Harness.Pump(() => (seen = CityControl.mSelf.GetGameObject(other.RoleId)) != null));
                 // The other walks: its figure here walks to the point.
                 other.Send(NetOpcodes_C2SEnum.C2S_BROADCAST, new C2SBroadcast { broadcast_type = 5, message_id = NetOpcodes_S2CEnum.S2C_CITY_MOVE_NOTIFY,
-                    data = Bytes(new S2CCityMoveNotify { role_id = other.RoleId, position = new PBVector3 { x = 700, y = 200 } }) });
+                    data = CClientSendMessage.ToArray(new S2CCityMoveNotify { role_id = other.RoleId, position = new PBVector3 { x = 700, y = 200 } }) });
                 Assert.True(Harness.Pump(() => Mathf.Approximately(seen.GObject.transform.localPosition.x, 700)));
                 // This one walks to a touched point of the ground: the other sees the move; a stage's walk stop sent in the
                 // town reaches it as the town's stop.
@@ -144,24 +144,28 @@ public class TownJobTests
         }
     }
 
-    static byte[] Bytes<T>(T message)
-    {
-        System.IO.MemoryStream stream = new System.IO.MemoryStream();
-        ProtoBuf.Serializer.Serialize(stream, message);
-        return stream.ToArray();
-    }
-
     [Fact]
-    public void J13_TheWayToAnNpcOnAnotherMapWalksThroughTheTriggerThere()
+    public void J13_TheQuestGuideToAnNpcOnAnotherMapWalksThroughTheTriggerThereAndOpensItsDialog()
     {
-        InTown(delegate
+        try
         {
-            // What the quest guide does for a quest of the guard at Hill Camp (map 2).
-            CityControl.mSelf.GoToNpc(3);
-            Assert.True(Harness.Pump(() => Client.CurrentMapID == 2, 20f));
-            Assert.True(Harness.Pump(() => CityControl.mSelf != null && CityControl.mSelf.IsAwake, 20f));
-            Assert.Equal("Guard", OpenedDialog().npcNameLabel.text);
-        });
+            InTown(delegate
+            {
+                // The first quest done and the Forest Road taken, the guide leads to To Hill Camp's giver, the guard on map 2.
+                SceneJobTests.ForestRoadQuest();
+                Tap("MainUIPanel/QuestGuide");
+                Assert.True(Harness.Pump(() => Client.CurrentMapID == 2, 20f));
+                Assert.True(Harness.Pump(() => CityControl.mSelf != null && CityControl.mSelf.IsAwake, 20f));
+                NpcDialog dialog = OpenedDialog();
+                Assert.Equal("Guard", dialog.npcNameLabel.text);
+                Assert.Contains("To Hill Camp", dialog.dialogBoxes[0].label.text);
+            });
+        }
+        finally
+        {
+            // The next test's new role starts on map 1, as this one did.
+            Client.CurrentMapID = 1;
+        }
     }
 
     [Fact]
@@ -178,7 +182,7 @@ public class TownJobTests
             Assert.True(Harness.Pump(() => Client.QuestMgr.DailyQuests.Exists(id => Client.QuestMgr.GetQuest(id).State == QuestState.QS_Accepted)));
             // Another daily while one is in progress is refused.
             Tap("DailyItem(Clone)/Accept");
-            Assert.Equal("Finish the daily quest in progress first.", PlayerStart.Commands.Find("MainUIPanel/Tips/Text").GetComponent<UILabel>().text);
+            Assert.Equal("Finish the daily quest in progress first.", SceneJobTests.Text("MainUIPanel/Tips/Text"));
             Assert.Single(Client.QuestMgr.DailyQuests.FindAll(id => Client.QuestMgr.GetQuest(id).State == QuestState.QS_Accepted));
         });
     }
@@ -186,33 +190,27 @@ public class TownJobTests
     [Fact]
     public void J18_TheActivityListShowsTheTableAndTheClockOpensAndClosesTheDuelForTheRolesInTheWorld()
     {
-        Func<DateTime> clock = GameServer.GameService.Clock;
-        GameServer.GameService.Clock = () => DateTime.Today.AddHours(19.5);
-        // The server's activity timer (each second) sees the clock moved back before the duel's hour.
-        Harness.Pump(() => false, 1.1f);
-        try
+        SocialJobTests.At(19.5, delegate
         {
+            // The server's activity timer (each second) sees the clock moved back before the duel's hour.
+            Harness.Pump(() => false, 1.1f);
             InTown(delegate
             {
                 // The entry rolls the notice of the running activities.
-                Assert.True(Harness.Pump(() => PlayerStart.Commands.Find("PrettyTips/LabelA").GetComponent<UILabel>().text == "PvP rooms has begun!"));
+                Assert.True(Harness.Pump(() => SceneJobTests.Text("PrettyTips/LabelA") == "PvP rooms has begun!"));
                 Assert.False(Client.ActivityMgr.HasRunActivity((int)ActivityType.PvpZSZZ));
                 Assert.True(PlayerStart.Commands.Find("BottomHorizontal/Activity/Running").activeSelf);
                 Tap("MainUIPanel/BottomHorizontal/Activity");
                 Tap("ActivityUI/Pages/Page0/Item1");
-                Assert.Equal("Duel", PlayerStart.Commands.Find("ActivityUI/Pages/Page0/Item1/Name").GetComponent<UILabel>().text);
-                Assert.Equal("20:00-21:00", PlayerStart.Commands.Find("ActivityUI/lbl_time").GetComponent<UILabel>().text);
+                Assert.Equal("Duel", SceneJobTests.Text("ActivityUI/Pages/Page0/Item1/Name"));
+                Assert.Equal("20:00-21:00", SceneJobTests.Text("ActivityUI/lbl_time"));
                 // The server's clock opens the duel's hour and closes it: the roles in the world are told.
                 GameServer.GameService.Clock = () => DateTime.Today.AddHours(20.5);
                 Assert.True(Harness.Pump(() => Client.ActivityMgr.HasRunActivity((int)ActivityType.PvpZSZZ)));
                 GameServer.GameService.Clock = () => DateTime.Today.AddHours(21.5);
                 Assert.True(Harness.Pump(() => !Client.ActivityMgr.HasRunActivity((int)ActivityType.PvpZSZZ)));
             });
-        }
-        finally
-        {
-            GameServer.GameService.Clock = clock;
-        }
+        });
     }
 
     [Fact]
@@ -235,7 +233,7 @@ public class TownJobTests
             Assert.Equal(100, ogre.mMonsterInfo.Walk_Y);
             ogre.gameObject.SendMessage("OnClick");
             Tap("MainUIPanel/MessageBox(Clone)/OK");
-            Assert.Equal("Your level is too low.", PlayerStart.Commands.Find("MainUIPanel/Tips/Text").GetComponent<UILabel>().text);
+            Assert.Equal("Your level is too low.", SceneJobTests.Text("MainUIPanel/Tips/Text"));
             goblin.gameObject.SendMessage("OnClick");
             Tap("MainUIPanel/MessageBox(Clone)/OK");
             Assert.True(Harness.Pump(() => Game.CurrentState == EClientState.E_CS_Activity));
