@@ -404,7 +404,8 @@ public class AccountJobTests
                 Assert.Equal("English", Text("SystemSetting/Language/Label"));
                 SceneJobTests.Tap("SystemSetting/Back");
                 SceneJobTests.Tap("Options/Main/UpdateInfo");
-                Assert.StartsWith("Version 1.0.0", Text("UpdateInfo/Info"));
+                // The notes come from the update site.
+                Assert.True(Harness.Pump(() => (Text("UpdateInfo/Info") ?? "").StartsWith("Version 1.0.0")));
                 // Closed, the options have saved the settings that the next start reads: a silenced volume is kept
                 // as nearly silent, since a stored 0 reads as "never set".
                 SceneJobTests.Tap("Options/Close");

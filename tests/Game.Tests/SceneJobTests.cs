@@ -297,7 +297,7 @@ public class SceneJobTests
 
     /// <summary>
     /// Waits for the room's fight to start with this client bringing the monsters (both members have
-    /// loaded it), then kills its one monster as the hero's hits would (the Player has no stick to fight with).
+    /// loaded it), then kills its one monster with the hit a blow of the hero makes (fighting by touch is J20's).
     /// </summary>
     static SceneControl FightTheRoomsMonster(OtherPlayer other, int loaded, object loadedBody)
     {
