@@ -702,19 +702,7 @@ namespace GameServer
             }
             S2CScenePassed reply = new S2CScenePassed();
             reply.info = info;
-            // Its experience: the first of its row's win awards of type 1 (experience), as the room list quotes it (CreateControl.GetWin).
-            string[] win = TableRows("GameScene.txt", "Id", "WinType_1", "Win_1_1", "WinType_2", "Win_2_1", "WinType_3", "Win_3_1").Find(delegate(string[] r) { return r[0] == msg.scene_id.ToString(); });
-            int exp;
-            for (int i = 1; win != null && i + 1 < win.Length; i += 2)
-            {
-                if (win[i] == "1" && int.TryParse(win[i + 1], out exp))
-                {
-                    reply.awards.Add(PlayAward(1, exp, 0));
-                    GainExp(session.Role, exp);
-                    SendRoleAttr(session);
-                    break;
-                }
-            }
+            reply.awards.AddRange(PayStageWin(session, msg.scene_id));
             if (msg.money > 0)
             {
                 reply.awards.Add(PlayAward(2, msg.money, 0));

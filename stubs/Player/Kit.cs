@@ -89,7 +89,6 @@ namespace PlayerStart
         }
 
         /// <summary>A button that shows some panels and hides others (the game's OpenMultiUI).</summary>
-
         public static GameObject Switch(string name, GameObject parent, GameObject[] show, GameObject[] hide)
         {
             GameObject g = Node(name, parent);
