@@ -27,6 +27,8 @@ namespace GameServer
         public PBVector3 CityPosition = new PBVector3();
         /// <summary>The NPC talks counted for quests: npc id, then dialog id, then the count.</summary>
         public readonly Dictionary<int, Dictionary<int, int>> Talks = new Dictionary<int, Dictionary<int, int>>();
+        /// <summary>The stage wins counted for quests (scene id, then the count), from the acceptance of a quest that names the stage.</summary>
+        public readonly Dictionary<int, int> StagePasses = new Dictionary<int, int>();
         /// <summary>The reward card a PvP fight earned, not yet drawn (null: none).</summary>
         public PBAward PvpCard;
         /// <summary>The role's last ping time (ms) as its client measured it.</summary>
@@ -144,12 +146,12 @@ namespace GameServer
             On<PBInt>(NetOpcodes_C2SEnum.C2S_QUEST_COMPLETE_QUEST, delegate(Session s, PBInt m) { QuestReply(s, m.int_value, 4, NetOpcodes_S2CEnum.S2C_QUEST_COMPLETE_QUEST); });
             On<C2SNpcDialogMessage>(NetOpcodes_C2SEnum.C2S_QUEST_NPC_DIALOG, OnNpcDialog);
             OnEmpty(NetOpcodes_C2SEnum.C2S_QUEST_DAILY_QUEST, OnDailyQuests);
-            On<PBInt>(NetOpcodes_C2SEnum.C2S_QUEST_TAKE_DAILY_QUEST, delegate(Session s, PBInt m) { DailyReply(s, m.int_value, 2, 0, NetOpcodes_S2CEnum.S2C_QUEST_TAKE_DAILY_QUEST); });
-            On<PBInt>(NetOpcodes_C2SEnum.C2S_QUEST_UPDATE_LEVEL, delegate(Session s, PBInt m) { DailyReply(s, m.int_value, -1, 1, NetOpcodes_S2CEnum.S2C_QUEST_UPDATE_LEVEL); });
-            On<PBInt>(NetOpcodes_C2SEnum.C2S_QUEST_DAILY_QUEST_FULLSTAR, delegate(Session s, PBInt m) { DailyReply(s, m.int_value, -1, 5, NetOpcodes_S2CEnum.S2C_QUEST_DAILY_QUEST_FULLSTAR); });
-            On<PBInt>(NetOpcodes_C2SEnum.C2S_QUEST_ABANDON, delegate(Session s, PBInt m) { DailyDone(s, m.int_value, 0, NetOpcodes_S2CEnum.S2C_QUEST_ABANDON); });
-            On<PBInt>(NetOpcodes_C2SEnum.C2S_QUEST_FINISH_DAILY_QUEST, delegate(Session s, PBInt m) { DailyDone(s, m.int_value, 4, NetOpcodes_S2CEnum.S2C_QUEST_FINISH_DAILY_QUEST); });
-            On<PBInt>(NetOpcodes_C2SEnum.C2S_QUEST_FINISH_DAILY_QUEST_DIRECT, delegate(Session s, PBInt m) { DailyDone(s, m.int_value, 4, NetOpcodes_S2CEnum.S2C_QUEST_FINISH_DAILY_QUEST_DIRECT); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_QUEST_TAKE_DAILY_QUEST, delegate(Session s, PBInt m) { DailyReply(s, m.int_value, 2, 0, null, NetOpcodes_S2CEnum.S2C_QUEST_TAKE_DAILY_QUEST); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_QUEST_UPDATE_LEVEL, delegate(Session s, PBInt m) { DailyReply(s, m.int_value, -1, 1, "RfreshDailyQuestCoin", NetOpcodes_S2CEnum.S2C_QUEST_UPDATE_LEVEL); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_QUEST_DAILY_QUEST_FULLSTAR, delegate(Session s, PBInt m) { DailyReply(s, m.int_value, -1, 5, "RfreshFullQuestCoin", NetOpcodes_S2CEnum.S2C_QUEST_DAILY_QUEST_FULLSTAR); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_QUEST_ABANDON, delegate(Session s, PBInt m) { DailyDone(s, m.int_value, 0, null, NetOpcodes_S2CEnum.S2C_QUEST_ABANDON); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_QUEST_FINISH_DAILY_QUEST, delegate(Session s, PBInt m) { DailyDone(s, m.int_value, 4, null, NetOpcodes_S2CEnum.S2C_QUEST_FINISH_DAILY_QUEST); });
+            On<PBInt>(NetOpcodes_C2SEnum.C2S_QUEST_FINISH_DAILY_QUEST_DIRECT, delegate(Session s, PBInt m) { DailyDone(s, m.int_value, 4, "DiamondFinishedCoin", NetOpcodes_S2CEnum.S2C_QUEST_FINISH_DAILY_QUEST_DIRECT); });
             // activities
             On<C2SActivityEnterScene>(NetOpcodes_C2SEnum.C2S_ACTIVITY_ENTER_SCENE, OnActivityEnter);
             On<C2SActivityOutScene>(NetOpcodes_C2SEnum.C2S_ACTIVITY_OUT_SCENE, OnActivityOut);
@@ -370,6 +372,7 @@ namespace GameServer
             PBInt reply = new PBInt();
             reply.int_value = questId;
             Send(session, s2c, reply);
+            CountConditions(session.Role, questId, state == 2);
             if (state == 2)
             {
                 UpdateFinishable(session);
@@ -435,24 +438,15 @@ namespace GameServer
             }
         }
 
-        /// <summary>Each accepted quest whose finish conditions all hold becomes finishable (3) and is listed.</summary>
+        /// <summary>Each accepted quest (main, branch or daily) whose finish conditions all hold becomes finishable (3) and is listed.</summary>
         private void UpdateFinishable(Session session)
         {
             S2CQuests changed = new S2CQuests();
-            foreach (string[] row in TableRows("Quest.txt", "ID", "Finish1Type", "Finish1Param1", "Finish1Param2", "Finish1Param3",
-                "Finish2Type", "Finish2Param1", "Finish2Param2", "Finish2Param3", "Finish3Type", "Finish3Param1", "Finish3Param2", "Finish3Param3"))
+            List<PBQuestState> quests = new List<PBQuestState>(session.Role.Quests.Values);
+            quests.AddRange(session.Role.DailyQuests.Values);
+            foreach (PBQuestState quest in quests)
             {
-                PBQuestState quest;
-                if (!session.Role.Quests.TryGetValue(int.Parse(row[0]), out quest) || quest.state != 2)
-                {
-                    continue;
-                }
-                bool done = true;
-                for (int c = 1; c < row.Length; c += 4)
-                {
-                    done &= row[c] == "0" || row[c] == "" || row[c] == "5" && Talked(session.Role, row[c + 1], row[c + 2]) >= int.Parse(row[c + 3]);
-                }
-                if (done)
+                if (quest.state == 2 && FinishConditions(quest.quest_id).TrueForAll(delegate(int[] c) { return Met(session.Role, c); }))
                 {
                     quest.state = 3;
                     changed.quests.Add(quest);
@@ -464,14 +458,75 @@ namespace GameServer
             }
         }
 
-        private static int Talked(Role role, string npc, string dialog)
+        /// <summary>A quest's finish conditions of the quest table (type, param1, param2, param3; type 0 is none).</summary>
+        private static List<int[]> FinishConditions(int questId)
+        {
+            List<int[]> conditions = new List<int[]>();
+            foreach (string[] row in TableRows("Quest.txt", "ID", "Finish1Type", "Finish1Param1", "Finish1Param2", "Finish1Param3",
+                "Finish2Type", "Finish2Param1", "Finish2Param2", "Finish2Param3", "Finish3Type", "Finish3Param1", "Finish3Param2", "Finish3Param3"))
+            {
+                for (int c = 1; row[0] == questId.ToString() && c < row.Length; c += 4)
+                {
+                    int[] condition = Array.ConvertAll(new string[] { row[c], row[c + 1], row[c + 2], row[c + 3] }, delegate(string cell) { int n; int.TryParse(cell, out n); return n; });
+                    if (condition[0] != 0) conditions.Add(condition);
+                }
+            }
+            return conditions;
+        }
+
+        /// <summary>A talk condition (5: npc, dialog, count) holds with that many talks, a stage's (3: scene, count) with that many wins since it was accepted.</summary>
+        private static bool Met(Role role, int[] condition)
+        {
+            int passes;
+            switch (condition[0])
+            {
+                case 5: return Talked(role, condition[1], condition[2]) >= condition[3];
+                case 3: return role.StagePasses.TryGetValue(condition[1], out passes) && passes >= Math.Max(1, condition[2]);
+                default: return false;
+            }
+        }
+
+        /// <summary>
+        /// As the client's counters: an accepted quest's stage conditions start counting (a running
+        /// count goes on); an ended one's count goes back to 0 while an accepted or finishable main or
+        /// branch quest names the stage, else it stops.
+        /// </summary>
+        private static void CountConditions(Role role, int questId, bool begin)
+        {
+            foreach (int[] condition in FinishConditions(questId).FindAll(delegate(int[] c) { return c[0] == 3; }))
+            {
+                bool used = new List<PBQuestState>(role.Quests.Values).Exists(delegate(PBQuestState q) { return (q.state == 2 || q.state == 3) && FinishConditions(q.quest_id).Exists(delegate(int[] c) { return c[0] == 3 && c[1] == condition[1]; }); });
+                if (begin || used)
+                {
+                    role.StagePasses[condition[1]] = begin && role.StagePasses.ContainsKey(condition[1]) ? role.StagePasses[condition[1]] : 0;
+                }
+                else
+                {
+                    role.StagePasses.Remove(condition[1]);
+                }
+            }
+        }
+
+        /// <summary>A won stage counts for the accepted quests that name it: the client hears the count and the quests it completes.</summary>
+        private void CountPass(Session session, int scene)
+        {
+            int passes;
+            if (session.Role.StagePasses.TryGetValue(scene, out passes))
+            {
+                session.Role.StagePasses[scene] = passes + 1;
+                Send(session, NetOpcodes_S2CEnum.S2C_QUEST_DATA, QuestData(session.Role));
+                UpdateFinishable(session);
+            }
+        }
+
+        private static int Talked(Role role, int npc, int dialog)
         {
             Dictionary<int, int> talks;
             int count;
-            return role.Talks.TryGetValue(int.Parse(npc), out talks) && talks.TryGetValue(int.Parse(dialog), out count) ? count : 0;
+            return role.Talks.TryGetValue(npc, out talks) && talks.TryGetValue(dialog, out count) ? count : 0;
         }
 
-        /// <summary>The counted conditions of a role's quests: its NPC talks (type 5: npc, dialog, count).</summary>
+        /// <summary>The counted conditions of a role's quests: its NPC talks (type 5: npc, dialog, count) and stage wins (type 3: scene, count).</summary>
         private static S2CQuestData QuestData(Role role)
         {
             S2CQuestData data = new S2CQuestData();
@@ -486,6 +541,14 @@ namespace GameServer
                     talk.param3 = dialog.Value;
                     data.questData.Add(talk);
                 }
+            }
+            foreach (KeyValuePair<int, int> stage in role.StagePasses)
+            {
+                PBCondition pass = new PBCondition();
+                pass.type = 3;
+                pass.param1 = stage.Key;
+                pass.param2 = stage.Value;
+                data.questData.Add(pass);
             }
             return data;
         }
@@ -521,9 +584,20 @@ namespace GameServer
             Send(session, NetOpcodes_S2CEnum.S2C_QUEST_DAILY_QUEST, reply);
         }
 
-        /// <summary>A daily quest: state -1 keeps it; addLevel 1 raises its star level, 5 sets it to five.</summary>
-        private void DailyReply(Session session, int questId, int state, int addLevel, int s2c)
+        /// <summary>
+        /// A daily quest: state -1 keeps it; addLevel 1 raises its star level, 5 sets it to five; for the
+        /// diamonds that the daily list quotes (price: the player setting, null for none).
+        /// </summary>
+        private void DailyReply(Session session, int questId, int state, int addLevel, string price, int s2c)
         {
+            if (price != null)
+            {
+                if (!Pay(session, PlayerSetting(price), 0))
+                {
+                    return;
+                }
+                SendRoleAttr(session);
+            }
             PBQuestState quest;
             if (!session.Role.DailyQuests.TryGetValue(questId, out quest))
             {
@@ -536,22 +610,64 @@ namespace GameServer
             }
             quest.level = addLevel == 5 ? 5 : Math.Min(5, quest.level + addLevel);
             Send(session, s2c, quest);
+            if (state == 2)
+            {
+                CountConditions(session.Role, questId, true);
+                UpdateFinishable(session);
+            }
         }
 
-        private void DailyDone(Session session, int questId, int state, int s2c)
+        /// <summary>
+        /// A daily quest abandoned (0) or finished (4): a finishable one, or an accepted one for the
+        /// diamonds the list quotes (price); a finished one pays its money award (DailyMoney).
+        /// </summary>
+        private void DailyDone(Session session, int questId, int state, string price, int s2c)
         {
             PBQuestState quest;
-            if (session.Role.DailyQuests.TryGetValue(questId, out quest))
+            session.Role.DailyQuests.TryGetValue(questId, out quest);
+            if (state == 4)
+            {
+                if (quest == null || quest.state != (price == null ? 3 : 2))
+                {
+                    SendError(session, ERR_QUEST_STATE);
+                    return;
+                }
+                if (price != null && !Pay(session, PlayerSetting(price), 0))
+                {
+                    return;
+                }
+                session.Role.Attr.money += DailyMoney(session.Role.Attr.level, questId, quest.level);
+                SendRoleAttr(session);
+                SetDayCount(session, DayCountEnum.DC_DAILY_QUEST, session.Role.DayCount(DayCountEnum.DC_DAILY_QUEST) + 1);
+            }
+            if (quest != null)
             {
                 quest.state = state;
             }
-            if (state == 4)
-            {
-                SetDayCount(session, DayCountEnum.DC_DAILY_QUEST, session.Role.DayCount(DayCountEnum.DC_DAILY_QUEST) + 1);
-            }
+            CountConditions(session.Role, questId, false);
             PBInt reply = new PBInt();
             reply.int_value = questId;
             Send(session, s2c, reply);
+        }
+
+        /// <summary>
+        /// A daily's money award as the daily list quotes it: the Daily table's Daily_Money of the role's
+        /// level, times the multiple of the quest's star level (dailyQuestMoneyMultiple, for stars 2 to 5).
+        /// </summary>
+        private static int DailyMoney(int level, int questId, int star)
+        {
+            string[] multiples = (PlayerSettingText("dailyQuestMoneyMultiple") ?? string.Empty).Split(',');
+            int multiple = star > 1 && star <= multiples.Length ? int.Parse(multiples[star - 1]) : 1;
+            int money = 0;
+            foreach (string[] row in TableRows("Quest.txt", "ID", "Award1Type", "Award2Type", "Award3Type"))
+            {
+                for (int c = 1; row[0] == questId.ToString() && c < row.Length; c++)
+                {
+                    string[] daily = row[c] == "2" ? TableRows("Daily.txt", "Level", "Daily_Money").Find(delegate(string[] r) { return r[0] == level.ToString(); }) : null;
+                    money += daily == null ? 0 : int.Parse(daily[1]) * multiple;
+                }
+            }
+            return money;
         }
 
         #endregion
@@ -635,10 +751,12 @@ namespace GameServer
 
         /// <summary>
         /// A won stage's awards as the boss room's window quotes them (CreateControl.GetWin): of the
-        /// Win slots of its GameScene row, the first of each type; paid to the role (PayAwards).
+        /// Win slots of its GameScene row, the first of each type; paid to the role (PayAwards). The win
+        /// counts for the role's quests (CountPass).
         /// </summary>
         private List<PBAward> PayStageWin(Session session, int scene)
         {
+            CountPass(session, scene);
             List<PBAward> awards = new List<PBAward>();
             List<string> cells = new List<string>();
             foreach (string[] row in TableRows("GameScene.txt", "Id", "WinType_1", "Win_1_1", "Win_1_2", "WinType_2", "Win_2_1", "Win_2_2", "WinType_3", "Win_3_1", "Win_3_2"))
@@ -820,14 +938,20 @@ namespace GameServer
         /// <summary>A number of the player settings that the client reads too (Data/Player.bytes, "key = value" lines); 0 if absent.</summary>
         private static int PlayerSetting(string key)
         {
+            int value;
+            return int.TryParse(PlayerSettingText(key), out value) ? value : 0;
+        }
+
+        /// <summary>A player setting's text; null if absent.</summary>
+        private static string PlayerSettingText(string key)
+        {
             string file = System.IO.Path.Combine(DataDir ?? FindData(), "Player.bytes");
             foreach (string line in System.IO.File.Exists(file) ? System.IO.File.ReadAllLines(file) : new string[0])
             {
                 string[] pair = line.Split('=');
-                int value;
-                if (pair.Length == 2 && pair[0].Trim() == key && int.TryParse(pair[1].Trim(), out value)) return value;
+                if (pair.Length == 2 && pair[0].Trim() == key) return pair[1].Trim();
             }
-            return 0;
+            return null;
         }
 
         private const int HangInterval = 10;

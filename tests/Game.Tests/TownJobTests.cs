@@ -111,6 +111,26 @@ public class TownJobTests
     }
 
     [Fact]
+    public void J15_AStageQuestIsFinishedAtItsNpcOnceItsStageIsWon()
+    {
+        InTown(delegate
+        {
+            SceneJobTests.ForestRoadQuest();
+            // Another stage won leaves the Forest Road in progress; its own stage (1003) won, as the fight's end sends it, makes it finishable.
+            Assert.True(CClientSendMessage.SendScenePassed(1001, 0, 1, 30, 5, 1, null, 0, 0));
+            Assert.False(Harness.Pump(() => Client.QuestMgr.FinishableQuests.Contains(5), 0.5f));
+            Assert.True(CClientSendMessage.SendScenePassed(1003, 0, 1, 30, 5, 1, null, 0, 0));
+            Assert.True(Harness.Pump(() => Client.QuestMgr.FinishableQuests.Contains(5)));
+            // The elder's dialog finishes it.
+            Tap("GameHall/NPC/NPC(Clone)");
+            Assert.Equal("[FFEA00][Main] Forest Road[-] [6FFF20] (can finish)[-]", OpenedDialog().dialogBoxes[0].label.text);
+            Tap("NpcDlg/NpcDialog(Clone)/Box0");
+            Tap("NpcDlg/NpcDialog(Clone)/Box0");
+            Assert.True(Harness.Pump(() => Client.QuestMgr.FinishedQuests.Contains(5)));
+        });
+    }
+
+    [Fact]
     public void J12_TwoPlayersInOneTownSeeEachOtherComeMoveAndGo()
     {
         using (OtherPlayer other = new OtherPlayer())
@@ -184,6 +204,25 @@ public class TownJobTests
             Tap("DailyItem(Clone)/Accept");
             Assert.Equal("Finish the daily quest in progress first.", SceneJobTests.Text("MainUIPanel/Tips/Text"));
             Assert.Single(Client.QuestMgr.DailyQuests.FindAll(id => Client.QuestMgr.GetQuest(id).State == QuestState.QS_Accepted));
+            // The accepted Daily hunt (win stage 1001) refreshed for the quoted diamonds has two stars.
+            Quest hunt = Client.QuestMgr.GetQuest(2);
+            Assert.Equal(QuestState.QS_Accepted, hunt.State);
+            int diamonds = Client.ClientRole.coin;
+            Assert.True(Harness.Pump(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<QuestDailyItem>(), d => d.m_RefreshBtn.activeInHierarchy)));
+            Tap("DailyItem(Clone)/Refresh");
+            Tap("MessageBox(Clone)/OK");
+            Assert.True(Harness.Pump(() => hunt.Level == 2 && Client.ClientRole.coin == diamonds - CPlayerConfig.RefreshDailyCoin));
+            Assert.Equal(15, CPlayerConfig.RefreshDailyCoin);
+            // Its stage won (as the fight's end sends it, raising the role to level 2), it is finishable; its button finishes
+            // it for the gold the cell quotes: the Daily table's 100 of level 2, times 2 for two stars.
+            Assert.True(CClientSendMessage.SendScenePassed(1001, 0, 1, 30, 5, 1, null, 0, 0));
+            Assert.True(Harness.Pump(() => hunt.State == QuestState.QS_Finishable));
+            Tap("QuestUI/Tabs/Daily");
+            Assert.True(Harness.Pump(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<QuestDailyItem>(), d => d.m_RefreshBtn.activeInHierarchy)));
+            Assert.Contains("Gold[6fff20]100[-]  [ffd200]x2", Array.Find(UnityEngine.Object.FindObjectsOfType<QuestDailyItem>(), d => d.m_RefreshBtn.activeInHierarchy).m_Award.text);
+            int gold = Client.ClientRole.money;
+            Tap("DailyItem(Clone)/Refresh");
+            Assert.True(Harness.Pump(() => hunt.State == QuestState.QS_Finished && Client.ClientRole.money == gold + 200));
         });
     }
 
