@@ -284,31 +284,8 @@ namespace GameServer
             role.Attr.open_scenes = string.Empty;
             role.Attr.open_battles = string.Empty;
             role.Attr.battle_award = string.Empty;
-            role.Battle = new PlayerBattleAttr();
-            role.Battle.level = 1;
             // A new role starts with its profession's base values from the Players table.
-            foreach (string[] row in TableRows("Players.txt", "Profession", "Life", "Str", "Int", "Stunt", "Physics_Attack", "Magic_Attack", "Stunt_Attack", "Physics_Defence", "Magic_Defence", "Stunt_Defence", "Hit", "Duck", "Crt"))
-            {
-                if (row[0] != msg.occupation.ToString())
-                {
-                    continue;
-                }
-                int[] v = Array.ConvertAll(row, delegate(string cell) { int n; int.TryParse(cell, out n); return n; });
-                role.Battle.life = v[1];
-                role.Battle.strength = v[2];
-                role.Battle.intelligence = v[3];
-                role.Battle.stunt = v[4];
-                role.Battle.physics_attack = v[5];
-                role.Battle.magic_attack = v[6];
-                role.Battle.stunt_attack = v[7];
-                role.Battle.physics_defence = v[8];
-                role.Battle.magic_defence = v[9];
-                role.Battle.stunt_defence = v[10];
-                role.Battle.hit = v[11];
-                role.Battle.duck = v[12];
-                role.Battle.crit = v[13];
-                break;
-            }
+            role.Battle = BattleAttr(role);
             session.Account.Roles.Add(role);
             Log(session, "created role " + role.Attr.name + " (" + role.Attr.role_id + ")");
 

@@ -333,12 +333,16 @@ namespace GameServer
             Send(session, NetOpcodes_S2CEnum.S2C_ITEM_QUANTITY, q);
         }
 
+        /// <summary>An item moves; gear put on or taken off changes the battle attributes.</summary>
         private void PutItem(Session session, PBItem item, int slot)
         {
+            bool worn = item.slot >> 12 == BAG_EQUIP || slot >> 12 == BAG_EQUIP;
             item.slot = slot;
             Send(session, NetOpcodes_S2CEnum.S2C_ITEM_MOVED, item);
+            if (worn) OnBattleAttr(session);
         }
 
+        /// <summary>An item's data changes; worn gear's (strengthened, gems) changes the battle attributes.</summary>
         private void SetItemData(Session session, PBItem item, string data)
         {
             item.data.data = data;
@@ -346,6 +350,7 @@ namespace GameServer
             msg.item_id = item.item_id;
             msg.data = data;
             Send(session, NetOpcodes_S2CEnum.S2C_ITEM_DATA, msg);
+            if (item.slot >> 12 == BAG_EQUIP) OnBattleAttr(session);
         }
 
         private void SendUseResult(Session session, int result)
@@ -360,11 +365,69 @@ namespace GameServer
             Send(session, NetOpcodes_S2CEnum.S2C_ROLE_ATTR, session.Role.Attr);
         }
 
+        /// <summary>The role's battle attributes, made anew (BattleAttr), stored and sent (also when its level or worn gear changes).</summary>
         private void OnBattleAttr(Session session)
         {
             S2CPlayerBattleAttr msg = new S2CPlayerBattleAttr();
-            msg.player_attr = session.Role.Battle;
+            msg.player_attr = session.Role.Battle = BattleAttr(session.Role);
             Send(session, NetOpcodes_S2CEnum.S2C_PLAYER_BATTLE_ATTR, msg);
+        }
+
+        // The Players table's attribute columns and the battle attributes they give.
+        private static readonly string[] BattleColumns = { "Life", "Str", "Int", "Stunt", "Physics_Attack", "Magic_Attack", "Stunt_Attack", "Physics_Defence", "Magic_Defence", "Stunt_Defence", "Hit", "Duck", "Crt", "Tenacity", "BrokenArmour", "Ward" };
+        private static readonly string[] BattleFields = { "life", "strength", "intelligence", "stunt", "physics_attack", "magic_attack", "stunt_attack", "physics_defence", "magic_defence", "stunt_defence", "hit", "duck", "crit", "tenacity", "brokenarmour", "ward" };
+
+        /// <summary>
+        /// A role's battle attributes: its profession's Players row of the highest level up to its own, plus
+        /// the effects of what it wears: the Equip table's, grown by its strengthen level, and its socketed
+        /// gems' (gem table, level 1), each on the battle attribute of the PublicEffect table's Attr column.
+        /// </summary>
+        public static PlayerBattleAttr BattleAttr(Role role)
+        {
+            PlayerBattleAttr battle = new PlayerBattleAttr();
+            battle.level = role.Attr.level;
+            string[] columns = new string[] { "Profession", "Level" }.Concat(BattleColumns).ToArray();
+            string[] best = null;
+            foreach (string[] row in TableRows("Players.txt", columns))
+            {
+                int level;
+                if (row[0] == role.Attr.occupation.ToString() && int.TryParse(row[1], out level) && level <= role.Attr.level && (best == null || level > int.Parse(best[1])))
+                {
+                    best = row;
+                }
+            }
+            for (int i = 0; best != null && i < BattleFields.Length; i++)
+            {
+                AddBattle(battle, BattleFields[i], best[i + 2]);
+            }
+            foreach (PBItem worn in (role.BagItems ?? new List<PBItem>()).FindAll(delegate(PBItem it) { return it.slot >> 12 == BAG_EQUIP; }))
+            {
+                AddEffects(battle, "Equip.txt", worn.data.item_index, IntValue(worn.data.data, "sl", 0));
+                foreach (string socket in Sockets(worn))
+                {
+                    string[] cells = socket.Split(',');
+                    if (cells[1] == "1" && cells[2] != "0") AddEffects(battle, "gem.txt", int.Parse(cells[2]), 1);
+                }
+            }
+            return battle;
+        }
+
+        /// <summary>An equipment's or gem's effects (Effect_n, -1 for none): the value Eff_n_1 and Eff_n_2 a level.</summary>
+        private static void AddEffects(PlayerBattleAttr battle, string table, int id, int level)
+        {
+            string[] row = TableRows(table, "ID", "Effect_1", "Eff_1_1", "Eff_1_2", "Effect_2", "Eff_2_1", "Eff_2_2", "Effect_3", "Eff_3_1", "Eff_3_2").Find(delegate(string[] r) { return r[0] == id.ToString(); });
+            for (int i = 1; row != null && i + 2 < row.Length; i += 3)
+            {
+                string[] effect = TableRows("PublicEffect.txt", "Id", "Attr").Find(delegate(string[] r) { return r[0] == row[i]; });
+                if (effect != null) AddBattle(battle, effect[1], (int.Parse(row[i + 1]) + int.Parse(row[i + 2]) * level).ToString());
+            }
+        }
+
+        private static void AddBattle(PlayerBattleAttr battle, string field, string value)
+        {
+            System.Reflection.PropertyInfo attr = typeof(PlayerBattleAttr).GetProperty(field);
+            long add;
+            if (attr != null && long.TryParse(value, out add)) attr.SetValue(battle, (long)attr.GetValue(battle) + add);
         }
 
         /// <summary>The part (its place in the equipment bag) of an equipment item: the Equip table's PartID, -1 for any other item.</summary>

@@ -1832,6 +1832,7 @@ namespace GameServer
         private void PayAwards(Session session, string[] cells, int first)
         {
             RoleAttr attr = session.Role.Attr;
+            int level = attr.level;
             for (int i = first; i + 1 < cells.Length; i += 3)
             {
                 int type, amount;
@@ -1863,6 +1864,8 @@ namespace GameServer
                 }
             }
             SendRoleAttr(session);
+            // A new level has its battle attributes.
+            if (attr.level != level) OnBattleAttr(session);
         }
 
         /// <summary>The cells of a reward table's row by its id, all columns in order; null when absent.</summary>

@@ -21,6 +21,16 @@ public class GrowthJobTests
             SceneJobTests.Tap("RolePage(Clone)/Details");
             Assert.Equal(battle.physics_attack.ToString(), SceneJobTests.Text("RoleDetail/physics_attack"));
             Assert.Equal(battle.physics_defence.ToString(), SceneJobTests.Text("RoleDetail/physics_defence"));
+            // The Players row of level 1 (attack 40, life 500); the Bronze Sword worn adds its attack (Equip table: 10, 3 a
+            // strengthen level); a won stage's level 2 has its own row (attack 45, life 550).
+            Assert.Equal("40", SceneJobTests.Text("RoleDetail/physics_attack"));
+            GrowthSteps.EquipSword();
+            Assert.True(Harness.Pump(() => Client.RoleBattle.Battle.physics_attack == 50));
+            Assert.True(CClientSendMessage.SendScenePassed(1001, 0, 1, 30, 5, 1, null, 0, 0));
+            Assert.True(Harness.Pump(() => Client.RoleBattle.Battle.physics_attack == 55 && Client.RoleBattle.Battle.level == 2));
+            SceneJobTests.Tap("MainUIPanel/BottomHorizontal/Role");
+            Assert.Equal("55", SceneJobTests.Text("RoleDetail/physics_attack"));
+            Assert.Equal("550", SceneJobTests.Text("RoleDetail/life"));
         });
     }
 
