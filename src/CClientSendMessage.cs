@@ -1063,8 +1063,8 @@ public class CClientSendMessage
             {
                 PBBattleInfo bi = new PBBattleInfo();
                 bi.role_id = mgo.SessionId;
-                // The damage field carries the remaining life, cast to int. Any fractional part is
-                // truncated.
+                // The damage field carries the life lost (GetRemainLife), cast to int. Any fractional
+                // part is truncated.
                 bi.damage = (int)mgo.CUnderAttack.GetRemainLife();
 
                 info.battleInfo.Add(bi);

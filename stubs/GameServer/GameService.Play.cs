@@ -1937,7 +1937,7 @@ namespace GameServer
             }
         }
 
-        /// <summary>At time-up the side with more life left wins (the damage field carries the life).</summary>
+        /// <summary>At time-up the side that lost less life wins (the damage field carries the life lost: UnderAttackControl.GetRemainLife).</summary>
         private void OnPvpTimeUp(Session session, C2SBattleInfo msg)
         {
             Room room = RoomOf(session, KindPvp);
@@ -1945,18 +1945,18 @@ namespace GameServer
             {
                 return;
             }
-            long[] life = new long[2];
+            long[] lost = new long[2];
             foreach (PBBattleInfo info in msg.battleInfo)
             {
                 for (int i = 0; i < room.Size; ++i)
                 {
                     if (room.Seats[i] != null && room.Seats[i].Role.Attr.role_id == info.role_id)
                     {
-                        life[Side(room, i)] += info.damage;
+                        lost[Side(room, i)] += info.damage;
                     }
                 }
             }
-            EndPvp(room, life[0] >= life[1] ? 0 : 1);
+            EndPvp(room, lost[0] <= lost[1] ? 0 : 1);
         }
 
         /// <summary>

@@ -489,7 +489,9 @@ public class SceneJobTests
                     Assert.True(Harness.Pump(() => scene.m_bBegin, 15f));
                     Assert.Equal(GameType.TYPE_PVP, scene.SceneType);
                     int gold = Client.ClientRole.money;
-                    // At the time's end the master's side, with no less life, wins: the summary; a tap shows the cards, one is drawn.
+                    // The master's hit takes life from the rival (in the master's scene, which reports the fight at its end).
+                    scene.GetGameObject(other.RoleId).CUnderAttack.UnderAttack(Client.ClientRole.role_id, 1, false, 50, 1, 5, 1, 0, 0, 0, false, null);
+                    // At the time's end the master's side, which lost less life, wins: the summary; a tap shows the cards, one is drawn.
                     Assert.True(Harness.Pump(() => scene.PVPSummaryUI != null && scene.PVPSummaryUI.m_Victory.activeSelf, 15f));
                     Assert.Equal(2, other.Wait<S2CRoomPvpEnd>(NetOpcodes_S2CEnum.S2C_ROOM_PVP_END).win_type);
                     // The fight spent an entry and counts as a win (the hall shows both).
