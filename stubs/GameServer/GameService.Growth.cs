@@ -1239,9 +1239,10 @@ namespace GameServer
         {
             Role role = session.Role;
             int[] row = StarRows().Find(delegate(int[] r) { return r[0] == msg.int_value; });
-            if (row == null || !role.Constellation.Exists(delegate(PBConstellation c) { return c.open_star.Contains(row[0]); }) || role.Attr.level < STAR_UPGRADE_LEVEL)
+            // The level gate comes first, as the star page's.
+            if (role.Attr.level < STAR_UPGRADE_LEVEL || row == null || !role.Constellation.Exists(delegate(PBConstellation c) { return c.open_star.Contains(row[0]); }))
             {
-                SendUseResult(session, row == null ? ERR_NO_ITEM : ERR_LEVEL);
+                SendUseResult(session, row == null && role.Attr.level >= STAR_UPGRADE_LEVEL ? ERR_NO_ITEM : ERR_LEVEL);
                 return;
             }
             PBStar star = role.Stars.Find(delegate(PBStar s) { return s.star_id == msg.int_value; });
