@@ -1389,7 +1389,11 @@ namespace GameServer
             return entry;
         }
 
-        /// <summary>The battlefield's sides are the gangs with members on it; the role is told the sides, the others that it came.</summary>
+        /// <summary>
+        /// The battlefield of a territory has two sides: its top two bidders (no second bidder: an empty
+        /// side), each with its members on the field. A role of either gang enters; it is told the sides,
+        /// the others on the field the new counts and that it came.
+        /// </summary>
         private void OnGangBattleEnter(Session session, PBInt msg)
         {
             Gang gang = GangOf(session);
@@ -1398,60 +1402,81 @@ namespace GameServer
                 SendError(session, ERR_NO_SUCH_GANG);
                 return;
             }
-            // The battlefield of a territory in its battle time, for the gangs that bid on it.
+            // The battlefield of a territory in its battle time, for the gangs of its two sides.
             S2CGangBattleTerritory territory = Territory(msg.int_value);
             if (territory.territory_state != (int)GangCityState.TERRITORY_STATE_BATTLE
-                || !territory.gangBiddingList.gangBidding.Exists(delegate(S2CGangBattleBidding b) { return b.gang.gang_id == gang.Info.gang_id; }))
+                || !BattleSides(territory, null).Exists(delegate(PBGangBattleParticipant p) { return p.gang.gang_id == gang.Info.gang_id; }))
             {
                 SendError(session, ERR_NO_TERRITORY);
                 return;
             }
-            session.Scene = GangBattleScene;
+            session.Scene = GangBattleScene + msg.int_value;
             S2CGangBattle battle = new S2CGangBattle();
-            Dictionary<long, PBGangBattleParticipant> sides = new Dictionary<long, PBGangBattleParticipant>();
-            foreach (Session other in Sessions)
-            {
-                if (other.Role == null || other.Scene != GangBattleScene || FindGang(other.Role.GangId) == null)
-                {
-                    continue;
-                }
-                PBGangBattleParticipant side;
-                if (!sides.TryGetValue(other.Role.GangId, out side))
-                {
-                    side = new PBGangBattleParticipant();
-                    side.gang = FindGang(other.Role.GangId).Info;
-                    sides[other.Role.GangId] = side;
-                    battle.participants.Add(side);
-                }
-                side.players.Add(BattleEntry(other.Role));
-                side.leftCount = side.totalCount = side.players.Count;
-            }
+            battle.participants.AddRange(BattleSides(territory, session.Scene));
             Send(session, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_ENTER, battle);
             foreach (Session other in Neighbours(session))
             {
+                Send(other, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_PLAYER_COUNT, BattleCounts(battle.participants));
                 Send(other, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_ENTER_NOTIFY, BattleEntry(session.Role));
             }
         }
 
+        /// <summary>A territory's two sides by their bids, each with its gang's roles in the scene (none for a null scene).</summary>
+        private List<PBGangBattleParticipant> BattleSides(S2CGangBattleTerritory territory, string scene)
+        {
+            List<S2CGangBattleBidding> bids = new List<S2CGangBattleBidding>(territory.gangBiddingList.gangBidding);
+            bids.Sort(delegate(S2CGangBattleBidding x, S2CGangBattleBidding y) { return y.bidding_price.CompareTo(x.bidding_price); });
+            List<PBGangBattleParticipant> sides = new List<PBGangBattleParticipant>();
+            for (int i = 0; i < 2; i++)
+            {
+                PBGangBattleParticipant side = new PBGangBattleParticipant();
+                side.gang = i < bids.Count ? bids[i].gang : new PBGang();
+                foreach (Session other in Sessions)
+                {
+                    if (i < bids.Count && other.Role != null && other.Scene == scene && other.Role.GangId == side.gang.gang_id)
+                    {
+                        side.players.Add(BattleEntry(other.Role));
+                    }
+                }
+                side.leftCount = side.totalCount = side.players.Count;
+                sides.Add(side);
+            }
+            return sides;
+        }
+
+        private static S2CGangBattlePlayerCount BattleCounts(List<PBGangBattleParticipant> sides)
+        {
+            S2CGangBattlePlayerCount counts = new S2CGangBattlePlayerCount();
+            foreach (PBGangBattleParticipant side in sides)
+            {
+                counts.player_count.Add(new PBGangBattlePlayerCount { gang_id = side.gang.gang_id, left_count = side.leftCount, total_count = side.totalCount });
+            }
+            return counts;
+        }
+
+        /// <summary>A role leaves the field: the others get the new counts and see it go; its own notice takes it to its town.</summary>
         private void OnGangBattleQuit(Session session)
         {
-            if (session.Role == null || session.Scene != GangBattleScene)
+            if (session.Role == null || session.Scene == null || !session.Scene.StartsWith(GangBattleScene))
             {
                 return;
             }
-            foreach (Session other in Neighbours(session))
+            List<Session> others = Neighbours(session);
+            string scene = session.Scene;
+            session.Scene = null;
+            foreach (Session other in others)
             {
+                Send(other, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_PLAYER_COUNT, BattleCounts(BattleSides(Territory(int.Parse(scene.Substring(GangBattleScene.Length))), scene)));
                 SendLong(other, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_QUIT_NOTIFY, session.Role.Attr.role_id);
             }
             // Its own notice takes its client to its town, whose start (C2S_CITY_HIDDEN 0) brings it in as any entry does.
             SendLong(session, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_QUIT_NOTIFY, session.Role.Attr.role_id);
-            session.Scene = null;
         }
 
         private void OnGangBattlePlayerList(Session session)
         {
             S2CGangBattlePlayerList list = new S2CGangBattlePlayerList();
-            if (session.Role != null && session.Scene == GangBattleScene)
+            if (session.Role != null && session.Scene != null && session.Scene.StartsWith(GangBattleScene))
             {
                 list.player.Add(BattlePlayer(session.Role));
                 foreach (Session other in Neighbours(session))

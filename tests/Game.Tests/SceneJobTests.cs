@@ -626,8 +626,7 @@ public class SceneJobTests
                 });
                 SocialJobTests.At(20.25, delegate
                 {
-                    other.Send(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_ENTER, new PBInt { int_value = 1 });
-                    other.Wait<S2CGangBattle>(NetOpcodes_S2CEnum.S2C_GANG_BATTLE_ENTER);
+                    // The hero comes first: its side has it, the other bidder's none yet.
                     SocialJobTests.EnterTerritories();
                     Tap("GangCityUI/GangCity_1");
                     Tap("Auction/IntoFightBtn");
@@ -636,18 +635,19 @@ public class SceneJobTests
                     Assert.True(Harness.Pump(() => battle.LocalPlayer != null && battle.LeaveEnemys.lbl_num.text != ""));
                     Assert.Same(battle, CityControl.mSelf);
                     Assert.Equal("Allies left: 1/1", battle.LeaveFriends.lbl_num.text);
-                    Assert.Equal("Enemies left: 1/1", battle.LeaveEnemys.lbl_num.text);
-                    // Start went on past the other side's player (no field position yet: put at its side's start): before the
+                    Assert.Equal("Enemies left: 0/0", battle.LeaveEnemys.lbl_num.text);
+                    // The other side's player comes: counted and put at its side's start (no field position yet). Before the
                     // fight the reminder shows the battle's start time (battlefield 1's BattleTimeS), without its title.
+                    other.Send(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_ENTER, new PBInt { int_value = 1 });
+                    Assert.Equal(2, other.Wait<S2CGangBattle>(NetOpcodes_S2CEnum.S2C_GANG_BATTLE_ENTER).participants.FindAll(p => p.totalCount == 1).Count);
+                    Assert.True(Harness.Pump(() => battle.LeaveEnemys.lbl_num.text == "Enemies left: 1/1"));
                     Assert.True(Harness.Pump(() => battle.RemindLbl.text == "20:10"));
                     Assert.True(battle.RemindLbl.transform.parent.gameObject.activeSelf);
                     Assert.False(battle.RemindLblTitle.gameObject.activeSelf);
-                    // The other leaves for its town; the hero's exit takes it to the town too, where the other sees it come.
-                    other.SendEmpty(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_QUIT);
-                    other.Send(NetOpcodes_C2SEnum.C2S_CITY_HIDDEN, new PBInt { int_value = 0 });
-                    other.Wait<S2CCityEnter>(NetOpcodes_S2CEnum.S2C_CITY_ENTER);
+                    // The hero's exit takes it back to the town; the other sees it leave the field.
                     Tap("MainUIPanel/Exit");
-                    Assert.Equal(Client.ClientRole.role_id, other.Wait<PlayerAttr>(NetOpcodes_S2CEnum.S2C_CITY_ENTER_NOTIFY).role_id);
+                    Assert.Equal(Client.ClientRole.role_id, other.Wait<PBLong>(NetOpcodes_S2CEnum.S2C_GANG_BATTLE_QUIT_NOTIFY).long_value);
+                    Assert.True(Harness.Pump(() => Game.CurrentState == EClientState.E_CS_Hall && CityControl.mSelf != null && CityControl.mSelf != battle, 20f));
                 });
             });
         }
