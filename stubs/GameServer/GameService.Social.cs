@@ -93,6 +93,9 @@ namespace GameServer
         public const int ERR_NOT_IN_SHOP = -101210;
         public const int ERR_NOT_ENOUGH_CONTRIBUTION = -101211;
         public const int ERR_NO_TERRITORY = -101212;
+        // A territory bid not above the gang's own, or after its bidding closed.
+        public const int ERR_BID_TOO_LOW = -101213;
+        public const int ERR_BIDDING_CLOSED = -101214;
 
         // Gang positions as the client reads them: 9 the leader, 8 a vice leader, 0 a member.
         public const int POS_LEADER = 9;
@@ -1283,7 +1286,7 @@ namespace GameServer
             S2CGangBattleTerritory territory = Territory(msg.territory_id);
             if (territory.territory_state != (int)GangCityState.TERRITORY_STATE_BIDDING_OR_SIGNING)
             {
-                SendError(session, ERR_NOT_IN_SHOP);
+                SendError(session, ERR_BIDDING_CLOSED);
                 return;
             }
             // A raised bid costs what it adds to the gang's earlier bid.
@@ -1291,7 +1294,7 @@ namespace GameServer
             int paid = earlier == null ? 0 : earlier.bidding_price;
             if (msg.bidding_price <= paid)
             {
-                SendError(session, ERR_NOT_IN_SHOP);
+                SendError(session, ERR_BID_TOO_LOW);
                 return;
             }
             if (gang.Info.gang_exp < msg.bidding_price - paid)

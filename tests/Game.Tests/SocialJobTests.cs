@@ -266,6 +266,19 @@ public class SocialJobTests
         {
             BidOnNorthFort();
             Assert.Equal(9000 - 1000, Client.gangManager.CurGang.gang_exp);
+            // A bid below the gang's own is refused for that.
+            At(12, delegate
+            {
+                EnterTerritories();
+                SceneJobTests.Tap("GangCityUI/GangCity_1");
+                Until(() => PlayerStart.Commands.Find("Auction/inputNumber") != null);
+                Assert.True(PlayerStart.Commands.Type("Auction/inputNumber", "900"));
+                SceneJobTests.Tap("Auction/Bid");
+                SceneJobTests.Tap("Auction/MessageBox(Clone)/OK");
+                Until(() => Text("GangCityUI/Tips/Text") == "The bid must be higher than your last one.");
+                SceneJobTests.Tap("GangCityUI/Exit");
+                SceneJobTests.Loaded<CityControl>();
+            });
             // River Keep's battle is over and no gang holds it: its award is refused.
             Assert.Equal(GameServer.GameService.ERR_NO_TERRITORY, ErrorOf(() => Client.NetWork.SendNetMessage(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_TERRITORY_GET_AWARD, new PBInt { int_value = 2 })));
             At(21, delegate
