@@ -119,6 +119,8 @@ namespace GEM_NET_LIB
                 Client.Pvp.PvpLostCount = data.pvp_info.lose_count;
             }
             Singleton<Client>.Instance.m_HeroDayCountList = data.scene_day_count != null ? data.scene_day_count.scene_day_count : new List<PBCount>();
+            // A sweep that ran on while the role was away: the town's entry asks for its runs (HandleEnterGameHall).
+            Singleton<Client>.Instance.m_OfflineHangSceneID = data.hang_scene_id;
             if (data.questData != null && data.quests != null)
             {
                 Client.QuestMgr.Init(data.questData.questData, data.quests.quests);

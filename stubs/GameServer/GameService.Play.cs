@@ -21,6 +21,8 @@ namespace GameServer
         public int Relives;
         public int HideOthers;
         public S2CHang Hang;
+        /// <summary>When the sweep's last run was done (or it began): its runs go on at its interval while the role is away.</summary>
+        public DateTime HangAt;
         public long ArenaOpponent;
         /// <summary>The town map the role stands in (a new role in the first) and where it went there last.</summary>
         public int MapId = 1;
@@ -192,6 +194,8 @@ namespace GameServer
             data.quests.quests.AddRange(role.Quests.Values);
             data.questData = QuestData(role);
             data.pass_scene_info.AddRange(role.PassedScenes);
+            // A sweep still running: its client asks for the runs done while it was away (C2S_HANG_OFFLINE_ACTION).
+            data.hang_scene_id = role.Hang != null ? role.Hang.scene_id : 0;
             data.pvp_count = role.PvpCount;
             data.arena_count = role.ArenaCount;
             data.pvp_info.win_count = role.PvpWins;
@@ -982,6 +986,7 @@ namespace GameServer
                 hang.monsters.Add(monster);
             }
             session.Role.Hang = hang;
+            session.Role.HangAt = DateTime.UtcNow;
             Send(session, NetOpcodes_S2CEnum.S2C_HANG_BEGIN, hang);
         }
 
@@ -1007,11 +1012,12 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Advances the sweep by steps runs (0: cancels it); each run pays its stage's win awards
-        /// (PayStageWin). The reply lists only this step's runs (the window adds each run it gets); a
-        /// sweep whose last run is done is over, which its window learns from a cancel.
+        /// Advances the sweep by steps runs (the cancel's reply ends it); each run pays its stage's win
+        /// awards (PayStageWin). The reply lists only this step's runs (the window adds each run it gets);
+        /// waited is how long the next run has been under way. A sweep whose last run is done is over,
+        /// which its window learns from a cancel.
         /// </summary>
-        private S2CHang HangStep(Session session, int steps, int s2c)
+        private S2CHang HangStep(Session session, int steps, int s2c, int waited = 0)
         {
             S2CHang hang = session.Role.Hang;
             if (hang == null)
@@ -1027,25 +1033,34 @@ namespace GameServer
                 award.awards.AddRange(PayStageWin(session, hang.scene_id));
                 hang.awards.Add(award);
             }
-            hang.left_time = (hang.total_count - hang.action_count) * HangInterval;
-            if (steps == 0 || hang.action_count >= hang.total_count)
+            hang.left_time = Math.Max(0, (hang.total_count - hang.action_count) * HangInterval - waited);
+            session.Role.HangAt = DateTime.UtcNow.AddSeconds(-waited);
+            if (s2c == NetOpcodes_S2CEnum.S2C_HANG_CANCEL || hang.action_count >= hang.total_count)
             {
                 session.Role.Hang = null;
             }
             S2CHang reply = ProtoBuf.Serializer.DeepClone(hang);
             reply.awards.RemoveRange(0, before);
             Send(session, s2c, reply);
-            if (steps != 0 && session.Role.Hang == null && hang.total_count > 0)
+            if (s2c == NetOpcodes_S2CEnum.S2C_HANG_ACTION && session.Role.Hang == null && hang.total_count > 0)
             {
                 Send(session, NetOpcodes_S2CEnum.S2C_HANG_CANCEL, reply);
             }
             return reply;
         }
 
+        /// <summary>
+        /// The runs of a sweep that went on while its role was away, one each interval since its last,
+        /// paid as runs are; the town's sweep window shows them and goes on with the rest.
+        /// </summary>
         private void OnHangOffline(Session session, C2SHangOffline msg)
         {
-            S2CHang hang = session.Role.Hang ?? new S2CHang();
-            Send(session, NetOpcodes_S2CEnum.S2C_HANG_OFFLINE_ACTION, hang);
+            S2CHang hang = session.Role.Hang;
+            if (hang != null)
+            {
+                int away = (int)(DateTime.UtcNow - session.Role.HangAt).TotalSeconds;
+                HangStep(session, away / hang.interval, NetOpcodes_S2CEnum.S2C_HANG_OFFLINE_ACTION, away % hang.interval);
+            }
         }
 
         #endregion

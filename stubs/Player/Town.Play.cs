@@ -148,8 +148,12 @@ namespace PlayerStart
             }
             JobScenes.Wire(s);
             Kit.Close(ui);
-            // The sweep window opens by name (Client.DoUINodeShow "AutoFight").
-            Kit.Node("PlayNodes", hud.Camera).AddComponent<UINodeShow>().m_DisableNodes = new GameObject[] { SweepWindow(hud) };
+            // The sweep window opens by name (Client.DoUINodeShow "AutoFight"); a sweep that ran on while the role was
+            // away shows its runs there on the entry (HandleOfflineHangAction).
+            GameObject sweep = SweepWindow(hud);
+            GameObject nodes = Kit.Node("PlayNodes", hud.Camera);
+            nodes.AddComponent<UINodeShow>().m_DisableNodes = new GameObject[] { sweep };
+            nodes.AddComponent<HandleOfflineHangAction>().m_AutoFight = sweep;
             return ui;
         }
 

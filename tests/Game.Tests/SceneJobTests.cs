@@ -286,6 +286,17 @@ public class SceneJobTests
                 begun = -1;
                 Tap("AutoFight/Start");
                 Assert.True(Harness.Pump(() => begun == 1));
+                // It goes on while the role is away (its run due after the sweep's interval, 10 s): back from the role
+                // list, the town's sweep window shows the run done meanwhile, paid.
+                Tap("MainUIPanel/TopRight/Options");
+                Tap("Options/Main/ChangeRole");
+                Loaded<LoginUIController>();
+                Harness.Stored.HangAt = DateTime.UtcNow.AddSeconds(-11);
+                Assert.True(Harness.Pump(() => GameObject.Find("EnterGame") != null));
+                Tap("EnterGame");
+                Assert.True(Harness.Pump(() => (sweep = UnityEngine.Object.FindObjectOfType<AutoFightControl>()) != null && sweep.GetComponentsInChildren<FightInfoCellController>().Length == 1, 20f));
+                Assert.Equal("Exp +100", sweep.GetComponentsInChildren<FightInfoCellController>()[0].m_LabelExp.text);
+                Assert.Null(Harness.Stored.Hang);
             }
             finally
             {
