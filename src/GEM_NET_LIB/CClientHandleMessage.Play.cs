@@ -264,11 +264,13 @@ namespace GEM_NET_LIB
             Client.CurrentScene.Enter();
         }
 
-        /// <summary>A stage passed: stored with its stars (the next stages open), its rewards for the summary, and the guide's tip of a hero mode it opened.</summary>
+        /// <summary>A stage passed: stored with its stars (the next stages open), its rewards and the companion's share for the summary, and the guide's tip of a hero mode it opened.</summary>
         private void OnScenePassed(S2CScenePassed msg)
         {
             Client.BattleMgr.OnScenePassed(msg.info);
             Client.CurrentScene.Award = msg.awards;
+            // The companion's share of the experience, which the summary quotes (the stage table's SpriteExp).
+            Client.CurrentScene.SpriteExp = CDataMgr.GameScene.GetData<float>(msg.info.scene_id, "SpriteExp");
             Client.GuideMgr.OnScenePassed(msg.info.scene_id, msg.awards);
         }
 

@@ -1388,14 +1388,20 @@ namespace GameServer
             }
             TakeFromItem(session, item, 1);
             sprite.experience += ItemInt(item.data.item_index, "Para1");
-            sprite.exp += ItemInt(item.data.item_index, "Para1");
+            SpriteGainExp(sprite, ItemInt(item.data.item_index, "Para1"));
+            Send(session, NetOpcodes_S2CEnum.S2C_SPRITE_FEED, sprite);
+            Send(session, NetOpcodes_S2CEnum.S2C_SPRITE_UPDATE, sprite);
+        }
+
+        /// <summary>Experience raises the companion's level by the Exp table.</summary>
+        private static void SpriteGainExp(PBSprite sprite, int exp)
+        {
+            sprite.exp += exp;
             for (int need = ExpOfLevel(sprite.level); need > 0 && sprite.exp >= need; need = ExpOfLevel(sprite.level))
             {
                 sprite.exp -= need;
                 sprite.level++;
             }
-            Send(session, NetOpcodes_S2CEnum.S2C_SPRITE_FEED, sprite);
-            Send(session, NetOpcodes_S2CEnum.S2C_SPRITE_UPDATE, sprite);
         }
 
         private static int ExpOfLevel(int level)

@@ -776,7 +776,21 @@ namespace GameServer
                 }
             }
             PayAwards(session, cells.ToArray(), 0);
+            ShareStageExp(session, scene, awards.Find(delegate(PBAward a) { return a.type == (int)AwardType.AT_EXP; }));
             return awards;
+        }
+
+        /// <summary>The selected companion gets the stage's experience times the stage's SpriteExp (as the summary quotes it).</summary>
+        private void ShareStageExp(Session session, int scene, PBAward exp)
+        {
+            PBSprite sprite = (session.Role.Sprites ?? new List<PBSprite>()).Find(delegate(PBSprite s) { return s.selected == 1; });
+            string[] row = TableRows("GameScene.txt", "Id", "SpriteExp").Find(delegate(string[] r) { return r[0] == scene.ToString(); });
+            float share;
+            if (sprite != null && exp != null && row != null && float.TryParse(row[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out share))
+            {
+                SpriteGainExp(sprite, (int)(exp.param1 * share));
+                Send(session, NetOpcodes_S2CEnum.S2C_SPRITE_UPDATE, sprite);
+            }
         }
 
         private void OnSceneEnter(Session session, PBInt msg)

@@ -189,6 +189,9 @@ public class SceneJobTests
             Assert.True(Harness.Pump(() => scene.SummaryResultUI.m_BootyButton.activeSelf, 10f));
             Assert.Equal("Experience +100", scene.SummaryResultUI.m_RoleExp.text);
             Assert.Equal(2, Client.ClientRole.level);
+            // The companion shares it (the stage table's SpriteExp 1), which raises it a level too.
+            Assert.Equal("Experience +100", scene.SummaryResultUI.m_SpiritExp.text);
+            Assert.True(Harness.Pump(() => Client.FairyMgr.GetFairy().Level == 2));
             Tap("SummaryUI(Clone)/Exit");
             Loaded<CityControl>();
             Assert.True(Harness.Pump(() => UnityEngine.Object.FindObjectOfType<GameBattleMap>() != null));
