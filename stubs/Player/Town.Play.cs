@@ -108,16 +108,27 @@ namespace PlayerStart
             Kit.Switch("BattleMapExit", map, new GameObject[0], new GameObject[] { map });
             m.m_SceneUI = StageWindow(hud);
 
-            // The portal: a hidden switch that shows the map (tapped by code only).
+            // The portal: a hidden switch that shows the map (tapped by code only), through the prefab's fade in and out
+            // on a screen effect of the HUD's (UIViewController.Awake turns the fade on after a stage).
             GameObject door = Kit.Hidden("OutDoor", hud.Panel);
             OpenMultiUI open = door.AddComponent<OpenMultiUI>();
             open.m_Reverses = new GameObject[0];
             open.m_Actives = new GameObject[] { map };
             open.m_UnActives = new GameObject[0];
+            open.m_ScreenEffect = hud.Panel.AddComponent<ScreenEffect>();
+            open.m_TransIn = open.m_TransOut = Fade();
             hud.Guide.m_GameHallOutDoor = door;
             hud.Guide.m_BattleMap = map;
             hud.View.GameHallOutDoor = open;
             hud.Guide.guideClick.m_BattleMap = map;
+        }
+
+        /// <summary>A fade of the screen (the art is not here: a blank one, over at once).</summary>
+        static ScreenEffectAsset Fade()
+        {
+            ScreenEffectAsset fade = (ScreenEffectAsset)Resources.Load("ScreenEffect/Fade", typeof(ScreenEffectAsset));
+            fade.m_Curve = new AnimationCurve { keys = new Keyframe[1] };
+            return fade;
         }
 
         /// <summary>The stage window of a flag: texts, rewards, normal/hero choice, enter, sweep and buy buttons.</summary>

@@ -195,6 +195,10 @@ public class SceneJobTests
             Tap("SummaryUI(Clone)/Exit");
             Loaded<CityControl>();
             Assert.True(Harness.Pump(() => UnityEngine.Object.FindObjectOfType<GameBattleMap>() != null));
+            // Closed, the map opens again from the town's portal.
+            Tap("BattleMap/BattleMapExit");
+            Assert.True(Harness.Pump(() => UnityEngine.Object.FindObjectOfType<GameBattleMap>() == null));
+            WorldMap();
         });
     }
 
