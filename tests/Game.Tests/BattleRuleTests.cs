@@ -136,6 +136,8 @@ public class BattleRuleTests
             // A fighter's skill ids (as a monster's Skill_Ids column gives them): skill 201 from the skill table.
             skills.SetSkillIds("201");
             ModelSkill skill = skills.SkillList[0];
+            // The table gives the cooldown in seconds (skill 201: 5), read in milliseconds.
+            Assert.Equal(5000, skill.Cd);
             skill.Valid = true;
             skill.Cd = 5;
             skill.ReduceCd = 2;
