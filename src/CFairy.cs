@@ -52,6 +52,12 @@ public class CFairy
 
     public CFairy(net_protocol.PBSprite sp)
     {
+        SetSprite(sp);
+    }
+
+    /// <summary>Takes the server's values of the sprite, so a page that holds this companion shows them.</summary>
+    public void SetSprite(net_protocol.PBSprite sp)
+    {
         m_iID = sp.sprite_id;
 
         // Table values load first so the server values below overwrite anything they share.

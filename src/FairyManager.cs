@@ -14,22 +14,29 @@ public class FairyManager
     /// <summary>Bag ids (long) of the open companions; the first one is the current companion.</summary>
     public ArrayList OpenFairy = new ArrayList();
 
-    /// <summary>Replaces all fairies by the server's list.</summary>
+    /// <summary>Takes the server's list: its fairies are updated or added, the others dropped.</summary>
     public void SetSprites(List<PBSprite> sprites)
     {
-        m_Fairies.Clear();
-        if (sprites == null)
-            return;
-        foreach (PBSprite sp in sprites)
+        List<int> gone = new List<int>(m_Fairies.Keys);
+        foreach (PBSprite sp in sprites ?? new List<PBSprite>())
         {
             UpdateSprite(sp);
+            gone.Remove(sp.bag);
+        }
+        foreach (int bag in gone)
+        {
+            m_Fairies.Remove(bag);
         }
     }
 
-    /// <summary>Adds the fairy of a sprite or replaces the one in the same bag.</summary>
+    /// <summary>Adds the fairy of a sprite or updates the one in the same bag in place (a page holds it).</summary>
     public void UpdateSprite(PBSprite sp)
     {
-        m_Fairies[sp.bag] = new CFairy(sp);
+        CFairy fairy;
+        if (m_Fairies.TryGetValue(sp.bag, out fairy))
+            fairy.SetSprite(sp);
+        else
+            m_Fairies[sp.bag] = new CFairy(sp);
     }
 
     public int GetFairyCount()

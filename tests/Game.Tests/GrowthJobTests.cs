@@ -306,6 +306,13 @@ public class GrowthJobTests
             Assert.Equal(Fairy.Type, SceneJobTests.Text("GameHallUI/Camera/FairyUI/Pages/FairyPage/quality"));
             Assert.Equal("1", SceneJobTests.Text("GameHallUI/Camera/FairyUI/Pages/FairyPage/level"));
             Assert.Equal(16, Fairy.BagID);
+            // The page follows its companion: the lake race taken on the evolve page shows on it.
+            SceneJobTests.Tap("FairyUI/SpriteEvolveUITab");
+            SceneJobTests.Tap("SpriteEvolveUI/Evolve");
+            SceneJobTests.Tap("RaceChooser/Lake");
+            SceneJobTests.Tap("RaceChooser/OK");
+            SceneJobTests.Tap("FairyUI/FairyPageTab");
+            Assert.True(Harness.Pump(() => SceneJobTests.Text("GameHallUI/Camera/FairyUI/Pages/FairyPage/quality") == "Lake"));
             SceneJobTests.Tap("FairyPage/OpenBag");
             Assert.NotNull(GameObject.Find("GameHallUI/Camera/Bag"));
         });
