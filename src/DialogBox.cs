@@ -71,12 +71,14 @@ public class DialogBox : MonoBehaviour
         label.text = context;
 
         m_Quest = quest;
+        shopType = 0;
     }
 
     public void InitLabel(string content)
     {
         collider.enabled = true;
         label.text = content;
+        shopType = 0;
     }
 
     /// <summary>

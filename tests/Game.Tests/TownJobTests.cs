@@ -44,6 +44,10 @@ public class TownJobTests
         {
             // The elder's Forest Road (it follows the first quest) accepted, the elder lists it.
             SceneJobTests.ForestRoadQuest();
+            // The smith's dialog (its first line his shop), closed without a tap on the shop.
+            Array.Find(UnityEngine.Object.FindObjectsOfType<Npc>(), n => n.ID == 2).gameObject.SendMessage("OnClick");
+            Assert.Equal("Smith", OpenedDialog().npcNameLabel.text);
+            Tap("NpcDlg/NpcDialog(Clone)/Close");
             // A touch on the elder, where the town's camera shows it, walks the hero there and opens its dialog.
             Vector3 at = CityControl.mSelf.mCamera2D.WorldToScreenPoint(PlayerStart.Commands.Find("GameHall/NPC/NPC(Clone)").transform.position);
             SceneJobTests.Touch((int)at.x + "," + ((int)at.y + 20));
@@ -53,6 +57,7 @@ public class TownJobTests
             // Its box talks in its own dialog: the lines of a quest not yet done.
             Tap("NpcDlg/NpcDialog(Clone)/Box0");
             Assert.Equal("The Forest Road is not clear yet.", dialog.npcDialogLabel.text);
+            Assert.Null(GameObject.Find("GameHallUI/Camera/ShopUI"));
         });
     }
 
