@@ -54,12 +54,12 @@ namespace UnityEngine
                 }
                 if (starting) live = LiveBehaviours();
             }
-            foreach (MonoBehaviour mb in live) if (mb.started && Alive(mb)) Call(mb, "Update");
+            foreach (MonoBehaviour mb in live) if (mb.started && Alive(mb) && !Unloading(mb)) Call(mb, "Update");
             TickRoutines();
             TickTimers();
-            foreach (MonoBehaviour mb in live) if (mb.started && Alive(mb)) Call(mb, "LateUpdate");
+            foreach (MonoBehaviour mb in live) if (mb.started && Alive(mb) && !Unloading(mb)) Call(mb, "LateUpdate");
             // The frame is drawn: OnRenderObject after the cameras have rendered.
-            foreach (MonoBehaviour mb in live) if (mb.started && Alive(mb)) Call(mb, "OnRenderObject");
+            foreach (MonoBehaviour mb in live) if (mb.started && Alive(mb) && !Unloading(mb)) Call(mb, "OnRenderObject");
             List<KeyValuePair<Object, float>> due = pendingDestroy.FindAll(kv => kv.Value <= Time.time);
             pendingDestroy.RemoveAll(kv => kv.Value <= Time.time);
             foreach (KeyValuePair<Object, float> kv in due) DestroyNow(kv.Key);
@@ -99,6 +99,12 @@ namespace UnityEngine
         }
 
         static bool Alive(MonoBehaviour mb) { return !mb.destroyed && mb.enabledValue && mb.gameObject != null && mb.gameObject.activeInHierarchy; }
+
+        /// <summary>
+        /// Once a level is asked for, the scene that its load destroys runs no more frame messages,
+        /// coroutines or timers: the load comes first, as in Unity.
+        /// </summary>
+        static bool Unloading(MonoBehaviour mb) { return pendingLevels.Count > 0 && !mb.transform.root.gameObject.dontDestroyOnLoad; }
 
         static List<MonoBehaviour> LiveBehaviours()
         {
@@ -394,6 +400,7 @@ namespace UnityEngine
             {
                 if (!c.done && c.owner.destroyed) c.done = true;
                 if (c.done) { routines.Remove(c); continue; }
+                if (Unloading(c.owner)) continue;
                 YieldInstruction y = c.waitingFor as YieldInstruction;
                 if (y != null && y.KeepWaiting) continue;
                 c.waitingFor = null;
@@ -431,7 +438,7 @@ namespace UnityEngine
             foreach (Timer t in timers.ToArray())
             {
                 if (t.target.destroyed) { timers.Remove(t); continue; }
-                if (!timers.Contains(t) || Time.time < t.time) continue;
+                if (!timers.Contains(t) || Time.time < t.time || Unloading(t.target)) continue;
                 if (t.repeat > 0f) t.time += t.repeat; else timers.Remove(t);
                 Call(t.target, t.method);
             }

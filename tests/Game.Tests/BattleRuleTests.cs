@@ -1,3 +1,4 @@
+using System;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -88,6 +89,33 @@ public class BattleRuleTests
             // From the hero (a fighter of the scene) the hit is spread by 0.95 to 1.05.
             monster.UnderAttack(Client.ClientRole.role_id, 1, false, 50, 1, 5, 1, 0, 0, 0, false, null);
             Assert.InRange(885 - monster.Life, 38, 42);
+        });
+    }
+
+    [Fact]
+    public void AFightLeftWhileTheDeadHerosMarkBlinksRunsNoMoreFramesOfItsScene()
+    {
+        SceneJobTests.InScenes(delegate
+        {
+            BattleHero();
+            SceneControl scene = SceneControl.mSelf;
+            Assert.True(Harness.Pump(() => scene.m_bBegin, 10f));
+            // A dead PvP hero's mark blinks (UIPlayerInfo.Death); the fight's end leaves the scene, whose teardown
+            // (SceneControl.SceneDestroy) takes the mark away: the scene's next frame is the load's.
+            scene.UIRoleInfo.Death(1f);
+            System.IO.TextWriter err = Console.Error;
+            System.IO.StringWriter log = new System.IO.StringWriter();
+            Console.SetError(log);
+            try
+            {
+                Singleton<Client>.Instance.AsyncLoadLevel("PvPUI", EClientState.E_CS_PVPUI);
+                Harness.Pump(() => false, 0.5f);
+            }
+            finally
+            {
+                Console.SetError(err);
+            }
+            Assert.DoesNotContain("Exception", log.ToString());
         });
     }
 
