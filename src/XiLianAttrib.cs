@@ -3,17 +3,17 @@ using net_protocol;
 
 /// <summary>
 /// One attribute row of the rune refining screen (XiLianUI.Attribs, index = attrId): shows the
-/// attribute's effect and value in its range colour, and its lock state through the lock and
-/// unlock buttons.
+/// attribute's effect and value in its range colour, and its state (as XiLianUI counts them: 0
+/// closed, 1 locked, 2 open and unlocked) through its buttons.
 /// </summary>
 public class XiLianAttrib : MonoBehaviour
 {
     /// <summary>The attrId of this row, sent with a lock request.</summary>
     public int Index;
     public UILabel m_Label;
-    /// <summary>Shown while the attribute is unlocked: locks it.</summary>
+    /// <summary>Shown on a closed attribute (XiLianUI keeps it on the first one): its unlock button (XiLianUnLockBtn) opens it.</summary>
     public GameObject m_ActiveBtn;
-    /// <summary>Shown while the attribute is locked: unlocks it.</summary>
+    /// <summary>Shown on a locked attribute.</summary>
     public GameObject m_LockBtn;
 
     public void RefreshXiLian(PBRuneAttr attr)
@@ -27,14 +27,13 @@ public class XiLianAttrib : MonoBehaviour
                 m_Label.color = Client.RuneMgr.GetColor(item.GetQuality(), attr.effect, attr.value);
             }
         }
-        bool locked = attr.locked == 1;
         if (m_ActiveBtn != null)
         {
-            m_ActiveBtn.SetActiveRecursively(!locked);
+            m_ActiveBtn.SetActiveRecursively(attr.locked == 0);
         }
         if (m_LockBtn != null)
         {
-            m_LockBtn.SetActiveRecursively(locked);
+            m_LockBtn.SetActiveRecursively(attr.locked == 1);
         }
     }
 

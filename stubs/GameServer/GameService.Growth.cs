@@ -1152,7 +1152,8 @@ namespace GameServer
                 SendUseResult(session, ERR_NO_ITEM);
                 return;
             }
-            attr.locked = msg.lock_flag;
+            // The refining page's unlock button (XiLianUnLockBtn) sends 1: the attribute opens unlocked (2; 1 is locked, 0 closed, as XiLianUI counts them).
+            attr.locked = msg.lock_flag == 1 ? 2 : msg.lock_flag;
             SendItemChange(session, item);
             SendRuneUpdate(session, msg.rune_slot);
         }

@@ -236,19 +236,20 @@ public class GrowthJobTests
             SceneJobTests.Tap("RuneBagUI/Pages/Page0/Cell0");
             TipButton(ItemOperCode.E_IOC_RuneEquipLayIn);
             Assert.True(Harness.Pump(() => sword.Rune_slots.Count == 1));
-            // The worn rune's refining page: its first closed attribute opens.
+            // The worn rune's refining page: its first closed attribute's unlock button opens it, unlocked.
             SceneJobTests.Tap("RuneBagUI/Rune0");
             TipButton(ItemOperCode.E_IOC_RuneXilian_Eqip);
             Assert.Equal("Rune of Might", SceneJobTests.Text("GameHallUI/Camera/XiLianUI/Name"));
             SceneJobTests.Tap("XiLianUI/Attr0/Active");
-            Assert.True(Harness.Pump(() => sword.Rune_slots[0].rune_attrs[0].locked == 1));
+            Assert.True(Harness.Pump(() => sword.Rune_slots[0].rune_attrs[0].locked == 2));
+            Assert.False(PlayerStart.Commands.Find("XiLianUI/Attr0/Active") != null);
             SceneJobTests.Tap("XiLianUI/Close");
             // The other rune, refined in the bag, opens one too; then the worn one's heritage takes it for 100 diamonds.
             CItem bagged = Client.Inventory.GetRuneBag().LookItem(1);
             SceneJobTests.Tap("RuneBagUI/Pages/Page0/Cell1");
             TipButton(ItemOperCode.E_IOC_RuneXilian_Bag);
             SceneJobTests.Tap("XiLianUI/Attr0/Active");
-            Assert.True(Harness.Pump(() => bagged.Rune_slots[0].rune_attrs[0].locked == 1));
+            Assert.True(Harness.Pump(() => bagged.Rune_slots[0].rune_attrs[0].locked == 2));
             SceneJobTests.Tap("XiLianUI/Close");
             int coin = Client.ClientRole.coin;
             SceneJobTests.Tap("RuneBagUI/Rune0");
