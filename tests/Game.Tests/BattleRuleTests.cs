@@ -198,34 +198,6 @@ public class BattleRuleTests
     }
 
     [Fact]
-    public void OnAutoFightTheHeroTakesAMonsterOfTheWaveAndRunsIntoItsAttackReach()
-    {
-        SceneJobTests.InScenes(delegate
-        {
-            GameObject hero = FirstWave();
-            SceneControl scene = SceneControl.mSelf;
-            // The auto-fight button of the hero's info box.
-            scene.UIRoleInfo.AutoFightButton.SendMessage("OnClick");
-            PlayerAutoAIControl auto = hero.GetComponent<PlayerAutoAIControl>();
-            Assert.True(auto.IsAuto());
-            FieldInfo target = typeof(PlayerAutoAIControl).GetField("m_mAttackObject", BindingFlags.NonPublic | BindingFlags.Instance);
-            // The common attack reaches 100 to 200 in front (the fighter's range), less 10 at each end.
-            Assert.True(Harness.Pump(delegate
-            {
-                ModelGameObject m = (ModelGameObject)target.GetValue(auto);
-                return m != null && scene.EnemyGamObjs.ContainsValue(m) && Mathf.Abs(m.GObject.transform.position.x - hero.transform.position.x) <= 190f + m.CUnderAttack.Data.Collider_Width / 2;
-            }, 15f));
-            // In reach the hero's common attack plays; its clip's hit frame fires the attack row's emitter and the bullet lowers the monster's life.
-            ModelGameObject aim = (ModelGameObject)target.GetValue(auto);
-            int life = aim.CUnderAttack.Life;
-            // The server stand-in sends the hero no battle attributes: give it an attack and a minimum hit (strength).
-            hero.GetComponent<AttackControl>().Data.Physics_Attack = 50;
-            hero.GetComponent<AttackControl>().Data.Str = 5;
-            Assert.True(Harness.Pump(() => aim.CUnderAttack.Life < life, 10f));
-        });
-    }
-
-    [Fact]
     public void AWaveMonsterTakesTheHeroAsItsTargetAttacksAsItsAITableRollsAndItsAttackEnds()
     {
         SceneJobTests.InScenes(delegate

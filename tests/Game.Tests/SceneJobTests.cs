@@ -179,6 +179,14 @@ public class SceneJobTests
             hero.GObject.GetComponent<AttackControl>().Data.Physics_Attack = 100000;
             hero.GObject.GetComponent<AttackControl>().Data.Str = 100000;
             Tap("RoleInfo/AutoFightButton");
+            // It takes a monster of the wave and runs into its common attack's reach (100 to 200 in front, less 10 at each end).
+            PlayerAutoAIControl auto = hero.GObject.GetComponent<PlayerAutoAIControl>();
+            System.Reflection.FieldInfo target = typeof(PlayerAutoAIControl).GetField("m_mAttackObject", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            Assert.True(Harness.Pump(delegate
+            {
+                ModelGameObject m = (ModelGameObject)target.GetValue(auto);
+                return m != null && scene.EnemyGamObjs.ContainsValue(m) && Mathf.Abs(m.GObject.transform.position.x - hero.GObject.transform.position.x) <= 190f + m.CUnderAttack.Data.Collider_Width / 2;
+            }, 15f));
             // Six monsters in three waves, each fallen and cleared; the third enters beside the screen; then the hero's win, the summary.
             Assert.True(Harness.Pump(() => scene.SummaryResultUI != null && scene.SummaryResultUI.m_WinBack.activeSelf, 90f));
             Assert.Equal(6, scene.m_iDeathMonster);
@@ -452,6 +460,16 @@ public class SceneJobTests
         }
     }
 
+    /// <summary>The PvP fight scene that the hero's client loads begins once the other has loaded it too.</summary>
+    static SceneControl PvpFight(OtherPlayer other)
+    {
+        SceneControl scene = Loaded<SceneControl>();
+        other.SendEmpty(NetOpcodes_C2SEnum.C2S_ROOM_GAME_LOAD);
+        Assert.True(Harness.Pump(() => scene.m_bBegin, 15f));
+        Assert.Equal(GameType.TYPE_PVP, scene.SceneType);
+        return scene;
+    }
+
     [Fact]
     public void J29_InItsHourTheDuelsButtonFindsTheWaitingRivalAndTheMatchedFightBegins()
     {
@@ -467,11 +485,7 @@ public class SceneJobTests
                     other.SendEmpty(NetOpcodes_C2SEnum.C2S_ROOM_PVP_ENTER_MATCH);
                     other.Wait<PBInt>(NetOpcodes_S2CEnum.S2C_ROOM_PVP_ENTER_MATCH);
                     Tap("PVPHall/Duel");
-                    SceneControl scene = Loaded<SceneControl>();
-                    other.SendEmpty(NetOpcodes_C2SEnum.C2S_ROOM_GAME_LOAD);
-                    Assert.True(Harness.Pump(() => scene.m_bBegin, 15f));
-                    Assert.Equal(GameType.TYPE_PVP, scene.SceneType);
-                    Assert.NotNull(scene.GetGameObject(other.RoleId));
+                    Assert.NotNull(PvpFight(other).GetGameObject(other.RoleId));
                 });
             }
         });
@@ -502,10 +516,7 @@ public class SceneJobTests
                     other.SendEmpty(NetOpcodes_C2SEnum.C2S_ROOM_PLAYER_READY);
                     Assert.True(Harness.Pump(() => Client.Pvp.Players[1].m_bReady));
                     Tap("PVPRoom/Ready");
-                    SceneControl scene = Loaded<SceneControl>();
-                    other.SendEmpty(NetOpcodes_C2SEnum.C2S_ROOM_GAME_LOAD);
-                    Assert.True(Harness.Pump(() => scene.m_bBegin, 15f));
-                    Assert.Equal(GameType.TYPE_PVP, scene.SceneType);
+                    SceneControl scene = PvpFight(other);
                     int gold = Client.ClientRole.money;
                     // The master's hit takes life from the rival (in the master's scene, which reports the fight at its end).
                     scene.GetGameObject(other.RoleId).CUnderAttack.UnderAttack(Client.ClientRole.role_id, 1, false, 50, 1, 5, 1, 0, 0, 0, false, null);
@@ -591,9 +602,11 @@ public class SceneJobTests
     {
         InTown(delegate
         {
-            // A role that has fought once (as the server and the client count PvP fights).
+            // A role that has fought once (as the server counts PvP fights), logged in again: its count comes with the entry.
             Harness.Stored.DataCounts.Find(c => c.id == (int)DataCountEnum.PVP_COUNT).count = 1;
-            Client.Instance.DoUpdateDataCount(new PBCount { id = (int)DataCountEnum.PVP_COUNT, count = 1 });
+            SocialSteps.LogInAgain(new PBRoleSummary { role_id = Client.ClientRole.role_id, role_name = Client.ClientRole.name });
+            Loaded<CityControl>();
+            Assert.True(Harness.Pump(() => Client.Instance.QueryDataCountByEnum(DataCountEnum.PVP_COUNT) == 1));
             int gold = Client.ClientRole.money;
             Tap("TopRight/Award");
             Tap("AwardUI/PvPTab");

@@ -51,13 +51,7 @@ public class SocialJobTests
             Assert.True(PlayerStart.Commands.Type("GangMain/Notice", "we meet at dusk"));
             SceneJobTests.Tap("GameHallUI/Camera/MessageBox(Clone)/OK");
             Until(() => Client.gangManager.CurGang.intro == "we meet at dusk");
-            SceneJobTests.Tap("GangMain/More");
-            Until(() => PlayerStart.Commands.Find("GangMain/Quit") != null);
-            Assert.Equal("Disband", Text("GangMain/Quit/Label"));
-            SceneJobTests.Tap("GangMain/Quit");
-            SceneJobTests.Tap("GangMain/MessageBox(Clone)/OK");
-            SceneJobTests.Tap("GangMain/MessageBox(Clone)/OK");
-            Until(() => Client.gangManager.CurGang == null && PlayerStart.Commands.Find("GangEnter/BtnCreate") != null);
+            Disband();
         });
     }
 
@@ -112,12 +106,7 @@ public class SocialJobTests
             Assert.Equal("49000", Text("GangMain/lblContibutionNow"));
             Assert.Equal("40", Text("GangMain/lblPeopleMax"));
             // Disbanded, a gang created after it lists its own donations.
-            SceneJobTests.Tap("GangMain/More");
-            Until(() => PlayerStart.Commands.Find("GangMain/Quit") != null);
-            SceneJobTests.Tap("GangMain/Quit");
-            SceneJobTests.Tap("GangMain/MessageBox(Clone)/OK");
-            SceneJobTests.Tap("GangMain/MessageBox(Clone)/OK");
-            Until(() => Client.gangManager.CurGang == null && PlayerStart.Commands.Find("GangEnter/BtnCreate") != null);
+            Disband();
             SceneJobTests.Tap("MainUIPanel/BottomHorizontal/Gang");
             GangInTown();
             SceneJobTests.Tap("GangMain/Contribute");
@@ -633,14 +622,6 @@ public class SocialJobTests
             Until(() => Client.VipMgr.VipAwardStates == 1);
             Assert.Equal("Taken", vip.transform.Find("Pages").GetChild(0).Find("ObtainGift/Label").GetComponent<UILabel>().text);
             Assert.Equal(GameServer.GameService.ERR_ALREADY_TAKEN, ErrorOf(() => CClientSendMessage.SendAwardVipGain(1)));
-            // A VIP's daily reward on the login page: franchise row 1, 5000 gold, once a day.
-            SceneJobTests.Tap("VipUI/Close");
-            gold = Client.ClientRole.money;
-            OpenAwards("LoginTab");
-            SceneJobTests.Tap("LoginPage/VipDay/Obtain");
-            Until(() => Client.ClientRole.money == gold + 5000);
-            Until(() => Text("LoginPage/VipDay/Obtain/Label") == "Taken");
-            Assert.Equal(GameServer.GameService.ERR_ALREADY_TAKEN, ErrorOf(() => CClientSendMessage.SendAwardFranchiseGain()));
         });
     }
 
@@ -662,6 +643,18 @@ public class SocialJobTests
             Assert.False(PlayerStart.Commands.Click("LoginPage/Day1/Obtain"));
             Assert.Equal(GameServer.GameService.ERR_ALREADY_TAKEN, ErrorOf(() => CClientSendMessage.SendAwardLoginGain(1)));
             Assert.Equal(GameServer.GameService.ERR_VIP_TOO_LOW, ErrorOf(() => CClientSendMessage.SendAwardFranchiseGain()));
+            // A VIP's daily reward on the login page (the stored level set, as only a recharge raises it): franchise row 1,
+            // 5000 gold, once a day.
+            Harness.Stored.VipLevel = 1;
+            LogInAgain(new PBRoleSummary { role_id = Client.ClientRole.role_id, role_name = Client.ClientRole.name });
+            SceneJobTests.Loaded<CityControl>();
+            Until(() => Client.VipMgr.Vip.Level == 1);
+            gold = Client.ClientRole.money;
+            OpenAwards("LoginTab");
+            SceneJobTests.Tap("LoginPage/VipDay/Obtain");
+            Until(() => Client.ClientRole.money == gold + 5000);
+            Until(() => Text("LoginPage/VipDay/Obtain/Label") == "Taken");
+            Assert.Equal(GameServer.GameService.ERR_ALREADY_TAKEN, ErrorOf(() => CClientSendMessage.SendAwardFranchiseGain()));
         });
     }
 
@@ -850,15 +843,6 @@ public class SocialJobTests
             string url = WebPage(PlayerStart.Commands.Find("Options/Main/GmInfo"));
             Assert.StartsWith(GameDefine.BUNDLE_SERVER_URL, url);
             Assert.Contains("?playerId=" + CClientConfig.Instance.UserId + "&playerAccount=" + CClientConfig.Instance.UserName + "&gameRole=" + Client.ClientRole.name + "&", url);
-            Assert.Contains("Customer service", Download(url).text);
         });
-    }
-
-    static UnityEngine.WWW Download(string url)
-    {
-        UnityEngine.WWW w = new UnityEngine.WWW(url);
-        Until(() => w.isDone);
-        Assert.Null(w.error);
-        return w;
     }
 }

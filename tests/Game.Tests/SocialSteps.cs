@@ -47,6 +47,18 @@ public static class SocialSteps
         return home;
     }
 
+    /// <summary>The leader disbands the gang from its home's More menu, confirmed twice: back to the gang screen's start.</summary>
+    public static void Disband()
+    {
+        SceneJobTests.Tap("GangMain/More");
+        Until(() => PlayerStart.Commands.Find("GangMain/Quit") != null);
+        Assert.Equal("Disband", SceneJobTests.Text("GangMain/Quit/Label"));
+        SceneJobTests.Tap("GangMain/Quit");
+        SceneJobTests.Tap("GangMain/MessageBox(Clone)/OK");
+        SceneJobTests.Tap("GangMain/MessageBox(Clone)/OK");
+        Until(() => Client.gangManager.CurGang == null && PlayerStart.Commands.Find("GangEnter/BtnCreate") != null);
+    }
+
     /// <summary>Waits for the centre notice to show the text.</summary>
     public static void Told(string text)
     {
