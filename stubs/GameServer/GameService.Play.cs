@@ -760,7 +760,6 @@ namespace GameServer
         /// </summary>
         private List<PBAward> PayStageWin(Session session, int scene)
         {
-            CountPass(session, scene);
             List<PBAward> awards = new List<PBAward>();
             List<string> cells = new List<string>();
             foreach (string[] row in TableRows("GameScene.txt", "Id", "WinType_1", "Win_1_1", "Win_1_2", "WinType_2", "Win_2_1", "Win_2_2", "WinType_3", "Win_3_1", "Win_3_2"))
@@ -777,6 +776,7 @@ namespace GameServer
             }
             PayAwards(session, cells.ToArray(), 0);
             ShareStageExp(session, scene, awards.Find(delegate(PBAward a) { return a.type == (int)AwardType.AT_EXP; }));
+            CountPass(session, scene);
             return awards;
         }
 

@@ -221,7 +221,7 @@ public class TownJobTests
             // Its stage won (as the fight's end sends it, raising the role to level 2), it is finishable; its button finishes
             // it for the gold the cell quotes: the Daily table's 100 of level 2, times 2 for two stars.
             Assert.True(CClientSendMessage.SendScenePassed(1001, 0, 1, 30, 5, 1, null, 0, 0));
-            Assert.True(Harness.Pump(() => hunt.State == QuestState.QS_Finishable));
+            Assert.True(Harness.Pump(() => hunt.State == QuestState.QS_Finishable && Client.ClientRole.level == 2));
             Tap("QuestUI/Tabs/Daily");
             Assert.True(Harness.Pump(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<QuestDailyItem>(), d => d.m_RefreshBtn.activeInHierarchy)));
             Assert.Contains("Gold[6fff20]100[-]  [ffd200]x2", Array.Find(UnityEngine.Object.FindObjectsOfType<QuestDailyItem>(), d => d.m_RefreshBtn.activeInHierarchy).m_Award.text);
