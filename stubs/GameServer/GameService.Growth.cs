@@ -398,7 +398,9 @@ namespace GameServer
             }
             for (int i = 0; best != null && i < BattleFields.Length; i++)
             {
-                AddBattle(battle, BattleFields[i], best[i + 2]);
+                long value;
+                long.TryParse(best[i + 2], out value);
+                AddBattle(battle, BattleFields[i], value);
             }
             foreach (PBItem worn in (role.BagItems ?? new List<PBItem>()).FindAll(delegate(PBItem it) { return it.slot >> 12 == BAG_EQUIP; }))
             {
@@ -419,15 +421,14 @@ namespace GameServer
             for (int i = 1; row != null && i + 2 < row.Length; i += 3)
             {
                 string[] effect = TableRows("PublicEffect.txt", "Id", "Attr").Find(delegate(string[] r) { return r[0] == row[i]; });
-                if (effect != null) AddBattle(battle, effect[1], (int.Parse(row[i + 1]) + int.Parse(row[i + 2]) * level).ToString());
+                if (effect != null) AddBattle(battle, effect[1], int.Parse(row[i + 1]) + int.Parse(row[i + 2]) * level);
             }
         }
 
-        private static void AddBattle(PlayerBattleAttr battle, string field, string value)
+        private static void AddBattle(PlayerBattleAttr battle, string field, long value)
         {
             System.Reflection.PropertyInfo attr = typeof(PlayerBattleAttr).GetProperty(field);
-            long add;
-            if (attr != null && long.TryParse(value, out add)) attr.SetValue(battle, (long)attr.GetValue(battle) + add);
+            if (attr != null) attr.SetValue(battle, (long)attr.GetValue(battle) + value);
         }
 
         /// <summary>The part (its place in the equipment bag) of an equipment item: the Equip table's PartID, -1 for any other item.</summary>

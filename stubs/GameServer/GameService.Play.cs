@@ -662,16 +662,14 @@ namespace GameServer
         {
             string[] multiples = (PlayerSettingText("dailyQuestMoneyMultiple") ?? string.Empty).Split(',');
             int multiple = star > 1 && star <= multiples.Length ? int.Parse(multiples[star - 1]) : 1;
-            int money = 0;
-            foreach (string[] row in TableRows("Quest.txt", "ID", "Award1Type", "Award2Type", "Award3Type"))
+            string[] quest = TableRows("Quest.txt", "ID", "Award1Type", "Award2Type", "Award3Type").Find(delegate(string[] r) { return r[0] == questId.ToString(); });
+            string[] daily = TableRows("Daily.txt", "Level", "Daily_Money").Find(delegate(string[] r) { return r[0] == level.ToString(); });
+            int awards = 0;
+            for (int c = 1; quest != null && c < quest.Length; c++)
             {
-                for (int c = 1; row[0] == questId.ToString() && c < row.Length; c++)
-                {
-                    string[] daily = row[c] == "2" ? TableRows("Daily.txt", "Level", "Daily_Money").Find(delegate(string[] r) { return r[0] == level.ToString(); }) : null;
-                    money += daily == null ? 0 : int.Parse(daily[1]) * multiple;
-                }
+                if (quest[c] == "2") awards++;
             }
-            return money;
+            return daily == null ? 0 : awards * int.Parse(daily[1]) * multiple;
         }
 
         #endregion

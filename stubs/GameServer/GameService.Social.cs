@@ -1467,9 +1467,10 @@ namespace GameServer
             List<Session> others = Neighbours(session);
             string scene = session.Scene;
             session.Scene = null;
+            S2CGangBattlePlayerCount counts = BattleCounts(BattleSides(Territory(int.Parse(scene.Substring(GangBattleScene.Length))), scene));
             foreach (Session other in others)
             {
-                Send(other, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_PLAYER_COUNT, BattleCounts(BattleSides(Territory(int.Parse(scene.Substring(GangBattleScene.Length))), scene)));
+                Send(other, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_PLAYER_COUNT, counts);
                 SendLong(other, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_QUIT_NOTIFY, session.Role.Attr.role_id);
             }
             // Its own notice takes its client to its town, whose start (C2S_CITY_HIDDEN 0) brings it in as any entry does.

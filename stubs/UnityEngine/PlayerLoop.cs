@@ -54,12 +54,12 @@ namespace UnityEngine
                 }
                 if (starting) live = LiveBehaviours();
             }
-            foreach (MonoBehaviour mb in live) if (mb.started && Alive(mb) && !Unloading(mb)) Call(mb, "Update");
+            foreach (MonoBehaviour mb in live) if (Runs(mb)) Call(mb, "Update");
             TickRoutines();
             TickTimers();
-            foreach (MonoBehaviour mb in live) if (mb.started && Alive(mb) && !Unloading(mb)) Call(mb, "LateUpdate");
+            foreach (MonoBehaviour mb in live) if (Runs(mb)) Call(mb, "LateUpdate");
             // The frame is drawn: OnRenderObject after the cameras have rendered.
-            foreach (MonoBehaviour mb in live) if (mb.started && Alive(mb) && !Unloading(mb)) Call(mb, "OnRenderObject");
+            foreach (MonoBehaviour mb in live) if (Runs(mb)) Call(mb, "OnRenderObject");
             List<KeyValuePair<Object, float>> due = pendingDestroy.FindAll(kv => kv.Value <= Time.time);
             pendingDestroy.RemoveAll(kv => kv.Value <= Time.time);
             foreach (KeyValuePair<Object, float> kv in due) DestroyNow(kv.Key);
@@ -105,6 +105,9 @@ namespace UnityEngine
         /// coroutines or timers: the load comes first, as in Unity.
         /// </summary>
         static bool Unloading(MonoBehaviour mb) { return pendingLevels.Count > 0 && !mb.transform.root.gameObject.dontDestroyOnLoad; }
+
+        /// <summary>A started, live script of a scene that stays gets the frame's messages.</summary>
+        static bool Runs(MonoBehaviour mb) { return mb.started && Alive(mb) && !Unloading(mb); }
 
         static List<MonoBehaviour> LiveBehaviours()
         {
