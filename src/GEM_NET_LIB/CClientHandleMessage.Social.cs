@@ -54,8 +54,8 @@ namespace GEM_NET_LIB
             On<S2CGangBattlePlayerList>(NetOpcodes_S2CEnum.S2C_GANG_BATTLE_PLAYER_LIST, Client.DoGangBattlePlayerList);
             On<S2CGangBattlePlayerCount>(NetOpcodes_S2CEnum.S2C_GANG_BATTLE_PLAYER_COUNT, delegate(S2CGangBattlePlayerCount msg) { Client.GangMgr.SetPlayerCount(msg); });
             On<PBLong>(NetOpcodes_S2CEnum.S2C_GANG_BATTLE_KICKOFF_PLAYER, Client.DoGangBattleKillOffPlayer);
-            OnEmpty(NetOpcodes_S2CEnum.S2C_GANG_BATTLE_FIGHT, Client.DoGangBattleFight);
-            OnEmpty(NetOpcodes_S2CEnum.S2C_GANG_BATTLE_FIGHT_COUNT_DOWN, Client.DoGangBattleFightCountDown);
+            OnEmpty(NetOpcodes_S2CEnum.S2C_GANG_BATTLE_FIGHT, OnGangBattleFight);
+            OnEmpty(NetOpcodes_S2CEnum.S2C_GANG_BATTLE_FIGHT_COUNT_DOWN, OnGangBattleFightCountDown);
             On<S2CGangBattleAward>(NetOpcodes_S2CEnum.S2C_GANG_BATTLE_AWARD, OnGangBattleAward);
             // friends and player details
             On<S2CFriendList>(NetOpcodes_S2CEnum.S2C_FRIEND_LIST, OnFriendList);
@@ -336,9 +336,28 @@ namespace GEM_NET_LIB
             Client.DoGangBattlePvpEnd();
         }
 
+        /// <summary>The battlefield's countdown begins: the fight begins in the territory's EnterSeconds.</summary>
+        private void OnGangBattleFightCountDown()
+        {
+            Client.GangMgr.BattleState = ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_FIGHT_COUNTDOWN;
+            Client.GangMgr.StartTime(CDataMgr.GangTower.GetData<int>(Client.GangMgr.GangID, WDB_GangTower.EnterSeconds));
+            Client.DoGangBattleFightCountDown();
+        }
+
+        /// <summary>The battlefield's fight begins: it lasts the territory's BattleTime minutes.</summary>
+        private void OnGangBattleFight()
+        {
+            Client.GangMgr.BattleState = ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_START;
+            Client.GangMgr.StartTime(CDataMgr.GangTower.GetData<int>(Client.GangMgr.GangID, WDB_GangTower.BattleTime) * 60);
+            Client.DoGangBattleFight();
+        }
+
+        /// <summary>The battle is over: its award (won or lost) waits to be shown.</summary>
         private void OnGangBattleAward(S2CGangBattleAward msg)
         {
+            Client.GangMgr.BattleState = ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_END;
             Client.GangMgr.GangBattleAward = msg;
+            Client.GangMgr.RecieveAwardMsg = true;
             Client.DoGangBattleAward();
         }
 

@@ -119,6 +119,10 @@ namespace GameServer
         private readonly List<Gang> m_Gangs = new List<Gang>();
         private long m_NextGangId = 1;
         private readonly Dictionary<int, S2CGangBattleTerritory> m_Territories = new Dictionary<int, S2CGangBattleTerritory>();
+        /// <summary>The day's battlefields: each role's entry (lives, kills, state) by its scene and id, each field's last told state, its winner.</summary>
+        private readonly Dictionary<string, PBGangBattlePlayer> m_FieldPlayers = new Dictionary<string, PBGangBattlePlayer>();
+        private readonly Dictionary<int, int> m_FieldStates = new Dictionary<int, int>();
+        private readonly Dictionary<int, PBGang> m_FieldWinners = new Dictionary<int, PBGang>();
         private int m_NextOrder = 1;
 
         partial void RegisterSocial()
@@ -207,7 +211,7 @@ namespace GameServer
             OnEmpty(NetOpcodes_C2SEnum.C2S_AUTHUR_MAP_PAY, OnHuntPay);
             OnEmpty(NetOpcodes_C2SEnum.C2S_AUTHUR_MAP_RECOVERY_NOTIFY, OnHuntState);
             OnEmpty(NetOpcodes_C2SEnum.C2S_AUTHUR_MAP_LIST_AWARD, delegate(Session s) { if (s.Role != null) { SendHuntLog(s, NetOpcodes_S2CEnum.S2C_AUTHUR_MAP_LIST_AWARD); } });
-            OnEmpty(NetOpcodes_C2SEnum.C2S_AUTHUR_MAP_COUNT_AWARD, delegate(Session s) { if (s.Role != null) { SendHuntLog(s, NetOpcodes_S2CEnum.S2C_AUTHUR_MAP_SUM_AWARD); } });
+            OnEmpty(NetOpcodes_C2SEnum.C2S_AUTHUR_MAP_COUNT_AWARD, delegate(Session s) { if (s.Role != null) { SendHuntLog(s, NetOpcodes_S2CEnum.S2C_AUTHUR_MAP_SUM_AWARD, true); } });
             OnEmpty(NetOpcodes_C2SEnum.C2S_AUTHUR_MAP_START_BATCH, delegate(Session s) { SendEmpty(s, NetOpcodes_S2CEnum.S2C_AUTHUR_MAP_START_BATCH); });
             OnEmpty(NetOpcodes_C2SEnum.C2S_AUTHUR_MAP_END_BATCH, delegate(Session s) { if (s.Role != null) { SendHuntLog(s, NetOpcodes_S2CEnum.S2C_AUTHUR_MAP_END_BATCH); } });
             // achievements
@@ -1145,9 +1149,9 @@ namespace GameServer
         #region territory war and gang battlefield
         /// <summary>
         /// A territory of the GangTower table in its state of the day, as the territory screen counts
-        /// it on the local clock: bidding until Hour + Minute (minutes after midnight), then ReadyTime
-        /// minutes ready, BattleTime minutes of battle; after the battle the top bidder holds it until a
-        /// later battle.
+        /// it on the local clock: bidding until Hour + Minute (minutes after midnight), then its battlefield
+        /// is open (FieldState) for ReadyTime minutes before the fight and BattleTime minutes of fight; after
+        /// the battle its winner (the top bidder if nobody fought) holds it until a later battle.
         /// </summary>
         private S2CGangBattleTerritory Territory(int id)
         {
@@ -1165,20 +1169,25 @@ namespace GameServer
             {
                 return territory;
             }
-            int stop = int.Parse(row[1]) + int.Parse(row[2]), ready = stop + int.Parse(row[3]), end = ready + int.Parse(row[4]);
+            int stop = int.Parse(row[1]) + int.Parse(row[2]), end = stop + int.Parse(row[3]) + int.Parse(row[4]);
             int now = (int)Clock().TimeOfDay.TotalMinutes;
             int state = now < stop ? (int)GangCityState.TERRITORY_STATE_BIDDING_OR_SIGNING
-                : now < ready ? (int)GangCityState.TERRITORY_STATE_READY_FOR_BATTLE
                 : now < end ? (int)GangCityState.TERRITORY_STATE_BATTLE : (int)GangCityState.TERRITORY_STATE_OCCUPIED;
             // A new day's bidding starts without the last one's bids and supports.
             if (state == (int)GangCityState.TERRITORY_STATE_BIDDING_OR_SIGNING && territory.territory_state != state)
             {
                 territory.gangBiddingList.gangBidding.Clear();
                 territory.gangSupportList.gangSupport.Clear();
+                m_FieldWinners.Remove(id);
+                m_FieldStates.Remove(id);
+                foreach (string key in new List<string>(m_FieldPlayers.Keys))
+                {
+                    if (key.StartsWith(GangBattleScene + id + ":")) m_FieldPlayers.Remove(key);
+                }
             }
             if (state == (int)GangCityState.TERRITORY_STATE_OCCUPIED && territory.territory_state != state && territory.gangBiddingList.gangBidding.Count > 0)
             {
-                territory.occupant_gang = TopBidder(territory).gang;
+                territory.occupant_gang = m_FieldWinners.ContainsKey(id) ? m_FieldWinners[id] : TopBidder(territory).gang;
             }
             territory.territory_state = state == (int)GangCityState.TERRITORY_STATE_OCCUPIED && territory.occupant_gang == null ? (int)GangCityState.TERRITORY_STATE_LOCK : state;
             return territory;
@@ -1382,14 +1391,100 @@ namespace GameServer
             return player;
         }
 
-        private PBGangBattlePlayer BattleEntry(Role role)
+        /// <summary>A role's lives on a battlefield (the balls over its life bar).</summary>
+        private const int FieldLives = 3;
+
+        /// <summary>The role's entry on the battlefield of a scene, kept for the day's battle: its lives, kills, state and full life.</summary>
+        private PBGangBattlePlayer BattleEntry(Role role, string scene)
         {
-            PBGangBattlePlayer entry = new PBGangBattlePlayer();
+            PBGangBattlePlayer entry;
+            if (!m_FieldPlayers.TryGetValue(scene + ":" + role.Attr.role_id, out entry))
+            {
+                entry = new PBGangBattlePlayer();
+                entry.left_count = entry.total_count = FieldLives;
+                m_FieldPlayers[scene + ":" + role.Attr.role_id] = entry;
+            }
+            int state = entry.player == null ? 0 : entry.player.state;
             entry.player = BattlePlayer(role);
+            entry.player.state = state;
             // Where it stands on the field: nowhere yet (0, 0), so the client puts it at its side's start.
             entry.player.cityPosition = new PBVector3();
-            entry.life = 3;
+            entry.life = role.Battle.life;
             return entry;
+        }
+
+        /// <summary>
+        /// The battlefield's state (ENUM_BATTLE_STATE) at the clock and the seconds to the next: it opens when the bids
+        /// close (Hour + Minute), ready (1) until EnterSeconds before the fight, then counting down (2); the fight (3)
+        /// begins ReadyTime minutes after the close (BattleTimeS) and lasts BattleTime minutes; then, or once it has a
+        /// winner, it is over (4).
+        /// </summary>
+        private int FieldState(int id, out int seconds)
+        {
+            seconds = 0;
+            string[] row = TableRows("GangTower.txt", "ID", "Hour", "Minute", "ReadyTime", "BattleTime", "EnterSeconds").Find(delegate(string[] r) { return r[0] == id.ToString(); });
+            if (row == null || m_FieldWinners.ContainsKey(id))
+            {
+                return (int)ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_END;
+            }
+            double now = Clock().TimeOfDay.TotalSeconds, fight = (int.Parse(row[1]) + int.Parse(row[2]) + int.Parse(row[3])) * 60.0, end = fight + int.Parse(row[4]) * 60;
+            ENUM_BATTLE_STATE state = now < fight - int.Parse(row[5]) ? ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_READY : now < fight ? ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_FIGHT_COUNTDOWN
+                : now < end ? ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_START : ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_END;
+            seconds = (int)Math.Ceiling((state == ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_START ? end : fight) - now);
+            return (int)state;
+        }
+
+        /// <summary>The sessions on a battlefield's scene.</summary>
+        private List<Session> OnField(string scene)
+        {
+            return m_Sessions.FindAll(delegate(Session s) { return s.Role != null && s.Scene == scene; });
+        }
+
+        /// <summary>
+        /// The activity timer's look at the battlefields with someone on them: those on a field are told when its
+        /// countdown and its fight begin; a fight whose time is over, or one of whose sides has nobody left, ends.
+        /// </summary>
+        private void TellFields()
+        {
+            foreach (string[] row in TableRows("GangTower.txt", "ID"))
+            {
+                int id = int.Parse(row[0]), seconds, told;
+                string scene = GangBattleScene + id;
+                List<Session> field = OnField(scene);
+                int state = FieldState(id, out seconds);
+                if (field.Count == 0 || m_FieldWinners.ContainsKey(id) || m_FieldStates.TryGetValue(id, out told) && told == state && state != (int)ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_START)
+                {
+                    continue;
+                }
+                m_FieldStates[id] = state;
+                List<PBGangBattleParticipant> sides = BattleSides(Territory(id), scene);
+                if (state == (int)ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_END || state == (int)ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_START && sides.Exists(delegate(PBGangBattleParticipant p) { return p.leftCount == 0; }))
+                {
+                    EndBattle(id, sides);
+                    continue;
+                }
+                if (told == state || state == (int)ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_READY)
+                {
+                    continue;
+                }
+                foreach (Session s in field)
+                {
+                    SendEmpty(s, state == (int)ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_START ? NetOpcodes_S2CEnum.S2C_GANG_BATTLE_FIGHT : NetOpcodes_S2CEnum.S2C_GANG_BATTLE_FIGHT_COUNT_DOWN);
+                }
+            }
+        }
+
+        /// <summary>The battle's end: the side with more members left wins (the top bidder on a tie) and will hold the fort; each on the field gets its side's award.</summary>
+        private void EndBattle(int id, List<PBGangBattleParticipant> sides)
+        {
+            PBGang winner = sides[1].leftCount > sides[0].leftCount ? sides[1].gang : sides[0].gang;
+            m_FieldWinners[id] = winner;
+            foreach (Session s in OnField(GangBattleScene + id))
+            {
+                S2CGangBattleAward award = new S2CGangBattleAward();
+                award.awardType = (int)(s.Role.GangId == winner.gang_id ? BattleResultAwardType.BRAT_Win : BattleResultAwardType.BRAT_LOse);
+                Send(s, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_AWARD, award);
+            }
         }
 
         /// <summary>
@@ -1407,7 +1502,8 @@ namespace GameServer
             }
             // The battlefield of a territory in its battle time, for the gangs of its two sides.
             S2CGangBattleTerritory territory = Territory(msg.int_value);
-            if (territory.territory_state != (int)GangCityState.TERRITORY_STATE_BATTLE
+            int seconds, state = FieldState(msg.int_value, out seconds);
+            if (territory.territory_state != (int)GangCityState.TERRITORY_STATE_BATTLE || state == (int)ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_END
                 || !BattleSides(territory, null).Exists(delegate(PBGangBattleParticipant p) { return p.gang.gang_id == gang.Info.gang_id; }))
             {
                 SendError(session, ERR_NO_TERRITORY);
@@ -1416,11 +1512,13 @@ namespace GameServer
             session.Scene = GangBattleScene + msg.int_value;
             S2CGangBattle battle = new S2CGangBattle();
             battle.participants.AddRange(BattleSides(territory, session.Scene));
+            battle.state = (uint)state;
+            battle.fightCountDownTime = battle.fightTime = (uint)seconds;
             Send(session, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_ENTER, battle);
             foreach (Session other in Neighbours(session))
             {
                 Send(other, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_PLAYER_COUNT, BattleCounts(battle.participants));
-                Send(other, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_ENTER_NOTIFY, BattleEntry(session.Role));
+                Send(other, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_ENTER_NOTIFY, BattleEntry(session.Role, session.Scene));
             }
         }
 
@@ -1438,10 +1536,11 @@ namespace GameServer
                 {
                     if (i < bids.Count && other.Role != null && other.Scene == scene && other.Role.GangId == side.gang.gang_id)
                     {
-                        side.players.Add(BattleEntry(other.Role));
+                        side.players.Add(BattleEntry(other.Role, scene));
                     }
                 }
-                side.leftCount = side.totalCount = side.players.Count;
+                side.totalCount = side.players.Count;
+                side.leftCount = side.players.FindAll(delegate(PBGangBattlePlayer p) { return p.left_count > 0; }).Count;
                 sides.Add(side);
             }
             return sides;
@@ -1467,7 +1566,7 @@ namespace GameServer
             List<Session> others = Neighbours(session);
             string scene = session.Scene;
             session.Scene = null;
-            S2CGangBattlePlayerCount counts = BattleCounts(BattleSides(Territory(int.Parse(scene.Substring(GangBattleScene.Length))), scene));
+            S2CGangBattlePlayerCount counts = BattleCounts(BattleSides(Territory(FieldId(scene)), scene));
             foreach (Session other in others)
             {
                 Send(other, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_PLAYER_COUNT, counts);
@@ -1497,7 +1596,7 @@ namespace GameServer
             {
                 return;
             }
-            PlayerAttr state = BattlePlayer(session.Role);
+            PlayerAttr state = session.Scene != null && session.Scene.StartsWith(GangBattleScene) ? BattleEntry(session.Role, session.Scene).player : BattlePlayer(session.Role);
             state.state = msg.int_value;
             Send(session, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_PLAYER_STATE, state);
             foreach (Session other in Neighbours(session))
@@ -1506,30 +1605,59 @@ namespace GameServer
             }
         }
 
-        /// <summary>A fight between the named roles: the first role's side wins (no fight is computed).</summary>
+        /// <summary>
+        /// A duel on the field while it fights: the challenger against the first named role of the other side on the
+        /// field with a life left. Each strikes its physical attack less the other's defence (at least 1) a blow, the
+        /// challenger first; who fells the other's life in fewer blows wins. The loser loses a life and goes back to its
+        /// start as a soul (dead with none left), the winner counts a kill; all on the field are told, and a side with
+        /// nobody left ends the battle.
+        /// </summary>
         private void OnGangBattlePvpStart(Session session, C2SGangBattlePvpStart msg)
         {
+            int seconds;
+            if (session.Role == null || session.Scene == null || !session.Scene.StartsWith(GangBattleScene)
+                || FieldState(FieldId(session.Scene), out seconds) != (int)ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_START)
+            {
+                return;
+            }
+            PBGangBattlePlayer me = BattleEntry(session.Role, session.Scene);
+            Session rival = Neighbours(session).Find(delegate(Session o) { return msg.roles.Contains(o.Role.Attr.role_id) && o.Role.GangId != session.Role.GangId && BattleEntry(o.Role, o.Scene).left_count > 0; });
+            if (rival == null || me.left_count <= 0)
+            {
+                return;
+            }
+            PBGangBattlePlayer other = BattleEntry(rival.Role, rival.Scene);
+            bool won = Blows(me, other) <= Blows(other, me);
+            PBGangBattlePlayer winner = won ? me : other, loser = won ? other : me;
+            winner.kill_count++;
+            loser.left_count--;
+            loser.player.state = (int)(loser.left_count > 0 ? ENUM_PLAYER_STATE.ENUM_PLAYER_STATE_SOUL : ENUM_PLAYER_STATE.ENUM_PLAYER_STATE_DEAD);
+            List<PBGangBattleParticipant> sides = BattleSides(Territory(FieldId(session.Scene)), session.Scene);
             S2CGangBattlePvpEnd end = new S2CGangBattlePvpEnd();
-            long winnerGang = -1;
-            foreach (long roleId in msg.roles)
+            end.win_player.Add(winner);
+            end.lose_player.Add(loser);
+            end.player_count = BattleCounts(sides);
+            foreach (Session s in OnField(session.Scene))
             {
-                Role role = FindRoleAnywhere(roleId);
-                if (role == null)
-                {
-                    continue;
-                }
-                if (winnerGang == -1)
-                {
-                    winnerGang = role.GangId;
-                }
-                (role.GangId == winnerGang ? end.win_player : end.lose_player).Add(BattleEntry(role));
+                Send(s, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_PVP_END, end);
+                Send(s, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_PLAYER_STATE, loser.player);
             }
-            end.player_count = new S2CGangBattlePlayerCount();
-            Send(session, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_PVP_END, end);
-            foreach (Session other in Neighbours(session))
+            if (sides.Exists(delegate(PBGangBattleParticipant p) { return p.leftCount == 0; }))
             {
-                Send(other, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_PVP_END, end);
+                EndBattle(FieldId(session.Scene), sides);
             }
+        }
+
+        private static int FieldId(string scene)
+        {
+            return int.Parse(scene.Substring(GangBattleScene.Length));
+        }
+
+        /// <summary>The blows the striker needs to fell the target's life.</summary>
+        private static long Blows(PBGangBattlePlayer striker, PBGangBattlePlayer target)
+        {
+            long hit = Math.Max(1, striker.player.battleAttr.physics_attack - target.player.battleAttr.physics_defence);
+            return (target.life + hit - 1) / hit;
         }
 
         private void OnGangBattleKick(Session session, PBLong msg)
@@ -2533,10 +2661,22 @@ namespace GameServer
             Send(session, NetOpcodes_S2CEnum.S2C_AUTHUR_MAP_RECOVERY_NOTIFY, map);
         }
 
-        private void SendHuntLog(Session session, int s2c)
+        /// <summary>The role's rides, each or (summed) one line an award with its total count.</summary>
+        private void SendHuntLog(Session session, int s2c, bool summed = false)
         {
             S2CAuthurMapAwardList list = new S2CAuthurMapAwardList();
-            list.awards.AddRange(session.Role.HuntLog);
+            foreach (S2CAuthurMapAward ride in session.Role.HuntLog)
+            {
+                S2CAuthurMapAward sum = summed ? list.awards.Find(delegate(S2CAuthurMapAward a) { return a.item_id == ride.item_id; }) : null;
+                if (sum == null)
+                {
+                    list.awards.Add(summed ? new S2CAuthurMapAward { item_id = ride.item_id, item_count = ride.item_count } : ride);
+                }
+                else
+                {
+                    sum.item_count += ride.item_count;
+                }
+            }
             Send(session, s2c, list);
         }
         #endregion

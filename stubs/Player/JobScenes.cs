@@ -453,7 +453,16 @@ namespace PlayerStart
             Kit.Tap("CloseLog", s.m_LogUI, s.m_LogUI, "OnCloseLog");
             AutoRideClick auto = Wire(Kit.Add<AutoRideClick>("AutoRide", house));
             auto.m_AutoRideBtn = Kit.ImageTap("On", auto.gameObject, auto.gameObject, "OnClick");
-            auto.m_AutoRideTenBtn = Kit.ImageTap("Ten", house, house, "OnAutoRideTen");
+            // The ten rides: shown from the VIP level that allows them (Vip's Storehouseseries).
+            GameObject tenBtn = Kit.Node("Ten", house);
+            Kit.Add<UISprite>("Background", tenBtn);
+            Kit.Label("Label", tenBtn);
+            auto.m_AutoRideTenBtn = tenBtn.AddComponent<UIImageButton>();
+            AutoRideTenClick ten = tenBtn.AddComponent<AutoRideTenClick>();
+            ten.m_AutoRideBtn = auto.m_AutoRideBtn;
+            ten.m_AutoRideTenBtn = auto.m_AutoRideTenBtn;
+            ten.target = house;
+            ten.functionName = "OnAutoRideTen";
             auto.target = house;
             auto.functionName1 = "OnStartAutoRide";
             auto.functionName2 = "OnEndAutoRide";
@@ -581,8 +590,10 @@ namespace PlayerStart
         static GameObject[] GangBattle()
         {
             GameObject hall = Kit.Hidden("GangBattle", null);
+            // The hall ticks the client as the town's does.
             hall.AddComponent<ChatWindow>();
             hall.AddComponent<ScreenEffect>();
+            hall.AddComponent<GameHall>();
             GangBattleControl c = hall.AddComponent<GangBattleControl>();
             GameObject camera2D = Kit.Hidden("Camera2D", null);
             camera2D.AddComponent<Camera>();
@@ -612,7 +623,11 @@ namespace PlayerStart
             c.LeaveFriends = Wire(Kit.Add<GangLeave>("Friends", panel));
             c.LeaveEnemys = Wire(Kit.Add<GangLeave>("Enemies", panel));
             c.KillNum = Kit.Add<EasyMotion2D.BitmapFontTextRenderer>("KillNum", camera2D);
-            c.MemeberBtn = Kit.Node("Members", panel);
+            // The leader's list of its members on the field (a kick a line), shown by its button.
+            MemberUI members = WireAll(Kit.Hidden("MemberUI", panel).AddComponent<MemberUI>(), 1, 10);
+            foreach (MemberLine line in members.Lines) Kit.Tap("Kick", line.gameObject, line.gameObject, "OnKillOff");
+            Kit.Close(members.gameObject);
+            c.MemeberBtn = Kit.Switch("Members", panel, new GameObject[] { members.gameObject }, new GameObject[0]);
             // The reminder's frame is shown and hidden through the label's parent.
             GameObject remind = Kit.Node("Remind", panel);
             c.RemindLblTitle = Kit.Label("Title", remind);

@@ -639,14 +639,14 @@ public class SceneJobTests
     }
 
     [Fact]
-    public void J63_InItsBattleTimeTheTerritorysFightButtonTakesTheHeroToTheBattlefieldWithBothSides()
+    public void J63_TheBattlefieldOpensWhenBidsCloseCountsDownFightsItsDuelsAndItsWinnerHoldsTheFort()
     {
         using (OtherPlayer other = new OtherPlayer())
         {
             InTown(delegate
             {
                 SocialJobTests.BidOnNorthFort();
-                // The other side: another gang that bid too.
+                // The other side: another gang that bid more.
                 other.Send(NetOpcodes_C2SEnum.C2S_GANG_CREATE, new PBString { str_value = "G" + Guid.NewGuid().ToString("N").Substring(0, 8) + "$@concat@$ x" });
                 long otherGang = other.Wait<PBGang>(NetOpcodes_S2CEnum.S2C_GANG_GET).gang_id;
                 other.Send(NetOpcodes_C2SEnum.C2S_GANG_DONATE, new PBGangDonate { amount = 50000, type = 1 });
@@ -655,30 +655,53 @@ public class SceneJobTests
                     other.Send(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_BID, new PBGangBattleTerritoryBid { territory_id = 1, bidding_price = 1200, gang_id = otherGang });
                     other.Wait<PBGangBattleTerritoryBid>(NetOpcodes_S2CEnum.S2C_GANG_BATTLE_BID);
                 });
-                SocialJobTests.At(20.25, delegate
+                SocialJobTests.At(20.05, delegate
                 {
-                    // The hero comes first: its side has it, the other bidder's none yet.
+                    // The bids are closed and the field is ready: the hero comes first; its side has it, the other bidder's none yet.
                     SocialJobTests.EnterTerritories();
                     Tap("GangCityUI/GangCity_1");
                     Tap("Auction/IntoFightBtn");
                     GangBattleControl battle = Loaded<GangBattleControl>();
-                    Assert.Equal(1, Client.GangMgr.GangID);
                     Assert.True(Harness.Pump(() => battle.LocalPlayer != null && battle.LeaveEnemys.lbl_num.text != ""));
-                    Assert.Same(battle, CityControl.mSelf);
                     Assert.Equal("Allies left: 1/1", battle.LeaveFriends.lbl_num.text);
                     Assert.Equal("Enemies left: 0/0", battle.LeaveEnemys.lbl_num.text);
-                    // The other side's player comes: counted and put at its side's start (no field position yet). Before the
-                    // fight the reminder shows the battle's start time (battlefield 1's BattleTimeS), without its title.
+                    // Before the fight the reminder shows its start time (BattleTimeS), without its title; the leader lists its members.
+                    Assert.True(Harness.Pump(() => battle.RemindLbl.text == "20:10"));
+                    Assert.False(battle.RemindLblTitle.gameObject.activeSelf);
+                    Tap("MainUIPanel/Members");
+                    Assert.True(Harness.Pump(() => Text("MemberUI/Lines0/lbl_name") == Client.ClientRole.name));
+                    // The other side's player comes (at its side's start, as the hero at its own) and is counted.
                     other.Send(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_ENTER, new PBInt { int_value = 1 });
                     Assert.Equal(2, other.Wait<S2CGangBattle>(NetOpcodes_S2CEnum.S2C_GANG_BATTLE_ENTER).participants.FindAll(p => p.totalCount == 1).Count);
+                    other.Send(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_PLAYER_STATE, new PBInt { int_value = (int)ENUM_PLAYER_STATE.ENUM_PLAYER_STATE_NORAML });
                     Assert.True(Harness.Pump(() => battle.LeaveEnemys.lbl_num.text == "Enemies left: 1/1"));
-                    Assert.True(Harness.Pump(() => battle.RemindLbl.text == "20:10"));
-                    Assert.True(battle.RemindLbl.transform.parent.gameObject.activeSelf);
-                    Assert.False(battle.RemindLblTitle.gameObject.activeSelf);
+                    // EnterSeconds (60) before the fight its countdown begins, and the member list's button goes.
+                    GameServer.GameService.Clock = () => DateTime.Today.AddHours(20 + 9.5 / 60);
+                    Assert.True(Harness.Pump(() => battle.RemindLblTitle.text == "The fight begins in" && !battle.MemeberBtn.activeSelf));
+                    // The fight: the first gang's side (the hero's) challenges; with equal attributes the challenger, striking
+                    // first, wins each duel, until the other has no life left and its side nobody: the hero's side wins.
+                    GameServer.GameService.Clock = () => DateTime.Today.AddHours(20.25);
+                    for (int lives = 2; lives >= 0; lives--)
+                    {
+                        S2CGangBattlePvpEnd end = other.Wait<S2CGangBattlePvpEnd>(NetOpcodes_S2CEnum.S2C_GANG_BATTLE_PVP_END);
+                        Assert.Equal(lives, end.lose_player.Find(p => p.player.role_id == other.RoleId).left_count);
+                        other.Send(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_PLAYER_STATE, new PBInt { int_value = (int)ENUM_PLAYER_STATE.ENUM_PLAYER_STATE_NORAML });
+                    }
+                    Assert.Equal((int)BattleResultAwardType.BRAT_LOse, other.Wait<S2CGangBattleAward>(NetOpcodes_S2CEnum.S2C_GANG_BATTLE_AWARD).awardType);
+                    Assert.True(Harness.Pump(() => battle.BattleSummary.gameObject.activeSelf));
+                    Assert.True(battle.BattleSummary.win.activeSelf);
+                    Assert.Equal("Enemies left: 0/1", battle.LeaveEnemys.lbl_num.text);
+                    Assert.Equal(3, Client.GangMgr.KillCount);
                     // The hero's exit takes it back to the town; the other sees it leave the field.
                     Tap("MainUIPanel/Exit");
                     Assert.Equal(Client.ClientRole.role_id, other.Wait<PBLong>(NetOpcodes_S2CEnum.S2C_GANG_BATTLE_QUIT_NOTIFY).long_value);
                     Assert.True(Harness.Pump(() => Game.CurrentState == EClientState.E_CS_Hall && CityControl.mSelf != null && CityControl.mSelf != battle, 20f));
+                    // After the battle the winner holds the fort, though the other bid more.
+                    GameServer.GameService.Clock = () => DateTime.Today.AddHours(21);
+                    SocialJobTests.EnterTerritories();
+                    Tap("GangCityUI/GangCity_1");
+                    Assert.True(Harness.Pump(() => PlayerStart.Commands.Find("Occupy/gangname") != null));
+                    Assert.Equal(Client.gangManager.CurGang.gang_name, Text("Occupy/gangname"));
                 });
             });
         }

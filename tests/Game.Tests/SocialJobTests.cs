@@ -762,6 +762,8 @@ public class SocialJobTests
             EnterActivity(ENUM_ACTIVITY.ENUM_ACTIVITY_YSWBZ);
             StoreHouseUI house = SceneJobTests.Loaded<StoreHouseUI>();
             Until(() => house.m_HpSprite[GameServer.Role.HuntLifeFull - 1].activeSelf);
+            // The ten rides wait for the VIP level that allows them.
+            Assert.Null(PlayerStart.Commands.Find("StoreHouse/Ten"));
             RoleAttr before = Client.ClientRole;
             int room = -1;
             Client.OnMoveBoat h = (pos, roll, award, hp, buff, buffAward, end) => room = pos;
@@ -790,6 +792,13 @@ public class SocialJobTests
             SceneJobTests.Tap("StoreHouse/BuyHp");
             GrowthSteps.Confirm(string.Format(CDataMgr.GetText(EClientText.E_CT_3055), CPlayerConfig.DiamondForBuyBoatHp));
             Until(() => house.m_HpSprite[GameServer.Role.HuntLifeFull - 1].activeSelf && Client.BlueDiamond == coin - CPlayerConfig.DiamondForBuyBoatHp);
+            // The summed log: a line an award kind with its total (this ride's and an earlier one's of its kind).
+            S2CAuthurMapAward ride = Harness.Stored.HuntLog[0];
+            Harness.Stored.HuntLog.Add(new S2CAuthurMapAward { item_id = ride.item_id, item_count = 1 });
+            SceneJobTests.Tap("StoreHouse/SumLog");
+            Until(() => PlayerStart.Commands.Find("Lines/AwardLogCell(Clone)/m_count") != null);
+            Assert.Single(house.m_LogUI.GetComponentsInChildren<AwardLogCell>());
+            Assert.Equal((ride.item_count + 1).ToString(), Text("Lines/AwardLogCell(Clone)/m_count"));
         });
     }
 
