@@ -520,12 +520,12 @@ namespace GEM_NET_LIB
 
         private void OnSpriteFeed(PBSprite msg)
         {
-            Client.DoSpriteFeed(msg.bag, msg.exp);
+            Client.DoSpriteFeed(msg.bag, msg.experience);
         }
 
         private void OnSpriteAdvance(PBSprite msg)
         {
-            Client.DoSpriteAdvance(msg.bag, msg.sprite_id, msg.exp, msg.advance_probability);
+            Client.DoSpriteAdvance(msg.bag, msg.sprite_id, msg.experience, msg.advance_probability);
         }
 
         private void OnSpriteAdvancePro(PBSprite msg)

@@ -351,6 +351,8 @@ public class GrowthJobTests
         SceneJobTests.InTown(delegate
         {
             ChooseLakeRace();
+            // A companion with some level experience (a won stage's share); its food is counted apart from it.
+            Harness.Stored.Sprites.Find(p => p.sprite_id == Fairy.ID).exp = 20;
             // The food strip offers the tame stones (the feed function); the sword is no food.
             CItem stone = GrowthSteps.Item(S.ITEM_TAME);
             CItem sword = GrowthSteps.Item(S.ITEM_SWORD);
@@ -358,6 +360,7 @@ public class GrowthJobTests
             SceneJobTests.Tap("SpriteEvolveUI/Food/SpriteFoodCell(Clone)");
             TipButton(ItemOperCode.E_IOC_FairyFeed);
             Assert.True(Harness.Pump(() => stone.m_nQuantity == 4 && Fairy.HungerDegree == 10));
+            Assert.Equal("Food 10/10", SceneJobTests.Text("SpriteEvolveUI/hungerLabel"));
             Assert.True(GrowthSteps.Known(sword.m_lItemID));
             SceneJobTests.Tap("SpriteEvolveUI/Evolve");
             Assert.True(Harness.Pump(() => Fairy.ID == 6));
