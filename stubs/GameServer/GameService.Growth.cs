@@ -55,6 +55,8 @@ namespace GameServer
         public const int ERR_NO_POWER_SLOT = -100310;
         // No cooldown runs to be cleared.
         public const int ERR_NO_COOLDOWN = -100311;
+        // The companion's form has no next form (Numen's Next 0).
+        public const int ERR_LAST_FORM = -100312;
         // The star page opens star upgrades from this role level (StarSystemManager.OpenUpgradeLv).
         public const int STAR_UPGRADE_LEVEL = 40;
 
@@ -1429,13 +1431,13 @@ namespace GameServer
         {
             PBSprite sprite = FindSprite(session, msg.int_value);
             int[] form = sprite == null ? null : NumenRow(sprite.sprite_id);
-            if (sprite == null || !MayEvolve(session, sprite, form))
+            if (form != null && form[2] <= 0)
             {
+                SendUseResult(session, ERR_LAST_FORM);
                 return;
             }
-            if (form[2] <= 0)
+            if (sprite == null || !MayEvolve(session, sprite, form))
             {
-                SendUseResult(session, ERR_NO_ITEM);
                 return;
             }
             sprite.sprite_id = form[2];

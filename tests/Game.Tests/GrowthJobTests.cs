@@ -383,6 +383,15 @@ public class GrowthJobTests
             SceneJobTests.Tap("FairyUI/FairyHeartUITab");
             SceneJobTests.Tap("FairyHeartUI/Evolve");
             Assert.True(Harness.Pump(() => Fairy.ID == 6));
+            // The Spirit is a last form: at its level limit (10, told with its next meal) its evolve is refused for that.
+            Harness.Stored.Sprites.Find(p => p.sprite_id == 6).level = 10;
+            SceneJobTests.Tap("FairyUI/SpriteEvolveUITab");
+            SceneJobTests.Tap("SpriteEvolveUI/Food/SpriteFoodCell(Clone)");
+            TipButton(ItemOperCode.E_IOC_FairyFeed);
+            Assert.True(Harness.Pump(() => Fairy.Level == 10));
+            SceneJobTests.Tap("FairyUI/FairyHeartUITab");
+            SceneJobTests.Tap("FairyHeartUI/Evolve");
+            Assert.True(Harness.Pump(() => SceneJobTests.Text("MainUIPanel/Tips/Text") == CDataMgr.GetText(S.ERR_LAST_FORM)));
         });
     }
 
