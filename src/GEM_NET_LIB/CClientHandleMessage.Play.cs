@@ -302,7 +302,7 @@ namespace GEM_NET_LIB
             On<S2CPveOperateRoomSeat>(NetOpcodes_S2CEnum.S2C_PVE_OPERATE_ROOM_SEAT, delegate(S2CPveOperateRoomSeat m) { WithPveMore(delegate(PVEMoreControl c) { c.OperateRoomSeat(m); }); });
             On<S2CPveRoomStart>(NetOpcodes_S2CEnum.S2C_PVE_ROOM_START, delegate(S2CPveRoomStart m) { WithPveMore(delegate(PVEMoreControl c) { c.RoomStart(m); }); });
             On<PBInt>(NetOpcodes_S2CEnum.S2C_PVE_GAME_START, OnPveGameStart);
-            On<S2CActivityOutScene>(NetOpcodes_S2CEnum.S2C_PVE_GAME_END, delegate(S2CActivityOutScene m) { Client.CurrentScene.Award = m.awards; });
+            On<S2CActivityOutScene>(NetOpcodes_S2CEnum.S2C_PVE_GAME_END, OnPveGameEnd);
 
             On<S2CRoooms>(NetOpcodes_S2CEnum.S2C_ROOOM_LIST, delegate(S2CRoooms m) { WithTowerRoom(delegate(RoomSceneController c) { c.AddRoomList(m); }); });
             On<PBRooom>(NetOpcodes_S2CEnum.S2C_ROOOM_CREATE, delegate(PBRooom m) { WithTowerRoom(delegate(RoomSceneController c) { c.CreateRoom(m); }); });
@@ -311,6 +311,13 @@ namespace GEM_NET_LIB
             On<PBLong>(NetOpcodes_S2CEnum.S2C_ROOOM_KICK_PLAYER, delegate(PBLong m) { WithTowerRoom(delegate(RoomSceneController c) { c.KickPlayer(m.long_value); }); });
             On<S2CPveRoomStart>(NetOpcodes_S2CEnum.S2C_ROOOM_START_GAME, OnTowerStart);
             On<S2CRooomSceneAward>(NetOpcodes_S2CEnum.S2C_ROOOM_SCENE_AWARD, OnTowerAward);
+        }
+
+        /// <summary>A boss room's fight ended: its rewards and, from the room's stage, the companion's share for the summary.</summary>
+        private void OnPveGameEnd(S2CActivityOutScene msg)
+        {
+            Client.CurrentScene.Award = msg.awards;
+            Client.CurrentScene.SpriteExp = CDataMgr.GameScene.GetData<float>(Client.CurrentScene.ID, "SpriteExp");
         }
 
         private static void WithPveMore(Action<PVEMoreControl> handle)

@@ -353,10 +353,14 @@ public class SceneJobTests
                 other.Wait<S2CPveEnterRoom>(NetOpcodes_S2CEnum.S2C_PVE_ENTER_ROOM);
                 Assert.True(Harness.Pump(() => pve.roomControl.CRoomSeats[1].RoleId == other.RoleId));
                 Tap("Room/Begin");
+                // (No one-player stage passed before in this Player: no companion share is known yet.)
+                Client.CurrentScene.SpriteExp = 0;
                 SceneControl scene = FightTheRoomsMonster(other, NetOpcodes_C2SEnum.C2S_PVE_GAME_SCENE_LOADED, new C2SPveGameSceneLoaded { room_id = roomId });
-                // The master's win tells the room (the others' summary) and the server, which pays the stage's win (5001: experience 100).
+                // The master's win tells the room (the others' summary) and the server, which pays the stage's win (5001: experience 100),
+                // the companion its share (all of it).
                 Assert.True(Harness.Pump(() => scene.SummaryResultUI != null && scene.SummaryResultUI.m_BootyButton.activeSelf, 20f));
                 Assert.Equal("Experience +100", scene.SummaryResultUI.m_RoleExp.text);
+                Assert.Equal("Experience +100", scene.SummaryResultUI.m_SpiritExp.text);
                 Tap("SummaryUI(Clone)/Exit");
                 Loaded<PVEMoreControl>();
             });
