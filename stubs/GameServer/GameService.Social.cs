@@ -1582,7 +1582,7 @@ namespace GameServer
             if (session.Role != null && session.Scene != null && session.Scene.StartsWith(GangBattleScene))
             {
                 list.player.Add(BattlePlayer(session.Role));
-                foreach (Session other in Neighbours(session))
+                foreach (Session other in Neighbours(session).FindAll(delegate(Session o) { return o.Role.GangId == session.Role.GangId; }))
                 {
                     list.player.Add(BattlePlayer(other.Role));
                 }

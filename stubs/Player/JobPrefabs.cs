@@ -53,6 +53,13 @@ namespace PlayerStart
                 case SoulLine: return SoulLineRow();
                 case "Prefab/Player/SoulNpc": return CityFigure<SoulNpc>("SoulNpc");
                 case "Prefab/Player/SoulMonster": return CityFigure<SoulMonster>("SoulMonster");
+                // The mark over a player (the attack on the town, the gang battlefield): its clip plays in its renderer.
+                case "Prefab/Player/CityAttackEffect":
+                    GameObject mark = Kit.Node("CityAttackEffect", null);
+                    mark.AddComponent<EasyMotion2D.SpriteRenderer>();
+                    mark.AddComponent<EasyMotion2D.SpriteAnimation>();
+                    mark.AddComponent<CityAttackEffect>();
+                    return mark;
                 case AngelPowerSprite: return Kit.Add<AngelMainShenLiSpr>("PowerSprite", null).gameObject.AddComponent<UISpriteAnimation_Ex>().gameObject;
                 case AngelPowerLabel: return Kit.Label("PowerLabel", null).gameObject.AddComponent<AngelmainShenLiLbL>().gameObject;
                 case AngelChips: return AngelChipWindow();

@@ -228,6 +228,13 @@ public class TownJobTests
             int gold = Client.ClientRole.money;
             Tap("DailyItem(Clone)/Refresh");
             Assert.True(Harness.Pump(() => hunt.State == QuestState.QS_Finished && Client.ClientRole.money == gold + 200));
+            // The other daily, Daily patrol (win stage 1001 twice), turns finishable with its second win.
+            Tap("DailyItem(Clone)/Accept");
+            Quest patrol = Client.QuestMgr.GetQuest(3);
+            Assert.True(Harness.Pump(() => patrol.State == QuestState.QS_Accepted));
+            Assert.True(CClientSendMessage.SendScenePassed(1001, 0, 1, 30, 5, 1, null, 0, 0));
+            Assert.True(CClientSendMessage.SendScenePassed(1001, 0, 1, 30, 5, 1, null, 0, 0));
+            Assert.True(Harness.Pump(() => patrol.State == QuestState.QS_Finishable));
         });
     }
 
