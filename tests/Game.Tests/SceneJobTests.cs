@@ -211,34 +211,42 @@ public class SceneJobTests
     }
 
     /// <summary>Lets the stage's monsters kill the hero (left with one life) and waits for the revive window.</summary>
-    static UIRelive Killed(ModelGameObject hero)
+    /// <summary>The hero stands among the stage's monsters until they fell it: the revive window.</summary>
+    static UIRelive Killed()
     {
-        hero.CUnderAttack.Life = 1;
         UIRelive window = null;
-        Assert.True(Harness.Pump(() => (window = SceneControl.mSelf.CenterObj.GetComponentInChildren<UIRelive>()) != null, 30f));
+        Assert.True(Harness.Pump(() => (window = SceneControl.mSelf.CenterObj.GetComponentInChildren<UIRelive>()) != null, 60f));
         return window;
     }
 
     [Fact]
-    public void J21_ADeadHeroRevivesForTheQuotedDiamondsAndLeavingTheReviveWindowLosesTheStage()
+    public void J21_AHeroFelledByTheWolvesRevivesForTheQuotedDiamondsAndLeavingTheReviveWindowLosesTheStage()
     {
         InTown(delegate
         {
-            ModelGameObject hero = EnterForestRoad();
-            SceneControl scene = SceneControl.mSelf;
+            // Two wins of 1001 reach level 3 for the Old Mine (1002), whose wolves fell a hero who stands still.
+            ForestRoadQuest();
+            Assert.True(CClientSendMessage.SendScenePassed(1001, 0, 1, 30, 5, 1, null, 0, 0));
+            Assert.True(CClientSendMessage.SendScenePassed(1001, 0, 1, 30, 5, 1, null, 0, 0));
+            Assert.True(Harness.Pump(() => Client.ClientRole.level == 3));
+            WorldMap();
+            Tap("Flags/Flag1002");
+            Tap("SceneUI/Enter");
+            SceneControl scene = Loaded<SceneControl>();
+            ModelGameObject hero = null;
+            Assert.True(Harness.Pump(() => (hero = scene.GetGameObject(Client.ClientRole.role_id)) != null && hero.GObject != null && scene.m_bBegin, 10f));
             int diamonds = Client.ClientRole.coin;
-            UIRelive window = Killed(hero);
+            UIRelive window = Killed();
             Tap("Relive(Clone)/OK");
             Assert.True(Harness.Pump(() => window == null && Client.ClientRole.coin == diamonds - CPlayerConfig.ReLiveCoin));
             Assert.Equal(10, CPlayerConfig.ReLiveCoin);
             Assert.Equal(200, scene.GetReliveAward());
             Assert.True(hero.CUnderAttack.Life > 1);
-            // Dead again, the hero leaves: the stage is lost, back to the town, not passed.
-            Harness.Pump(() => false, 3.5f);
-            Killed(hero);
+            // Felled again, the hero leaves: the stage is lost, back to the town, not passed.
+            Killed();
             Tap("Relive(Clone)/Exit");
             Loaded<CityControl>();
-            Assert.False(Client.BattleMgr.ContainsPassedScene(1001));
+            Assert.False(Client.BattleMgr.ContainsPassedScene(1002));
         });
     }
 
