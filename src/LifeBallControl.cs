@@ -24,6 +24,9 @@ public class LifeBallControl : MonoBehaviour {
 	public void InitLifeBall(int totallife,int curlife)
     {
         mTotalLife = totallife;
+        // A new count replaces the balls shown before (a duel's end counts them again).
+        foreach (GameObject old in mList) Destroy(old);
+        mList.Clear();
         // Balls at index below curlife get flag 1 and the rest keep flag 0, so InitLifeBall(5, 3)
         // shows three balls with flag 1 and two with flag 0.
         for(int n = 0; n < totallife;n++)

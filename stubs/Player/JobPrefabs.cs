@@ -16,6 +16,7 @@ namespace PlayerStart
         public const string SceneItem = "Scene/PVEMore/SceneItem";
         public const string TowerRoomItem = "Scene/RoomScene/RoomItem";
         public const string SoulLine = "Scene/Soul/SoulLine";
+        public const string LifeBall = "Scene/GangBattle/LifeBall";
         public const string AngelPowerSprite = "Scene/Angel/PowerSprite";
         public const string AngelPowerLabel = "Scene/Angel/PowerLabel";
         public const string AngelChips = "Scene/Angel/Chips";
@@ -51,6 +52,7 @@ namespace PlayerStart
                 case SceneItem: return StageItem();
                 case TowerRoomItem: return TowerRoom();
                 case SoulLine: return SoulLineRow();
+                case LifeBall: return JobScenes.Wire(Kit.Node("LifeBall", null).AddComponent<LifeBall>()).gameObject;
                 case "Prefab/Player/SoulNpc": return CityFigure<SoulNpc>("SoulNpc");
                 case "Prefab/Player/SoulMonster": return CityFigure<SoulMonster>("SoulMonster");
                 // The mark over a player (the attack on the town, the gang battlefield): its clip plays in its renderer.

@@ -618,8 +618,7 @@ namespace PlayerStart
             // The lives: a ball a life, made from the ball template under the bar.
             c.BallControl = Kit.Add<LifeBallControl>("Lives", panel);
             c.BallControl.Parent = c.BallControl.gameObject;
-            c.BallControl.LBPrefab = Kit.Hidden("LifeBall", c.BallControl.gameObject);
-            Wire(c.BallControl.LBPrefab.AddComponent<LifeBall>());
+            c.BallControl.LBPrefab = Template(JobPrefabs.LifeBall);
             c.LeaveFriends = Wire(Kit.Add<GangLeave>("Friends", panel));
             c.LeaveEnemys = Wire(Kit.Add<GangLeave>("Enemies", panel));
             c.KillNum = Kit.Add<EasyMotion2D.BitmapFontTextRenderer>("KillNum", camera2D);

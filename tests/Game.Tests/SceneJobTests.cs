@@ -703,6 +703,8 @@ public class SceneJobTests
                     Assert.True(Harness.Pump(() => battle.BattleSummary.gameObject.activeSelf));
                     Assert.True(battle.BattleSummary.win.activeSelf);
                     Assert.Equal("Enemies left: 0/1", battle.LeaveEnemys.lbl_num.text);
+                    // The hero's three lives, all kept (a ball each).
+                    Assert.Equal(3, battle.BallControl.GetComponentsInChildren<LifeBall>().Length);
                     Assert.Equal(3, Client.GangMgr.KillCount);
                     // The hero's exit takes it back to the town; the other sees it leave the field.
                     Tap("MainUIPanel/Exit");
