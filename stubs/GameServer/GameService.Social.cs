@@ -1378,6 +1378,12 @@ namespace GameServer
 
         private const string GangBattleScene = "gangbattle";
 
+        /// <summary>Whether the session stands on a gang battlefield.</summary>
+        private static bool OnBattlefield(Session session)
+        {
+            return session.Scene != null && session.Scene.StartsWith(GangBattleScene);
+        }
+
         private PlayerAttr BattlePlayer(Role role)
         {
             PlayerAttr player = new PlayerAttr();
@@ -1398,11 +1404,12 @@ namespace GameServer
         private PBGangBattlePlayer BattleEntry(Role role, string scene)
         {
             PBGangBattlePlayer entry;
-            if (!m_FieldPlayers.TryGetValue(scene + ":" + role.Attr.role_id, out entry))
+            string key = scene + ":" + role.Attr.role_id;
+            if (!m_FieldPlayers.TryGetValue(key, out entry))
             {
                 entry = new PBGangBattlePlayer();
                 entry.left_count = entry.total_count = FieldLives;
-                m_FieldPlayers[scene + ":" + role.Attr.role_id] = entry;
+                m_FieldPlayers[key] = entry;
             }
             int state = entry.player == null ? 0 : entry.player.state;
             entry.player = BattlePlayer(role);
@@ -1452,10 +1459,11 @@ namespace GameServer
                 string scene = GangBattleScene + id;
                 List<Session> field = OnField(scene);
                 int state = FieldState(id, out seconds);
-                if (field.Count == 0 || m_FieldWinners.ContainsKey(id) || m_FieldStates.TryGetValue(id, out told) && told == state && state != (int)ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_START)
+                if (field.Count == 0 || m_FieldWinners.ContainsKey(id))
                 {
                     continue;
                 }
+                m_FieldStates.TryGetValue(id, out told);
                 m_FieldStates[id] = state;
                 List<PBGangBattleParticipant> sides = BattleSides(Territory(id), scene);
                 if (state == (int)ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_END || state == (int)ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_START && sides.Exists(delegate(PBGangBattleParticipant p) { return p.leftCount == 0; }))
@@ -1559,7 +1567,7 @@ namespace GameServer
         /// <summary>A role leaves the field: the others get the new counts and see it go; its own notice takes it to its town.</summary>
         private void OnGangBattleQuit(Session session)
         {
-            if (session.Role == null || session.Scene == null || !session.Scene.StartsWith(GangBattleScene))
+            if (session.Role == null || !OnBattlefield(session))
             {
                 return;
             }
@@ -1579,7 +1587,7 @@ namespace GameServer
         private void OnGangBattlePlayerList(Session session)
         {
             S2CGangBattlePlayerList list = new S2CGangBattlePlayerList();
-            if (session.Role != null && session.Scene != null && session.Scene.StartsWith(GangBattleScene))
+            if (session.Role != null && OnBattlefield(session))
             {
                 list.player.Add(BattlePlayer(session.Role));
                 foreach (Session other in Neighbours(session).FindAll(delegate(Session o) { return o.Role.GangId == session.Role.GangId; }))
@@ -1596,7 +1604,7 @@ namespace GameServer
             {
                 return;
             }
-            PlayerAttr state = session.Scene != null && session.Scene.StartsWith(GangBattleScene) ? BattleEntry(session.Role, session.Scene).player : BattlePlayer(session.Role);
+            PlayerAttr state = OnBattlefield(session) ? BattleEntry(session.Role, session.Scene).player : BattlePlayer(session.Role);
             state.state = msg.int_value;
             Send(session, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_PLAYER_STATE, state);
             foreach (Session other in Neighbours(session))
@@ -1609,14 +1617,13 @@ namespace GameServer
         /// A duel on the field while it fights: the challenger against the first named role of the other side on the
         /// field with a life left. Each strikes its physical attack less the other's defence (at least 1) a blow, the
         /// challenger first; who fells the other's life in fewer blows wins. The loser loses a life and goes back to its
-        /// start as a soul (dead with none left), the winner counts a kill; all on the field are told, and a side with
-        /// nobody left ends the battle.
+        /// start as a soul (dead with none left), the winner counts a kill; all on the field are told (a side left with
+        /// nobody ends the battle at the timer's next look, TellFields).
         /// </summary>
         private void OnGangBattlePvpStart(Session session, C2SGangBattlePvpStart msg)
         {
             int seconds;
-            if (session.Role == null || session.Scene == null || !session.Scene.StartsWith(GangBattleScene)
-                || FieldState(FieldId(session.Scene), out seconds) != (int)ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_START)
+            if (session.Role == null || !OnBattlefield(session) || FieldState(FieldId(session.Scene), out seconds) != (int)ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_START)
             {
                 return;
             }
@@ -1632,19 +1639,14 @@ namespace GameServer
             winner.kill_count++;
             loser.left_count--;
             loser.player.state = (int)(loser.left_count > 0 ? ENUM_PLAYER_STATE.ENUM_PLAYER_STATE_SOUL : ENUM_PLAYER_STATE.ENUM_PLAYER_STATE_DEAD);
-            List<PBGangBattleParticipant> sides = BattleSides(Territory(FieldId(session.Scene)), session.Scene);
             S2CGangBattlePvpEnd end = new S2CGangBattlePvpEnd();
             end.win_player.Add(winner);
             end.lose_player.Add(loser);
-            end.player_count = BattleCounts(sides);
+            end.player_count = BattleCounts(BattleSides(Territory(FieldId(session.Scene)), session.Scene));
             foreach (Session s in OnField(session.Scene))
             {
                 Send(s, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_PVP_END, end);
                 Send(s, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_PLAYER_STATE, loser.player);
-            }
-            if (sides.Exists(delegate(PBGangBattleParticipant p) { return p.leftCount == 0; }))
-            {
-                EndBattle(FieldId(session.Scene), sides);
             }
         }
 

@@ -251,7 +251,7 @@ namespace GameServer
             byte[] raw = new byte[body.Length - 4];
             Array.Copy(body, 4, raw, 0, raw.Length);
             // A town (the gang battlefield is one) is no stage: its walk stop reaches the town in the town's form, other stage messages no one.
-            if (InTown(session) || session.Scene != null && session.Scene.StartsWith(GangBattleScene))
+            if (InTown(session) || OnBattlefield(session))
             {
                 if (s2c == NetOpcodes_S2CEnum.S2C_WALK_STOP_NOTIFY)
                 {

@@ -133,7 +133,13 @@ public class SceneJobTests
     {
         ForestRoadQuest();
         WorldMap();
-        Tap("Flags/Flag1001");
+        return EnterStage(1001);
+    }
+
+    /// <summary>Enters the stage from its flag on the open world map; the stage's hero once its fight begins.</summary>
+    static ModelGameObject EnterStage(int stage)
+    {
+        Tap("Flags/Flag" + stage);
         Tap("SceneUI/Enter");
         SceneControl scene = Loaded<SceneControl>();
         // The stage's flash and ready text come first, then its fight begins.
@@ -210,7 +216,6 @@ public class SceneJobTests
         });
     }
 
-    /// <summary>Lets the stage's monsters kill the hero (left with one life) and waits for the revive window.</summary>
     /// <summary>The hero stands among the stage's monsters until they fell it: the revive window.</summary>
     static UIRelive Killed()
     {
@@ -230,11 +235,8 @@ public class SceneJobTests
             Assert.True(CClientSendMessage.SendScenePassed(1001, 0, 1, 30, 5, 1, null, 0, 0));
             Assert.True(Harness.Pump(() => Client.ClientRole.level == 3));
             WorldMap();
-            Tap("Flags/Flag1002");
-            Tap("SceneUI/Enter");
-            SceneControl scene = Loaded<SceneControl>();
-            ModelGameObject hero = null;
-            Assert.True(Harness.Pump(() => (hero = scene.GetGameObject(Client.ClientRole.role_id)) != null && hero.GObject != null && scene.m_bBegin, 10f));
+            ModelGameObject hero = EnterStage(1002);
+            SceneControl scene = SceneControl.mSelf;
             int diamonds = Client.ClientRole.coin;
             UIRelive window = Killed();
             Tap("Relive(Clone)/OK");
