@@ -425,7 +425,7 @@ namespace GEM_NET_LIB
             Client.Pvp.DoKickRole(msg.long_value);
         }
 
-        /// <summary>The room's fight begins: the fighters in seat order, then the fight scene (a PvP scene on the room's stage).</summary>
+        /// <summary>The room's fight begins: the fighters in seat order (in a gang battle also with their field lives), then the fight scene (a PvP scene on the room's stage).</summary>
         private void OnPvpStart(S2CRoomPlayers msg)
         {
             List<PlayerAttr> players = new List<PlayerAttr>();
@@ -434,17 +434,24 @@ namespace GEM_NET_LIB
                 players.Add(player.player);
             }
             Client.PlayerList = players;
+            if (Client.GangMgr.BattleState != ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_NONE)
+            {
+                Client.GangMgr.RoomPlayerList = msg.players;
+            }
             Client.CurrentScene.ID = msg.scene;
             Client.CurrentScene.Type = (int)ESceneType.E_PVP;
             Client.DoEnterPVP();
             Singleton<Client>.Instance.AsyncLoadLevel("PVPScene", EClientState.E_CS_PVP);
         }
 
-        /// <summary>The fight's result: its prestige for the summary, and the role's wins or losses (win_type 1 a win, 2 a loss) that the hall shows.</summary>
+        /// <summary>The fight's result: its prestige for the summary, and the role's wins or losses (win_type 1 a win, 2 a loss) that the hall shows (a gang battle's duel is none of them).</summary>
         private void OnPvpEnd(S2CRoomPvpEnd msg)
         {
             Client.Pvp.Prestige = (int)msg.prestige;
-            if (msg.win_type == 1) Client.Pvp.PvpWinCount++; else Client.Pvp.PvpLostCount++;
+            if (Client.GangMgr.BattleState == ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_NONE)
+            {
+                if (msg.win_type == 1) Client.Pvp.PvpWinCount++; else Client.Pvp.PvpLostCount++;
+            }
             if (SceneControl.mSelf != null)
             {
                 SceneControl.mSelf.PvpGameEnd(msg.win_type, msg.prestige, msg.honour);

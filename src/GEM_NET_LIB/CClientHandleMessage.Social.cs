@@ -330,8 +330,19 @@ namespace GEM_NET_LIB
             Client.DoGangBattleState(msg);
         }
 
+        /// <summary>
+        /// A duel on the field is over. For the role's own duel its way back to the field (GangMgr.WinType) is set: the
+        /// loser's 0 (the value of ENUM_TYPE_WIN, with which SetInitPos sends it back to its side's start, as the others
+        /// see a soul; SetRange holds it to its side's range, SetProtectedState makes it a soul, or dead), the winner's 1
+        /// (a moment without enemies where it stood).
+        /// </summary>
         private void OnGangBattlePvpEnd(S2CGangBattlePvpEnd msg)
         {
+            Predicate<PBGangBattlePlayer> me = delegate(PBGangBattlePlayer p) { return p.player.role_id == Client.ClientRole.role_id; };
+            if (msg.lose_player.Exists(me) || msg.win_player.Exists(me))
+            {
+                Client.GangMgr.WinType = msg.lose_player.Exists(me) ? 0 : 1;
+            }
             Client.GangMgr.SetPvpEnd(msg);
             Client.DoGangBattlePvpEnd();
         }

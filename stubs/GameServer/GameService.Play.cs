@@ -80,6 +80,8 @@ namespace GameServer
             public int Level;
             public int Scene;
             public int Kind;
+            /// <summary>The battlefield (scene) of a gang duel's room, where its duelists stay; null for any other room.</summary>
+            public string Field;
             public Session Master;
             public readonly Session[] Seats;
             public readonly bool[] Ready;
@@ -1711,7 +1713,7 @@ namespace GameServer
             return info;
         }
 
-        private static List<PBRoomPlayer> PvpPlayers(Room room)
+        private List<PBRoomPlayer> PvpPlayers(Room room)
         {
             List<PBRoomPlayer> list = new List<PBRoomPlayer>();
             for (int i = 0; i < room.Size; ++i)
@@ -1725,6 +1727,12 @@ namespace GameServer
                     player.isMaster = member == room.Master ? 1 : 0;
                     // The master counts as ready (the room shows it so, and its start needs every seat ready).
                     player.isReday = room.Ready[i] || member == room.Master ? 1 : 0;
+                    if (room.Field != null)
+                    {
+                        // A duelist fights with its life on the field (GangMgr.GetRoomPlayer).
+                        player.life = BattleEntry(member.Role, room.Field).life;
+                        player.maxLife = FieldLife(member.Role);
+                    }
                     list.Add(player);
                 }
             }
@@ -1789,12 +1797,16 @@ namespace GameServer
             PvpEnter(session, room, NetOpcodes_S2CEnum.S2C_ROOM_FAST_ENTER_ROOM);
         }
 
-        /// <summary>The leaver and those who stay hear who left and who is master now.</summary>
+        /// <summary>The leaver and those who stay hear who left and who is master now; who leaves a gang duel's fight loses it.</summary>
         private void OnPvpOut(Session session)
         {
             Room room = RoomOf(session, KindPvp);
-            if (room == null)
+            if (room == null || room.Field != null)
             {
+                if (room != null)
+                {
+                    EndPvp(room, 1 - room.SeatOf(session));
+                }
                 return;
             }
             List<Session> told = room.Members();
@@ -1873,14 +1885,14 @@ namespace GameServer
             StartPvp(room, NetOpcodes_S2CEnum.S2C_ROOM_START_GAME);
         }
 
-        /// <summary>The room's fight starts: each fighter spends an entry; the fighters in seat order go to the room (start_game: the room's start, else a duel's match).</summary>
+        /// <summary>The room's fight starts: each fighter spends an entry (none in a gang duel); the fighters in seat order go to the room (start_game: the room's start, else a duel's match).</summary>
         private S2CRoomPlayers StartPvp(Room room, int s2c)
         {
             room.Started = true;
             S2CRoomPlayers players = new S2CRoomPlayers();
             players.players.AddRange(PvpPlayers(room));
             players.scene = room.Scene;
-            foreach (Session member in room.Members())
+            foreach (Session member in room.Field == null ? room.Members() : new List<Session>())
             {
                 member.Role.PvpCount = Math.Max(0, member.Role.PvpCount - 1);
                 // The client changes its entries only on the count message (Client.Pvp.DoPvpCountChanged).
@@ -1983,15 +1995,21 @@ namespace GameServer
                     }
                 }
             }
-            EndPvp(room, lost[0] <= lost[1] ? 0 : 1);
+            EndPvp(room, lost[0] <= lost[1] ? 0 : 1, lost);
         }
 
         /// <summary>
         /// win_type 1 for the winners, 2 for the losers; winners gain prestige and honour. Each fighter
         /// earns a reward card of gold (more for a win), drawn once afterwards, and the fight is counted.
+        /// A gang duel's end is told on its field first (EndDuel, with the life lost at time-up); it pays
+        /// and counts nothing, and its duelists stay on the field.
         /// </summary>
-        private void EndPvp(Room room, int winner)
+        private void EndPvp(Room room, int winner, long[] lost = null)
         {
+            if (room.Field != null)
+            {
+                EndDuel(room, winner, lost);
+            }
             for (int i = 0; i < room.Size; ++i)
             {
                 Session member = room.Seats[i];
@@ -2002,17 +2020,20 @@ namespace GameServer
                 S2CRoomPvpEnd end = new S2CRoomPvpEnd();
                 bool won = Side(room, i) == winner;
                 end.win_type = won ? 1 : 2;
-                end.prestige = won ? 10 : 0;
-                end.honour = won ? 5 : 1;
-                member.Role.Attr.prestige += (int)end.prestige;
-                member.Role.Attr.honor += (int)end.honour;
-                if (won) member.Role.PvpWins++; else member.Role.PvpLosses++;
-                member.Role.PvpCard = PlayAward(2, won ? PvpCardWin : PvpCardLoss, 0);
-                CountFight(member, DataCountEnum.PVP_COUNT);
-                SendRoleAttr(member);
+                if (room.Field == null)
+                {
+                    end.prestige = won ? 10 : 0;
+                    end.honour = won ? 5 : 1;
+                    member.Role.Attr.prestige += (int)end.prestige;
+                    member.Role.Attr.honor += (int)end.honour;
+                    if (won) member.Role.PvpWins++; else member.Role.PvpLosses++;
+                    member.Role.PvpCard = PlayAward(2, won ? PvpCardWin : PvpCardLoss, 0);
+                    CountFight(member, DataCountEnum.PVP_COUNT);
+                    SendRoleAttr(member);
+                }
                 Send(member, NetOpcodes_S2CEnum.S2C_ROOM_PVP_END, end);
             }
-            foreach (Session member in room.Members())
+            foreach (Session member in room.Field == null ? room.Members() : new List<Session>())
             {
                 Unseat(room, member);
             }

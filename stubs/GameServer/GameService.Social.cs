@@ -166,7 +166,7 @@ namespace GameServer
             OnEmpty(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_QUIT, OnGangBattleQuit);
             OnEmpty(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_PLAYER_LIST, OnGangBattlePlayerList);
             On<PBInt>(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_PLAYER_STATE, OnGangBattleState);
-            On<PBLong>(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_PLAYER_LIFE, delegate(Session s, PBLong m) { });
+            On<PBLong>(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_PLAYER_LIFE, delegate(Session s, PBLong m) { if (s.Role != null && OnBattlefield(s)) BattleEntry(s.Role, s.Scene).life = m.long_value; });
             On<C2SGangBattlePvpStart>(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_PVP_START, OnGangBattlePvpStart);
             On<PBLong>(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_KICKOFF_PLAYER, OnGangBattleKick);
             // friends, chat, presents
@@ -1149,9 +1149,10 @@ namespace GameServer
         #region territory war and gang battlefield
         /// <summary>
         /// A territory of the GangTower table in its state of the day, as the territory screen counts
-        /// it on the local clock: bidding until Hour + Minute (minutes after midnight), then its battlefield
-        /// is open (FieldState) for ReadyTime minutes before the fight and BattleTime minutes of fight; after
-        /// the battle its winner (the top bidder if nobody fought) holds it until a later battle.
+        /// it on the local clock: bidding until Hour + Minute (minutes after midnight), then ReadyTime minutes
+        /// ready for the battle (the gangs are backed), then the battle, its battlefield open (FieldState) until
+        /// BattleTime minutes after the fight's start (BattleTimeS); after the battle its winner (the top bidder
+        /// if nobody fought) holds it until a later battle.
         /// </summary>
         private S2CGangBattleTerritory Territory(int id)
         {
@@ -1164,14 +1165,15 @@ namespace GameServer
                 territory.gangSupportList = new S2CGangBattleSupportList();
                 m_Territories[id] = territory;
             }
-            string[] row = TableRows("GangTower.txt", "ID", "Hour", "Minute", "ReadyTime", "BattleTime").Find(delegate(string[] r) { return r[0] == id.ToString(); });
+            string[] row = TableRows("GangTower.txt", "ID", "Hour", "Minute", "ReadyTime", "BattleTime", "BattleTimeS").Find(delegate(string[] r) { return r[0] == id.ToString(); });
             if (row == null)
             {
                 return territory;
             }
-            int stop = int.Parse(row[1]) + int.Parse(row[2]), end = stop + int.Parse(row[3]) + int.Parse(row[4]);
+            int stop = int.Parse(row[1]) + int.Parse(row[2]), ready = stop + int.Parse(row[3]), end = FightStart(row[5]) / 60 + int.Parse(row[4]);
             int now = (int)Clock().TimeOfDay.TotalMinutes;
             int state = now < stop ? (int)GangCityState.TERRITORY_STATE_BIDDING_OR_SIGNING
+                : now < ready ? (int)GangCityState.TERRITORY_STATE_READY_FOR_BATTLE
                 : now < end ? (int)GangCityState.TERRITORY_STATE_BATTLE : (int)GangCityState.TERRITORY_STATE_OCCUPIED;
             // A new day's bidding starts without the last one's bids and supports.
             if (state == (int)GangCityState.TERRITORY_STATE_BIDDING_OR_SIGNING && territory.territory_state != state)
@@ -1400,7 +1402,13 @@ namespace GameServer
         /// <summary>A role's lives on a battlefield (the balls over its life bar).</summary>
         private const int FieldLives = 3;
 
-        /// <summary>The role's entry on the battlefield of a scene, kept for the day's battle: its lives, kills, state and full life.</summary>
+        /// <summary>A role's full life on a battlefield: its life in a duel, where a PvP fight counts five times the battle life (SceneControl.CreatePlayer).</summary>
+        private static long FieldLife(Role role)
+        {
+            return role.Battle.life * 5;
+        }
+
+        /// <summary>The role's entry on the battlefield of a scene, kept for the day's battle: its lives, kills, state and life (full at first).</summary>
         private PBGangBattlePlayer BattleEntry(Role role, string scene)
         {
             PBGangBattlePlayer entry;
@@ -1409,6 +1417,7 @@ namespace GameServer
             {
                 entry = new PBGangBattlePlayer();
                 entry.left_count = entry.total_count = FieldLives;
+                entry.life = FieldLife(role);
                 m_FieldPlayers[key] = entry;
             }
             int state = entry.player == null ? 0 : entry.player.state;
@@ -1416,26 +1425,30 @@ namespace GameServer
             entry.player.state = state;
             // Where it stands on the field: nowhere yet (0, 0), so the client puts it at its side's start.
             entry.player.cityPosition = new PBVector3();
-            entry.life = role.Battle.life;
             return entry;
         }
 
+        /// <summary>The fight's start of a territory (GangTower BattleTimeS, "hh:mm", as the battlefield's reminder shows it) in seconds after midnight.</summary>
+        private static int FightStart(string battleTimeS)
+        {
+            return (int)TimeSpan.Parse(battleTimeS, System.Globalization.CultureInfo.InvariantCulture).TotalSeconds;
+        }
+
         /// <summary>
-        /// The battlefield's state (ENUM_BATTLE_STATE) at the clock and the seconds to the next: it opens when the bids
-        /// close (Hour + Minute), ready (1) until EnterSeconds before the fight, then counting down (2); the fight (3)
-        /// begins ReadyTime minutes after the close (BattleTimeS) and lasts BattleTime minutes; then, or once it has a
-        /// winner, it is over (4).
+        /// The battlefield's state (ENUM_BATTLE_STATE) at the clock and the seconds to the next: open in the territory's
+        /// battle state (Territory), ready (1) until EnterSeconds before the fight, then counting down (2); the fight (3)
+        /// begins at BattleTimeS and lasts BattleTime minutes; then, or once it has a winner, it is over (4).
         /// </summary>
         private int FieldState(int id, out int seconds)
         {
             seconds = 0;
-            string[] row = TableRows("GangTower.txt", "ID", "Hour", "Minute", "ReadyTime", "BattleTime", "EnterSeconds").Find(delegate(string[] r) { return r[0] == id.ToString(); });
+            string[] row = TableRows("GangTower.txt", "ID", "BattleTimeS", "BattleTime", "EnterSeconds").Find(delegate(string[] r) { return r[0] == id.ToString(); });
             if (row == null || m_FieldWinners.ContainsKey(id))
             {
                 return (int)ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_END;
             }
-            double now = Clock().TimeOfDay.TotalSeconds, fight = (int.Parse(row[1]) + int.Parse(row[2]) + int.Parse(row[3])) * 60.0, end = fight + int.Parse(row[4]) * 60;
-            ENUM_BATTLE_STATE state = now < fight - int.Parse(row[5]) ? ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_READY : now < fight ? ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_FIGHT_COUNTDOWN
+            double now = Clock().TimeOfDay.TotalSeconds, fight = FightStart(row[1]), end = fight + int.Parse(row[2]) * 60;
+            ENUM_BATTLE_STATE state = now < fight - int.Parse(row[3]) ? ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_READY : now < fight ? ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_FIGHT_COUNTDOWN
                 : now < end ? ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_START : ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_END;
             seconds = (int)Math.Ceiling((state == ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_START ? end : fight) - now);
             return (int)state;
@@ -1614,52 +1627,78 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A duel on the field while it fights: the challenger against the first named role of the other side on the
-        /// field with a life left. Each strikes its physical attack less the other's defence (at least 1) a blow, the
-        /// challenger first; who fells the other's life in fewer blows wins. The loser loses a life and goes back to its
-        /// start as a soul (dead with none left), the winner counts a kill; all on the field are told (a side left with
-        /// nobody ends the battle at the timer's next look, TellFields).
+        /// A duel on the field while it fights: the challenger and the first named role of the other side on the field
+        /// that may fight (CanDuel) go into a PvP room of two on the duel scene, whose fight starts at once (StartPvp) with
+        /// their field lives; all on the field see both battling. The fight ends as a room's does (EndPvp, EndDuel).
         /// </summary>
         private void OnGangBattlePvpStart(Session session, C2SGangBattlePvpStart msg)
         {
             int seconds;
-            if (session.Role == null || !OnBattlefield(session) || FieldState(FieldId(session.Scene), out seconds) != (int)ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_START)
+            if (session.Role == null || !OnBattlefield(session) || FieldState(FieldId(session.Scene), out seconds) != (int)ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_START || !CanDuel(session))
             {
                 return;
             }
-            PBGangBattlePlayer me = BattleEntry(session.Role, session.Scene);
-            Session rival = Neighbours(session).Find(delegate(Session o) { return msg.roles.Contains(o.Role.Attr.role_id) && o.Role.GangId != session.Role.GangId && BattleEntry(o.Role, o.Scene).left_count > 0; });
-            if (rival == null || me.left_count <= 0)
+            Session rival = Neighbours(session).Find(delegate(Session o) { return msg.roles.Contains(o.Role.Attr.role_id) && o.Role.GangId != session.Role.GangId && CanDuel(o); });
+            if (rival == null)
             {
                 return;
             }
-            PBGangBattlePlayer other = BattleEntry(rival.Role, rival.Scene);
-            bool won = Blows(me, other) <= Blows(other, me);
-            PBGangBattlePlayer winner = won ? me : other, loser = won ? other : me;
-            winner.kill_count++;
-            loser.left_count--;
-            loser.player.state = (int)(loser.left_count > 0 ? ENUM_PLAYER_STATE.ENUM_PLAYER_STATE_SOUL : ENUM_PLAYER_STATE.ENUM_PLAYER_STATE_DEAD);
+            string field = session.Scene;
+            Room room = OpenRoom(session, KindPvp, 2, session.Role.Attr.name, DuelScene, session.Role.Attr.level);
+            Seat(room, rival, 1);
+            // The duelists stay on the field (its counts, end and award reach them); the room relays their fight.
+            room.Field = session.Scene = rival.Scene = field;
+            foreach (Session duelist in room.Members())
+            {
+                PBGangBattlePlayer entry = BattleEntry(duelist.Role, field);
+                entry.player.state = (int)ENUM_PLAYER_STATE.ENUM_PLAYER_STATE_BATTLING;
+                foreach (Session s in OnField(field))
+                {
+                    Send(s, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_PLAYER_STATE, entry.player);
+                }
+            }
+            StartPvp(room, NetOpcodes_S2CEnum.S2C_ROOM_START_GAME);
+        }
+
+        /// <summary>A role on the field that may fight a duel: it has a life left, is neither a soul nor dead, and is in no duel.</summary>
+        private bool CanDuel(Session session)
+        {
+            PBGangBattlePlayer entry = BattleEntry(session.Role, session.Scene);
+            return entry.left_count > 0 && entry.player.state != (int)ENUM_PLAYER_STATE.ENUM_PLAYER_STATE_SOUL && entry.player.state != (int)ENUM_PLAYER_STATE.ENUM_PLAYER_STATE_DEAD
+                && entry.player.state != (int)ENUM_PLAYER_STATE.ENUM_PLAYER_STATE_BATTLING && RoomOf(session, KindPvp) == null;
+        }
+
+        /// <summary>
+        /// A duel's end, before its room's: the winner counts a kill and keeps the life it has left (its field life less
+        /// what the time-up's report says it lost, else its field life, which its client reports anew on the field); the
+        /// loser loses a life and goes back to its start as a soul with its full life, or dead with none left. All on
+        /// the field are told (a side left with nobody ends the battle at the timer's next look, TellFields).
+        /// </summary>
+        private void EndDuel(Room room, int winner, long[] lost)
+        {
+            PBGangBattlePlayer won = BattleEntry(room.Seats[winner].Role, room.Field), beaten = BattleEntry(room.Seats[1 - winner].Role, room.Field);
+            won.kill_count++;
+            if (lost != null)
+            {
+                won.life = FieldLife(room.Seats[winner].Role) - lost[winner];
+            }
+            beaten.left_count--;
+            beaten.life = FieldLife(room.Seats[1 - winner].Role);
+            beaten.player.state = (int)(beaten.left_count > 0 ? ENUM_PLAYER_STATE.ENUM_PLAYER_STATE_SOUL : ENUM_PLAYER_STATE.ENUM_PLAYER_STATE_DEAD);
             S2CGangBattlePvpEnd end = new S2CGangBattlePvpEnd();
-            end.win_player.Add(winner);
-            end.lose_player.Add(loser);
-            end.player_count = BattleCounts(BattleSides(Territory(FieldId(session.Scene)), session.Scene));
-            foreach (Session s in OnField(session.Scene))
+            end.win_player.Add(won);
+            end.lose_player.Add(beaten);
+            end.player_count = BattleCounts(BattleSides(Territory(FieldId(room.Field)), room.Field));
+            foreach (Session s in OnField(room.Field))
             {
                 Send(s, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_PVP_END, end);
-                Send(s, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_PLAYER_STATE, loser.player);
+                Send(s, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_PLAYER_STATE, beaten.player);
             }
         }
 
         private static int FieldId(string scene)
         {
             return int.Parse(scene.Substring(GangBattleScene.Length));
-        }
-
-        /// <summary>The blows the striker needs to fell the target's life.</summary>
-        private static long Blows(PBGangBattlePlayer striker, PBGangBattlePlayer target)
-        {
-            long hit = Math.Max(1, striker.player.battleAttr.physics_attack - target.player.battleAttr.physics_defence);
-            return (target.life + hit - 1) / hit;
         }
 
         private void OnGangBattleKick(Session session, PBLong msg)

@@ -251,7 +251,9 @@ namespace GameServer
             byte[] raw = new byte[body.Length - 4];
             Array.Copy(body, 4, raw, 0, raw.Length);
             // A town (the gang battlefield is one) is no stage: its walk stop reaches the town in the town's form, other stage messages no one.
-            if (InTown(session) || OnBattlefield(session))
+            // A gang duel's fight is relayed to its room, whose duelists stand on the field.
+            Room duel = RoomOf(session, KindPvp);
+            if (duel == null && (InTown(session) || OnBattlefield(session)))
             {
                 if (s2c == NetOpcodes_S2CEnum.S2C_WALK_STOP_NOTIFY)
                 {
@@ -259,9 +261,12 @@ namespace GameServer
                 }
                 return;
             }
-            foreach (Session other in Neighbours(session))
+            foreach (Session other in duel != null ? duel.Members() : Neighbours(session))
             {
-                other.SendFrame(s2c, raw);
+                if (other != session)
+                {
+                    other.SendFrame(s2c, raw);
+                }
             }
         }
 

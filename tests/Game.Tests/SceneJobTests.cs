@@ -653,7 +653,7 @@ public class SceneJobTests
     }
 
     [Fact]
-    public void J63_TheBattlefieldOpensWhenBidsCloseCountsDownFightsItsDuelsAndItsWinnerHoldsTheFort()
+    public void J63_TheFieldOpensAfterItsReadyTimeItsDuelIsFoughtInThePvpSceneAndItsWinnerHoldsTheFort()
     {
         using (OtherPlayer other = new OtherPlayer())
         {
@@ -669,9 +669,10 @@ public class SceneJobTests
                     other.Send(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_BID, new PBGangBattleTerritoryBid { territory_id = 1, bidding_price = 1200, gang_id = otherGang });
                     other.Wait<PBGangBattleTerritoryBid>(NetOpcodes_S2CEnum.S2C_GANG_BATTLE_BID);
                 });
-                SocialJobTests.At(20.05, delegate
+                SocialJobTests.At(20.1, delegate
                 {
-                    // The bids are closed and the field is ready: the hero comes first; its side has it, the other bidder's none yet.
+                    // The territory's ready time (5 minutes after the bids close) is over and the field is ready: the hero comes
+                    // first; its side has it, the other bidder's none yet.
                     SocialJobTests.EnterTerritories();
                     Tap("GangCityUI/GangCity_1");
                     Tap("Auction/IntoFightBtn");
@@ -684,33 +685,63 @@ public class SceneJobTests
                     Assert.False(battle.RemindLblTitle.gameObject.activeSelf);
                     Tap("MainUIPanel/Members");
                     Assert.True(Harness.Pump(() => Text("MemberUI/Lines0/lbl_name") == Client.ClientRole.name));
-                    // The other side's player comes (at its side's start, as the hero at its own) and is counted.
+                    // The other side's player comes (at its side's start, the hero at its own) and is counted; it reports a life of 100.
                     other.Send(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_ENTER, new PBInt { int_value = 1 });
                     Assert.Equal(2, other.Wait<S2CGangBattle>(NetOpcodes_S2CEnum.S2C_GANG_BATTLE_ENTER).participants.FindAll(p => p.totalCount == 1).Count);
                     other.Send(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_PLAYER_STATE, new PBInt { int_value = (int)ENUM_PLAYER_STATE.ENUM_PLAYER_STATE_NORAML });
+                    other.Send(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_PLAYER_LIFE, new PBLong { long_value = 100 });
                     Assert.True(Harness.Pump(() => battle.LeaveEnemys.lbl_num.text == "Enemies left: 1/1"));
+                    Assert.Equal(1000f, battle.GetGameObject(other.RoleId).GObject.transform.position.x - battle.LocalPlayer.GObject.transform.position.x);
                     // EnterSeconds (60) before the fight its countdown begins, and the member list's button goes.
                     GameServer.GameService.Clock = () => DateTime.Today.AddHours(20 + 9.5 / 60);
                     Assert.True(Harness.Pump(() => battle.RemindLblTitle.text == "The fight begins in" && !battle.MemeberBtn.activeSelf));
-                    // The fight: the first gang's side (the hero's) challenges; with equal attributes the challenger, striking
-                    // first, wins each duel, until the other has no life left and its side nobody: the hero's side wins.
+                    // The fight: touches walk the hero to the other, and the first gang's side (the hero's) challenges it in the PvP scene.
                     GameServer.GameService.Clock = () => DateTime.Today.AddHours(20.25);
-                    for (int lives = 2; lives >= 0; lives--)
+                    Assert.True(Harness.Pump(() => battle.RemindLblTitle.text == "The battle ends in"));
+                    for (int i = 0; i < 10 && Game.CurrentState == EClientState.E_CS_GangScene; i++)
                     {
-                        S2CGangBattlePvpEnd end = other.Wait<S2CGangBattlePvpEnd>(NetOpcodes_S2CEnum.S2C_GANG_BATTLE_PVP_END);
-                        Assert.Equal(lives, end.lose_player.Find(p => p.player.role_id == other.RoleId).left_count);
-                        other.Send(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_PLAYER_STATE, new PBInt { int_value = (int)ENUM_PLAYER_STATE.ENUM_PLAYER_STATE_NORAML });
+                        Vector3 at = battle.mCamera2D.WorldToScreenPoint(battle.GetGameObject(other.RoleId).GObject.transform.position);
+                        Touch(Mathf.Clamp((int)at.x, 0, 959) + "," + (int)at.y + " 0");
+                        Harness.Pump(() => Game.CurrentState != EClientState.E_CS_GangScene, 1f);
                     }
-                    Assert.Equal((int)BattleResultAwardType.BRAT_LOse, other.Wait<S2CGangBattleAward>(NetOpcodes_S2CEnum.S2C_GANG_BATTLE_AWARD).awardType);
+                    SceneControl scene = PvpFight(other);
+                    // Each fights with its life on the field (the other's as reported) and its full life (five times the battle life).
+                    ModelGameObject hero = scene.GetGameObject(Client.ClientRole.role_id), rival = scene.GetGameObject(other.RoleId);
+                    Assert.Equal(100, rival.CUnderAttack.Life);
+                    Assert.Equal(Client.RoleBattle.Battle.life * 5, hero.CUnderAttack.Life);
+                    // The stick walks the hero to the rival, where the attack button held with it fells the rival: the hero's summary,
+                    // without prestige and honour.
+                    for (int i = 0; i < 30 && (scene.PVPSummaryUI == null || !scene.PVPSummaryUI.m_Victory.activeSelf); i++)
+                    {
+                        Vector3 to = rival.GObject.transform.position - hero.GObject.transform.position;
+                        Touch((int)(132 + Mathf.Clamp(to.x, -60, 60)) + "," + (int)(122 + Mathf.Clamp(to.y, -60, 60)) + (Mathf.Abs(to.x) > 150 ? "" : " 884,77") + " 0.5");
+                    }
+                    Assert.True(scene.PVPSummaryUI.m_Victory.activeSelf);
+                    Assert.False(scene.PVPSummaryUI.m_PrestigeLabel.gameObject.activeSelf);
+                    // The field hears it: the other has a life less, and goes back to its start as a soul.
+                    S2CGangBattlePvpEnd end = other.Wait<S2CGangBattlePvpEnd>(NetOpcodes_S2CEnum.S2C_GANG_BATTLE_PVP_END);
+                    Assert.Equal(2, end.lose_player[0].left_count);
+                    Assert.Equal((int)ENUM_PLAYER_STATE.ENUM_PLAYER_STATE_SOUL, end.lose_player[0].player.state);
+                    Assert.Equal(2, other.Wait<S2CRoomPvpEnd>(NetOpcodes_S2CEnum.S2C_ROOM_PVP_END).win_type);
+                    // The summary's OK goes back to the field, the winner where it fought, with its kill and its three lives.
+                    float x = Client.ClientPos.x;
+                    Tap("PVPSummarys(Clone)");
+                    Assert.True(Harness.Pump(() => GangBattleControl.mGangSelf != null && GangBattleControl.mGangSelf != battle && GangBattleControl.mGangSelf.LocalPlayer != null, 20f));
+                    battle = GangBattleControl.mGangSelf;
+                    Assert.Equal(x, battle.LocalPlayer.GObject.transform.position.x);
+                    Assert.Equal("1", battle.KillNum.text);
+                    Assert.Equal(3, battle.BallControl.GetComponentsInChildren<LifeBall>().Length);
+                    Assert.Equal("Enemies left: 1/1", battle.LeaveEnemys.lbl_num.text);
+                    // A soul challenges nobody.
+                    other.Send(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_PVP_START, new C2SGangBattlePvpStart { roles = { Client.ClientRole.role_id } });
+                    Assert.False(Harness.Pump(() => Game.CurrentState != EClientState.E_CS_GangScene, 1f));
+                    // The other leaves the field: its side has nobody, and the hero's side wins.
+                    other.SendEmpty(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_QUIT);
                     Assert.True(Harness.Pump(() => battle.BattleSummary.gameObject.activeSelf));
                     Assert.True(battle.BattleSummary.win.activeSelf);
-                    Assert.Equal("Enemies left: 0/1", battle.LeaveEnemys.lbl_num.text);
-                    // The hero's three lives, all kept (a ball each).
-                    Assert.Equal(3, battle.BallControl.GetComponentsInChildren<LifeBall>().Length);
-                    Assert.Equal(3, Client.GangMgr.KillCount);
-                    // The hero's exit takes it back to the town; the other sees it leave the field.
+                    Assert.Equal("Enemies left: 0/0", battle.LeaveEnemys.lbl_num.text);
+                    // The hero's exit takes it back to the town.
                     Tap("MainUIPanel/Exit");
-                    Assert.Equal(Client.ClientRole.role_id, other.Wait<PBLong>(NetOpcodes_S2CEnum.S2C_GANG_BATTLE_QUIT_NOTIFY).long_value);
                     Assert.True(Harness.Pump(() => Game.CurrentState == EClientState.E_CS_Hall && CityControl.mSelf != null && CityControl.mSelf != battle, 20f));
                     // After the battle the winner holds the fort, though the other bid more.
                     GameServer.GameService.Clock = () => DateTime.Today.AddHours(21);

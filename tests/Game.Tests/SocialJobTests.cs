@@ -268,6 +268,19 @@ public class SocialJobTests
                 SceneJobTests.Tap("GangCityUI/Exit");
                 SceneJobTests.Loaded<CityControl>();
             });
+            // For ReadyTime (5 minutes) after the bids close the territory is ready for its battle: a member backs a bidder there.
+            At(20.05, delegate
+            {
+                EnterTerritories();
+                SceneJobTests.Tap("GangCityUI/GangCity_1");
+                Until(() => Text("Auction/SupportLbl") == "Choose a gang to support.");
+                SceneJobTests.Tap("Auction/Gang0");
+                Assert.Equal("0", Text("GangSupport(Clone)/support"));
+                SceneJobTests.Tap("GangSupport(Clone)/Support");
+                Until(() => Text("Auction/SupportLbl") == "Supported: " + Client.gangManager.CurGang.gang_name + " ");
+                SceneJobTests.Tap("GangCityUI/Exit");
+                SceneJobTests.Loaded<CityControl>();
+            });
             // River Keep's battle is over and no gang holds it: its award is refused.
             Assert.Equal(GameServer.GameService.ERR_NO_TERRITORY, ErrorOf(() => Client.NetWork.SendNetMessage(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_TERRITORY_GET_AWARD, new PBInt { int_value = 2 })));
             At(21, delegate
