@@ -339,9 +339,11 @@ namespace GEM_NET_LIB
         }
 
         /// <summary>The tower team goes into its floor with the players' attributes.</summary>
+        /// <summary>The tower floor's fight starts for every member (a member that never tapped Begin too): after it the room's screen again (TowerAward).</summary>
         private void OnTowerStart(S2CPveRoomStart msg)
         {
             Client.PlayerList = msg.player_attrs;
+            Client.CurrentScene.IsTower = true;
             Client.CurrentScene.EnterPveTower(msg.scene_id);
         }
 

@@ -55,8 +55,11 @@ namespace GameServer
         public const int ERR_NO_POWER_SLOT = -100310;
         // No cooldown runs to be cleared.
         public const int ERR_NO_COOLDOWN = -100311;
-        // The companion's form has no next form (Numen's Next 0).
+        // The companion's form has no next form (Numen's Next 0); an egg's is the race it chooses: the client's own text for that (ItemOperator).
         public const int ERR_LAST_FORM = -100312;
+        public const int TEXT_EGG = 6307;
+        // A tame goes no higher than the tame page's table (Soul_Quality) has a row for.
+        public const int ERR_TOP_QUALITY = -100313;
         // The star page opens star upgrades from this role level (StarSystemManager.OpenUpgradeLv).
         public const int STAR_UPGRADE_LEVEL = 40;
 
@@ -1433,7 +1436,7 @@ namespace GameServer
             int[] form = sprite == null ? null : NumenRow(sprite.sprite_id);
             if (form != null && form[2] <= 0)
             {
-                SendUseResult(session, ERR_LAST_FORM);
+                SendUseResult(session, sprite.sprite_id == CFairy.MinLevelID ? TEXT_EGG : ERR_LAST_FORM);
                 return;
             }
             if (sprite == null || !MayEvolve(session, sprite, form))
@@ -1970,7 +1973,7 @@ namespace GameServer
             SendEmpty(session, NetOpcodes_S2CEnum.S2C_SOUL_MERGE);
         }
 
-        /// <summary>A tame stone raises the worn ghost's quality value by one; type 3 tames until the stones run out.</summary>
+        /// <summary>A tame stone raises the worn ghost's quality value by one, up to the highest of the tame page's table; type 3 tames until the stones run out.</summary>
         private void OnSoulTame(Session session, PBInt msg)
         {
             PBItem ghost = FindBagItem(session, session.Role.EquipSoul);
@@ -1980,9 +1983,15 @@ namespace GameServer
                 SendUseResult(session, ERR_NO_ITEM);
                 return;
             }
-            int times = msg.int_value == 3 ? stone.data.quantity : 1;
+            int quality = IntValue(ghost.data.data, "q", 10);
+            int times = Math.Min(msg.int_value == 3 ? stone.data.quantity : 1, TableRows("Soul_Quality.txt", "QualityID").ConvertAll(delegate(string[] r) { return int.Parse(r[0]); }).Max() - quality);
+            if (times <= 0)
+            {
+                SendUseResult(session, ERR_TOP_QUALITY);
+                return;
+            }
             TakeFromItem(session, stone, times);
-            SetItemData(session, ghost, SetDataValue(ghost.data.data, "q", (IntValue(ghost.data.data, "q", 10) + times).ToString()));
+            SetItemData(session, ghost, SetDataValue(ghost.data.data, "q", (quality + times).ToString()));
             if (msg.int_value == 3)
             {
                 SendEmpty(session, NetOpcodes_S2CEnum.S2C_GHOST_FAST_TAME_STOP);

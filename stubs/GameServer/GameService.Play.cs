@@ -1168,7 +1168,7 @@ namespace GameServer
             On<C2SRooomOperateSeat>(NetOpcodes_C2SEnum.C2S_ROOOM_OPERATE_SEAT, delegate(Session s, C2SRooomOperateSeat m) { TowerPlayers(RoomOf(s, KindTower), NetOpcodes_S2CEnum.S2C_ROOOM_PLAYERS); });
             OnEmpty(NetOpcodes_C2SEnum.C2S_ROOOM_START_GAME, OnTowerStart);
             On<PBInt>(NetOpcodes_C2SEnum.C2S_ROOOM_SCENE_PASSED, OnTowerPassed);
-            OnEmpty(NetOpcodes_C2SEnum.C2S_ROOOM_QUIT_GAME, OnTowerQuit);
+            OnEmpty(NetOpcodes_C2SEnum.C2S_ROOOM_QUIT_GAME, OnFightQuit);
             // the boss and tower fights
             On<C2SPveGameSceneLoaded>(NetOpcodes_C2SEnum.C2S_PVE_GAME_SCENE_LOADED, delegate(Session s, C2SPveGameSceneLoaded m) { OnFightLoaded(s, FindRoom(KindPve, m.room_id)); });
             OnEmpty(NetOpcodes_C2SEnum.C2S_ROOOM_SCENE_LOADED, delegate(Session s) { OnFightLoaded(s, RoomOf(s, KindTower)); });
@@ -1480,6 +1480,18 @@ namespace GameServer
             }
             Unseat(room, session);
             TowerPlayers(room, NetOpcodes_S2CEnum.S2C_ROOOM_PLAYERS);
+        }
+
+        /// <summary>A member leaves its boss or tower fight (the fight's Exit): it leaves the room, so the others' waves no longer wait for it.</summary>
+        private void OnFightQuit(Session session)
+        {
+            Room room = RoomOf(session, KindPve);
+            if (room == null)
+            {
+                OnTowerQuit(session);
+                return;
+            }
+            Unseat(room, session);
         }
 
         private void OnTowerKick(Session session, PBLong msg)
@@ -1797,16 +1809,12 @@ namespace GameServer
             PvpEnter(session, room, NetOpcodes_S2CEnum.S2C_ROOM_FAST_ENTER_ROOM);
         }
 
-        /// <summary>The leaver and those who stay hear who left and who is master now; who leaves a gang duel's fight loses it.</summary>
+        /// <summary>The leaver and those who stay hear who left and who is master now.</summary>
         private void OnPvpOut(Session session)
         {
             Room room = RoomOf(session, KindPvp);
-            if (room == null || room.Field != null)
+            if (room == null)
             {
-                if (room != null)
-                {
-                    EndPvp(room, 1 - room.SeatOf(session));
-                }
                 return;
             }
             List<Session> told = room.Members();

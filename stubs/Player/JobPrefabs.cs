@@ -56,12 +56,7 @@ namespace PlayerStart
                 case "Prefab/Player/SoulNpc": return CityFigure<SoulNpc>("SoulNpc");
                 case "Prefab/Player/SoulMonster": return CityFigure<SoulMonster>("SoulMonster");
                 // The mark over a player (the attack on the town, the gang battlefield): its clip plays in its renderer.
-                case "Prefab/Player/CityAttackEffect":
-                    GameObject mark = Kit.Node("CityAttackEffect", null);
-                    mark.AddComponent<EasyMotion2D.SpriteRenderer>();
-                    mark.AddComponent<EasyMotion2D.SpriteAnimation>();
-                    mark.AddComponent<CityAttackEffect>();
-                    return mark;
+                case "Prefab/Player/CityAttackEffect": return CityFigure<CityAttackEffect>("CityAttackEffect");
                 case AngelPowerSprite: return Kit.Add<AngelMainShenLiSpr>("PowerSprite", null).gameObject.AddComponent<UISpriteAnimation_Ex>().gameObject;
                 case AngelPowerLabel: return Kit.Label("PowerLabel", null).gameObject.AddComponent<AngelmainShenLiLbL>().gameObject;
                 case AngelChips: return AngelChipWindow();
@@ -308,8 +303,7 @@ namespace PlayerStart
             void Start() { Cards.parent = transform.parent; }
         }
 
-        /// <summary>A soul of the soul list: its name and quality, dragged with the list.</summary>
-        /// <summary>A figure of the soul area (its NPC, a soul monster): sprite, animation and its script, which a tap reaches.</summary>
+        /// <summary>A figure of the 2D world (the soul area's NPC and monsters, a player's mark): sprite, animation and its script, which a tap reaches.</summary>
         static GameObject CityFigure<T>(string name) where T : Component
         {
             GameObject root = Kit.Node(name, null);
@@ -420,6 +414,9 @@ namespace PlayerStart
         {
             GameObject root = Kit.Node("Relive", null);
             UIRelive r = JobScenes.Wire(root.AddComponent<UIRelive>());
+            // What the window's labels hold: the revive's price in diamonds (the ReLiveCoin setting, which the server charges) and its words.
+            r.MoneyText.text = CPlayerConfig.ReLiveCoin.ToString();
+            r.ReliveText.text = "to revive";
             Kit.Tap("OK", root, root, "OnClickOk");
             Kit.Tap("Exit", root, root, "OnClickExit");
             return root;

@@ -168,6 +168,7 @@ namespace PlayerStart
             for (int i = 0; i < 4; i++)
                 Button(Stick(Kit.Node("AttackSkill" + i, camera), LayoutType.Layout_bottom_right, skills[i, 0], skills[i, 1], 118, 116), draw);
             c.uiExitButton = Kit.Node("Exit", camera);
+            c.uiExitButton.AddComponent<UIExitButton>();
             c.UIRoleInfo = JobPrefabs.InfoBox("RoleInfo", camera);
             c.UILPlayerPanel = Kit.Add<UIPlayerPanel>("LeftPlayers", camera);
             c.UIRPlayerPanel = Kit.Add<UIPlayerPanel>("RightPlayers", camera);
@@ -615,7 +616,7 @@ namespace PlayerStart
             mouse.AddComponent<EasyMotion2D.SpriteAnimation>();
             c.MouseEffect = mouse.AddComponent<CityObject>();
             c.mPlayerInfo = JobPrefabs.InfoBox("PlayerInfo", panel);
-            // The lives: a ball a life, made from the ball template under the bar.
+            // The lives: a ball a life, made from the ball template (outside the scene).
             c.BallControl = Kit.Add<LifeBallControl>("Lives", panel);
             c.BallControl.Parent = c.BallControl.gameObject;
             c.BallControl.LBPrefab = Template(JobPrefabs.LifeBall);

@@ -26,7 +26,7 @@ public class GrowthJobTests
             Assert.Equal("40", SceneJobTests.Text("RoleDetail/physics_attack"));
             GrowthSteps.EquipSword();
             Assert.True(Harness.Pump(() => Client.RoleBattle.Battle.physics_attack == 50));
-            Assert.True(CClientSendMessage.SendScenePassed(1001, 0, 1, 30, 5, 1, null, 0, 0));
+            SceneJobTests.WinForestRoad();
             Assert.True(Harness.Pump(() => Client.RoleBattle.Battle.physics_attack == 55 && Client.RoleBattle.Battle.level == 2));
             SceneJobTests.Tap("MainUIPanel/BottomHorizontal/Role");
             Assert.Equal("55", SceneJobTests.Text("RoleDetail/physics_attack"));
@@ -372,6 +372,11 @@ public class GrowthJobTests
     {
         SceneJobTests.InTown(delegate
         {
+            // The egg chooses its race first.
+            OpenFairyPage("FairyHeartUI");
+            SceneJobTests.Tap("FairyHeartUI/Evolve");
+            Assert.True(Harness.Pump(() => SceneJobTests.Text("MainUIPanel/Tips/Text") == "An egg cannot do this yet; choose its race first."));
+            SceneJobTests.Tap("MainUIPanel/BottomHorizontal2/Fairy");
             ChooseLakeRace();
             SceneJobTests.Tap("FairyUI/FairyHeartUITab");
             SceneJobTests.Tap("FairyHeartUI/Evolve");
@@ -572,6 +577,15 @@ public class GrowthJobTests
             SceneJobTests.Tap("GhostInfo/Red");
             Assert.True(Harness.Pump(() => worn.MutableGhost.QualityValue == quality + 1));
             Assert.Equal(4, stone.m_nQuantity);
+            for (int i = 2; i <= 5; i++)
+            {
+                SceneJobTests.Tap("GhostInfo/Red");
+                Assert.True(Harness.Pump(() => worn.MutableGhost.QualityValue == quality + i));
+            }
+            // With the last stone used the page shows the tame stone at none and names it in its refusal.
+            Assert.Equal(S.ITEM_TAME, Object.FindObjectOfType<GhostTameUIController>().TameCell.GetItem().GetID());
+            SceneJobTests.Tap("GhostInfo/Red");
+            Assert.True(Harness.Pump(() => SceneJobTests.Text("MainUIPanel/Tips/Text") == "No tame stones of this quality : Tame Stone"));
             // The detail window releases it.
             SceneJobTests.Tap("GhostInfo/Close");
             SceneJobTests.Tap("GhostUI/GhostDetail");

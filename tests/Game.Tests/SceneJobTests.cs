@@ -79,6 +79,12 @@ public class SceneJobTests
         return found;
     }
 
+    /// <summary>Stage 1001 won the times given, as the fight's end sends it (the fight itself is J20's).</summary>
+    internal static void WinForestRoad(int times = 1)
+    {
+        for (int i = 0; i < times; i++) Assert.True(CClientSendMessage.SendScenePassed(1001, 0, 1, 30, 5, 1, null, 0, 0));
+    }
+
     /// <summary>The town's portal (the city trigger) opens the world map with the battle's page.</summary>
     internal static BattleUI WorldMap()
     {
@@ -109,7 +115,7 @@ public class SceneJobTests
             // Main quest 5 leads to the Forest Road's stages: the map shows its first open one.
             ForestRoadQuest();
             // Stage 1001 passed opens 1002 (its Connect), which needs level 3.
-            Assert.True(CClientSendMessage.SendScenePassed(1001, 0, 1, 30, 5, 1, null, 0, 0));
+            WinForestRoad();
             Assert.True(Harness.Pump(() => Client.BattleMgr.ContainsOpenedScene(1002)));
             WorldMap();
             Tap("Flags/Flag1002");
@@ -231,17 +237,21 @@ public class SceneJobTests
         {
             // Two wins of 1001 reach level 3 for the Old Mine (1002), whose wolves fell a hero who stands still.
             ForestRoadQuest();
-            Assert.True(CClientSendMessage.SendScenePassed(1001, 0, 1, 30, 5, 1, null, 0, 0));
-            Assert.True(CClientSendMessage.SendScenePassed(1001, 0, 1, 30, 5, 1, null, 0, 0));
+            WinForestRoad(2);
             Assert.True(Harness.Pump(() => Client.ClientRole.level == 3));
             WorldMap();
             ModelGameObject hero = EnterStage(1002);
             SceneControl scene = SceneControl.mSelf;
             int diamonds = Client.ClientRole.coin;
             UIRelive window = Killed();
+            UIReliveAddUIContro bars = null;
+            Assert.True(Harness.Pump(() => (bars = UnityEngine.Object.FindObjectOfType<UIReliveAddUIContro>()) != null && bars.ShowWarmLable.text != ""));
+            // It quotes its price; its bars weigh the hero against the Old Mine's (the Players row of its level 3): a match is 85 %.
+            Assert.Equal("10 to revive", window.MoneyText.text + " " + window.ReliveText.text);
+            Assert.Equal("85% Good", bars.ReliveBar[0].ValueLable.text + " " + bars.ReliveBar[0].AutoLable.text);
+            Assert.Equal("You are strong enough for this stage.", bars.ShowWarmLable.text);
             Tap("Relive(Clone)/OK");
-            Assert.True(Harness.Pump(() => window == null && Client.ClientRole.coin == diamonds - CPlayerConfig.ReLiveCoin));
-            Assert.Equal(10, CPlayerConfig.ReLiveCoin);
+            Assert.True(Harness.Pump(() => window == null && Client.ClientRole.coin == diamonds - 10));
             Assert.Equal(200, scene.GetReliveAward());
             Assert.True(hero.CUnderAttack.Life > 1);
             // Felled again, the hero leaves: the stage is lost, back to the town, not passed.
@@ -279,7 +289,7 @@ public class SceneJobTests
     {
         InTown(delegate
         {
-            Assert.True(CClientSendMessage.SendScenePassed(1001, 0, 1, 30, 5, 1, null, 0, 0));
+            WinForestRoad();
             Assert.True(Harness.Pump(() => Client.BattleMgr.ContainsOpenedScene(1002)));
             ForestRoadQuest();
             WorldMap();
@@ -363,7 +373,7 @@ public class SceneJobTests
                 other.Wait<S2CPveEnterRoom>(NetOpcodes_S2CEnum.S2C_PVE_ENTER_ROOM);
                 Assert.True(Harness.Pump(() => pve.roomControl.CRoomSeats[1].RoleId == other.RoleId));
                 Tap("Room/Begin");
-                // (No one-player stage passed before in this Player: no companion share is known yet.)
+                // Clears the companion's share an earlier test's stage left (the room's end sets its own).
                 Client.CurrentScene.SpriteExp = 0;
                 SceneControl scene = FightTheRoomsMonster(other, NetOpcodes_C2SEnum.C2S_PVE_GAME_SCENE_LOADED, new C2SPveGameSceneLoaded { room_id = roomId });
                 // The master's win tells the room (the others' summary) and the server, which pays the stage's win (5001: experience 100),
@@ -431,6 +441,36 @@ public class SceneJobTests
                 Assert.Contains("+100", award.Player1AwardExp.GetComponent<UILabel>().text);
                 Tap("TowerAward(Clone)/Exit");
                 Loaded<RoomSceneController>();
+            });
+        }
+    }
+
+    [Fact]
+    public void J26_AMemberThatNeverTappedBeginLeavesTower2sFloorByItsExitForTheRooms()
+    {
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            InTown(delegate
+            {
+                // Another opens a room of Tower 2; the hero comes in by the fast enter of Tower 2's rooms.
+                other.Send(NetOpcodes_C2SEnum.C2S_ROOOM_CREATE, new C2SRooomCreate { dest_id = 102 });
+                other.Wait<S2CRooomPlayers>(NetOpcodes_S2CEnum.S2C_ROOOM_ENTER);
+                Tap("MainUIPanel/BottomVertical/Tower");
+                Loaded<TowerUI>();
+                Tap("tower_102");
+                Tap("tower_102/MessageBox(Clone)/OK");
+                RoomSceneController rooms = Loaded<RoomSceneController>();
+                Tap("Room/FastEnter");
+                Assert.Equal(2, other.Wait<S2CRooomPlayers>(NetOpcodes_S2CEnum.S2C_ROOOM_PLAYERS).players.Count);
+                // Its master starts Tower 2's first floor (stage 6101), whose fight's Exit takes the hero back to the rooms.
+                other.SendEmpty(NetOpcodes_C2SEnum.C2S_ROOOM_START_GAME);
+                Assert.True(Harness.Pump(() => Game.CurrentState == EClientState.E_CS_Tower && Client.CurrentScene.ID == 6101));
+                SceneControl scene = Loaded<SceneControl>();
+                other.SendEmpty(NetOpcodes_C2SEnum.C2S_ROOOM_SCENE_LOADED);
+                Assert.True(Harness.Pump(() => scene.m_bBegin, 15f));
+                Tap("Camera/Exit");
+                Assert.True(Harness.Pump(() => UnityEngine.Object.FindObjectOfType<RoomSceneController>() != null && SceneControl.mSelf == null, 10f));
+                Assert.Single(other.Wait<S2CRooomPlayers>(NetOpcodes_S2CEnum.S2C_ROOOM_PLAYERS).players);
             });
         }
     }
@@ -675,6 +715,7 @@ public class SceneJobTests
                     // first; its side has it, the other bidder's none yet.
                     SocialJobTests.EnterTerritories();
                     Tap("GangCityUI/GangCity_1");
+                    Assert.Equal("Battle under way", Text("Auction/Lbl_fightTime"));
                     Tap("Auction/IntoFightBtn");
                     GangBattleControl battle = Loaded<GangBattleControl>();
                     Assert.True(Harness.Pump(() => battle.LocalPlayer != null && battle.LeaveEnemys.lbl_num.text != ""));
@@ -709,12 +750,12 @@ public class SceneJobTests
                     ModelGameObject hero = scene.GetGameObject(Client.ClientRole.role_id), rival = scene.GetGameObject(other.RoleId);
                     Assert.Equal(100, rival.CUnderAttack.Life);
                     Assert.Equal(Client.RoleBattle.Battle.life * 5, hero.CUnderAttack.Life);
-                    // The stick walks the hero to the rival, where the attack button held with it fells the rival: the hero's summary,
-                    // without prestige and honour.
-                    for (int i = 0; i < 30 && (scene.PVPSummaryUI == null || !scene.PVPSummaryUI.m_Victory.activeSelf); i++)
+                    // The stick walks the hero to a blow's reach of the rival (back off when too near), where the attack button held with
+                    // it fells the rival: the hero's summary, without prestige and honour.
+                    for (int i = 0; i < 60 && (scene.PVPSummaryUI == null || !scene.PVPSummaryUI.m_Victory.activeSelf); i++)
                     {
-                        Vector3 to = rival.GObject.transform.position - hero.GObject.transform.position;
-                        Touch((int)(132 + Mathf.Clamp(to.x, -60, 60)) + "," + (int)(122 + Mathf.Clamp(to.y, -60, 60)) + (Mathf.Abs(to.x) > 150 ? "" : " 884,77") + " 0.5");
+                        float to = rival.GObject.transform.position.x - hero.GObject.transform.position.x;
+                        Touch((132 + (to > 0 ? 1 : -1) * (Mathf.Abs(to) < 60 ? -60 : 60)) + ",122" + (Mathf.Abs(to) < 60 || Mathf.Abs(to) > 200 ? " 0.2" : " 884,77 0.5"));
                     }
                     Assert.True(scene.PVPSummaryUI.m_Victory.activeSelf);
                     Assert.False(scene.PVPSummaryUI.m_PrestigeLabel.gameObject.activeSelf);

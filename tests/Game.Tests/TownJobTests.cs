@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using net_protocol;
 using UnityEngine;
 using Xunit;
@@ -122,7 +123,7 @@ public class TownJobTests
         {
             SceneJobTests.ForestRoadQuest();
             // Another stage won leaves the Forest Road in progress; its own stage (1003) won, as the fight's end sends it, makes it finishable.
-            Assert.True(CClientSendMessage.SendScenePassed(1001, 0, 1, 30, 5, 1, null, 0, 0));
+            SceneJobTests.WinForestRoad();
             Assert.False(Harness.Pump(() => Client.QuestMgr.FinishableQuests.Contains(5), 0.5f));
             Assert.True(CClientSendMessage.SendScenePassed(1003, 0, 1, 30, 5, 1, null, 0, 0));
             Assert.True(Harness.Pump(() => Client.QuestMgr.FinishableQuests.Contains(5)));
@@ -184,6 +185,9 @@ public class TownJobTests
                 NpcDialog dialog = OpenedDialog();
                 Assert.Equal("Guard", dialog.npcNameLabel.text);
                 Assert.Contains("To Hill Camp", dialog.dialogBoxes[0].label.text);
+                // The guard offers it in its own words.
+                Tap("NpcDlg/NpcDialog(Clone)/Box0");
+                Assert.StartsWith("Hill Camp needs every blade", dialog.npcDialogLabel.text);
             });
         }
         finally
@@ -201,8 +205,9 @@ public class TownJobTests
             Tap("MainUIPanel/BottomHorizontal/Quest");
             Tap("QuestUI/Tabs/Daily");
             Assert.True(Harness.Pump(() => Client.QuestMgr.DailyQuests.Count == 2 && Array.Exists(UnityEngine.Object.FindObjectsOfType<QuestDailyItem>(), d => d.m_AcceptBtn.activeInHierarchy)));
-            // The quest table's two dailies (type 3), none done today.
+            // The quest table's two dailies (type 3), each saying what it asks, none done today.
             Assert.Equal("Daily quests today: 0/2", Array.Find(UnityEngine.Object.FindObjectsOfType<QuestDailyItem>(), d => d.m_TodayCount.gameObject.activeInHierarchy).m_TodayCount.text);
+            Assert.Equal(new[] { "Win the Forest Road once.", "Win the Forest Road twice." }, UnityEngine.Object.FindObjectsOfType<QuestDailyItem>().Where(d => d.m_AcceptBtn.activeInHierarchy).Select(d => d.m_QuestDesc.text).OrderBy(t => t.Length));
             Tap("DailyItem(Clone)/Accept");
             Assert.True(Harness.Pump(() => Client.QuestMgr.DailyQuests.Exists(id => Client.QuestMgr.GetQuest(id).State == QuestState.QS_Accepted)));
             // Another daily while one is in progress is refused.
@@ -220,7 +225,7 @@ public class TownJobTests
             Assert.Equal(15, CPlayerConfig.RefreshDailyCoin);
             // Its stage won (as the fight's end sends it, raising the role to level 2), it is finishable; its button finishes
             // it for the gold the cell quotes: the Daily table's 100 of level 2, times 2 for two stars.
-            Assert.True(CClientSendMessage.SendScenePassed(1001, 0, 1, 30, 5, 1, null, 0, 0));
+            SceneJobTests.WinForestRoad();
             Assert.True(Harness.Pump(() => hunt.State == QuestState.QS_Finishable && Client.ClientRole.level == 2));
             Tap("QuestUI/Tabs/Daily");
             Assert.True(Harness.Pump(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<QuestDailyItem>(), d => d.m_RefreshBtn.activeInHierarchy)));
@@ -232,8 +237,7 @@ public class TownJobTests
             Tap("DailyItem(Clone)/Accept");
             Quest patrol = Client.QuestMgr.GetQuest(3);
             Assert.True(Harness.Pump(() => patrol.State == QuestState.QS_Accepted));
-            Assert.True(CClientSendMessage.SendScenePassed(1001, 0, 1, 30, 5, 1, null, 0, 0));
-            Assert.True(CClientSendMessage.SendScenePassed(1001, 0, 1, 30, 5, 1, null, 0, 0));
+            SceneJobTests.WinForestRoad(2);
             Assert.True(Harness.Pump(() => patrol.State == QuestState.QS_Finishable));
         });
     }
