@@ -548,8 +548,14 @@ namespace GEM_NET_LIB
             }
         }
 
+        /// <summary>A walk on the battlefield: its figure walks there, and the battle's list keeps the stop for the field's next build (back from a duel).</summary>
         private void OnGangBattleMove(S2CGangBattleMoveNotify msg)
         {
+            PlayerAttr walker = Client.GangMgr.GetPlayer(msg.role_id);
+            if (walker != null)
+            {
+                walker.cityPosition = msg.position;
+            }
             GangBattleControl battle = GangBattleControl.mGangSelf;
             ModelGameObject obj = battle != null ? battle.GetGameObject(msg.role_id) : null;
             if (obj != null && obj.CMove != null)

@@ -343,6 +343,12 @@ namespace GEM_NET_LIB
             {
                 Client.GangMgr.WinType = msg.lose_player.Exists(me) ? 0 : 1;
             }
+            // The loser stands at its side's start again (the server's (0, 0)) for the field's next build.
+            foreach (PBGangBattlePlayer loser in msg.lose_player)
+            {
+                PlayerAttr attr = Client.GangMgr.GetPlayer(loser.player.role_id);
+                if (attr != null) attr.cityPosition = loser.player.cityPosition;
+            }
             Client.GangMgr.SetPvpEnd(msg);
             Client.DoGangBattlePvpEnd();
         }
