@@ -338,8 +338,7 @@ namespace GEM_NET_LIB
             }
         }
 
-        /// <summary>The tower team goes into its floor with the players' attributes.</summary>
-        /// <summary>The tower floor's fight starts for every member (a member that never tapped Begin too): after it the room's screen again (TowerAward).</summary>
+        /// <summary>The tower team goes into its floor with the players' attributes; every member (one that never tapped Begin too) comes back to the room's screen after it (TowerAward).</summary>
         private void OnTowerStart(S2CPveRoomStart msg)
         {
             Client.PlayerList = msg.player_attrs;
