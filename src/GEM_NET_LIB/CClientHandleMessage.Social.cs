@@ -343,7 +343,7 @@ namespace GEM_NET_LIB
             {
                 Client.GangMgr.WinType = msg.lose_player.Exists(me) ? 0 : 1;
             }
-            // The loser stands at its side's start again (the server's (0, 0)) for the field's next build.
+            // The loser stands at its side's start again (the server's (0, 0)) for the field's next build (OnGangBattleMove keeps the others' walks).
             foreach (PBGangBattlePlayer loser in msg.lose_player)
             {
                 PlayerAttr attr = Client.GangMgr.GetPlayer(loser.player.role_id);

@@ -1900,11 +1900,14 @@ namespace GameServer
             S2CRoomPlayers players = new S2CRoomPlayers();
             players.players.AddRange(PvpPlayers(room));
             players.scene = room.Scene;
-            foreach (Session member in room.Field == null ? room.Members() : new List<Session>())
+            foreach (Session member in room.Members())
             {
-                member.Role.PvpCount = Math.Max(0, member.Role.PvpCount - 1);
-                // The client changes its entries only on the count message (Client.Pvp.DoPvpCountChanged).
-                SendPlayInt(member, NetOpcodes_S2CEnum.S2C_PVP_ADD_DAYCOUNT, member.Role.PvpCount);
+                if (room.Field == null)
+                {
+                    member.Role.PvpCount = Math.Max(0, member.Role.PvpCount - 1);
+                    // The client changes its entries only on the count message (Client.Pvp.DoPvpCountChanged).
+                    SendPlayInt(member, NetOpcodes_S2CEnum.S2C_PVP_ADD_DAYCOUNT, member.Role.PvpCount);
+                }
             }
             if (s2c != 0)
             {
@@ -2041,9 +2044,12 @@ namespace GameServer
                 }
                 Send(member, NetOpcodes_S2CEnum.S2C_ROOM_PVP_END, end);
             }
-            foreach (Session member in room.Field == null ? room.Members() : new List<Session>())
+            foreach (Session member in room.Members())
             {
-                Unseat(room, member);
+                if (room.Field == null)
+                {
+                    Unseat(room, member);
+                }
             }
             m_Rooms.Remove(room);
         }

@@ -1421,11 +1421,10 @@ namespace GameServer
                 m_FieldPlayers[key] = entry;
             }
             int state = entry.player == null ? 0 : entry.player.state;
-            // Where it stands on the field: its last walk's stop, else nowhere yet (0, 0), so the client puts it at its side's start.
-            PBVector3 at = entry.player == null ? new PBVector3() : entry.player.cityPosition;
             entry.player = BattlePlayer(role);
             entry.player.state = state;
-            entry.player.cityPosition = at;
+            // Where it stands on the field: nowhere yet (0, 0), so the client puts it at its side's start.
+            entry.player.cityPosition = new PBVector3();
             return entry;
         }
 
@@ -1532,8 +1531,6 @@ namespace GameServer
                 return;
             }
             session.Scene = GangBattleScene + msg.int_value;
-            // It comes in at its side's start, as its client puts it (GangSystemManager.SetInitPos).
-            BattleEntry(session.Role, session.Scene).player.cityPosition = new PBVector3();
             S2CGangBattle battle = new S2CGangBattle();
             battle.participants.AddRange(BattleSides(territory, session.Scene));
             battle.state = (uint)state;
@@ -1688,7 +1685,6 @@ namespace GameServer
             beaten.left_count--;
             beaten.life = FieldLife(room.Seats[1 - winner].Role);
             beaten.player.state = (int)(beaten.left_count > 0 ? ENUM_PLAYER_STATE.ENUM_PLAYER_STATE_SOUL : ENUM_PLAYER_STATE.ENUM_PLAYER_STATE_DEAD);
-            beaten.player.cityPosition = new PBVector3();
             S2CGangBattlePvpEnd end = new S2CGangBattlePvpEnd();
             end.win_player.Add(won);
             end.lose_player.Add(beaten);
