@@ -130,7 +130,8 @@ public class PvaiAwardUI : MonoBehaviour
         for (int i=0;i<count;i++)
         {
             int type=CDataMgr.ArenaAward.GetDataByNumber<int>(i,WDB_ArenaAward.Type);
-            if (type==(int)Games.GlobeDefine.EAWARD_TYPE_DATA.EAT_PVP_RANK)
+            // The arena rank's rows are type 2, as PvaiAwardCell and PvpAsync read them (EAT_PVP_RANK is the claim's type).
+            if (type==2)
             {
                 int start=CDataMgr.ArenaAward.GetDataByNumber<int>(i,WDB_ArenaAward.Levelup);
                 int end=CDataMgr.ArenaAward.GetDataByNumber<int>(i,WDB_ArenaAward.Leveldown);

@@ -348,10 +348,16 @@ namespace GEM_NET_LIB
 
         /// <summary>
         /// Every member of the room has loaded the fight: the value says whether this client brings the
-        /// monsters (the room's master), and the fight starts as its start flash allows.
+        /// monsters (the room's master), and the fight starts as its start flash allows. Told so in a fight
+        /// that runs (its master left or fell), this client takes the monsters over.
         /// </summary>
         private void OnPveGameStart(PBInt msg)
         {
+            if (SceneControl.mSelf != null && SceneControl.mSelf.m_bCanBegined)
+            {
+                SceneControl.mSelf.PveMoreMainAi(msg.int_value, SceneControl.mSelf.CurrAttackOrder);
+                return;
+            }
             Client.CurrentScene.IsPveMoreServer = msg.int_value == 1;
             WithScene(delegate(SceneControl s) { s.StartPveMore(); });
         }

@@ -402,7 +402,8 @@ namespace GameServer
         private void OnGetServerTimeStamp(Session session)
         {
             PBInt resp = new PBInt();
-            resp.int_value = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            // The clock the territories' states follow, so the territory screen's countdowns agree with them.
+            resp.int_value = (int)new DateTimeOffset(Clock()).ToUnixTimeSeconds();
             Send(session, NetOpcodes_S2CEnum.S2C_SERVER_TIMESTAMP, resp);
         }
 

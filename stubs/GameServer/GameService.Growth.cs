@@ -1434,12 +1434,7 @@ namespace GameServer
         {
             PBSprite sprite = FindSprite(session, msg.int_value);
             int[] form = sprite == null ? null : NumenRow(sprite.sprite_id);
-            if (form != null && form[2] <= 0)
-            {
-                SendUseResult(session, sprite.sprite_id == CFairy.MinLevelID ? TEXT_EGG : ERR_LAST_FORM);
-                return;
-            }
-            if (sprite == null || !MayEvolve(session, sprite, form))
+            if (sprite == null || RefuseLastForm(session, sprite, form) || !MayEvolve(session, sprite, form))
             {
                 return;
             }
@@ -1450,11 +1445,22 @@ namespace GameServer
             Send(session, NetOpcodes_S2CEnum.S2C_SPRITE_UPDATE, sprite);
         }
 
-        /// <summary>The wish (the evolve page's button) raises the success chance by a tenth for the SpriteAdvanceProCost diamonds it quotes.</summary>
+        /// <summary>Refuses a form that evolves no further (an egg is told to choose its race first); true when refused.</summary>
+        private bool RefuseLastForm(Session session, PBSprite sprite, int[] form)
+        {
+            if (form == null || form[2] > 0)
+            {
+                return false;
+            }
+            SendUseResult(session, sprite.sprite_id == CFairy.MinLevelID ? TEXT_EGG : ERR_LAST_FORM);
+            return true;
+        }
+
+        /// <summary>The wish (the evolve page's button) raises the success chance by a tenth for the SpriteAdvanceProCost diamonds it quotes; a form that evolves no further is refused it.</summary>
         private void OnSpriteAdvancePro(Session session, PBInt msg)
         {
             PBSprite sprite = FindSprite(session, msg.int_value);
-            if (sprite == null || !PayDiamonds(session, PlayerSetting("SpriteAdvanceProCost")))
+            if (sprite == null || RefuseLastForm(session, sprite, NumenRow(sprite.sprite_id)) || !PayDiamonds(session, PlayerSetting("SpriteAdvanceProCost")))
             {
                 return;
             }

@@ -1185,7 +1185,8 @@ namespace GameServer
             info.secen_id = room.Scene;
             info.size = room.Size;
             info.playerCount = room.Count;
-            info.state = room.Started ? 1 : 0;
+            // The hall's row reads 5 as in game, 1 as waiting (RoomItemControl.SetStatus).
+            info.state = room.Started ? 5 : 1;
             return info;
         }
 
@@ -1386,7 +1387,7 @@ namespace GameServer
             info.secen_id = room.Scene;
             info.size = room.Size;
             info.playerCount = room.Count;
-            info.state = room.Started ? 1 : 0;
+            info.state = (int)(room.Started ? net_protocol.RoomStatusEnum.ROOM_STATE_BEGIN : net_protocol.RoomStatusEnum.ROOM_STATE_WAIT);
             for (int i = 0; i < room.Size; ++i)
             {
                 // The room screen reads a seat_state of 1 as a closed seat; this stand-in closes none.
@@ -1478,6 +1479,7 @@ namespace GameServer
             {
                 return;
             }
+            HandOver(room, session);
             Unseat(room, session);
             TowerPlayers(room, NetOpcodes_S2CEnum.S2C_ROOOM_PLAYERS);
         }
@@ -1491,7 +1493,22 @@ namespace GameServer
                 OnTowerQuit(session);
                 return;
             }
+            HandOver(room, session);
             Unseat(room, session);
+        }
+
+        /// <summary>
+        /// The master of a started room leaves or falls: a living member becomes master and is told it brings
+        /// the monsters now (its client takes over the running fight, whose win it then reports).
+        /// </summary>
+        private void HandOver(Room room, Session master)
+        {
+            Session next = room.Members().Find(delegate(Session s) { return s != master && !room.Dead[room.SeatOf(s)]; });
+            if (room.Started && room.Master == master && next != null)
+            {
+                room.Master = next;
+                SendPlayInt(next, NetOpcodes_S2CEnum.S2C_PVE_GAME_START, 1);
+            }
         }
 
         private void OnTowerKick(Session session, PBLong msg)
@@ -1632,6 +1649,10 @@ namespace GameServer
             if (room != null)
             {
                 room.Dead[room.SeatOf(session)] = msg.result == 0;
+                if (msg.result == 0)
+                {
+                    HandOver(room, session);
+                }
             }
         }
 

@@ -1421,10 +1421,11 @@ namespace GameServer
                 m_FieldPlayers[key] = entry;
             }
             int state = entry.player == null ? 0 : entry.player.state;
+            // Where it stands on the field: its last walk's stop, else nowhere yet (0, 0), so the client puts it at its side's start.
+            PBVector3 at = entry.player == null ? new PBVector3() : entry.player.cityPosition;
             entry.player = BattlePlayer(role);
             entry.player.state = state;
-            // Where it stands on the field: nowhere yet (0, 0), so the client puts it at its side's start.
-            entry.player.cityPosition = new PBVector3();
+            entry.player.cityPosition = at;
             return entry;
         }
 
@@ -1495,11 +1496,12 @@ namespace GameServer
             }
         }
 
-        /// <summary>The battle's end: the side with more members left wins (the top bidder on a tie) and will hold the fort; each on the field gets its side's award.</summary>
+        /// <summary>The battle's end: the side with more members left wins (the top bidder on a tie) and holds the fort from then on; each on the field gets its side's award.</summary>
         private void EndBattle(int id, List<PBGangBattleParticipant> sides)
         {
             PBGang winner = sides[1].leftCount > sides[0].leftCount ? sides[1].gang : sides[0].gang;
             m_FieldWinners[id] = winner;
+            m_Territories[id].occupant_gang = winner;
             foreach (Session s in OnField(GangBattleScene + id))
             {
                 S2CGangBattleAward award = new S2CGangBattleAward();
@@ -1531,6 +1533,8 @@ namespace GameServer
                 return;
             }
             session.Scene = GangBattleScene + msg.int_value;
+            // It comes in at its side's start, as its client puts it (GangSystemManager.SetInitPos).
+            BattleEntry(session.Role, session.Scene).player.cityPosition = new PBVector3();
             S2CGangBattle battle = new S2CGangBattle();
             battle.participants.AddRange(BattleSides(territory, session.Scene));
             battle.state = (uint)state;
@@ -1670,7 +1674,7 @@ namespace GameServer
 
         /// <summary>
         /// A duel's end, before its room's: the winner counts a kill and keeps the life it has left (its field life less
-        /// what the time-up's report says it lost, else its field life, which its client reports anew on the field); the
+        /// what the time-up's report says it lost; after a death the life it had, which its client reports anew on the field); the
         /// loser loses a life and goes back to its start as a soul with its full life, or dead with none left. All on
         /// the field are told (a side left with nobody ends the battle at the timer's next look, TellFields).
         /// </summary>
@@ -1685,6 +1689,7 @@ namespace GameServer
             beaten.left_count--;
             beaten.life = FieldLife(room.Seats[1 - winner].Role);
             beaten.player.state = (int)(beaten.left_count > 0 ? ENUM_PLAYER_STATE.ENUM_PLAYER_STATE_SOUL : ENUM_PLAYER_STATE.ENUM_PLAYER_STATE_DEAD);
+            beaten.player.cityPosition = new PBVector3();
             S2CGangBattlePvpEnd end = new S2CGangBattlePvpEnd();
             end.win_player.Add(won);
             end.lose_player.Add(beaten);

@@ -234,6 +234,11 @@ namespace GameServer
             {
                 session.Role.CityPosition = ProtoBuf.Serializer.Deserialize<S2CCityMoveNotify>(new MemoryStream(msg.data)).position;
             }
+            // A battlefield walk's likewise, on the field (BattleEntry).
+            if (msg.message_id == NetOpcodes_S2CEnum.S2C_GANG_BATTLE_MOVE_NOTIFY && session.Role != null && OnBattlefield(session))
+            {
+                BattleEntry(session.Role, session.Scene).player.cityPosition = ProtoBuf.Serializer.Deserialize<S2CGangBattleMoveNotify>(new MemoryStream(msg.data)).position;
+            }
             foreach (Session other in Neighbours(session))
             {
                 other.SendFrame(msg.message_id, msg.data);

@@ -79,6 +79,13 @@ namespace PlayerStart
                 case "Prefab/Scene/ReliveSmall": return ReliveSmall();
                 case "Prefab/UI/Tower/Tower": return TowerButton();
                 case "Prefab/UI/Tower/TowerAward": return TowerAwardWindow();
+                // The floor's number, from the first (TowerNumber counts on), anchored to the UI camera.
+                case "Prefab/UI/Tower/TowerNumberFlag":
+                    GameObject flag = Kit.Node("TowerNumberFlag", null);
+                    Kit.Label("Number", flag).text = "1";
+                    flag.AddComponent<UIAnchor>();
+                    flag.AddComponent<TowerNumber>();
+                    return flag;
                 case "Prefab/Player/Fighter": return Fighter(false);
                 case "Prefab/Monster/Monster": return Fighter(true);
                 case "Prefab/Effects/Effects": return Sprite("Effects").AddComponent<EffectControl>().gameObject;

@@ -397,6 +397,14 @@ public class GrowthJobTests
             SceneJobTests.Tap("FairyUI/FairyHeartUITab");
             SceneJobTests.Tap("FairyHeartUI/Evolve");
             Assert.True(Harness.Pump(() => SceneJobTests.Text("MainUIPanel/Tips/Text") == CDataMgr.GetText(S.ERR_LAST_FORM)));
+            // Nor may it buy the wish for a chance no evolve uses: refused for that, its diamonds kept.
+            int coin = Client.ClientRole.coin;
+            PlayerStart.Commands.Find("MainUIPanel/Tips/Text").GetComponent<UILabel>().text = "";
+            SceneJobTests.Tap("FairyUI/SpriteEvolveUITab");
+            SceneJobTests.Tap("SpriteEvolveUI/Wish");
+            SceneJobTests.Tap("SpriteEvolveUI/MessageBox(Clone)/OK");
+            Assert.True(Harness.Pump(() => SceneJobTests.Text("MainUIPanel/Tips/Text") == CDataMgr.GetText(S.ERR_LAST_FORM)));
+            Assert.Equal(coin, Client.ClientRole.coin);
         });
     }
 

@@ -48,6 +48,12 @@ public class OtherPlayer : IDisposable
         Assert.True(m_Net.SendNetMessage(c2s, msg));
     }
 
+    /// <summary>A stage message to the others of its room, as the game's client sends it.</summary>
+    public void Broadcast(int s2c, byte[] raw)
+    {
+        Assert.True(m_Net.SendNetMessage(NetOpcodes_C2SEnum.C2S_ROOM_BROADCAST, s2c, raw));
+    }
+
     /// <summary>A request without a body.</summary>
     public void SendEmpty(int c2s)
     {

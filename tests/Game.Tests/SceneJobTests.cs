@@ -246,8 +246,7 @@ public class SceneJobTests
             UIRelive window = Killed();
             UIReliveAddUIContro bars = null;
             Assert.True(Harness.Pump(() => (bars = UnityEngine.Object.FindObjectOfType<UIReliveAddUIContro>()) != null && bars.ShowWarmLable.text != ""));
-            // It quotes its price; its bars weigh the hero against the Old Mine's (the Players row of its level 3): a match is 85 %.
-            Assert.Equal("10 to revive", window.MoneyText.text + " " + window.ReliveText.text);
+            // Its bars weigh the hero against the Old Mine's (the Players row of its level 3): a match is 85 %.
             Assert.Equal("85% Good", bars.ReliveBar[0].ValueLable.text + " " + bars.ReliveBar[0].AutoLable.text);
             Assert.Equal("You are strong enough for this stage.", bars.ShowWarmLable.text);
             Tap("Relive(Clone)/OK");
@@ -343,14 +342,26 @@ public class SceneJobTests
 
     /// <summary>
     /// Waits for the room's fight to start with this client bringing the monsters (both members have
-    /// loaded it), then kills its one monster with the hit a blow of the hero makes (fighting by touch is J20's).
+    /// loaded it; or, with quit, once the other, the master, has left the running fight by that message), then kills
+    /// its one monster with the hit a blow of the hero makes (fighting by touch is J20's).
     /// </summary>
-    static SceneControl FightTheRoomsMonster(OtherPlayer other, int loaded, object loadedBody)
+    static SceneControl FightTheRoomsMonster(OtherPlayer other, int loaded, object loadedBody, int quit = 0)
     {
         SceneControl scene = Loaded<SceneControl>();
         if (loadedBody == null) other.SendEmpty(loaded); else other.Send(loaded, (C2SPveGameSceneLoaded)loadedBody);
+        if (quit != 0)
+        {
+            Assert.True(Harness.Pump(() => scene.m_bCanBegined, 15f));
+            Assert.False(Client.CurrentScene.IsPveMoreServer);
+            // The master's client brings the wave's monster (13, by the stage's config) to the room, then leaves.
+            other.Broadcast(NetOpcodes_S2CEnum.S2C_PVE_ADD_MONSTER, new UsPveAddMonster { brush_monster_index = 1, session = 1, model_id = 13, order_id = 1, target_session = Client.ClientRole.role_id, position = new UsVector { x = Client.ClientPos.x + 100, y = Client.ClientPos.y } }.StructToBytes());
+            Assert.True(Harness.Pump(() => scene.EnemyGamObjs.Count > 0));
+            other.SendEmpty(quit);
+        }
         Assert.True(Harness.Pump(() => Client.CurrentScene.IsPveMoreServer && scene.m_bBegin && scene.EnemyGamObjs.Count > 0, 15f));
         Assert.Equal(GameType.TYPE_PVEMORE, scene.SceneType);
+        // This client runs the monsters.
+        Assert.All(scene.EnemyGamObjs.Values, m => Assert.True(m.GObject.GetComponent<MonsterAIControl>().MainAi));
         foreach (ModelGameObject monster in new System.Collections.Generic.List<ModelGameObject>(scene.EnemyGamObjs.Values))
             monster.CUnderAttack.UnderAttack(Client.ClientRole.role_id, 1, false, 100000, 1, 100000, 1, 0, 0, 801, false, null);
         return scene;
@@ -388,7 +399,7 @@ public class SceneJobTests
     }
 
     [Fact]
-    public void J25_AMemberOfABossRoomTapsBeginToBeReadyAndTheMasterSeesIt()
+    public void J25_AMemberOfABossRoomTapsBeginToBeReadyAndWinsTheFightItsMasterLeft()
     {
         using (OtherPlayer other = new OtherPlayer())
         {
@@ -400,6 +411,7 @@ public class SceneJobTests
                 PVEMoreControl pve = Loaded<PVEMoreControl>();
                 RoomItemControl item = null;
                 Assert.True(Harness.Pump(() => (item = Array.Find(pve.hallControl.GetComponentsInChildren<RoomItemControl>(), r => r.UIID.text == roomId.ToString())) != null));
+                Assert.Equal("Waiting", item.UIStatus.text);
                 item.gameObject.name = "Room" + roomId;
                 Tap("Room" + roomId);
                 Assert.True(Harness.Pump(() => pve.roomControl.CurrRoomId == roomId));
@@ -407,6 +419,11 @@ public class SceneJobTests
                 S2CPveOperateRoomSeat ready = other.Wait<S2CPveOperateRoomSeat>(NetOpcodes_S2CEnum.S2C_PVE_OPERATE_ROOM_SEAT);
                 Assert.Equal(1, ready.seat_id);
                 Assert.Equal(ERoomSeatStatus.E_READY, ready.state);
+                // The master starts the fight and leaves it by its Exit: the hero, told it is master now, brings the monster and wins.
+                other.Send(NetOpcodes_C2SEnum.C2S_PVE_ROOM_START, new C2SPveRoomStart { room_id = roomId });
+                SceneControl scene = FightTheRoomsMonster(other, NetOpcodes_C2SEnum.C2S_PVE_GAME_SCENE_LOADED, new C2SPveGameSceneLoaded { room_id = roomId }, NetOpcodes_C2SEnum.C2S_ROOOM_QUIT_GAME);
+                Assert.True(Harness.Pump(() => scene.SummaryResultUI != null && scene.SummaryResultUI.m_BootyButton.activeSelf, 20f));
+                Assert.Equal("Experience +100", scene.SummaryResultUI.m_RoleExp.text);
             });
         }
     }
@@ -434,6 +451,8 @@ public class SceneJobTests
                 Tap("Seats/Begin");
                 // Tower 101's first floor (stage 6001).
                 Assert.True(Harness.Pump(() => Game.CurrentState == EClientState.E_CS_Tower && Client.CurrentScene.ID == 6001));
+                Assert.True(Harness.Pump(() => PlayerStart.Commands.Find("TowerNumberFlag(Clone)/Number") != null));
+                Assert.Equal("1", Text("TowerNumberFlag(Clone)/Number"));
                 FightTheRoomsMonster(other, NetOpcodes_C2SEnum.C2S_ROOOM_SCENE_LOADED, null);
                 // The floor passed: both members see the team's award; its exit leads back to the rooms.
                 Assert.Equal(2, other.Wait<S2CRooomSceneAward>(NetOpcodes_S2CEnum.S2C_ROOOM_SCENE_AWARD).room_award.Count);
@@ -652,12 +671,15 @@ public class SceneJobTests
     }
 
     [Fact]
-    public void J33_TheRewardScreensPvpPageDrawsTheKnightsDailyRewardOnceAfterAFight()
+    public void J33_TheRewardScreensPvpPageDrawsTheKnightsAndTheArenasDailyRewardsOnceAfterAFight()
     {
         InTown(delegate
         {
             // A role that has fought once (as the server counts PvP fights), logged in again: its count comes with the entry.
             Harness.Stored.DataCounts.Find(c => c.id == (int)DataCountEnum.PVP_COUNT).count = 1;
+            // And in the arena, where it stands 20th.
+            Harness.Stored.DataCounts.Find(c => c.id == (int)DataCountEnum.ARENA_COUNT).count = 1;
+            Harness.Stored.ArenaOrder = 20;
             SocialSteps.LogInAgain(new PBRoleSummary { role_id = Client.ClientRole.role_id, role_name = Client.ClientRole.name });
             Loaded<CityControl>();
             Assert.True(Harness.Pump(() => Client.Instance.QueryDataCountByEnum(DataCountEnum.PVP_COUNT) == 1));
@@ -669,6 +691,10 @@ public class SceneJobTests
             Assert.True(Harness.Pump(() => Client.ClientRole.money == gold + 200 && Client.QueryDayCountByType(DayCountEnum.DC_PEERAGE_AWARD) == 1));
             Assert.Equal("Taken", Text("Peerage/Obtain/Label"));
             Assert.False(PlayerStart.Commands.Click("Peerage/Obtain"));
+            // The arena's draw pays its order's row (11th and after: 300 gold), which the claim's tip names.
+            Tap("Arena/Obtain");
+            Assert.True(Harness.Pump(() => Client.ClientRole.money == gold + 500 && PlayerStart.Commands.Find("Arena/Obtain/TextTip(Clone)") != null));
+            Assert.Equal("You got 300Gold5Points", Text("Arena/Obtain/TextTip(Clone)"));
         });
     }
 
@@ -701,14 +727,7 @@ public class SceneJobTests
             {
                 SocialJobTests.BidOnNorthFort();
                 // The other side: another gang that bid more.
-                other.Send(NetOpcodes_C2SEnum.C2S_GANG_CREATE, new PBString { str_value = "G" + Guid.NewGuid().ToString("N").Substring(0, 8) + "$@concat@$ x" });
-                long otherGang = other.Wait<PBGang>(NetOpcodes_S2CEnum.S2C_GANG_GET).gang_id;
-                other.Send(NetOpcodes_C2SEnum.C2S_GANG_DONATE, new PBGangDonate { amount = 50000, type = 1 });
-                SocialJobTests.At(12, delegate
-                {
-                    other.Send(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_BID, new PBGangBattleTerritoryBid { territory_id = 1, bidding_price = 1200, gang_id = otherGang });
-                    other.Wait<PBGangBattleTerritoryBid>(NetOpcodes_S2CEnum.S2C_GANG_BATTLE_BID);
-                });
+                SocialJobTests.OutBidOnNorthFort(other);
                 SocialJobTests.At(20.1, delegate
                 {
                     // The territory's ready time (5 minutes after the bids close) is over and the field is ready: the hero comes

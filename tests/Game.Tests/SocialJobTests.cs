@@ -248,56 +248,89 @@ public class SocialJobTests
         });
     }
 
-    [Fact]
-    public void J62_AfterItsBattleTheTopBiddersGangHoldsTheTerritoryAndOnlyItTakesTheAward()
+    /// <summary>At noon the other's new gang, funded, bids more on North Fort than the hero's (1200).</summary>
+    internal static void OutBidOnNorthFort(OtherPlayer other)
     {
-        SceneJobTests.InTown(delegate
+        other.Send(NetOpcodes_C2SEnum.C2S_GANG_CREATE, new PBString { str_value = "G" + Guid.NewGuid().ToString("N").Substring(0, 8) + "$@concat@$ x" });
+        long otherGang = other.Wait<PBGang>(NetOpcodes_S2CEnum.S2C_GANG_GET).gang_id;
+        other.Send(NetOpcodes_C2SEnum.C2S_GANG_DONATE, new PBGangDonate { amount = 50000, type = 1 });
+        At(12, delegate
         {
-            BidOnNorthFort();
-            Assert.Equal(9000 - 1000, Client.gangManager.CurGang.gang_exp);
-            // A bid below the gang's own is refused for that.
-            At(12, delegate
-            {
-                EnterTerritories();
-                SceneJobTests.Tap("GangCityUI/GangCity_1");
-                Until(() => PlayerStart.Commands.Find("Auction/inputNumber") != null);
-                Assert.True(PlayerStart.Commands.Type("Auction/inputNumber", "900"));
-                SceneJobTests.Tap("Auction/Bid");
-                SceneJobTests.Tap("Auction/MessageBox(Clone)/OK");
-                Until(() => Text("GangCityUI/Tips/Text") == "The bid must be higher than your last one.");
-                SceneJobTests.Tap("GangCityUI/Exit");
-                SceneJobTests.Loaded<CityControl>();
-            });
-            // For ReadyTime (5 minutes) after the bids close the territory is ready for its battle: a member backs a bidder there.
-            At(20.05, delegate
-            {
-                EnterTerritories();
-                SceneJobTests.Tap("GangCityUI/GangCity_1");
-                Until(() => Text("Auction/SupportLbl") == "Choose a gang to support.");
-                SceneJobTests.Tap("Auction/Gang0");
-                Assert.Equal("0", Text("GangSupport(Clone)/support"));
-                SceneJobTests.Tap("GangSupport(Clone)/Support");
-                Until(() => Text("Auction/SupportLbl") == "Supported: " + Client.gangManager.CurGang.gang_name + " ");
-                SceneJobTests.Tap("GangCityUI/Exit");
-                SceneJobTests.Loaded<CityControl>();
-            });
-            // River Keep's battle is over and no gang holds it: its award is refused.
-            Assert.Equal(GameServer.GameService.ERR_NO_TERRITORY, ErrorOf(() => Client.NetWork.SendNetMessage(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_TERRITORY_GET_AWARD, new PBInt { int_value = 2 })));
-            At(21, delegate
-            {
-                EnterTerritories();
-                int gold = Client.ClientRole.money;
-                SceneJobTests.Tap("GangCityUI/GangCity_1");
-                Until(() => PlayerStart.Commands.Find("Occupy/gangname") != null);
-                Assert.Equal(Client.gangManager.CurGang.gang_name, Text("Occupy/gangname"));
-                Assert.Equal("Gold +5000 a day", Text("Occupy/Profit"));
-                SceneJobTests.Tap("Occupy/Award");
-                // GangTower row 1's Award, once.
-                Until(() => Client.ClientRole.money == gold + 5000);
-                Until(() => Text("GangCityUI/Tips/Text") == "The award was taken.");
-                Assert.Equal(GameServer.GameService.ERR_ALREADY_TAKEN, ErrorOf(() => Client.NetWork.SendNetMessage(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_TERRITORY_GET_AWARD, new PBInt { int_value = 1 })));
-            });
+            other.Send(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_BID, new PBGangBattleTerritoryBid { territory_id = 1, bidding_price = 1200, gang_id = otherGang });
+            other.Wait<PBGangBattleTerritoryBid>(NetOpcodes_S2CEnum.S2C_GANG_BATTLE_BID);
         });
+    }
+
+    [Fact]
+    public void J62_TheGangAheadAtItsBattlesTimeUpHoldsTheTerritoryThoughItBidLessAndOnlyItTakesTheAward()
+    {
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            SceneJobTests.InTown(delegate
+            {
+                BidOnNorthFort();
+                Assert.Equal(9000 - 1000, Client.gangManager.CurGang.gang_exp);
+                OutBidOnNorthFort(other);
+                // A bid below the gang's own is refused for that; the bidding's countdown runs to its close at 20:00.
+                At(12, delegate
+                {
+                    EnterTerritories();
+                    SceneJobTests.Tap("GangCityUI/GangCity_1");
+                    Until(() => PlayerStart.Commands.Find("Auction/inputNumber") != null);
+                    Until(() => Text("Auction/auctionTime") != "");
+                    Assert.Matches(@"^(08:00:00|07:59:\d\d)$", Text("Auction/auctionTime"));
+                    Assert.True(PlayerStart.Commands.Type("Auction/inputNumber", "900"));
+                    SceneJobTests.Tap("Auction/Bid");
+                    SceneJobTests.Tap("Auction/MessageBox(Clone)/OK");
+                    Until(() => Text("GangCityUI/Tips/Text") == "The bid must be higher than your last one.");
+                    SceneJobTests.Tap("GangCityUI/Exit");
+                    SceneJobTests.Loaded<CityControl>();
+                });
+                // For ReadyTime (5 minutes) after the bids close the territory is ready for its battle: a member backs a bidder there.
+                At(20.05, delegate
+                {
+                    EnterTerritories();
+                    SceneJobTests.Tap("GangCityUI/GangCity_1");
+                    Until(() => Text("Auction/SupportLbl") == "Choose a gang to support.");
+                    SceneJobTests.Tap("Auction/Gang1");
+                    Assert.Equal("0", Text("GangSupport(Clone)/support"));
+                    SceneJobTests.Tap("GangSupport(Clone)/Support");
+                    Until(() => Text("Auction/SupportLbl") == "Supported: " + Client.gangManager.CurGang.gang_name + " ");
+                    SceneJobTests.Tap("GangCityUI/Exit");
+                    SceneJobTests.Loaded<CityControl>();
+                });
+                // The hero alone on the field when the battle's time is up: its side is ahead, and wins.
+                At(20.1, delegate
+                {
+                    EnterTerritories();
+                    SceneJobTests.Tap("GangCityUI/GangCity_1");
+                    SceneJobTests.Tap("Auction/IntoFightBtn");
+                    GangBattleControl battle = SceneJobTests.Loaded<GangBattleControl>();
+                    Until(() => battle.LocalPlayer != null);
+                    GameServer.GameService.Clock = () => DateTime.Today.AddHours(20.7);
+                    Until(() => battle.BattleSummary.gameObject.activeSelf);
+                    Assert.True(battle.BattleSummary.win.activeSelf);
+                    SceneJobTests.Tap("MainUIPanel/Exit");
+                    SceneJobTests.Loaded<CityControl>();
+                });
+                // River Keep's battle is over and no gang holds it: its award is refused.
+                Assert.Equal(GameServer.GameService.ERR_NO_TERRITORY, ErrorOf(() => Client.NetWork.SendNetMessage(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_TERRITORY_GET_AWARD, new PBInt { int_value = 2 })));
+                At(21, delegate
+                {
+                    EnterTerritories();
+                    int gold = Client.ClientRole.money;
+                    SceneJobTests.Tap("GangCityUI/GangCity_1");
+                    Until(() => PlayerStart.Commands.Find("Occupy/gangname") != null);
+                    Assert.Equal(Client.gangManager.CurGang.gang_name, Text("Occupy/gangname"));
+                    Assert.Equal("Gold +5000 a day", Text("Occupy/Profit"));
+                    SceneJobTests.Tap("Occupy/Award");
+                    // GangTower row 1's Award, once.
+                    Until(() => Client.ClientRole.money == gold + 5000);
+                    Until(() => Text("GangCityUI/Tips/Text") == "The award was taken.");
+                    Assert.Equal(GameServer.GameService.ERR_ALREADY_TAKEN, ErrorOf(() => Client.NetWork.SendNetMessage(NetOpcodes_C2SEnum.C2S_GANG_BATTLE_TERRITORY_GET_AWARD, new PBInt { int_value = 1 })));
+                });
+            });
+        }
     }
 
     /// <summary>The chat screen from the HUD's chat button.</summary>
