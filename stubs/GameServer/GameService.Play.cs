@@ -1653,6 +1653,13 @@ namespace GameServer
                 {
                     HandOver(room, session);
                 }
+                // Back on its feet while the master lies dead (or being the master, whose client gave the monsters up when it fell
+                // beside another hero's figure), it brings them.
+                else if (room.Started && (room.Master == session || room.Dead[room.SeatOf(room.Master)]))
+                {
+                    room.Master = session;
+                    SendPlayInt(session, NetOpcodes_S2CEnum.S2C_PVE_GAME_START, 1);
+                }
             }
         }
 

@@ -342,7 +342,8 @@ public class SceneJobTests
 
     /// <summary>
     /// Waits for the room's fight to start with this client bringing the monsters (both members have
-    /// loaded it; or, with quit, once the other, the master, has left the running fight by that message), then kills
+    /// loaded it; or, with quit, once the other, the master, has left the running fight by that message and the hero
+    /// has fallen and revived), then kills
     /// its one monster with the hit a blow of the hero makes (fighting by touch is J20's).
     /// </summary>
     static SceneControl FightTheRoomsMonster(OtherPlayer other, int loaded, object loadedBody, int quit = 0)
@@ -357,6 +358,12 @@ public class SceneJobTests
             other.Broadcast(NetOpcodes_S2CEnum.S2C_PVE_ADD_MONSTER, new UsPveAddMonster { brush_monster_index = 1, session = 1, model_id = 13, order_id = 1, target_session = Client.ClientRole.role_id, position = new UsVector { x = Client.ClientPos.x + 100, y = Client.ClientPos.y } }.StructToBytes());
             Assert.True(Harness.Pump(() => scene.EnemyGamObjs.Count > 0));
             other.SendEmpty(quit);
+            // Told it brings the monsters, the hero falls to one of them beside the leaver's figure, and gives them up;
+            // back on its feet (its small revive) it brings them again.
+            Assert.True(Harness.Pump(() => Client.CurrentScene.IsPveMoreServer));
+            scene.MainObject.CUnderAttack.UnderAttack(1, 1, false, 100000, 1, 100000, 1, 0, 0, 801, false, null);
+            Assert.True(Harness.Pump(() => !Client.CurrentScene.IsPveMoreServer && PlayerStart.Commands.Find("ReliveSmall(Clone)") != null));
+            Tap("ReliveSmall(Clone)");
         }
         Assert.True(Harness.Pump(() => Client.CurrentScene.IsPveMoreServer && scene.m_bBegin && scene.EnemyGamObjs.Count > 0, 15f));
         Assert.Equal(GameType.TYPE_PVEMORE, scene.SceneType);
