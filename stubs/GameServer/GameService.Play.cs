@@ -160,7 +160,7 @@ namespace GameServer
             On<C2SActivityEnterScene>(NetOpcodes_C2SEnum.C2S_ACTIVITY_ENTER_SCENE, OnActivityEnter);
             On<C2SActivityOutScene>(NetOpcodes_C2SEnum.C2S_ACTIVITY_OUT_SCENE, OnActivityOut);
             m_Running = RunningActivities();
-            m_ActivityTimer = new System.Threading.Timer(delegate { lock (m_Lock) { TellActivities(); TellFields(); } }, null, 1000, 1000);
+            m_ActivityTimer = new System.Threading.Timer(delegate { lock (m_Lock) { TellActivities(); TellFields(); TellTerritories(); } }, null, 1000, 1000);
             // stages
             On<PBInt>(NetOpcodes_C2SEnum.C2S_SCENE_ENTER_SCENE, OnSceneEnter);
             On<C2SOutScene>(NetOpcodes_C2SEnum.C2S_SCENE_OUT_SCENE, OnSceneOut);

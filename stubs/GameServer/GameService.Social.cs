@@ -123,6 +123,8 @@ namespace GameServer
         private readonly Dictionary<string, PBGangBattlePlayer> m_FieldPlayers = new Dictionary<string, PBGangBattlePlayer>();
         private readonly Dictionary<int, int> m_FieldStates = new Dictionary<int, int>();
         private readonly Dictionary<int, PBGang> m_FieldWinners = new Dictionary<int, PBGang>();
+        /// <summary>Each territory's state as the roles were last told it.</summary>
+        private readonly Dictionary<int, int> m_TerritoryStates = new Dictionary<int, int>();
         private int m_NextOrder = 1;
 
         partial void RegisterSocial()
@@ -1493,6 +1495,24 @@ namespace GameServer
                 {
                     SendEmpty(s, state == (int)ENUM_BATTLE_STATE.ENUM_BATTLE_STATE_START ? NetOpcodes_S2CEnum.S2C_GANG_BATTLE_FIGHT : NetOpcodes_S2CEnum.S2C_GANG_BATTLE_FIGHT_COUNT_DOWN);
                 }
+            }
+        }
+
+        /// <summary>The activity timer's look at the territories: a change of state is told to every role in the world (the territory screen follows it).</summary>
+        private void TellTerritories()
+        {
+            foreach (string[] row in TableRows("GangTower.txt", "ID"))
+            {
+                int id = int.Parse(row[0]), told;
+                S2CGangBattleTerritory territory = Territory(id);
+                if (m_TerritoryStates.TryGetValue(id, out told) && told != territory.territory_state)
+                {
+                    foreach (Session s in m_Sessions.FindAll(delegate(Session x) { return x.Role != null; }))
+                    {
+                        Send(s, NetOpcodes_S2CEnum.S2C_GANG_BATTLE_TERRITORY, territory);
+                    }
+                }
+                m_TerritoryStates[id] = territory.territory_state;
             }
         }
 
