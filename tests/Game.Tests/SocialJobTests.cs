@@ -285,7 +285,7 @@ public class SocialJobTests
                     Until(() => Text("GangCityUI/Tips/Text") == "The bid must be higher than your last one.");
                     // At 20:00 the bids close: told so, the open screen counts down the ready time (5 minutes) instead.
                     GameServer.GameService.Clock = () => DateTime.Today.AddHours(20.02);
-                    Until(() => Text("Auction/Lbl_fightTime") == "Battle in");
+                    Until(() => Text("Auction/Lbl_fightTime") == "Battle in" && Text("Auction/fightTime") != "");
                     Assert.Matches(@"^00:03:[34]\d$", Text("Auction/fightTime"));
                     SceneJobTests.Tap("GangCityUI/Exit");
                     SceneJobTests.Loaded<CityControl>();
