@@ -349,7 +349,7 @@ namespace GEM_NET_LIB
         /// <summary>
         /// Every member of the room has loaded the fight: the value says whether this client brings the
         /// monsters (the room's master), and the fight starts as its start flash allows. Told so in a fight
-        /// that runs (its master left or fell), this client takes the monsters over.
+        /// that runs (its master left or fell, or it revived while the master lay dead), this client takes the monsters over.
         /// </summary>
         private void OnPveGameStart(PBInt msg)
         {

@@ -1928,9 +1928,9 @@ namespace GameServer
             S2CRoomPlayers players = new S2CRoomPlayers();
             players.players.AddRange(PvpPlayers(room));
             players.scene = room.Scene;
-            foreach (Session member in room.Members())
+            if (room.Field == null)
             {
-                if (room.Field == null)
+                foreach (Session member in room.Members())
                 {
                     member.Role.PvpCount = Math.Max(0, member.Role.PvpCount - 1);
                     // The client changes its entries only on the count message (Client.Pvp.DoPvpCountChanged).
@@ -2072,9 +2072,9 @@ namespace GameServer
                 }
                 Send(member, NetOpcodes_S2CEnum.S2C_ROOM_PVP_END, end);
             }
-            foreach (Session member in room.Members())
+            if (room.Field == null)
             {
-                if (room.Field == null)
+                foreach (Session member in room.Members())
                 {
                     Unseat(room, member);
                 }

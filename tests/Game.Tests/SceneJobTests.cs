@@ -343,8 +343,7 @@ public class SceneJobTests
     /// <summary>
     /// Waits for the room's fight to start with this client bringing the monsters (both members have
     /// loaded it; or, with quit, once the other, the master, has left the running fight by that message and the hero
-    /// has fallen and revived), then kills
-    /// its one monster with the hit a blow of the hero makes (fighting by touch is J20's).
+    /// has fallen and revived), then kills its one monster with the hit a blow of the hero makes (fighting by touch is J20's).
     /// </summary>
     static SceneControl FightTheRoomsMonster(OtherPlayer other, int loaded, object loadedBody, int quit = 0)
     {
