@@ -47,7 +47,7 @@ namespace UnityEngine
                 starting = false;
                 foreach (MonoBehaviour mb in live)
                 {
-                    if (mb.started || !Alive(mb)) continue;
+                    if (mb.started || !Alive(mb) || Unloading(mb)) continue;
                     mb.started = starting = true;
                     IEnumerator e = Invoke(mb, "Start", null, false) as IEnumerator;
                     if (e != null) StartRoutine(mb, e, "Start");
@@ -101,7 +101,7 @@ namespace UnityEngine
         static bool Alive(MonoBehaviour mb) { return !mb.destroyed && mb.enabledValue && mb.gameObject != null && mb.gameObject.activeInHierarchy; }
 
         /// <summary>
-        /// Once a level is asked for, the scene that its load destroys runs no more frame messages,
+        /// Once a level is asked for, the scene that its load destroys runs no more Start or frame messages,
         /// coroutines or timers: the load comes first, as in Unity.
         /// </summary>
         static bool Unloading(MonoBehaviour mb) { return pendingLevels.Count > 0 && !mb.transform.root.gameObject.dontDestroyOnLoad; }
