@@ -39,6 +39,8 @@ namespace GameServer
 
         // Gold and diamonds short: the social part's ERR_NOT_ENOUGH_GOLD / ERR_NOT_ENOUGH_DIAMOND.
         public const int ERR_NO_ITEM = -100301;
+        // A purchase or a present finds no free slot in its bag.
+        public const int ERR_BAG_FULL = (int)EClientText.E_CT_2104;
         // The equipment is strengthened up to the role's level.
         public const int ERR_STR_LEVEL = -100302;
         // The action waits for its cooldown.
@@ -272,6 +274,18 @@ namespace GameServer
         private void GiveItem(Session session, int bag, int index, int quantity, string data)
         {
             Send(session, NetOpcodes_S2CEnum.S2C_ITEM_CREATED, NewItem(session.Role, bag, index, quantity, data));
+        }
+
+        /// <summary>A bag with no free slot refuses another item with the game's full-bag text.</summary>
+        private bool BagFull(Session session, Role role, int bag)
+        {
+            int size;
+            if (!role.BagSizes.TryGetValue(bag, out size) || (FreeSlot(role, bag) & 0xFFF) < size)
+            {
+                return false;
+            }
+            SendError(session, ERR_BAG_FULL);
+            return true;
         }
 
         private static int FreeSlot(Role role, int bag)

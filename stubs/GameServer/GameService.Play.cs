@@ -1749,7 +1749,7 @@ namespace GameServer
             info.name = room.Name;
             info.playerCount = room.Count;
             info.level = room.Level;
-            info.state = room.Started ? 1 : 0;
+            info.state = room.Started ? 2 : 1;
             return info;
         }
 
@@ -1786,12 +1786,12 @@ namespace GameServer
             SendRoom(room, NetOpcodes_S2CEnum.S2C_ROOM_PLAYERS, players);
         }
 
-        /// <summary>The open PvP rooms, eight a page.</summary>
+        /// <summary>The PvP rooms, waiting or fighting (the hall shows which), eight a page.</summary>
         private void OnPvpRoomList(Session session, PBInt msg)
         {
             S2CPvpRoomList list = new S2CPvpRoomList();
             list.index = msg.int_value;
-            List<Room> open = m_Rooms.FindAll(delegate(Room r) { return r.Kind == KindPvp && !r.Started && r.Master != null; });
+            List<Room> open = m_Rooms.FindAll(delegate(Room r) { return r.Kind == KindPvp && r.Master != null; });
             for (int i = msg.int_value * 8; i < open.Count && i < (msg.int_value + 1) * 8; ++i)
             {
                 list.rooms.Add(PvpInfo(open[i]));
@@ -2311,7 +2311,7 @@ namespace GameServer
         /// <summary>
         /// The daily draw of a role that has fought: 3 pays the peerage row of the arena award table
         /// (type 1, by the knight rank of its prestige), 4 the arena row (type 2, by its arena order);
-        /// once a day each (the day count keeps it), gold credited.
+        /// once a day each (the day count keeps it), the row's awards paid by their types.
         /// </summary>
         private void OnDailyDraw(Session session, PBInt msg)
         {
@@ -2325,17 +2325,13 @@ namespace GameServer
                 return;
             }
             int rank = peerage ? KnightOf(role.Attr.prestige) : ArenaOrder(role);
-            foreach (string[] row in TableRows("ArenaAward.txt", "Type", "Levelup", "Leveldown", "WinType_1", "Win_1_1", "WinType_2", "Win_2_1", "WinType_3", "Win_3_1"))
+            foreach (string[] row in TableRows("ArenaAward.txt", "Type", "Levelup", "Leveldown", "WinType_1", "Win_1_1", "Win_1_2", "WinType_2", "Win_2_1", "Win_2_2", "WinType_3", "Win_3_1", "Win_3_2"))
             {
                 if (row[0] != (peerage ? "1" : "2") || rank < int.Parse(row[1]) || rank > int.Parse(row[2])) continue;
-                for (int i = 3; i + 1 < row.Length; i += 2)
-                {
-                    if (row[i] == "2") role.Attr.money += int.Parse(row[i + 1]);
-                }
+                PayAwards(session, row, 3);
                 break;
             }
             SetDayCount(session, day, 1);
-            SendRoleAttr(session);
             SendPlayInt(session, NetOpcodes_S2CEnum.S2C_DAILY_AWARD_DRAW, msg.int_value);
         }
 

@@ -1138,11 +1138,15 @@ namespace GameServer
                 SendError(session, ERR_NOT_ENOUGH_CONTRIBUTION);
                 return;
             }
+            string[] item = TableRows("item.txt", "ID", "Function").Find(delegate(string[] r) { return r[0] == good[0]; });
+            int bag = BagOf(item == null ? 0 : int.Parse(item[1]));
+            if (BagFull(session, role, bag))
+            {
+                return;
+            }
             role.GangContribution -= price;
             role.GangShopBought.Add(msg.int_value);
-            int index = int.Parse(good[0]);
-            string[] item = TableRows("item.txt", "ID", "Function").Find(delegate(string[] r) { return r[0] == good[0]; });
-            GiveItem(session, BagOf(item == null ? 0 : int.Parse(item[1])), index, 1, string.Empty);
+            GiveItem(session, bag, int.Parse(good[0]), 1, string.Empty);
             SendFunds(gang, role);
             SendInt(session, NetOpcodes_S2CEnum.S2C_GANG_SHOP_CHARGE, msg.int_value);
         }
@@ -1918,7 +1922,7 @@ namespace GameServer
                 SendError(session, ERR_NOT_IN_SHOP);
                 return;
             }
-            if (!Pay(session, int.Parse(row[1]) * msg.count, 0))
+            if (BagFull(session, friend, BagOf(int.Parse(item[1]))) || !Pay(session, int.Parse(row[1]) * msg.count, 0))
             {
                 return;
             }
@@ -1970,7 +1974,7 @@ namespace GameServer
             }
             string[] good = goods[msg.int_value];
             string[] item = TableRows("item.txt", "ID", "Function").Find(delegate(string[] r) { return r[0] == good[0]; });
-            if (item == null || !Pay(session, int.Parse(good[2]), 0))
+            if (item == null || BagFull(session, session.Role, BagOf(int.Parse(item[1]))) || !Pay(session, int.Parse(good[2]), 0))
             {
                 return;
             }
@@ -1998,7 +2002,7 @@ namespace GameServer
             }
             int price = int.Parse(item[3]);
             bool diamonds = item[2] == ((int)EItemCostType.E_ICT_IB).ToString();
-            if (!Pay(session, diamonds ? price : 0, diamonds ? 0 : price))
+            if (BagFull(session, session.Role, BagOf(int.Parse(item[1]))) || !Pay(session, diamonds ? price : 0, diamonds ? 0 : price))
             {
                 return;
             }
@@ -2026,7 +2030,7 @@ namespace GameServer
                 return;
             }
             price *= msg.count;
-            if (!Pay(session, costType == (int)EItemCostType.E_ICT_IB ? price : 0, costType == (int)EItemCostType.E_ICT_IB ? 0 : price))
+            if (BagFull(session, session.Role, BagOf(function)) || !Pay(session, costType == (int)EItemCostType.E_ICT_IB ? price : 0, costType == (int)EItemCostType.E_ICT_IB ? 0 : price))
             {
                 return;
             }
@@ -2037,7 +2041,13 @@ namespace GameServer
         /// <summary>The bag of an item by its function: gems, runes, god powers and ghosts have bags of their own.</summary>
         private static int BagOf(int function)
         {
-            return function / 100 == 7 ? BAG_GEM : function / 100 == 9 ? BAG_RUNE : function / 100 == 6 ? BAG_POWER : function / 100 == 8 ? BAG_GHOST : BAG_MAIN;
+            switch ((Games.ItemPart.ItemFunction)function)
+            {
+                case Games.ItemPart.ItemFunction.ITEM_USE_FUN_MATERIAL: return BAG_GEM;
+                case Games.ItemPart.ItemFunction.ITEM_USE_RUNE: return BAG_RUNE;
+                case Games.ItemPart.ItemFunction.ITEM_USE_GOD_POWER: return BAG_POWER;
+            }
+            return function == 800 ? BAG_GHOST : BAG_MAIN;
         }
 
         /// <summary>A column of the Vip table for the role's VIP level (the purchases a day its level allows).</summary>
@@ -2050,7 +2060,7 @@ namespace GameServer
 
         /// <summary>
         /// Pays the awards of a table row, read as the reward screens read it: (type, amount, extra)
-        /// triples; gold, diamonds, experience and stamina by amount, items as "id,count;id,count".
+        /// triples; gold, diamonds, experience, stamina, honour and star stones by amount, items as "id,count;id,count".
         /// </summary>
         private void PayAwards(Session session, string[] cells, int first)
         {
@@ -2070,6 +2080,8 @@ namespace GameServer
                     case AwardType.AT_Diamond: attr.coin += amount; break;
                     case AwardType.AT_EXP: GainExp(session.Role, amount); break;
                     case AwardType.AT_Tili: attr.stamina += amount; break;
+                    case AwardType.AT_Honour: attr.honor += amount; break;
+                    case AwardType.AT_StarStone: attr.star_stone += amount; break;
                     case AwardType.AT_Item:
                         foreach (string pair in cells[i + 1].Split(';'))
                         {

@@ -253,8 +253,12 @@ public class SceneJobTests
             Assert.True(Harness.Pump(() => window == null && Client.ClientRole.coin == diamonds - 10));
             Assert.Equal(200, scene.GetReliveAward());
             Assert.True(hero.CUnderAttack.Life > 1);
-            // Felled again, the hero leaves: the stage is lost, back to the town, not passed.
+            // Felled again with fewer diamonds than the revive costs: refused, the window stays; the hero leaves:
+            // the stage is lost, back to the town, not passed.
             Killed();
+            Harness.Stored.Attr.coin = 5;
+            Tap("Relive(Clone)/OK");
+            Assert.True(Harness.Pump(() => Text("Camera/Tips/Text") == "Not enough diamonds."));
             Tap("Relive(Clone)/Exit");
             Loaded<CityControl>();
             Assert.False(Client.BattleMgr.ContainsPassedScene(1002));
@@ -514,10 +518,18 @@ public class SceneJobTests
     [Fact]
     public void J28_APvpRoomOpenedByAnotherIsListedInTheHallAndEnteredWithBothSeatsTheirPingAndReady()
     {
-        using (OtherPlayer other = new OtherPlayer())
+        using (OtherPlayer other = new OtherPlayer(), rival = new OtherPlayer(), mate = new OtherPlayer())
         {
             InTown(delegate
             {
+                // A room of two others, whose fight has begun.
+                rival.Send(NetOpcodes_C2SEnum.C2S_ROOM_PVP_OPEN_ROOM, new C2SPvpOpenRoom { room_name = rival.Name, password = "", pvp_type = 1, level = 0 });
+                int fighting = rival.Wait<PBInt>(NetOpcodes_S2CEnum.S2C_ROOM_PVP_OPEN_ROOM).int_value;
+                mate.Send(NetOpcodes_C2SEnum.C2S_ROOM_ENTER_ROOM, new C2SEnterRoom { room_id = fighting });
+                mate.SendEmpty(NetOpcodes_C2SEnum.C2S_ROOM_PLAYER_READY);
+                rival.Wait<PBRoomPlayer>(NetOpcodes_S2CEnum.S2C_ROOM_PLAYER_READY);
+                rival.SendEmpty(NetOpcodes_C2SEnum.C2S_ROOM_START_GAME);
+                rival.Wait<S2CRoomPlayers>(NetOpcodes_S2CEnum.S2C_ROOM_START_GAME);
                 other.Send(NetOpcodes_C2SEnum.C2S_ROOM_PVP_OPEN_ROOM, new C2SPvpOpenRoom { room_name = other.Name, password = "", pvp_type = 1, level = 0 });
                 int roomId = other.Wait<PBInt>(NetOpcodes_S2CEnum.S2C_ROOM_PVP_OPEN_ROOM).int_value;
                 PVPHall hall = PvpHall();
@@ -525,6 +537,8 @@ public class SceneJobTests
                 PVPRoomItem item = null;
                 Assert.True(Harness.Pump(() => (item = Array.Find(hall.m_UIGrid.GetComponentsInChildren<PVPRoomItem>(), r => r.m_ID == roomId)) != null));
                 Assert.Equal("Any level", item.m_LimitLabel.text);
+                Assert.Equal("Waiting", item.m_StateLabel.text);
+                Assert.Equal("Fighting", Array.Find(hall.m_UIGrid.GetComponentsInChildren<PVPRoomItem>(), r => r.m_ID == fighting).m_StateLabel.text);
                 item.gameObject.name = "Room" + roomId;
                 Tap("Grid/Room" + roomId);
                 Assert.True(Harness.Pump(() => Client.Pvp.Players.Count == 2 && Client.Pvp.Players[1].m_Attr != null));
@@ -689,18 +703,20 @@ public class SceneJobTests
             SocialSteps.LogInAgain(new PBRoleSummary { role_id = Client.ClientRole.role_id, role_name = Client.ClientRole.name });
             Loaded<CityControl>();
             Assert.True(Harness.Pump(() => Client.Instance.QueryDataCountByEnum(DataCountEnum.PVP_COUNT) == 1));
-            int gold = Client.ClientRole.money;
+            int gold = Client.ClientRole.money, honour = Client.ClientRole.honor, stones = Client.ClientRole.star_stone;
             Tap("TopRight/Award");
             Tap("AwardUI/PvPTab");
             Tap("Peerage/Obtain");
-            // A commoner's row (knight 0): 200 gold; the day's draw is kept and the button stays off.
+            // A commoner's row (knight 0): 200 gold and 10 honour; the day's draw is kept and the button stays off.
             Assert.True(Harness.Pump(() => Client.ClientRole.money == gold + 200 && Client.QueryDayCountByType(DayCountEnum.DC_PEERAGE_AWARD) == 1));
+            Assert.Equal(honour + 10, Client.ClientRole.honor);
             Assert.Equal("Taken", Text("Peerage/Obtain/Label"));
             Assert.False(PlayerStart.Commands.Click("Peerage/Obtain"));
-            // The arena's draw pays its order's row (11th and after: 300 gold), which the claim's tip names.
+            // The arena's draw pays its order's row (11th and after: 300 gold, 5 points of star stones), which the claim's tip names.
             Tap("Arena/Obtain");
             Assert.True(Harness.Pump(() => Client.ClientRole.money == gold + 500 && PlayerStart.Commands.Find("Arena/Obtain/TextTip(Clone)") != null));
             Assert.Equal("You got 300Gold5Points", Text("Arena/Obtain/TextTip(Clone)"));
+            Assert.Equal(stones + 5, Client.ClientRole.star_stone);
         });
     }
 

@@ -475,6 +475,16 @@ public class SocialJobTests
         Assert.Equal(GameServer.GameService.ERR_NOT_ENOUGH_DIAMOND, ErrorOf(() => CClientSendMessage.SendShopBuyItem(GameServer.GameService.ITEM_CRAFTED_SWORD, 1000)));
         Assert.Equal(GameServer.GameService.ERR_NOT_IN_SHOP, ErrorOf(() => CClientSendMessage.SendShopBuyItem(1, 1)));
         Assert.Equal(purse, Client.ClientRole.coin);
+        // A bag with no free slot refuses the next purchase before it is paid.
+        CContainer bag = Client.Inventory.GetContainerEx((int)EBagSection.E_BS_INVENTORY);
+        for (int free = bag.GetFreeCount(); free > 0; free--)
+        {
+            Assert.True(CClientSendMessage.SendShopBuyItem(10003, 1));
+            Until(() => bag.GetFreeCount() == free - 1);
+        }
+        purse = Client.ClientRole.coin;
+        Assert.Equal(GameServer.GameService.ERR_BAG_FULL, ErrorOf(() => CClientSendMessage.SendShopBuyItem(10003, 1)));
+        Assert.Equal(purse, Client.ClientRole.coin);
     }
 
     [Fact]
@@ -489,14 +499,16 @@ public class SocialJobTests
             SmithsShop();
             SceneJobTests.Tap("ShopUI/Close");
             SceneJobTests.Tap("Markets/Limited");
-            ShopItemCell ghost = null;
-            Until(() => (ghost = System.Array.Find(PlayerStart.Commands.Find("ShopUI").GetComponentsInChildren<ShopItemCell>(), c => c.m_Name.text == "Ghost")) != null);
+            ShopItemCell power = null;
+            Until(() => (power = System.Array.Find(PlayerStart.Commands.Find("ShopUI").GetComponentsInChildren<ShopItemCell>(), c => c.m_Name.text == "God Power")) != null);
             int diamonds = Client.ClientRole.coin;
-            ghost.gameObject.SendMessage("OnClick");
+            power.gameObject.SendMessage("OnClick");
+            Assert.Equal("Buy", Text("Tooltips/Box/Rows/TooltipsButton" + (int)ItemOperCode.E_IOC_LimitMarket + "/Label"));
             SceneJobTests.Tap("Tooltips/Box/Rows/TooltipsButton" + (int)ItemOperCode.E_IOC_LimitMarket);
-            // Shop row 80001 (type 5): the ghost for the 10 diamonds its cell shows.
-            Assert.Equal("10", ghost.m_Price.text);
-            Until(() => GrowthSteps.Item(80001) != null && Client.ClientRole.coin == diamonds - 10);
+            // Shop row 60001 (type 5): the god power for the 10 diamonds its cell shows, into the god power bag.
+            Assert.Equal("10", power.m_Price.text);
+            Until(() => GrowthSteps.Item(60001) != null && Client.ClientRole.coin == diamonds - 10);
+            Assert.Equal((int)EBagSection.E_BS_ANGEL_BAG, InventoryFormula.GetBag(GrowthSteps.Item(60001).GetSlot()));
         });
     }
 
