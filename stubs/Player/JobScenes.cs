@@ -705,8 +705,6 @@ namespace PlayerStart
             GameObject camera;
             GameObject ui = UI(out camera);
             c.mUICamera = camera.GetComponent<Camera>();
-            // The centre notice of the server's refusals (a revive that can't be paid).
-            View(camera);
             c.LeftBottom = Kit.Node("LeftBottom", camera);
             c.RankVipPrefab = Template(Prefabs.RankVip);
             // The names over the soul monsters.
