@@ -41,6 +41,7 @@ namespace GameServer
         public const int ERR_NO_ITEM = -100301;
         // A purchase or a present finds no free slot in its bag.
         public const int ERR_BAG_FULL = (int)EClientText.E_CT_2104;
+        public const int ERR_OTHER_BAG_FULL = (int)EClientText.E_CT_2105;
         // The equipment is strengthened up to the role's level.
         public const int ERR_STR_LEVEL = -100302;
         // The action waits for its cooldown.
@@ -267,6 +268,10 @@ namespace GameServer
             {
                 item.data.rune_slots.Add(NewRuneSlot(index));
             }
+            else if (bag == BAG_POWER && string.IsNullOrEmpty(data))
+            {
+                item.data.data = "exp=0#lvl=1#lck=0";
+            }
             role.BagItems.Add(item);
             return item;
         }
@@ -276,16 +281,21 @@ namespace GameServer
             Send(session, NetOpcodes_S2CEnum.S2C_ITEM_CREATED, NewItem(session.Role, bag, index, quantity, data));
         }
 
-        /// <summary>A bag with no free slot refuses another item with the game's full-bag text.</summary>
+        /// <summary>A bag with no free slot refuses another item with the game's full-bag text (the sender's own, or another's).</summary>
         private bool BagFull(Session session, Role role, int bag)
         {
-            int size;
-            if (!role.BagSizes.TryGetValue(bag, out size) || (FreeSlot(role, bag) & 0xFFF) < size)
+            if ((FreeSlot(role, bag) & 0xFFF) < role.BagSizes[bag])
             {
                 return false;
             }
-            SendError(session, ERR_BAG_FULL);
+            SendError(session, role == session.Role ? ERR_BAG_FULL : ERR_OTHER_BAG_FULL);
             return true;
+        }
+
+        /// <summary>The free slots of a bag.</summary>
+        private static int FreeSlots(Role role, int bag)
+        {
+            return role.BagSizes[bag] - role.BagItems.FindAll(delegate(PBItem it) { return it.slot >> 12 == bag; }).Count;
         }
 
         private static int FreeSlot(Role role, int bag)
@@ -800,6 +810,7 @@ namespace GameServer
             string data = SetDataValue(equip.data.data, "sl", Math.Max(0, IntValue(equip.data.data, "sl", 0) - PlayerSetting("EquipCraftStrDown")).ToString());
             // The product is made in the main bag (the craft page asks for a free slot there) and takes the crafted item's place.
             PBItem product = NewItem(session.Role, BAG_MAIN, row[3], 1, data);
+            product.data.rune_slots.AddRange(equip.data.rune_slots);
             Send(session, NetOpcodes_S2CEnum.S2C_ITEM_CREATED, product);
             PutItem(session, product, slot);
             SendUseResult(session, 0);
@@ -1621,6 +1632,12 @@ namespace GameServer
                 SendUseResult(session, ERR_NO_ITEM);
                 return;
             }
+            if (BagFull(session, session.Role, BAG_POWER))
+            {
+                return;
+            }
+            // Only as many as the bag has free slots for; the field's first stay.
+            taken.RemoveRange(0, Math.Max(0, taken.Count - FreeSlots(session.Role, BAG_POWER)));
             foreach (int pos in taken)
             {
                 GiveItem(session, BAG_POWER, power[pos], 1, "exp=0#lvl=1#lck=0");
@@ -1911,6 +1928,10 @@ namespace GameServer
             if (role.Attr.godpower_piece < cost)
             {
                 SendUseResult(session, ERR_NO_CHIPS);
+                return;
+            }
+            if (BagFull(session, role, BAG_POWER))
+            {
                 return;
             }
             role.Attr.godpower_piece -= cost;

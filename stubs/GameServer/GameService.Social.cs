@@ -2046,8 +2046,9 @@ namespace GameServer
                 case Games.ItemPart.ItemFunction.ITEM_USE_FUN_MATERIAL: return BAG_GEM;
                 case Games.ItemPart.ItemFunction.ITEM_USE_RUNE: return BAG_RUNE;
                 case Games.ItemPart.ItemFunction.ITEM_USE_GOD_POWER: return BAG_POWER;
+                case (Games.ItemPart.ItemFunction)800: return BAG_GHOST;
             }
-            return function == 800 ? BAG_GHOST : BAG_MAIN;
+            return BAG_MAIN;
         }
 
         /// <summary>A column of the Vip table for the role's VIP level (the purchases a day its level allows).</summary>

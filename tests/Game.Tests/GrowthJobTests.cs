@@ -110,6 +110,13 @@ public class GrowthJobTests
         SceneJobTests.InTown(delegate
         {
             CItem sword = GrowthSteps.EquipSword();
+            // A rune inlaid in the sword goes with it into the product.
+            SceneJobTests.Tap("MainUIPanel/BottomHorizontal2/Rune");
+            SceneJobTests.Tap("RuneBagUI/Equip0");
+            SceneJobTests.Tap("RuneBagUI/Pages/Page0/Cell0");
+            TipButton(ItemOperCode.E_IOC_RuneEquipLayIn);
+            Assert.True(Harness.Pump(() => sword.Rune_slots.Count == 1));
+            SceneJobTests.Tap("RuneBagUI/Close");
             int money = Client.ClientRole.money;
             SceneJobTests.Tap("MainUIPanel/BottomHorizontal/Role");
             SceneJobTests.Tap("RolePage(Clone)/Craft0");
@@ -119,6 +126,7 @@ public class GrowthJobTests
             // The hero's page shows the product in the sword's place.
             Assert.True(Harness.Pump(() => PlayerStart.Commands.Find("RolePage(Clone)/Equip0").GetComponent<ItemCell>().GetItemData() == GrowthSteps.Item(S.ITEM_CRAFTED_SWORD)));
             Assert.False(GrowthSteps.Known(sword.m_lItemID));
+            Assert.Single(GrowthSteps.Item(S.ITEM_CRAFTED_SWORD).Rune_slots);
             Assert.Null(GrowthSteps.Item(S.ITEM_PLAN));
             Assert.Equal(1, GrowthSteps.Item(S.ITEM_INGOT).m_nQuantity);
             Assert.Equal(money - CDataMgr.EquipCraft.GetData<int>(S.ITEM_PLAN, CEquipCraftTableField.Money), Client.ClientRole.money);
@@ -554,6 +562,19 @@ public class GrowthJobTests
             GrowthSteps.Confirm(string.Format(CDataMgr.GetText(10012), cost, CItemProto.QuanlityColorString[2], "Bright Power"));
             Assert.True(Harness.Pump(() => GrowthSteps.Item(S.ITEM_BRIGHT_POWER) != null));
             Assert.Equal(chips - cost, Client.ClientRole.godpower_piece);
+            // With the bag's cells filled, the next exchange is refused with the full-bag text and no chip goes.
+            Harness.Stored.Attr.godpower_piece = 100;
+            CContainer bag = Client.Inventory.GetAngleBag();
+            for (int free = bag.GetFreeCount(); free > 0; free--)
+            {
+                Assert.True(CClientSendMessage.SendPowerExchange(1));
+                Assert.True(Harness.Pump(() => bag.GetFreeCount() == free - 1));
+            }
+            chips = Harness.Stored.Attr.godpower_piece;
+            SceneJobTests.Tap("AngelChips(Clone)/Grid/ChipItem(Clone)/Cash#2");
+            GrowthSteps.Confirm(string.Format(CDataMgr.GetText(10012), cost, CItemProto.QuanlityColorString[2], "Bright Power"));
+            Assert.True(Harness.Pump(() => SceneJobTests.Text("Camera/Tips/Text") == CDataMgr.GetText(S.ERR_BAG_FULL)));
+            Assert.Equal(chips, Harness.Stored.Attr.godpower_piece);
         });
     }
 

@@ -439,6 +439,13 @@ public class SocialJobTests
                 Until(() => Client.ClientRole.coin == diamonds - 30);
                 Assert.Equal(50501, other.Wait<PBItem>(NetOpcodes_S2CEnum.S2C_ITEM_CREATED).data.item_index);
                 Told("Present sent!");
+                // Into the friend's full bag the present is refused, unpaid, with the text of a bag not the giver's.
+                GameServer.Role mate = Harness.Server.StoredRole(other.RoleId);
+                mate.BagSizes[0] = mate.BagItems.FindAll(i => i.slot >> 12 == 0).Count;
+                stone.gameObject.SendMessage("OnClick");
+                SceneJobTests.Tap("Tooltips/Box/Rows/TooltipsButton" + (int)ItemOperCode.E_IOC_SendPresent);
+                Told("The bag is full.");
+                Assert.Equal(diamonds - 30, Harness.Stored.Attr.coin);
             });
         }
     }
@@ -468,22 +475,24 @@ public class SocialJobTests
             sword.gameObject.SendMessage("OnClick");
             SceneJobTests.Tap("Tooltips/Box/Rows/TooltipsButton" + (int)ItemOperCode.E_IOC_EQUIPBUY);
             Until(() => GrowthSteps.Item(GameServer.GameService.ITEM_CRAFTED_SWORD) != null && Client.ClientRole.coin == diamonds - 10);
+            // A bag with no free slot refuses the next purchase before it is paid: its text shows, the stored purse stays.
+            CContainer bag = Client.Inventory.GetContainerEx((int)EBagSection.E_BS_INVENTORY);
+            for (int free = bag.GetFreeCount(); free > 0; free--)
+            {
+                Assert.True(CClientSendMessage.SendShopBuyItem(10003, 1));
+                Until(() => bag.GetFreeCount() == free - 1);
+            }
+            diamonds = Harness.Stored.Attr.coin;
+            sword.gameObject.SendMessage("OnClick");
+            SceneJobTests.Tap("Tooltips/Box/Rows/TooltipsButton" + (int)ItemOperCode.E_IOC_EQUIPBUY);
+            Until(() => SceneJobTests.Text("MainUIPanel/Tips/Text") == CDataMgr.GetText(GameServer.GameService.ERR_BAG_FULL));
+            Assert.Equal(diamonds, Harness.Stored.Attr.coin);
         });
         Enter();
         // Dearer than the purse, or not an item at all: refused, nothing taken.
         int purse = Client.ClientRole.coin;
         Assert.Equal(GameServer.GameService.ERR_NOT_ENOUGH_DIAMOND, ErrorOf(() => CClientSendMessage.SendShopBuyItem(GameServer.GameService.ITEM_CRAFTED_SWORD, 1000)));
         Assert.Equal(GameServer.GameService.ERR_NOT_IN_SHOP, ErrorOf(() => CClientSendMessage.SendShopBuyItem(1, 1)));
-        Assert.Equal(purse, Client.ClientRole.coin);
-        // A bag with no free slot refuses the next purchase before it is paid.
-        CContainer bag = Client.Inventory.GetContainerEx((int)EBagSection.E_BS_INVENTORY);
-        for (int free = bag.GetFreeCount(); free > 0; free--)
-        {
-            Assert.True(CClientSendMessage.SendShopBuyItem(10003, 1));
-            Until(() => bag.GetFreeCount() == free - 1);
-        }
-        purse = Client.ClientRole.coin;
-        Assert.Equal(GameServer.GameService.ERR_BAG_FULL, ErrorOf(() => CClientSendMessage.SendShopBuyItem(10003, 1)));
         Assert.Equal(purse, Client.ClientRole.coin);
     }
 
@@ -509,6 +518,7 @@ public class SocialJobTests
             Assert.Equal("10", power.m_Price.text);
             Until(() => GrowthSteps.Item(60001) != null && Client.ClientRole.coin == diamonds - 10);
             Assert.Equal((int)EBagSection.E_BS_ANGEL_BAG, InventoryFormula.GetBag(GrowthSteps.Item(60001).GetSlot()));
+            Assert.Equal(1, GrowthSteps.Item(60001).GodGold_Mutable.Level);
         });
     }
 
