@@ -90,6 +90,8 @@ namespace GameServer
             /// <summary>The wave (order) each member has walked up to in a boss or tower fight.</summary>
             public readonly int[] Order;
             public bool Started;
+            /// <summary>When a boss or tower fight's monsters came (every member had loaded it).</summary>
+            public DateTime Began;
 
             public Room(int size)
             {
@@ -160,7 +162,7 @@ namespace GameServer
             On<C2SActivityEnterScene>(NetOpcodes_C2SEnum.C2S_ACTIVITY_ENTER_SCENE, OnActivityEnter);
             On<C2SActivityOutScene>(NetOpcodes_C2SEnum.C2S_ACTIVITY_OUT_SCENE, OnActivityOut);
             m_Running = RunningActivities();
-            m_ActivityTimer = new System.Threading.Timer(delegate { lock (m_Lock) { TellActivities(); TellFields(); TellTerritories(); } }, null, 1000, 1000);
+            m_ActivityTimer = new System.Threading.Timer(delegate { lock (m_Lock) { TellActivities(); TellFields(); TellTerritories(); EndLostFights(); } }, null, 1000, 1000);
             // stages
             On<PBInt>(NetOpcodes_C2SEnum.C2S_SCENE_ENTER_SCENE, OnSceneEnter);
             On<C2SOutScene>(NetOpcodes_C2SEnum.C2S_SCENE_OUT_SCENE, OnSceneOut);
@@ -1615,6 +1617,7 @@ namespace GameServer
             {
                 if (room.Seats[i] != null && !room.Loaded[i]) return;
             }
+            room.Began = Clock();
             foreach (Session member in room.Members())
             {
                 SendPlayInt(member, NetOpcodes_S2CEnum.S2C_PVE_GAME_START, member == room.Master ? 1 : 0);
@@ -1683,6 +1686,39 @@ namespace GameServer
             {
                 Unseat(room, session);
             }
+        }
+
+        /// <summary>
+        /// A started boss room or tower floor where every member lies dead has no client that keeps its clock: once the
+        /// scene's time since the start has passed, each member gets the loss that a master's client broadcasts at time over.
+        /// </summary>
+        private void EndLostFights()
+        {
+            foreach (Room room in m_Rooms.FindAll(delegate(Room r) { return r.Kind != KindPvp && r.Began != default(DateTime); }))
+            {
+                int seconds = SceneSeconds(room.Kind == KindTower ? TowerFloor(room.Scene) : room.Scene);
+                if (room.Members().Exists(delegate(Session s) { return !room.Dead[room.SeatOf(s)]; }) || Clock() < room.Began.AddSeconds(seconds))
+                {
+                    continue;
+                }
+                UsPveEnd end = new UsPveEnd();
+                end.time = seconds;
+                byte[] raw = UsStructTo.StructToBytes(end);
+                foreach (Session member in room.Members())
+                {
+                    member.SendFrame(NetOpcodes_S2CEnum.S2C_PVE_END, raw);
+                }
+                EndFight(room);
+            }
+        }
+
+        /// <summary>A stage's time in seconds: the "time" of its scene file (its GameScene UseSence, under Data/Scenes); 0 if none.</summary>
+        private static int SceneSeconds(int stage)
+        {
+            string[] row = TableRows("GameScene.txt", "SceneID", "UseSence").Find(delegate(string[] r) { return r[0] == stage.ToString(); });
+            string file = row == null ? string.Empty : System.IO.Path.Combine(DataDir ?? FindData(), "Scenes", row[1] + ".bytes");
+            System.Text.RegularExpressions.Match time = System.Text.RegularExpressions.Regex.Match(System.IO.File.Exists(file) ? System.IO.File.ReadAllText(file) : string.Empty, "\"time\":\\s*(\\d+)");
+            return time.Success ? int.Parse(time.Groups[1].Value) / 1000 : 0;
         }
 
         /// <summary>The fight is over: its members leave the room, which closes.</summary>
@@ -1791,10 +1827,10 @@ namespace GameServer
         {
             S2CPvpRoomList list = new S2CPvpRoomList();
             list.index = msg.int_value;
-            List<Room> open = m_Rooms.FindAll(delegate(Room r) { return r.Kind == KindPvp && r.Master != null; });
-            for (int i = msg.int_value * 8; i < open.Count && i < (msg.int_value + 1) * 8; ++i)
+            List<Room> rooms = m_Rooms.FindAll(delegate(Room r) { return r.Kind == KindPvp && r.Master != null; });
+            for (int i = msg.int_value * 8; i < rooms.Count && i < (msg.int_value + 1) * 8; ++i)
             {
-                list.rooms.Add(PvpInfo(open[i]));
+                list.rooms.Add(PvpInfo(rooms[i]));
             }
             Send(session, NetOpcodes_S2CEnum.S2C_ROOM_LIST, list);
         }

@@ -474,6 +474,26 @@ public class SceneJobTests
         }
     }
 
+    /// <summary>Another opens a room of Tower 2, the hero comes in by the fast enter of Tower 2's rooms, and the master starts its first floor (stage 6101).</summary>
+    static SceneControl Tower2Floor(OtherPlayer other)
+    {
+        other.Send(NetOpcodes_C2SEnum.C2S_ROOOM_CREATE, new C2SRooomCreate { dest_id = 102 });
+        other.Wait<S2CRooomPlayers>(NetOpcodes_S2CEnum.S2C_ROOOM_ENTER);
+        Tap("MainUIPanel/BottomVertical/Tower");
+        Loaded<TowerUI>();
+        Tap("tower_102");
+        Tap("tower_102/MessageBox(Clone)/OK");
+        Loaded<RoomSceneController>();
+        Tap("Room/FastEnter");
+        Assert.Equal(2, other.Wait<S2CRooomPlayers>(NetOpcodes_S2CEnum.S2C_ROOOM_PLAYERS).players.Count);
+        other.SendEmpty(NetOpcodes_C2SEnum.C2S_ROOOM_START_GAME);
+        Assert.True(Harness.Pump(() => Game.CurrentState == EClientState.E_CS_Tower && Client.CurrentScene.ID == 6101));
+        SceneControl scene = Loaded<SceneControl>();
+        other.SendEmpty(NetOpcodes_C2SEnum.C2S_ROOOM_SCENE_LOADED);
+        Assert.True(Harness.Pump(() => scene.m_bBegin, 15f));
+        return scene;
+    }
+
     [Fact]
     public void J26_AMemberThatNeverTappedBeginLeavesTower2sFloorByItsExitForTheRooms()
     {
@@ -481,26 +501,41 @@ public class SceneJobTests
         {
             InTown(delegate
             {
-                // Another opens a room of Tower 2; the hero comes in by the fast enter of Tower 2's rooms.
-                other.Send(NetOpcodes_C2SEnum.C2S_ROOOM_CREATE, new C2SRooomCreate { dest_id = 102 });
-                other.Wait<S2CRooomPlayers>(NetOpcodes_S2CEnum.S2C_ROOOM_ENTER);
-                Tap("MainUIPanel/BottomVertical/Tower");
-                Loaded<TowerUI>();
-                Tap("tower_102");
-                Tap("tower_102/MessageBox(Clone)/OK");
-                RoomSceneController rooms = Loaded<RoomSceneController>();
-                Tap("Room/FastEnter");
-                Assert.Equal(2, other.Wait<S2CRooomPlayers>(NetOpcodes_S2CEnum.S2C_ROOOM_PLAYERS).players.Count);
-                // Its master starts Tower 2's first floor (stage 6101), whose fight's Exit takes the hero back to the rooms.
-                other.SendEmpty(NetOpcodes_C2SEnum.C2S_ROOOM_START_GAME);
-                Assert.True(Harness.Pump(() => Game.CurrentState == EClientState.E_CS_Tower && Client.CurrentScene.ID == 6101));
-                SceneControl scene = Loaded<SceneControl>();
-                other.SendEmpty(NetOpcodes_C2SEnum.C2S_ROOOM_SCENE_LOADED);
-                Assert.True(Harness.Pump(() => scene.m_bBegin, 15f));
+                // The fight's Exit takes the hero back to the rooms.
+                Tower2Floor(other);
                 Tap("Camera/Exit");
                 Assert.True(Harness.Pump(() => UnityEngine.Object.FindObjectOfType<RoomSceneController>() != null && SceneControl.mSelf == null, 10f));
                 Assert.Single(other.Wait<S2CRooomPlayers>(NetOpcodes_S2CEnum.S2C_ROOOM_PLAYERS).players);
             });
+        }
+    }
+
+    [Fact]
+    public void J26_ATowerFloorWhereEveryMemberLiesDeadIsLostForAllAtTheScenesTime()
+    {
+        Func<DateTime> clock = GameServer.GameService.Clock;
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            try
+            {
+                InTown(delegate
+                {
+                    SceneControl scene = Tower2Floor(other);
+                    // The master falls: the hero brings the monsters, then falls beside its figure and gives them up.
+                    other.Send(NetOpcodes_C2SEnum.C2S_PVE_PLAYER_DEAD_RELIVE, new C2SPvePlayerDeadOrRelive { result = 0 });
+                    Assert.True(Harness.Pump(() => Client.CurrentScene.IsPveMoreServer));
+                    scene.MainObject.CUnderAttack.UnderAttack(1, 1, false, 100000, 1, 100000, 1, 0, 0, 801, false, null);
+                    Assert.True(Harness.Pump(() => !Client.CurrentScene.IsPveMoreServer && PlayerStart.Commands.Find("ReliveSmall(Clone)") != null));
+                    // Nobody's clock runs: the server ends the floor as lost once the scene's 60 s have passed.
+                    Assert.False(Harness.Pump(() => scene.SummaryResultUI != null, 1f));
+                    GameServer.GameService.Clock = () => DateTime.Now.AddSeconds(60);
+                    Assert.True(Harness.Pump(() => scene.SummaryResultUI != null && scene.SummaryResultUI.m_Lost.activeSelf, 5f));
+                });
+            }
+            finally
+            {
+                GameServer.GameService.Clock = clock;
+            }
         }
     }
 
@@ -538,7 +573,9 @@ public class SceneJobTests
                 Assert.True(Harness.Pump(() => (item = Array.Find(hall.m_UIGrid.GetComponentsInChildren<PVPRoomItem>(), r => r.m_ID == roomId)) != null));
                 Assert.Equal("Any level", item.m_LimitLabel.text);
                 Assert.Equal("Waiting", item.m_StateLabel.text);
-                Assert.Equal("Fighting", Array.Find(hall.m_UIGrid.GetComponentsInChildren<PVPRoomItem>(), r => r.m_ID == fighting).m_StateLabel.text);
+                PVPRoomItem started = Array.Find(hall.m_UIGrid.GetComponentsInChildren<PVPRoomItem>(), r => r.m_ID == fighting);
+                Assert.NotNull(started);
+                Assert.Equal("Fighting", started.m_StateLabel.text);
                 item.gameObject.name = "Room" + roomId;
                 Tap("Grid/Room" + roomId);
                 Assert.True(Harness.Pump(() => Client.Pvp.Players.Count == 2 && Client.Pvp.Players[1].m_Attr != null));
