@@ -39,10 +39,18 @@ public class BattleRuleTests
         UnityEngine.Object.DestroyImmediate(attack.gameObject);
     }
 
+    /// <summary>A target outside a battle scene: kept inactive, as it wakes only in the scene the program gives it.</summary>
+    static UnderAttackControl Target()
+    {
+        GameObject target = new GameObject("target");
+        target.SetActive(false);
+        return target.AddComponent<UnderAttackControl>();
+    }
+
     [Fact]
     public void DefenceIsPhysicalMagicalOrOneAndAHalfTimesTheStuntDefence()
     {
-        UnderAttackControl under = new GameObject("target").AddComponent<UnderAttackControl>();
+        UnderAttackControl under = Target();
         under.Data = Fighter(1);
         Assert.Equal(10f, under.GetDefence(1));
         Assert.Equal(20f, under.GetDefence(2));
@@ -53,7 +61,7 @@ public class BattleRuleTests
     [Fact]
     public void UnderTypeEffectFollowsTheTargetsUnderTypeTheAttackTypeAndTheNoEffectFlag()
     {
-        UnderAttackControl under = new GameObject("target").AddComponent<UnderAttackControl>();
+        UnderAttackControl under = Target();
         under.Data = Fighter(1);
         under.Data.Under_Type = 0;
         Assert.False(under.GetUnderTypeAffect(1));

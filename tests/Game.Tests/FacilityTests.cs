@@ -90,7 +90,7 @@ public class FacilityTests
         TcpListener tool = new TcpListener(IPAddress.Loopback, 12345);
         tool.Start();
         GameObject obj = new GameObject("ClientDebugger");
-        obj.AddComponent<ClientDebugger>();
+        ClientDebugger debugger = obj.AddComponent<ClientDebugger>();
         Socket peer = null;
         try
         {
@@ -135,13 +135,24 @@ public class FacilityTests
         }
         finally
         {
+            // The debugger's frames stop first, and what it queued is read before the tool's end closes
+            // (a send into a closed end throws on the debugger's own thread).
+            UnityEngine.Object.Destroy(obj);
+            PlayerLoop.RunFrame(0.02f);
+            System.Collections.Generic.Queue<byte[]> queue = (System.Collections.Generic.Queue<byte[]>)typeof(ClientDebugger)
+                .GetField("_SendQueue", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(debugger);
+            for (DateTime end = DateTime.Now.AddSeconds(5); peer != null && (queue.Count > 0 || peer.Available > 0) && DateTime.Now < end; Thread.Sleep(50))
+            {
+                if (peer.Available > 0)
+                {
+                    peer.Receive(new byte[peer.Available]);
+                }
+            }
             if (peer != null)
             {
                 peer.Close();
             }
             tool.Stop();
-            UnityEngine.Object.Destroy(obj);
-            PlayerLoop.RunFrame(0.02f);
         }
     }
 
