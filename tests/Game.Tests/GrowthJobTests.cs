@@ -562,14 +562,24 @@ public class GrowthJobTests
             GrowthSteps.Confirm(string.Format(CDataMgr.GetText(10012), cost, CItemProto.QuanlityColorString[2], "Bright Power"));
             Assert.True(Harness.Pump(() => GrowthSteps.Item(S.ITEM_BRIGHT_POWER) != null));
             Assert.Equal(chips - cost, Client.ClientRole.godpower_piece);
-            // With the bag's cells filled, the next exchange is refused with the full-bag text and no chip goes.
+            // With one cell left, the pick-up of two powers takes the field's first; the bright one stays, and a tap on it
+            // meets the client's own check of the full bag.
             Harness.Stored.Attr.godpower_piece = 100;
             CContainer bag = Client.Inventory.GetAngleBag();
-            for (int free = bag.GetFreeCount(); free > 0; free--)
+            for (int free = bag.GetFreeCount(); free > 1; free--)
             {
                 Assert.True(CClientSendMessage.SendPowerExchange(1));
                 Assert.True(Harness.Pump(() => bag.GetFreeCount() == free - 1));
             }
+            SceneJobTests.Tap("AngelMain/Btns0");
+            SceneJobTests.Tap("AngelMain/Btns1");
+            Assert.True(Harness.Pump(() => Client.AngelMgr.GetItem(1) != null));
+            SceneJobTests.Tap("AngelMain/PickUp");
+            Assert.True(Harness.Pump(() => bag.GetFreeCount() == 0 && Client.AngelMgr.GetItem(1) == null));
+            Assert.Equal(S.ITEM_BRIGHT_POWER, Client.AngelMgr.GetItem(0).GetID());
+            SceneJobTests.Tap("AngelMain/ShenLiBtn0");
+            Assert.True(Harness.Pump(() => SceneJobTests.Text("Camera/Tips/Text") == CDataMgr.GetText(EClientText.E_CT_5207)));
+            // The next exchange is refused with the full-bag text and no chip goes.
             chips = Harness.Stored.Attr.godpower_piece;
             SceneJobTests.Tap("AngelChips(Clone)/Grid/ChipItem(Clone)/Cash#2");
             GrowthSteps.Confirm(string.Format(CDataMgr.GetText(10012), cost, CItemProto.QuanlityColorString[2], "Bright Power"));
