@@ -284,7 +284,7 @@ namespace GameServer
         /// <summary>A bag with no free slot refuses another item with the game's full-bag text (the sender's own, or another's).</summary>
         private bool BagFull(Session session, Role role, int bag)
         {
-            if ((FreeSlot(role, bag) & 0xFFF) < role.BagSizes[bag])
+            if (FreeSlots(role, bag) > 0)
             {
                 return false;
             }
@@ -1640,7 +1640,7 @@ namespace GameServer
             taken.RemoveRange(0, Math.Max(0, taken.Count - FreeSlots(session.Role, BAG_POWER)));
             foreach (int pos in taken)
             {
-                GiveItem(session, BAG_POWER, power[pos], 1, "exp=0#lvl=1#lck=0");
+                GiveItem(session, BAG_POWER, power[pos], 1, string.Empty);
                 TakePower(session, pos);
             }
             SendPowers(session, NetOpcodes_S2CEnum.S2C_POWER_COLLECT, taken);
@@ -1935,7 +1935,7 @@ namespace GameServer
                 return;
             }
             role.Attr.godpower_piece -= cost;
-            GiveItem(session, BAG_POWER, int.Parse(row[2]), 1, "exp=0#lvl=1#lck=0");
+            GiveItem(session, BAG_POWER, int.Parse(row[2]), 1, string.Empty);
             SendGrowthAttr(session);
         }
         #endregion

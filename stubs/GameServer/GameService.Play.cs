@@ -1717,8 +1717,8 @@ namespace GameServer
         {
             string[] row = TableRows("GameScene.txt", "SceneID", "UseSence").Find(delegate(string[] r) { return r[0] == stage.ToString(); });
             string file = row == null ? string.Empty : System.IO.Path.Combine(DataDir ?? FindData(), "Scenes", row[1] + ".bytes");
-            System.Text.RegularExpressions.Match time = System.Text.RegularExpressions.Regex.Match(System.IO.File.Exists(file) ? System.IO.File.ReadAllText(file) : string.Empty, "\"time\":\\s*(\\d+)");
-            return time.Success ? int.Parse(time.Groups[1].Value) / 1000 : 0;
+            JSONObject scene = System.IO.File.Exists(file) ? JSONConvert.DeserializeObject(System.IO.File.ReadAllText(file)) : null;
+            return scene == null ? 0 : Convert.ToInt32(scene["time"].ToString()) / 1000;
         }
 
         /// <summary>The fight is over: its members leave the room, which closes.</summary>
