@@ -39,7 +39,7 @@ namespace GameServer
 
         // Gold and diamonds short: the social part's ERR_NOT_ENOUGH_GOLD / ERR_NOT_ENOUGH_DIAMOND.
         public const int ERR_NO_ITEM = -100301;
-        // A purchase or a present finds no free slot in its bag.
+        // A purchase, collect or take-off finds no free slot in the role's own bag; ERR_OTHER_BAG_FULL: a present finds none in the friend's bag.
         public const int ERR_BAG_FULL = (int)EClientText.E_CT_2104;
         public const int ERR_OTHER_BAG_FULL = (int)EClientText.E_CT_2105;
         // The equipment is strengthened up to the role's level.
@@ -1636,7 +1636,7 @@ namespace GameServer
             {
                 return;
             }
-            // Only as many as the bag has free slots for; the field's first stay.
+            // Only as many as the bag has free slots for: the field's first are taken, the last stay.
             taken.RemoveRange(0, Math.Max(0, taken.Count - FreeSlots(session.Role, BAG_POWER)));
             foreach (int pos in taken)
             {
@@ -1704,6 +1704,10 @@ namespace GameServer
             if (attr == null)
             {
                 SendUseResult(session, ERR_NO_ITEM);
+                return;
+            }
+            if (BagFull(session, session.Role, BAG_POWER))
+            {
                 return;
             }
             group.godPowerAttr.Remove(attr);

@@ -466,6 +466,19 @@ public class GrowthJobTests
         return Client.Inventory.GetAngleBag().LookItem(cell);
     }
 
+    /// <summary>God powers exchanged for chips (the stored role given enough) until the god power bag has that many free cells.</summary>
+    static CContainer FillPowerBag(int left)
+    {
+        Harness.Stored.Attr.godpower_piece = 100;
+        CContainer bag = Client.Inventory.GetAngleBag();
+        for (int free = bag.GetFreeCount(); free > left; free--)
+        {
+            Assert.True(CClientSendMessage.SendPowerExchange(1));
+            Assert.True(Harness.Pump(() => bag.GetFreeCount() == free - 1));
+        }
+        return bag;
+    }
+
     [Fact]
     public void J50_AngelsAreSummonedForTheirPricesAndTheFieldIsSoldAllAtOnceAndPickedUpAllAtOnce()
     {
@@ -510,6 +523,15 @@ public class GrowthJobTests
             PlayerStart.Commands.Drag("AngelBless/Bag/Cell5", "AngelBless/Pages/Ghost/Cell0");
             GrowthSteps.Confirm(string.Format(Client.GetText(5423), 1) + "\r\n\r\n[ffcc00]" + string.Format(Client.GetText(5318), 2) + "[-]");
             Assert.True(Harness.Pump(() => BagPower(5) == null && ((CItem)GhostsPowers()[0]).GodGold_Mutable.Level == 2));
+            // Into a full bag the take-off is refused with the full-bag text and the power stays worn; one sold, it comes off.
+            FillPowerBag(0);
+            SceneJobTests.Tap("AngelBless/Pages/Ghost/Cell0");
+            TipButton(ItemOperCode.E_IOC_PowerUnLoad);
+            Assert.True(Harness.Pump(() => SceneJobTests.Text("Camera/Tips/Text") == CDataMgr.GetText(S.ERR_BAG_FULL)));
+            Assert.Single(GhostsPowers());
+            SceneJobTests.Tap("AngelBless/Bag/Cell0");
+            TipButton(ItemOperCode.E_IOC_PowerSell);
+            Assert.True(Harness.Pump(() => BagPower(0) == null));
             SceneJobTests.Tap("AngelBless/Pages/Ghost/Cell0");
             TipButton(ItemOperCode.E_IOC_PowerUnLoad);
             Assert.True(Harness.Pump(() => GhostsPowers().Count == 0 && BagPower(0) != null));
@@ -564,27 +586,24 @@ public class GrowthJobTests
             Assert.Equal(chips - cost, Client.ClientRole.godpower_piece);
             // With one cell left, the pick-up of two powers takes the field's first; the bright one stays, and a tap on it
             // meets the client's own check of the full bag.
-            Harness.Stored.Attr.godpower_piece = 100;
-            CContainer bag = Client.Inventory.GetAngleBag();
-            for (int free = bag.GetFreeCount(); free > 1; free--)
-            {
-                Assert.True(CClientSendMessage.SendPowerExchange(1));
-                Assert.True(Harness.Pump(() => bag.GetFreeCount() == free - 1));
-            }
+            CContainer bag = FillPowerBag(1);
             SceneJobTests.Tap("AngelMain/Btns0");
             SceneJobTests.Tap("AngelMain/Btns1");
             Assert.True(Harness.Pump(() => Client.AngelMgr.GetItem(1) != null));
             SceneJobTests.Tap("AngelMain/PickUp");
             Assert.True(Harness.Pump(() => bag.GetFreeCount() == 0 && Client.AngelMgr.GetItem(1) == null));
+            Assert.NotNull(Client.AngelMgr.GetItem(0));
             Assert.Equal(S.ITEM_BRIGHT_POWER, Client.AngelMgr.GetItem(0).GetID());
             SceneJobTests.Tap("AngelMain/ShenLiBtn0");
             Assert.True(Harness.Pump(() => SceneJobTests.Text("Camera/Tips/Text") == CDataMgr.GetText(EClientText.E_CT_5207)));
-            // The next exchange is refused with the full-bag text and no chip goes.
+            // The next exchange is refused with the full-bag text and no chip goes; so is the next pick-up, and the power stays.
             chips = Harness.Stored.Attr.godpower_piece;
             SceneJobTests.Tap("AngelChips(Clone)/Grid/ChipItem(Clone)/Cash#2");
             GrowthSteps.Confirm(string.Format(CDataMgr.GetText(10012), cost, CItemProto.QuanlityColorString[2], "Bright Power"));
             Assert.True(Harness.Pump(() => SceneJobTests.Text("Camera/Tips/Text") == CDataMgr.GetText(S.ERR_BAG_FULL)));
             Assert.Equal(chips, Harness.Stored.Attr.godpower_piece);
+            Assert.Equal(S.ERR_BAG_FULL, SocialSteps.ErrorOf(() => { SceneJobTests.Tap("AngelMain/PickUp"); return true; }));
+            Assert.NotNull(Client.AngelMgr.GetItem(0));
         });
     }
 
