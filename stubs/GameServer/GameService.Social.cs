@@ -1557,6 +1557,11 @@ namespace GameServer
                 return;
             }
             session.Scene = GangBattleScene + msg.int_value;
+            // The entry tells the state; the activity timer tells only a later change (a field nobody stood on has none recorded).
+            if (OnField(session.Scene).Count == 1)
+            {
+                m_FieldStates[msg.int_value] = state;
+            }
             // It comes in at its side's start, as its client puts it (GangSystemManager.SetInitPos).
             BattleEntry(session.Role, session.Scene).player.cityPosition = new PBVector3();
             S2CGangBattle battle = new S2CGangBattle();
