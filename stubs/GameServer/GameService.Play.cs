@@ -1696,8 +1696,12 @@ namespace GameServer
         {
             foreach (Room room in m_Rooms.FindAll(delegate(Room r) { return r.Kind != KindPvp && r.Began != default(DateTime); }))
             {
+                if (room.Members().Exists(delegate(Session s) { return !room.Dead[room.SeatOf(s)]; }))
+                {
+                    continue;
+                }
                 int seconds = SceneSeconds(room.Kind == KindTower ? TowerFloor(room.Scene) : room.Scene);
-                if (room.Members().Exists(delegate(Session s) { return !room.Dead[room.SeatOf(s)]; }) || Clock() < room.Began.AddSeconds(seconds))
+                if (Clock() < room.Began.AddSeconds(seconds))
                 {
                     continue;
                 }

@@ -526,9 +526,14 @@ public class SceneJobTests
                     Assert.True(Harness.Pump(() => Client.CurrentScene.IsPveMoreServer));
                     scene.MainObject.CUnderAttack.UnderAttack(1, 1, false, 100000, 1, 100000, 1, 0, 0, 801, false, null);
                     Assert.True(Harness.Pump(() => !Client.CurrentScene.IsPveMoreServer && PlayerStart.Commands.Find("ReliveSmall(Clone)") != null));
-                    // Nobody's clock runs: the server ends the floor as lost once the scene's 60 s have passed.
+                    // Nobody's clock runs: the server ends the floor as lost once the scene's 60 s have passed, unless one revives first.
                     Assert.False(Harness.Pump(() => scene.SummaryResultUI != null, 1f));
+                    other.Wait<PBInt>(NetOpcodes_S2CEnum.S2C_PVE_GAME_START);
+                    other.Send(NetOpcodes_C2SEnum.C2S_PVE_PLAYER_DEAD_RELIVE, new C2SPvePlayerDeadOrRelive { result = 1 });
+                    Assert.Equal(1, other.Wait<PBInt>(NetOpcodes_S2CEnum.S2C_PVE_GAME_START).int_value);
                     GameServer.GameService.Clock = () => DateTime.Now.AddSeconds(60);
+                    Assert.False(Harness.Pump(() => scene.SummaryResultUI != null, 1.5f));
+                    other.Send(NetOpcodes_C2SEnum.C2S_PVE_PLAYER_DEAD_RELIVE, new C2SPvePlayerDeadOrRelive { result = 0 });
                     Assert.True(Harness.Pump(() => scene.SummaryResultUI != null && scene.SummaryResultUI.m_Lost.activeSelf, 5f));
                 });
             }
