@@ -34,8 +34,7 @@ public class SocialJobTests
                 Told("Enter a gang name.");
                 Assert.True(PlayerStart.Commands.Type("CreateGang/Name", "Wolves" + other.RoleId));
                 SceneJobTests.Tap("CreateGang/OK");
-                Until(() => PlayerStart.Commands.Find("GangMain/lblName") != null);
-                Assert.Equal("Wolves" + other.RoleId, Text("GangMain/lblName"));
+                Until(() => Text("GangMain/lblName") == "Wolves" + other.RoleId);
                 Assert.Equal(9, Client.gangManager.Me.gang_position);
             });
         }
