@@ -1557,7 +1557,8 @@ namespace GameServer
                 return;
             }
             session.Scene = GangBattleScene + msg.int_value;
-            // The entry tells the state; the activity timer tells only a later change (a field nobody stood on has none recorded).
+            // The entry tells the state; the activity timer tells only a later change (for a field nobody else stands on it has
+            // recorded none, or an old one).
             if (OnField(session.Scene).Count == 1)
             {
                 m_FieldStates[msg.int_value] = state;

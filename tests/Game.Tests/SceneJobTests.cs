@@ -528,6 +528,7 @@ public class SceneJobTests
                     Assert.True(Harness.Pump(() => !Client.CurrentScene.IsPveMoreServer && PlayerStart.Commands.Find("ReliveSmall(Clone)") != null));
                     // Nobody's clock runs: the server ends the floor as lost once the scene's 60 s have passed, unless one revives first.
                     Assert.False(Harness.Pump(() => scene.SummaryResultUI != null, 1f));
+                    // The master's start is read first; its revive brings the monsters back to it.
                     other.Wait<PBInt>(NetOpcodes_S2CEnum.S2C_PVE_GAME_START);
                     other.Send(NetOpcodes_C2SEnum.C2S_PVE_PLAYER_DEAD_RELIVE, new C2SPvePlayerDeadOrRelive { result = 1 });
                     Assert.Equal(1, other.Wait<PBInt>(NetOpcodes_S2CEnum.S2C_PVE_GAME_START).int_value);
