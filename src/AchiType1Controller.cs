@@ -176,8 +176,8 @@ public class AchiType1Controller : MonoBehaviour
                 {
                     next_dis_type2 = -1;
                 }
-                // All children are activated even when closing immediately.
-                SetActive(true);
+                // All children are shown or hidden at once to match the requested state.
+                SetActive(opened);
             }
         }
         type2_opened = opened;
