@@ -260,7 +260,7 @@ public partial class ActionControl : MonoBehaviour
         // clamping, x stops moving for the rest of the flight.
         if (m_fDirX > 0)
         {
-            if (this.transform.position.x + fx > m_pStopPoint.x)
+            if (m_pStopPoint != null && this.transform.position.x + fx > m_pStopPoint.x)
             {
                 fx = m_pStopPoint.x - this.transform.position.x;
                 m_bFlyXMove = false;
@@ -268,7 +268,7 @@ public partial class ActionControl : MonoBehaviour
         }
         else if (m_fDirX < 0)
         {
-            if (this.transform.position.x + fx < m_pStopPoint.x)
+            if (m_pStopPoint != null && this.transform.position.x + fx < m_pStopPoint.x)
             {
                 fx = m_pStopPoint.x - this.transform.position.x;
                 m_bFlyXMove = false;
@@ -293,15 +293,18 @@ public partial class ActionControl : MonoBehaviour
             
         }
         // The jump ends when neither axis moves any more. The body snaps exactly onto the stop
-        // point, and the status decides which end callback runs.
+        // point when there is one, and the status decides which end callback runs.
         if (m_pStopPoint == null || (
             Mathf.Approximately(fx, 0)
             && Mathf.Approximately(fy, 0)
             ))
         {
-            m_vOldPoint.x = m_pStopPoint.x;
-            m_vOldPoint.y = m_pStopPoint.y;
-            this.transform.position = m_vOldPoint;
+            if (m_pStopPoint != null)
+            {
+                m_vOldPoint.x = m_pStopPoint.x;
+                m_vOldPoint.y = m_pStopPoint.y;
+                this.transform.position = m_vOldPoint;
+            }
             m_bMove = false;
             m_pStopPoint = null;
             if (CurrStatus == (int)ActionStatus.OnlyMove)
@@ -430,7 +433,7 @@ public partial class ActionControl : MonoBehaviour
     private bool m_bSkillMove = false;
 
     /// <summary>
-    /// The tree is (re)started only on a reload or an actor change. Equipment is not applied to
+    /// The tree is (re)started on every load. Equipment is not applied to
     /// black sprites. Afterwards the current action is restored, because a reused player would
     /// otherwise lose its animation state.
     /// </summary>
@@ -441,23 +444,19 @@ public partial class ActionControl : MonoBehaviour
         {
             m_aAnimationTree = Singleton<AnimationTreeMgr>.Instance.Load(m_sTreeName);
             m_aAnimationTree.m_SpriteAnimation = this.GetComponent<SpriteAnimation>();
-            // On the very first load for actor 0 this block is skipped, because m_iActor already
-            // starts at 0.
-            if (m_bTreeLoaded || m_iActor != actor)
+            // Load gives a fresh tree instance each time, so the tree is started on every load,
+            // the very first one for actor 0 included.
+            if (!isBlackSprite)
             {
-                if (!isBlackSprite)
-                {
-                    m_aAnimationTree.SetDefaultEquip(sDebody, sDewepon);
-                    m_aAnimationTree.SetEquip(sbody, swepon);
-                }
-                m_aAnimationTree.Start(actor,isBlackSprite ,nodeNames);
-                m_iActor = actor;
-                m_bTreeLoaded = true;
-                //player重用问题，player丢失动画树，必须恢复到原来状态
-                if (m_sCurrAction != null && m_sCurrAction != string.Empty)
-                {
-                    m_aAnimationTree.ChangeState(m_sCurrAction, null, null);
-                }
+                m_aAnimationTree.SetDefaultEquip(sDebody, sDewepon);
+                m_aAnimationTree.SetEquip(sbody, swepon);
+            }
+            m_aAnimationTree.Start(actor,isBlackSprite ,nodeNames);
+            m_bTreeLoaded = true;
+            //player重用问题，player丢失动画树，必须恢复到原来状态
+            if (m_sCurrAction != null && m_sCurrAction != string.Empty)
+            {
+                m_aAnimationTree.ChangeState(m_sCurrAction, null, null);
             }
             m_iActor = actor;
         }
@@ -1677,7 +1676,7 @@ public partial class ActionControl : MonoBehaviour
         if (float.IsNaN(fx) || float.IsNaN(fy))
             return transform.position;
         
-        this.transform.Translate(fx, fy, 1);
+        this.transform.Translate(fx, fy, 0);
         this.UpdateDepth();
         return this.transform.position;
     }
