@@ -66,8 +66,8 @@ public class ActivityUI : MonoBehaviour
 	//刷新翻页按钮
 	void RefreshArrow()
 	{
-		// Arrows change only when the page differs from the last seen one; middle pages keep the
-		// previous arrow state.
+		// Arrows change only when the page differs from the last seen one; middle pages show
+		// both arrows.
 		if(m_iPage != pageContoler.GetLastPage())
 		{
 			if(pageContoler.GetLastPage() == 0)
@@ -79,6 +79,11 @@ public class ActivityUI : MonoBehaviour
 			{
 				LeftBtn.SetActiveRecursively(true);
 				RightBtn.SetActiveRecursively(false);
+			}
+			else
+			{
+				LeftBtn.SetActiveRecursively(true);
+				RightBtn.SetActiveRecursively(true);
 			}
 			m_iPage = pageContoler.GetLastPage();
 		}
