@@ -187,14 +187,13 @@ public class AngelBlessBagControl : MonoBehaviour
 		
 		AngelBlessItemCell[] itemcells = GetItemIconSells();
 		
-		int index = 0;
+		int index = GetStartID();
         foreach (AngelBlessItemCell itemcell in itemcells)
 		{
 			// All cells are locked and given slots before items are placed, so slots beyond the
 			// bag capacity stay locked.
 			itemcell.Lock();
-			// Cell slots run from 0 whatever the page, so on later pages they do not match the
-			// items shown.
+			// Cell slots start at the first slot of the current page, matching the items shown.
 			itemcell.SetSlot(InventoryFormula.MakeSlot(UIBagEnum, index++));
 		}
 		
