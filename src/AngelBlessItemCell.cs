@@ -78,15 +78,15 @@ public class AngelBlessItemCell : MonoBehaviour
 
 	private void Init()
 	{
-		if (this.m_SpriteAnim == null)
+		if (this.m_SpriteAnim != null)
 		{
 			this.m_SpriteAnim.Lock();
 		}
-		if (this.mSpriteLock == null)
+		if (this.mSpriteLock != null)
 		{
 			this.mSpriteLock.gameObject.SetActiveRecursively(false);
 		}
-		if (this.mLblName == null)
+		if (this.mLblName != null)
 		{
 			this.mLblName.gameObject.SetActiveRecursively(false);
 		}
@@ -106,7 +106,7 @@ public class AngelBlessItemCell : MonoBehaviour
 		}
 		if (this.mSpriteLock != null)
 		{
-			this.mSpriteLock.gameObject.SetActiveRecursively(false);
+			this.mSpriteLock.gameObject.SetActiveRecursively(bFlag && this.m_Item != null && this.m_Item.GodGold_Mutable.Lock == 1);
 		}
 	}
 
