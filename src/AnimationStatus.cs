@@ -189,12 +189,13 @@ public class AnimationStatus : AnimationNode
         if (m_fPauseTime > 0f)
         {
             m_fPauseTime -= UnityEngine.Time.smoothDeltaTime;
-            // A state without a clip has a null animation state, so this line throws when its
-            // pause ends.
-            if (m_fPauseTime <= 0f && m_SpriteAnimationState.isPaused)//rest
+            // A state without a clip has a null animation state, so there is no clip to resume
+            // when its pause ends.
+            if (m_fPauseTime <= 0f && (m_SpriteAnimationState == null || m_SpriteAnimationState.isPaused))//rest
             {
                 m_fPauseTime = 0f;
-                m_Parent.m_SpriteAnimation.Resume(m_strCurrAnimation);
+                if (m_SpriteAnimationState != null)
+                    m_Parent.m_SpriteAnimation.Resume(m_strCurrAnimation);
             }
             else return;
         }
