@@ -316,10 +316,13 @@ public class AnimationStatusIns : AnimationNodeIns
             this.m_fPauseTime -= Time.smoothDeltaTime;
             // A frame that is still counting down returns early. Resume is sent only if the clip
             // is actually paused.
-            if ((this.m_fPauseTime <= 0f) && this.m_SpriteAnimationState.isPaused)
+            if ((this.m_fPauseTime <= 0f) && ((this.m_SpriteAnimationState == null) || this.m_SpriteAnimationState.isPaused))
             {
                 this.m_fPauseTime = 0f;
-                this.m_Parent.m_SpriteAnimation.Resume(this.m_strCurrAnimation);
+                if (this.m_SpriteAnimationState != null)
+                {
+                    this.m_Parent.m_SpriteAnimation.Resume(this.m_strCurrAnimation);
+                }
             }
             else
             {
