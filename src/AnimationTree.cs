@@ -319,6 +319,9 @@ public class AnimationTree
     {
         m_fPauseTime = 0;
 
+        if (m_Effects == null)
+            return;
+
         for (int i = 0; i < m_Effects.Count; i++)
         {
             EffectNode node = m_Effects[i];
@@ -517,6 +520,8 @@ public class AnimationTree
                     {
                         node.renderer.visible = false;
                     }
+                    if (node.strComponent != null)
+                        UnBindObject(node);
                     node.obj.SetActiveRecursively(false);
                 }
             }
