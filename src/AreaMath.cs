@@ -123,9 +123,9 @@ public class AreaMath
 			{
 				rx = targetCenter.x - targetWidth / 2;
 			}
-			// Only targets whose facing-side edge lies behind the fan origin along x pass;
+			// Only targets whose facing-side edge lies in front of the fan origin along x pass;
 			// otherwise the fan is a miss.
-			if ((roundDir >= 0 && roundCenter.x > rx) || (roundDir < 0 && roundCenter.x < rx))
+			if ((roundDir >= 0 && roundCenter.x < rx) || (roundDir < 0 && roundCenter.x > rx))
 			{
 				// Fan half-height grows with the distance to the target's far edge, e.g. distance
 				// 4 at angle 90 gives 4 * tan(45) = 4.
@@ -198,7 +198,7 @@ public class AreaMath
 				{
 					return true;
 				}
-				if (target.y == center.y)
+				if (target.y == center.y && xDisX * dir >= 0)
 				{
 					return true;
 				}
