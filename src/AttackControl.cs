@@ -619,8 +619,9 @@ public class AttackControl : ControlActionBase
         {
             m_pStopPoint.x = vLocation.x;
             m_pStopPoint.y = vLocation.y;
-            // Runs at twice m_fSpeed. That field is never set here, so it stays 0 unless set
-            // elsewhere.
+            // Runs at twice m_fSpeed. That field takes the action control's speed just before the
+            // move is issued.
+            m_fSpeed = m_aActionControl.Speed;
             m_aActionControl.AddMoveCommand("run", m_fSpeed * 2f, Vector3.zero, m_pStopPoint);
         }
     }
