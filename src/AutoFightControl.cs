@@ -374,9 +374,10 @@ public class AutoFightControl : MonoBehaviour {
 			new_position_fight_list.z = m_FightResultList.transform.localPosition.z ;
 			m_FightResultList.transform.localPosition = new_position_fight_list;
 			
-			// Same offset as PutFightResultListToEnd: with height 120, space 10 and 3 awards, 2 *
-			// 120 + 2 * 10 - 5 = 255.
-			end_position.y = (awards.Count - 1) * achi_node_height + (awards.Count - 1) * achi_node_space - achi_node_space * 0.5f;
+			// Same offset as PutFightResultListToEnd, counting the cells already in the list: with
+			// height 120, space 10 and 3 cells in total, 2 * 120 + 2 * 10 - 5 = 255.
+			int total_cells = achi_node_count + awards.Count;
+			end_position.y = (total_cells - 1) * achi_node_height + (total_cells - 1) * achi_node_space - achi_node_space * 0.5f;
 		}
 		
 		float fDuration = 4.0f;
