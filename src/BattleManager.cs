@@ -1045,8 +1045,11 @@ public class BattleManager
         {
             string data = (string)value;
             string[] arr = data.Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries);
-            int result = int.Parse(arr[0]);
-            return result;
+            if (arr.Length > 0)
+            {
+                int result = int.Parse(arr[0]);
+                return result;
+            }
         }
         return nextScene;
     }
