@@ -108,7 +108,7 @@ public class BattleUI : MonoBehaviour
             m_Title.text = (string)CDataMgr.Battle.GetData(m_BattleID, WDB_BattleField.Name);
         }
 
-        m_BattleMap.material.mainTexture = Resources.Load("Textures/BattleMap/Battle1") as Texture2D;
+        m_BattleMap.material.mainTexture = Resources.Load("Textures/BattleMap/Battle" + m_BattleID) as Texture2D;
         // AddFlagPos adds to the star total and both slot indexes advance from 1, so all three are
         // reset before any flag is placed.
         mCurrentGetStarNum = 0;
@@ -259,7 +259,11 @@ public class BattleUI : MonoBehaviour
             if(!pathDic.ContainsKey(mFlagIdx))
                 pathDic.Add(mFlagIdx, path);
             else
+            {
+                foreach (GameObject old in pathDic[mFlagIdx].Values)
+                    Destroy(old);
                 pathDic[mFlagIdx] = path;
+            }
         }
 
         // mFlagIdx and mPosIdx advance together, so AddFlagPos reads the slot just filled here.
