@@ -224,6 +224,7 @@ public class BoultAnimation : MonoBehaviour
         }
 
         mSpriteNames.Clear();
+        mSpriteOffsets.Clear();
 
         if (mSprite != null && mSprite.atlas != null)
         {
