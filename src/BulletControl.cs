@@ -247,7 +247,7 @@ public class BulletControl : ControlActionBase
 				fy = position.y - this.m_vRigidBody.y;
 			}
 		}
-		base.transform.Translate(fx, fy, 1f);
+		base.transform.Translate(fx, fy, 0f);
 		this.UpdateDepth();
 		this.m_vRigidBody.x += fx;
 		this.m_vRigidBody.y += fy;
