@@ -208,6 +208,11 @@ public class BundleLocalIOManager
 
 		sr.Close();
 
+		if (sb.Length == 0)
+		{
+			return;
+		}
+
 		if (m_sw == null)
 		{
 			m_sw = new StreamWriter(localDataPath + fileName);
@@ -282,6 +287,8 @@ public class BundleLocalIOManager
 
 	public void WriteThread(WWW w, string fullPath)
 	{
+		byte[] data = w.bytes;
+		w.Dispose();
 		string pathTemp = PathUtil.UnifyPathNoLower(localDataPath + fullPath);
 		pathTemp = pathTemp.Substring(0, pathTemp.LastIndexOf('/'));
 		DirectoryInfo folder = new DirectoryInfo(pathTemp);
@@ -294,11 +301,10 @@ public class BundleLocalIOManager
 		                             {
 			FileStream fs = new FileStream(localDataPath + fullPath, FileMode.Create);
 			
-			// The WWW is read and disposed on the pool thread after the method has returned.
-			fs.Write(w.bytes, 0, w.bytes.Length);
+			// The WWW is read and disposed on the calling thread; only the copied bytes are written here.
+			fs.Write(data, 0, data.Length);
 			fs.Flush();
 			fs.Close();
-			w.Dispose();
 		});
 	}
 
