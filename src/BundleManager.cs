@@ -1622,6 +1622,11 @@ public class BundleManager : MonoBehaviour
                 //------减少资源请求直到没有。
                 if (runningMission.Urls.Count == 0)
                 {
+                    if (RunningTread > 0)
+                    {
+                        yield return new WaitForSeconds(0.5f);
+                        continue;
+                    }
                     break;
                 }
                 //------保护机制：失败过多时停止
