@@ -109,9 +109,9 @@ public class CClientSendMessage
         request.mac = Singleton<PluginTool>.Instance.GetMacAddress(); 
         request.device = "android";
 
-        request.udid = "im windows";
+        request.udid = SystemInfo.deviceUniqueIdentifier;
 
-        request.aid = "123456";
+        request.aid = GameDefine.m_AdvCode;
 
         return Client.NetWork.SendNetMessage<C2SAuth>(NetOpcodes_C2SEnum.C2S_AUTH, request);
     }
