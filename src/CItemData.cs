@@ -114,8 +114,8 @@ public class CItemData : CItemProto
     }
 
     /// <summary>
-    /// Clears per-instance state so the same object can be reused for another item; the gem and
-    /// rune attribute objects and InFairy are left as they are.
+    /// Clears per-instance state so the same object can be reused for another item; InFairy is
+    /// left as it is.
     /// </summary>
     public override void UnInit()
     {
@@ -130,6 +130,10 @@ public class CItemData : CItemProto
         m_MutableGodGold = null;
         m_ConstGhost = null;
         m_MutableGhost = null;
+        m_GemConst = null;
+        m_GemMutable = null;
+        m_ConstRune = null;
+        m_MutableRune = null;
 
         Rune_slots = null;
     }
@@ -317,9 +321,8 @@ public class CItemData : CItemProto
     {
         UnInit();
         char[] spliteSeprator = { '\r' };
-        // RemoveEmptyEntries means an empty data field gives three entries, so an item packed with
-        // empty data fails to parse back.
-        string[] strList = str.Split(spliteSeprator, StringSplitOptions.RemoveEmptyEntries);
+        // Empty entries are kept so that an item packed with empty data still gives four entries.
+        string[] strList = str.Split(spliteSeprator, StringSplitOptions.None);
         if (strList.Length == 4)
         {
             // Any bad number or failure inside Init leaves the object partly cleared and returns
