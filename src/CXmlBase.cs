@@ -44,7 +44,7 @@ public abstract class CXmlBase
         // External DTDs and entities are not fetched while loading.
         doc.XmlResolver = null;
         // The asset bytes are decoded as UTF-8 before parsing.
-        string xml = Encoding.UTF8.GetString(bytes);
+        string xml = Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF');
         doc.LoadXml(xml);
         this.ParseXml(doc, strXmlFileName);
         doc = null;
