@@ -2374,8 +2374,9 @@ public class Client : Singleton<Client>
             return false;
         }
         string scene_name = sheetLine.GetData(colIndex).ToString();
-        string tmp = Singleton<DataLoader>.Instance.Load("Data/Scenes/"
-            + scene_name).ToString();
+        var asset = Singleton<DataLoader>.Instance.Load("Data/Scenes/"
+            + scene_name);
+        string tmp = asset == null ? null : asset.ToString();
 
         if (tmp == null)
         {
@@ -2454,8 +2455,9 @@ public class Client : Singleton<Client>
             return false;
         }
         string scene_name = sheetLine.GetData(colIndex).ToString();
-        string tmp = Singleton<DataLoader>.Instance.Load("Data/Scenes/"
-            + scene_name).ToString();
+        var asset = Singleton<DataLoader>.Instance.Load("Data/Scenes/"
+            + scene_name);
+        string tmp = asset == null ? null : asset.ToString();
 
         if (tmp == null)
         {
