@@ -294,7 +294,7 @@ public partial class ClientInitController : MonoBehaviour
 	}
 	/// <summary>
 	/// Loads the packaged list of bundles: half.assetbundle for half builds, version.assetbundle
-	/// otherwise. If the bundle fails to load, mState is never changed here.
+	/// otherwise. If the bundle fails to load, the cache is kept as is and mState is set to end.
 	/// </summary>
 	IEnumerator ShouldCopyFile(string path,bool halfversion)
 	{
@@ -330,6 +330,10 @@ public partial class ClientInitController : MonoBehaviour
 			// Unloads the bundle with its loaded assets now that the list has been read.
 			w.assetBundle.Unload(true);
 		}
+		else
+		{
+			mState = copyState.end;
+		}
 	}
 	void FileCopyOpenLoadingUI(string srcpath,string despath,bool halfversion)
 	{
@@ -337,7 +341,7 @@ public partial class ClientInitController : MonoBehaviour
 	}
 	/// <summary>
 	/// The plugin copies in chunks, one per frame, so the UI stays responsive. If a chunk returns
-	/// -1, the copy stops with mState still start and no version file is written.
+	/// -1, the copy stops, mState is set to end and no version file is written.
 	/// </summary>
 	IEnumerator FileCopy(string srcpath,string despath,bool HalfVersion)
 	{
@@ -361,6 +365,7 @@ public partial class ClientInitController : MonoBehaviour
 
 			if (single == -1)
 			{
+				mState = copyState.end;
 				yield break;
 			}
 
