@@ -61,6 +61,10 @@ public class ComAttackControl : ControlActionBase
                     m_sCurrState = m_aActionControl.AnimationTreeState;
                     AttackPositionCheck();
                 }
+                else
+                {
+                    m_sCurrState = string.Empty;
+                }
             }
         }
     }
