@@ -66,6 +66,7 @@ public class ComposePageControl : MonoBehaviour
             if (item.m_nQuantity == 1)
             {
                 Client.GemStoneMgr.ComposeItem1 = clonetem;
+                Client.GemStoneMgr.ComposeItem2 = null;
                 ItemCell1.SetItemProto(clonetem);
             }
             else if (item.m_nQuantity >= 2)
