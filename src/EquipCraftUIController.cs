@@ -192,13 +192,16 @@ public class EquipCraftUIController : MonoBehaviour
         if (m_Detail.Usable())
         {
             RefreshMakedEquip();
-            RefreshMaterailList();
+            if (m_MaterialCellData.Count == 0)
+                AddMaterailList();
+            else
+                RefreshMaterailList();
         }
     }
 
     /// <summary>
     /// Returns false and builds no cells when the detail is not usable, so a later refresh through
-    /// DoRefreshUIData skips the list.
+    /// DoRefreshUIData builds the list.
     /// </summary>
     private bool CreateUIData()
     {
