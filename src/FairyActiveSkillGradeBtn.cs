@@ -13,7 +13,7 @@ public class FairyActiveSkillGradeBtn : MonoBehaviour
     private void OnClick()
     {
         TimeWaterCup cup = Client.SysCDGroup.GetWaterCup(SystemCD2.skill_lv_up);
-        if (cup.Forbid)
+        if (cup != null && cup.Forbid)
         {
             CClientSendMessage.SendUnfreezeSysCD(SystemCDGroup.skill_lv_up, 0);
         }
