@@ -176,6 +176,7 @@ public class FairyPassiveSkillUI : MonoBehaviour
     {
         SetCurrentHonor();
         RefreshPassiveSkill();
+        RefreshActiveSkill();
         RefreshSkillDesc();
     }
 
@@ -490,9 +491,9 @@ public class FairyPassiveSkillUI : MonoBehaviour
                 if ((Time.timeSinceLevelLoad - mChangeSkillTime) > mfInteral)
                 {
                     mChangeSkillTime = Time.timeSinceLevelLoad;
-                    // The int overload of Random.Range excludes its upper bound, so with Count - 1
-                    // as the bound the last entry is never drawn.
-                    int randomIndex = UnityEngine.Random.Range(0, Client.RoleSkills.FairySkillActiveData.Count - 1);
+                    // The int overload of Random.Range excludes its upper bound, so with Count as
+                    // the bound every entry can be drawn.
+                    int randomIndex = UnityEngine.Random.Range(0, Client.RoleSkills.FairySkillActiveData.Count);
                     int dataIndex = 0;
                     foreach (System.Collections.DictionaryEntry entry in Client.RoleSkills.FairySkillActiveData)
                     {
