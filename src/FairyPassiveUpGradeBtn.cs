@@ -11,7 +11,7 @@ public class FairyPassiveUpGradeBtn : MonoBehaviour
     void OnClick()
     {
         TimeWaterCup tw = Client.SysCDGroup.GetWaterCup(SystemCD2.skill_lv_up);
-        if (tw.Forbid)
+        if (tw != null && tw.Forbid)
         {
             //#清除技能升级的冷却时间
             CClientSendMessage.SendUnfreezeSysCD(SystemCDGroup.skill_lv_up, 0);
