@@ -122,7 +122,7 @@ public class FreeTypeFont
             for (int y = 0; y < charinfo.height; y++)
             {
                 // Each coverage byte becomes alpha on white, e.g. 255 gives 1.0.
-                cfix.a = buf[x * 64 + y] / 255.0f;
+                cfix.a = buf[y * 64 + x] / 255.0f;
                 // Flips the row for a texture 512 pixels high: y 0 lands on row 511.
                 texture.SetPixel(charinfo.x + x, 511 - (charinfo.y + y), cfix);
             }
