@@ -236,14 +236,20 @@ public class GameBattleMap : MonoBehaviour
                 {
                     continue;
                 }
+                bool loaded = false;
                 foreach (int value in MapIndex)
                 {
                     if (value == _obj.MapIdx)
                     {
-                        // Returns rather than continuing, so an already-loaded map in range ends
-                        // this frame's search.
-                        return;
+                        // An already-loaded map in range is skipped, so a later unloaded one can
+                        // still be bound this frame.
+                        loaded = true;
+                        break;
                     }
+                }
+                if (loaded)
+                {
+                    continue;
                 }
                 BattleUI battle = _obj.m_GameMap.GetComponent<BattleUI>();
                 battle.m_BattleID = _obj.MapIdx;
@@ -431,11 +437,8 @@ public class GameBattleMap : MonoBehaviour
 
     void GetedStarAward(int idx)
     {
-        // An id already present keeps its stored value; only the box sprite is updated.
-        if (!BattleStarAwardDic.ContainsKey(idx))
-        {
-            BattleStarAwardDic.Add(idx, true);
-        }
+        // The id is marked claimed whether or not it was already present, and the box sprite is updated.
+        BattleStarAwardDic[idx] = true;
         foreach (tmpMapObj _obj in m_MapObj)
         {
             if (_obj.MapIdx == idx)
