@@ -166,6 +166,8 @@ public class GameHallBgScroll : MonoBehaviour
 
     void Update()
     {
+        if (m_Ctrl == null)
+            return;
         float x, y;
         m_Ctrl.GetDevicePostionT(out x, out y);
         // The delta is subtracted, so the view follows the finger.
