@@ -93,6 +93,14 @@ public class GameVersion
 
     public static bool operator ==(GameVersion gv0, GameVersion gv1)
     {
+        if (object.ReferenceEquals(gv0, gv1))
+        {
+            return true;
+        }
+        if (object.ReferenceEquals(gv0, null) || object.ReferenceEquals(gv1, null))
+        {
+            return false;
+        }
         return gv0.Main == gv1.Main && gv0.Sub == gv1.Sub && gv0.Tiny == gv1.Tiny;
     }
 
