@@ -443,8 +443,8 @@ public class GangAuction : MonoBehaviour
                 Debug.Log("    price = " + price);
                 if (mBidList != null && mBidList.Count >= 2)
                 {
-                    // A bid that is too low or ties a current price resets the text box, but the
-                    // price variable itself is not changed.
+                    // A bid that is too low or ties a current price resets the text box and the
+                    // price variable to the adjusted value.
                     if (price < mCurCityMoney || price <= Client.GangCityMgr.CurBidPrice || price == mBidList[0].bidding_price)
                     {
                         if (price == Client.GangCityMgr.CurBidPrice || price == mBidList[0].bidding_price)
@@ -453,6 +453,7 @@ public class GangAuction : MonoBehaviour
                             mCurCityMoney = price + 1;
                         }
                         inputNumber.text = mCurCityMoney.ToString();
+                        price = mCurCityMoney;
                     }
                 }
                 if (price < mCurCityMoney || price <= Client.GangCityMgr.CurBidPrice)
@@ -463,6 +464,7 @@ public class GangAuction : MonoBehaviour
                         mCurCityMoney = price + 1;
                     }
                     inputNumber.text = mCurCityMoney.ToString();
+                    price = mCurCityMoney;
                 }
                 string message =string.Empty;
                 // A current bid price of 0 selects text 7069, otherwise 7089; the chosen price

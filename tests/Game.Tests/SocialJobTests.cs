@@ -270,7 +270,7 @@ public class SocialJobTests
                 BidOnNorthFort();
                 Assert.Equal(9000 - 1000, Client.gangManager.CurGang.gang_exp);
                 OutBidOnNorthFort(other);
-                // A bid below the gang's own is refused for that; the bidding's countdown runs to its close at 20:00.
+                // A bid below the next price (the second bid, 1000, times 1.1) is raised to it before it is asked; the bidding's countdown runs to its close at 20:00.
                 At(12, delegate
                 {
                     EnterTerritories();
@@ -280,8 +280,9 @@ public class SocialJobTests
                     Assert.Matches(@"^(08:00:00|07:59:\d\d)$", Text("Auction/auctionTime"));
                     Assert.True(PlayerStart.Commands.Type("Auction/inputNumber", "900"));
                     SceneJobTests.Tap("Auction/Bid");
-                    SceneJobTests.Tap("Auction/MessageBox(Clone)/OK");
-                    Until(() => Text("GangCityUI/Tips/Text") == "The bid must be higher than your last one.");
+                    Assert.Equal("1100", Text("Auction/inputNumber"));
+                    Until(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<UIMessageBoxController>(), b => b.m_LabelMessage.text == "Raise the bid to 1100?"));
+                    SceneJobTests.Tap("Auction/MessageBox(Clone)/Cancel");
                     // At 20:00 the bids close: told so, the open screen counts down the ready time (5 minutes) instead.
                     GameServer.GameService.Clock = () => DateTime.Today.AddHours(20.02);
                     Until(() => Text("Auction/Lbl_fightTime") == "Battle in" && Text("Auction/fightTime") != "");
