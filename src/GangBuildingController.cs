@@ -235,11 +235,10 @@ public class GangBuildingController : MonoBehaviour
         if (!bEnableUpgrade)
         {
             UIImageButton btn = result.ok_btn.gameObject.GetComponent<UIImageButton>();
-            btn.enable = true;
+            btn.enable = false;
             Button.SetDelegateToButton(result.ok_btn.gameObject,
                                        () =>
                                        {
-                                           SendUpgradeBuinding();
                                        });
         }
         else
