@@ -83,6 +83,7 @@ public class GangCity : MonoBehaviour
         {
             gang_name.gameObject.SetActiveRecursively(false);
             gang_name_bg.gameObject.SetActiveRecursively(false);
+            bid_Time_Dec.gameObject.SetActiveRecursively(true);
         }
     }
     void OnClick()
