@@ -408,19 +408,20 @@ public class GangCityManager
 
     public string GetCityGangName(int cityId)
     {
-        // The name carries over from earlier territories in the loop, so a city with no occupant
-        // shows the previous occupied city's name; " " only if none before it has one.
+        // " " when the city is missing or has no occupant.
         string gangName = " ";
         if (mTerritoryList != null)
         {
             for (int i = 0; i < mTerritoryList.territory.Count; i++)
             {
-                if (mTerritoryList.territory[i].occupant_gang != null)
-                {
-                    gangName = mTerritoryList.territory[i].occupant_gang.gang_name;
-                }
                 if (mTerritoryList.territory[i].territory_id == cityId)
+                {
+                    if (mTerritoryList.territory[i].occupant_gang != null)
+                    {
+                        gangName = mTerritoryList.territory[i].occupant_gang.gang_name;
+                    }
                     break;
+                }
             }
         }
         return gangName;
@@ -487,9 +488,9 @@ public class GangCityManager
             gangcity.dendfit = va.GetData<string>(WDB_GangTower.Dendfit);
             gangcity.bidTimeDec = va.GetData<string>(WDB_GangTower.MoneyTime);
             gangcity.cityMoney = va.GetData<int>(WDB_GangTower.Money);
-            // Hour and Minute are added as raw numbers, not Hour*60+Minute; GangCityUI treats the
-            // sum as minutes since midnight (startTime * 60 gives seconds).
-            gangcity.cityAcStopTime = va.GetData<int>(WDB_GangTower.Hour) + va.GetData<int>(WDB_GangTower.Minute);
+            // Stored as Hour*60+Minute; GangCityUI treats the value as minutes since midnight
+            // (startTime * 60 gives seconds).
+            gangcity.cityAcStopTime = va.GetData<int>(WDB_GangTower.Hour) * 60 + va.GetData<int>(WDB_GangTower.Minute);
             gangcity.readTime = va.GetData<int>(WDB_GangTower.ReadyTime);
             gangcity.cityAuMoneyLv = va.GetData<float>(WDB_GangTower.Money_1);
             mGangCityList.Add(gangcity);

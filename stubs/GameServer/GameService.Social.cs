@@ -1155,7 +1155,7 @@ namespace GameServer
         #region territory war and gang battlefield
         /// <summary>
         /// A territory of the GangTower table in its state of the day, as the territory screen counts
-        /// it on the local clock: bidding until Hour + Minute (minutes after midnight), then ReadyTime minutes
+        /// it on the local clock: bidding until Hour:Minute, then ReadyTime minutes
         /// ready for the battle (the gangs are backed), then the battle, its battlefield open (FieldState) until
         /// BattleTime minutes after the fight's start (BattleTimeS); after the battle its winner (the top bidder
         /// if nobody fought) holds it until a later battle.
@@ -1176,7 +1176,7 @@ namespace GameServer
             {
                 return territory;
             }
-            int stop = int.Parse(row[1]) + int.Parse(row[2]), ready = stop + int.Parse(row[3]), end = FightStart(row[5]) / 60 + int.Parse(row[4]);
+            int stop = int.Parse(row[1]) * 60 + int.Parse(row[2]), ready = stop + int.Parse(row[3]), end = FightStart(row[5]) / 60 + int.Parse(row[4]);
             int now = (int)Clock().TimeOfDay.TotalMinutes;
             int state = now < stop ? (int)GangCityState.TERRITORY_STATE_BIDDING_OR_SIGNING
                 : now < ready ? (int)GangCityState.TERRITORY_STATE_READY_FOR_BATTLE
