@@ -362,7 +362,7 @@ public class GangCityUI : MonoBehaviour
                     mTime[1] = 59;
                 }
             }
-            if (mTime[1] == 59)
+            if (mTime[2] == 59 && mTime[1] == 59)
             {
                 if (mTime[0] > 0)
                 {
