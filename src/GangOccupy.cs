@@ -11,6 +11,7 @@ public class GangOccupy : MonoBehaviour
 
     public delegate void OnClickHandle();
     OnClickHandle mClickHandle;
+    bool mAwardPending;
 
     void OnEnable()
     {
@@ -40,11 +41,14 @@ public class GangOccupy : MonoBehaviour
         SetEnable(bEnable);
     }
     /// <summary>
-    /// Any territory award success reaches every enabled row, so all visible rows switch to the
-    /// claimed sprite, not just the one clicked.
+    /// Any territory award success reaches every enabled row, but only the row whose claim was
+    /// sent switches to the claimed sprite.
     /// </summary>
     void OnGangTerritoryGetAward()
     {
+        if (!mAwardPending)
+            return;
+        mAwardPending = false;
         SetEnable(false);
         Client.DoTishiCentre(0, CDataMgr.GetText(7087), 1);
     }
@@ -54,6 +58,7 @@ public class GangOccupy : MonoBehaviour
         // shows exactly one of the two sprites.
         if (NormalSpr.gameObject.active && mClickHandle != null)
         {
+            mAwardPending = true;
             mClickHandle();
         }
     }
