@@ -197,6 +197,7 @@ public class GangSkillPageController : MonoBehaviour {
             return false;
         }
 
+        skill_ids.Clear();
         int recordCount = CDataMgr.Skills.GetRecordCount();
         for (int i = 0; i < recordCount; ++i) {
             int st = CDataMgr.Skills.GetDataByNumber<int>(i, idx_SkillType);
@@ -220,8 +221,8 @@ public class GangSkillPageController : MonoBehaviour {
 
         this.pageTab.text = CDataMgr.GangBuildDesc.GetData<string>(category, idx_Name);
 
-        // If any step fails, bNdbLoaded stays false and the skill ids already added remain in the
-        // list, so a later retry appends them again.
+        // If any step fails, bNdbLoaded stays false and a later retry rebuilds the skill id list
+        // from the start.
         if (!building.LoadNdb())
             return false;
 
