@@ -158,9 +158,12 @@ public class GhostInfoUI : MonoBehaviour
 		{
 			mClickHandle(2);
 			Client.GhostMar.m_ViewItemID = 0;
-			// This assumes InitGhost has already created the avatar.
-			UnityEngine.Object.Destroy(avatar.gameObject);
-			avatar = null;
+			// The avatar exists only if InitGhost has already created it.
+			if (avatar != null)
+			{
+				UnityEngine.Object.Destroy(avatar.gameObject);
+				avatar = null;
+			}
 			gameObject.transform.parent.gameObject.SetActiveRecursively(false);
 		}
 	}
