@@ -253,7 +253,8 @@ public class GuideManager
 							string strTurnPageName = string.Format("TurnPage{0}", page);
 							GameObject btnTurnPage = GameObject.Find(strTurnPageName);
 							GameObject btnCell = GameObject.Find(pop.WindowName);
-							btnCell.GetComponent<UIDragXPage>().pageCount = 0;
+							if ( btnCell != null )
+								btnCell.GetComponent<UIDragXPage>().pageCount = 0;
 							if ( btnTurnPage != null )
 							{
 								btnTurnPage.SendMessage("OnClick");
