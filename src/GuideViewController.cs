@@ -42,14 +42,19 @@ public class GuideViewController : MonoBehaviour
 
     void OnDestroy()
     {
-        // Unsubscribing does not check for null the way Awake does, so both guide fields are
-        // dereferenced here.
-        Client.GuideMgr.OpenGuideDialog -= guideDialog.Open;
-        Client.GuideMgr.OpenGuideDialog -= guideClick.Open;
-        Client.GuideMgr.OpenGuideIcon -= guideClick.Open;
-        Client.GuideMgr.OpenGameHallBGGuideIcon -= OpenGameHallBGIcon;
-        Client.GuideMgr.OpenPVPMainGuideIcon -= guideClick.OpenPVPMainUI;
-        Client.GuideMgr.GuideSectionOver -= guideClick.OnGuideSectionOver;
+        // Unsubscribing checks for null the same way Awake does.
+        if (guideDialog != null)
+        {
+            Client.GuideMgr.OpenGuideDialog -= guideDialog.Open;
+            Client.GuideMgr.OpenGuideDialog -= guideClick.Open;
+        }
+        if (guideClick != null)
+        {
+            Client.GuideMgr.OpenGuideIcon -= guideClick.Open;
+            Client.GuideMgr.OpenGameHallBGGuideIcon -= OpenGameHallBGIcon;
+            Client.GuideMgr.OpenPVPMainGuideIcon -= guideClick.OpenPVPMainUI;
+            Client.GuideMgr.GuideSectionOver -= guideClick.OnGuideSectionOver;
+        }
     }
 
     void OpenBottomHorizontal(string strBtn)
