@@ -55,9 +55,9 @@ public class HeritageBtn : MonoBehaviour
             CItem tempItem = new CItem();
             tempItem.Init(leftData.rune_id, 0, 0, string.Empty);
             
-            // Source and target rune quality must match; item2 is dereferenced here even when
-            // FindItem found nothing.
-            if (tempItem.GetQuality() != item2.GetQuality())
+            // Source and target rune quality must match; the check is made only when
+            // FindItem found the right item.
+            if (item2 != null && tempItem.GetQuality() != item2.GetQuality())
             {
                 Client.ShowSystemText(EClientText.E_CT_10008);
                 return;
