@@ -73,7 +73,7 @@ public class HttpLoginController : MonoBehaviour
 			form.AddField (kv.Key, kv.Value);
 		}
 		// Passing a form makes WWW send a POST.
-		WWW www = new WWW (WWW.EscapeURL (url), form);
+		WWW www = new WWW (url, form);
 		yield return www;
 		if (www.error == null) {
 			callback (www.text.Trim());

@@ -24,16 +24,8 @@ namespace UnityEngine
         public WWW(string url, WWWForm form)
         {
             m_Url = url ?? string.Empty;
-            string target = m_Url;
-            // A whole URL passed through EscapeURL still names its scheme once unescaped.
-            if (target.IndexOf("://", StringComparison.Ordinal) < 0)
-            {
-                string unescaped = Uri.UnescapeDataString(target.Replace('+', ' '));
-                if (unescaped.IndexOf("://", StringComparison.Ordinal) >= 0)
-                    target = unescaped;
-            }
             HttpContent content = form != null ? form.ToContent() : null;
-            Task.Run(delegate { Load(target, content); });
+            Task.Run(delegate { Load(m_Url, content); });
         }
 
         void Load(string url, HttpContent content)
@@ -173,11 +165,5 @@ namespace UnityEngine
         }
 
         public void Dispose() { }
-
-        /// <summary>Escapes every character but letters, digits and -_.~; a space becomes '+'.</summary>
-        public static string EscapeURL(string s)
-        {
-            return Uri.EscapeDataString(s).Replace("%20", "+");
-        }
     }
 }
