@@ -444,7 +444,7 @@ public class LKUITableView : MonoBehaviour
         for (int i = mActivedCells.Count, j = index + 1; j < i; j++) {
             LKUITableViewCell lastCell = mActivedCells[j - 1];
             LKUITableViewCell cell = mActivedCells[j];
-            cell.localPostionInTableView = lastCell.localPostionInTableViewIgnoreOffset + new Vector3(0, lastCell.cellSize.y * -1, 0);
+            cell.localPostionInTableView = lastCell.localPostionInTableViewIgnoreOffset + new Vector3(0, lastCell.cellSize.y * -1 - cellPadding, 0);
         }
 
         GameObject.Destroy(oldCell.gameObject);
