@@ -99,9 +99,9 @@ public class LayoutTool {
 		GL.Begin(GL.QUADS);
 		
 		GL.TexCoord2(0,0); GL.Vertex3(orx,ory, 0);
-		GL.TexCoord2(1,0); GL.Vertex3(orx,desy, 0);
+		GL.TexCoord2(0,1); GL.Vertex3(orx,desy, 0);
 		GL.TexCoord2(1,1); GL.Vertex3(desx,desy, 0);
-		GL.TexCoord2(0,1); GL.Vertex3(desx,ory, 0);
+		GL.TexCoord2(1,0); GL.Vertex3(desx,ory, 0);
 		
 		GL.End();
 	}
