@@ -28,6 +28,7 @@ public class LoadAsset : MonoBehaviour {
 			m_fileNames = System.IO.Directory.GetFiles(sDir);
 			if(m_fileNames!=null&& m_fileNames.Length>0)
 			{
+				m_IsLoadAsset = true;
 				LoadOneAsset();	
 			}
 		}
