@@ -655,9 +655,9 @@ public class LoginUIController:MonoBehaviour
         if (list != null)
         {
             int index = 0;
-            for (; index < list.Count; index++)
+            for (; index < list.Count && index < roleList.Length; index++)
             {
-                // More roles than nodes would index past roleList.
+                // Roles beyond the number of nodes are not shown.
                 roleList[index].SetData(list[index].role_name, list[index].occupation, list[index].level);
                 UIRadioButton roleButton = roleList[index].gameObject.GetComponent<UIRadioButton>();
                 roleButton.ClickForbidOnDataEmpty = true;
@@ -726,13 +726,14 @@ public class LoginUIController:MonoBehaviour
     {
         if (oldRole != null)
         {
+            PBRoleSummary role = oldRole;
             MessageBox msgBox = new MessageBox();
-            msgBox.Show(string.Format(CDataMgr.GetText(EClientText.E_CT_314), oldRole.role_name), gameObject,
+            msgBox.Show(string.Format(CDataMgr.GetText(EClientText.E_CT_314), role.role_name), gameObject,
                 () =>
                 {
-                    // The confirm lambda reads oldRole when clicked, so a role chosen meanwhile
-                    // would be the one deleted.
-                    CClientSendMessage.SendDeleteRole(oldRole.role_id);
+                    // The confirm lambda deletes the role shown in the box, even if another is
+                    // chosen meanwhile.
+                    CClientSendMessage.SendDeleteRole(role.role_id);
                 }
                 , null);
         }        
