@@ -54,9 +54,9 @@ public class MemberUI : MonoBehaviour {
     {
         HideAllLine();
 
-        // Entry i fills Lines[i], so a reply with more players than Lines elements runs past the
-        // array; null entries leave their line hidden.
-        for (int i = 0; i < list.player.Count; i++)
+        // Entry i fills Lines[i]; players beyond the Lines elements are not shown, and
+        // null entries leave their line hidden.
+        for (int i = 0; i < list.player.Count && i < Lines.Length; i++)
         {
             PlayerAttr p = list.player[i];
             if (p == null) continue;
