@@ -354,9 +354,9 @@ public class MonsterAIControl : ControlActionBase
 
     public void InterimHandler()
     {
-        // Zero is set first and Stand then replaces it. Stand can return early on UDou, StartChag,
-        // Chag or Die, and in that case the state stays 0 and Update does nothing from then on.
-        m_iCurrState = 0;
+        // Stand is set first and Stand() then confirms it. Stand can return early on UDou, StartChag,
+        // Chag or Die, and in that case Update picks a new action once the monster recovers.
+        m_iCurrState = StateEnumClass.Stand;
         Stand(100, 200);
     }
     public void InitWaiting(int dir, Vector3 postition,float zoom)
