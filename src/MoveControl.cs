@@ -132,12 +132,13 @@ public class MoveControl : ControlActionBase
             m_bIntermission = false;
         }
 
-        // A pending end callback fires once the character has left both move and stand states, for
-        // example when a skill or death interrupts it. MoveEndHandler then clears it so it fires
-        // only once.
+        // A pending end callback fires once the character has left both move and stand states and
+        // is not in a wander pause, for example when a skill or death interrupts it. MoveEndHandler
+        // then clears it so it fires only once.
         if (m_endHandler != null)
         {
-            if (m_aActionControl.CurrStatus != CActionStatus.AS_Move && m_aActionControl.CurrStatus != CActionStatus.AS_Stand)
+            if (m_aActionControl.CurrStatus != CActionStatus.AS_Move && m_aActionControl.CurrStatus != CActionStatus.AS_Stand &&
+                !(m_bIntermission && m_aActionControl.CurrStatus == CActionStatus.AS_Intermission))
             {
                 MoveEndHandler();
             }
