@@ -75,12 +75,13 @@ public class Npc : CityObject
 
     void Refresh()
     {
-        // Visibility is re-evaluated only while this object is active; an inactive one just hides
-        // its marker.
+        // An inactive object hides its marker and re-checks visibility; if that activates it,
+        // OnEnable runs the full refresh.
         if (!this.gameObject.active)
         {
             spriteRenderer.gameObject.active = false;
             spriteRenderer.visible = false;
+            CheckNPCVisable();
             return;
         }
         CheckNPCVisable();
