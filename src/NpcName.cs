@@ -141,6 +141,10 @@ public class NpcName : MonoBehaviour
             // Also stops the per-frame follow, so a hidden tag does no work.
             Working = value;
             gameObject.SetActiveRecursively(value);
+            if (!value && DeleFlag != null)
+            {
+                DeleFlag.SetActiveRecursively(false);
+            }
         }
     }
 
