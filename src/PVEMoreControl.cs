@@ -88,9 +88,11 @@ public class PVEMoreControl : MonoBehaviour
 	{
 		Singleton<Client>.Instance.TishiCentreDisplay -= OnTishiCentreDisplay;
 
-		// m_lMGameScenes is created only by AddGameScene; if no scene was ever added, this line
-		// throws.
-		m_lMGameScenes.Clear();
+		// m_lMGameScenes is created only by AddGameScene, so it may still be null here.
+		if (m_lMGameScenes != null)
+		{
+			m_lMGameScenes.Clear();
+		}
 
 		Client.CPveMore = null;
 	}
@@ -372,10 +374,15 @@ public class PVEMoreControl : MonoBehaviour
 
 	#endregion
 
+	void OnEnable()
+	{
+		Singleton<Client>.Instance.NetDisconnect -= CloseOnDisconnect;
+		Singleton<Client>.Instance.NetDisconnect += CloseOnDisconnect;
+	}
+
 	void OnDisable()
 	{
-		// The disconnect handler added in Awake is removed in OnDisable, so if the object is
-		// enabled again, the handler is not added back.
+		// The disconnect handler is removed in OnDisable and added back in OnEnable.
 		Singleton<Client>.Instance.NetDisconnect -= CloseOnDisconnect;
 	}
 
