@@ -16,8 +16,8 @@ public class PVPMain : MonoBehaviour
 
     public int PvpAsyncOpenId = 31;
     public int PvpOpenId      = 32;
-    private bool m_bPvpEnable = true;
-    private bool m_bPvpAsyncEnable = true;
+    private bool m_bPvpEnable = false;
+    private bool m_bPvpAsyncEnable = false;
 
     public bool m_IsGuide;
 

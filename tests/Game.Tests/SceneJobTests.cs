@@ -97,8 +97,7 @@ public class SceneJobTests
     /// <summary>The first quest done (accepted, the herbalist's talk, finished), main quest 5 to the Forest Road is accepted.</summary>
     internal static void ForestRoadQuest()
     {
-        Client.QuestMgr.AcceptQuest(1);
-        Assert.True(Harness.Pump(() => Client.QuestMgr.AcceptedQuests.Contains(1)));
+        FirstQuestAccepted();
         Assert.True(CClientSendMessage.SendQuestNpcDialog(4, 5));
         Assert.True(Harness.Pump(() => Client.QuestMgr.FinishableQuests.Contains(1)));
         Client.QuestMgr.FinishQuest(1);
@@ -548,6 +547,7 @@ public class SceneJobTests
     /// <summary>The PvP scene from the town's HUD, and its picker's lower-right half: the hall of rooms.</summary>
     internal static PVPHall PvpHall()
     {
+        FirstQuestAccepted();
         Tap("MainUIPanel/BottomVertical/PvP");
         Loaded<PVPController>();
         Tap("PVP/PVPMain @720,160");
@@ -696,6 +696,13 @@ public class SceneJobTests
         });
     }
 
+    /// <summary>The first quest accepted, which opens the PvP picker's modes (ButtonOpen rows 31 and 32).</summary>
+    internal static void FirstQuestAccepted()
+    {
+        Client.QuestMgr.AcceptQuest(1);
+        Assert.True(Harness.Pump(() => Client.QuestMgr.AcceptedQuests.Contains(1)));
+    }
+
     [Fact]
     public void J32_TheArenaFromThePickersUpperHalfFightsAnOfflineRivalAndRecordsTheResult()
     {
@@ -705,6 +712,14 @@ public class SceneJobTests
             other.Wait<S2CArenaPlayers>(NetOpcodes_S2CEnum.S2C_ARENA_OPEN);
             InTown(delegate
             {
+                // Before the first quest is taken the picker opens no mode; its Town button leads back.
+                Tap("MainUIPanel/BottomVertical/PvP");
+                Loaded<PVPController>();
+                Tap("PVP/PVPMain @240,480");
+                Assert.False(Harness.Pump(() => UnityEngine.Object.FindObjectOfType<PVPAsync>() != null, 1f));
+                Tap("PVPMain/Town");
+                Loaded<CityControl>();
+                FirstQuestAccepted();
                 Tap("MainUIPanel/BottomVertical/PvP");
                 Loaded<PVPController>();
                 Tap("PVP/PVPMain @240,480");
