@@ -139,7 +139,7 @@ public class PlayerAIControl : ControlActionBase {
 							p.y=m_vOldAttackPos.y;
 							m_CMove.BeginMove(0,p,Vector3.zero,null);
 						}
-					}else if(m_CSkill.GetValidModel(m_mAttackObject.GObject.transform.position)==null
+					}else if((m_CSkill==null||m_CSkill.GetValidModel(m_mAttackObject.GObject.transform.position)==null)
 						&&m_aActionControl.CurrStatus==ActionControl.SType.BEGIN_ATTACK
 						&&m_CComAttack.GetValidNextAttack()){
 						// Chains basic attacks during the combo window until the configured count
@@ -242,9 +242,9 @@ public class PlayerAIControl : ControlActionBase {
 
 	public void SetAttackObject(){
 		if(m_sSceneControl.FriendGamObjs.Count>0){
-			// Random.Range with ints excludes the upper bound, so with Count-1 as the top the last
-			// friend is never chosen; with a single friend the index is always 0.
-			int index=UnityEngine.Random.Range(0,m_sSceneControl.FriendGamObjs.Count-1);
+			// Random.Range with ints excludes the upper bound, so with Count as the top every
+			// friend can be chosen; with a single friend the index is always 0.
+			int index=UnityEngine.Random.Range(0,m_sSceneControl.FriendGamObjs.Count);
 			int i=0;
 			foreach(ModelGameObject mg in m_sSceneControl.FriendGamObjs.Values){
 				if(i == index)
