@@ -341,10 +341,12 @@ public class PlayerControl : MonoBehaviour
 	{
 		// Stick fields map to scene objects crosswise: skill 0 uses "AttackSkill2" and skill 2
 		// uses "AttackSkill0".
-		m_Skill0stick = GameObject.Find("AttackSkill2").GetComponent<Attackstick>();
+		m_Skill0stick = FindStick("AttackSkill2", m_Skill0stick);
 		if (m_cSkill.SkillList != null && m_cSkill.SkillList.Length>0 
 			&& m_cSkill.SkillList[0] != null && m_cSkill.SkillList[0].Valid) 
 		{
+			m_Skill0stick.gameObject.SetActiveRecursively(true);
+			m_Skill0stick.IsDisplay = true;
 			m_Skill0stick.SetRoleSkillIcon(0, m_cSkill.SkillList[0].Skill_Icon);
 		}
 		else
@@ -355,9 +357,11 @@ public class PlayerControl : MonoBehaviour
 			m_Skill0stick.IsDisplay = false;
 		}
 
-		m_Skill1stick = GameObject.Find("AttackSkill1").GetComponent<Attackstick>();
+		m_Skill1stick = FindStick("AttackSkill1", m_Skill1stick);
 		if (m_cSkill.SkillList != null && m_cSkill.SkillList.Length  > 1
 			&& m_cSkill.SkillList[1] != null && m_cSkill.SkillList[1].Valid) {
+			m_Skill1stick.gameObject.SetActiveRecursively(true);
+			m_Skill1stick.IsDisplay = true;
 			m_Skill1stick.SetRoleSkillIcon(1, m_cSkill.SkillList[1].Skill_Icon);
 		}
 		else
@@ -366,9 +370,11 @@ public class PlayerControl : MonoBehaviour
 			m_Skill1stick.IsDisplay = false;
 		}
 		
-		m_Skill2stick = GameObject.Find("AttackSkill0").GetComponent<Attackstick>();
+		m_Skill2stick = FindStick("AttackSkill0", m_Skill2stick);
 		if (m_cSkill.SkillList != null && m_cSkill.SkillList.Length > 2 
 			&& m_cSkill.SkillList[2] != null && m_cSkill.SkillList[2].Valid) {
+			m_Skill2stick.gameObject.SetActiveRecursively(true);
+			m_Skill2stick.IsDisplay = true;
 			m_Skill2stick.SetRoleSkillIcon(2, m_cSkill.SkillList[2].Skill_Icon);
 		}
 		else
@@ -377,9 +383,11 @@ public class PlayerControl : MonoBehaviour
 			m_Skill2stick.IsDisplay = false;
 		}
 		
-		m_Skill3stick = GameObject.Find("AttackSkill3").GetComponent<Attackstick>();
+		m_Skill3stick = FindStick("AttackSkill3", m_Skill3stick);
 		if (m_cSkill.SkillList != null && m_cSkill.SkillList.Length > 3 
 			&& m_cSkill.SkillList[3] != null &&  m_cSkill.SkillList[3].Valid) {
+			m_Skill3stick.gameObject.SetActiveRecursively(true);
+			m_Skill3stick.IsDisplay = true;
 			m_Skill3stick.SetRoleSkillIcon(3, m_cSkill.SkillList[3].Skill_Icon);
 		}
 		else
@@ -393,6 +401,12 @@ public class PlayerControl : MonoBehaviour
 		m_bSetSkill = true;
 	}
 	
+	private Attackstick FindStick(string name, Attackstick current)
+	{
+		GameObject go = GameObject.Find(name);
+		return go != null ? go.GetComponent<Attackstick>() : current;
+	}
+
 	public bool DisplayOperate
 	{
 		set
