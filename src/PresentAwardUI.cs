@@ -156,7 +156,7 @@ public class PresentAwardUI : MonoBehaviour
             {
                 pageBtnsWithoutPresent.Add(pageBtns[index]);
             }
-            pageBtnsWithoutPresent.Add(this.gameObject);
+            pageBtnsWithoutPresent.Add(presentBtn);
             awardPageController.pageBtns = pageBtnsWithoutPresent.ToArray();
 
             for (int index = 0; index < pages.Length; ++index)
