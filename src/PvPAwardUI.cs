@@ -21,6 +21,11 @@ public class PvPAwardUI : MonoBehaviour
 
     void OnEnable()
     {
+        pvpCount = Singleton<Client>.Instance.QueryDataCountByEnum(DataCountEnum.PVP_COUNT);
+        if (pvpCount > 0)
+        {
+            num = Client.QueryDayCountByType(DayCountEnum.DC_PEERAGE_AWARD);
+        }
         Reset();
     }
 
@@ -52,7 +57,7 @@ public class PvPAwardUI : MonoBehaviour
     void DisableBtn(int type)
     {
         // Events that arrive while this page is inactive are ignored, and OnEnable's Reset then
-        // uses the pvpCount and num values read in Start.
+        // uses the pvpCount and num values read again in OnEnable.
         if (!base.gameObject.active)
         {
             return;
