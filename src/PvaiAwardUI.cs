@@ -67,8 +67,10 @@ public class PvaiAwardUI : MonoBehaviour
 
     void DisableBtn(int type)
     {
-        // The event is shared by all award types, so only the PvP-rank type reacts, and only while
-        // this object is active.
+        // The event is shared by all award types, so only the PvP-rank type reacts; the claim count
+        // is always updated, the button only while this object is active.
+        if (type==(int)Games.GlobeDefine.EAWARD_TYPE_DATA.EAT_PVP_RANK)
+            num++;
         if (gameObject.active&&type==(int)Games.GlobeDefine.EAWARD_TYPE_DATA.EAT_PVP_RANK)
         {
             UIImageButton btn = m_ObtainBtn.GetComponent<UIImageButton>();
