@@ -127,6 +127,10 @@ public class PveRankController : MonoBehaviour
             // Dictionary.Add throws on a second reply of the same type within one opening; the
             // request cache normally stops that from happening.
             RankDataDic.Add((RankID)(data.rank_data.rank_type - 1), data);
+            if ((RankID)(data.rank_data.rank_type - 1) != mCurrentRankId)
+            {
+                return;
+            }
             if (RankWarnmingLable.gameObject.active)
             {
                 RankWarnmingLable.gameObject.SetActiveRecursively(false);
@@ -505,7 +509,10 @@ public class PveRankController : MonoBehaviour
     {
         InitRankingState(state.int_value);
         SetCheckBoxState(GetStartRankState(mCurrentRankId));
-        SetRankBottomUI(mCurrentRankId);
+        if (RankDataDic.ContainsKey(mCurrentRankId))
+        {
+            SetRankBottomUI(mCurrentRankId);
+        }
     }
 
     void OnCheckBtnOn()
