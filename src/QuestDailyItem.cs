@@ -180,6 +180,7 @@ public class QuestDailyItem : MonoBehaviour
 
             case QuestState.QS_Acceptable:
                 ChangeQuestName(m_Quest.Name, false);
+                m_AcceptBtn.SetActiveRecursively(true);
                 break;
         }
     }
@@ -201,6 +202,11 @@ public class QuestDailyItem : MonoBehaviour
         }
         else
         {
+            m_QuestName.gameObject.active = true;
+            m_QuestDesc.gameObject.active = true;
+            m_Award.gameObject.active = true;
+            m_AwardTitle.gameObject.active = true;
+            m_Button.gameObject.active = true;
             m_TodayCount.gameObject.active = false;
         }
         m_Line.gameObject.active = false;
