@@ -326,12 +326,16 @@ public class QuestItem : MonoBehaviour
 
     void OnPadded()
     {
+        // Apply and report the final height while the state is still Padding.
+        Update();
         mCurrentState = QuestUI.ItemPaddingState.Padded;
         SetUIVisible(true);
     }
 
     void OnShrinked()
     {
+        // Apply and report the final height while the state is still Shrinking.
+        Update();
         mCurrentState = QuestUI.ItemPaddingState.Shrinked;
         SetUIVisible(false);
     }
