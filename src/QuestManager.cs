@@ -272,9 +272,10 @@ public class QuestManager
 					quest.State = QuestState.QS_Finishable;
 				}
 					break;
-				// A finished quest's State is left as built; only set membership records it.
+				// A finished quest's State is set to match its set membership.
 				case QuestState.QS_Finished:
 					m_FinishedQuests.Add(questState.quest_id);
+					GetQuest(questState.quest_id).State = QuestState.QS_Finished;
 					break;
 				default:
 					Debug.Log("QuestState Error");
