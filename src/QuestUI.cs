@@ -149,6 +149,7 @@ public class QuestUI : MonoBehaviour, ILKUITableViewDataSourceInterface
 
     void OnDailyActive()
     {
+        mCurrentPageTag = QuestPageTag.Daily;
         // Requests data only when none is cached; the reply arrives via GetDailyQuest and reloads
         // the list.
         if (gameObject.active && Client.QuestMgr.DailyQuests.Count == 0)
@@ -163,7 +164,7 @@ public class QuestUI : MonoBehaviour, ILKUITableViewDataSourceInterface
     /// </summary>
     void LoadDailyQuest()
     {
-        if (gameObject.active)
+        if (gameObject.active && mCurrentPageTag == QuestPageTag.Daily)
         {
             mCurrentQuestList.Clear();
 
