@@ -80,9 +80,9 @@ namespace RemoteDebugger
 		public static Type[]            TypeFilter = 
 		{ 
 			typeof(Transform), 
-			typeof(Vector3), 
+			typeof(UnityEngine.Vector3), 
 			typeof(Component), 
-			typeof(Vector2), 
+			typeof(UnityEngine.Vector2), 
 			typeof(Vector4), 
 			typeof(Quaternion), 
 			typeof(Matrix4x4),
@@ -335,6 +335,8 @@ namespace RemoteDebugger
 			{
 				PropertyInfo pi = pis[i];
 				object field = null;
+				if (!pi.PropertyType.IsPrimitive && !GameObjectInfo.TypeFilterMap.ContainsKey(pi.PropertyType.GetHashCode()))
+					continue;
 				// A getter that throws is recorded as "NULL".
 				try
 				{
