@@ -52,7 +52,7 @@ namespace RemoteDebugger
         }
         public static Vector3 operator *(Vector3 v1, System.Object len)
         {
-            float l =(float)len;
+            float l = Convert.ToSingle(len);
             return new Vector3(v1.x * l, v1.y * l, v1.z * l);
         }
     }
