@@ -76,6 +76,7 @@ public class RoleUIMainController : MonoBehaviour
 		NGUITools.RemoveChild(pageControl.transform);
 		
 		AddRoleEquipUI();
+		AddSpritesUI();
 
 		pageControl.SimulatorOnClickTurnPageImmediately(0);
 	}

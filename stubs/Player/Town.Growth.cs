@@ -11,6 +11,7 @@ namespace PlayerStart
         const string RolePage = "Scene/Town/RolePage";
         const string StrPage = "Scene/Town/StrEquipPage";
         const string TurnLabel = "Scene/Town/TurnLabel";
+        const string SpritePage = "Scene/Town/SpritePage";
         const string CraftMaterial = "Scene/Town/CraftMaterial";
         const string SmallStar = "Scene/Town/SmallStar";
         const string BigStar = "Scene/Town/BigStar";
@@ -37,6 +38,8 @@ namespace PlayerStart
             hud.Opens(Bar.BottomHorizontal2, "Star", StarScreen(hud));
             GameObject fairy = FairyScreen(hud, role.GetComponent<RoleUIMainController>().bagUI);
             hud.Opens(Bar.BottomHorizontal2, "Fairy", fairy);
+            // A companion page's training button on the hero screen opens the companion screen.
+            role.GetComponent<RoleUIMainController>().CultivateSprite = fairy;
             hud.Indirect("FairyUI", fairy);
             hud.Opens(Bar.BottomHorizontal2, "Ghost", GhostScreen(hud));
             // The soul area is a scene of its own, loaded by a scene button (OpenLevel) as the editor makes one.
@@ -54,6 +57,7 @@ namespace PlayerStart
                 case RolePage: prefab = RolePagePrefab(); break;
                 case StrPage: prefab = StrEquipPagePrefab(); break;
                 case TurnLabel: prefab = TurnLabelButton(); break;
+                case SpritePage: prefab = SpriteGear("SpritePage", null).gameObject; break;
                 case CraftMaterial: prefab = CraftMaterialRow(); break;
                 case SmallStar: prefab = StarPointPrefab("SmallStar"); break;
                 case BigStar: prefab = StarPointPrefab("BigStar"); break;
@@ -122,6 +126,13 @@ namespace PlayerStart
             RoleUIMainController c = ui.AddComponent<RoleUIMainController>();
             c.pageControl = Kit.Add<UIPageController>("Pages", ui);
             c.rolePagePrefeb = (GameObject)Resources.Load(RolePage, typeof(GameObject));
+            // A page a companion after the hero's, each with its turn button.
+            c.spritePagePrefeb = (GameObject)Resources.Load(SpritePage, typeof(GameObject));
+            c.turnPrefeb = (GameObject)Resources.Load(TurnLabel, typeof(GameObject));
+            c.turnButtonSpace = 80;
+            c.sprite_avatar = Kit.Node("SpriteAvatar", ui);
+            c.sprite_avatar.AddComponent<EasyMotion2D.SpriteAnimation>();
+            c.sprite_avatar.AddComponent<EasyMotion2D.SpriteRenderer>();
             c.pageSize = 600;
             c.turnRoot = Kit.Node("Turns", ui).transform;
             c.role_avatar = Kit.Add<RoleAvatar>("Avatar", ui);
@@ -550,22 +561,11 @@ namespace PlayerStart
             main.pageControl = Kit.Add<UIPageController>("Pages", ui);
             GameObject pages = main.pageControl.gameObject;
 
-            SpriteEquipController gear = Kit.Add<SpriteEquipController>("FairyPage", pages);
+            SpriteEquipController gear = SpriteGear("FairyPage", pages);
             gear.sprite_avatar = avatar;
-            JobScenes.Wire(gear);
-            gear.expBar = Kit.Slider("Exp", "Bar", gear.gameObject);
-            gear.m_Items = new ItemCell[EquipSlot.MAX];
-            gear.craftCells = new EquipDeCraftCellController[EquipSlot.MAX];
-            for (int i = 0; i < EquipSlot.MAX; i++)
-            {
-                gear.m_Items[i] = Cell<ItemCell>("Equip" + i, gear.gameObject);
-                gear.craftCells[i] = Kit.Hidden("Craft" + i, gear.gameObject).AddComponent<EquipDeCraftCellController>();
-            }
-            gear.OpenBag = Kit.Node("OpenBag", gear.gameObject).AddComponent<OpenUICommon>();
             main.m_FairyPage = gear.gameObject;
 
             GameObject cultivate = CultivatePage(pages, main.QualityContro);
-            gear.OpenCultivateSprite = Kit.Node("Train", gear.gameObject).AddComponent<OpenUICommon>();
             gear.OpenCultivateSprite.m_UI = cultivate;
             open.FairyEnvolve = RaceChooser(ui);
             GameObject evolve = EvolvePage(pages, open.FairyEnvolve, avatar);
@@ -584,6 +584,24 @@ namespace PlayerStart
             }
             Kit.Close(ui);
             return ui;
+        }
+
+        /// <summary>A companion's gear page: its experience and attributes, a cell a gear part, their craft buttons, the bag and training buttons.</summary>
+        static SpriteEquipController SpriteGear(string name, GameObject parent)
+        {
+            SpriteEquipController gear = Kit.Add<SpriteEquipController>(name, parent);
+            JobScenes.Wire(gear);
+            gear.expBar = Kit.Slider("Exp", "Bar", gear.gameObject);
+            gear.m_Items = new ItemCell[EquipSlot.MAX];
+            gear.craftCells = new EquipDeCraftCellController[EquipSlot.MAX];
+            for (int i = 0; i < EquipSlot.MAX; i++)
+            {
+                gear.m_Items[i] = Cell<ItemCell>("Equip" + i, gear.gameObject);
+                gear.craftCells[i] = Kit.Hidden("Craft" + i, gear.gameObject).AddComponent<EquipDeCraftCellController>();
+            }
+            gear.OpenBag = Kit.Node("OpenBag", gear.gameObject).AddComponent<OpenUICommon>();
+            gear.OpenCultivateSprite = Kit.Node("Train", gear.gameObject).AddComponent<OpenUICommon>();
+            return gear;
         }
 
         /// <summary>Training: the kept and offered attributes, the tiers (the first for gold, the others for diamonds at their VIP level), train, save, cancel and the quality rules.</summary>

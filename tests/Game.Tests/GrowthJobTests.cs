@@ -18,6 +18,9 @@ public class GrowthJobTests
             Assert.True(Harness.Pump(() => SceneJobTests.Text("RolePage(Clone)/lifeLable") == battle.life.ToString()));
             Assert.Equal(CDataMgr.GetText(EClientText.E_CT_1006 + Client.ClientRole.occupation), SceneJobTests.Text("RolePage(Clone)/occupationLable"));
             Assert.Equal(string.Format(CDataMgr.GetText(EClientText.E_CT_1005), 1), SceneJobTests.Text("RolePage(Clone)/levelLable"));
+            // The companion's page follows the hero's.
+            CFairy fairy = (CFairy)Client.FairyMgr.GetFairyOrdeyByBag()[0];
+            Assert.Equal(fairy.Type, SceneJobTests.Text("SpritePage(Clone)/quality"));
             SceneJobTests.Tap("RolePage(Clone)/Details");
             Assert.Equal(battle.physics_attack.ToString(), SceneJobTests.Text("RoleDetail/physics_attack"));
             Assert.Equal(battle.physics_defence.ToString(), SceneJobTests.Text("RoleDetail/physics_defence"));
