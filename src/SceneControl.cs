@@ -2944,8 +2944,12 @@ public class SceneControl : MonoBehaviour {
 
         //切换场景可能存在boss死亡问题
         this.BossDeath = false;
-        // The cursor restarts for the new scene config.
-        m_iJMonstersIndex = 0;
+        // The cursor restarts for the new scene config unless InitScene already advanced it.
+        if (!(SceneType == GameType.TYPE_PVEONE
+            || (SceneType == GameType.TYPE_PVEMORE && Client.CurrentScene.IsPveMoreServer)))
+        {
+            m_iJMonstersIndex = 0;
+        }
         if (OnNextScene != null)
         {
             OnNextScene();
@@ -3372,7 +3376,7 @@ public class SceneControl : MonoBehaviour {
             BackMusic.Instance.Play(m_WinAudioClipName, false);
             #region 胜利显示
             m_iPvpPlayerCount = 0;
-            bool bWin = true;
+            bool bWin = winType != 1;
             // Win effects play only for players who are still alive. The count of them is what
             // Win() decrements.
             if (winType == 1)
@@ -6169,7 +6173,8 @@ public class SceneControl : MonoBehaviour {
         if (name != null)
         {
             //将场景配置文件显像出来
-            string text = Singleton<DataLoader>.Instance.Load("Data/Scenes/" + name).ToString();
+            var asset = Singleton<DataLoader>.Instance.Load("Data/Scenes/" + name);
+            string text = asset == null ? null : asset.ToString();
             if (text != null)
             {
                 // The text is round-tripped through UTF-8 and comes back unchanged.
@@ -7014,7 +7019,6 @@ public class SceneControl : MonoBehaviour {
                 Client.NextScene = "PVEMore";
                 Singleton<Client>.Instance.AsyncLoadLevel(Client.NextScene, EClientState.E_CS_PVEMore);
             }
-            Singleton<Client>.Instance.AsyncLoadLevel(Client.NextScene, EClientState.E_CS_PVEMore);
 
         }
         else
