@@ -135,10 +135,11 @@ public class SceneItemControl : MonoBehaviour {
 	private int GetSceneTotalCount(int sceneId)
 	{
 		int vipExtCount = 0;
-		// Unlike GetSceneCount this loop does not check the list or its entries for null.
+		// Like GetSceneCount this loop skips a missing list and null entries.
+		if (Client.Instance.m_HeroDayCountList != null)
 		foreach (PBCount c in Client.Instance.m_HeroDayCountList)
 		{
-			if (c.id == sceneId)
+			if (c != null && c.id == sceneId)
 			{
 				vipExtCount = c.count2;
 				break;
