@@ -78,9 +78,7 @@ public class ScenePlayEffect : MonoBehaviour {
         sTime += TransNumToString(seconde, m_TimeNums) + this.m_sFenGe3;
       }
       // Shortens milliseconds to two digits, so 432 shows as 43 and the example reads "01c15d43".
-      if (mill > 100) {
-        mill = mill / 10;
-      }
+      mill = mill / 10;
       if (mill < 10) {
         sTime += "0" + TransNumToString(mill, m_TimeNums);
       } else {
