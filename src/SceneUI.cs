@@ -248,7 +248,7 @@ public class SceneUI : MonoBehaviour
         else
             m_BuyScene.gameObject.SetActiveRecursively(false);
 
-        if (Client.VipMgr.Vip.CanRefine)  //能否扫荡
+        if (Client.VipMgr.Vip.CanRefine && Client.BattleMgr.ContainsPassedScene(Client.CurrentScene.ID))  //能否扫荡
         {
             m_AutoPlayButton.GetComponent<UIImageButton>().enable = true;
         }
