@@ -70,11 +70,12 @@ public class ScreenEffect : MonoBehaviour
 				{
 					Object.Destroy(m_Texture);
 				}
-				// Cleared after invoking so the trigger fires only once per Apply.
+				// Cleared before invoking so the trigger fires only once per Apply.
 				if(m_Trigger != null)
 				{
-					m_Trigger.Invoke();
+					ScreenEffectTrigger trigger = m_Trigger;
 					m_Trigger = null;
+					trigger.Invoke();
 				}
 			}
 		}
