@@ -44,7 +44,8 @@ public class ShowNetState : MonoBehaviour
 		{
 
 			Ping oPing = new Ping (server);
-			yield return oPing;
+			while (!oPing.isDone)
+				yield return 1;
 			if (OnPingEvent != null) {
 					OnPingEvent (oPing.time);
 			}
