@@ -13,6 +13,7 @@ public class SmallMenuControler : MonoBehaviour {
 	
 	private long mChooseId;
 	private PlayerBasicInfoForShow  CurFriendBasicInfo;
+	private Color? mShowDetialColor;
 	public void OnGetPlayerID(long id)
 	{
 		mChooseId = id;
@@ -87,11 +88,18 @@ public class SmallMenuControler : MonoBehaviour {
 	private void SetBasicInfo(PlayerBasicInfoForShow p)
 	{
 		// No level and no profession means there is no matching account. The details button is
-		// greyed and its collider is disabled, and nothing here turns it back on.
+		// greyed and its collider is disabled; otherwise both are restored.
+		if(mShowDetialColor == null)
+			mShowDetialColor = m_ShowDetial.color;
 		if(string.IsNullOrEmpty(p.Dengji) && string.IsNullOrEmpty(p.Zhiye))
 		{//如果是没有对应的账号，则文本为灰色，无法点击
 			m_ShowDetial.color = Color.gray;
 			m_ShowDetial.gameObject.transform.parent.collider.enabled = false;
+		}
+		else
+		{
+			m_ShowDetial.color = mShowDetialColor.Value;
+			m_ShowDetial.gameObject.transform.parent.collider.enabled = true;
 		}
 		
 		CurFriendBasicInfo = p;
@@ -101,6 +109,7 @@ public class SmallMenuControler : MonoBehaviour {
 			m_AddAndDel.transform.parent.collider.enabled = false;
 			return;
 		}
+		m_AddAndDel.transform.parent.collider.enabled = true;
 		if(IsFriend())
 			m_AddAndDel.text = CDataMgr.GetText(EClientText.E_CT_3047);
 		else
