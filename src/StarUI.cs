@@ -216,9 +216,9 @@ public class StarUI : MonoBehaviour
                             line.SetActive(true);
                         }
                     }
-                    // The effect ends only after Index passes LastIndex, so LastIndex itself is
-                    // still revealed.
-                    if (starEffe.Index > starEffe.LastIndex)
+                    // The effect ends once Index reaches LastIndex, after LastIndex itself has
+                    // been revealed.
+                    if (starEffe.Index >= starEffe.LastIndex)
                     {
 
                         starEffe.Active = false;
