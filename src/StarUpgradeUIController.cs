@@ -86,11 +86,11 @@ public class StarUpgradeUIController : MonoBehaviour {
         System.Collections.ArrayList starlist = Client.StarMgr.GetStarList();
         for (int i = 0; i < index; i++) {
             Star star = (Star)starlist[i];
-            // A reply whose level equals the level already held means the star could not rise any
-            // further, so the "already full" tip is shown before the level is stored.
+            // A reply whose level equals the level already held, for a star at full level, means the
+            // star could not rise any further, so the "already full" tip is shown before the level is stored.
             if (data != null && star.GetNumber() == data.star_id) {
                 //触发全满 //
-                if (star.StarLevel == data.level) {
+                if (star.StarLevel == data.level && Client.StarMgr.BeFullLevel(data.star_id)) {
                     //已经满级了 不能升阶 //
                     Client.DoTishiCentre(0, CDataMgr.GetText(7063), 1);
                 }
