@@ -21,7 +21,7 @@ public class TextTip : MonoBehaviour
 	}
 	void Start()
 	{
-		Vector3 pos = gameObject.transform.position;
+		Vector3 pos = gameObject.transform.localPosition;
 		pos.y += 100;
 		
 		TweenPosition tp=TweenPosition.Begin(gameObject, 2.0f, pos );
