@@ -310,10 +310,10 @@ public class TigerMachine : MonoBehaviour
 			if (tigerPlayCount == 0) {
 				UpdateTimesLable();
 			} else {
-				if (b_showTimes) {
-					Times.SetActiveRecursively(true);
-					Times.GetComponentInChildren<UILabel>().text = string.Format(CDataMgr.GetText(306), tigerPlayCount);
-				}
+				b_showTimes = true;
+				CossBlueDiamondy.SetActiveRecursively(false);
+				Times.SetActiveRecursively(true);
+				Times.GetComponentInChildren<UILabel>().text = string.Format(CDataMgr.GetText(306), tigerPlayCount);
 			}
 		}
 	}
