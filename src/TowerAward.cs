@@ -210,9 +210,9 @@ public class TowerAward : MonoBehaviour
         int count = req.room_award.Count;
         for (int i = 0; i < count; ++i)
         {
-            // Reset per player so one player's exp and items never carry into the other's row;
-            // gold is not reset and carries over when a player has no money award.
+            // Reset per player so one player's exp, gold and items never carry into the other's row.
             strExp = "   " + CDataMgr.GetText(3003) + "[FF0000]+0[-]";
+            strGold = "0";
             strItem = string.Empty;
             int awardCount = req.room_award[i].awards.Count;
             for (int j = 0; j < awardCount; ++j)
