@@ -80,12 +80,11 @@ public class UICheckBox_Ex : MonoBehaviour
                 disableSprite.gameObject.SetActiveRecursively(false);                
             }
             if (normalSprite != null)
-                normalSprite.gameObject.SetActiveRecursively(true);
+                normalSprite.gameObject.SetActiveRecursively(!mChecked);
 
-            // Enabling shows both the normal and check sprites together until the next Set picks
-            // one.
+            // Enabling shows the normal or the check sprite according to the current state.
             if (checkSprite != null)
-                checkSprite.gameObject.SetActiveRecursively(true);
+                checkSprite.gameObject.SetActiveRecursively(mChecked);
         }
 
     }
