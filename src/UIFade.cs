@@ -19,7 +19,10 @@ public class UIFade : MonoBehaviour
     {
         // Repeated calls while visible only reset the hold timer, without restarting the fade-in.
         if(!disappear)
+        {
+            m_CurVisiableWidgetCnt = 0;
             StartGOAlpha(0, 1.0f, m_FadeInInterval);
+        }
         disappear = true;
         m_CurrentVisable = m_KeepVisableInterval;
     }
