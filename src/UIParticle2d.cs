@@ -91,7 +91,10 @@ public class Particle2D {
 	public float gravity = 9.8f;
 	Point_Emitter mEmitter = new Point_Emitter();
 	public void Update() {
-		mEmitter.Emits(ref mParticles);
+		int emits = mEmitter.Emits(ref mParticles);
+		for (int i = 0; i < emits && mBackParticles.Count != 0; ++i) {
+			mBackParticles.RemoveFirst();
+		}
 		LinkedListNode<OneParticle> p = mParticles.First;
 		LinkedListNode<OneParticle> np = mParticles.Last;
 		while (p != null) {
