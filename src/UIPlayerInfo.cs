@@ -260,10 +260,10 @@ public class UIPlayerInfo : MonoBehaviour
 		if(handler != null)
 		{
 			AutoFightButton.SetActiveRecursively(true);
+			IsAutoFighting = false;
 			UISprite sprite = AutoFightButton.GetComponentInChildren<UISprite>();
-			// Sets the GameObject name, not spriteName as AutoFight does, so the displayed sprite
-			// does not change here.
-			sprite.name = "computer_on";
+			// Sets spriteName as AutoFight does, so the button shows the "on" sprite again.
+			sprite.spriteName = "computer_on";
 			sprite.MakePixelPerfect();
 			AotuFightLabel.text = CDataMgr.GetText(500);
 		}
