@@ -65,8 +65,8 @@ public class UIRelive : MonoBehaviour
 
       m_bAutoReliveCalled = false;
 
-      // The auto timer is not reset here, so a second display continues from where the last one
-      // stopped.
+      // The auto timer restarts with each display.
+      m_iAutoReliveTime = 5;
       UpdateTime();
       m_OperateDhandler = handler;
       this.gameObject.SetActiveRecursively(true);
