@@ -139,7 +139,7 @@ public class UISpriteAnimation_Ex : MonoBehaviour
 
     void RebuildSpriteList()
     {
-        if (mSprite == null) mSprite = GetComponent<UISprite>();
+        if (mSprite == null) { mSprite = GetComponent<UISprite>(); mLocalSize = transform.localScale; }
         mSpriteNames.Clear();
 
         if (mSprite != null && mSprite.atlas != null)
