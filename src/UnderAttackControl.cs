@@ -366,7 +366,6 @@ public class UnderAttackControl : ControlActionBase {
         if((int)m_lOldLife!=(int)m_lLife) {
             m_lOldLife  = m_lLife;
         }
-        m_fDamageTotal = DamageTotal(m_fDamageTotal);
         m_lLife     = (int)((int)m_lLife - m_fDamageTotal);
         if((int) m_lLife<0) {
             m_lLife = 0;
@@ -385,11 +384,15 @@ public class UnderAttackControl : ControlActionBase {
         }
         if(SessionId==Client.ClientRole.role_id) {
             m_sSceneControl.ReduceCombo();
-            // DamageEffect is not null-checked here, unlike in UnderAttack.
-            m_sSceneControl.DamageEffect.Play((int)m_fDamageTotal, gameObject, Color.red, Color.white);
+            // DamageEffect is null-checked here, as in UnderAttack.
+            if(m_sSceneControl.DamageEffect!=null) {
+                m_sSceneControl.DamageEffect.Play((int)m_fDamageTotal, gameObject, Color.red, Color.white);
+            }
             m_CMove.Display();
         } else {
-            m_sSceneControl.DamageEffect.Play((int)m_fDamageTotal, gameObject, Color.yellow, Color.red);
+            if(m_sSceneControl.DamageEffect!=null) {
+                m_sSceneControl.DamageEffect.Play((int)m_fDamageTotal, gameObject, Color.yellow, Color.red);
+            }
         }
     }
 
@@ -586,9 +589,9 @@ public class UnderAttackControl : ControlActionBase {
         }
         float dis = 0;
         if(dir>0) {
-            dis = stopPoint.x - transform.position.x;
+            dis = stopPoint.x - position.x;
         } else {
-            dis = transform.position.x - stopPoint.x;
+            dis = position.x - stopPoint.x;
         }
         // This inverts the range formula to recover the speed from the sent stop point. dis must
         // be positive and the angle not 0 or 90, otherwise the result is NaN or infinite.
