@@ -266,9 +266,8 @@ public class VipUI : MonoBehaviour
             return;
         }
 
-        string url = string.Format(GameDefine.m_CashURL, serverId, userName, userId);
-        // The replacement covers the whole formatted string, including the inserted name and id.
-        url = url.Replace('-','=');
+        // The replacement covers only the template, not the inserted name and id.
+        string url = string.Format(GameDefine.m_CashURL.Replace('-','='), serverId, userName, userId);
         url = System.Uri.EscapeUriString(url);
 
         // Only a newly added view is initialised and loaded, so a tap while the page is open does
