@@ -51,6 +51,8 @@ public class WDB_GhostLevelField
     {
         // Running total of Explvlup over the group's rows from curLv upward.
         int nextLvExp = 0;
+        // Highest level row of the group seen so far.
+        int _groupLastLv = int.MinValue;
 
         int _totalCount = CDataMgr.GhostLevel.GetRecordCount();
         for (int i = 0; i < _totalCount; i++)
@@ -64,6 +66,7 @@ public class WDB_GhostLevelField
             {
                 int _Explvlup = CDataMgr.GhostLevel.GetDataByNumber<int>(i, WDB_GhostLevelField.Explvlup);
                 nextLvExp += _Explvlup;
+                _groupLastLv = _levelLv;
                 if (exp < nextLvExp)
                 {
                     // The result is levels gained, not the level itself; for example, with curLv 3
@@ -73,8 +76,10 @@ public class WDB_GhostLevelField
             }
         }
 
-        // If exp covers every row, the last row's level is used even when that row is in another
-        // group.
+        // If exp covers every row of the group, the group's last row's level is used; with no
+        // matching row, the table's last row is used.
+        if (_groupLastLv != int.MinValue)
+            return _groupLastLv - curLv;
         return CDataMgr.GhostLevel.GetDataByNumber<int>(_totalCount - 1, Level) - curLv;
     }
 }
