@@ -325,8 +325,8 @@ public class XiLianUI : MonoBehaviour {
         CItem item = Client.RuneMgr.GetItem(Client.RuneMgr.CurXiLianItemID);
         if (item != null)
         {
-            // The cost lookup is keyed by the locked == 2 count.
-            int UnLock = GetUnLockCount(Attrlist); 
+            // The cost lookup is keyed by the locked == 1 count.
+            int UnLock = GetLockCount(Attrlist); 
             
             if (Client.RuneMgr.AdvanceXiLian == 0) // 如果是普通洗练
             {
