@@ -204,9 +204,8 @@ public class CityObject : MonoBehaviour
             {
                 dy = m_pStopPoint.y - transform.position.y;
             }
-            // Z is also moved by 1 each moving frame, since Translate uses all three values. Only
-            // Y feeds the depth.
-            transform.Translate(dx, dy, 1.0f);
+            // Z stays as it is; only Y feeds the depth.
+            transform.Translate(dx, dy, 0f);
             UpdateDepth();
             if (Mathf.Approximately(transform.position.x, m_pStopPoint.x) && Mathf.Approximately(transform.position.y, m_pStopPoint.y))
             {
