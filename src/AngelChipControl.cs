@@ -49,12 +49,12 @@ public class AngelChipControl : MonoBehaviour
 		this.mPagesGameObject = new GameObject[this.mItemCount];
 		for (int i = 1; i < this.mItemCount + 1; i++)
 		{
-			int color = int.Parse(CDataMgr.GodExChange.m_Data[i].GetData(0).ToString());
-			int num = int.Parse(CDataMgr.GodExChange.m_Data[i].GetData(4).ToString());
-			int cost = int.Parse(CDataMgr.GodExChange.m_Data[i].GetData(2).ToString());
+			int id = int.Parse(CDataMgr.GodExChange.m_Data[i].GetData(0).ToString());
+			int cost = int.Parse(CDataMgr.GodExChange.m_Data[i].GetData(4).ToString());
+			int color = int.Parse(CDataMgr.GodExChange.m_Data[i].GetData(2).ToString());
 			string name = CDataMgr.GodExChange.m_Data[i].GetData(1).ToString();
 			string explain = CDataMgr.GodExChange.m_Data[i].GetData(3).ToString();
-			this.mPagesGameObject[i - 1] = this.addItem(cost, color, num, name, explain);
+			this.mPagesGameObject[i - 1] = this.addItem(color, id, cost, name, explain);
 		}
 		// Repositions only after all children are added.
 		this.Grid.GetComponent<UIGrid>().repositionNow = true;
