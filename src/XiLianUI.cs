@@ -326,14 +326,14 @@ public class XiLianUI : MonoBehaviour {
         if (item != null)
         {
             // The cost lookup is keyed by the locked == 1 count.
-            int UnLock = GetLockCount(Attrlist); 
+            int lockCount = GetLockCount(Attrlist); 
             
             if (Client.RuneMgr.AdvanceXiLian == 0) // 如果是普通洗练
             {
                 //判断次数是否用完
                 if (RefreshFreeCount())
                 {
-                    lbl_Remind.text = RefreshRemind(UnLock, item.GetQuality(), Client.RuneMgr.AdvanceXiLian);
+                    lbl_Remind.text = RefreshRemind(lockCount, item.GetQuality(), Client.RuneMgr.AdvanceXiLian);
                 }
             }
             else
@@ -341,7 +341,7 @@ public class XiLianUI : MonoBehaviour {
                 // Without the VIP flag the label is not rewritten and keeps its previous text.
                 if (Client.VipMgr.Vip.CanSignbaptize)
                 {
-                    lbl_Remind.text = RefreshRemind(UnLock, item.GetQuality(), Client.RuneMgr.AdvanceXiLian);
+                    lbl_Remind.text = RefreshRemind(lockCount, item.GetQuality(), Client.RuneMgr.AdvanceXiLian);
                 }
             }      
         }
