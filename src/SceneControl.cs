@@ -3376,7 +3376,7 @@ public class SceneControl : MonoBehaviour {
             BackMusic.Instance.Play(m_WinAudioClipName, false);
             #region 胜利显示
             m_iPvpPlayerCount = 0;
-            bool bWin = winType != 1;
+            bool bShowSummary = winType != 1;
             // Win effects play only for players who are still alive. The count of them is what
             // Win() decrements.
             if (winType == 1)
@@ -3406,11 +3406,11 @@ public class SceneControl : MonoBehaviour {
                     }
                     else if (mObj != null && mObj.SessionId == Client.ClientRole.role_id && !mObj.Valid)
                     {
-                        bWin = true;
+                        bShowSummary = true;
                     }
                 }
             }
-            if (bWin)
+            if (bShowSummary)
             {
 				LoadPVPSumeraUI();
 				PVPSummaryUI.PvpOpen(winType == 1, prestige, rongyu);
