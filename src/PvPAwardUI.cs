@@ -9,18 +9,13 @@ public class PvPAwardUI : MonoBehaviour
     void Start()
     {
         Singleton<Client>.Instance.DailyAwardDraw += DisableBtn;
-        // A player with no PVP count gets a disabled button showing the unclaimed label. The daily
-        // claim count is only queried once some PVP count exists.
-        pvpCount = Singleton<Client>.Instance.QueryDataCountByEnum(DataCountEnum.PVP_COUNT);
-        if (pvpCount > 0)
-        {
-            num = Client.QueryDayCountByType(DayCountEnum.DC_PEERAGE_AWARD);
-        }
         Reset();
     }
 
     void OnEnable()
     {
+        // A player with no PVP count gets a disabled button showing the unclaimed label. The daily
+        // claim count is only queried once some PVP count exists; both are read at each opening.
         pvpCount = Singleton<Client>.Instance.QueryDataCountByEnum(DataCountEnum.PVP_COUNT);
         if (pvpCount > 0)
         {
