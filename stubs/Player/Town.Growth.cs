@@ -24,9 +24,10 @@ namespace PlayerStart
         {
             hud.View.ToolTips = ToolTips(hud.Camera);
             GameObject role = RoleScreen(hud);
+            RoleUIMainController roleUI = role.GetComponent<RoleUIMainController>();
             hud.Opens(Bar.BottomHorizontal, "Role", role);
             hud.Indirect("Role", role);
-            hud.Opens(Bar.BottomHorizontal, "Bag", role.GetComponent<RoleUIMainController>().bagUI);
+            hud.Opens(Bar.BottomHorizontal, "Bag", roleUI.bagUI);
             SystemCDTipsUI cdTips = CooldownTips(hud);
             CooldownButton(hud, "Strengthen", SystemCD2.equip_str, StrEquipScreen(hud), cdTips);
             hud.Indirect("EquipCraft", EquipCraftScreen(hud));
@@ -36,10 +37,10 @@ namespace PlayerStart
             hud.Indirect("SkillPassive", skills);
             hud.Opens(Bar.BottomHorizontal2, "Rune", RuneScreen(hud));
             hud.Opens(Bar.BottomHorizontal2, "Star", StarScreen(hud));
-            GameObject fairy = FairyScreen(hud, role.GetComponent<RoleUIMainController>().bagUI);
+            GameObject fairy = FairyScreen(hud, roleUI.bagUI);
             hud.Opens(Bar.BottomHorizontal2, "Fairy", fairy);
             // A companion page's training button on the hero screen opens the companion screen.
-            role.GetComponent<RoleUIMainController>().CultivateSprite = fairy;
+            roleUI.CultivateSprite = fairy;
             hud.Indirect("FairyUI", fairy);
             hud.Opens(Bar.BottomHorizontal2, "Ghost", GhostScreen(hud));
             // The soul area is a scene of its own, loaded by a scene button (OpenLevel) as the editor makes one.
