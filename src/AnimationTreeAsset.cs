@@ -21,6 +21,7 @@ public class AnimationTreeAsset : ScriptableObject
     public AnimationTree DeSerialize()
     {
         BinaryFormatter formatter = new BinaryFormatter();
+        formatter.Binder = new AssetTypeBinder();
         MemoryStream stream = new MemoryStream(m_Data);
         return formatter.Deserialize(stream) as AnimationTree;
     }

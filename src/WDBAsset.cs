@@ -25,6 +25,7 @@ public class WDBAsset : ScriptableObject
     public WDBData GetData()
     {
         BinaryFormatter bf = new BinaryFormatter();
+        bf.Binder = new AssetTypeBinder();
         MemoryStream ms = new MemoryStream(m_Stream);
         WDBData data = bf.Deserialize(ms) as WDBData;
         if (data != null)
