@@ -521,7 +521,7 @@ public class GuideManager
 					 Client.QuestMgr.FinishableQuests.Contains(param) )
 				{
 					int newGuide = (int)CDataMgr.Guide.GetDataByNumber(i, WDB_GuideField.PopUp);
-					PopUp(9);
+					PopUp(newGuide);
 					break;
 				}
 			}
