@@ -34,7 +34,7 @@ public class NpcDialog : MonoBehaviour
     Int32 m_CurrentNpcId;
     /// <summary>
     /// -1 means there is no talk script, and the lines then come from the clicked quest's own
-    /// dialogs. ContainsTalk overwrites this on every open.
+    /// dialogs. ContainsTalk overwrites this on every open, and the end of the talk script resets it.
     /// </summary>
     Int32 m_QuestDialogId = -1;
     List<QuestDialogItem> m_Dialogs;
@@ -273,6 +273,7 @@ public class NpcDialog : MonoBehaviour
             {
                 // The talk script was heard to its end: the server counts the talk for its quest.
                 CClientSendMessage.SendQuestNpcDialog(m_CurrentNpcId, m_QuestDialogId);
+                m_QuestDialogId = -1;
                 OnDialogEnd(-1);
             }
             m_Dialogs = null;
