@@ -33,11 +33,14 @@ public class ShopUI : MonoBehaviour
 
 	/// <summary>
 	/// Rebuilds the pages, title and page buttons each time the client raises OpenShop for a shop
-	/// type.
+	/// type; the pages of the shop shown before are removed first.
 	/// </summary>
 	void RefreshUI(int shopType)
 	{
 		type = shopType;
+		m_UIPageController.OnReset();
+		totalPage = 0;
+		page = 0;
 		initPagePrefab ();
 		initTitle ();
 		initPageBtn ();

@@ -360,7 +360,7 @@ namespace PlayerStart
     
 
         // ---- NPC shop (ShopUI): opened by a shop NPC's dialog box (Client.DoUINodeShow "ShopUI"), pages of nine cells whose tap opens the item tool tip with the buy order;
-        // a screen loaded for each opening (ShopUI builds its pages once, on waking): hidden, it is made anew ----
+        // one screen, shown and hidden, whose pages ShopUI builds again at each OpenShop ----
         static GameObject Shop(Hud hud, System.Collections.Generic.List<GameObject> shown)
         {
             GameObject ui = hud.Screen("ShopUI");
@@ -368,40 +368,17 @@ namespace PlayerStart
             page.AddComponent<UIDragXPage>();
             GameObject cell = Cell<ShopItemCell>("ShopItem", s_Templates).gameObject;
             JobScenes.Wire(cell.GetComponent<ShopItemCell>());
-            System.Action<GameObject> build = delegate(GameObject g)
-            {
-                ShopUI shop = g.AddComponent<ShopUI>();
-                shop.m_UIPageController = Kit.Add<UIPageController>("Pages", g);
-                shop.m_ShopPagePrefab = page;
-                shop.m_ShopCellPrefab = cell;
-                shop.m_PreButton = Kit.ImageTap("Pre", g, g, "OnPrePage").gameObject;
-                shop.m_NextButton = Kit.ImageTap("Next", g, g, "OnNextPage").gameObject;
-                shop.m_ShopLabel = Kit.Label("ShopLabel", g);
-                shop.m_TitleLabel = Kit.Label("Title", g);
-                Kit.Close(g);
-            };
-            build(ui);
-            ui.AddComponent<MadeAnew>().Build = build;
+            ShopUI shop = ui.AddComponent<ShopUI>();
+            shop.m_UIPageController = Kit.Add<UIPageController>("Pages", ui);
+            shop.m_ShopPagePrefab = page;
+            shop.m_ShopCellPrefab = cell;
+            shop.m_PreButton = Kit.ImageTap("Pre", ui, ui, "OnPrePage").gameObject;
+            shop.m_NextButton = Kit.ImageTap("Next", ui, ui, "OnNextPage").gameObject;
+            shop.m_ShopLabel = Kit.Label("ShopLabel", ui);
+            shop.m_TitleLabel = Kit.Label("Title", ui);
+            Kit.Close(ui);
             shown.Add(ui);
             return ui;
-        }
-
-        /// <summary>A screen loaded for each opening: once hidden (not when the scene goes), its scripts and objects go and a fresh copy (waking at the next opening) takes their place.</summary>
-        public class MadeAnew : MonoBehaviour
-        {
-            public System.Action<GameObject> Build;
-
-            void OnDisable()
-            {
-                if (gameObject.activeSelf)
-                    return;
-                foreach (Transform child in transform)
-                    DestroyImmediate(child.gameObject);
-                foreach (Component c in gameObject.GetComponents(typeof(Component)))
-                    if (!(c is Transform) && c != this)
-                        DestroyImmediate(c);
-                Build(gameObject);
-            }
         }
     
 

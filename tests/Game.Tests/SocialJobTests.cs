@@ -504,12 +504,14 @@ public class SocialJobTests
             // The server opened the limited-time market (MarketBtnController's second button).
             Until(() => PlayerStart.Commands.Find("Markets/Limited") != null);
             Assert.Null(PlayerStart.Commands.Find("Markets/Lottery"));
-            // Each opening starts from a fresh shop screen: the smith's goods do not stay on it.
+            // The shop screen is shown again, not made anew: its pages are built again and the smith's goods do not stay on it.
             SmithsShop();
             SceneJobTests.Tap("ShopUI/Close");
             SceneJobTests.Tap("Markets/Limited");
             ShopItemCell power = null;
-            Until(() => (power = System.Array.Find(PlayerStart.Commands.Find("ShopUI").GetComponentsInChildren<ShopItemCell>(), c => c.m_Name.text == "God Power")) != null);
+            ShopItemCell[] shown = null;
+            Until(() => (power = System.Array.Find(shown = PlayerStart.Commands.Find("ShopUI").GetComponentsInChildren<ShopItemCell>(), c => c.m_Name.text == "God Power")) != null);
+            Assert.DoesNotContain(shown, c => c.m_Name.text == "Steel Sword");
             int diamonds = Client.ClientRole.coin;
             power.gameObject.SendMessage("OnClick");
             Assert.Equal("Buy", Text("Tooltips/Box/Rows/TooltipsButton" + (int)ItemOperCode.E_IOC_LimitMarket + "/Label"));
