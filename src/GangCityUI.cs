@@ -53,9 +53,8 @@ public class GangCityUI : MonoBehaviour
     private void Init() {
         for (int i = 0; i < CDataMgr.GangTower.GetRecordCount(); i++)
         {
-            // Indexes by loop position while GetGangCity matches by cityId; when no id matches,
-            // the last city comes back and gets drawn again.
-            St_GangCity va = Client.GangCityMgr.GetGangCity(i);
+            // GetGangCity matches by cityId, so each row's own id is asked for.
+            St_GangCity va = Client.GangCityMgr.GetGangCity(CDataMgr.GangTower.GetDataByNumber<int>(i, WDB_GangTower.ID));
             if (va == null)
                 continue;
             CreateGangCity(va);
