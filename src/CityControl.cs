@@ -1231,7 +1231,8 @@ public class CityControl : MonoBehaviour
     public virtual bool InitNetPlayer(int dir, long sessionId, ModelPlayer model, int index, string sbody, string swepon, Vector3 pos, 
         bool bShowAttackCity, Color color, bool IsEnemy = false)
     {
-        if (m_NetPlayers.Count > 0 && m_NetPlayers.ContainsKey(sessionId))
+        // A player who quit the city during the spawn delay is no longer listed and is not built.
+        if (m_NetPlayers.Count > 0 && m_NetPlayers.ContainsKey(sessionId) || Client.GetPlayer(sessionId) == null)
         {
             return false;
         }
@@ -2390,7 +2391,7 @@ public class CityControl : MonoBehaviour
 
     /// <summary>
     /// A player still waiting in the spawn delay has no object yet. Removing them from the list
-    /// stops a later InitNetPlayer from spawning them.
+    /// stops the waiting spawn, and a later InitNetPlayer, from building them.
     /// </summary>
     private void OnDoCityQuit(long role_id)
     {

@@ -166,6 +166,13 @@ public class TownJobTests
                 // The other quits (its connection ends): it leaves this town.
                 other.Dispose();
                 Assert.True(Harness.Pump(() => CityControl.mSelf.GetGameObject(other.RoleId) == null));
+                // One who comes and quits before this town's next frame is never built here.
+                OtherPlayer passer = new OtherPlayer();
+                passer.Send(NetOpcodes_C2SEnum.C2S_CITY_HIDDEN, new PBInt { int_value = 0 });
+                System.Threading.Thread.Sleep(300);
+                passer.Dispose();
+                System.Threading.Thread.Sleep(300);
+                Assert.False(Harness.Pump(() => CityControl.mSelf.GetGameObject(passer.RoleId) != null, 1f));
             });
         }
     }
