@@ -174,6 +174,7 @@ public class SkillControl : ControlActionBase
                         }
 
                         //技能的被动
+                        model.MPassives = null;
                         foreach (RoleSkillData skill_passive in guSkill.skill_skillpassive)
                         {
                             ModelSkill passiveModel = LoadModelSkill(skill_passive.GetID());
@@ -748,6 +749,8 @@ public class SkillControl : ControlActionBase
             {
                 m_dAttackStartHandler = null;
             }
+
+            m_iCurrId = model.Id;
 
             ModelBufferParams mb1 = new ModelBufferParams();
             mb1.EffectId = model.Buffer_1;
