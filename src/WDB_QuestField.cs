@@ -48,12 +48,11 @@ public class WDB_QuestField
     #endregion
 
     /// <summary>
-    /// The quest indices are looked up in CDataMgr.Battle, so that table must hold the quest
-    /// columns named below.
+    /// The quest indices are looked up in CDataMgr.Quest, by the column names below.
     /// </summary>
     static WDB_QuestField()
     {
-        WDBData table = CDataMgr.Battle;
+        WDBData table = CDataMgr.Quest;
         if (null == table)
         {
             return;
