@@ -389,7 +389,7 @@ public class ComAttackControl : ControlActionBase
 
         if (m_lModelList != null && m_iAttackIndex < m_lModelList.Length)
         {
-            if (m_iAttackIndex >= m_lModelList.Length || m_aActionControl.CurrStatus == EActionPlayerState.Hegemony)
+            if (m_iAttackIndex >= m_lModelList.Length || m_aActionControl.CurrStatus != EActionPlayerState.Hegemony)
             {
                 m_iAttackIndex = 0;
             }
