@@ -73,9 +73,8 @@ public class LifeBallControl : MonoBehaviour {
             LifeBall lb = obj.GetComponent<LifeBall>();
             if (lb != null)
             {
-                // This mapping is the reverse of InitLifeBall: here balls below curlife get flag 0
-                // and the rest get flag 1.
-                if (n < curlife)
+                // As in InitLifeBall, balls below curlife get flag 1 and the rest get flag 0.
+                if (n >= curlife)
                     lb.SetFlag(0);
                 else
                     lb.SetFlag(1);
