@@ -21,14 +21,14 @@ public class HttpLoginController : MonoBehaviour
 		dict.Add ("password", password);
 		StartCoroutine (SendHttpRequest (LoginURL, dict, delegate(String res) {
 			JsonData jsonObj = JsonMapper.ToObject (res);
-			// Any reply carrying "status" is treated as a failure and reports nothing; otherwise
-			// "username" is read.
+			// Any reply carrying "status" is treated as a failure and shows the failed-request
+			// notice; otherwise "username" is read.
 			if (jsonObj.ContainsKey ("status")) {
 				string status = jsonObj ["status"].ToString ();
 				if (status.Equals ("-1")) {
 				} else if (status.Equals ("-2")) {
 				}
-				
+				Client.DoTishiCentre(0, CDataMgr.GetText(EClientText.E_CT_3088), 0);
 			} else {
 				string uname = jsonObj ["username"].ToString ();
 				// DontRequireReceiver keeps this silent if no script handles onLoginFinish.
@@ -48,10 +48,12 @@ public class HttpLoginController : MonoBehaviour
 		dict.Add ("email", email);
 		StartCoroutine (SendHttpRequest (RedisterURL, dict, delegate(String res) {
 			JsonData jsonObj = JsonMapper.ToObject (res);
-			// A successful registration reports onLoginFinish just like a login.
+			// A successful registration reports onLoginFinish just like a login; a refused one shows
+			// the server's description.
 			if (jsonObj.ContainsKey ("error_code")) {
 				string error = jsonObj ["error_code"].ToString ();
 				string msg = jsonObj ["error_description"].ToString ();
+				Client.DoTishiCentre(0, msg, 0);
 			} else {
 				string uname = jsonObj ["username"].ToString ();
 				PlatformSdkMessageController.SharedInstance().gameObject
