@@ -112,9 +112,15 @@ public class SelfUpdateController : MonoBehaviour
         mStartDownload = true;
         Star.SetActiveRecursively(true);
 
-        int nRealReadCount;
-        while ((nRealReadCount = sReader.Read(bBuffer, 0, 64 * 1024)) > 0)
+        int nRealReadCount = 0;
+        while (true)
         {
+            // Each chunk is read off the main thread, so a slow network does not stop the frames.
+            IAsyncResult read = sReader.BeginRead(bBuffer, 0, 64 * 1024, null, null);
+            while (!read.IsCompleted)
+                yield return 0;
+            if ((nRealReadCount = sReader.EndRead(read)) <= 0)
+                break;
             using (FileStream sw = new FileStream(tempfilePath + ".wzzj", FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite))
             {
                 sw.Position = updateposition;
