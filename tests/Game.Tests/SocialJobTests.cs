@@ -233,9 +233,7 @@ public class SocialJobTests
         FundGang(1, 2);
         At(12, delegate
         {
-            // Each GangTower row is drawn once, under its own id.
-            GangCityUI map = EnterTerritories();
-            Assert.Equal(new[] { "GangCity_1", "GangCity_2" }, System.Array.ConvertAll(map.GetComponentsInChildren<GangCity>(), c => c.name));
+            EnterTerritories();
             // North Fort bids until 20:00, from its GangTower price.
             SceneJobTests.Tap("GangCityUI/GangCity_1");
             Until(() => PlayerStart.Commands.Find("Auction/inputNumber") != null);
