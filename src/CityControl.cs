@@ -1232,7 +1232,7 @@ public class CityControl : MonoBehaviour
         bool bShowAttackCity, Color color, bool IsEnemy = false)
     {
         // A player who quit the city during the spawn delay is no longer listed and is not built.
-        if (m_NetPlayers.Count > 0 && m_NetPlayers.ContainsKey(sessionId) || Client.GetPlayer(sessionId) == null)
+        if ((m_NetPlayers.Count > 0 && m_NetPlayers.ContainsKey(sessionId)) || Client.GetPlayer(sessionId) == null)
         {
             return false;
         }

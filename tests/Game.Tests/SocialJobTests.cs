@@ -504,7 +504,7 @@ public class SocialJobTests
             // The server opened the limited-time market (MarketBtnController's second button).
             Until(() => PlayerStart.Commands.Find("Markets/Limited") != null);
             Assert.Null(PlayerStart.Commands.Find("Markets/Lottery"));
-            // The shop screen is shown again, not made anew: its pages are built again and the smith's goods do not stay on it.
+            // The one shop screen is shown again: its pages are built again and the smith's goods do not stay on it.
             SmithsShop();
             SceneJobTests.Tap("ShopUI/Close");
             SceneJobTests.Tap("Markets/Limited");
