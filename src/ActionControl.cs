@@ -1332,6 +1332,9 @@ public partial class ActionControl : MonoBehaviour
         }
         m_sRender.scaleFactor = m_fScale_Zoom;
         m_dDeathEndHandler = deathEndHandler;
+        // The death always plays, even when it was the last action (a pooled monster killed again
+        // before its next action); its end is the only way the death ends.
+        m_sCurrAction = string.Empty;
         PlayAction(action, null, DeathEndHandler);
         m_sCurrAction = action;
         m_bCheckCamera = checkCamera;
